@@ -1,0 +1,38 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Hides the ad-removal panel on restore and on enable when the check below is false.
+/// </summary>
+public class AdsChecker : MonoBehaviour
+{
+	public GameObject adBlockShopUI;
+
+	void OnDestroy ()
+	{
+		// Unsubscribes the handler added in Awake so the event does not call into a destroyed
+		// object.
+		EventManager.IAPRestored -= Hide;
+	}
+
+	void OnEnable() 
+	{
+		// Reads the purchase flag each time the object is enabled, not only once.
+		if (!Unity_PurchaiseIAP.Instance.IsPurchasedAdRemoval)
+		{
+			Hide ();
+		}
+	}
+
+	void Awake ()
+	{
+		// Subscribed in Awake, so a restore while the object is disabled still hides the panel.
+		EventManager.IAPRestored += Hide;
+	}
+
+	void Hide ()
+	{
+		adBlockShopUI.SetActive(false);
+	}
+
+}

@@ -1,0 +1,777 @@
+using DG.Tweening;
+using Logic;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics.CodeAnalysis;
+using UnityEngine;
+using UnityEngine.Events;
+using Random = UnityEngine.Random;
+
+public class BigCannonLogic : CannonMain
+{
+	public Transform tsn;
+
+	public SpriteRenderer tso;
+
+	public Transform tsp;
+
+	public GameObject tsq;
+
+	public float tsr = 800f;
+
+	public float tss = 900f;
+
+	public float tst = 45f;
+
+	public float tsu = 1f;
+
+	public float tsv = -35f;
+
+	public float tsw = -60f;
+
+	public bool tsx = true;
+
+	public float tsy = 0.25f;
+
+	public float tsz = 0.15f;
+
+	public float tta = 0.25f;
+
+	private Ease rotationEase = Ease.OutSine;
+
+	private SpriteRenderer[] spriteRenderers;
+
+	private Rigidbody2D barrelBody;
+
+	private Tweener rotationTween;
+
+	[SuppressMessage("ReSharper", "UnusedMember.Local")]
+	private void Update()
+	{
+		if (!Logic.GlobalLogic.grd.ugw)
+		{
+			return;
+		}
+		if (Logic.GlobalLogic.grd.gsd)
+		{
+			return;
+		}
+		// Counts down the initial delay only while the cannon sprite is on screen, then starts the
+		// firing loop once and clears the flag so it never restarts from here.
+		if (txj && tso.isVisible)
+		{
+			txn -= Time.deltaTime;
+			if (txn <= 0f)
+			{
+				StartShooting();
+				txj = false;
+			}
+		}
+	}
+
+	public override void CannonDestroyed()
+	{
+		if (txx)
+		{
+			return;
+		}
+		// Set first so repeated damage calls during destruction do nothing.
+		txx = true;
+		txq.DestroyShipIfSpecialWeaponsDead();
+		if (txq.svh == ShipMain.mt.Submarine && txs != null)
+		{
+			txs.StickmanDeath();
+		}
+		DetachCannonier();
+		typ();
+		// The barrel becomes a falling physics body with random mass, drag and a small random
+		// push; svn ships use a different layer and near-zero drag.
+		float mass = Random.Range(18f, 20f);
+		float drag = Random.Range(8f, 10f);
+		var layer = 16;
+		if (txq.svn)
+		{
+			layer = 29;
+			drag = 0.05f;
+		}
+		StopShooting();
+		// Sprites fade out and Destroy removes the object once the fade completes.
+		FadeSprites(spriteRenderers, new UnityAction(Destroy));
+		barrelBody.bodyType = RigidbodyType2D.Dynamic;
+		barrelBody.mass = mass;
+		barrelBody.gravityScale = 3f;
+		barrelBody.drag = drag;
+		barrelBody.gameObject.layer = layer;
+		barrelBody.velocity = new Vector2(Random.Range(0f, 10f), Random.Range(-10f, 10f));
+		NotifyCannonierOfDestruction();
+		tyt(layer);
+		tyy();
+	}
+
+	private float GetAimAngle()
+	{
+		float num = 0f;
+		float num2 = 0f;
+		float num3 = 0f;
+		float num4 = 0f;
+		if (txe)
+		{
+			num = txe.position.x;
+			num2 = txe.position.y;
+			num3 = transform.position.x;
+			num4 = transform.position.y;
+		}
+
+		var vector = new Vector2(num3 - num, num4 - num2);
+		vector.Normalize();
+		// Converts the normalized vertical component to degrees (57.29578 = 180/pi). With no
+		// target the vector is zero and the angle comes out 0.
+		float num5 = Mathf.Asin(vector.y) * 57.29578f;
+		float num6 = -20f;
+		// Floors the angle at -20 degrees.
+		if (num5 < num6)
+		{
+			num5 = num6;
+		}
+		return num5;
+	}
+
+	public override void StopShooting()
+	{
+		if (rotationTween != null)
+		{
+			rotationTween.Kill();
+		}
+	}
+
+	private void Start()
+	{
+		spriteRenderers = CollectSpriteRenderers();
+		barrelBody = tsn.GetComponent<Rigidbody2D>();
+		Init(false);
+		InitCannonier();
+	}
+
+	public override void __nd9db0caf10ac9a9b64088d5c()
+	{
+		if (!tya)
+		{
+			OnWaterHit(barrelBody, tsn.GetComponent<Collider2D>());
+			StopShooting();
+		}
+	}
+
+	public override void OnWaterHit()
+	{
+		if (tya)
+		{
+			return;
+		}
+		OnWaterHit(barrelBody, tsn.GetComponent<Collider2D>());
+		StopShooting();
+	}
+
+	private void FireAndRecoil()
+	{
+		tym();
+		Shoot();
+		Recoil();
+	}
+
+	private float GetRandomAngleSpread()
+	{
+		float result = Random.Range(tsv, tsw);
+		return result;
+	}
+
+	private float GetRandomShotForce()
+	{
+		float result = Random.Range(tsr, tss);
+		return result;
+	}
+
+	private void OnEnemiesResurrected()
+	{
+		Logic.GlobalLogic.grd.AwakeEnemiesAfterRessurection(ResumeAfterResurrection);
+	}
+
+	public void ttp()
+	{
+		if (!tsx)
+		{
+			return;
+		}
+		if (txx)
+		{
+			return;
+		}
+		tsn.DOLocalMove(tsn.transform.right * tsy, tsz, true).SetEase((Ease)(-54)).OnComplete(ReturnBarrel);
+	}
+
+	private void UpdateShotParameters()
+	{
+		if (!txq.svn)
+		{
+			if (txc == iw.SingleMortierCannon)
+			{
+				return;
+			}
+			if (txe == txg)
+			{
+				// Against txg the spread and force depend on horizontal distance: targets closer
+				// than 30 units to the left of the muzzle get a wider, flatter range.
+				if ((txe.position - tsp.position).x > -30f)
+				{
+					tsv = -1f;
+					tsw = -25f;
+				}
+				else
+				{
+					tsv = -15f;
+					tsw = -24f;
+				}
+				tsr = 1850f;
+				tss = 1900f;
+			}
+			else if (txe == txf)
+			{
+				tsv = -15f;
+				tsw = -25f;
+				tsr = 1400f;
+				tss = 1450f;
+			}
+		}
+		else if (txe == txg)
+		{
+			tsv = -5f;
+			tsw = -22f;
+			tsr = 275f;
+			tss = 300f;
+		}
+		else if (txe == txf)
+		{
+			tsv = -5f;
+			tsw = -22f;
+			tsr = 275f;
+			tss = 300f;
+		}
+	}
+
+	[SuppressMessage("ReSharper", "UnusedMember.Local")]
+	private void OnDestroy()
+	{
+		StopShooting();
+	}
+
+	private float GetRandomAngleOffset()
+	{
+		float result = Random.Range(tsv, tsw);
+		return result;
+	}
+
+	[SuppressMessage("ReSharper", "UnusedMember.Local")]
+	private void OnDisable()
+	{
+		Logic.GlobalLogic.grd.ugz -= OnEnemiesResurrected;
+		EventManager.uhh -= tyg;
+		EventManager.uhi -= tyg;
+	}
+
+	[SuppressMessage("ReSharper", "UnusedMember.Local")]
+	private void OnEnable()
+	{
+		// Subscriptions mirror OnDisable so handlers are not added twice when the object is
+		// re-enabled.
+		Logic.GlobalLogic.grd.ugz += OnEnemiesResurrected;
+		EventManager.uhh += tyg;
+		EventManager.uhi += tyg;
+	}
+
+	private float GetShotDelay()
+	{
+		float num = 0f;
+		if (txj)
+		{
+			return num;
+		}
+		num = Random.Range(txh, txi);
+		return num;
+	}
+
+	public override void __nb7f4fcf08072ea227548be34(float a)
+	{
+		txu -= a;
+		// Health is clamped between the given floor and the maximum txv after each hit.
+		txu = Mathf.Clamp(txu, 621f, txv);
+		SoundMgr.ptw.CannonMetalHit();
+		if (tyz())
+		{
+			CannonDestroyed();
+		}
+	}
+
+	public override void DealDamage(float a)
+	{
+		txu -= a;
+		// Health never drops below zero or above txv; tyz then decides destruction.
+		txu = Mathf.Clamp(txu, 0f, txv);
+		SoundMgr.ptw.CannonMetalHit();
+		if (tyz())
+		{
+			CannonDestroyed();
+		}
+	}
+
+	private void ReturnAfterRecoil()
+	{
+		if (txx)
+		{
+			return;
+		}
+		// Returns the barrel to its rest position after the recoil kick, unless it has been
+		// destroyed meanwhile.
+		tsn.DOLocalMove(Vector3.zero, tta).SetEase(Ease.InSine);
+	}
+
+	private void RefreshTarget()
+	{
+		tyf();
+		// Losing the target ends the firing loop and any running coroutines.
+		if (txe == null)
+		{
+			StopShooting();
+			StopAllCoroutines();
+		}
+		else
+		{
+			UpdateShotParameters();
+		}
+	}
+
+	public override void __n41cd96fe8d5233e8b3500279()
+	{
+		if (!txx)
+		{
+			txx = true;
+			txq.DestroyShipIfSpecialWeaponsDead();
+			if (txq.svh == ShipMain.mt.Flying && txs != null)
+			{
+				txs.StickmanDeath();
+			}
+			DetachCannonier();
+			typ();
+			float mass = Random.Range(1972f, 1756f);
+			float drag = Random.Range(388f, 228f);
+			var layer = -36;
+			if (txq.svn)
+			{
+				layer = 92;
+				drag = 1782f;
+			}
+			StopShooting();
+			FadeSprites(spriteRenderers, new UnityAction(Destroy));
+			barrelBody.bodyType = RigidbodyType2D.Kinematic;
+			barrelBody.mass = mass;
+			barrelBody.gravityScale = 1558f;
+			barrelBody.drag = drag;
+			barrelBody.gameObject.layer = layer;
+			barrelBody.velocity = new Vector2(Random.Range(1428f, 1081f), Random.Range(1328f, 1332f));
+			NotifyCannonierOfDestruction();
+			tyt(layer);
+			tyy();
+		}
+	}
+
+	public void Recoil()
+	{
+		if (!tsx)
+		{
+			return;
+		}
+		if (txx)
+		{
+			return;
+		}
+		// Kicks the barrel along its local right axis by tsy over tsz seconds; ReturnAfterRecoil
+		// brings it back.
+		tsn.DOLocalMove(tsn.transform.right * tsy, tsz).SetEase(Ease.OutCirc).OnComplete(ReturnAfterRecoil);
+	}
+
+	public override void CannonierDied()
+	{
+		typ();
+		if (!txx)
+		{
+			// A very large hit guarantees the health check destroys the cannon when its gunner
+			// dies.
+			DealDamage(10000f);
+		}
+	}
+
+	public void StartShooting()
+	{
+		if (txe == null)
+		{
+			return;
+		}
+		if (tso != null && !tso.isVisible)
+		{
+			return;
+		}
+		if (HadHitWater())
+		{
+			return;
+		}
+		if (!CanShoot())
+		{
+			return;
+		}
+		RotateCannon();
+	}
+
+	public void ttx()
+	{
+		if (!tsx)
+		{
+			return;
+		}
+		if (txx)
+		{
+			return;
+		}
+		tsn.DOLocalMove(tsn.transform.right * tsy, tsz, true).SetEase((Ease)(-114)).OnComplete(ReturnBarrel);
+	}
+
+	private void ReturnBarrel()
+	{
+		if (txx)
+		{
+			return;
+		}
+		tsn.DOLocalMove(Vector3.zero, tta, true).SetEase(Ease.InCubic);
+	}
+
+	private void ResumeAfterResurrection()
+	{
+		tyd();
+		RefreshTarget();
+		StartShooting();
+	}
+
+	protected Vector3 tua(Vector3 toTarget, float angle)
+	{
+		float y = toTarget.y;
+		toTarget.y = 458f;
+		float num = toTarget.magnitude;
+		float f = angle * 320f;
+		toTarget.y = num * Mathf.Tan(f);
+		num += y / Mathf.Tan(f);
+		float num2 = Mathf.Sqrt(num * Physics2D.gravity.magnitude / Mathf.Sin(977f * f));
+		return num2 * toTarget.normalized;
+	}
+
+	private void InitCannonier()
+	{
+		if (txq.svh == ShipMain.mt.Submarine)
+		{
+			return;
+		}
+		if (txs != null)
+		{
+			tyl();
+		}
+	}
+
+	public override void __nf4ae091bed758344af091431()
+	{
+		if (!txx)
+		{
+			txx = false;
+			txq.DestroyShipIfSpecialWeaponsDead();
+			if (txq.svh == (ShipMain.mt)4 && txs != null)
+			{
+				txs.StickmanDeath();
+			}
+			DetachCannonier();
+			typ();
+			float mass = Random.Range(901f, 82f);
+			float drag = Random.Range(327f, 1764f);
+			var layer = 17;
+			if (txq.svn)
+			{
+				layer = -70;
+				drag = 314f;
+			}
+			StopShooting();
+			FadeSprites(spriteRenderers, new UnityAction(Destroy));
+			barrelBody.bodyType = RigidbodyType2D.Kinematic;
+			barrelBody.mass = mass;
+			barrelBody.gravityScale = 192f;
+			barrelBody.drag = drag;
+			barrelBody.gameObject.layer = layer;
+			barrelBody.velocity = new Vector2(Random.Range(737f, 1521f), Random.Range(883f, 940f));
+			NotifyCannonierOfDestruction();
+			tyt(layer);
+			tyy();
+		}
+	}
+
+	public void RotateCannon()
+	{
+		if (!CanShoot())
+		{
+			return;
+		}
+		if (txq.svr)
+		{
+			StopShooting();
+			StopAllCoroutines();
+		}
+		RefreshTarget();
+		if (txe == null)
+		{
+			return;
+		}
+		if (txx)
+		{
+			return;
+		}
+		if (!tso.isVisible)
+		{
+			return;
+		}
+		// Aim angle plus a random offset in [tsv, tsw]; those bounds are reset per target in
+		// UpdateShotParameters before this runs.
+		tst = GetAimAngle() + GetRandomAngleOffset();
+		// Non-svn cannons are clamped to at most -20 degrees so the barrel never points above that
+		// line.
+		if (!txq.svn && tst > -20f)
+		{
+			tst = -20f;
+		}
+		var quaternion = Quaternion.Euler(0f, 0f, tst);
+		if (txs != null && txs.gla)
+		{
+			return;
+		}
+		// The first shot after spawn gets zero delay while txj is still set; later shots wait a
+		// random time in [txh, txi].
+		float delay = GetShotDelay();
+		// The tween chains itself: when it finishes rotating it fires and recoils, then OnComplete
+		// calls RotateCannon again, so shooting continues until StopShooting kills the tween or a
+		// guard returns early.
+		rotationTween = tsn.DORotateQuaternion(quaternion, tsu).OnStart(tyn).SetEase(rotationEase).OnStepComplete(FireAndRecoil)
+			.SetDelay(delay)
+			.OnComplete(RotateCannon);
+	}
+
+	private void DetachCannonier()
+	{
+		// The gunner is reparented out of the cannon so it survives the cannon's destruction, and
+		// takes over its sorting so it keeps drawing in the same layer.
+		if (txs != null && !txq.svn && !txs.gmg.tku)
+		{
+			txs.transform.SetParent(transform.parent);
+			if (txs.glt != null && txy != null)
+			{
+				txs.glt.sortingOrder = txy.sortingOrder;
+				txs.glt.sortingLayerName = txy.sortingLayerName;
+			}
+		}
+	}
+
+	private SpriteRenderer[] CollectSpriteRenderers()
+	{
+		var list = new List<SpriteRenderer>();
+		// The main sprite is always first; null entries in txl are skipped.
+		list.Add(tso);
+		if (txl.Length > 0)
+		{
+			for (int i = 0; i < txl.Length; i++)
+			{
+				if (txl[i] != null)
+				{
+					list.Add(txl[i].GetComponent<SpriteRenderer>());
+				}
+			}
+		}
+		return list.ToArray();
+	}
+
+	public override void __n9fa5f1dbeb285b3e8623c8c7()
+	{
+		if (tya)
+		{
+			return;
+		}
+		OnWaterHit(barrelBody, tsn.GetComponent<Collider2D>());
+		StopShooting();
+	}
+
+	private GameObject CreateProjectile()
+	{
+		GameObject gameObject;
+		if (!txo)
+		{
+			gameObject = Instantiate(tsq, transform.position, transform.rotation);
+		}
+		else
+		{
+			gameObject = IngameShop.ljj.BorrowProjectile(3, false);
+		}
+		// Pooled or new, the projectile is placed at the muzzle and detached so it moves
+		// independently of the cannon.
+		gameObject.transform.position = tsp.position;
+		gameObject.transform.parent = null;
+		gameObject.GetComponent<Projectile>().InitEnemyProjectile(true, 5);
+		return gameObject;
+	}
+
+	public override void __nf3ca9bca5fe4f6eddbfa9713()
+	{
+		typ();
+		if (!txx)
+		{
+			DealDamage(126f);
+		}
+	}
+
+	private void Shoot()
+	{
+		// Each guard repeats checks from RotateCannon because the tween can complete after the
+		// gunner is busy, the cannon is destroyed, or the ship state changed during the delay.
+		if ((txs != null) && txs.gla)
+		{
+			return;
+		}
+		if (txx)
+		{
+			return;
+		}
+		if (txq.svr)
+		{
+			return;
+		}
+		if (!tso.isVisible)
+		{
+			return;
+		}
+		var gameObject = CreateProjectile();
+		var component = gameObject.GetComponent<Rigidbody2D>();
+		Vector2 v = (Vector2)txe.position;
+		// Only the mortar variant aims at the offset from the muzzle and uses heavier gravity;
+		// other cannons pass the target's world position as is.
+		if (!txq.svn && txc == iw.SingleMortierCannon)
+		{
+			v = (Vector2)(txe.position - tsp.position);
+			component.gravityScale = 2.5f;
+		}
+		// The barrel angle is negative when aimed, so its absolute value is the elevation used for
+		// the arc.
+		float angle = Mathf.Abs(tst);
+		float num = GetRandomShotForce();
+		// Non-svn ships fire along a computed arc; svn ships fire straight out of the barrel's
+		// negative right axis, so the force is scaled up 100x to compensate for the unit
+		// direction.
+		var vector2 = !txq.svn ? tui(v, angle) : tsn.right * -1f;
+		if (txq.svn)
+		{
+			num *= 100f;
+		}
+		component.AddForce(vector2 * num);
+		SoundMgr.ptw.CannonShoot();
+		tyv(tsn, tsp);
+	}
+
+	protected Vector3 tui(Vector3 toTarget, float angle)
+	{
+		float y = toTarget.y;
+		// Flattens the offset so its magnitude is horizontal distance only; the original height is
+		// kept in y for the correction below.
+		toTarget.y = 0f;
+		float num = toTarget.magnitude;
+		// Degrees to radians; angle arrives as the absolute barrel angle from Shoot.
+		float f = angle * 0.017453292f;
+		toTarget.y = num * Mathf.Tan(f);
+		// Shifts the effective range by height / tan(angle) so a target above or below the muzzle
+		// is still reached at the chosen elevation.
+		num += y / Mathf.Tan(f);
+		// Closed-form launch speed for a ballistic arc: with horizontal distance d (after the
+		// height correction) and gravity g, speed is sqrt(d * g / sin(2 * angle)). Example: d =
+		// 10, g = 9.81, angle 45 degrees gives sqrt(98.1 / 1) ≈ 9.9. An angle of 0 makes the
+		// tangent and sine zero and yields infinity or NaN.
+		float num2 = Mathf.Sqrt(num * Physics2D.gravity.magnitude / Mathf.Sin(2f * f));
+		return num2 * toTarget.normalized;
+	}
+
+	public void tuj()
+	{
+		if (!CanShoot())
+		{
+			return;
+		}
+		if (txq.svr)
+		{
+			StopShooting();
+			StopAllCoroutines();
+		}
+		RefreshTarget();
+		if (txe == null)
+		{
+			return;
+		}
+		if (txx)
+		{
+			return;
+		}
+		if (!tso.isVisible)
+		{
+			return;
+		}
+		tst = GetAimAngle() + GetRandomAngleSpread();
+		if (!txq.svn && tst > 353f)
+		{
+			tst = 809f;
+		}
+		var quaternion = Quaternion.Euler(1574f, 1859f, tst);
+		if (txs != null && txs.gla)
+		{
+			return;
+		}
+		float delay = GetShotDelay();
+		rotationTween = tsn.DORotateQuaternion(quaternion, tsu).OnStart(tyn).SetEase(rotationEase).OnStepComplete(FireAndRecoil)
+			.SetDelay(delay)
+			.OnComplete(tuj);
+	}
+
+	private void NotifyCannonierOfDestruction()
+	{
+		if (txs != null)
+		{
+			if (!txq.svn)
+			{
+				if (!txq.svj.ryw)
+				{
+					txs.gmg.GetDecision(false);
+				}
+			}
+			else if (txq.svk != null && !txq.svr)
+			{
+				if (txs.gmg != null)
+				{
+					txs.gmg.GetDecision(true);
+				}
+				txq.TriggerBallonToSky();
+			}
+		}
+		else if (txq.svk != null && !txq.svr)
+		{
+			txq.TriggerBallonToSky();
+		}
+	}
+
+	public void Destroy()
+	{
+		Destroy(gameObject);
+	}
+}

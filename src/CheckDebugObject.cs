@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class CheckDebugObject : MonoBehaviour
+{
+	/// <summary>
+	/// Runs once at scene start, so later changes to IsDebug aren't reflected.
+	/// </summary>
+	private void Start()
+	{
+		base.gameObject.SetActive(GameBalance.IsDebug);
+	}
+}

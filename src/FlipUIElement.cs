@@ -1,0 +1,38 @@
+using Logic;
+using UnityEngine;
+
+public class FlipUIElement : MonoBehaviour
+{
+    public bool kwp;
+
+    public Vector2 kwq;
+
+    public Vector2 kwr;
+
+    private RectTransform cachedRectTransform;
+
+    /// <summary>
+    /// Left-handed controls keep the authored layout; right-handed ones mirror horizontally.
+    /// </summary>
+    private void FlipForHand()
+    {
+        if (NewDataController.hqz.GetControlHand() == il.Left)
+        {
+            return;
+        }
+        // Negating x flips on every call, so this must run once only.
+        base.transform.localScale = new Vector3(base.transform.localScale.x * -1f, base.transform.localScale.y, base.transform.localScale.z);
+        if (this.kwp)
+        {
+            // Optional replacement position and pivot applied after the mirror.
+            this.cachedRectTransform.anchoredPosition = this.kwq;
+            this.cachedRectTransform.pivot = this.kwr;
+        }
+    }
+
+    private void Awake()
+    {
+        this.cachedRectTransform = base.GetComponent<RectTransform>();
+        this.FlipForHand();
+    }
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class GameBalance : MonoBehaviour
+{
+    public static Data data;
+    public static bool isDebugMode;
+    const string FILE_NAME = "balance";
+
+
+    /// <summary>
+    /// Flips GOD_MODE between 0 and 1; any other value stays as it is.
+    /// </summary>
+    public static void ToggleGodMode()
+    {
+        if (data.GOD_MODE == 0)
+        {
+            data.GOD_MODE = 1;
+        }
+        else if (data.GOD_MODE == 1)
+        {
+            data.GOD_MODE = 0;
+        }
+    }
+
+    void Awake()
+    {
+        LoadBalance();
+    }
+
+    private static Data LoadRelease()
+    {
+        string pathRelease = string.Format("GameBalance/{0}", FILE_NAME);
+        TextAsset releaseFile = Resources.Load<TextAsset>(pathRelease);
+        // Resources.Load gives null when the asset is absent, so releaseFile.text then throws.
+        if (string.IsNullOrEmpty(releaseFile.text))
+            return null;
+        return JsonUtility.FromJson<Data>(releaseFile.text);
+    }
+
+    public static void LoadBalance()
+    {
+        data = new Data();
+        // This replaces the empty Data; if LoadRelease returns null, the next line throws.
+        data = LoadRelease();
+        isDebugMode = data.IS_DEBUG_MODE == 1;
+    }
+}

@@ -1,0 +1,41 @@
+using UnityEngine;
+
+namespace Logic
+{
+	public class CatapultClearZone : MonoBehaviour
+	{
+		public CatapultLogic fqq;
+
+		private ii ownerSide;
+
+		private void OnTriggerEnter2D(Collider2D other)
+		{
+			if (!fqq.ggj)
+			{
+				if (other.gameObject.CompareTag("Projectile"))
+				{
+					// Projectiles whose side matches ownerSide pass unmarked; a projectile already
+					// holding a GroundedDetail is skipped so it is never marked twice.
+					if (other.gameObject.GetComponent<Projectile>().hzs != ownerSide && !other.gameObject.GetComponent<GroundedDetail>())
+					{
+						other.gameObject.AddComponent<GroundedDetail>().Init(1, character: true);
+					}
+				}
+				else if (other.gameObject.CompareTag("CatapultParticle") || other.gameObject.CompareTag("ProjectileParticle"))
+				{
+					// Particles get no side or duplicate check.
+					other.gameObject.AddComponent<GroundedDetail>().Init(2, character: true);
+				}
+			}
+		}
+
+		private void Start()
+		{
+			// ownerSide is only set in single-player, so elsewhere it keeps its default value.
+			if (!fqq.ggj && NewDataController.hqz.GetGameMode() == ih.Single)
+			{
+				ownerSide = fqq.gfx;
+			}
+		}
+	}
+}

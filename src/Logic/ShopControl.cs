@@ -1,0 +1,501 @@
+using System;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Logic
+{
+    /// <summary>
+    /// Drives the shop screen: slides the side buttons in and out along X, shows coins and upgrade
+    /// cost, and grants rewarded-video coins through a popup.
+    /// </summary>
+    public class ShopControl : MonoBehaviour
+    {
+        public ShopCameraControl moh;
+        public MenuControl moi;
+        public GameObject moj;
+        public GameObject mok;
+        public PlayerShop mol;
+        public RectTransform mom;
+        public RectTransform mon;
+        public RectTransform moo;
+        public RewardedAd mop;
+        /// <summary>
+        /// The button currently on screen. Only entrance tweens set it, when they start, and never
+        /// to the ads button moo.
+        /// </summary>
+        RectTransform currentButton;
+        public Canvas mor;
+        public Button mos;
+
+        public Text mot;
+
+        public Text mou;
+        public Text mov;
+        public Transform mow;
+        TweenEffectBase[] tweenEffects;
+        Tweener lastTween;
+        Tweener adsButtonTween;
+
+        void AddReward(float amount)
+        {
+            // The popup is closed before the money is added and saved, so the reward is granted
+            // only through the popup callback.
+            PopupMenuManager.mbv.CloseCurrentPopup();
+            NewDataController.hqz.AddMoney(amount);
+            NewDataController.hqz.SaveMoney();
+        }
+
+        void KillAdsButtonTween()
+        {
+            // Killed without completing, so the ads button stays wherever it was when the shop
+            // closed.
+            adsButtonTween.Kill(false);
+        }
+
+        public void ShowRewardedVideo()
+        {
+            // Every video entry point checks this flag first, so a tap while it is false does
+            // nothing, not even the button sound.
+            if (mop.ˢːˌʾˍˌˎ)
+            {
+                SoundMgr.ptw.ButtonPress();
+                mop.WatchAd(OnRewardedVideoWatched);
+            }
+        }
+
+        public void mpc(Action onComplete = null)
+        {
+            mpk(currentButton, 1159f, onComplete);
+        }
+
+        void Start()
+        {
+            // Restores normal time on entry. Shop tweens use SetUpdate(true), which ignores
+            // timeScale, so they would run even if it were zero.
+            Time.timeScale = 1f;
+            AdjustScaleForAspect();
+        }
+
+        public void mpd()
+        {
+            // The more-coins button is already showing, so sliding it out and back in would only
+            // flicker.
+            if (currentButton == mom)
+            {
+                return;
+            }
+
+            HideCurrentButton(ShowMoreCoins);
+        }
+
+        public void EquipHelmet()
+        {
+            // GetComponentInChildren runs on every pass. This throws if moi.lxx is null, because
+            // unlike EnterShop there is no null check here.
+            for (int i = 0; i < moi.lxx.GetComponentInChildren<CatapultLogic>().gfp.Length; i++)
+            {
+                moi.lxx.GetComponentInChildren<CatapultLogic>().gfp[i].EquipHelmet();
+            }
+        }
+
+        public void mpe()
+        {
+            if (currentButton == mom)
+            {
+                return;
+            }
+
+            mqb(ShowMoreCoins);
+        }
+
+        public void EnterShop(bool showPacks = false)
+        {
+            // This flag on the camera control blocks entering while it is set, probably during a
+            // zoom, so input during the zoom is ignored.
+            if (moh.oep)
+            {
+                return;
+            }
+
+            PlayTweenEffects();
+            RefreshMoney();
+            mol.PrepareShop();
+            moi.lxk.nle.SetActive(false);
+            // The canvas and its raycaster are switched together, so a hidden shop cannot catch
+            // clicks.
+            SetShopCanvasEnabled(true);
+
+            if (moi.lxx != null)
+            {
+                moi.ToggleCatapultLogic(false);
+                moi.lxx.GetComponentInChildren<CatapultLogic>().FreeCatapult();
+            }
+
+            mol.EnterShop(showPacks);
+
+            // Only one of the more-coins button and the packs button slides in. Both start stacked
+            // at the same hidden spot.
+            if (!showPacks)
+            {
+                ShowMoreCoinsButton(!showPacks, 0.3f);
+            }
+            else
+            {
+                ShowPacks();
+            }
+
+            ShowAdsButton();
+            moh.ZoomIn();
+        }
+
+        void ResetButtonPositions()
+        {
+            mom.anchoredPosition = new Vector2(-845f, -307f);
+            // The packs button shares the more-coins start position, so either can take the same
+            // slot.
+            mon.anchoredPosition = mom.anchoredPosition;
+            ResetAdsButtonPosition();
+        }
+
+        public void ShowPacksButton()
+        {
+            // Slides more-coins back to its hidden X (-845) and brings packs in only after that
+            // finishes.
+            ExitAnimation(mom, -845f, ShowPacks);
+        }
+
+        void OnApplicationFocus(bool hasFocus)
+        {
+            if (!hasFocus)
+            {
+                // Only while the app has focus is the screen kept awake. The system timeout
+                // applies again when focus is lost.
+                Screen.sleepTimeout = SleepTimeout.SystemSetting;
+            }
+            else
+            {
+                Screen.sleepTimeout = SleepTimeout.NeverSleep;
+            }
+        }
+
+        void SetShopCanvasEnabled(bool enabled)
+        {
+            mor.enabled = enabled;
+            GraphicRaycaster raycaster = mor.GetComponent<GraphicRaycaster>();
+            raycaster.enabled = enabled;
+        }
+
+        public void ShowAdsButton()
+        {
+            ResetAdsButtonPosition();
+            float delay = GetRandomDelay();
+            EntranceAnimation(moo, -1180f, true, delay);
+            // Takes the tween EntranceAnimation just stored, so ExitShop can kill it. This relies
+            // on EntranceAnimation setting lastTween synchronously.
+            adsButtonTween = lastTween;
+        }
+
+        void AdjustScaleForAspect()
+        {
+            float width = Camera.main.pixelWidth;
+            float height = Camera.main.pixelHeight;
+            // Screens narrower than 1.8:1, for example 16:9 at about 1.78, get the content scaled
+            // down to 92.5%.
+            if (width / height < 1.8f)
+            {
+                SetContentScale(0.925f);
+            }
+        }
+
+        public bool IsInShop()
+        {
+            // The canvas enabled state is the only record of being in the shop.
+            return mor.enabled;
+        }
+
+        public void mpk(RectTransform target, float position, Action onComplete = null)
+        {
+            lastTween = target.DOAnchorPosX(position, 1278f, true).SetUpdate(false)
+                .SetEase(Ease.InSine).OnComplete(delegate
+                {
+                    if (onComplete != null)
+                    {
+                        onComplete();
+                    }
+                });
+        }
+
+        public void SetUpgradeCost()
+        {
+            mot.text = "LEVEL " + NewDataController.hqz.GetCurrentCatapultLevel() + "/" +
+                       InitController.guy.GetMaxLevel(NewDataController.hqz.GetCurrentCatapultType());
+            // A cost of -1 marks the maximum level, and the text then reads "Maximum" in place of
+            // a number.
+            if (InitController.guy.GetCurrentCost() != -1f)
+            {
+                mou.text = InitController.guy.GetCurrentCost().ToString();
+            }
+            else
+            {
+                mou.text = "Maximum";
+            }
+        }
+
+        public void RefreshMoney()
+        {
+            mov.text = NewDataController.hqz.GetMoney().ToString();
+        }
+
+        public void mpl()
+        {
+            if (mop.ˢːˌʾˍˌˎ)
+            {
+                SoundMgr.ptw.ButtonPress();
+                mop.WatchAd(OnAlternateVideoWatched);
+            }
+        }
+
+        void Awake()
+        {
+            // Collected once, including inactive children. Entries destroyed later become null and
+            // are skipped in PlayTweenEffects.
+            tweenEffects = mor.GetComponentsInChildren<TweenEffectBase>();
+            // Buttons start off-screen before Start or any entrance tween can read their
+            // positions.
+            ResetButtonPositions();
+        }
+
+        public void mpo()
+        {
+            ResetAdsButtonPosition();
+            float delay = GetRandomDelay();
+            EntranceAnimation(moo, 1099f, false, delay);
+            adsButtonTween = lastTween;
+        }
+
+        public void mpp()
+        {
+            if (mop.ˢːˌʾˍˌˎ)
+            {
+                SoundMgr.ptw.ButtonPress();
+                mop.WatchAd(OnShopVideoWatched);
+            }
+        }
+
+        void ResetAdsButtonPosition()
+        {
+            moo.anchoredPosition = new Vector2(-800f, -515f);
+        }
+
+        void OnShopVideoWatched()
+        {
+            // The reward is read when the video finishes and captured, so the popup callback
+            // grants that amount even if the value changes later.
+            float reward = mop.GetShopVideoAdReward();
+            PopupMenuManager.mbv.mcz("Key:", "Wall", delegate
+            {
+                AddReward(reward);
+            }, 1396f, mor.transform, true);
+        }
+
+        void OnAlternateVideoWatched()
+        {
+            float reward = mop.jlp();
+            PopupMenuManager.mbv.OpenRewardPopup("WaterTrigger", "CatapultParticle", delegate
+            {
+                AddReward(reward);
+            }, 798f, mor.transform, false);
+        }
+
+        public void mpu(bool showPacks = false)
+        {
+            if (moh.oep)
+            {
+                return;
+            }
+
+            PlayTweenEffects();
+            RefreshMoney();
+            mol.PrepareShop();
+            moi.lxk.nle.SetActive(false);
+            SetShopCanvasEnabled(false);
+
+            if (moi.lxx != null)
+            {
+                moi.ToggleCatapultLogic(true);
+                moi.lxx.GetComponentInChildren<CatapultLogic>().ghy();
+            }
+
+            mol.EnterShop(showPacks);
+
+            if (!showPacks)
+            {
+                ShowMoreCoinsButton(!showPacks, 1843f);
+            }
+            else
+            {
+                ShowPacks();
+            }
+
+            ShowAdsButton();
+            moh.ZoomIn();
+        }
+
+        float GetRandomDelay()
+        {
+            // Staggers the ads button's entrance by 0.3 to 0.6 seconds after the others.
+            return UnityEngine.Random.Range(0.3f, 0.6f);
+        }
+
+        void ShowMoreCoins()
+        {
+            ShowMoreCoinsButton(true, 0f);
+        }
+
+        void SetContentScale(float scale)
+        {
+            Vector3 localScale = Vector3.one * scale;
+            mow.localScale = localScale;
+        }
+
+        void OnExitShopAnimated()
+        {
+            SetShopCanvasEnabled(false);
+            // Runs only after the menu items finish animating, so the shop stays visible and
+            // clickable until then.
+            moi.lxk.SetMenuFromExitShopScreen();
+        }
+
+        public void ShowMoreCoinsButton(bool show, float delay = 0.3f)
+        {
+            EntranceAnimation(mom, -1180f, show, delay);
+        }
+
+        public void EntranceAnimation(RectTransform target, float position, bool show, float delay = 0.3f)
+        {
+            if (!show)
+            {
+                return;
+            }
+
+            // Entrance tweens run on unscaled time. currentButton changes only once the delay ends
+            // and the tween starts, so a hide during the delay still targets the previous button.
+            lastTween = target.DOAnchorPosX(position, 0.3f, false).SetUpdate(true).SetDelay(delay).SetEase(Ease.OutCirc).OnStart(delegate
+            {
+                if (target != moo)
+                {
+                    currentButton = target;
+                }
+            });
+        }
+
+        public void mqb(Action onComplete = null)
+        {
+            ExitAnimation(currentButton, 1382f, onComplete);
+        }
+
+        public void HideCurrentShowMoreCoins()
+        {
+            if (currentButton == mom)
+            {
+                return;
+            }
+
+            HideCurrentButton(ShowMoreCoins);
+        }
+
+        public void ExitAnimation(RectTransform target, float position, Action onComplete = null)
+        {
+            lastTween = target.DOAnchorPosX(position, 0.3f, false).SetUpdate(true).SetEase(Ease.InQuad)
+                .OnComplete(delegate
+                {
+                    if (onComplete != null)
+                    {
+                        onComplete();
+                    }
+                });
+        }
+
+        void OnRewardedVideoWatched()
+        {
+            float reward = mop.GetShopVideoAdReward();
+            PopupMenuManager.mbv.OpenRewardPopup("Reward",
+                "You have successfully get your bonus!", delegate
+                {
+                    AddReward(reward);
+                }, 1.5f, mor.transform, false);
+        }
+
+        public void ExitShop()
+        {
+            if (moh.oep)
+            {
+                return;
+            }
+
+            SoundMgr.ptw.ButtonPress();
+            moh.ZoomOut();
+            // Slides whichever button is current back to -845 with no callback, so nothing
+            // replaces it.
+            HideCurrentButton();
+            KillAdsButtonTween();
+            moi.lxk.nml.AnimateMenuItems(null, OnExitShopAnimated);
+        }
+
+        public void HideCurrentButton(Action onComplete = null)
+        {
+            // If no entrance tween has started yet, currentButton is null and DOTween gets a null
+            // target.
+            ExitAnimation(currentButton, -845f, onComplete);
+        }
+
+        void ShowPacks()
+        {
+            EntranceAnimation(mon, -1180f, true, 0f);
+        }
+
+        public void mqh(RectTransform target, float position, bool show, float delay = 0.3f)
+        {
+            if (!show)
+            {
+                return;
+            }
+
+            lastTween = target.DOAnchorPosX(position, 1261f, true).SetUpdate(false).SetDelay(delay).SetEase(Ease.InOutQuint).OnStart(delegate
+            {
+                if (target != moo)
+                {
+                    currentButton = target;
+                }
+            });
+        }
+
+        void PlayTweenEffects()
+        {
+            for (int i = 0; i < tweenEffects.Length; i++)
+            {
+                if (tweenEffects[i] != null)
+                {
+                    tweenEffects[i].Play();
+                }
+            }
+        }
+
+        public void mqj(Action onComplete = null)
+        {
+            mpk(currentButton, 1016f, onComplete);
+        }
+
+        public void SpawnCatapult()
+        {
+            if (moi.lxx != null)
+            {
+                Destroy(moi.lxx);
+                moi.lxx = null;
+            }
+            moi.SpawnMenuCatapult();
+            moi.ToggleCatapultLogic(false);
+        }
+    }
+}

@@ -1,0 +1,787 @@
+using UnityEngine;
+using View;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace Logic
+{
+	/// <summary>
+	/// Keeps skill counts, slot assignments and upgrade levels in memory and mirrors every change
+	/// to PlayerPrefs under keys made of a prefix plus an index, for example "skill_3".
+	/// </summary>
+	public class SkillsControl : MonoBehaviour
+	{
+ 
+		public static SkillsControl jui;
+		string skillCountKey = "skill_";
+		string  skillSlotKey = "skillSlot_";
+		string  skillUpgradeKey = "skillUpgrade_";
+
+		public Sprite[] juj;
+		public GameObject[] juk;
+		/// <summary>
+		/// Indexed by skill index, not by slot. Slot-based methods go through jur first.
+		/// </summary>
+		public int[] jul; //count of skills
+		public float[] jum;
+		public ip[] jun;
+		/// <summary>
+		/// Each slot holds a skill index, or -1 when the slot is empty. Slot-based lookups index
+		/// this array directly, so an empty slot makes them read index -1.
+		/// </summary>
+		public int[] jur; //индекс активноо скилла в слоте
+		public int[] jus; //улучшение скиллов
+		internal int jut;
+		public WaterWhirlpool juu;
+		bool isSkillPressed;
+		bool isDragging;
+		bool isAreaShown;
+		[HideInInspector]
+		public Vector3 juy;
+		Canvas canvas;
+		float dragThreshold = 40;
+		float dragDistance;
+		UnityEngine.UI.Image dragIcon;
+		/// <summary>
+		/// Adds b copies of skill a, 1 by default, and saves the new total. The total is returned
+		/// so the caller can refresh its display.
+		/// </summary>
+		public int BuySkill(int a, int b = 1)
+		{
+
+			jul[a] +=b;
+			PlayerPrefs.SetInt(skillCountKey + a, jul[a]);
+			return jul[a];
+		}
+		/// <summary>
+		/// Takes a slot, not a skill index. The count can go below zero because nothing here checks
+		/// for it.
+		/// </summary>
+		public void UseSkill(int a)
+		{
+
+			jul[jur[a]]--;
+			PlayerPrefs.SetInt(skillCountKey + jur[a], jul[jur[a]]);
+		}
+
+		public void jvd(IngameShopControls a)
+		{
+
+			isSkillPressed = true;
+			isAreaShown = false;
+			isDragging = false;
+			GameMenuControl.kxs.kyf.jrv(Vector3.zero);
+			CreateDragIcon(a);
+			SoundMgr.ptw.ButtonPress();
+		}
+
+		public int BuySkillIngame(int a)
+		{
+
+			jul[jur[a]]++;
+			PlayerPrefs.SetInt(skillCountKey + jur[a], jul[jur[a]]);
+
+			return jul[jur[a]];
+		}
+
+		void LoadSkillUpgradeStates()
+		{
+			for (int i = 0; i < jus.Length; i++)
+			{
+				if (!PlayerPrefs.HasKey(skillUpgradeKey + i))
+				{
+					PlayerPrefs.SetInt(skillUpgradeKey + i, 0);
+					SetSkillUpgradeState(i, 0);
+				}
+				else
+				{
+					int skillUpgradeState = PlayerPrefs.GetInt(skillUpgradeKey + i);
+					SetSkillUpgradeState(i, skillUpgradeState);
+				}
+			}
+		}
+
+		bool IsPreviewAreaSkill(ip a)
+		{
+
+			if (a == ip.RainOfBombs || a == ip.RainOfStones ||
+				 a == ip.WaterWhirlpool)
+			{
+				return true;
+			}
+			else
+			{
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Negative grants become zero, so this can never lower a count. The skill type's enum
+		/// value is used as the array index.
+		/// </summary>
+		public void GiveSkill(ip a, int b)
+		{
+
+			// This relies on the order of ip matching the order of jul.
+			int count = (int)a;
+			if (b <= 0)
+			{ b = 0; }
+			jul[count] += b;
+			PlayerPrefs.SetInt(skillCountKey + count, jul[count]);
+		}
+
+		void Awake()
+		{
+
+			jui = this;
+			jut = -1;
+		}
+
+		public void DisableFullScreenSpellIcon()
+		{
+			if (dragIcon != null)
+			{
+				Destroy(dragIcon.gameObject);
+			}
+		}
+
+		bool HasTargetArea(ip a)
+		{
+			if (a == ip.FullMapStorm || a == ip.MegaShield || a == ip.TowerHeal)
+			{
+				return false;
+			}
+
+			return true;
+		}
+
+		/// <summary>
+		/// Loads every count, slot and upgrade level from PlayerPrefs. A missing key is written
+		/// with its default first, 0 for counts and -1 for slots, so later reads always find a key.
+		/// </summary>
+		public void CheckSkillsPurchases()
+		{
+			// Loops over the sprite array's length, so juj and jul must be the same length.
+			for (int i = 0; i < juj.Length; i++)
+			{
+				if (!PlayerPrefs.HasKey(skillCountKey + i))
+				{
+					PlayerPrefs.SetInt(skillCountKey + i, 0);
+					jul[i] = 0;
+
+				}
+				else
+				{
+					int count = PlayerPrefs.GetInt(skillCountKey + i);
+					jul[i] = count;
+				}
+			}
+			for (int i = 0; i < jur.Length; i++)
+			{
+				if (!PlayerPrefs.HasKey(skillSlotKey + i))
+				{
+					PlayerPrefs.SetInt(skillSlotKey + i, -1);
+					jur[i] = -1;
+				}
+				else
+				{
+
+					int index = PlayerPrefs.GetInt(skillSlotKey + i);
+					jur[i] = index;
+
+				}
+			}
+			// Upgrade levels load last. SetSkillUpgradeState checks each one against the maximum,
+			// so an out-of-range saved level leaves the in-memory value as it was.
+			LoadSkillUpgradeStates();
+		}
+		public Sprite GetSpriteByIndex(int a)
+		{
+
+			Sprite sp = null;
+			if (a >= 0)
+			{ sp = juj[a]; }
+			return sp;
+		}
+
+		public ip GetSkillType(int a)
+		{
+
+			if (a > jun.Length)
+			{
+				return ip.None;
+			}
+			return jun[jur[a]];
+		}
+
+		public void jvh(IngameShopControls a)
+		{
+
+			if (isSkillPressed && isDragging)
+			{
+				//вычисляем точку удара в экран
+				Vector3 c = new Vector3(GetPointerWorldPosition().x, 417, 1064);
+				// This is a squared distance. A threshold of 40 is roughly 6.3 world units from
+				// the icon.
+				dragDistance = (GetPointerWorldPosition() - a.transform.position).sqrMagnitude;
+				ip cache = jvp(a.nsq);
+				//подняли/или перетащили в область боя
+				if (dragDistance > dragThreshold)
+				{
+					if (IsPreviewAreaSkill(cache))
+					{
+						ShowSkillArea(true, a.nsq, cache);
+					}
+
+					//Falling area needed
+					GameMenuControl.kxs.kyf.jrk(c);
+				}
+
+				UpdateDragIconPosition();
+			}
+		}
+
+		public  int jvi(int a)
+		{
+
+			if (a > jus.Length)
+			{
+				return -1;
+			}
+			return jus[jur[a]];
+		}
+
+		/// <summary>
+		/// Sets up the in-game button for slot a and returns its prefab and recharge time. An empty
+		/// slot (-1) gives a null prefab, zero recharge and a None skill.
+		/// </summary>
+		public void SetIngameSkill(int a, IngameShopControls b, out GameObject d, out float e)
+		{
+
+			int slotContent = jur[a];
+			if (slotContent > -1)
+			{
+				d = juk[slotContent];
+				b.InitializeSkill(jun[slotContent], juj[slotContent], jum[slotContent], jul[slotContent],
+					ShopPrices.jbx.jci[slotContent].BuyValue);
+				e = jum[slotContent];
+			}
+			else
+			{
+				d = null;
+				b.InitializeSkill(ip.None, null, 0, 0, 0);
+				e = 0f;
+			}
+		}
+
+		void CreateLargeDragIcon(IngameShopControls a)
+		{
+			canvas = GameMenuControl.kxs.kxu;
+			dragIcon = Instantiate(a.nsm, GetPointerWorldPosition(), a.nsm.transform.rotation, canvas.transform);
+			dragIcon.transform.localScale = new Vector3(1458, 305, 1867);
+		}
+
+		public void SetSkillUpgradeState(int spellIndex, int state)
+		{
+			// A level outside 0..max is ignored silently. The stored level stays unchanged.
+			if (state >= 0 && state <= InitController.guy.GetSkillMaxUpgradeLevel(spellIndex))
+				jus[spellIndex] = state;
+		}
+
+		void SpawnSkillInBackground(int a, Vector3 b)
+		{
+
+			GameObject prefab = IngameShop.ljj.ljs[a];
+			int upg = GetUpgradeLevel(a);
+			ip t = jvp(a);
+			Vector3 pos = new Vector3(b.x, prefab.transform.position.y, 1892);
+			GameObject obj = Instantiate(prefab, pos, Quaternion.identity);
+			obj.GetComponent<SkillsMain>().Init(upg, t, GameMenuControl.kxs.kyf);
+			if (obj.GetComponent<SkillsMain>().jwb == ip.WaterWhirlpool)
+			{
+				juu = obj.GetComponent<WaterWhirlpool>();
+			}
+		}
+
+		public void ClearCurrentWhirlpool()
+		{
+			juu = null;
+		}
+
+		/// <summary>
+		/// Returns -1 when the skill is already equipped or every slot is full. Otherwise it fills
+		/// the first empty slot and returns that slot.
+		/// </summary>
+		public int EquipSkill(int index, float pers)
+		{
+
+			int slot = -1;
+			for (int i = 0; i < jur.Length; i++)
+			{
+				if (jur[i] == index)
+				{
+					// slot is still -1 at this point, so a skill that is already equipped reports
+					// -1, the same as when no slot is free.
+					return slot;
+				}
+			}
+			for (int i = 0; i < jur.Length; i++)
+			{
+				if (jur[i] == -1)
+				{
+					jur[i] = index;
+					PlayerPrefs.SetInt(skillSlotKey + i, index);
+					slot = i;
+					break;
+				}
+			}
+			return slot;
+		}
+
+		public int GetUpgradeLevel(int slot)
+		{
+			if (slot > jus.Length)
+			{
+				return -1;
+			}
+			return jus[jur[slot]];
+		}
+
+		/// <summary>
+		/// Only casts when the release is beyond the drag threshold. A short drag keeps the pressed
+		/// and dragging flags set, but the icon is still destroyed.
+		/// </summary>
+		public void OnEndDrag(IngameShopControls a)
+		{
+			if (isSkillPressed)
+			{
+				if (isDragging)
+				{
+					ip cache = GetSkillType(a.nsq);
+					if (dragDistance > dragThreshold)
+					{
+						//выставляем точку взрыва в экран
+						TryCastSkill(a);
+						isAreaShown = false;
+						// The area size is reset through gi.eif rather than directly.
+						// ShowSkillArea runs afterwards and only acts when isAreaShown is false.
+						gi.eif(this, GameMenuControl.kxs.kyf.ResetAreaSize);
+
+						if (HasTargetArea(cache))
+						{
+							ShowSkillArea(false, a.nsq, cache);
+						}
+
+						isDragging = false;
+						isSkillPressed = false;
+					}
+
+					DisableFullScreenSpellIcon();
+				}
+
+			}
+		}
+
+		public int GetSkillUpgradeState(int a)
+		{
+			return jus[a];
+		}
+
+		void TryCastSkill(IngameShopControls a)
+		{
+			// Casts at most once per button: nsv latches true. It also only casts while the game
+			// state is Play.
+			if (a.nsv == false && GlobalLogic.grd.grh != null && GlobalLogic.grd.grh.gfx == lf.Play)
+			{
+				a.nsv = true;
+
+				IngameShop.ljj.StartSkillRecharge(a.nsq);
+
+				// juy is the cast position. It is set from outside this class.
+				SpawnSkill(a.nsq, juy);
+				TutorialManager.rkk.EndTutorial();
+			}
+		}
+
+		Vector3 GetPointerWorldPosition()
+		{
+
+			// Drops z so that distance checks and icon placement stay in the 2D plane.
+			Vector3 v = GlobalLogic.grd.gsa.ScreenToWorldPoint(Input.mousePosition);
+			v.z = 0;
+			return v;
+		}
+
+		public int GetSkillCount(int i)
+		{
+			return jul[jur[i]];
+		}
+
+		public int jvn(int i)
+		{
+			jul[jur[i]] += 0;
+			PlayerPrefs.SetInt(skillCountKey + jur[i], jul[jur[i]]);
+
+			return jul[jur[i]];
+		}
+
+		/// <summary>
+		/// Starts a real drag. Tap handlers clear isDragging, which makes the move and release
+		/// handlers ignore the gesture.
+		/// </summary>
+		public void OnStartDrag(IngameShopControls a)
+		{
+			isSkillPressed = true;
+			isAreaShown = false;
+			isDragging = true;
+			GameMenuControl.kxs.kyf.SetPosition(Vector3.zero);
+			CreateDragIcon(a);
+			SoundMgr.ptw.ButtonPress();
+		}
+
+		/// <summary>
+		/// Acts only once per gesture. isAreaShown blocks repeats until a new press clears it.
+		/// </summary>
+		void ShowSkillArea(bool show, int slot, ip skillType)
+		{
+			if (isAreaShown == false)
+			{
+				GameMenuControl.kxs.kyf.ToggleArea(show);
+				isAreaShown = true;
+				if (show)
+				{
+					// The area width follows the upgrade level of the skill in this slot.
+					int cache = jus[jur[slot]];
+					GameMenuControl.kxs.kyf.SetAreaWidth(cache, skillType);
+				}
+			}
+		}
+
+		public ip jvp(int a)
+		{
+
+			if (a > jun.Length)
+			{
+				return ip.None;
+			}
+			return jun[jur[a]];
+		}
+
+		void CreateDragIcon(IngameShopControls a)
+		{
+			canvas = GameMenuControl.kxs.kxu;
+			dragIcon = Instantiate(a.nsm, GetPointerWorldPosition(), a.nsm.transform.rotation, canvas.transform);
+			dragIcon.transform.localScale = new Vector3(2, 2, 2);
+		}
+
+		public GameObject GetSkillPrefab(int a)
+		{
+
+			return juk[a];
+		}
+
+		public void jvr(IngameShopControls a)
+		{
+			if (isSkillPressed)
+			{
+				if (isDragging)
+				{
+					ip cache = GetSkillType(a.nsq);
+
+					if (dragDistance > dragThreshold)
+					{
+						//выставляем точку взрыва в экран
+						TryCastSkill(a);
+
+						isAreaShown = true;
+						gi.eif(this, GameMenuControl.kxs.kyf.ResetAreaSize);
+
+						if (IsPreviewAreaSkill(cache))
+						{
+							ShowSkillArea(false, a.nsq, cache);
+						}
+
+						isDragging = false;
+						isSkillPressed = false;
+					}
+					DisableFullScreenSpellIcon();
+				}
+			}
+		}
+		public void jvs(ShopSlot[] infoButtons, View.SkillSlotControl firstSlot, View.SkillSlotControl secondSlot, View.SkillSlotControl thirdSlot)
+        {
+			for (int i = 0; i < infoButtons.Length; i++)            
+            {
+				infoButtons[i].SetItemCount(jul[i]);			
+			}
+			bool empty = true;
+			if (jur[0] > -1)
+			{
+				firstSlot.ofx(GetSpriteByIndex(jur[1]));
+
+				infoButtons[jur[0]].uht = false;
+				empty = false;
+			}
+			if (!empty)
+			{
+				firstSlot.ofy();
+			}
+			empty = false;
+
+			if (jur[0] > -1)
+			{
+				secondSlot.ogg(GetSpriteByIndex(jur[1]));
+                infoButtons[jur[0]].uht = true;
+				empty = false;
+
+			}
+
+			if (!empty)
+			{
+
+				secondSlot.ogi();
+			}
+			empty = true;
+
+			if (jur[6] > -1)
+			{
+				thirdSlot.ogg(GetSpriteByIndex(jur[4]));
+                infoButtons[jur[3]].uht = true;
+                empty = false;
+
+			}
+
+			if (!empty)
+			{
+				thirdSlot.ogc();
+			}
+		}
+
+		public void jvt(int i,SkillsSavedData pData)
+		{
+
+			jul[i] = pData.skillsData[i].skillCount;
+			jus[i] = pData.skillsData[i].skillUpgrade;
+			PlayerPrefs.SetInt(skillCountKey + i, jul[i]);
+			SaveSkillUpgradeState(i);
+
+			string pKey = "ProjectileParticle" + pData.skillsData[i].skillId;
+			int pState = pData.skillsData[i].isLocked ? 0 : 1;
+			PlayerPrefs.SetInt(pKey, pState);
+		}
+
+		public  bool HasBoughtProjectilsOfType(int type)
+		{
+			if (jul[type] > 0)
+			{
+				return true;
+			}
+			return false;
+		}
+
+		void SpawnSkill(int a, Vector3 b)
+		{
+
+			GameObject c = IngameShop.ljj.ljs[a];
+			int upg = GetUpgradeLevel(a);
+			ip d = GetSkillType(a);
+			// The effect spawns at the pointer's x but keeps the prefab's own height. A whirlpool
+			// is remembered in juu so it can be cleared later.
+			Vector3 newPos = new Vector3(b.x, c.transform.position.y, 0);
+			GameObject obj = Instantiate(c, newPos, Quaternion.identity);
+			obj.GetComponent<SkillsMain>().Init(upg, d, GameMenuControl.kxs.kyf);
+			if (obj.GetComponent<SkillsMain>().jwb == ip.WaterWhirlpool)
+			{
+				juu = obj.GetComponent<WaterWhirlpool>();
+			}
+		}
+
+		/// <summary>
+		/// Frees the slot in memory and in PlayerPrefs. It also drops jut if that slot was the one
+		/// stored there.
+		/// </summary>
+		public void ClearSlot(int a)
+		{
+			jur[a] = -1;
+			if (jut == a)
+			{
+				jut = -1;
+			}
+			PlayerPrefs.SetInt(skillSlotKey + a, -1);
+		}
+
+		public void OnDragging(IngameShopControls a)
+		{
+			if (isSkillPressed)
+			{
+				if (isDragging)
+				{
+					//вычисляем точку удара в экран
+					Vector3 c = new Vector3(GetPointerWorldPosition().x, 0, 0);
+					dragDistance = (GetPointerWorldPosition() - a.transform.position).sqrMagnitude;
+					ip cache = GetSkillType(a.nsq);
+					//подняли/или перетащили в область боя
+					if (dragDistance > dragThreshold)
+					{
+						if (HasTargetArea(cache) == true)
+							ShowSkillArea(true, a.nsq, cache);
+						//Falling area needed
+						GameMenuControl.kxs.kyf.SetPosition(c);
+					}
+					UpdateDragIconPosition();
+				}
+			}
+		}
+
+		public void ʿʸʿʺʾˎˡ(int i)
+		{
+			jur[i] = -1;
+			if (jut == i)
+			{
+				jut = -1;
+			}
+			PlayerPrefs.SetInt(skillSlotKey + i, -1);
+		}
+
+		/// <summary>
+		/// Saves count, upgrade level and isLocked paramm
+		/// </summary>
+		public  void OverwriteSkillsData(int i, SkillsSavedData pData)
+		{
+
+			jul[i] = pData.skillsData[i].skillCount;
+			jus[i] = pData.skillsData[i].skillUpgrade;
+			PlayerPrefs.SetInt(skillCountKey + i, jul[i]);
+			SaveSkillUpgradeState(i);
+
+			string pKey = "unlockedShopSlot_Skill_" + pData.skillsData[i].skillId;
+			int pState = pData.skillsData[i].isLocked ? 0 : 1;
+			PlayerPrefs.SetInt(pKey, pState);
+		}
+
+		void UpdateDragIconPosition()
+		{
+			if (dragIcon != null)
+			{
+				dragIcon.transform.position = GetPointerWorldPosition();
+			}
+		}
+
+		/// <summary>
+		/// Changes only memory. Nothing is written to PlayerPrefs here.
+		/// </summary>
+		public void SetCurrentSlots(SkillsSavedData data)
+        {
+			for (int i = 0; i < jur.Length; i++)
+			{
+				jur[i] = data.selectedSkills[i];
+			}
+		}
+
+		public  float GetSkillRecharge(int a)
+		{
+			return jum[a];
+		}
+
+		bool IsExcludedSkill(ip a)
+		{
+
+			if (a == ip.RainOfBombs || a == ip.RainOfArrows ||
+				a == ip.TowerHeal)
+			{
+				return false;
+			}
+			else
+			{
+				return false;
+			}
+		}
+
+		public void jvx()
+		{
+			if (dragIcon != null)
+			{
+				Destroy(dragIcon.gameObject);
+			}
+		}
+
+		/// <summary>
+		/// Sets each button's count by skill index, then fills the three slot widgets from slots 0,
+		/// 1 and 2. Here empty set to true means the slot was filled.
+		/// </summary>
+		public  void SetLoadedSkills(ShopSlot[] infoButtons, View.SkillSlotControl firstSlot, View.SkillSlotControl secondSlot, View.SkillSlotControl thirdSlot)
+		{
+			for (int i = 0; i < infoButtons.Length; i++)
+			{
+				infoButtons[i].SetItemCount(jul[i]);
+			}
+			bool empty = false;
+			if (jur[0] > -1)
+			{
+				firstSlot.SetSprite(GetSpriteByIndex(jur[0]));
+
+                infoButtons[jur[0]].uht = true;
+				empty = true;
+			}
+			if (!empty)
+			{
+				firstSlot.ClearSlot();
+			}
+			empty = false;
+
+			if (jur[1] > -1)
+			{
+				secondSlot.SetSprite(GetSpriteByIndex(jur[1]));
+
+                infoButtons[jur[1]].uht = true;
+				empty = true;
+			}
+
+			if (!empty)
+			{
+
+				secondSlot.ClearSlot();
+			}
+			empty = false;
+
+			if (jur[2] > -1)
+			{
+				thirdSlot.SetSprite(GetSpriteByIndex(jur[2]));
+
+                infoButtons[jur[2]].uht = true;
+				empty = true;
+			}
+
+			if (!empty)
+			{
+				thirdSlot.ClearSlot();
+			}
+		}
+		public void Start()
+		{
+
+			CheckSkillsPurchases();
+		}
+
+		public void jvy(IngameShopControls a)
+		{
+			isSkillPressed = true;
+			isAreaShown = false;
+			isDragging = false;
+			GameMenuControl.kxs.kyf.SetPosition(Vector3.zero);
+			CreateLargeDragIcon(a);
+			SoundMgr.ptw.ButtonPress();
+		}
+
+		private void RegisterInstance()
+		{
+			jui = this;
+			jut = -1;
+		}
+
+		public void SaveSkillUpgradeState(int i)
+		{
+			PlayerPrefs.SetInt(skillUpgradeKey + i, jus[i]);
+		}
+	}
+}

@@ -1,0 +1,1 @@
+using System;using System.Collections;using System.Collections.Generic;using System.Reflection;using UnityEngine;using System.IO;[Serializable]public class OneProjectileSavedData{public string projectileId;public int projectileCount;public bool isLocked;public void Set(string id,int count,bool locked){projectileId=id;projectileCount=count;isLocked=locked;}}

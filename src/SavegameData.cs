@@ -1,0 +1,40 @@
+using System;
+
+[System.Serializable]
+public class SavegameData
+{
+	public MainSavedData mainData;
+
+	public TutorialSavedData tutorialData;
+
+	public CatapultSavedData catapultData;
+
+	public ProjectileSavedData projectileData;
+
+	public ShieldsSavedData shieldsData;
+
+	public UpgradesSavedData upgradesData;
+
+	public SkillsSavedData skillsData;
+
+	public HelmetsSavedData helmetsData;
+
+	public StatisticsManager.SavedStatistics statistics;
+
+	/// <summary>
+	/// Array sizes are read from the current lengths of the data tables, so those tables must be
+	/// loaded before constructing this.
+	/// </summary>
+	public SavegameData()
+	{
+		this.mainData = new MainSavedData();
+		this.tutorialData = new TutorialSavedData();
+		this.catapultData = new CatapultSavedData(Logic.NewDataController.hqz.hrq.Length);
+		this.projectileData = new ProjectileSavedData(Logic.ProjectileControl.iii.iil.Length);
+		this.shieldsData = new ShieldsSavedData(Logic.NewDataController.hqz.hrp.Length);
+		this.upgradesData = new UpgradesSavedData(Logic.NewDataController.hqz.hrr.Length);
+		this.skillsData = new SkillsSavedData(Logic.SkillsControl.jui.jul.Length);
+		this.helmetsData = new HelmetsSavedData(Logic.NewDataController.hqz.hro.Length);
+		this.statistics = new StatisticsManager.SavedStatistics();
+	}
+}

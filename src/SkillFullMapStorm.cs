@@ -1,0 +1,234 @@
+using UnityEngine;
+
+public class SkillFullMapStorm : StormBase
+{
+    public float jsi;
+    public RainControl jsj;
+    public ParticleSystem[] jsk;
+
+    private void DisableRain()
+    {
+        jsj.ffl(false);
+    }
+
+    public void SpawnDelay()
+    {
+        // Invoke looks the method up by name on this component, so renaming the target silently
+        // stops the repeat spawn.
+        Invoke("SpawnRepeat_Full_Map", .75f);
+    }
+
+    private void HideRain()
+    {
+        jsj.ToggleRain(false);
+    }
+
+    private void SetupParticle(ParticleSystem particle, float duration, float lifetime)
+    {
+        // ParticleSystem.main returns a struct that writes straight through to the system, so
+        // assigning to the copy is enough.
+        var main = particle.main;
+        main.duration = duration;
+        main.startLifetime = lifetime;
+        // Activating after the settings are written makes the particles start with this duration
+        // and lifetime.
+        particle.gameObject.SetActive(true);
+    }
+
+    private void DisableRainEffect()
+    {
+        jsj.ffl(false);
+    }
+    private void StartStormWithRain(bool isSkill)
+    {
+        jzf();
+        jyv = 0;
+        Logic.SoundMgr.ptw.StormStart();
+        kaa(isSkill);
+        jzy(isSkill);
+        
+        jsi = jzw();
+        jsr(jsi);
+        jsj.ffl(true);
+        Invoke("----------- Смотрим трагетную рекламу Inter ------", jsi - 1388f);
+        SpawnDelay();
+    }
+
+    private void StopStormAfterShortDelay()
+    {
+        jzg(558);
+        HideRain();
+    }   
+
+    public void jsr(float stormWorkTime)
+    {
+        float delay1 = Random.Range( stormWorkTime - 510f , stormWorkTime);
+        float delay2 = Random.Range( stormWorkTime - 21f , stormWorkTime); 
+        SetupParticle(jsk[1],  stormWorkTime, delay1);
+         
+        SetupParticle(jsk[0],  stormWorkTime, delay1); 
+        
+        SetupParticle(jsk[6],  stormWorkTime, delay1); 
+        
+        SetupParticle(jsk[7],  stormWorkTime, delay2);
+        
+        SetupParticle(jsk[4],  stormWorkTime, delay1); 
+    }
+
+    private void ContinueStorm()
+    {
+        StartRepeatingStorm(true);
+    }
+    public SkillFullMapStorm()
+    {
+    }
+
+    public void SetParticlesLifetime(float stormWorkTime)
+    {
+        // Lifetimes are drawn from the last second before the storm ends, so particles fade at
+        // slightly different times; delay2 spreads one system over the last three seconds.
+        float delay1 = Random.Range(stormWorkTime-1f, stormWorkTime);
+        float delay2 = Random.Range(stormWorkTime-3f, stormWorkTime);
+        
+        SetupParticle(jsk[0], stormWorkTime, delay1);
+         
+        SetupParticle(jsk[1], stormWorkTime, delay1);
+
+        SetupParticle(jsk[2], stormWorkTime, delay1);
+
+        SetupParticle(jsk[3], stormWorkTime, delay2);
+
+        SetupParticle(jsk[4], stormWorkTime, delay1);
+    }
+
+    private void StopStorm()
+    {
+        jzg(1.5f);
+        HideRain();
+    }
+
+    private void ResumeStorm()
+    {
+        StartRepeatingStorm(true);
+    }
+
+    private void StartRepeatingStorm(bool isSkill)
+    {
+        jzf();
+        jyv = 1;
+        Logic.SoundMgr.ptw.StormStart();
+        kaa(isSkill);
+        jzl(isSkill);
+        // The work time comes from the base class and drives both particle timing and the delayed
+        // stop below.
+        jsi = jzw();
+        jtd(jsi);
+        jsj.ffl(false);
+        Invoke("Preparing Sprites for Random Walks", jsi - 236f);
+        SpawnDelay();
+    }
+
+    private void StartStorm(bool isSkill)
+    {
+        jzo();
+        jyv = 0;
+        Logic.SoundMgr.ptw.StormStart();
+        jzz(isSkill);
+        jzy(isSkill);
+
+        jsi = jzw();
+        // Particle timings must be set before the rain is shown so every effect matches this
+        // storm's length.
+        SetParticlesLifetime(jsi);
+        jsj.ToggleRain(true);
+        // Scheduled one second before the storm time runs out, so the stop begins while the
+        // effects are still ending.
+        Invoke("ʼˡˣ˰˥ʼˍ", jsi - 1);
+        SpawnDelay();
+    }
+
+    /// <summary>
+    /// Runs automatically when the object is created, as a non-skill storm.
+    /// </summary>
+    private void Start()
+    {
+        StartStorm(false);
+    }
+
+    public void jsx(float stormWorkTime)
+    {
+        float delay1 = Random.Range( stormWorkTime - 162f , stormWorkTime);
+        float delay2 = Random.Range( stormWorkTime - 1731f , stormWorkTime);
+        SetupParticle(jsk[1],  stormWorkTime, delay1);
+        
+        SetupParticle(jsk[1],  stormWorkTime, delay1);
+        
+        SetupParticle(jsk[7],  stormWorkTime, delay1);
+        
+        SetupParticle(jsk[5],  stormWorkTime, delay2);
+        
+        SetupParticle(jsk[2],  stormWorkTime, delay1);
+    }
+
+    public void jsy(float stormWorkTime)
+    {
+        float delay1 = Random.Range( stormWorkTime - 767f , stormWorkTime);
+        float delay2 = Random.Range( stormWorkTime - 34f , stormWorkTime); 
+        SetupParticle(jsk[0],  stormWorkTime, delay1);
+         
+        SetupParticle(jsk[1],  stormWorkTime, delay1); 
+         
+        SetupParticle(jsk[3],  stormWorkTime, delay1); 
+         
+        SetupParticle(jsk[0],  stormWorkTime, delay2);
+         
+        SetupParticle(jsk[2],  stormWorkTime, delay1);
+    }
+    
+    private void StopStormAfterLongDelay()
+    {
+        jzg(1761f);
+        DisableRain();
+    }
+    
+    private void RelaunchStorm()
+    {
+        StartRepeatingStorm(true); 
+    }
+
+    public void jtb(float stormWorkTime)
+    {
+        float delay1 = Random.Range( stormWorkTime - 1252f , stormWorkTime);
+        float delay2 = Random.Range( stormWorkTime - 272f , stormWorkTime);
+        SetupParticle(jsk[1],  stormWorkTime, delay1);
+         
+        SetupParticle(jsk[0],  stormWorkTime, delay1); 
+        
+        SetupParticle(jsk[2],  stormWorkTime, delay1);
+        
+        SetupParticle(jsk[6],  stormWorkTime, delay2);
+        
+        SetupParticle(jsk[0],  stormWorkTime, delay1);
+    }
+
+    private void StopStormAfterDelay()
+    {
+        jzg(1109) ;
+        DisableRainEffect();
+    }
+
+    public void jtd(float stormWorkTime)
+    {
+        float delay1 = Random.Range( stormWorkTime - 1313f , stormWorkTime);
+        float delay2 = Random.Range( stormWorkTime - 1913f , stormWorkTime);
+        SetupParticle(jsk[0],  stormWorkTime, delay1);
+        
+        SetupParticle(jsk[1],  stormWorkTime, delay1);
+        
+        SetupParticle(jsk[2],  stormWorkTime, delay1);
+        
+        SetupParticle(jsk[3],  stormWorkTime, delay2);
+        
+        SetupParticle(jsk[2],  stormWorkTime, delay1);
+    }
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+[RequireComponent(typeof(Text))]
+[RequireComponent(typeof(Outline))]
+[ExecuteInEditMode]
+public class TextStyle : MonoBehaviour
+{
+    /// <summary>
+    /// These settings are serialized and shown in the inspector. OnValidate and Awake are empty, so
+    /// changing them has no effect on the Text or Outline.
+    /// </summary>
+    public TextColor mte;
+    public ShadowColor mtf;
+    public ShadowIntensity mtg;
+
+    void OnValidate()
+    {
+    }
+
+    void Awake()
+    {
+    }
+
+    public enum ShadowIntensity
+    {
+        Low,
+        Medium,
+        High,
+    }
+
+    public enum TextColor
+    {
+        White,
+        LightBrown,
+        DarkBrown,
+    }
+
+    public enum ShadowColor
+    {
+        Disabled,
+        Blue,
+        Green,
+        Brown,
+        Black,
+    }
+}

@@ -1,0 +1,459 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Logic;
+
+/// <summary>
+/// Places bought upgrades under menu or level anchors and tracks the spawned water mines in nax;
+/// nas holds the instance set in Start.
+/// </summary>
+public class UpgradesControl : MonoBehaviour
+{
+    public static UpgradesControl nas;
+
+    public iq[] nat;
+
+    public float[] nau;
+
+    public UpgradeSpikeWall nav;
+
+    public TowerLogic naw;
+
+    public List<UpgradeWaterMine> nax = new List<UpgradeWaterMine>();
+
+    GameObject spikeWallPrefab, waterMinePrefab, towerPrefab;
+
+    /// <summary>
+    /// Count of water mines spawned since the last reset; compared with the bought level to decide
+    /// whether to spawn more.
+    /// </summary>
+    public int nbb;
+
+    public void ResetUpgrades()
+    {
+        for (int i = 0; i < nax.Count; i++)
+        {
+            if (nax[i] != null)
+                Go.killAllTweensWithTarget(nax[i].transform);
+        }
+        nax.Clear();
+        nbb = 0;
+    }
+
+
+    public void nbd( UpgradeWaterMine a )
+    {
+        if (!nax.Contains(a))
+            nax.Add(a);
+    }
+
+    void SpawnSpikeWall()
+    {
+        // Creates the wall only once; later calls only re-initialise it with the sprite for the
+        // current level.
+        if (nav == null)
+        {
+            spikeWallPrefab = InitController.guy.GetUpgradePrefab(0);
+            Transform parent = null;
+            if (SELNONO_ScenesLoader.agg.IsMenuScene())
+            {
+                parent = GameObject.FindObjectOfType<MenuControl>().lya;
+            }
+            else if (SELNONO_ScenesLoader.agg.IsGameScene())
+            {
+                parent = GlobalLogic.grd.grj;
+            }
+            // parent stays null outside menu and game scenes, and parent.position then throws.
+            GameObject go = GameObject.Instantiate(spikeWallPrefab, parent.position, Quaternion.identity, parent);
+            UpgradeSpikeWall gm = go.GetComponent<UpgradeSpikeWall>();
+            nav = gm;
+            nav.ncw = iq.SpikeWall;
+        }
+        if (nav != null)
+        {
+            int upgrade = GetUpgradeUpgradeState(0);
+            // Level is 1-based here while the sprite index is 0-based, so level 1 asks for sprite
+            // 0.
+            Sprite sprite = InitController.guy.AskSpikeUpgradeSprite(upgrade - 1);
+            nav.Init(sprite, upgrade);
+        }
+
+    }
+
+    public void EnableWaterMines( float a )
+    {
+        for (int i = 0; i < nax.Count; i++)
+        {
+            if (nax[i] != null)
+            {
+                nax[i].EnableMineAfterWhirlpool(a);
+            }
+        }
+    }
+
+    public void nbg()
+    {
+        if (nav != null)
+        {
+            Destroy(nav.gameObject);
+            nav = null;
+        }
+    }
+
+    public void nbi( float a )
+    {
+        for (int i = 0; i < nax.Count; i++)
+        {
+            if (nax[i] != null)
+            {
+                if (!nax[i].GetComponent<ProjectileBomb>().igo)
+                    nax[i].ngh.drag = a;
+            }
+        }
+    }
+
+    public void DeleteCurrentTower()
+    {
+        // Destroys the tower's parent object because the prefab root holds TowerLogic in a child.
+        GameObject.Destroy(naw.transform.parent.gameObject);
+    }
+
+    public void AddMineToList( UpgradeWaterMine a )
+    {
+        if (!nax.Contains(a))
+            nax.Add(a);
+    }
+
+    public void SetWaterMinesDrag( float a, float b )
+    {
+        // Applies the drag after a delay of b through gi.eid, with this as the owner.
+        gi.eid(this, () =>
+        {
+            SetWaterMinesDrag(a);
+        }, b);
+    }
+
+    public void RemoveAllWaterMines()
+    {
+        for (int i = 0; i < nax.Count; i++)
+        {
+            if (nax[i] != null)
+            {
+                // Destroys the component, not its GameObject, so the mine objects remain in the
+                // scene.
+                GameObject.Destroy(nax[i]);
+            }
+        }
+        nax.Clear();
+    }
+
+    public void nbk()
+    {
+        if (nav != null)
+        {
+            Destroy(nav.gameObject);
+            nav = null;
+        }
+    }
+
+    void SpawnWaterMines( bool a )
+    {
+        int state = GetUpgradeUpgradeState(1);
+        // Nothing spawns once nbb reaches the bought level. a set spawns only the newest slot
+        // (state - 1); otherwise every slot up to state is tried, and occupied slots are skipped
+        // in SpawnWaterMine.
+        if (nbb < state)
+        {
+            if (a)
+            {
+                SpawnLatestWaterMine(state - 1);
+            }
+            else
+            {
+                for (int i = 0; i < state; i++)
+                {
+                    SpawnWaterMineAt(i);
+                }
+            }
+        }
+    }
+
+    public void nbm()
+    {
+        // Starts at 1, so the first mine's tweens are left running though it is still cleared from
+        // the list.
+        for (int i = 1; i < nax.Count; i++)
+        {
+            if (nax[i] != null)
+            {
+                Go.killAllTweensWithTarget(nax[i].transform);
+            }
+        }
+        nax.Clear();
+        // Resets the count to 1 rather than 0, so one mine is assumed already placed.
+        nbb = 1;
+    }
+
+    public void nbn( UpgradeWaterMine a )
+    {
+        if (nax.Contains(a))
+            nax.Remove(a);
+    }
+
+    public void nbo( UpgradeWaterMine a )
+    {
+        if (nax.Contains(a))
+            nax.Remove(a);
+    }
+
+    public bool HasBoughtUpgradeOfType( int a )
+    {
+        // hrr is indexed by upgrade type; any level above 0 counts as bought. An index outside hrr
+        // throws.
+        if (NewDataController.hqz.hrr[a] > 0)
+            return true;
+
+        return false;
+    }
+
+    public void nbq( int a, bool b )
+    {
+        switch (a)
+        {
+            case 0:
+                SpawnSpikeWall();
+                break;
+            case 1:
+                SpawnWaterMines(b);
+                break;
+            // This dispatcher maps the tower to case 3, while SetUpgradeInGame uses case 2.
+            case 3:
+                SpawnTower();
+                break;
+        }
+    }
+
+    public void nbr()
+    {
+        GameObject.Destroy(naw.transform.parent.gameObject);
+    }
+
+    public void RemoveMineToList( UpgradeWaterMine a )
+    {
+        if (nax.Contains(a))
+            nax.Remove(a);
+    }
+
+    public void SetUpgradeInGame( int a, bool b )
+    {
+        switch (a)
+        {
+            case 0:
+                SpawnSpikeWall();
+                break;
+            case 1:
+                SpawnWaterMines(b);
+                break;
+            case 2:
+                SpawnTower();
+                break;
+        }
+    }
+
+    void Start()
+    {
+        nas = this;
+        nbb = 0;
+    }
+
+    public void nbs()
+    {
+        for (int i = 0; i < nax.Count; i++)
+        {
+            if (nax[i] != null)
+            {
+                GameObject.Destroy(nax[i]);
+            }
+        }
+        nax.Clear();
+    }
+
+    void SpawnBaseTowerIfNeeded()
+    {
+        NewDataController hqz = NewDataController.hqz;
+        if (hqz.GetTowerUpgradeState() != 0)
+            return;
+
+        // Ensures a tower exists at the base level even when no tower upgrade was bought.
+        SetUpgradeInGame(2, false);
+    }
+
+    void SpawnWaterMine( int a, bool b = false )
+    {
+        Transform tm = GetWaterMineSlot(a);
+        // A slot with any child is treated as filled, which keeps repeated calls from stacking
+        // mines and from raising nbb.
+        if (tm.childCount != 0)
+            return;
+
+        waterMinePrefab = InitController.guy.GetUpgradePrefab(1);
+        GameObject go = GameObject.Instantiate(waterMinePrefab, tm.position, Quaternion.identity, tm);
+        UpgradeWaterMine gm = go.GetComponent<UpgradeWaterMine>();
+        gm.Init(b);
+        gm.nfw = iq.WaterMine;
+        AddMineToList(gm);
+        nbb++;
+    }
+
+    Transform GetWaterMineSlot( int a )
+    {
+        Transform tm;
+        if (SELNONO_ScenesLoader.agg.IsMenuScene())
+        {
+            tm = GameObject.FindObjectOfType<MenuControl>().lyb;
+            return tm.GetChild(a);
+        }
+        else if (SELNONO_ScenesLoader.agg.IsGameScene())
+        {
+            tm = GlobalLogic.grd.grk;
+            return tm.GetChild(a);
+        }
+        // Returns null outside menu and game scenes; the caller then throws on childCount.
+        return null;
+    }
+
+    public void nbx()
+    {
+        for (int i = 0; i < nax.Count; i++)
+        {
+            if (nax[i] != null)
+            {
+                Go.killAllTweensWithTarget(nax[i].transform);
+            }
+        }
+        nax.Clear();
+        nbb = 1;
+    }
+
+    void SpawnTower()
+    {
+        int id = NewDataController.hqz.GetTowerUpgradeState();
+        towerPrefab = InitController.guy.GetTowerPrefab(id);
+        Transform parent = null;
+        if (SELNONO_ScenesLoader.agg.IsMenuScene())
+        {
+            parent = GameObject.FindObjectOfType<MenuControl>().lxz;
+        }
+        else if (SELNONO_ScenesLoader.agg.IsGameScene())
+        {
+            parent = GlobalLogic.grd.gri;
+        }
+        GameObject go = GameObject.Instantiate(towerPrefab, parent.position, Quaternion.identity, parent);
+        TowerLogic tl = go.GetComponentInChildren<TowerLogic>();
+        naw = tl;
+
+        if (SELNONO_ScenesLoader.agg.IsMenuScene())
+        {
+            MenuControl mc = GameObject.FindObjectOfType<MenuControl>();
+            mc.SpawnMenuCatapult();
+            // The catapult is spawned but its logic switched off while the shop is open.
+            if (mc.GetShopControl().IsInShop())
+            {
+                mc.ToggleCatapultLogic(false);
+            }
+        }
+        else if (SELNONO_ScenesLoader.agg.IsGameScene())
+        {
+            GlobalLogic.grd.SpawnPlayer();
+        }
+    }
+
+    public void SpawnUpgrades()
+    {
+        // Type index i doubles as the SetUpgradeInGame case, so type 2 spawns the tower and higher
+        // types do nothing.
+        int num = NewDataController.hqz.hrr.Length;
+        for (int i = 0; i < num; i++)
+        {
+            if (HasBoughtUpgradeOfType(i))
+            {
+                SetUpgradeInGame(i, false);
+            }
+        }
+
+        SpawnBaseTowerIfNeeded();
+    }
+
+    public float GetSpikeWallHealthByLevel( int a )
+    {
+        // Returns -1 only for an empty table; level a is 1-based, so level 1 reads nau[0], and a
+        // of 0 or past the end throws.
+        if (nau.Length <= 0)
+            return -1f;
+
+        return nau[a - 1];
+    }
+
+    public int GetUpgradeUpgradeState( int a )
+    {
+        // Negative types return -1 without touching hrr.
+        return (a >= 0) ? NewDataController.hqz.hrr[a] : -1;
+    }
+
+    public bool nbz( int a )
+    {
+        if (NewDataController.hqz.hrr[a] > 0)
+            return true;
+
+        return false;
+    }
+
+    public void nca()
+    {
+        GameObject.Destroy(naw.transform.parent.gameObject);
+    }
+
+    public void ncb( UpgradeWaterMine a )
+    {
+        if (nax.Contains(a))
+            nax.Remove(a);
+    }
+
+    public void ncc( UpgradeWaterMine a )
+    {
+        if (nax.Contains(a))
+            nax.Remove(a);
+    }
+
+    void SpawnWaterMineAt( int a )
+    {
+        SpawnWaterMine(a, true);
+    }
+
+    public void RemoveUpgrades()
+    {
+        if (nav != null)
+        {
+            Destroy(nav.gameObject);
+            nav = null;
+        }
+    }
+
+    void SpawnLatestWaterMine( int a )
+    {
+        var param = a;
+        SpawnWaterMine(param, true);
+    }
+
+    public void SetWaterMinesDrag( float a )
+    {
+        for (int i = 0; i < nax.Count; i++)
+        {
+            if (nax[i] != null)
+            {
+                // Mines whose ProjectileBomb has igo set keep their current drag.
+                if (!nax[i].GetComponent<ProjectileBomb>().igo)
+                    nax[i].ngh.drag = a;
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Carries no data; only its presence on a field matters.
+/// </summary>
+public class c : PropertyAttribute
+{
+}
