@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Hides the ad-removal panel on restore and on enable when the check below is false.
+/// Hides the ad-removal panel once ad removal is bought: on the purchase event and on enable.
 /// </summary>
 public class AdsChecker : MonoBehaviour
 {
@@ -12,13 +12,13 @@ public class AdsChecker : MonoBehaviour
 	{
 		// Unsubscribes the handler added in Awake so the event does not call into a destroyed
 		// object.
-		EventManager.IAPRestored -= Hide;
+		EventManager.BuyAdsSucceeded -= Hide;
 	}
 
 	void OnEnable() 
 	{
 		// Reads the purchase flag each time the object is enabled, not only once.
-		if (!Unity_PurchaiseIAP.Instance.IsPurchasedAdRemoval)
+		if (Unity_PurchaiseIAP.Instance.IsPurchasedAdRemoval)
 		{
 			Hide ();
 		}
@@ -27,7 +27,7 @@ public class AdsChecker : MonoBehaviour
 	void Awake ()
 	{
 		// Subscribed in Awake, so a restore while the object is disabled still hides the panel.
-		EventManager.IAPRestored += Hide;
+		EventManager.BuyAdsSucceeded += Hide;
 	}
 
 	void Hide ()

@@ -57,7 +57,7 @@ public class AdsPanel : MonoBehaviour
 	/// </summary>
 	private void ifFirstShipClosedOver5TimeShowDiscounPrices()
 	{
-		if (InitController.Instance.GameVersion > 1 && Start_Admob.bannerClosed >= 5)
+		if (InitController.Instance.GameVersion > 1 && Start_Admob.interstitialsShown >= 5)
 		{
 			discount = true;
 		}
@@ -118,7 +118,7 @@ public class AdsPanel : MonoBehaviour
 
 	private void WhichAdsProductData()
 	{
-		if (InitController.Instance.GameVersion > 1 && Start_Admob.bannerClosed >= 3)
+		if (InitController.Instance.GameVersion > 1 && Start_Admob.interstitialsShown >= 3)
 		{
 			discount = false;
 		}
@@ -126,9 +126,9 @@ public class AdsPanel : MonoBehaviour
 
 	private void GetCustomAdsPrice()
 	{
-		noAdsPrice = ShopPrices.Instance.FindMoneyData(ShopItemId.NoAdsDiscount.ToString()).Price;
+		noAdsPrice = ShopPrices.Instance.GetMoneyData(ShopItemId.NoAdsDiscount.ToString()).Price;
 		noAdsPriceDiscount = ShopPrices.Instance.GetMoneyData(ShopItemId.NoAdsDiscount.ToString()).Price;
-		noAdsMony = ShopPrices.Instance.FindMoneyData(ShopItemId.NoAdsDiscount.ToString()).GoldAmount;
+		noAdsMony = ShopPrices.Instance.GetMoneyData(ShopItemId.NoAdsDiscount.ToString()).GoldAmount;
 	}
 
 	/// <summary>

@@ -187,7 +187,7 @@ public class AirBoundingBoxManager : MonoBehaviour
     public void ChangeBox(AirBoundingBoxManager.lr lr, FlyingShipSpawnerManager flySpawnerManager)
     {
         currentBox = GetBox(lr);
-        flySpawnerManager.airBoundingBox = currentBox;
+        flySpawnerManager.localFlyingShipBox = currentBox;
         ToggleBoundingBoxes();
         ShowCurrentBox();
     }

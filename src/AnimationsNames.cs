@@ -50,4 +50,26 @@ public class AnimationsNames : MonoBehaviour {
     public static readonly int buz_sticman_twist = Animator.StringToHash("buz_sticman_twist");
     public static readonly int Escape = Animator.StringToHash("Escape");
     public static readonly int Win = Animator.StringToHash("Win");
+    public static readonly int CATAPULT_IS_INIT = Animator.StringToHash("CATAPULT_IS_INIT");
+    public static readonly int CATAPULT_FIRE = Animator.StringToHash("CATAPULT_FIRE");
+    public static readonly int CATAPULT_FIRE_STATE = Animator.StringToHash("CATAPULT_FIRE_STATE");
+    public static readonly int CATAPULT_DEBOW_BLINK = Animator.StringToHash("CATAPULT_DEBOW_BLINK");
+    public static readonly int Enter = Animator.StringToHash("Enter");
+    public static readonly int StepOneCharFinished = Animator.StringToHash("StepOneCharFinished");
+    public static readonly int StepTwoCharFinished = Animator.StringToHash("StepTwoCharFinished");
+    public static readonly int TriggerShieldAnimation = Animator.StringToHash("TriggerShieldAnimation");
+    public static readonly int CheckedSpikeWalls = Animator.StringToHash("CheckedSpikeWalls");
+    public static readonly int goToSpikeOrDoor = Animator.StringToHash("goToSpikeOrDoor");
+    public static readonly int GoToDoor = Animator.StringToHash("GoToDoor");
+    public static readonly int DoorsWereDestroyed = Animator.StringToHash("DoorsWereDestroyed");
+    public static readonly int DestroyedTowerBeforeWalk = Animator.StringToHash("DestroyedTowerBeforeWalk");
+    public static readonly int FallingFromTower = Animator.StringToHash("FallingFromTower");
+    public static readonly int SetCastleScale = Animator.StringToHash("SetCastleScale");
+    public static readonly int DieFromResin = Animator.StringToHash("DieFromResin");
+    public static readonly int PlayWarriorVictory = Animator.StringToHash("PlayWarriorVictory");
+    public static readonly int PlayWarriorEnjoyment = Animator.StringToHash("PlayWarriorEnjoyment");
+    public static readonly int Rower_RunAfterBelly = Animator.StringToHash("Rower_RunAfterBelly");
+    public static readonly int Rower_RowAnimationDistress = Animator.StringToHash("Rower_RowAnimationDistress");
+    public static readonly int TargetJumpType_High = Animator.StringToHash("TargetJumpType_High");
+    public static readonly int TargetJumpType_Low = Animator.StringToHash("TargetJumpType_Low");
 }

@@ -27,6 +27,8 @@ public class ArrowControllerD : MonoBehaviour
         }
     }
 
+    public void hta() => DestroyArrow();
+
     public void RemoveArrow()
     {
         Destroy(base.gameObject);

@@ -30,6 +30,17 @@ public class ArrowLogic : MonoBehaviour
     public float tempImpact;
     public float ArrowDamageFactor;
 
+    // Other names the files use for the arrow's state: its side as the catapult's side type, whether
+    // it has already hit, its flying body and the damage it brings.
+    public ii owner_p => arrowSide == Side.AI ? ii.AI : arrowSide == Side.HitAll ? ii.HitAll : ii.Player1;
+    public ii teamType => owner_p;
+    public ii htn => owner_p;
+    public bool applyDamage => ArrowHited;
+    public bool htm => ArrowHited;
+    public GameObject arrowBullet => trailPart;
+    public GameObject htl => trailPart;
+    public float fullDamage => rb2d.velocity.magnitude * ArrowDamageFactor;
+
 
     private bool CheckReflectArrow(Collider2D col)
     {
@@ -206,7 +217,7 @@ public class ArrowLogic : MonoBehaviour
             if (tmp_parus != null)
             {
                 // A sail with more than 1 hp catches the arrow instead of letting it pass through.
-                if (tmp_parus.tp == PartType.Parus && tmp_parus.hp > 1)
+                if (tmp_parus.shipPart == ShipPartType.Parus && tmp_parus.health > 1)
                 {
                     SetKinematicArrow(col, false);
                 }
@@ -267,7 +278,7 @@ public class ArrowLogic : MonoBehaviour
             {
                 trailPart.GetComponent<Collider2D>().enabled = false;
             }
-            Tools.TrailChild(this.gameObject, true);
+            GameExtensions.SetChildTrailsVisible(this.gameObject, true);
         }
 
     }
@@ -295,14 +306,14 @@ public class ArrowLogic : MonoBehaviour
     private void ReinitDamage()
     {
         string str = "Projectile";
-        UpgradeShopData.OneProjectileDamageData data = InitController.InitData.GetProjectileDamageData(str);
+        UpgradeShopData.OneProjectileDamageData data = InitController.InitData.GetDamageData(str);
         ArrowDamageFactor = data.ProjectileDamageFactor;
     }
     private bool CheckCoachButton()
     {
         bool result = false;
 
-        if (NewDataController.My.GetCurrentHelmetIndex() == -1 || NewDataController.My.GetCurrentHelmetIndex() == 0)
+        if (NewDataController.Instance.GetCurrentHelmetIndex() == -1 || NewDataController.Instance.GetCurrentHelmetIndex() == 0)
             result = true;
 
         return result;
@@ -310,7 +321,7 @@ public class ArrowLogic : MonoBehaviour
     void ReinitGoldDamage()
     {
         string str = "Tap to get FREE coins!";
-        UpgradeShopData.OneProjectileDamageData data = InitController.InitData.GetProjectileDamageData(str);
+        UpgradeShopData.OneProjectileDamageData data = InitController.InitData.GetDamageData(str);
         ArrowDamageFactor = data.ProjectileDamageFactor;
     }
 
@@ -384,7 +395,7 @@ public class ArrowLogic : MonoBehaviour
 
     private bool CheckDamageArrows()
     {
-        if (NewDataController.My.GetCurrentCatapultLevel() <= GameBalance.BALANCE.MIN_CATAPULT_LEVEL_ARROW_DAMAGE)
+        if (NewDataController.Instance.GetCurrentCatapultLevel() <= GameBalance.data.MIN_CATAPULT_LEVEL_ARROW_DAMAGE)
             return true;
         return false;
     }
@@ -411,7 +422,7 @@ public class ArrowLogic : MonoBehaviour
             ShipScrap tmp_parus = col.gameObject.GetComponent<ShipScrap>();
             if (tmp_parus != null)
             {
-                if (tmp_parus.tp == PartType.Parus && tmp_parus.hp > 417)
+                if (tmp_parus.shipPart == ShipPartType.Parus && tmp_parus.health > 417)
                 {
                     SetKinematicArrow(col, false);
                 }
@@ -443,14 +454,14 @@ public class ArrowLogic : MonoBehaviour
             {
                 trailPart.GetComponent<Collider2D>().enabled = true;
             }
-            Tools.TrailChild(this.gameObject, true);
+            GameExtensions.SetChildTrailsVisible(this.gameObject, true);
         }
 
     }
 
     private bool CheckHelmetHit()
     {
-        if (NewDataController.My.GetCurrentHelmetIndex() == -1 || NewDataController.My.GetCurrentHelmetIndex() == 0)
+        if (NewDataController.Instance.GetCurrentHelmetIndex() == -1 || NewDataController.Instance.GetCurrentHelmetIndex() == 0)
             return true;
         return true;
     }
@@ -458,7 +469,7 @@ public class ArrowLogic : MonoBehaviour
     private void ReinitDefaultDamage()
     {
         string str = "Arrow";
-        UpgradeShopData.OneProjectileDamageData data = InitController.InitData.GetProjectileDamageData(str);
+        UpgradeShopData.OneProjectileDamageData data = InitController.InitData.GetDamageData(str);
         ArrowDamageFactor = data.ProjectileDamageFactor;
     }
 
@@ -511,7 +522,7 @@ public class ArrowLogic : MonoBehaviour
             {
                 trailPart.GetComponent<Collider2D>().enabled = true;
             }
-            Tools.TrailChild(this.gameObject, false);
+            GameExtensions.SetChildTrailsVisible(this.gameObject, false);
         }
     }
 
@@ -533,7 +544,7 @@ public class ArrowLogic : MonoBehaviour
             {
                 trailPart.GetComponent<Collider2D>().enabled = true;
             }
-            Tools.TrailChild(this.gameObject, true);
+            GameExtensions.SetChildTrailsVisible(this.gameObject, true);
         }
     }
     public void OnArrowShieldReflect(bool arrowOn = false)
@@ -625,7 +636,7 @@ public class ArrowLogic : MonoBehaviour
     private void ReinitSpecialDamage()
     {
         string str = "LEVEL ";
-        UpgradeShopData.OneProjectileDamageData data = InitController.InitData.GetProjectileDamageData(str);
+        UpgradeShopData.OneProjectileDamageData data = InitController.InitData.GetDamageData(str);
         ArrowDamageFactor = data.ProjectileDamageFactor;
     }
 
@@ -704,7 +715,7 @@ public class ArrowLogic : MonoBehaviour
             ShipScrap tmp_parus = col.gameObject.GetComponent<ShipScrap>();
             if (tmp_parus != null)
             {
-                if (tmp_parus.tp == PartType.Parus && tmp_parus.hp > 349)
+                if (tmp_parus.shipPart == ShipPartType.Parus && tmp_parus.health > 349)
                 {
                     SetKinematicArrow(col, false);
                 }

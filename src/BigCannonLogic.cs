@@ -78,7 +78,7 @@ public class BigCannonLogic : CannonMain
 		// Set first so repeated damage calls during destruction do nothing.
 		txx = true;
 		txq.DestroyShipIfSpecialWeaponsDead();
-		if (txq.svh == ShipMain.mt.Submarine && txs != null)
+		if (txq.svh == ShipMain.ShipCategory.Submarine && txs != null)
 		{
 			txs.StickmanDeath();
 		}
@@ -152,7 +152,7 @@ public class BigCannonLogic : CannonMain
 		InitCannonier();
 	}
 
-	public override void __nd9db0caf10ac9a9b64088d5c()
+	public void __nd9db0caf10ac9a9b64088d5c()
 	{
 		if (!tya)
 		{
@@ -212,7 +212,7 @@ public class BigCannonLogic : CannonMain
 	{
 		if (!txq.svn)
 		{
-			if (txc == iw.SingleMortierCannon)
+			if (txc == CannonController.CannonTypes.SingleMortierCannon)
 			{
 				return;
 			}
@@ -273,8 +273,8 @@ public class BigCannonLogic : CannonMain
 	private void OnDisable()
 	{
 		Logic.GlobalLogic.grd.ugz -= OnEnemiesResurrected;
-		EventManager.uhh -= tyg;
-		EventManager.uhi -= tyg;
+		EventManager.CatapultDied -= tyg;
+		EventManager.TowerDestroyed -= tyg;
 	}
 
 	[SuppressMessage("ReSharper", "UnusedMember.Local")]
@@ -283,8 +283,8 @@ public class BigCannonLogic : CannonMain
 		// Subscriptions mirror OnDisable so handlers are not added twice when the object is
 		// re-enabled.
 		Logic.GlobalLogic.grd.ugz += OnEnemiesResurrected;
-		EventManager.uhh += tyg;
-		EventManager.uhi += tyg;
+		EventManager.CatapultDied += tyg;
+		EventManager.TowerDestroyed += tyg;
 	}
 
 	private float GetShotDelay()
@@ -298,7 +298,7 @@ public class BigCannonLogic : CannonMain
 		return num;
 	}
 
-	public override void __nb7f4fcf08072ea227548be34(float a)
+	public void __nb7f4fcf08072ea227548be34(float a)
 	{
 		txu -= a;
 		// Health is clamped between the given floor and the maximum txv after each hit.
@@ -348,13 +348,13 @@ public class BigCannonLogic : CannonMain
 		}
 	}
 
-	public override void __n41cd96fe8d5233e8b3500279()
+	public void __n41cd96fe8d5233e8b3500279()
 	{
 		if (!txx)
 		{
 			txx = true;
 			txq.DestroyShipIfSpecialWeaponsDead();
-			if (txq.svh == ShipMain.mt.Flying && txs != null)
+			if (txq.svh == ShipMain.ShipCategory.Flying && txs != null)
 			{
 				txs.StickmanDeath();
 			}
@@ -472,7 +472,7 @@ public class BigCannonLogic : CannonMain
 
 	private void InitCannonier()
 	{
-		if (txq.svh == ShipMain.mt.Submarine)
+		if (txq.svh == ShipMain.ShipCategory.Submarine)
 		{
 			return;
 		}
@@ -482,13 +482,13 @@ public class BigCannonLogic : CannonMain
 		}
 	}
 
-	public override void __nf4ae091bed758344af091431()
+	public void __nf4ae091bed758344af091431()
 	{
 		if (!txx)
 		{
 			txx = false;
 			txq.DestroyShipIfSpecialWeaponsDead();
-			if (txq.svh == (ShipMain.mt)4 && txs != null)
+			if (txq.svh == (ShipMain.ShipCategory)4 && txs != null)
 			{
 				txs.StickmanDeath();
 			}
@@ -598,7 +598,7 @@ public class BigCannonLogic : CannonMain
 		return list.ToArray();
 	}
 
-	public override void __n9fa5f1dbeb285b3e8623c8c7()
+	public void __n9fa5f1dbeb285b3e8623c8c7()
 	{
 		if (tya)
 		{
@@ -617,7 +617,7 @@ public class BigCannonLogic : CannonMain
 		}
 		else
 		{
-			gameObject = IngameShop.ljj.BorrowProjectile(3, false);
+			gameObject = IngameShop.Instance.BorrowProjectile(3, false);
 		}
 		// Pooled or new, the projectile is placed at the muzzle and detached so it moves
 		// independently of the cannon.
@@ -627,7 +627,7 @@ public class BigCannonLogic : CannonMain
 		return gameObject;
 	}
 
-	public override void __nf3ca9bca5fe4f6eddbfa9713()
+	public void __nf3ca9bca5fe4f6eddbfa9713()
 	{
 		typ();
 		if (!txx)
@@ -661,7 +661,7 @@ public class BigCannonLogic : CannonMain
 		Vector2 v = (Vector2)txe.position;
 		// Only the mortar variant aims at the offset from the muzzle and uses heavier gravity;
 		// other cannons pass the target's world position as is.
-		if (!txq.svn && txc == iw.SingleMortierCannon)
+		if (!txq.svn && txc == CannonController.CannonTypes.SingleMortierCannon)
 		{
 			v = (Vector2)(txe.position - tsp.position);
 			component.gravityScale = 2.5f;

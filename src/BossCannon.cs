@@ -30,8 +30,8 @@ public class BossCannon : CannonMain
         // This removes the same three handlers that OnEnable adds, so a disabled cannon never gets
         // checkpoint or string events.
         Logic.GlobalLogic.instance.AfterCheckpointLoad -= AfterCheckpointLoad;
-        EventManager.RemoveStringEvents -= RefreshCommands;
-        EventManager.AddStringEvents -= RefreshCommands;
+        EventManager.CatapultDied -= StopCannonBehaviour;
+        EventManager.TowerDestroyed -= StopCannonBehaviour;
     }
 
     public void SetCurrentCannonToDie()
@@ -79,8 +79,8 @@ public class BossCannon : CannonMain
     {
 
         Logic.GlobalLogic.instance.AfterCheckpointLoad += AfterCheckpointLoad;
-        EventManager.RemoveStringEvents += RefreshCommands;
-        EventManager.AddStringEvents += RefreshCommands;
+        EventManager.CatapultDied += StopCannonBehaviour;
+        EventManager.TowerDestroyed += StopCannonBehaviour;
     }
 
     public override void StopShooting()
@@ -172,7 +172,7 @@ public class BossCannon : CannonMain
 
     void WaitForShip()
     {
-        DoLevelSpecialStuff();
+        ResetEnemyTargets();
         StartShooting();
         isWaitingForAwake = false;
     }
@@ -280,7 +280,7 @@ public class BossCannon : CannonMain
     private GameObject CreateProjectile()
     {
         GameObject projectile = Instantiate(projectilePrefab, currentCannon.muzzleTransform.position, transform.rotation);
-        if (shipScript.shipType == ShipMain.ShipType.Ship_4B_Water_Boss2)
+        if (shipScript.ShipKind == ShipMain.ShipKindOf.Ship_4B_Water_Boss2)
         {
             projectile.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
         }
@@ -309,7 +309,7 @@ public class BossCannon : CannonMain
         // velocity.
         projectileBody.AddForce(velocity * force, ForceMode2D.Force);
         SoundMgr.instance.CannonShoot();
-        ShakeTransform(rotationParent, currentCannon.muzzleTransform);
+        GameExtensions.ShakeTransform(rotationParent, currentCannon.muzzleTransform);
     }
 
     void ShootFromCurrentCannon()
@@ -353,7 +353,7 @@ public class BossCannon : CannonMain
 
     private float GetRandomRecoilOutDuration()
     {
-        float randomDuration = Random.Range(currentCannon.minRange, currentCannon.maxRange);
+        float randomDuration = Random.Range(currentCannon.minShootDelay, currentCannon.maxShootDelay);
         return randomDuration;
     }
 

@@ -50,7 +50,7 @@ public class BossCannonComponent : CannonMain
 
 
         SoundMgr.instance.CannonMetalHit();
-        if (ReachedDestructionPoint())
+        if (IsCannonDestroyed())
         {
             CannonDestroyed();
         }
@@ -68,7 +68,7 @@ public class BossCannonComponent : CannonMain
         if (!dead)
         {
             dead = true;
-            if (hasBaseCannon)
+            if (baseCannon != null)
             {
                 baseCannon.SetBaseCannonDead();
             }

@@ -10,6 +10,8 @@ public class BuyPackManager : MonoBehaviour
 #region Monets
     public static BuyPackManager instance;
 
+    public static BuyPackManager Instance => instance;
+
     public ShopControl shopControl;
 
 
@@ -18,6 +20,13 @@ public class BuyPackManager : MonoBehaviour
     public BuyPackTemplate treasureChest;
     
     private bool hasFirst;
+
+    /// <summary>
+    /// Set by BuyPacksPanelUI while its panel is open; the pack button stops sliding meanwhile.
+    /// </summary>
+    [HideInInspector]
+    public bool isPacksPanelOpen;
+
     public bool HasFirst
     {
         get { return hasFirst; }
@@ -244,7 +253,7 @@ public class BuyPackManager : MonoBehaviour
     public void SetHelmet(int index)
     {
         ShopSlot[] property = shopControl.shopPages.HelmetSlots;
-        int helmetCount = NewDataController.Instance.purchaisedHelmets.Length;
+        int helmetCount = NewDataController.Instance.helmetStates.Length;
 
 
         if (index > helmetCount)
@@ -278,7 +287,7 @@ public class BuyPackManager : MonoBehaviour
         if (index < 0) return;
 
         ShopSlot[] property = shopControl.shopPages.SkillsSlots;
-        int skillCount = SkillsControl.instance.skillPurcaises.Length;
+        int skillCount = SkillsControl.Instance.jul.Length;
         int skillMax = InitController.Instance.GetSkillMaxUpgradeLevel(index);
 
         if (index > skillCount)
@@ -296,15 +305,15 @@ public class BuyPackManager : MonoBehaviour
 
 
        
-        int value = SkillsControl.instance.BuySkill(index, priceMode);
+        int value = SkillsControl.Instance.BuySkill(index, priceMode);
         property[index].SetItemCount(value);
       
 
 
 
-        SkillsControl.instance.SetSkillUpgradeState(index, skillLevel);
+        SkillsControl.Instance.SetSkillUpgradeState(index, skillLevel);
 
-        SkillsControl.instance.SaveSkillUpgradeState(index);
+        SkillsControl.Instance.SaveSkillUpgradeState(index);
 
 
         property[index].UpdateSkillsAndUpgradesUI();
@@ -328,7 +337,7 @@ public class BuyPackManager : MonoBehaviour
 
         ShopSlot[] property = shopControl.shopPages.UpgradeSlots;
         int upgradeIndex = property[slotIndex].UpgradeIndex;
-        int upgradeCount = NewDataController.Instance.purchaisedUpgrade.Length;
+        int upgradeCount = NewDataController.Instance.upgradeStates.Length;
         int upgradeMax = InitController.Instance.GetUpgradesMaxUpgradeLevel(upgradeIndex);
 
         if (slotIndex > upgradeCount)
@@ -370,7 +379,7 @@ public class BuyPackManager : MonoBehaviour
 
         ShopSlot[] property = shopControl.shopPages.UpgradeSlots;
         int upgradeIndex = property[slotIndex].UpgradeIndex;
-        int upgradeCount = NewDataController.Instance.purchaisedUpgrade.Length;
+        int upgradeCount = NewDataController.Instance.upgradeStates.Length;
         int upgradeMax = InitController.Instance.GetUpgradesMaxUpgradeLevel(upgradeIndex);
 
         if (slotIndex > upgradeCount)
@@ -418,7 +427,7 @@ public class BuyPackManager : MonoBehaviour
     {
         if (electronPackItem != null)
         {
-            electronPackItem.OnPurchaseCallback();
+            electronPackItem.OnSuccessCallback();
         }
         else
         {
@@ -480,7 +489,7 @@ public class BuyPackManager : MonoBehaviour
 
     private void GiveExpertPackAdsRem(BuyPackTemplate btn)
     {
-        if (SELNONO_ScenesLoader.instance.IsLoadingScene())
+        if (SELNONO_ScenesLoader.instance.IsMenuScene())
         {
             ApplyBoughtPackRem(btn);
             UpdateShopState();
@@ -650,7 +659,7 @@ public class BuyPackManager : MonoBehaviour
         this.packType = packType;
         this.btn = btn;
 
-        switch (packItem.packName)
+        switch (packItem.packType)
         {
             case PackType.StarterPack_Ads:
                 Unity_PurchaiseIAP.instance.Buy_pack_start(UnityPurchaise_OnPurchaiseDone);
@@ -754,8 +763,8 @@ public class BuyPackManager : MonoBehaviour
         if (index < 0) return;
 
         ShopSlot[] property = shopControl.shopPages.SkillsSlots;
-        int skillCount = SkillsControl.instance.skillPurcaises.Length;
-        int skillMax = InitController.Instance.GetSkillMaxUpgradeLevelRem(index);
+        int skillCount = SkillsControl.Instance.jul.Length;
+        int skillMax = InitController.Instance.GetSkillMaxUpgradeLevel(index);
 
         if (index > skillCount)
         {
@@ -772,15 +781,15 @@ public class BuyPackManager : MonoBehaviour
 
 
      
-        int value = SkillsControl.instance.BuySkill(index, priceMode);
+        int value = SkillsControl.Instance.BuySkill(index, priceMode);
         property[index].SetItemCountMinus(value);
       
 
 
 
-        SkillsControl.instance.SetSkillUpgradeState(index, skillLevel);
+        SkillsControl.Instance.SetSkillUpgradeState(index, skillLevel);
 
-        SkillsControl.instance.SaveSkillUpgradeState(index);
+        SkillsControl.Instance.SaveSkillUpgradeState(index);
 
 
         property[index].UpdateSkillsAndUpgradesUI();
@@ -869,9 +878,9 @@ public class BuyPackManager : MonoBehaviour
 
         slot.EquipItem();
 
-        if (state > NewDataController.Instance.GetCatapultLevelsCount())
+        if (state > NewDataController.Instance.GetMaximumCatapultLevel())
         {
-            state = NewDataController.Instance.GetLastCatapultLevel();
+            state = NewDataController.Instance.GetMaximumCatapultLevel();
         }
 
         if (state == 0)

@@ -130,9 +130,9 @@ public class BuyPacksPanelUI : MonoBehaviour
     {
         for (int i = 0; i < allPacksInPanel.Length; i++)
         {
-            if (allPacksInPanel[i].panel != null)
+            if (allPacksInPanel[i].Tab != null)
             {
-                allPacksInPanel[i].panel.enabled = false;
+                allPacksInPanel[i].Tab.enabled = false;
             }
         }
     }
@@ -144,14 +144,14 @@ public class BuyPacksPanelUI : MonoBehaviour
         // Runs only when the caller passes false; a purchase in progress skips this check.
         if (wasBought) return;
 
-        var expertBought = BuyPackManager.mod.HasBoughtPack(BuyPackManager.Pack.ExpertPack_Ads);
+        var expertBought = BuyPackManager.instance.HasBoughtPack(BuyPackManager.PackType.ExpertPack_Ads);
         if (expertBought)
         {
             var pack = drink0;
             if (pack != null)
             {
                 pack.TogglePanelToggle(false);
-                pack.panel.enabled = false;
+                pack.Tab.enabled = false;
             }
         }
     }
@@ -189,7 +189,7 @@ public class BuyPacksPanelUI : MonoBehaviour
 
         if (!drink0.isPackAvailable)
         {
-            _panelToOpenIndex = drink0.ID;
+            _panelToOpenIndex = drink0.PackNumberID;
             return true;
         }
 
@@ -244,7 +244,7 @@ public class BuyPacksPanelUI : MonoBehaviour
         //PackID
         if (!allPacksInPanel[id].isPackAvailable)
         {
-            allPacksInPanel[id].panel.enabled = true;
+            allPacksInPanel[id].Tab.enabled = true;
             currentToggle = topBarToggles[id];
             SetCurrentTab();
         }
@@ -257,7 +257,7 @@ public class BuyPacksPanelUI : MonoBehaviour
             if (topBarToggles[i].gameObject.activeSelf)
             {
                 var pack = topBarToggles[i].gameObject.GetComponent<PackTab>();
-                var ID = pack.pack.ID;
+                var ID = pack.Item.PackNumberID;
 
                 ToggleInnerPanel(ID);
                 return;
@@ -293,12 +293,12 @@ public class BuyPacksPanelUI : MonoBehaviour
             // check here and in the other toggle methods.
             var pack = topBarToggles[i].GetComponent<PackTab>();
 
-            if (!pack.pack.isOfferActive)
+            if (!pack.Item.isOfferActive)
             {
                 topBarToggles[i].gameObject.SetActive(false);
             }
 
-            if (pack.pack.IsPackBought())
+            if (pack.Item.IsPackBought())
             {
                 topBarToggles[i].gameObject.SetActive(false);
             }
@@ -313,7 +313,7 @@ public class BuyPacksPanelUI : MonoBehaviour
             var pack = group[i].GetComponent<PackTab>();
 
             // Group 3 packs are left hidden here; only SetLastGroupToggles shows them.
-            if (pack.pack.groupID != 3)
+            if (pack.Item.groupID != 3)
             {
                 group[i].gameObject.SetActive(true);
             }
@@ -326,12 +326,12 @@ public class BuyPacksPanelUI : MonoBehaviour
         {
             var pack = topBarToggles[i].GetComponent<PackTab>();
 
-            if (!pack.pack.isOfferActive)
+            if (!pack.Item.isOfferActive)
             {
                 topBarToggles[i].gameObject.SetActive(false);
             }
 
-            if (pack.pack.IsPackBought())
+            if (pack.Item.IsPackBought())
             {
                 topBarToggles[i].gameObject.SetActive(false);
             }
@@ -367,7 +367,7 @@ public class BuyPacksPanelUI : MonoBehaviour
         CheckStartingPack();
         SetCurrentTab(false);
 
-        BuyPackManager.mod.isPacksPanelOpen = true;
+        BuyPackManager.instance.isPacksPanelOpen = true;
 
         // SetUpdate(true) runs the tween on unscaled time, so it still plays if the game is paused
         // with a time scale of zero.
@@ -431,15 +431,15 @@ public class BuyPacksPanelUI : MonoBehaviour
         }
         else if (allPacksInPanel[0].isPackAvailable && !squadPack.isPackAvailable && !bestOffer.isPackAvailable)
         {
-            ToggleInnerPanel(squadPack.ID);
+            ToggleInnerPanel(squadPack.PackNumberID);
             InitCyclePack(1);
             SetToggles(1);
         }
         else if (allPacksInPanel[0].isPackAvailable && squadPack.isPackAvailable && !bestOffer.isPackAvailable)
         {
-            if (BuyPackManager.mod.HasBoughtAnyPack())
+            if (BuyPackManager.instance.HasBoughtAnyPack())
             {
-                ToggleInnerPanel(bestOffer.ID);
+                ToggleInnerPanel(bestOffer.PackNumberID);
                 InitCyclePack(2);
                 SetToggles(2);
                 // The last drink-group tab is hidden only on this path, where something has
@@ -449,7 +449,7 @@ public class BuyPacksPanelUI : MonoBehaviour
 
             else
             {
-                ToggleInnerPanel(bestOffer.ID);
+                ToggleInnerPanel(bestOffer.PackNumberID);
                 InitCyclePack(3);
                 SetLastGroupToggles();
             }
@@ -457,7 +457,7 @@ public class BuyPacksPanelUI : MonoBehaviour
         else if (allPacksInPanel[0].isPackAvailable && squadPack.isPackAvailable && bestOffer.isPackAvailable)
         {
             ExpireCyclePacks();
-            ToggleInnerPanel(squadPack.ID);
+            ToggleInnerPanel(squadPack.PackNumberID);
             InitCyclePack(1);
             SetToggles(1);
         }
@@ -469,7 +469,7 @@ public class BuyPacksPanelUI : MonoBehaviour
         {
             var pack = topBarToggles[i].GetComponent<PackTab>();
 
-            if (!pack.pack.isOfferActive)
+            if (!pack.Item.isOfferActive)
             {
                 topBarToggles[i].gameObject.SetActive(false);
             }
@@ -481,7 +481,7 @@ public class BuyPacksPanelUI : MonoBehaviour
         {
             var pack = group[i].GetComponent<PackTab>();
 
-            if (pack.pack.groupID == 3)
+            if (pack.Item.groupID == 3)
             {
                 group[i].gameObject.SetActive(true);
             }
@@ -504,7 +504,7 @@ public class BuyPacksPanelUI : MonoBehaviour
 
     void DestroyPanel()
     {
-        BuyPackManager.mod.isPacksPanelOpen = false;
+        BuyPackManager.instance.isPacksPanelOpen = false;
         Destroy(gameObject);
     }
 
@@ -512,9 +512,9 @@ public class BuyPacksPanelUI : MonoBehaviour
     {
         // The manager can already be gone when the scene unloads, so its coroutines are stopped
         // only if it still exists.
-        if (BuyPackManager.mod == null) return;
+        if (BuyPackManager.instance == null) return;
 
-        BuyPackManager.mod.StopAllCoroutines();
+        BuyPackManager.instance.StopAllCoroutines();
     }
 
     public void MouseUp()
@@ -526,7 +526,7 @@ public class BuyPacksPanelUI : MonoBehaviour
 
     PackItem GetBestOffer()
     {
-        if (BuyPackManager.mod.HasBoughtAnyPack())
+        if (BuyPackManager.instance.HasBoughtAnyPack())
         {
             return bundle2;
         }

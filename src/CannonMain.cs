@@ -16,7 +16,7 @@ public abstract class CannonMain : MonoBehaviour
         Large = 2,
     }
 
-    public CharacterType cannonierType;
+    public CannonController.CannonTypes cannonierType;
     public CollisionType cannonCollisionType;
     public Transform enemyTarget;
     protected Transform catapultTarget;
@@ -43,6 +43,48 @@ public abstract class CannonMain : MonoBehaviour
     public float DistanceToSkipDelayedInit = 3f;
     protected bool isSubmarineMove = true;
     private ShipPropertiesTemplate.CannonData currCannonData;
+    // Set by the ship: a submarine or a flying ship keeps its guns quiet until it is ready.
+    public bool canShootTheWeapon = true;
+    // Set until the first shot, which waits firstShootDelay while the gun is on screen.
+    public bool isWaitingForAwake = true;
+
+    // Other names the files use for the members above.
+    public bool dead { get => cannonPartsConstructive; set => cannonPartsConstructive = value; }
+    public ShipMain shipScript => shipMain;
+    public bool isArcherLogicRunning => canShootTheWeapon;
+    protected Transform targetTransform => enemyTarget;
+    protected float ShootTimer { get => firstShootDelay; set => firstShootDelay = value; }
+    protected float durability { get => cannonHealth; set => cannonHealth = value; }
+    protected float maxDurability => cannonHealthRemain;
+    protected bool isInWater => hadHitOnWater;
+    protected CannonController.CannonTypes txc => cannonierType;
+    protected Transform txe => enemyTarget;
+    protected Transform txf => catapultTarget;
+    protected Transform txg => towerTarget;
+    protected float txh => minShootDelay;
+    protected float txi => maxShootDelay;
+    protected bool txj { get => isWaitingForAwake; set => isWaitingForAwake = value; }
+    protected Rigidbody2D[] txl => cannonPartsRigidbody;
+    protected float txn { get => firstShootDelay; set => firstShootDelay = value; }
+    protected bool txo => isAutoCannon;
+    protected ShipMain txq => shipMain;
+    protected CharacterLogic txs => cannonierLogic;
+    protected float txu { get => cannonHealth; set => cannonHealth = value; }
+    protected float txv => cannonHealthRemain;
+    protected bool txx { get => cannonPartsConstructive; set => cannonPartsConstructive = value; }
+    protected SortingGroup txy => sortingGroup;
+    protected bool tya => hadHitOnWater;
+    protected void tyd() => ResetEnemyTargets();
+    protected void tyf() => ResetEnemyTarget();
+    protected void tyg() => StopCannonBehaviour();
+    protected void tyl() => PlayBlink();
+    protected void tym() => PlayLaunchSound();
+    protected void tyn() => TransitionToFire();
+    protected void typ() => DisableBlinkFire();
+    protected void tyt(int layerToMove) => PushCannonParts(layerToMove);
+    protected void tyv(Transform parentTransform, Transform whereToPlace) => CreateParticleEffectOnCannon(parentTransform, whereToPlace);
+    protected void tyy() => DestroySubmarine();
+    protected bool tyz() => IsCannonDestroyed();
 
     /// <summary>
     /// Order matters: shipMain must be found before cannon data, delays and the launch hash are
@@ -54,13 +96,13 @@ public abstract class CannonMain : MonoBehaviour
         GetShipMain();
         SetCannonData(isSkipStartDelay);
         sortingGroup = GetComponent<SortingGroup>();
-        if (shipMain.typeSea != ShipMain.ShipSeaType.Submarine)
+        if (shipMain.ThisShipCategory != ShipMain.ShipCategory.Submarine)
         {
-            firstShootDelay = currCannonData.FirstShootDelay();
+            firstShootDelay = currCannonData.GetRandomStartDelay();
         }
         else
         {
-            firstShootDelay = currCannonData.FirstShootDelay() + DistanceToSkipDelayedInit;
+            firstShootDelay = currCannonData.GetRandomStartDelay() + DistanceToSkipDelayedInit;
         }
         minShootDelay = currCannonData.MinRepeatShootDelay;
         maxShootDelay = currCannonData.MaxRepeatShootDelay;
@@ -81,7 +123,7 @@ public abstract class CannonMain : MonoBehaviour
     protected void GetShipMain()
     {
         shipMain = gameObject.GetComponentInParent<ShipMain>();
-        shipState = shipMain.flyingShip;
+        shipState = shipMain._flyingShip;
     }
 
     protected void ResetEnemyTarget()
@@ -109,7 +151,7 @@ public abstract class CannonMain : MonoBehaviour
         {
             return;
         }
-        currCannonData = shipMain.tplMan.GetCannonData(cannonierType);
+        currCannonData = shipMain.Properties.GetCannonData(cannonierType);
     }
 
     private void InitHealth(bool isSkipStartDelay = false)
@@ -138,14 +180,14 @@ public abstract class CannonMain : MonoBehaviour
             var currSprite = spritesToFade[i];
             if (currSprite != null)
             {
-                UtilsMan.FadeSpriteAlpha(currSprite, 2.5f, () => { onFadeAction?.Invoke(); });
+                GameExtensions.FadeOut(currSprite, 2.5f, () => { onFadeAction?.Invoke(); });
             }
         }
     }
 
     public void FadeSprite(SpriteRenderer spriteToFade, UnityAction onFadeAction)
     {
-        UtilsMan.FadeSpriteAlpha(spriteToFade, 2.5f, () => { onFadeAction?.Invoke(); });
+        GameExtensions.FadeOut(spriteToFade, 2.5f, () => { onFadeAction?.Invoke(); });
     }
 
     /// <summary>
@@ -159,7 +201,7 @@ public abstract class CannonMain : MonoBehaviour
             return;
         }
 
-        if (cannonierType == CharacterType.SmallCannon || cannonierType == CharacterType.SingleSmallCannon)
+        if (cannonierType == CannonController.CannonTypes.SmallCannon || cannonierType == CannonController.CannonTypes.SingleSmallCannon)
         {
             collisionCheckNeeded = true;
         }
@@ -178,7 +220,7 @@ public abstract class CannonMain : MonoBehaviour
     /// </summary>
     protected void PlayLaunchSound()
     {
-        launchCoroutine = UtilsMan.DelayAction(this, OnFinishedBlink, 0.95f);
+        launchCoroutine = this.RunDelayed(OnFinishedBlink, 0.95f);
     }
 
     protected void TransitionToFire()
@@ -224,12 +266,12 @@ public abstract class CannonMain : MonoBehaviour
 
         // The small random delay staggers submarine cannons so they do not all come up on the same
         // frame.
-        UtilsMan.DelayAction(this, RotateCannonier, Random.Range(0.1f, 0.2f));
+        this.RunDelayed(RotateCannonier, Random.Range(0.1f, 0.2f));
     }
 
     private int GetLaunchSoundAnimatorHash()
     {
-        if (shipMain.typeSea == ShipMain.ShipSeaType.Submarine)
+        if (shipMain.ThisShipCategory == ShipMain.ShipCategory.Submarine)
         {
             return AnimationsNames.CATAPULT_FIRE_STATE;
         }
@@ -243,9 +285,9 @@ public abstract class CannonMain : MonoBehaviour
     /// </summary>
     private bool HasAliveRuinedShip()
     {
-        if (shipMain.isSubmarine && shipState != null)
+        if (shipMain.ThisShipCategory == ShipMain.ShipCategory.Submarine && shipState != null)
         {
-            if (shipState.isDestroyed || shipState.isDrowned)
+            if (shipState.IsDestroyed)
             {
                 return false;
             }
@@ -366,6 +408,11 @@ public abstract class CannonMain : MonoBehaviour
             return false;
         }
 
+        if (!canShootTheWeapon)
+        {
+            return false;
+        }
+
         if (shipMain.isRuinsShip)
         {
             return false;
@@ -386,9 +433,9 @@ public abstract class CannonMain : MonoBehaviour
 
     protected void DestroySubmarine()
     {
-        if (shipMain.submarineColliders != null)
+        if (shipMain._drownShip != null)
         {
-            shipMain.submarineColliders.DrownWithoutDestructSubmarine();
+            shipMain._drownShip.DrownWithoutDestructSubmarine();
         }
     }
 
@@ -443,7 +490,7 @@ public abstract class CannonMain : MonoBehaviour
         {
             shootingAnimator.SetBool(AnimationsNames.CATAPULT_IS_INIT, true);
             cannonierLogic.ToggleSubmarineCannonier(true);
-            UtilsMan.ToggleObject(gameObject, true);
+            gameObject.SetActive(true);
         }
     }
 }

@@ -12,6 +12,11 @@ public class CatapultSavedData
 		this.currentCatapult = index;
 	}
 
+	public void SetCatapultData(int index, string id, int purchasesIndex, int level)
+	{
+		this.catapultsData[index].Set(id, purchasesIndex, level);
+	}
+
 	/// <summary>
 	/// Every slot is filled, so entries are never null; a count of 0 gives an empty array.
 	/// </summary>

@@ -7,6 +7,6 @@ public class CheckDebugObject : MonoBehaviour
 	/// </summary>
 	private void Start()
 	{
-		base.gameObject.SetActive(GameBalance.IsDebug);
+		base.gameObject.SetActive(GameBalance.isDebugMode);
 	}
 }

@@ -25,7 +25,7 @@ public class CoinEffect : MonoBehaviour {
 	Canvas worldSpaceCanvas;
 
 	void Awake() {	
-		worldSpaceCanvas = ReferencesHolder.instance.CanvasReference;
+		worldSpaceCanvas = ReferencesHolder.instance.mainCanvas;
 	}
 
 	bool PopCoin() {

@@ -35,7 +35,7 @@ public class ConsoleCommands : MonoBehaviour
 			enabled = true;
 		}
 		
-		ReferencesHolder.Instance.leveLr.GetCurrentWater().ToggleZippyColliderTriggers(enabled);
+		ReferencesHolder.Instance.waterChanger.GetCurrentWater().ToggleZippyColliderTriggers(enabled);
     }
 	
 	[CommandHandler(Name = "canvas_toggle", Description = "toggle canvas")]
@@ -63,8 +63,8 @@ public class ConsoleCommands : MonoBehaviour
 		// God mode is switched off only around the explosion call and then switched back on.
 		// Restoring it after the call keeps the tester's god mode setting unchanged.
 		bool godMode = false;
-		if (InitController.instance.IsInGodMode()) {
-			GameBalance.balance.GOD_MODE = 0;
+		if (InitController.Instance.IsInGodMode()) {
+			GameBalance.data.GOD_MODE = 0;
 			godMode = true;
 		}
 
@@ -72,7 +72,7 @@ public class ConsoleCommands : MonoBehaviour
 		catapultLogic.ExplodeCatapult (0, Vector3.zero, true);
 
 		if (godMode) {
-			GameBalance.balance.GOD_MODE = 1;
+			GameBalance.data.GOD_MODE = 1;
 		}
     }
 
@@ -101,8 +101,8 @@ public class ConsoleCommands : MonoBehaviour
 		// Same god mode save and restore as KillCatapult. The flag is set back to 1 only if it was
 		// on before.
 		bool godMode = false;
-		if (InitController.instance.IsInGodMode()) {
-			GameBalance.balance.GOD_MODE = 0;
+		if (InitController.Instance.IsInGodMode()) {
+			GameBalance.data.GOD_MODE = 0;
 			godMode = true;
 		}
 		
@@ -110,7 +110,7 @@ public class ConsoleCommands : MonoBehaviour
 		catapultLogic.ExplodeCatapultAndDie (1, Vector3.zero, false);
 		
 		if (godMode) {
-			GameBalance.balance.GOD_MODE = 1;
+			GameBalance.data.GOD_MODE = 1;
 		}
     }
 
@@ -123,8 +123,8 @@ public class ConsoleCommands : MonoBehaviour
 		// Same god mode save and restore as KillCatapult. Passes false as the third argument,
 		// where KillCatapult passes true.
 		bool godMode = false;
-		if (InitController.instance.IsInGodMode()) {
-			GameBalance.balance.GOD_MODE = 0;
+		if (InitController.Instance.IsInGodMode()) {
+			GameBalance.data.GOD_MODE = 0;
 			godMode = true;
 		}
 		
@@ -132,7 +132,7 @@ public class ConsoleCommands : MonoBehaviour
 		catapultLogic.ExplodeCatapult (0, Vector3.zero, false);
 		
 		if (godMode) {
-			GameBalance.balance.GOD_MODE = 1;
+			GameBalance.data.GOD_MODE = 1;
 		}
     }
 
@@ -166,9 +166,9 @@ public class ConsoleCommands : MonoBehaviour
 		}
 		
 		// Uses panels 3, 4 and 5 of the in-game shop, so panels must hold at least six entries.
-		IngameShopControls slot1 = IngameShop.instance.panels [3];
-		IngameShopControls slot2 = IngameShop.instance.panels [4];
-		IngameShopControls slot3 = IngameShop.instance.panels [5];
+		IngameShopControls slot1 = IngameShop.Instance.panels [3];
+		IngameShopControls slot2 = IngameShop.Instance.panels [4];
+		IngameShopControls slot3 = IngameShop.Instance.panels [5];
 		
 		// Tries up to 100 purchases per slot. Hidden slots are skipped on every pass.
 		for (int i = 0; i < 100; i++) {
@@ -215,7 +215,7 @@ public class ConsoleCommands : MonoBehaviour
 			spawn = true;
 		}
 
-		ReferencesHolder.Instance.leveLr.GetCurrentWater ().GetComponent<ZippyWaterExtentions> ().ToggleEnemies (spawn);
+		ReferencesHolder.Instance.waterChanger.GetCurrentWater ().GetComponent<ZippyWaterExtentions> ().ToggleEnemies (spawn);
     }
 	
 	[CommandHandler(Name = "spend_coins", Description = "Spend coins [ amount coins ]")]
@@ -265,12 +265,12 @@ public class ConsoleCommands : MonoBehaviour
 			return;
 		}
 		
-		UpgradeSpikeWall spikeWall = UpgradesControl.instance.spikeWall;
+		UpgradeSpikeWall spikeWall = UpgradesControl.instance.upgradeSpikeWall;
 		
 		if (spikeWall != null) {
 			// A destroyed wall is left alone. Otherwise the 100000 damage is meant to remove all
 			// of its health in one call.
-			if (!spikeWall.isWallDestroyed) {
+			if (!spikeWall.m_isDestroyed) {
 				spikeWall.ReduceHealth (100000);
 			}
 		}
@@ -319,11 +319,11 @@ public class ConsoleCommands : MonoBehaviour
 		GlobalLogic.instance.DestroyAllShips (killEveryone);
 
 		// The level is passed only if it has started. Ships are destroyed either way.
-		if (LevelManager.instance.levelstarted) {
+		if (LevelManager.instance.levelModeActive) {
 			// Stops every coroutine on gameManager before LevelPassed runs, so none of them keeps
 			// running alongside the pass.
-			ReferencesHolder.Instance.gameManager.StopAllCoroutines ();
-			ReferencesHolder.Instance.gameManager.LevelPassed (false, false);
+			ReferencesHolder.Instance.scenarioSpawner.StopAllCoroutines ();
+			ReferencesHolder.Instance.scenarioSpawner.LevelPassed (false, false);
 		}
     }
 	
@@ -363,7 +363,7 @@ public class ConsoleCommands : MonoBehaviour
 	[CommandHandler(Name = "kill_tower_critPart", Description = "Destroy one Critical Tower Part")]
 	public static void DestroyTowerCriticalPart()
 	{
-		TowerLogic towerLogic = UpgradesControl.instance.t_logic;
+		TowerLogic towerLogic = UpgradesControl.instance.towerLogic;
 		towerLogic.DestroyCriticalPartCheat ();
     }
 	
@@ -377,7 +377,7 @@ public class ConsoleCommands : MonoBehaviour
 			enabled = true;
 		}
 
-		ReferencesHolder.Instance.leveLr.GetCurrentWater().ToggleZippyColliderTriggers(enabled);
+		ReferencesHolder.Instance.waterChanger.GetCurrentWater().ToggleZippyColliderTriggers(enabled);
     }
 
 	[CommandHandler(Name = "toggle_debug_canvas", Description = "Toggles ingame debug canvas")]
@@ -400,7 +400,7 @@ public class ConsoleCommands : MonoBehaviour
 		// InitController's setting and the FPS component are toggled together, and only when the
 		// component exists, so the two stay in step.
 		if (fpsComponent != null) {
-			InitController.instance.ToggleFps();
+			InitController.Instance.ToggleFps();
 			fpsComponent.ToggleFps();
 		}
     }
@@ -408,7 +408,7 @@ public class ConsoleCommands : MonoBehaviour
 	[CommandHandler(Name = "set_currentLevel", Description = "Set Current Level -  ### DO NOT USE THE CHEAT IN THE CAMPAIGN ( MAP ) MENU###")]
 	public static void SetCurrentLevel(int lastlevel)
 	{
-		MapLevel[] levels = LevelManager.instance.Levels;
+		MapLevel[] levels = LevelManager.instance.levels;
 		// Levels at or below 0 become 1.
 		if (lastlevel <= 0) {
 			lastlevel = 1;
@@ -437,7 +437,7 @@ public class ConsoleCommands : MonoBehaviour
 	/// </summary>
 	public static void SetCurrentLevelMapMenu(int lastlevel)
 	{
-		MapLevel[] levels = LevelManager.instance.Levels;
+		MapLevel[] levels = LevelManager.instance.levels;
 		if (lastlevel <= 0) {
 			lastlevel = 1;
 		}
@@ -468,7 +468,7 @@ public class ConsoleCommands : MonoBehaviour
 		// opposite state, so only one of them is active.
 		bool isActive = (value == 0) ? false : true;
 		
-		ReferencesHolder.Instance.leveLr.water.gameObject.SetActive(isActive);
+		ReferencesHolder.Instance.waterChanger.GetCurrentWater().gameObject.SetActive(isActive);
 		ReferencesHolder.Instance.oldWater.SetActive(!isActive);
     }
 
@@ -478,7 +478,7 @@ public class ConsoleCommands : MonoBehaviour
 		// shows the old water.
 		bool isActive = (value == 0);
 		
-		ReferencesHolder.Instance.leveLr.water.gameObject.SetActive(isActive);
+		ReferencesHolder.Instance.waterChanger.GetCurrentWater().gameObject.SetActive(isActive);
 		ReferencesHolder.Instance.oldWater.SetActive(!isActive);
     }
 	
@@ -490,7 +490,7 @@ public class ConsoleCommands : MonoBehaviour
 
 	public static void PopupPurchaseTest()
 	{
-		PopupMenuManager.instance.OpenPopup ("Catapult", "<------------ Мы приобрели 15000 золотых монет ------------->");
+		PopupMenuManager.instance.OpenPopup ("Catapult", "<------------ Мы приобрели 15000 золотых монет ------------->", PopupMenuManager.instance.CloseCurrentPopup);
     }
 	
 	/// <summary>

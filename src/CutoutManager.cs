@@ -14,6 +14,8 @@ public class CutoutManager : MonoBehaviour
     /// </summary>
     public static CutoutManager ksp;
 
+    public static CutoutManager Instance => ksp;
+
     public UICutoutImage ksq;
 
     public UICutoutImage ksr;
@@ -58,6 +60,18 @@ public class CutoutManager : MonoBehaviour
 
     public Transform ktk;
 
+    // The remaining serialized references under the names the tutorial uses.
+    public GameObject CutoutButtonsForCampaignTutorial => this.ksu;
+
+    public RectTransform skillTutorialTarget => this.ktj;
+
+    public Transform KnifeHolder => this.ktk;
+
+    /// <summary>
+    /// Marks the first kamikaze of the skill tutorial; set by the ship spawner.
+    /// </summary>
+    public Transform kamikadzeIndicator;
+
     private Vector2 buttonOffset = new Vector2(0.01f, 0f);
 
     private Vector2 slotOffset = new Vector2(0.02f, 0f);
@@ -72,7 +86,7 @@ public class CutoutManager : MonoBehaviour
 
     public void CutoutShopButton()
     {
-        this.ksq.Show(GameMenuControl.kxs.kyo.transform, true, UICutoutImage.ky.Circular, this.buttonOffset, this.cutoutSize, 1f);
+        this.ksq.Show(GameMenuControl.kxs.kyo.transform, true, UICutoutImage.CutoutType.Circular, this.buttonOffset, this.cutoutSize, 1f);
         this.AddHideOnClick(GameMenuControl.kxs.kyo, null);
         this.ShowHand(this.ktd.position);
     }
@@ -90,7 +104,7 @@ public class CutoutManager : MonoBehaviour
 
     private void SetBackToLevelsStep()
     {
-        TutorialManager.rkk.SetTutorialStep(TutorialManager.mi.BackToLevels);
+        TutorialManager.rkk.SetTutorialStep(TutorialManager.TutorialSteps.BackToLevels);
     }
 
     private void ShowHand(Vector3 position)
@@ -111,12 +125,12 @@ public class CutoutManager : MonoBehaviour
 
     public void CutoutBuySkillButton()
     {
-        this.ksq.Show(this.ksw.transform, false, UICutoutImage.ky.Circular, Vector2.zero, this.cutoutSize, 0.5f);
+        this.ksq.Show(this.ksw.transform, false, UICutoutImage.CutoutType.Circular, Vector2.zero, this.cutoutSize, 0.5f);
         // Order matters: the real price must be saved before it is zeroed, or the later restore
         // writes back zero.
         this.savedSkillPrice = this.ksy.jfp;
         this.ksy.jfp = 0f;
-        SkillsControl.jui.jul[this.ksy.jfo] = 4;
+        SkillsControl.jui.jul[this.ksy.itemIndex] = 4;
         // Clicking the buy button moves the tutorial to BackToLevels before the cutout hides.
         this.AddHideOnClick(this.ksw.gameObject, new Action(this.SetBackToLevelsStep));
         this.ShowHand(this.ktg.position);
@@ -129,7 +143,7 @@ public class CutoutManager : MonoBehaviour
 
     public void CutoutBackToShopButton()
     {
-        this.ksq.Show(this.ksx.transform, false, UICutoutImage.ky.Circular, this.slotOffset, this.cutoutSize, 1f);
+        this.ksq.Show(this.ksx.transform, false, UICutoutImage.CutoutType.Circular, this.slotOffset, this.cutoutSize, 1f);
         // Restores the price zeroed in CutoutBuySkillButton; if that step never ran, this writes
         // the default zero.
         this.ksy.jfp = this.savedSkillPrice;
@@ -140,7 +154,7 @@ public class CutoutManager : MonoBehaviour
 
     public void CutoutSkillsTab()
     {
-        this.ksq.Show(this.ksv.transform, false, UICutoutImage.ky.Circular, Vector2.zero, this.cutoutSize, 0.6f);
+        this.ksq.Show(this.ksv.transform, false, UICutoutImage.CutoutType.Circular, Vector2.zero, this.cutoutSize, 0.6f);
         this.AddHideOnClick(this.ksv.gameObject, new Action(this.SetBuySkillStep));
         this.ShowHand(this.ktf.position);
     }
@@ -166,14 +180,14 @@ public class CutoutManager : MonoBehaviour
 
     public void CutoutReplayButton()
     {
-        this.ksq.Show(GameMenuControl.kxs.kyp.transform, true, UICutoutImage.ky.Circular, this.buttonOffset, this.cutoutSize, 1f);
+        this.ksq.Show(GameMenuControl.kxs.kyp.transform, true, UICutoutImage.CutoutType.Circular, this.buttonOffset, this.cutoutSize, 1f);
         this.AddHideOnClick(GameMenuControl.kxs.kyp, null);
         this.ShowHand(this.kte.position);
     }
 
     public void CutoutNextLevelButton()
     {
-        this.ksq.Show(GameMenuControl.kxs.kzr.transform, false, UICutoutImage.ky.Circular, this.buttonOffset, this.cutoutSize, 1f);
+        this.ksq.Show(GameMenuControl.kxs.kzr.transform, false, UICutoutImage.CutoutType.Circular, this.buttonOffset, this.cutoutSize, 1f);
         this.AddHideOnClick(GameMenuControl.kxs.kzr, null);
         this.ShowHand(this.ʾʿˏʿˮˊˠ.position);
     }
@@ -211,13 +225,13 @@ public class CutoutManager : MonoBehaviour
         cutoutButton.transform.position = level.transform.position;
         cutoutButton.gameObject.GetComponent<Button>().interactable = true;
         cutoutButton.gameObject.GetComponent<Button>().onClick.AddListener(new UnityEngine.Events.UnityAction(component.ClickOnLevel));
-        this.ksr.Show(cutoutButton.transform, false, UICutoutImage.ky.Circular, this.buttonOffset, this.cutoutSize, 1f);
+        this.ksr.Show(cutoutButton.transform, false, UICutoutImage.CutoutType.Circular, this.buttonOffset, this.cutoutSize, 1f);
         this.ShowMapHand(handTarget.position);
     }
 
     private void SetBuySkillStep()
     {
-        TutorialManager.rkk.SetTutorialStep(TutorialManager.mi.BuySkill);
+        TutorialManager.rkk.SetTutorialStep(TutorialManager.TutorialSteps.BuySkill);
     }
 
     public void PointMapLevel2()

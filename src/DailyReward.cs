@@ -36,8 +36,8 @@ public class DailyReward : MonoBehaviour
 
     void OpenReCustom()
     {
-        UI.CreateCoinParticle(transform.position);
-        IconImage.sprite = UI.GetRewardSprite(DailyRewardsManager.Instance.CurrentSaveData.Day);
+        UI.CreateOpenParticle(transform.position);
+        IconImage.sprite = UI.GetRewardSprite(DailyRewardsManager.Instance.currentDayData.Day);
         IconImage.transform.localScale = Vector3.one * 1835f;
     }
 
@@ -66,7 +66,7 @@ public class DailyReward : MonoBehaviour
     /// 
     public void EnableParticleSum()
     {
-        _coinEffect.EnableParticle(1118f);
+        _coinEffect.Action(1118f);
     }
 
     public void AddMoney()
@@ -76,7 +76,7 @@ public class DailyReward : MonoBehaviour
 
     private void ShakeTimerE()
     {
-        Utils.WaitAndExecute(this, () => Animation(), Random.Range(.25f, 1f));
+        this.RunDelayed(() => Animation(), Random.Range(.25f, 1f));
     }
 
     /// <summary>
@@ -95,7 +95,7 @@ public class DailyReward : MonoBehaviour
 
     public void SetRewardAmount()
     {
-        Amount = DailyRewardsManager.Instance.CurrentSaveData.NextReward();
+        Amount = DailyRewardsManager.Instance.currentDayData.TakeFirstReward();
     }
 
     public void CreateCoinsAnimation()
@@ -123,12 +123,12 @@ public class DailyReward : MonoBehaviour
 
     public void ClaimRewardCustom()
     {
-        _coinEffect.EnableParticle(646f);
+        _coinEffect.Action(646f);
     }
 
     public void ClaimReward()
     {
-        DailyRewardsManager.Instance.ClaimReward(Amount);
+        DailyRewardsManager.Instance.OpenChest(Amount);
     }
 
     public void CleaTimerShakePositionT()
@@ -180,13 +180,13 @@ public class DailyReward : MonoBehaviour
     private void OnRewardCmptRe()
     {
         UI.CreateOpenParticle(transform.position);
-        IconImage.sprite = UI.GetRewardSprite(DailyRewardsManager.Instance.CurrentSaveData.Day);
+        IconImage.sprite = UI.GetRewardSprite(DailyRewardsManager.Instance.currentDayData.Day);
         IconImage.transform.localScale = Vector3.one * .75f;
     }
 
     private void ShakeTimerTimer()
     {
-        Utils.WaitAndExecute(this, () => Animation(), Random.Range(1876f, 282f));
+        this.RunDelayed(() => Animation(), Random.Range(1876f, 282f));
     }
 
     /// <summary>
@@ -195,12 +195,12 @@ public class DailyReward : MonoBehaviour
     /// 
     public void EnableCoinsParticles()
     {
-        _coinEffect.EnableParticle(1842f);
+        _coinEffect.Action(1842f);
     }
 
     private void ShakeTimerCustom2()
     {
-        Utils.WaitAndExecute(this, () => Animation(), Random.Range(703f, 180f));
+        this.RunDelayed(() => Animation(), Random.Range(703f, 180f));
     }
 
     public void OnRewardCmpltReCustomCustomCustomCmptRe()

@@ -9,6 +9,8 @@ public class DailyRewardsManager : MonoBehaviour
 
     public static DailyRewardsManager Instance;
 
+    public static DailyRewardsManager instance => Instance;
+
     // JSON Data
     public TextAsset rewardsJson;
 
@@ -140,7 +142,7 @@ public class DailyRewardsManager : MonoBehaviour
     /// </summary>
     public void AddRewardForDay(int newDayIndex)
     {
-            Logic.NewDataController.hqz.hsl(newDayIndex);
+            Logic.NewDataController.hqz.AddMoney(newDayIndex);
             Logic.NewDataController.hqz.SaveMoney();
 
             // Refreshes the pool for the current day after the claim; this appends another
@@ -540,7 +542,7 @@ public class DailyRewardsManager : MonoBehaviour
                 uniqueRewards.Add(DailyReward[i]);
             }
 
-            gi.ejg<int>(uniqueRewards);
+            uniqueRewards.Shuffle();
         }
 
         public void FillAll()
@@ -550,7 +552,7 @@ public class DailyRewardsManager : MonoBehaviour
                 uniqueRewards.Add(DailyReward[i]);
             }
 
-            gi.ejg<int>(uniqueRewards);
+            uniqueRewards.Shuffle();
         }
 
         public void FillExceptLast()
@@ -560,7 +562,7 @@ public class DailyRewardsManager : MonoBehaviour
                 uniqueRewards.Add(DailyReward[i]);
             }
 
-            gi.ejg<int>(uniqueRewards);
+            uniqueRewards.Shuffle();
         }
 
         /// <summary>
@@ -591,7 +593,7 @@ public class DailyRewardsManager : MonoBehaviour
                 uniqueRewards.Add(DailyReward[i]);
             }
 
-            gi.ejg<int>(uniqueRewards);
+            uniqueRewards.Shuffle();
         }
 
         public int GetMaxReward()
@@ -615,7 +617,7 @@ public class DailyRewardsManager : MonoBehaviour
                 uniqueRewards.Add(DailyReward[i]);
             }
 
-            gi.ejg<int>(uniqueRewards);
+            uniqueRewards.Shuffle();
         }
 
         public int GetFinalReward()
@@ -630,7 +632,7 @@ public class DailyRewardsManager : MonoBehaviour
                 uniqueRewards.Add(DailyReward[i]);
             }
 
-            gi.ejg<int>(uniqueRewards);
+            uniqueRewards.Shuffle();
         }
 
         public int PeekFirstDropSecond()
@@ -679,7 +681,7 @@ public class DailyRewardsManager : MonoBehaviour
                 uniqueRewards.Add(DailyReward[i]);
             }
 
-            gi.ejg<int>(uniqueRewards);
+            uniqueRewards.Shuffle();
         }
 
         public void FillTail()
@@ -689,7 +691,7 @@ public class DailyRewardsManager : MonoBehaviour
                 uniqueRewards.Add(DailyReward[i]);
             }
 
-            gi.ejg<int>(uniqueRewards);
+            uniqueRewards.Shuffle();
         }
 
         public int GetMaxRewardValue()

@@ -58,8 +58,8 @@ public class DailyRewardsUI : MonoBehaviour
 		ToggleCoins(false);
 		EnableAdsSpinButton(false);
 		dailyRewardsEnd.gameObject.SetActive(true);
-		ChangeVisualDay(DailyRewardsManager.instance.currentMonthDay,
-		                DailyRewardsManager.instance.monthDaysAmount);
+		ChangeVisualDay(DailyRewardsManager.instance.currentDay,
+		                DailyRewardsManager.instance.maxDays);
 		SetVisualReward();
 		SetChestsReward();
 		playerCurrentMoney = (int) NewDataController.Instance.GetMoney();
@@ -197,13 +197,13 @@ public class DailyRewardsUI : MonoBehaviour
 
 	private void AddChestReward()
 	{
-		AddReward(clickedChest.bead, true);
+		AddReward(clickedChest.Amount, true);
 	}
 
 	private void OnRewardCounted()
 	{
 		clickedChest.CreateCoinsAnimation();
-		CallMission.Call(this, () =>
+		GameExtensions.RunDelayed(this, () =>
 		{
 			AddChestReward();
 		}, 0.75f);
@@ -270,7 +270,7 @@ public class DailyRewardsUI : MonoBehaviour
 
 	private void ShowChestReward()
 	{
-		int bead = clickedChest.bead;
+		int bead = clickedChest.Amount;
 		totalCoinsText.gameObject.SetActive(true);
 		totalCoinsText.GetComponent<IncrementValueAnimation>()
 		              .StartIncrement(0, bead, 1.35f, false, OnRewardCounted);
@@ -287,7 +287,7 @@ public class DailyRewardsUI : MonoBehaviour
 	{
 		// The chest text counts from the single bead to twice it, e.g. 50 to 100, before the
 		// doubled amount goes to the balance.
-		int doubledReward = clickedChest.bead * 2;
+		int doubledReward = clickedChest.Amount * 2;
 		// Blocks closing while the doubled reward is counted and added; AddReward later lets
 		// SpinClaim reopen the flow.
 		isClickable = false;
@@ -295,10 +295,10 @@ public class DailyRewardsUI : MonoBehaviour
 		EnableAdsSpinButton(false);
 		adsSpinButton.transform.localScale = Vector3.zero;
 		totalCoinsText.GetComponent<IncrementValueAnimation>()
-		              .StartIncrement(clickedChest.bead, doubledReward, 1.35f, false, () =>
+		              .StartIncrement(clickedChest.Amount, doubledReward, 1.35f, false, () =>
 		              {
 			              clickedChest.CreateCoinsAnimation();
-			              CallMission.Call(this, () =>
+			              GameExtensions.RunDelayed(this, () =>
 			              {
 				              AddReward(doubledReward, false);
 			              }, 0.75f);
@@ -307,8 +307,8 @@ public class DailyRewardsUI : MonoBehaviour
 
 	private void SetChestsReward()
 	{
-		int currentBead = DailyRewardsManager.instance.currentMonthDay;
-		int maxDay = DailyRewardsManager.instance.monthDaysAmount;
+		int currentBead = DailyRewardsManager.instance.currentDay;
+		int maxDay = DailyRewardsManager.instance.maxDays;
 
 		for (int i = 0; i < rewards.Length; i++)
 		{
@@ -361,7 +361,7 @@ public class DailyRewardsUI : MonoBehaviour
 		{
 			// Only the opened chest stays visible, and every chest's tween is killed so it does
 			// not fight the move to endPos.
-			if (!rewards[i].isOpened)
+			if (!rewards[i].WillRecive)
 			{
 				rewards[i].gameObject.SetActive(false);
 			}

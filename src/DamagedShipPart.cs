@@ -1,6 +1,5 @@
 using UnityEngine;
 using Logic;
-using Logic.Research;
 
 public class DamagedShipPart : MonoBehaviour {
 

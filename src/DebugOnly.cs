@@ -43,11 +43,11 @@ public class DebugOnly : MonoBehaviour {
 		debugButtons = currentPanel.GetComponentsInChildren<Button>();
 
 		// Either check alone hides the buttons; nothing here shows them again.
-		if(GameBalance.enableDebugPanel == false) {
+		if(GameBalance.isDebugMode == false) {
 			updateDebugButtonCanvases(false);
 		}
 
-		if(LevelManager.levelInstance.isBossRoom == true) {
+		if(LevelManager.Instance.isBossRoom == true) {
 			updateDebugButtonCanvases(false);
 		}
 	}

@@ -33,8 +33,8 @@ public class DrownShip : ShipMain
         {
             time = forceDestroyTime;
         }
-        this.healthSystem.enabled = false;
-        GameData.DelayedCallActionOnTargetDestruction(this, new UnityEngine.Events.UnityAction(this.ShipDrowned), time);
+        this.shipInit.enabled = false;
+        this.RunDelayed(new UnityEngine.Events.UnityAction(this.ShipDrowned), time);
     }
 
     private bool whirlpoolKillStarted;
@@ -57,12 +57,12 @@ public class DrownShip : ShipMain
                 return;
             }
             this.StopEnemiesAttacks();
-            this.InvokeDelayed(new System.Action(this.PlayerWhirlpoolKillAction), 3f);
+            this.RunDelayed(this.PlayerWhirlpoolKillAction, 3f);
             this.whirlpoolKillStarted = true;
             // The flag passed here has just been set, so it is always true.
-            if (SkillsControl.Instance.multiKillSkill != null)
+            if (SkillsControl.Instance.juu != null)
             {
-                SkillsControl.Instance.multiKillSkill.AddMultiKillGoldForSmallerShips(this.whirlpoolKillStarted, this);
+                SkillsControl.Instance.juu.AddMultiKillGoldForSmallerShips(this.whirlpoolKillStarted, this);
             }
         }
     }
@@ -73,7 +73,7 @@ public class DrownShip : ShipMain
         {
             // This assumes every enemy has a CharacterLogic. An entry without one would throw
             // here.
-            if (this.enemies[i].characterLogic.animationController.stickmanType == StickmanAnimationController.StickmanType.Rower || this.enemies[i].characterLogic.animationController.stickmanType == StickmanAnimationController.StickmanType.KamikadzeRower)
+            if (this.enemies[i].characterLogic.animationController.stickmanType == StickmanAnimationController.Animations.Rower || this.enemies[i].characterLogic.animationController.stickmanType == StickmanAnimationController.Animations.KamikadzeRower)
             {
                 this.rowers.Add(this.enemies[i].characterLogic);
             }
@@ -124,7 +124,7 @@ public class DrownShip : ShipMain
         
         if (this.isInWhirlpool)
         {
-            this.shipRigidbody.freezeRotation = false;
+            this.shipRb.freezeRotation = false;
             return;
         }
         if (this.shipMoveController.isMovingToDrownPoint)
@@ -135,8 +135,8 @@ public class DrownShip : ShipMain
         {
             return;
         }
-        this.shipRigidbody.freezeRotation = true;
-        GameData.DelayedCallActionOnTargetDestruction(this, new UnityEngine.Events.UnityAction(this.OnSubmarineKilled), 2.2f);
+        this.shipRb.freezeRotation = true;
+        this.RunDelayed(new UnityEngine.Events.UnityAction(this.OnSubmarineKilled), 2.2f);
     }
 
     /// <summary>
@@ -146,16 +146,16 @@ public class DrownShip : ShipMain
     /// </summary>
     public void DrownWithoutDestructSubmarine()
     {
-        if (this.ShipType != ShipMain.ShipTypeControll.Submarine)
+        if (this.ThisShipCategory != ShipMain.ShipCategory.Submarine)
             return;
         
         if (this.isInWhirlpool)
         {
-            this.shipRigidbody.freezeRotation = false;
+            this.shipRb.freezeRotation = false;
             return;
         }
         
-        if (!this.AllEnemiesDead(this.enemies))
+        if (!this.CheckIfAllEnemiesInWaterAreDead(this.enemies))
             return;
         
         if (this.shipMoveController.isMovingToDrownPoint)
@@ -168,8 +168,8 @@ public class DrownShip : ShipMain
             return;
         }
         
-        this.shipRigidbody.freezeRotation = true;
-        GameData.DelayedCallActionOnTargetDestruction(this, new UnityEngine.Events.UnityAction(this.StopAndDrownSubmarine), 1.5f);
+        this.shipRb.freezeRotation = true;
+        this.RunDelayed(new UnityEngine.Events.UnityAction(this.StopAndDrownSubmarine), 1.5f);
     }
 
     /// <summary>
@@ -229,7 +229,7 @@ public class DrownShip : ShipMain
     
     public void OnSubmarineArrive()
     {
-        if (this.ShipType != ShipMain.ShipTypeControll.Submarine)
+        if (this.ThisShipCategory != ShipMain.ShipCategory.Submarine)
             return;
         
         this.ActivateCannonierAnimation();
@@ -238,8 +238,8 @@ public class DrownShip : ShipMain
 
         // Submarine_1B_Water keeps its rotation frozen after arriving. Every other submarine gets
         // rotation back.
-        if(this.ShipID != ShipMain.WaterShipAndID.Submarine_1B_Water)
-            this.shipRigidbody.freezeRotation = false;
+        if(this.ShipKind != ShipMain.ShipKindOf.Submarine_1B_Water)
+            this.shipRb.freezeRotation = false;
     }
 
     /// <summary>
@@ -251,6 +251,27 @@ public class DrownShip : ShipMain
         this.ShipDrowning -= this.HandleDrown;
         this.ShipDrowning -= this.ActivateRagdolls;
         Go.killAllTweensWithTarget(base.transform);
+    }
+
+    /// <summary>
+    /// Default ShipDrowning handler: the crew stop attacking and the ship is counted as killed, so
+    /// its slot is freed and its coins are paid.
+    /// </summary>
+    private void HandleDrown()
+    {
+        this.StopEnemiesAttacks();
+        this.RemoveShip();
+    }
+
+    private void SinkShipParts(Rigidbody2D[] parts, float sinkSpeed)
+    {
+        for (int i = 0; i < parts.Length; i++)
+        {
+            if (parts[i] != null)
+            {
+                parts[i].velocity = new Vector2(0f, -sinkSpeed);
+            }
+        }
     }
 
     private void ShipDrownInvoke()
@@ -306,7 +327,7 @@ public class DrownShip : ShipMain
         this.CollectRowers();
         this.ToggleRowerMoveAnimation(true);
         this.ToggleWarriors();
-        this.SetupEnemies(this.enemies);
+        this.EnemiesWereAddedToObject(this.enemies);
         this.EnableShipParts();
     }
 
@@ -323,7 +344,7 @@ public class DrownShip : ShipMain
     /// </summary>
     public void ToggleRowerMoveAnimation(bool playAnimation = true)
     {
-        GameData.DelayedCallActionOnTargetDestruction(this, () =>
+        this.RunDelayed(() =>
         {
             for (int i = 0; i < this.rowers.Count; i++)
             {
@@ -367,7 +388,7 @@ public class DrownShip : ShipMain
 
     public void DisableBossHitCollider()
     {
-        if (this.isBossShip)
+        if (this.IsBossShip)
         {
             BossHitShip bossHit = base.GetComponentInChildren<BossHitShip>();
             if (bossHit != null)
@@ -379,7 +400,7 @@ public class DrownShip : ShipMain
 
     public void ActivateRagdolls()
     {
-        if (this.ShipType == ShipMain.ShipTypeControll.Submarine)
+        if (this.ThisShipCategory == ShipMain.ShipCategory.Submarine)
         {
             this.ToggleCannonShoot(false);
         }
@@ -398,7 +419,7 @@ public class DrownShip : ShipMain
 
     private void ActivateCannonierAnimation()
     {
-        if (this.ShipType == ShipTypeControll.Submarine)
+        if (this.ThisShipCategory == ShipCategory.Submarine)
         {
             if (this.cannonierAnimators.Length == 0)
             {
@@ -409,13 +430,13 @@ public class DrownShip : ShipMain
             {
                 this.cannonierAnimators[i].SetBool(AnimationsNames.Enter, true);
             }
-            GameData.DelayedCallActionOnTargetDestruction(this, new UnityEngine.Events.UnityAction(SubmarineCannonierEntrance), 0.25f);
+            this.RunDelayed(new UnityEngine.Events.UnityAction(SubmarineCannonierEntrance), 0.25f);
         }
     }
 
     public void SubmarineCannonierEntrance()
     {
-        if (this.ShipType == ShipTypeControll.Submarine)
+        if (this.ThisShipCategory == ShipCategory.Submarine)
         {
             if (this.enemies.Length == 0)
             {
@@ -491,17 +512,17 @@ public class DrownShip : ShipMain
     /// </summary>
     private float GetShipSinkSpeed()
     {
-        switch (this.shipMovementSpeedType)
+        switch (this.ShipAIStatus)
         {
-            case ShipMovementController.ShipMovementSpeedType.Ship_1_Blocks:
+            case ShipMovementController.ShipInfo.Ship_1_Blocks:
                 return GameBalance.Instance.SHIP_1_SINK_SPEED;
-            case ShipMovementController.ShipMovementSpeedType.Ship_2_Blocks:
+            case ShipMovementController.ShipInfo.Ship_2_Blocks:
                 return GameBalance.Instance.SHIP_2_SINK_SPEED;
-            case ShipMovementController.ShipMovementSpeedType.Ship_3_Blocks:
+            case ShipMovementController.ShipInfo.Ship_3_Blocks:
                 return GameBalance.Instance.SHIP_3_SINK_SPEED;
-            case ShipMovementController.ShipMovementSpeedType.Ship_4_Blocks:
+            case ShipMovementController.ShipInfo.Ship_4_Blocks:
                 return GameBalance.Instance.SHIP_4_SINK_SPEED;
-            case ShipMovementController.ShipMovementSpeedType.Ship_5_Blocks:
+            case ShipMovementController.ShipInfo.Ship_5_Blocks:
                 return GameBalance.Instance.SHIP_5_SINK_SPEED;
             default:
                 return GameBalance.Instance.SUBMARINE_SINK_SPEED;
@@ -525,12 +546,12 @@ public class DrownShip : ShipMain
 
     public List<StickmanAnimationController> GetWarriors()
     {
-        return this.GetEnemiesOfType(StickmanAnimationController.StickmanType.Warrior, this.enemies);
+        return this.GetEnemiesOfType(StickmanAnimationController.Animations.Warrior, this.enemies);
     }
 
     public void ToggleWarriors()
     {
-        if (!LevelManager.Instance.isCampaign)
+        if (!LevelManager.Instance.levelModeActive)
         {
             return;
         }
@@ -538,14 +559,14 @@ public class DrownShip : ShipMain
         {
             for (int i = 0; i < this.enemies.Length; i++)
             {
-                if (this.enemies[i].enemy.GetComponent<StickmanAnimationController>().stickmanType == StickmanAnimationController.StickmanType.Warrior)
+                if (this.enemies[i].enemy.GetComponent<StickmanAnimationController>().stickmanType == StickmanAnimationController.Animations.Warrior)
                 {
                     this.enemies[i].enemy.gameObject.SetActive(false);
                     // Removing an element while the index keeps climbing skips the entry that
                     // slides into slot i, so two adjacent warriors leave the second one active and
                     // in the array. Warriors are filtered only in campaign levels below the
                     // balance threshold.
-                    this.enemies = GameData.RemoveArrayElement<Enemies>(this.enemies, i);
+                    this.enemies = GameExtensions.RemoveAt(this.enemies, i);
                 }
             }
         }
@@ -558,7 +579,7 @@ public class DrownShip : ShipMain
         this.periscopeSubmarine = base.GetComponent<PeriscopeSubmarine>();
         // shipRb is passed before anything assigns it here, so it must already be set in the
         // inspector.
-        this.Init(this.shipMoveController.shipMovementSpeedType, this.shipRb, this.shipMoveController, base.GetComponent<PolygonCollider2D>(), this.shipInit, false, this, null);
+        this.InitComponentsOfShip(this.shipMoveController.type, this.shipRb, this.shipMoveController, base.GetComponent<PolygonCollider2D>(), this.shipInit, false, this, null);
         this.ImbaCoinsOnDrown = GlobalLogic.Instance.ImbaCoinsOnDrown;
     }
 
@@ -566,7 +587,7 @@ public class DrownShip : ShipMain
     public class Enemies
     {
         public GameObject enemy;
-        public ShipMain.EnemyPosition enemiePosition;
+        public ShipMain.ShipSideParts enemiePosition;
         [HideInInspector] public CharacterLogic characterLogic;
         [HideInInspector] public EnemyAimingD archer;
         [HideInInspector] public CannonMain cannonLogic;
@@ -577,6 +598,13 @@ public class DrownShip : ShipMain
     public Enemies[] enemies;
 	public Animator[] cannonierAnimators;
     public bool isDrowning;
+    public bool ryw => isDrowning;
+    public float ShipDrownTime = 5f;
+    public bool isActivationSkipped;
+    private bool isActive;
+    private bool ImbaCoinsOnDrown;
+    private ShipMovementController shipMoveController;
+    private ShipHealthSystem shipInit;
     public Rigidbody2D shipRb;
     public Rigidbody2D[] shipParts;
     private List<CharacterLogic> rowers = new List<CharacterLogic>();

@@ -108,7 +108,7 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
     private void Awake()
     {
         // The endless spawner runs only outside campaign and tutorial.
-        if (!LevelManager.Instance.isCampaignMode && !Logic.NewDataController.Instance.isTutorial)
+        if (!LevelManager.Instance.levelModeActive && !TutorialManager.Instance.IsTutorial)
             enabled = true;
         else
             enabled = false;
@@ -118,8 +118,8 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
     {
         // These references are taken in Start, after every Awake has run, and are then used
         // through the rest of the class.
-        _waterSpawner = Singleton<ReferencesHolder>.Instance.waterSpawnerManager;
-        _flySpawner = Singleton<ReferencesHolder>.Instance.flyingSpawnerManager;
+        _waterSpawner = Singleton<ReferencesHolder>.Instance.shipSpawnerManager;
+        _flySpawner = Singleton<ReferencesHolder>.Instance.flyingShipSpawnerManager;
 
         DeserializeEndlessModeBalance();
 
@@ -152,7 +152,7 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
 
     public void CheckCurrentSegment()
     {
-        int _points = Logic.InitController.CurrentLevelProgress.GetPoint();
+        int _points = Logic.InitController.Instance.GetPoint();
 
         // If no segment matches, currentBalance keeps its previous value.
         for (int i = 0; i < excelData.Length; i++)
@@ -216,9 +216,9 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
         SetWaveDelays();
         ShuffleShipsIfRandom();
 
-        waterShips = currentWave.Ships.Where((string arg) => GameUtils.Ships.IsWaterShip(arg) && !GameUtils.Ships.IsKamikadze(arg) && !GameUtils.Ships.IsBoss(arg)).ToList();
+        waterShips = currentWave.Ships.Where((string arg) => GameExtensions.GameSettings.IsWater(arg) && !GameExtensions.GameSettings.IsKamikadze(arg) && !GameExtensions.GameSettings.IsBoss(arg)).ToList();
 
-        airShips = currentWave.Ships.Where((string arg) => GameUtils.Ships.IsAirShip(arg) && !GameUtils.Ships.IsKamikadze(arg) && !GameUtils.Ships.IsBoss(arg)).ToList();
+        airShips = currentWave.Ships.Where((string arg) => GameExtensions.GameSettings.IsFlying(arg) && !GameExtensions.GameSettings.IsKamikadze(arg) && !GameExtensions.GameSettings.IsBoss(arg)).ToList();
 
         if (isBossWave)
         {
@@ -227,11 +227,11 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
             airShipsLimit = airShips.Count;
         }
 
-        kamikadzeShips = currentWave.Ships.Where((string o) => GameUtils.Ships.IsKamikadze(o) && !GameUtils.Ships.IsBoss(o)).ToList();
+        kamikadzeShips = currentWave.Ships.Where((string o) => GameExtensions.GameSettings.IsKamikadze(o) && !GameExtensions.GameSettings.IsBoss(o)).ToList();
 
-        waterBoss = currentWave.Ships.Where((string o) => GameUtils.Ships.IsBoss(o) && GameUtils.Ships.IsWaterShip(o)).ToList();
+        waterBoss = currentWave.Ships.Where((string o) => GameExtensions.GameSettings.IsBoss(o) && GameExtensions.GameSettings.IsWater(o)).ToList();
 
-        airBoss = currentWave.Ships.Where((string o) => GameUtils.Ships.IsBoss(o) && GameUtils.Ships.IsAirShip(o)).ToList();
+        airBoss = currentWave.Ships.Where((string o) => GameExtensions.GameSettings.IsBoss(o) && GameExtensions.GameSettings.IsFlying(o)).ToList();
 
         waveShipsTotal = AllocateSpawnWaveMaxCounter(currentWave);
 
@@ -268,7 +268,7 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
     private void ShuffleShipsIfRandom()
     {
         if (currentWave.randomSpawn)
-            GameUtils.Shuffle<string>(currentWave.Ships);
+            currentWave.Ships.Shuffle();
     }
 
     public void KillWaveShip(string shipToKill)
@@ -289,7 +289,7 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
                     // lists keep seeing them. Other waves drop the killed entry.
                     if (isBossWave)
                     {
-                        if (airShipsCount > 0 && GameUtils.Ships.IsAirShip(shipToKill))
+                        if (airShipsCount > 0 && GameExtensions.GameSettings.IsFlying(shipToKill))
                         {
                             airShipsCount--;
                         }
@@ -301,7 +301,7 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
                         {
                             // Each air kill in a repeating boss wave queues one random air ship
                             // from the wave after flyDelayTime.
-                            GameUtils.InvokeDelayed(this, new UnityAction(RepeatAirShip), flyDelayTime);
+                            this.RunDelayed(new UnityAction(RepeatAirShip), flyDelayTime);
                         }
                     }
                     else
@@ -361,9 +361,9 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
         if (isBossWave)
             SpawnBoss();
 
-        GameUtils.InvokeDelayed(this, new UnityAction(StartWaterWave), waterWaveDelay);
-        GameUtils.InvokeDelayed(this, new UnityAction(StartKamikadzeWave), kamikadzeWaveDelay);
-        GameUtils.InvokeDelayed(this, new UnityAction(StartAirWave), airWaveDelay);
+        this.RunDelayed(new UnityAction(StartWaterWave), waterWaveDelay);
+        this.RunDelayed(new UnityAction(StartKamikadzeWave), kamikadzeWaveDelay);
+        this.RunDelayed(new UnityAction(StartAirWave), airWaveDelay);
     }
 
     private void IncreaseWaveIndex()
@@ -436,7 +436,7 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
                 if (_flySpawner.HasSpaceForShip())
                     shipToSpawn = ship;
                 else
-                    shipToSpawn = GetScenarioShip(ship, _flySpawner.totalTries);
+                    shipToSpawn = GetScenarioShip(ship, _flySpawner.FlyingSpawnPoint.count);
 
                 if (string.IsNullOrEmpty(shipToSpawn))
                 {
@@ -461,7 +461,7 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
             // and loop again.
             _flySpawner.TryToSpawnScenarioShip(isScenarioRunning, shipToSpawn);
 
-            if (_flySpawner.hasSpawnedShip)
+            if (_flySpawner.activeSpawner)
             {
                 shipsCount++;
                 spawnedShipsCount++;
@@ -490,18 +490,18 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
 
                 isAirShipSpawning = false;
                 isAirShipSpawned = true;
-                _flySpawner.canCreateCraptains = true;
+                _flySpawner.shipIsReady = true;
                 yield break;
             }
 
-            yield return new WaitForSeconds(_flySpawner.retryDelay);
+            yield return new WaitForSeconds(_flySpawner.timeBetweenAtempts);
         }
     }
 
     private void StopAirWave(string ship, bool isBoss)
     {
         isAirWaveFinished = true;
-        _flySpawner.totalTries = 0;
+        _flySpawner.FlyingSpawnPoint.count = 0;
 
         if (_flyWaveRoutine != null)
         {
@@ -614,9 +614,9 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
                 return;
         }
 
-        _flySpawner.isSpawningScenario = true;
-        _flySpawner.isSpawnRequested = true;
-        _flySpawner.isSpawnerActive = false;
+        _flySpawner.shipIsOnScreenRight = true;
+        _flySpawner.shipIsReady = true;
+        _flySpawner.PointerSelected = false;
         StartCoroutine(SpawnAirShipRoutine(_ship, _isBoss));
     }
 
@@ -644,10 +644,10 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
         for (int i = 0; i < currentWave.Ships.Count; i++)
         {
             string _ship = currentWave.Ships[i];
-            bool _water = GameUtils.Ships.IsWaterShip(_ship);
-            bool _fly = GameUtils.Ships.IsAirShip(_ship);
-            bool _kamikadze = GameUtils.Ships.IsKamikadze(_ship);
-            bool _boss = GameUtils.Ships.IsBoss(_ship);
+            bool _water = GameExtensions.GameSettings.IsWater(_ship);
+            bool _fly = GameExtensions.GameSettings.IsFlying(_ship);
+            bool _kamikadze = GameExtensions.GameSettings.IsKamikadze(_ship);
+            bool _boss = GameExtensions.GameSettings.IsBoss(_ship);
 
             if (_water && !_kamikadze && !_boss)
             {
@@ -767,7 +767,7 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
         if (isAirWaveFinished)
         {
             isAirWaveFinished = false;
-            _flySpawner.canCreateCraptains = true;
+            _flySpawner.shipIsReady = true;
             isAirShipSpawned = false;
             isAirShipSpawning = false;
             StartAirWave();
@@ -800,7 +800,7 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
 
     private void RepeatWaterWave(string _ship)
     {
-        if (GameUtils.Ships.IsWaterShip(_ship))
+        if (GameExtensions.GameSettings.IsWater(_ship))
         {
             killedWaterShips++;
 
@@ -817,20 +817,20 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
                 killedWaterShips = 0;
 
                 StopSpawner(true);
-                GameUtils.InvokeDelayed(this, new UnityAction(StartWaterWave), waterWaveDelay);
-                GameUtils.InvokeDelayed(this, new UnityAction(StartKamikadzeWave), kamikadzeWaveDelay);
+                this.RunDelayed(new UnityAction(StartWaterWave), waterWaveDelay);
+                this.RunDelayed(new UnityAction(StartKamikadzeWave), kamikadzeWaveDelay);
             }
         }
     }
 
     private void RepeatAirShip()
     {
-        List<string> _ms = currentWave.Ships.Where((string arg) => GameUtils.Ships.IsAirShip(arg) && !GameUtils.Ships.IsKamikadze(arg) && !GameUtils.Ships.IsBoss(arg)).ToList();
+        List<string> _ms = currentWave.Ships.Where((string arg) => GameExtensions.GameSettings.IsFlying(arg) && !GameExtensions.GameSettings.IsKamikadze(arg) && !GameExtensions.GameSettings.IsBoss(arg)).ToList();
         int r = UnityEngine.Random.Range(0, _ms.Count);
         string _s = _ms[r];
 
         airShips.Add(_s);
-        _flySpawner.triesCounter.ResetCountTrys();
+        _flySpawner.FlyingSpawnPoint.ResetCountTrys();
         waveShipsTotal++;
 
         RestartAirWave();
@@ -851,7 +851,7 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
         }
         else if (airShips.Count == 0 && airBoss.Count == 0)
         {
-            _flySpawner.triesCounter.ResetCountTrys();
+            _flySpawner.FlyingSpawnPoint.ResetCountTrys();
             if (_flyWaveRoutine != null)
             {
                 StopCoroutine(_flyWaveRoutine);
@@ -909,7 +909,7 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
             {
                 string _ship = waveData[j].Ships[i];
 
-                if (GameUtils.Ships.IsWaterShip(_ship))
+                if (GameExtensions.GameSettings.IsWater(_ship))
                     shipsCount++;
                 else
                     flyCount++;
@@ -1021,7 +1021,7 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
     {
         for (int i = 0; i < airShips.Count; i++)
         {
-            if (GameUtils.Ships.IsSpecialShip(airShips[i]))
+            if (GameExtensions.GameSettings.IsFlyingBigGun(airShips[i]))
             {
                 hasSpecialShips = true;
             }
@@ -1235,7 +1235,7 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
         // first are dropped.
         if (!currentBalance.hasBoss)
         {
-            GameUtils.Shuffle<ScenarioData>(waveData);
+            waveData.Shuffle();
             Array.Resize<ScenarioData>(ref waveData, 1);
         }
         else
@@ -1374,9 +1374,9 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
         SpawnBoss();
 
         _flySpawner.ChangeBoundingBoxesDimensions(this);
-        GameUtils.InvokeDelayed(this, new UnityAction(StartWaterWave), waterWaveDelay);
-        GameUtils.InvokeDelayed(this, new UnityAction(StartKamikadzeWave), kamikadzeWaveDelay);
-        GameUtils.InvokeDelayed(this, new UnityAction(StartAirWave), airWaveDelay);
+        this.RunDelayed(new UnityAction(StartWaterWave), waterWaveDelay);
+        this.RunDelayed(new UnityAction(StartKamikadzeWave), kamikadzeWaveDelay);
+        this.RunDelayed(new UnityAction(StartAirWave), airWaveDelay);
         InitProgressBar();
     }
 
@@ -1420,7 +1420,7 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
 
     private bool HasExceededSpawnTries()
     {
-        if (_flySpawner.totalTries > airShips.Count)
+        if (_flySpawner.FlyingSpawnPoint.count > airShips.Count)
             return true;
 
         return false;
@@ -1428,7 +1428,7 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
 
     private bool OnlyBossLeft()
     {
-        if (currentWave.Ships.Count == 1 && GameUtils.Ships.IsBoss(currentWave.Ships[0]))
+        if (currentWave.Ships.Count == 1 && GameExtensions.GameSettings.IsBoss(currentWave.Ships[0]))
             return true;
 
         return false;
@@ -1454,7 +1454,7 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
 
     private bool AreAllShipsDestroyed()
     {
-        if (_waterSpawner.shipsHolder.childCount == 0 && _flySpawner.shipsHolder.childCount == 0)
+        if (_waterSpawner.spawnPointMove.childCount == 0 && _flySpawner.parentTransform.childCount == 0)
         {
             return true;
         }

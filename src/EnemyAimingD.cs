@@ -49,6 +49,9 @@ public class EnemyAimingD : MonoBehaviour {
 	private bool firstShotScheduled; 
 	private Logic.CharacterLogic charLogic; 
 	private ShipMain shipMain; 
+	public SpriteRenderer mtxtAmmoCounter => stringR;
+	public Transform mflashAttack => objectHolster;
+	public Transform mBowForPump => bowHolder;
 	private bool needToMiss; 
    
  
@@ -220,7 +223,7 @@ public class EnemyAimingD : MonoBehaviour {
 			RotateCore(angle, pull); 
 			yield return null; 
 		} 
-		DelayedActions.Invoke(this, ArrowFly, .5f); 
+		this.RunDelayed(ArrowFly, .5f); 
 	} 
  
 	private void RotateCore(float angle, float pull) 
@@ -351,7 +354,7 @@ public class EnemyAimingD : MonoBehaviour {
 		{
 			nextShootDelay = Random.Range(MinEnemyShootDelay, MaxEnemyShootDelay);
 		}
-		DelayedActions.Invoke(this, StartAiming, nextShootDelay);
+		this.RunDelayed(StartAiming, nextShootDelay);
 	}
 
 	private void Update()
@@ -362,7 +365,7 @@ public class EnemyAimingD : MonoBehaviour {
 		}
 		if (GlobalLogic.gGL.isGameOver || shipMain.isVictory)
 		{
-			DelayedActions.Stop(this);
+			this.StopAllActions();
 			return;
 		}
 		if (endLine)
@@ -371,7 +374,7 @@ public class EnemyAimingD : MonoBehaviour {
 		}
 		if (trg == null)
 		{
-			DelayedActions.Stop(this);
+			this.StopAllActions();
 			return;
 		}
 		// Counting down the miss timer only starts once the parent character asks to aim; until it
@@ -409,9 +412,9 @@ public class EnemyAimingD : MonoBehaviour {
     {
         charLogic = GetComponentInParent<Logic.CharacterLogic>();
         shipMain = charLogic.LogicShip;
-        MinEnemyShootDelay = shipMain._shipConfigData.arrowsData.MinRepeatShootDelay;
-        MaxEnemyShootDelay = shipMain._shipConfigData.arrowsData.MaxRepeatShootDelay;
-        needToMissTimer = shipMain._shipConfigData.arrowsData.GetMissTimer();
+        MinEnemyShootDelay = shipMain.Properties.arrowsData.MinRepeatShootDelay;
+        MaxEnemyShootDelay = shipMain.Properties.arrowsData.MaxRepeatShootDelay;
+        needToMissTimer = shipMain.Properties.arrowsData.GetRandomStartDelay();
         
         // Default pose is captured only when both arms exist; ResetJointAngle assumes both are
         // assigned.
@@ -441,10 +444,10 @@ public class EnemyAimingD : MonoBehaviour {
 
     private void CheckTutorialPosition()  
     {
-        if (LevelManager.gLevelManager.IsTutorial && TutorialManager.gTutorialManager.isTutorialUpgrade)
+        if (TutorialManager.Instance.IsTutorial && TutorialManager.Instance.isTutorialUpgrade)
         {
             needToMiss = true;
-            trg = UpgradesControl.gUpgradesController.upgradesView.UpgradesIcons[0].transform;
+            trg = UpgradesControl.Instance.upgradesView.UpgradesIcons[0].transform;
         }
     }
     

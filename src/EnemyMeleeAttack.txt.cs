@@ -142,7 +142,7 @@ public class EnemyMeleeAttack : MonoBehaviour
         if (characterLogic.CharacterAnimationController.IsSpikeWallDestroyed() && IsUpgradeSpikeActive)
         {
             TowerLogic towerLogic = localUpgradesControl.towerLogic;
-            if (!towerLogic.IsTowerDoorWallDestroyer)
+            if (!towerLogic.towerDoorDestroyed)
                 towerLogic.DamageOnTowerDoor(1f);
         }
     }
@@ -158,7 +158,7 @@ public class EnemyMeleeAttack : MonoBehaviour
             if (towerLogic.towerAnimation.countersLeft.Length > 1 &&
                 towerLogic.towerAnimation.countersLeft[0].isCatapultDead &&
                 !towerLogic.towerAnimation.countersLeft[1].isCatapultDead)
-                DelayedActions.WaitSomeAndDo(this, () =>
+                this.RunDelayed(() =>
                 {
                     if (!towerLogic.catapultPlayer.isCatapultDead)
                         towerLogic.catapultPlayer.CharacterAnimationController.WorriorAttackCatapultPlayers();

@@ -13,7 +13,7 @@ public class FadeRenderer : MonoBehaviour {
 	}
 
 	void spriteRendererInitializer() {
-		StartCoroutine(RendererFade.Fade(renderers, 2f, FadeEnded));
+		StartCoroutine(GameExtensions.FadeOutSequence(renderers, 2f, FadeEnded));
 	}
 
 	/// <summary>

@@ -16,7 +16,7 @@ public class FlipUIElement : MonoBehaviour
     /// </summary>
     private void FlipForHand()
     {
-        if (NewDataController.hqz.GetControlHand() == il.Left)
+        if (NewDataController.hqz.GetControlHand() == ControlHandednessMode.LeftHand)
         {
             return;
         }

@@ -22,6 +22,11 @@ public class FlyingShip : ShipMain {
     bool bIsBalooonFalling;
     [HideInInspector] public bool balloonRotated;
     float shipMoveSpeed = 10f;
+    public bool shouldFloatAfterDestroy = true;
+    public float floatTime;
+    public float floatingTimeValues = 5f;
+    public bool scaleDirection;
+    public int positionSize = 1;
     float distance = 0.15f;
     float stopSec = 0.05f;
 
@@ -43,6 +48,7 @@ public class FlyingShip : ShipMain {
     public Collider2D BallonParachute;
     public CapsuleCollider[] playerSideColliders;
     FlyingShipSpawnerManager spawnManager;
+    ShipHealthSystem shipHealthSystem;
     SailSwapScr sailSwap;
 
     #endregion
@@ -57,6 +63,16 @@ public class FlyingShip : ShipMain {
     public event DestrShipSpawnManager DestrShipSpawnManagerEvent;
 
     #region CODE
+
+    public bool IsDestroyed => bEndGame;
+
+    /// <summary>
+    /// Death callback: the ship leaves its spawner, which counts the kill and pays its coins.
+    /// </summary>
+    void OnSpawnedRespawnPointsDeactivate()
+    {
+        RemoveShip();
+    }
 
     public void DestroyAllSides()
     {
@@ -120,7 +136,7 @@ public class FlyingShip : ShipMain {
     {
         SetShipCategory(ShipMain.ShipCategory.Flying);
 
-        this.spawnManager = Singleton<ReferencesHolder>.Instance.flyingShipSpawnManager;
+        this.spawnManager = Singleton<ReferencesHolder>.Instance.flyingShipSpawnerManager;
 
         this.sailSwap = base.GetComponentInChildren<SailSwapScr>();
         this.rbBalloon = base.gameObject.GetComponent<Rigidbody2D>();
@@ -129,9 +145,9 @@ public class FlyingShip : ShipMain {
         this.joint2dlimit = this.joint.limits;
         this.SetUpEnemies();
 
-        this.IntializeShipStartupStats(ShipMovementController.ShipBlocks.None, this.rb, null, null, this.shipHealthSystem, true, null, this);
+        this.InitComponentsOfShip(ShipMovementController.ShipInfo.None, this.rb, null, null, this.shipHealthSystem, true, null, this);
         this.shipMoveSpeed = this.calcBalloonShipMoveSpeed();
-        GameUtils.SetUpCannons(base.gameObject, false);
+        foreach (CannonMain cannon in GetComponentsInChildren<CannonMain>()) cannon.canShootTheWeapon = false;
 
         // These subscribers run together, once, when the ship dies. OnDisable removes the same
         // four.
@@ -140,7 +156,7 @@ public class FlyingShip : ShipMain {
         this.DestrShipSpawnManagerEvent += this.DeactivateFlyingSpawnerPoint;
         this.DestrShipSpawnManagerEvent += this.DisableStaticArrowsFromBallon;
 
-        this.SetReferencesToPlayerHelpers(this.enemies);
+        this.EnemiesWereAddedToObject(this.enemies);
     }
 
     public void ActivateRagdolls()
@@ -149,7 +165,7 @@ public class FlyingShip : ShipMain {
         {
             // Skips empty slots and crew already dead, so StickmanDeath runs once per living
             // character.
-            if (this.enemies[i].enemy != null && this.enemies[i].characterLogic && !this.enemies[i].characterLogic.characterState.isDead)
+            if (this.enemies[i].enemy != null && this.enemies[i].characterLogic && !this.enemies[i].characterLogic.isDead)
             {
                 this.enemies[i].characterLogic.StickmanDeath();
             }
@@ -163,7 +179,7 @@ public class FlyingShip : ShipMain {
         if (!bEndGame)
         {
             bEndGame = true;
-            GameUtils.CallDelayed(this, ShipDrowned, floatingTimeValues);
+            this.RunDelayed(ShipDrowned, floatingTimeValues);
             spawnManager.DestroyFlyingShip();
         }
     }
@@ -174,7 +190,7 @@ public class FlyingShip : ShipMain {
         // s later.
         if (shouldFloatAfterDestroy && floatTime <= 0)
         {
-            GameUtils.CallDelayed(this, TriggerWholeShipToSkyDELAYED, 2f);
+            this.RunDelayed(TriggerWholeShipToSkyDELAYED, 2f);
         }
     }
 
@@ -248,7 +264,7 @@ public class FlyingShip : ShipMain {
 
     public void IfAllSidesDestroyed()
     {
-        if (shipType == ShipMain.ShipType.Ship_1B_Flying)
+        if (ShipKind == ShipMain.ShipKindOf.Ship_1B_Flying)
         {
             return;
         }
@@ -267,7 +283,7 @@ public class FlyingShip : ShipMain {
 
     public void TriggerBallonToSkyDelayed(float time)
     {
-        GameUtils.CallDelayed(this, ForceBallonToSky, time);
+        this.RunDelayed(ForceBallonToSky, time);
     }
 
     void rotateBalloonRoll()
@@ -386,7 +402,7 @@ public class FlyingShip : ShipMain {
     public void RotateBalloon(bool isLeftSide)
     {
         // This ship type skips the rotate and all-sides-destroyed handling.
-        if (shipType == ShipMain.ShipType.Ship_1B_Flying)
+        if (ShipKind == ShipMain.ShipKindOf.Ship_1B_Flying)
         {
             return;
         }
@@ -422,7 +438,7 @@ public class FlyingShip : ShipMain {
 
             // The hinge is disabled after 1 s. After 2 s both sides are marked destroyed and the
             // balloon goes to the sky.
-            GameUtils.CallDelayed(this, LockBalloonShip, 1f);
+            this.RunDelayed(LockBalloonShip, 1f);
             TriggerBallonToSkyDelayed(2f);
         }
     }
@@ -474,7 +490,7 @@ public class FlyingShip : ShipMain {
     public void OnShipBecameVisible() {
         if (!hasBeenActivated)
         {
-            GameUtils.SetUpCannons(base.gameObject, true);
+            foreach (CannonMain cannon in GetComponentsInChildren<CannonMain>()) cannon.canShootTheWeapon = true;
             hasBeenActivated = true;
         }
     }
@@ -553,7 +569,7 @@ public class FlyingShip : ShipMain {
     {
         // The death callbacks fire 1.5 s after the sail is collected, unless the roll or another
         // path fires them first.
-        GameUtils.CallDelayed(this, CallEndGameFailMethods, 1.5f);
+        this.RunDelayed(CallEndGameFailMethods, 1.5f);
         CollectSail(true);
         DisableAllJoints();
         bIsBalooonFalling = true;
@@ -668,7 +684,7 @@ public class FlyingShip : ShipMain {
     {
         float speedTest = 1f;
 
-        speedTest = speedProperties.shipMoveSpeed.GetRandomValBet();
+        speedTest = Properties.shipMoveSpeed.GetSpeed();
 
         // A negative random speed is clamped to zero, which leaves the ship unable to move.
         if (speedTest > 0)

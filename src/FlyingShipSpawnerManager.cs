@@ -12,6 +12,7 @@ public class FlyingShipSpawnerManager : MonoBehaviour
 
     [Space(2)]
     public Transform parentTransform;
+    public Transform shipSpawnPool => parentTransform;
     public Transform posSpawnerObject;
 
     [Space(5)]
@@ -30,6 +31,7 @@ public class FlyingShipSpawnerManager : MonoBehaviour
     public bool activeSpawner;
     public int shipsOnScreen;
     public int shipsAllowedOnScreen = 5;
+    public int maxEnemies { get => shipsAllowedOnScreen; set => shipsAllowedOnScreen = value; }
 
     [HideInInspector]
     public FlyingSpawnerPoint FlyingSpawnPoint;
@@ -109,7 +111,7 @@ public class FlyingShipSpawnerManager : MonoBehaviour
         for (int i = 0; i < prefabsShips.Length; i++)
         {
             ShipMain s = prefabsShips[i].gameObject.GetComponent<ShipMain>();
-            if (shipName == s.loadKey)
+            if (shipName == s.shipId)
                 return prefabsShips[i].gameObject;
         }
 
@@ -121,7 +123,7 @@ public class FlyingShipSpawnerManager : MonoBehaviour
     /// </summary>
     public void SearchForNewShip()
     {
-        if (CanWeSpawnMoreShips() && !Singleton<ReferencesHolder>.Instance.scenarioSpawner.wavesInQueue)
+        if (CanWeSpawnMoreShips() && !Singleton<ReferencesHolder>.Instance.scenarioSpawner.canSpawn)
         {
             PointerSelected = false;
             activeSpawner = false;
@@ -184,7 +186,7 @@ public class FlyingShipSpawnerManager : MonoBehaviour
     {
         while (shipIsReady)
         {
-            if (Singleton<ReferencesHolder>.Instance.scenarioSpawner.waveActiveOnScreen && !CanWeSpawnMoreShips())
+            if (Singleton<ReferencesHolder>.Instance.scenarioSpawner.ScenarioShipsOnScreen > 0 && !CanWeSpawnMoreShips())
             {
                 ToggleSpawner(false);
                 yield break;
@@ -200,15 +202,15 @@ public class FlyingShipSpawnerManager : MonoBehaviour
 
     public void ChangeBoundingBoxesDimensions(ScenarioSpawner spawner)
     {
-        bool isSpec = spawner.IsSpecialType;
-        bool isBoss = spawner.checkIfBoss;
+        bool isSpec = spawner.hasSpecialShips;
+        bool isBoss = spawner.isBossWave;
         flyingShipsBox.ChangeBoxesDimensionsForScenarioMode(isSpec, isBoss);
     }
 
     public void ChangeBoundingBoxesDimensions(EndlessSpawner spawner)
     {
-        bool isSpec = spawner.IsSpecialType;
-        bool isBoss = spawner.isBossFreeMode;
+        bool isSpec = spawner.hasSpecialShips;
+        bool isBoss = spawner.isBossWave;
         flyingShipsBox.ChangeBoxesDimensionsForScenarioMode(isSpec, isBoss);
     }
 
@@ -245,7 +247,7 @@ public class FlyingShipSpawnerManager : MonoBehaviour
         fsi.transform.SetParent(transform);
         fsi.gameObject.SetActive(true);
         posSpawnerObject.gameObject.SetActive(false);
-        fs.flyingShipInstant = fsi;
+        fs.spawnerPoint = fsi;
         fsi.SetPositionSize(fs.positionSize);
         fsi.enabled = false;
     }
@@ -256,22 +258,22 @@ public class FlyingShipSpawnerManager : MonoBehaviour
         {
             posSpawnerObject.gameObject.SetActive(true);
 
-            if (!ScenarioData.Instance.IsNotSpecBossScenario(selectShip) || !ScenarioData.Instance.IsSpecBossScenario(selectShip))
+            if (!GameExtensions.GameSettings.IsFlyingBigGun(selectShip) || !GameExtensions.GameSettings.IsBoss(selectShip))
             {
-                Vector2 finalPos = RandomPosInBox(localFlyingShipBox.centerTransform.position,
+                Vector2 finalPos = RandomPosInBox(localFlyingShipBox.body.position,
                 new Vector2(localFlyingShipBox.boxWidth, localFlyingShipBox.boxHeight));
 
                 posSpawnerObject.transform.position = finalPos;
             }
             else
             {
-                Vector2 finalPos = RandomPosInBox(localFlyingShipBox.centerTransform.position,
+                Vector2 finalPos = RandomPosInBox(localFlyingShipBox.body.position,
                 new Vector2(localFlyingShipBox.boxWidth, localFlyingShipBox.boxHeight));
 
                 posSpawnerObject.transform.position = finalPos;
             }
 
-            FlyingSpawnPoint.touchingScreen = false;
+            FlyingSpawnPoint.needsToSpawn = false;
             GetScenarioFlyingShipToSpawn(selectSpecific, selectShip);
         }
     }  
@@ -318,26 +320,26 @@ public class FlyingShipSpawnerManager : MonoBehaviour
 
             // Boss placement uses a fixed offset range from the box center instead of a random
             // point scaled from the box size.
-            if (ScenarioData.Instance.IsSpecBossScenario(selectShip) && !ScenarioData.Instance.IsNotSpecBossScenario(selectShip))
+            if (GameExtensions.GameSettings.IsBoss(selectShip) && !GameExtensions.GameSettings.IsFlyingBigGun(selectShip))
             {
-                ChangeBox(AirBoundingBoxManager.AirBoxType.BossBox);
+                ChangeBox(AirBoundingBoxManager.lr.BossBox);
                 Vector2 originCoord = new Vector2(UnityEngine.Random.Range(-5f, -2f),
                 UnityEngine.Random.Range(-3.5f, 3f));
 
                 Vector2 finalPos = RemapCoord(originCoord);
                 posSpawnerObject.transform.position = new Vector3(finalPos.x, finalPos.y, 0f);
             }
-            else if (!ScenarioData.Instance.IsSpecBossScenario(selectShip) && ScenarioData.Instance.IsNotSpecBossScenario(selectShip))
+            else if (!GameExtensions.GameSettings.IsBoss(selectShip) && GameExtensions.GameSettings.IsFlyingBigGun(selectShip))
             {
                 // An air boss uses the special box. Every other case on this branch uses the boss
                 // box.
-                bool isBoss = Singleton<ReferencesHolder>.Instance.scenarioSpawner.checkIfBoss;
-                ScenarioSpawner.SpecialSpawnType spec = Singleton<ReferencesHolder>.Instance.scenarioSpawner.currentSpecialType;
+                bool isBoss = Singleton<ReferencesHolder>.Instance.scenarioSpawner.isBossWave;
+                ScenarioSpawner.BossTypes spec = Singleton<ReferencesHolder>.Instance.scenarioSpawner.SpawnBossShipsType;
 
-                if (isBoss && spec == ScenarioSpawner.SpecialSpawnType.AirBoss)
-                    ChangeBox(AirBoundingBoxManager.AirBoxType.SpecialBox);
+                if (isBoss && spec == ScenarioSpawner.BossTypes.AirBoss)
+                    ChangeBox(AirBoundingBoxManager.lr.SpecialBox);
                 else
-                    ChangeBox(AirBoundingBoxManager.AirBoxType.BossBox);
+                    ChangeBox(AirBoundingBoxManager.lr.BossBox);
 
                 Vector2 finalPos = RandomPosInBox(new Vector2(localFlyingShipBox.boxWidth, localFlyingShipBox.boxHeight),
                 new Vector2(0.5f, 0.65f));
@@ -348,14 +350,14 @@ public class FlyingShipSpawnerManager : MonoBehaviour
             {
                 // Ordinary ships use the big box, scaled to 90% of its width and 55% of its
                 // height.
-                ChangeBox(AirBoundingBoxManager.AirBoxType.BigBox);
+                ChangeBox(AirBoundingBoxManager.lr.BigBox);
                 Vector2 finalPos = RandomPosInBox(new Vector2(localFlyingShipBox.boxWidth, localFlyingShipBox.boxHeight),
                 new Vector2(0.9f, 0.55f));
 
                 posSpawnerObject.transform.position = finalPos;
             }
 
-            FlyingSpawnPoint.touchingScreen = false;
+            FlyingSpawnPoint.needsToSpawn = false;
 
             GetScenarioFlyingShipToSpawn(selectSpecific, selectShip);
         }
@@ -367,7 +369,7 @@ public class FlyingShipSpawnerManager : MonoBehaviour
     /// </summary>
     private Vector2 RandomPosInBox(Vector2 size, Vector2 scale)
     {
-        Vector2 center = localFlyingShipBox.centerTransform.position;
+        Vector2 center = localFlyingShipBox.body.position;
         return center + new Vector2((UnityEngine.Random.value - 0.5f) * size.x * scale.x,
         (UnityEngine.Random.value - 0.5f) * size.y * scale.y);
     }
@@ -378,7 +380,7 @@ public class FlyingShipSpawnerManager : MonoBehaviour
     /// </summary>
     private Vector2 RemapCoord(Vector2 offset)
     {
-        Vector2 center = localFlyingShipBox.centerTransform.position;
+        Vector2 center = localFlyingShipBox.body.position;
         return center + offset;
     }
 
@@ -400,7 +402,7 @@ public class FlyingShipSpawnerManager : MonoBehaviour
 
         FlyingSpawnPoint.CheckForCollision(tempShip);
 
-        SpawnScenarioShip(tempShip.isBoss, tempShip.scaleDirection);
+        SpawnScenarioShip(tempShip.IsBossShip, tempShip.scaleDirection);
     }
 
     public bool HasSpaceForShip()
@@ -425,7 +427,7 @@ public class FlyingShipSpawnerManager : MonoBehaviour
     {
         // For a non-scaling ship, nothing spawns while the spawn point reports touchingScreen.
         // That flag is reset before CheckForCollision runs.
-        if (scale == false && FlyingSpawnPoint.touchingScreen == true)
+        if (scale == false && FlyingSpawnPoint.needsToSpawn == true)
             return;
 
         FlyingSpawnPoint.ResetCountTrys();
@@ -486,8 +488,8 @@ public class FlyingShipSpawnerManager : MonoBehaviour
         {
             ShipMain s = prefabsShips[i].gameObject.GetComponent<ShipMain>();
             bool specialMatches = isSpecial ? s.isSpecialShip : !s.isSpecialShip;
-            bool bossMatches = isBoss ? s.isBoss : !s.isBoss;
-            if (shipName == s.loadKey && specialMatches && bossMatches)
+            bool bossMatches = isBoss ? s.IsBossShip : !s.IsBossShip;
+            if (shipName == s.shipId && specialMatches && bossMatches)
                 return s.gameObject;
         }
 
@@ -503,11 +505,11 @@ public class FlyingShipSpawnerManager : MonoBehaviour
     {
         int rand = UnityEngine.Random.Range(0, 100);
 
-        float distTopEndTransX = airBox.topLeftTransform.position.x;
-        float distTopStarTransX = flyingShipsBox.mainBox.topRightTransform.position.x;
-        float distVertMinTopY = airBox.topRightTransform.position.y;
-        float distVertMinBottomY = airBox.bottomRightTransform.position.y;
-        float distEndTransY = airBox.topLeftTransform.position.y;
+        float distTopEndTransX = airBox.left.position.x;
+        float distTopStarTransX = flyingShipsBox.BigBox.right.position.x;
+        float distVertMinTopY = airBox.right.position.y;
+        float distVertMinBottomY = airBox.down.position.y;
+        float distEndTransY = airBox.left.position.y;
 
         float offsetY = 15;
         float offsetX = 15;
@@ -532,7 +534,7 @@ public class FlyingShipSpawnerManager : MonoBehaviour
         return selectNow;
     }
 
-    public void ChangeBox(AirBoundingBoxManager.AirBoxType boxType)
+    public void ChangeBox(AirBoundingBoxManager.lr boxType)
     {
         flyingShipsBox.ChangeBox(boxType, this);
     }

@@ -73,7 +73,7 @@ public class FlyingSpawnerPoint : MonoBehaviour
 
     void UpdateColider(FlyingShip ship)
     {
-        CapsuleCollider2D shipCollider = ship.colliderAir;
+        CapsuleCollider2D shipCollider = ship.capsuleCollider2d;
         _collider.direction = shipCollider.direction;
         _collider.offset = shipCollider.offset;
         _collider.size = shipCollider.size;
@@ -90,7 +90,7 @@ public class FlyingSpawnerPoint : MonoBehaviour
         if (collider.gameObject.CompareTag("ActiveColliders"))
         {
             FlyingShip otherShip = collider.GetComponentInParent<FlyingShip>();
-            result = _spawnerManager.CanSpawnShipInFront(ship, otherShip.columnIndex);
+            result = _spawnerManager.CanSpawnShipInFront(ship, otherShip.positionSize);
         }
 
         return result;
@@ -137,7 +137,7 @@ public class FlyingSpawnerPoint : MonoBehaviour
         {
             ResetCountTrys();
             // Giving up is counted as a spawned ship, so the manager's total still advances.
-            _spawnerManager.hasSpawned = false;_spawnerManager.spawnedShips++;
+            _spawnerManager.activeSpawner = false;_spawnerManager.spawnWhile++;
         }
     }
 

@@ -34,7 +34,7 @@ public class FreeGiftManager : MonoBehaviour
 
     public string GetTime()
     {
-        return gi.ejr(timeLeft);
+        return GameExtensions.FormatTime(timeLeft);
     }
 
     private ulong lastFreeGiftTicks;
@@ -45,7 +45,7 @@ public class FreeGiftManager : MonoBehaviour
 
     public void GiveBonusPrize(int a)
     {
-        NewDataController.hqz.hsl(a);
+        NewDataController.hqz.AddMoney(a);
         NewDataController.hqz.SaveMoney();
     }
 
@@ -107,7 +107,7 @@ public class FreeGiftManager : MonoBehaviour
 
     public string GetTimeText()
     {
-        return gi.ejr(timeLeft);
+        return GameExtensions.FormatTime(timeLeft);
     }
 
     public void GivePrize(int a)
@@ -129,6 +129,7 @@ public class FreeGiftManager : MonoBehaviour
         {
             nextUpdateTime = Mathf.FloorToInt(Time.time) + 1;
             UpdateTimeLeft();
+            CheckFreeGift(timeLeft);
         }
     }
 
@@ -244,7 +245,7 @@ public class FreeGiftManager : MonoBehaviour
         if (a < 1857f && !freeGiftEventSent && !GlobalLogic.grd.IsInLevelTutorial())
         {
             freeGiftEventSent = true;
-            EventManager.gxt();
+            EventManager.FreeGiftEvent();
         }
     }
 

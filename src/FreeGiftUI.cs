@@ -73,7 +73,7 @@ public class FreeGiftUI : MonoBehaviour
 
     public void ShowQuadrupleAd()
     {
-        Start_Admob.anz.aot(QuadruplePrize);
+        Start_Admob.Instance.ShowRewardVideo(QuadruplePrize);
     }
 
     private void SetPrizeGroupActive(bool a)
@@ -136,7 +136,7 @@ public class FreeGiftUI : MonoBehaviour
 
     public void ShowTripleRewardVideo()
     {
-        Start_Admob.anz.ShowRewardVideo(TriplePrize);
+        Start_Admob.Instance.ShowRewardVideo(TriplePrize);
     }
 
     private void SetOkButtonInteractable(bool a)
@@ -201,7 +201,7 @@ public class FreeGiftUI : MonoBehaviour
 
     private void ShowButtons()
     {
-        if (Start_Admob.anz.IsRewardedVideoLoaded())
+        if (Start_Admob.Instance.IsRewardedVideoLoaded())
         {
             // Without a loaded rewarded video the double button stays at zero scale and
             // non-interactable.
@@ -224,7 +224,7 @@ public class FreeGiftUI : MonoBehaviour
         SetDoubleButtonInteractable(false);
         CreateCoinsAnimation();
         // The 0.75 s wait lets the coin effect play before the balance starts counting.
-        gi.eid(this, delegate { GiveCoins(a); }, 0.75f);
+        this.RunDelayed(delegate { GiveCoins(a); }, 0.75f);
         SoundMgr.ptw.ButtonPress();
     }
 
@@ -262,7 +262,7 @@ public class FreeGiftUI : MonoBehaviour
     public void OnDoubleCoins_Click()
     {
         // DoublePrize runs only when the ad service invokes the reward callback.
-        Start_Admob.anz.ShowRewardVideo(DoublePrize);
+        Start_Admob.Instance.ShowRewardVideo(DoublePrize);
     }
 
     private void Hide()
@@ -349,7 +349,7 @@ public class FreeGiftUI : MonoBehaviour
 
     public void ShowQuadrupleAd2()
     {
-        Start_Admob.anz.aot(QuadruplePrize);
+        Start_Admob.Instance.ShowRewardVideo(QuadruplePrize);
     }
 
     private void RevealPrize()
@@ -389,7 +389,7 @@ public class FreeGiftUI : MonoBehaviour
 
     public void ShowTripleAd()
     {
-        Start_Admob.anz.app(TriplePrize);
+        Start_Admob.Instance.ShowRewardVideo(TriplePrize);
     }
 
     private void HidePanel()
@@ -413,7 +413,7 @@ public class FreeGiftUI : MonoBehaviour
 
     private void ShowButtonsAlt()
     {
-        if (Start_Admob.anz.IsRewardedVideoLoaded())
+        if (Start_Admob.Instance.IsRewardedVideoLoaded())
         {
             ScaleIn(doubleButton.transform, 74f, EnableDoubleButton);
         }

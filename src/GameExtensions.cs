@@ -309,6 +309,15 @@ public static class GameExtensions {
         return cor;
     }
 
+    /// <summary>
+    /// A short shake of self along the line from origin to self, for example a cannon mount kicked
+    /// back by the shot leaving its muzzle. It ends where it started.
+    /// </summary>
+    public static Tweener ShakeTransform(Transform self, Transform origin) {
+        Vector3 kick = (self.position - origin.position).normalized * 0.1f;
+        return self.DOShakePosition(0.2f, kick);
+    }
+
 
 
     /// <summary>
@@ -340,6 +349,14 @@ public static class GameExtensions {
 
         for (int i = 0; i < sr.Length; i++) {
             sr[i].enabled = show;
+        }
+    }
+
+    public static void SetChildTrailsVisible(GameObject go, bool show) {
+        var trails = go.GetComponentsInChildren<TrailRenderer>();
+
+        for (int i = 0; i < trails.Length; i++) {
+            trails[i].enabled = show;
         }
     }
 

@@ -8,7 +8,7 @@ public class GlobalSettings
 {
     public float settingFloat;
     public int settingInt1 = 0;
-    public string sceneToLoad = "MainMenu";
+    public string sceneToLoad = "MainScene";
     public bool settingFlag1 = true;
     public bool settingFlag2 = true;
     public int settingInt2 = 0;

@@ -5,8 +5,10 @@ public class GridBlock : MonoBehaviour
 	public bool toggled;
     public bool reserved;
     public ShipMovementController shipMovement;
-    public ShipMovementController.LocationTypes shipType;
+    public ShipMovementController.ShipInfo shipType;
     public int blockPosition;
+    public int blockId => blockPosition;
+    public bool blockTaken => toggled;
     private Vector3 startPosition;
     private SpriteRenderer spriteRenderer;
     private Color originalColor;
@@ -76,13 +78,13 @@ public class GridBlock : MonoBehaviour
 	public void SetShipOnBlock(ShipMovementController ship)
     {
         shipMovement = ship;
-        shipType = ship.LocationType;        
+        shipType = ship.type;        
     }
 
     public void ReleaseShip()
     {
         shipMovement = null;
-        shipType = ShipMovementController.LocationTypes.None;
+        shipType = ShipMovementController.ShipInfo.None;
     }
 
 	public bool HasShipOnBlock()

@@ -21,7 +21,10 @@ public class GridBuilder : MonoBehaviour
 	public List<Transform> spawnedPositions = new List<Transform>();
 
 	public List<Transform> availableGridBlock = new List<Transform>();
-	public List<ShipMain> reservedElements;
+	public List<ShipMain> reservedElements = new List<ShipMain>();
+
+	public List<Transform> blocksList => spawnedPositions;
+	public int BlocksCount => spawnedPositions.Count;
 
 	private int numberOfBlocks = 13;
 	private int initialReservedPositions = 5;
@@ -39,7 +42,7 @@ public class GridBuilder : MonoBehaviour
 	{
 		Vector3 startPos = endPoint.position;
 		// endPoint is moved to the screen's left bound, with -5 passed as the depth.
-		startPos.x = GameUtils.GetScreenBounds(-5f).leftBound;
+		startPos.x = GameExtensions.GetScreenBounds(-5f).left;
 		endPoint.position = startPos;
 	}
 
@@ -49,7 +52,7 @@ public class GridBuilder : MonoBehaviour
 		BuildElements();
 		// Waits one frame so every new GridBlock has run Start and has its renderer before being
 		// reserved.
-		GameUtils.InvokeNextFrame(this, SetReservedSlots);
+		this.RunAtEndOfFrame(SetReservedSlots);
 	}
 
 	void BuildElements()

@@ -28,7 +28,7 @@ public class Ground : MonoBehaviour
     {
         // With right-hand controls the ground is pushed to z 0.1 in Awake, before any collision
         // can happen.
-        if (NewDataController.Instance.GetControlHand() == HandControl.RightHand)
+        if (NewDataController.Instance.GetControlHand() == ControlHandednessMode.RightHand)
         {
             transform.position = new Vector3(transform.position.x, transform.position.y, 0.1f);
         }
@@ -226,7 +226,7 @@ public class Ground : MonoBehaviour
 
     private void Awake_Enemy_8_Flying()
     {
-        if (NewDataController.Instance.GetControlHand() == HandControl.RightHand)
+        if (NewDataController.Instance.GetControlHand() == ControlHandednessMode.RightHand)
         {
             transform.position = new Vector3(transform.position.x, transform.position.y, 758f);
         }
@@ -234,7 +234,7 @@ public class Ground : MonoBehaviour
 
     private void Awake_Enemy_9_ParaChut_Befor_Parachute()
     {
-        if (NewDataController.Instance.GetControlHand() == HandControl.LeftHand)
+        if (NewDataController.Instance.GetControlHand() == ControlHandednessMode.LeftHand)
         {
             transform.position = new Vector3(transform.position.x, transform.position.y, 648f);
         }
@@ -247,7 +247,7 @@ public class Ground : MonoBehaviour
 
     private void Awake_Enemy_10_Bomb_Bomb_End()
     {
-        if (NewDataController.Instance.GetControlHand() == HandControl.RightHand)
+        if (NewDataController.Instance.GetControlHand() == ControlHandednessMode.RightHand)
         {
             transform.position = new Vector3(transform.position.x, transform.position.y, 1708f);
         }
@@ -305,7 +305,7 @@ public class Ground : MonoBehaviour
 
     private void Awake_Enemy_12_Flying_Whell()
     {
-        if (NewDataController.Instance.GetControlHand() == HandControl.RightHand)
+        if (NewDataController.Instance.GetControlHand() == ControlHandednessMode.RightHand)
         {
             transform.position = new Vector3(transform.position.x, transform.position.y, 1392f);
         }
@@ -318,7 +318,7 @@ public class Ground : MonoBehaviour
 
     private void Awake_Enemy_3()
     {
-        if (NewDataController.Instance.GetControlHand() == HandControl.LeftHand)
+        if (NewDataController.Instance.GetControlHand() == ControlHandednessMode.LeftHand)
         {
             transform.position = new Vector3(transform.position.x, transform.position.y, 1448f);
         }
@@ -331,7 +331,7 @@ public class Ground : MonoBehaviour
 
     private void Awake_Enemy_13_Flying_Kamikadze()
     {
-        if (NewDataController.Instance.GetControlHand() == HandControl.RightHand)
+        if (NewDataController.Instance.GetControlHand() == ControlHandednessMode.RightHand)
         {
             transform.position = new Vector3(transform.position.x, transform.position.y, 558f);
         }
@@ -339,7 +339,7 @@ public class Ground : MonoBehaviour
 
     private void Awake_Enemy_6_Drag()
     {
-        if (NewDataController.Instance.GetControlHand() == HandControl.RightHand)
+        if (NewDataController.Instance.GetControlHand() == ControlHandednessMode.RightHand)
         {
             transform.position = new Vector3(transform.position.x, transform.position.y, 999f);
         }
@@ -378,7 +378,7 @@ public class Ground : MonoBehaviour
 
     private void Awake_Enemy_14_Flying_Plane()
     {
-        if (NewDataController.Instance.GetControlHand() == HandControl.RightHand)
+        if (NewDataController.Instance.GetControlHand() == ControlHandednessMode.RightHand)
         {
             transform.position = new Vector3(transform.position.x, transform.position.y, 1774f);
         }

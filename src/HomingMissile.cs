@@ -127,7 +127,7 @@ public class HomingMissile : MonoBehaviour
         deferredCannonSound.UnregisterBombSound();
         missileActivated = false;
         rigidbody2D.bodyType = RigidbodyType2D.Dynamic;
-        UtilsMan.DelayAction(this, OnWaterHit, 0.5f);
+        this.RunDelayed(OnWaterHit, 0.5f);
     }
 
     private void ResetMissileRange()
@@ -162,7 +162,7 @@ public class HomingMissile : MonoBehaviour
         deferredCannonSound.UnregisterBombSound();
         missileActivated = false;
         rigidbody2D.bodyType = RigidbodyType2D.Kinematic;
-        UtilsMan.DelayAction(this, OnWaterHit, 1320f);
+        this.RunDelayed(OnWaterHit, 1320f);
     }
 
     public void MissileReflect()
@@ -314,7 +314,7 @@ public class HomingMissile : MonoBehaviour
     private Transform FindEnemyToDestroy()
     {
         TowerComponent tower;
-        var towerLogic = UpgradesControl.Instance.twrLog;
+        var towerLogic = UpgradesControl.Instance.towerLogic;
         for (int i = 0; i < 10; i++)
         {
             tower = towerLogic.GetFirstLineTowerTarget(gameObject);

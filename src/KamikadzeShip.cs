@@ -20,6 +20,10 @@ public class KamikadzeShip : MonoBehaviour
     public float delayForNewTimer = 1f;
 
     public bool is_waterkamikadze;
+    // Blast power against the tower's kamikadze hold (ProjectileExplosion reads it).
+    public float sgy = 50f;
+    public bool IsShipAttackPausedByExpansion;
+    public ProjectileBomb sgs => _bomb;
     private bool _isDead;
     private bool _isBombDrooped;
 
@@ -31,7 +35,7 @@ public class KamikadzeShip : MonoBehaviour
 
     private void Start()
     {
-        spawnerManager = ReferencesHolder.Get.shipsSpawner;
+        spawnerManager = ReferencesHolder.Instance.shipSpawnerManager;
         _movementController = gameObject.GetComponentInChildren<ShipMovementController>();
         shipSortingGroup = GetComponent<UnityEngine.Rendering.SortingGroup>();
 
@@ -44,7 +48,7 @@ public class KamikadzeShip : MonoBehaviour
 
     private void InitForFlyKamikadze()
     {
-        spawnerManager = ReferencesHolder.Get.shipsSpawner;
+        spawnerManager = ReferencesHolder.Instance.shipSpawnerManager;
         _movementController = gameObject.GetComponentInChildren<ShipMovementController>();
         shipSortingGroup = GetComponent<UnityEngine.Rendering.SortingGroup>();
 
@@ -58,7 +62,7 @@ public class KamikadzeShip : MonoBehaviour
 
     private void InitForWater()
     {
-        spawnerManager = ReferencesHolder.Get.shipsSpawner;
+        spawnerManager = ReferencesHolder.Instance.shipSpawnerManager;
         _movementController = gameObject.GetComponentInChildren<ShipMovementController>();
         shipSortingGroup = GetComponent<UnityEngine.Rendering.SortingGroup>();
 
@@ -72,7 +76,7 @@ public class KamikadzeShip : MonoBehaviour
 
     private void InitForFlyKamikadzeOnSpawn()
     {
-        spawnerManager = ReferencesHolder.Get.shipsSpawner;
+        spawnerManager = ReferencesHolder.Instance.shipSpawnerManager;
         _movementController = gameObject.GetComponentInChildren<ShipMovementController>();
         shipSortingGroup = GetComponent<UnityEngine.Rendering.SortingGroup>();
 
@@ -86,7 +90,7 @@ public class KamikadzeShip : MonoBehaviour
 
     private void ReinitForWater()
     {
-        spawnerManager = ReferencesHolder.Get.shipsSpawner;
+        spawnerManager = ReferencesHolder.Instance.shipSpawnerManager;
         _movementController = gameObject.GetComponentInChildren<ShipMovementController>();
         shipSortingGroup = GetComponent<UnityEngine.Rendering.SortingGroup>();
 
@@ -100,7 +104,7 @@ public class KamikadzeShip : MonoBehaviour
 
     private void InitOnRespawn()
     {
-        spawnerManager = ReferencesHolder.Get.shipsSpawner;
+        spawnerManager = ReferencesHolder.Instance.shipSpawnerManager;
         _movementController = gameObject.GetComponentInChildren<ShipMovementController>();
         shipSortingGroup = GetComponent<UnityEngine.Rendering.SortingGroup>();
 
@@ -114,7 +118,7 @@ public class KamikadzeShip : MonoBehaviour
 
     private void InitOnReset()
     {
-        spawnerManager = ReferencesHolder.Get.shipsSpawner;
+        spawnerManager = ReferencesHolder.Instance.shipSpawnerManager;
         _movementController = gameObject.GetComponentInChildren<ShipMovementController>();
         shipSortingGroup = GetComponent<UnityEngine.Rendering.SortingGroup>();
 
@@ -128,7 +132,7 @@ public class KamikadzeShip : MonoBehaviour
 
     private void ReinitForFlyKamikadze()
     {
-        spawnerManager = ReferencesHolder.Get.shipsSpawner;
+        spawnerManager = ReferencesHolder.Instance.shipSpawnerManager;
         _movementController = gameObject.GetComponentInChildren<ShipMovementController>();
         shipSortingGroup = GetComponent<UnityEngine.Rendering.SortingGroup>();
 
@@ -147,7 +151,7 @@ public class KamikadzeShip : MonoBehaviour
     /// </summary>
     private Transform GetCenterWorldPosByLevelId()
     {
-        if (_movementController.statsData.Level < 3)
+        if (LevelManager.Instance.currentLevel < 3)
         {
             return spawnerManager.towerCenter1transform;
         }
@@ -157,7 +161,7 @@ public class KamikadzeShip : MonoBehaviour
 
     private Transform GetCenterWorldPosByLevelIdForWater()
     {
-        if (_movementController.statsData.Level < 2)
+        if (LevelManager.Instance.currentLevel < 2)
         {
             return spawnerManager.towerCenter1transform;
         }
@@ -167,7 +171,7 @@ public class KamikadzeShip : MonoBehaviour
 
     private Transform GetCenterWorldPosByLevelIdFlyKamikadze()
     {
-        if (_movementController.statsData.Level < 5)
+        if (LevelManager.Instance.currentLevel < 5)
         {
             return spawnerManager.towerCenter1transform;
         }
@@ -194,7 +198,7 @@ public class KamikadzeShip : MonoBehaviour
         // The sorting order differs per hit kind: 5 for ground, 2 for shore, 4 for obstacle and 1
         // for a stop, which decides what the sinking ship draws over.
         shipSortingGroup.sortingOrder = 5;
-        CoroutineHelper.InvokeDelayed(this, () => ExplodeKamikadzeBomb(true, true), delayForExplode);
+        this.RunDelayed(() => ExplodeKamikadzeBomb(true, true), delayForExplode);
     }
 
     public void OnShoreHit()
@@ -211,7 +215,7 @@ public class KamikadzeShip : MonoBehaviour
 
         _movementController.SetPositionToMove(_targetCenterPos);
         shipSortingGroup.sortingOrder = 2;
-        CoroutineHelper.InvokeDelayed(this, () => ExplodeKamikadzeBomb(true, true), delayForExplode);
+        this.RunDelayed(() => ExplodeKamikadzeBomb(true, true), delayForExplode);
     }
 
     public void OnObstacleHit()
@@ -230,7 +234,7 @@ public class KamikadzeShip : MonoBehaviour
         shipSortingGroup.sortingOrder = 4;
         // Goes through TryExplodeBomb, which leaves _isBombDrooped false, so a later explode call
         // on this ship still reaches _bomb.Explode a second time.
-        CoroutineHelper.InvokeDelayed(this, () => TryExplodeBomb(true, true), delayForExplode);
+        this.RunDelayed(() => TryExplodeBomb(true, true), delayForExplode);
     }
 
     public void StopMovement()
@@ -248,10 +252,9 @@ public class KamikadzeShip : MonoBehaviour
             SoundMgr.SM.UnregisterBoatEngineSound(_engineSound);
         }
 
-        // Unlike the other hit handlers, this calls SetTargetToMove instead of SetPositionToMove.
-        _movementController.SetTargetToMove(_targetCenterPos);
+        _movementController.SetPositionToMove(_targetCenterPos);
         shipSortingGroup.sortingOrder = 1;
-        CoroutineHelper.InvokeDelayed(this, () => ExplodeKamikadzeBomb(true, true), delayForExplode);
+        this.RunDelayed(() => ExplodeKamikadzeBomb(true, true), delayForExplode);
     }
 
     public void StickmanActivatesShipFireCannon_WaterBoat()

@@ -10,6 +10,7 @@ using GooglePlayGames;
 public class Leaderboard : MonoBehaviour
 {
     public static Leaderboard Instance;
+    public static Leaderboard ale => Instance;
     private String alf = "TheCatapult_LeaderBoard";
     bool alg;
     private void Awake()
@@ -74,7 +75,7 @@ public class Leaderboard : MonoBehaviour
     {
         if (!Unity_SavedGame.avc.GetStatus_PlayService())
         {
-            Unity_SavedGame.avc.avp(delegate ()
+            Unity_SavedGame.avc.PlayService_SignIN(delegate ()
             {
                 ShowLeaderboard_Player();
             });
@@ -102,9 +103,9 @@ public class Leaderboard : MonoBehaviour
 
     public void ShowLeaderboard_WithSilentMode()
     {
-        if (!Unity_SavedGame.avc.avu())
+        if (!Unity_SavedGame.avc.GetStatus_PlayService())
         {
-            Unity_SavedGame.avc.avs(delegate ()
+            Unity_SavedGame.avc.PlayService_SignIN(delegate ()
             {
                 ShowLeaderbord2();
             });
@@ -177,7 +178,7 @@ public class Leaderboard : MonoBehaviour
     {
         if (!Unity_SavedGame.avc.GetStatus_PlayService())
         {
-            Unity_SavedGame.avc.avp(delegate ()
+            Unity_SavedGame.avc.PlayService_SignIN(delegate ()
             {
                 ShowLeaderboard_Player();
             });
@@ -244,6 +245,27 @@ public class Leaderboard : MonoBehaviour
     private void AuthenticateUser(Action<bool> callback)
     {
             Social.localUser.Authenticate(callback);
+    }
+
+    // The game scene's leaderboard buttons call these.
+    public void aln()
+    {
+        ShowPlayerLeaderboard();
+    }
+
+    public void alo()
+    {
+        ShowLeaderboard_WithSilentMode();
+    }
+
+    public void alr()
+    {
+        ShowLeaderboard_ConsiderNotLogIn();
+    }
+
+    public void amb()
+    {
+        ShowLeaderboard_SignInPlayer();
     }
 
 }

@@ -11,6 +11,10 @@ public class LevelManager : MonoBehaviour
 
     public static LevelManager Instance;
 
+    // The same manager under the names the callers use.
+    public static LevelManager instance => Instance;
+    public static LevelManager lob => Instance;
+
     public GUIControl_MainMenu mainMenu;
 
     public GameObject levelsParent;
@@ -31,6 +35,16 @@ public class LevelManager : MonoBehaviour
     public bool returnToMap;
     [HideInInspector]
     public bool isLoadingLevel;
+
+    /// <summary>
+    /// Same as levelModeActive: a campaign level is played.
+    /// </summary>
+    public bool loi => levelModeActive;
+
+    /// <summary>
+    /// True while the battle under way is a boss level.
+    /// </summary>
+    public bool isBossRoom => Logic.GlobalLogic.Instance != null && Logic.GlobalLogic.Instance.m_isBossLevel;
 
     private void Awake()
     {
@@ -159,7 +173,7 @@ public class LevelManager : MonoBehaviour
         // locked wins. If every level is locked, lastOpenLevel keeps its previous value.
         for (int i = levels.Length - 1; i >= 0; i--)
         {
-            if (levels[i] != null && levels[i].state != MapLevel.LevelState.Locked)
+            if (levels[i] != null && levels[i].levelState != MapLevel.LevelState.Locked)
             {
                 lastOpenLevel = levels[i];
                 return;
@@ -202,6 +216,15 @@ public class LevelManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Same as SetCurrentLevel, then the map is built again so its markers show the new progress.
+    /// </summary>
+    public void SetCurrentLevelMapMenu(int level)
+    {
+        SetCurrentLevel(level);
+        Init();
+    }
+
     public void ToggleLevelMode(bool active)
     {
         levelModeActive = active;
@@ -213,7 +236,7 @@ public class LevelManager : MonoBehaviour
     private void OnScrolledToCurrentLevel()
     {
         // The short delay lets the scroll callback return before the rate-us popup opens.
-        TimerCompat.InvokeDelayed(this, mainMenu.OpenRateUsOnMap, 0.1f);
+        this.RunDelayed(mainMenu.OpenRateUsOnMap, 0.1f);
         mainMenu.mapScroller.MoveToTutorialPoint();
     }
 

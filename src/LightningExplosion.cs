@@ -12,7 +12,7 @@ public class LightningExplosion : MonoBehaviour
 
 	public Transform explosionTransform;
 
-	public ProjectileType whoPlaced;
+	public ii whoPlaced;
 
 	public float forceMagnitude;
 
@@ -51,7 +51,7 @@ public class LightningExplosion : MonoBehaviour
 				}
 				// Distance is measured to the collider's transform position, not to its nearest
 				// edge.
-				newForceMagnitude = GameMechanics.DefineDistance(base.transform.position, array[i].transform.position);
+				newForceMagnitude = GameExtensions.Distance2D(base.transform.position, array[i].transform.position);
 				string tag = array[i].gameObject.tag;
 				if (tag != null)
 				{

@@ -16,6 +16,11 @@ public class LightningRayController : MonoBehaviour {
 
     public float destroyTime = .7f;
 
+    public void DurationOfFlash(float value)
+    {
+        distance = value;
+    }
+
     //call this function to set the lightning rays between two transforms,
     //either way you'll have to set lightning rays manually
     public void SetSides(Transform A, Transform B)

@@ -450,6 +450,16 @@ public class LockedShopSlot : MonoBehaviour
     this.SaveUnlockState(1);
   }
 
+  /// <summary>
+  /// The reverse of UnlockNow: the overlay comes back and the slot is stored as locked.
+  /// </summary>
+  public void RemoveNow()
+  {
+    this.LockScreen.SetActive(true);
+    this.container.mIsShown = true;
+    this.SaveUnlockState(0);
+  }
+
   public void BuyProjectileUnlock()
   {
     if (Logic.NewDataController.Instance.SpendMoney(container.UnlockPrice))

@@ -67,7 +67,7 @@ public class Map: MonoBehaviour
 
     void Start()
     {
-        cameraWater=ReferencesHolder.Instance.backgroundWorld.waterTile.GetComponent<ZippyWater2D>();
+        cameraWater=ReferencesHolder.Instance.waterChanger.GetCurrentWater();
         InitCamerasEnds();
     }
 
@@ -97,7 +97,7 @@ public class Map: MonoBehaviour
         LayoutRearrange();
         CancelDrag();
         KeyboardMapLogic();
-        if (InitController.initialized_transform.isTutorialShown)
+        if (TutorialManager.Instance.IsTutorial)
             return;
         if (mapToggleBtnPressed || mapToggleMenuPressed)
             return;
@@ -122,7 +122,7 @@ public class Map: MonoBehaviour
             iconLevelDisableLeft.gameObject.SetActive(true);
         if (transform.position.x>=posXMax)
             mapToggleMenuPressed=false;
-        if (IsLevelShowOnScreen(LevelManager.Instance.CurrentMapLevel,MAX_DISTANCE_LAST_LEVEL)|| transform.position.x>=posXMax)
+        if (IsLevelShowOnScreen(LevelManager.Instance.lastOpenLevel,MAX_DISTANCE_LAST_LEVEL)|| transform.position.x>=posXMax)
             iconLevelDisableRight.gameObject.SetActive(false);
         else
             iconLevelDisableRight.gameObject.SetActive(true);
@@ -135,7 +135,7 @@ public class Map: MonoBehaviour
     /// </summary>
     private void CancelDrag()
     {
-        if (mapInertiaFadeOut && fadeTimePosition<=mapInertiaFadeDuration && !InitController.initialized_transform.isTutorialShown)
+        if (mapInertiaFadeOut && fadeTimePosition<=mapInertiaFadeDuration && !TutorialManager.Instance.IsTutorial)
         {
             transform.position-=inertiaSpeed;
             // The lerp factor is the accumulated time, not the frame delta, so the decay speeds up
@@ -191,7 +191,7 @@ public class Map: MonoBehaviour
             return;
         if (Input.touchCount<=0)
             return;
-        if (InitController.initialized_transform.isTutorialShown)
+        if (TutorialManager.Instance.IsTutorial)
             return;
         Touch touchInput=Input.GetTouch(0);
         if(touchInput.phase==TouchPhase.Began)
@@ -270,7 +270,7 @@ public class Map: MonoBehaviour
     /// </summary>
     private bool IsLevelShowOnScreen(MapLevel level,int distance)
     {
-        if (GeometryUtility.TestPlanesAABB(GeometryUtility.CalculateFrustumPlanes(cam),level.graphic.bounds))
+        if (GeometryUtility.TestPlanesAABB(GeometryUtility.CalculateFrustumPlanes(cam),level.spriteRenderer.bounds))
         {
             int disstanceToLastLevel=(int)Vector3.Distance(new Vector3(transform.position.x,0,0),new Vector3(level.transform.position.x,0,0));
             if (disstanceToLastLevel<=distance)
@@ -380,7 +380,7 @@ public class Map: MonoBehaviour
         // The right limit stops MAX_DISTANCE_LAST_LEVEL units before the current level, and the
         // left limit is wherever the camera is now, so this must run with the camera at its start
         // point.
-        posXMax=LevelManager.Instance.CurrentMapLevel.transform.position.x-MAX_DISTANCE_LAST_LEVEL;
+        posXMax=LevelManager.Instance.lastOpenLevel.transform.position.x-MAX_DISTANCE_LAST_LEVEL;
         posXMin=transform.position.x;
         startPosition=transform.position;
         Vector3 markerPos=iconLevelDisableLeftPosX.position;
@@ -402,14 +402,14 @@ public class Map: MonoBehaviour
 
     public void MoveToTutorialPoint()
     {
-        if (TutorialManager.Instance.isTutorial)
+        if (TutorialManager.Instance.IsTutorial)
         {
-            if (TutorialManager.Instance.CurrentStep==TutorialManager.TutorialSteps.BackToLevels)
+            if (TutorialManager.Instance.CurrentTutorialStep==TutorialManager.TutorialSteps.BackToLevels)
             {
                 mapEnabled=false;
                 TutorialManager.Instance.SetTutorialStep(TutorialManager.TutorialSteps.PointLevel3OnMap);
             }
-            else if (TutorialManager.Instance.CurrentStep==TutorialManager.TutorialSteps.GoToNextLevel2)
+            else if (TutorialManager.Instance.CurrentTutorialStep==TutorialManager.TutorialSteps.GoToNextLevel2)
             {
                 mapEnabled=false;
                 TutorialManager.Instance.SetTutorialStep(TutorialManager.TutorialSteps.PointLevel2OnMap);
@@ -419,7 +419,7 @@ public class Map: MonoBehaviour
 
     public void MoveToCurrentLevel()
     {
-        if (LevelManager.Instance.CurrentLevel==1)
+        if (LevelManager.Instance.currentLevel==1)
             MoveToStartPosition();
         else
             LevelManager.Instance.GoToCurrentLevel();
@@ -443,7 +443,7 @@ public class Map: MonoBehaviour
             if (enableMapOnComplete)
             {
                 mapEnabled=true;
-                Utility.Listen(this,()=>
+                this.RunDelayed(()=>
                 {
                     startPosSet=true;
                 },0.45f);

@@ -41,7 +41,7 @@ public class MapLevel : MonoBehaviour
 
         if (levelState == LevelState.Locked)
         {
-            gi.ejo(mapShip.sio.transform, Color.black);
+            GameExtensions.SetTintInChildren(mapShip.t_, Color.black);
         }
     }
 
@@ -54,7 +54,7 @@ public class MapLevel : MonoBehaviour
     {
         if (!isLoading)
         {
-            if (map.lps.nmi != View.GUIControl_MainMenu.lc.CampaignMode)
+            if (map.mainMenu.m_CurrentMenuState != View.GUIControl_MainMenu.MenuState.CampaignMode)
                 return;
 
             if (levelState == LevelState.Locked)
@@ -115,7 +115,7 @@ public class MapLevel : MonoBehaviour
 
         transform.DOPunchScale(new Vector3(1349, 1395), 930, -87, 1183);
         canPunch = false;
-        gi.eid(this, DisablePunch, 541);
+        this.RunDelayed(DisablePunch, 541);
         SoundMgr.ptw.pwl();
     }
 
@@ -144,7 +144,7 @@ public class MapLevel : MonoBehaviour
 
         transform.DOPunchScale(new Vector3(.25f, .25f), .25f, 10, 1);
         canPunch = false;
-        gi.eid(this, EnablePunch, .26f);
+        this.RunDelayed(EnablePunch, .26f);
         SoundMgr.ptw.LockedLevelSound();
     }
 
@@ -160,7 +160,7 @@ public class MapLevel : MonoBehaviour
     {
         if (!isLoading)
         {
-            if (map.lps.nmi != View.GUIControl_MainMenu.lc.CampaignMode)
+            if (map.mainMenu.m_CurrentMenuState != View.GUIControl_MainMenu.MenuState.CampaignMode)
                 return;
 
             if (levelState == LevelState.Passed)

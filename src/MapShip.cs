@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class MapShip : MonoBehaviour
 {
-    public ShipMain.Type type;
+    public ShipMain.ShipCategory type;
 
     [HideInInspector] public Transform t_;
     public GameObject explosionObject;
@@ -106,7 +106,7 @@ public class MapShip : MonoBehaviour
 
     void On()
     {
-        if (type == ShipMain.Type.Flying)
+        if (type == ShipMain.ShipCategory.Flying)
         {
             if (isVisible)
             {
@@ -121,7 +121,7 @@ public class MapShip : MonoBehaviour
 
     void MoveFlyingDown()
     {
-        if (type == ShipMain.Type.Flying)
+        if (type == ShipMain.ShipCategory.Flying)
         {
             MoveY_Down();
         }
@@ -129,7 +129,7 @@ public class MapShip : MonoBehaviour
 
     void DestroyTween()
     {
-        if (type == ShipMain.Type.Flying)
+        if (type == ShipMain.ShipCategory.Flying)
         {
             // tween is only assigned by the Move methods, so this call needs a move to have
             // started before the ship leaves view.
@@ -214,7 +214,7 @@ public class MapShip : MonoBehaviour
 
     void ILiveWaterMoveFirst()
     {
-        if (type == ShipMain.Type.Water)
+        if (type == ShipMain.ShipCategory.Water)
         {
             if (isVisible)
             {
@@ -229,7 +229,7 @@ public class MapShip : MonoBehaviour
 
     void ILiveWaterMoveSecond()
     {
-        if (type == ShipMain.Type.WaterKamikadze)
+        if (type == ShipMain.ShipCategory.WaterKamikadze)
         {
             MoveXVertical();
         }
@@ -264,9 +264,9 @@ public class MapShip : MonoBehaviour
 
     void ILiveWater()
     {
-        // Uses a numeric cast of ShipMain.Type, so the branch depends on the value order of that
+        // Uses a numeric cast of ShipMain.ShipCategory, so the branch depends on the value order of that
         // enum.
-        if (type == (ShipMain.Type)5)
+        if (type == (ShipMain.ShipCategory)5)
         {
             if (isVisible)
             {

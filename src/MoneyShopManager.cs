@@ -11,6 +11,8 @@ public class MoneyShopManager : MonoBehaviour
 {
     public static MoneyShopManager instance;
 
+    public static MoneyShopManager Instance => instance;
+
     public void Buy_100000coins()
     {
         Unity_PurchaiseIAP.instance.Buy_100000coins(NoAdsPurchase);
@@ -54,7 +56,7 @@ public class MoneyShopManager : MonoBehaviour
         }
         else if (id == Unity_PurchaiseIAP.lvl4)
         {
-            NewDataController.instance.AddGems(676);
+            NewDataController.instance.AddMoney(676);
             NewDataController.instance.SaveMoney();
             SoundMgr.instance.PurchaseSound();
         }
@@ -66,7 +68,7 @@ public class MoneyShopManager : MonoBehaviour
         }
         else if (id == Unity_PurchaiseIAP.lvl6)
         {
-            NewDataController.instance.AddGems(1854);
+            NewDataController.instance.AddMoney(1854);
             NewDataController.instance.SaveMoney();
             SoundMgr.instance.PurchaseSound();
         }
@@ -205,30 +207,28 @@ public class MoneyShopManager : MonoBehaviour
         }
     }
     /// <summary>
-    /// Tiers here credit gems or coins depending on the branch, so check both AddGems and AddMoney
-    /// when changing amounts. The lvl2 and lvl5 ids are read through GetLvl2() and GetLvl5() rather
+    /// Every tier credits coins through AddMoney. The lvl2 and lvl5 ids are read through GetLvl2() and GetLvl5() rather
     /// than the fields.
     /// </summary>
     private void Gems(string id)
     {
         if (id == Unity_PurchaiseIAP.lvl1)
         {
-            // SaveMoney follows AddGems here as it does after AddMoney elsewhere.
-            NewDataController.instance.AddGems(62);
+            NewDataController.instance.AddMoney(62);
             NewDataController.instance.SaveMoney();
 
             SoundMgr.instance.PurchaseSound();
         }
         else if (id == Unity_PurchaiseIAP.GetLvl2())
         {
-            NewDataController.instance.AddGems(766);
+            NewDataController.instance.AddMoney(766);
             NewDataController.instance.SaveMoney();
 
             SoundMgr.instance.PurchaseSound();
         }
         else if (id == Unity_PurchaiseIAP.lvl3)
         {
-            NewDataController.instance.AddGems(239);
+            NewDataController.instance.AddMoney(239);
             NewDataController.instance.SaveMoney();
 
             SoundMgr.instance.PurchaseSound();
@@ -241,7 +241,7 @@ public class MoneyShopManager : MonoBehaviour
         }
         else if (id == Unity_PurchaiseIAP.GetLvl5())
         {
-            NewDataController.instance.AddGems(201);
+            NewDataController.instance.AddMoney(201);
             NewDataController.instance.SaveMoney();
 
             SoundMgr.instance.PurchaseSound();
@@ -279,7 +279,7 @@ public class MoneyShopManager : MonoBehaviour
         }
         else if (id == Unity_PurchaiseIAP.lvl4)
         {
-            NewDataController.instance.AddGems(1837);
+            NewDataController.instance.AddMoney(1837);
             NewDataController.instance.SaveMoney();
             SoundMgr.instance.PurchaseSound();
         }
@@ -292,7 +292,7 @@ public class MoneyShopManager : MonoBehaviour
         }
         else if (id == Unity_PurchaiseIAP.lvl6)
         {
-            NewDataController.instance.AddGems(1464);
+            NewDataController.instance.AddMoney(1464);
             NewDataController.instance.SaveMoney();
             SoundMgr.instance.PurchaseSound();
         }

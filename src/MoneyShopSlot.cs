@@ -43,7 +43,7 @@ public class MoneyShopSlot : MonoBehaviour
 			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnFreeCoinsClicked));
 			return;
 		case EntryPoint.CoinPack4:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.BuyMin20TimeWarp));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_5000coins));
 			return;
 		case EntryPoint.CoinPack5:
 			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_15000coins));
@@ -58,7 +58,7 @@ public class MoneyShopSlot : MonoBehaviour
 			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_100000coins));
 			return;
 		case EntryPoint.CoinPack11:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.BuyTimeWarpPack));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_250000coins));
 			return;
 		// A value with no case leaves the button with no listener, so clicking it does nothing.
 		default:
@@ -88,7 +88,7 @@ public class MoneyShopSlot : MonoBehaviour
 			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnRewardedVideoClicked));
 			return;
 		case EntryPoint.CoinPack6:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.BuyMin20TimeWarp));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_5000coins));
 			return;
 		case EntryPoint.CoinPack9:
 			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_15000coins));
@@ -124,7 +124,7 @@ public class MoneyShopSlot : MonoBehaviour
 
 	private void InitAlternate()
 	{
-		this.data = ShopPrices.Instance.FindMoneyData(this.moneySource.ToString());
+		this.data = ShopPrices.Instance.GetMoneyData(this.moneySource.ToString());
 		this.SetDescriptionTexts();
 		this.SetupAlternateBehavior();
 	}
@@ -163,6 +163,12 @@ public class MoneyShopSlot : MonoBehaviour
 
 	private void WatchRewardedVideo()
 	{
+		// The coins are paid only when the shown video rewards.
+		Start_Admob.Instance.ShowRewardVideo(delegate
+		{
+			Logic.NewDataController.Instance.AddMoney(this.data.GoldAmount);
+			Logic.NewDataController.Instance.SaveMoney();
+		});
 	}
 
 	private void SetupAlternateBehavior()
@@ -174,7 +180,7 @@ public class MoneyShopSlot : MonoBehaviour
 			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnFreeCoinsClicked));
 			return;
 		case EntryPoint.CoinPack4:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy40TimeWarp));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_5000coins));
 			return;
 		case EntryPoint.CoinPack5:
 			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_15000coins));
@@ -183,13 +189,13 @@ public class MoneyShopSlot : MonoBehaviour
 			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_35000coins));
 			return;
 		case EntryPoint.CoinPack9:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.BuySpecialOffer));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_60000coins));
 			return;
 		case EntryPoint.CoinPack10:
 			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_100000coins));
 			return;
 		case EntryPoint.CoinPack11:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.BuyTimeWarpPack));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_250000coins));
 			return;
 		default:
 			return;
@@ -230,7 +236,7 @@ public class MoneyShopSlot : MonoBehaviour
 
 	private void InitBundle()
 	{
-		this.data = ShopPrices.Instance.GetMoneyPrices(this.moneySource.ToString());
+		this.data = ShopPrices.Instance.GetMoneyData(this.moneySource.ToString());
 		this.ShowPriceTexts();
 		this.SetupBundleBehavior();
 	}

@@ -9,6 +9,7 @@ public class OnShipCollisions : MonoBehaviour
 {
     public bool is_arrow;
     public bool CollidersDisabled;
+    [HideInInspector] public bool DataSentWasRocket;
     private Projectile projectile;
     private ArrowLogic arrow;
     private Rigidbody2D rb;
@@ -56,9 +57,11 @@ public class OnShipCollisions : MonoBehaviour
         }
     }
 
+    public void ruw(Rigidbody2D customRigidbody) => GetComponents(customRigidbody);
+
     void OneTimeBlock()
     {
-        if (SELNONO_ScenesLoader.instance.nextSceneType != SELNONO_ScenesLoader.ESceneType.GameScene)
+        if (!SELNONO_ScenesLoader.instance.IsGameScene())
         {
             enabled = false;
         }
@@ -90,14 +93,14 @@ public class OnShipCollisions : MonoBehaviour
                 {
                     // Projectiles destroy any hit scrap part, while arrows only affect sail parts,
                     // using a factor of 1 instead of 10.
-                    keithC.shipParent.PartsDestruction(keithC, getImpactDamage, projectile, 10f);
+                    keithC.module.PartsDestruction(keithC, getImpactDamage, projectile, 10f);
                     projectile.HitShipPart_Statistics();
                     
                     PartHit(keithC);
                 }
-                else if (keithC.partType == TypeOfShipPart.Parus)
+                else if (keithC.shipPart == ShipPartType.Parus)
                 {
-                    keithC.shipParent.PartsDestruction(keithC, getImpactDamage, projectile, 1f);
+                    keithC.module.PartsDestruction(keithC, getImpactDamage, projectile, 1f);
                 }
             }
         }
@@ -173,7 +176,7 @@ public class OnShipCollisions : MonoBehaviour
         // The impact sound plays only above 12.5 units per second, so slow grazes stay silent.
         if (projectile.rigidbody.velocity.magnitude > 12.5f)
         {
-            if (part.partType != TypeOfShipPart.Parus)
+            if (part.shipPart != ShipPartType.Parus)
             {
                 SoundMgr.instance.ShipWoodHit();
             }

@@ -65,12 +65,12 @@ public class PackButtonOpen : MonoBehaviour
     }
 
     /// <summary>
-    /// Every slide step exits early while an exit or entrance is running or BuyPackManager.ond.uia
+    /// Every slide step exits early while an exit or entrance is running or BuyPackManager.instance.isPacksPanelOpen
     /// is set, and this breaks the pulse cycle until the entrance completes again.
     /// </summary>
     private void PulseOut()
     {
-        if (BuyPackManager.ond.uia || isAnimating)
+        if (BuyPackManager.instance.isPacksPanelOpen || isAnimating)
         {
             StopAnim();
             return;
@@ -171,7 +171,7 @@ public class PackButtonOpen : MonoBehaviour
 
     private void ScheduleClose()
     {
-        if (BuyPackManager.ond.uia || isAnimating)
+        if (BuyPackManager.instance.isPacksPanelOpen || isAnimating)
         {
             StopAnim();
             return;
@@ -200,7 +200,7 @@ public class PackButtonOpen : MonoBehaviour
     /// </summary>
     private void SlideBack(bool hideAfter = false, bool showAfter = false)
     {
-        if (BuyPackManager.ond.uia || isAnimating)
+        if (BuyPackManager.instance.isPacksPanelOpen || isAnimating)
         {
             StopAnim();
             return;
@@ -220,7 +220,7 @@ public class PackButtonOpen : MonoBehaviour
 
     private bool CanUse()
     {
-        if (onlyInMainMenu && SELNONO_ScenesLoader.agg.age == SELNONO_ScenesLoader.h.GameScene && TutorialManager.rkk.rkr)
+        if (onlyInMainMenu && SELNONO_ScenesLoader.agg.IsGameScene() && TutorialManager.rkk.rkr)
             return false;
 
         return true;

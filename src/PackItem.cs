@@ -27,8 +27,23 @@ public class PackItem : MonoBehaviour
     private Action _purchaseCallback;
 
     public int PackNumberID;
+    // Cycle group of the pack in BuyPacksPanelUI (1 to 3; 0 for packs outside the cycle).
+    public int groupID;
     public int maxAmountToBuy;
     public bool isExpired;
+
+    /// <summary>
+    /// The panel's name for isExpired: the pack's offer time is used up.
+    /// </summary>
+    public bool isPackAvailable
+    {
+        get { return isExpired; }
+        set { isExpired = value; }
+    }
+
+    public bool haveTimeRemaining => !isExpired;
+
+    public bool isOfferActive => !isExpired;
     public Canvas Tab;
     public Toggle panelToggle;
     public Button ActiveButton;
@@ -51,7 +66,7 @@ public class PackItem : MonoBehaviour
     private void Awake()
     {
         m_PackPanel = GetComponentInParent<BuyPacksPanelUI>();
-        timeToWait = BuyPackManager.Instance.SecondsForEachPack;
+        timeToWait = BuyPackManager.Instance.PackTimeLeft;
         // Appending in Awake means a second Awake call on the same instance would append the type
         // twice and read different keys.
         _packId = _packId + packType.ToString();
@@ -193,7 +208,7 @@ public class PackItem : MonoBehaviour
     private void UpdateUI()
     {
         long secondsLeft = CheckTimeLeftInSeconds();
-        if (Countdown != null) Countdown.text = Utils.ReturnMMSSFormat((int) secondsLeft);
+        if (Countdown != null) Countdown.text = GameExtensions.FormatMinutesSeconds((int) secondsLeft);
         if (secondsLeft <= 1) StopRoutinePack();
     }
 
@@ -338,7 +353,7 @@ public class PackItem : MonoBehaviour
     private void UpdateUIMoney()
     {
         long secondsLeft = CheckTimeLeftInSeconds();
-        if (Countdown != null) Countdown.text = Utils.ReturnMMSSFormat((int) secondsLeft);
+        if (Countdown != null) Countdown.text = GameExtensions.FormatMinutesSeconds((int) secondsLeft);
         if (secondsLeft <= 0) StopRoutinePack();
     }
 
@@ -372,7 +387,7 @@ public class PackItem : MonoBehaviour
     private void UpdateUIMoney1()
     {
         long secondsLeft = CheckTimeLeftInSeconds();
-        if (Countdown != null) Countdown.text = Utils.ReturnMMSSFormat((int) secondsLeft);
+        if (Countdown != null) Countdown.text = GameExtensions.FormatMinutesSeconds((int) secondsLeft);
         if (secondsLeft <= 0) StopRoutinePack();
     }
 
@@ -463,20 +478,20 @@ public class PackItem : MonoBehaviour
     {
         if (SELNONO_ScenesLoader.Instance.IsGameScene())
         {
-            _updateMoneyUi.RefreshMoney();
+            _updateMoneyUi.UpdateMoney();
             _updateMoneyUi1.enabled = false;
-            _updateMoneyUi1.ResetMoney();
+            _updateMoneyUi1.UpdateMoney();
             _updateMoneyUi1.enabled = true;
         }
     }
 
     private void ChangeMoneySettingsUi()
     {
-        if (SELNONO_ScenesLoader.Instance.IsMainMenu())
+        if (SELNONO_ScenesLoader.Instance.IsMenuScene())
         {
             _updateMoneyUi.UpdateMoney();
             _updateMoneyUi1.enabled = false;
-            _updateMoneyUi1.InitMoney();
+            _updateMoneyUi1.UpdateMoney();
             _updateMoneyUi1.enabled = false;
         }
     }
@@ -485,9 +500,9 @@ public class PackItem : MonoBehaviour
     {
         if (SELNONO_ScenesLoader.Instance.IsGameScene())
         {
-            _updateMoneyUi.RefreshMoney();
+            _updateMoneyUi.UpdateMoney();
             _updateMoneyUi1.enabled = false;
-            _updateMoneyUi1.RefreshMoney();
+            _updateMoneyUi1.UpdateMoney();
             _updateMoneyUi1.enabled = true;
         }
     }

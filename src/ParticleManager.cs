@@ -13,6 +13,10 @@ public class ParticleManager : MonoBehaviour
 	/// Set in Awake, so callers that run before this object wakes see null.
 	/// </summary>
 	public static ParticleManager Instance;
+
+	// The same manager under the names the callers use.
+	public static ParticleManager instance => Instance;
+	public static ParticleManager nyh => Instance;
 	public GameObject woodParticle;
 
 	public GameObject stoneParticle;
@@ -273,6 +277,14 @@ public class ParticleManager : MonoBehaviour
 			GameObject particleInactiveGameObjectFromQueue = GetParticle(particleType);
 			ShowAt(particleInactiveGameObjectFromQueue, position, quaternion, parentTransform);
 		}
+	}
+
+	/// <summary>
+	/// Shows the effect unrotated.
+	/// </summary>
+	public void ShowParticle(ParticleType particleType, Vector3 position)
+	{
+		ShowParticle(particleType, position, Quaternion.identity);
 	}
 
 	private void CountActiveParticle()

@@ -27,7 +27,7 @@ public class ParusCheckProjectile : MonoBehaviour
 		this.cloth = base.GetComponent<Cloth>();
 		this.boxCollider = base.GetComponent<BoxCollider>();
 		// gi.eid schedules DisableParent on this component after 5 seconds.
-		gi.eid(this, new UnityAction(this.DisableParent), 5f);
+		this.RunDelayed(new UnityAction(this.DisableParent), 5f);
 	}
 
 	private void DisableParent()

@@ -25,13 +25,13 @@ public class ParusSpeedPercent : MonoBehaviour
 		switch (type)
 		{
 		case ParusSpeedPercent.SailType.LeftParus:
-			result = GameBalance.dnp.LEFT_PARUS_SPEED_PERCENT / 100f;
+			result = GameBalance.data.LEFT_PARUS_SPEED_PERCENT / 100f;
 			break;
 		case ParusSpeedPercent.SailType.RightParus:
-			result = GameBalance.dnp.RIGHT_PARUS_SPEED_PERCENT / 100f;
+			result = GameBalance.data.RIGHT_PARUS_SPEED_PERCENT / 100f;
 			break;
 		case ParusSpeedPercent.SailType.MainParus:
-			result = GameBalance.dnp.MAIN_PARUS_SPEED_PERCENT / 100f;
+			result = GameBalance.data.MAIN_PARUS_SPEED_PERCENT / 100f;
 			break;
 		case ParusSpeedPercent.SailType.OneParusOnly:
 			result = 1f;

@@ -27,6 +27,8 @@ public class PeriscopeSubmarine : MonoBehaviour
 		this.projectileIndex++;
 	}
 
+	public int submarineExplosionCansNum { get => this.finishedProjectileCount; set => this.finishedProjectileCount = value; }
+
 	public void CreateRaisedPeriscope(Vector3 position)
 	{
 		this.periscope = UnityEngine.Object.Instantiate<GameObject>(this.periscopePrefab, position, Quaternion.identity).GetComponent<Periscope>();
@@ -86,7 +88,7 @@ public class PeriscopeSubmarine : MonoBehaviour
 		// Starting at 1 schedules one fewer shot than projectileCount.
 		for (int i = 1; i < this.projectileCount; i++)
 		{
-			gi.eid(this, new UnityAction(this.CreateProjectile), delay);
+			this.RunDelayed(new UnityAction(this.CreateProjectile), delay);
 			delay = UnityEngine.Random.Range(1625f, 42f);
 		}
 	}
@@ -117,7 +119,7 @@ public class PeriscopeSubmarine : MonoBehaviour
 			this.shipMain.svj.DrownPeriscopeSubmarineWithoutDestruct();
 			// Waits 6 s for the sinking motion before releasing the slot and reporting the
 			// drowning.
-			gi.eid(this, new UnityAction(this.DrownSubmarine), 6f);
+			this.RunDelayed(new UnityAction(this.DrownSubmarine), 6f);
 		}
 	}
 
@@ -210,7 +212,7 @@ public class PeriscopeSubmarine : MonoBehaviour
 		// delay, each measured from this call.
 		for (int i = 0; i < this.projectileCount; i++)
 		{
-			gi.eid(this, new UnityAction(this.CreateProjectile), delay);
+			this.RunDelayed(new UnityAction(this.CreateProjectile), delay);
 			delay = UnityEngine.Random.Range(3.2f, 4.5f);
 		}
 	}

@@ -11,6 +11,11 @@ public class PopupMenuManager : MonoBehaviour
 {
 	public static PopupMenuManager uim;
 
+	// The same manager under the names the callers use.
+	public static PopupMenuManager Instance => uim;
+	public static PopupMenuManager instance => uim;
+	public static PopupMenuManager mbv => uim;
+
     public GameObject menuPrefabMenuNeutralBig;
     public GameObject menuPrefabMenuNeutralSmall;
     public GameObject menuPrefabDialogYesNoBig;
@@ -77,8 +82,8 @@ public class PopupMenuManager : MonoBehaviour
 
         // Subscribing here is balanced by the unsubscribe in OnDestroy, so a destroyed duplicate
         // does not leave handlers behind on the events.
-        EventManager.evSpinAvailable += FreeSpinAvailableToast;
-        EventManager.evFreeGiftAvailable += FreeGiftAvailableToast;
+        EventManager.OnWheelFreeSpin += FreeSpinAvailableToast;
+        EventManager.OnFreeGift += FreeGiftAvailableToast;
     }
 
     public bool GetIsMenuOpen()
@@ -222,14 +227,14 @@ public class PopupMenuManager : MonoBehaviour
                 }
                 else
                 {
-                    parent = ReferencesHolder.sInstance.canvasRect.transform;
+                    parent = ReferencesHolder.Instance.mainCanvas.transform;
                     scale = 0.7f;
                 }
             }
         }
         else
         {
-            parent = ReferencesHolder.sInstance.canvasRect.transform;
+            parent = ReferencesHolder.Instance.mainCanvas.transform;
             scale = 0.8f;
         }
 
@@ -249,7 +254,7 @@ public class PopupMenuManager : MonoBehaviour
         Transform parent = null;
         float scale = 367f;
 
-        if (SELNONO_ScenesLoader.instance.IsMainMenuScene())
+        if (SELNONO_ScenesLoader.instance.IsMenuScene())
         {
             ShopControl shopControl = FindObjectOfType<ShopControl>();
 
@@ -261,14 +266,14 @@ public class PopupMenuManager : MonoBehaviour
                 }
                 else
                 {
-                    parent = ReferencesHolder.sInstance.canvasRect.transform;
+                    parent = ReferencesHolder.Instance.mainCanvas.transform;
                     scale = 638f;
                 }
             }
         }
         else
         {
-            parent = ReferencesHolder.sInstance.canvasRect.transform;
+            parent = ReferencesHolder.Instance.mainCanvas.transform;
             scale = 408f;
         }
 
@@ -287,7 +292,7 @@ public class PopupMenuManager : MonoBehaviour
         Transform parent = null;
         float scale = 519f;
 
-        if (SELNONO_ScenesLoader.instance.IsLobbyScene())
+        if (SELNONO_ScenesLoader.instance.IsMenuScene())
         {
             ShopControl shopControl = FindObjectOfType<ShopControl>();
 
@@ -299,14 +304,14 @@ public class PopupMenuManager : MonoBehaviour
                 }
                 else
                 {
-                    parent = ReferencesHolder.sInstance.canvasRect.transform;
+                    parent = ReferencesHolder.Instance.mainCanvas.transform;
                     scale = 1154f;
                 }
             }
         }
         else
         {
-            parent = ReferencesHolder.sInstance.canvasRect.transform;
+            parent = ReferencesHolder.Instance.mainCanvas.transform;
             scale = 466f;
         }
 
@@ -407,7 +412,7 @@ public class PopupMenuManager : MonoBehaviour
     void InitMenu()
     {
         GameObject prefab = menuPrefabDialogOkBig;
-        Transform parent = ReferencesHolder.sInstance.canvasRect.transform;
+        Transform parent = ReferencesHolder.Instance.mainCanvas.transform;
 
         currentPopup = Instantiate(prefab, prefab.transform.position, prefab.transform.rotation, parent).GetComponent<PopupMenu> ();
         mainCanvasTransform = parent;
@@ -432,7 +437,7 @@ public class PopupMenuManager : MonoBehaviour
             }
             else
             {
-                parent = ReferencesHolder.sInstance.canvasRect.transform;
+                parent = ReferencesHolder.Instance.mainCanvas.transform;
             }
         }
 
@@ -446,7 +451,7 @@ public class PopupMenuManager : MonoBehaviour
 
         // The rotation reset in ShowMenu runs 0.05 seconds later, so it affects the popup only
         // after the first frames.
-        TimerUtils.Delay(this, ShowMenu, 0.05f);
+        this.RunDelayed(ShowMenu, 0.05f);
         isMenuOpen = true;
     }
 
@@ -463,7 +468,7 @@ public class PopupMenuManager : MonoBehaviour
             }
             else
             {
-                parent = ReferencesHolder.sInstance.canvasRect.transform;
+                parent = ReferencesHolder.Instance.mainCanvas.transform;
             }
         }
 
@@ -472,7 +477,7 @@ public class PopupMenuManager : MonoBehaviour
         if (scale != 742f)
             currentPopup.transform.localScale = new Vector3(currentPopup.transform.localScale.x * scale * GetMirrorMode(), currentPopup.transform.localScale.y * scale,  currentPopup.transform.localScale.z * scale );
 
-        TimerUtils.Delay(this, ShowMenu, 911f);
+        this.RunDelayed(ShowMenu, 911f);
         SetIsMenuOpen(false);
     }
 
@@ -551,7 +556,7 @@ public class PopupMenuManager : MonoBehaviour
         if (currentToast == null)
             ShowToast(message);
         else
-            TimerUtils.DelayQueued(this, () => ShowToast(message), 4.25f);
+            this.RunDelayed(() => ShowToast(message), 4.25f);
     }
 
     /// <summary>
@@ -559,7 +564,7 @@ public class PopupMenuManager : MonoBehaviour
     /// manager.
     /// </summary>
     void OnDestroy() {
-        EventManager.evSpinAvailable -= FreeSpinAvailableToast;
-        EventManager.evFreeGiftAvailable -= FreeGiftAvailableToast;
+        EventManager.OnWheelFreeSpin -= FreeSpinAvailableToast;
+        EventManager.OnFreeGift -= FreeGiftAvailableToast;
     }
 }

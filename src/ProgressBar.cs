@@ -38,7 +38,7 @@ public class ProgressBar : MonoBehaviour
 
     private void SetProcessDay()            //设置当前轮数
     {
-        dayText.text = string.Format("Day {0}", LevelManager.Instance.day);
+        dayText.text = string.Format("Day {0}", LevelManager.Instance.currentLevel);
     }
     /// <summary>
     /// 初始化进度条
@@ -81,7 +81,7 @@ public class ProgressBar : MonoBehaviour
     {
         // The format string has no placeholder, so the day argument is ignored and the text is
         // always the literal word.
-        dayText.text = string.Format("Catapult", LevelManager.Instance.day);
+        dayText.text = string.Format("Catapult", LevelManager.Instance.currentLevel);
     }
     /// <summary>
     /// 初始化进度条 结合使用技能 
@@ -148,7 +148,7 @@ public class ProgressBar : MonoBehaviour
 
     private void SetProcessSort_Skill()            //设置进度文本
     {
-        dayText.text = string.Format("victoria", LevelManager.Instance.day);
+        dayText.text = string.Format("victoria", LevelManager.Instance.currentLevel);
     }
     public void Corpse_MaxProgressBar()        //进度条满触发
     {

@@ -8,6 +8,11 @@ public class ProjectileExplosion : MonoBehaviour
     private readonly WaitForSeconds waitForEffector = new WaitForSeconds(0.145f);
     private readonly WaitForFixedUpdate waitForFixedUpdate = new WaitForFixedUpdate();
     public CircleCollider2D explosionCollider;
+
+    public CircleCollider2D thisCollider
+    {
+        get { return explosionCollider; }
+    }
     public PointEffector2D pointEffector;
     public AudioSource audioSource;
     public GameObject sailDetectorsPrefab;
@@ -132,7 +137,7 @@ public class ProjectileExplosion : MonoBehaviour
                 // The distance is measured to the collider's transform position, not to its
                 // nearest point, so a large part can sit partly inside the circle and still take
                 // little damage.
-                num = gi.ejm(base.transform.position, collider2D.transform.position);
+                num = GameExtensions.Distance2D(base.transform.position, collider2D.transform.position);
                 switch (collider2D.gameObject.tag)
                 {
                     case "ScrapPart":

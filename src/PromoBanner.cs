@@ -252,7 +252,7 @@ public class PromoBanner : MonoBehaviour
 	{
 		if (currentGame == BannerGames.TheCatapult2)
 		{
-			Links.OpenCatapult2MarketLink();
+			Links.OpenCatapult2_StoreLink();
 		}
 	}
 
@@ -337,7 +337,7 @@ public class PromoBanner : MonoBehaviour
 
 	private bool isThisNotTutorialPart()
 	{
-		if (TutorialManager.Instance.isTutorialActive)
+		if (TutorialManager.Instance.IsTutorial)
 		{
 			return true;
 		}
@@ -404,7 +404,7 @@ public class PromoBanner : MonoBehaviour
 	/// </summary>
 	private bool activeForShowingPromoBanner()
 	{
-		if (TutorialManager.Instance.isTutorialActive)
+		if (TutorialManager.Instance.IsTutorial)
 		{
 			return false;
 		}

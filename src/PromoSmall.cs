@@ -324,13 +324,13 @@ public class PromoSmall : MonoBehaviour
 			Links.OpenCatapult2_StoreLink();
 			break;
 		case PSmallGames.TheArchers2:
-			Links.OpenArcher2Link();
+			Links.OpenArchers2_StoreLink();
 			break;
 		case PSmallGames.TheGunner:
 			Links.OpenTheGunner_StoreLink();
 			break;
 		case PSmallGames.TheSpearman:
-			Links.OpenSpearmanLink();
+			Links.OpenSpearman_StoreLink();
 			break;
 		case PSmallGames.TheCatapult:
 			Links.OpenCatapult_StoreLink();
@@ -372,10 +372,10 @@ public class PromoSmall : MonoBehaviour
 		switch (currentGame)
 		{
 		case PSmallGames.TheCatapult2:
-			Links.OpenCatapult2MarketLink();
+			Links.OpenCatapult2_StoreLink();
 			break;
 		case PSmallGames.TheArchers2:
-			Links.OpenArchers2MarketLink();
+			Links.OpenArchers2_StoreLink();
 			break;
 		case PSmallGames.TheGunner:
 			Links.OpenTheGunner_StoreLink();
@@ -384,7 +384,7 @@ public class PromoSmall : MonoBehaviour
 			Links.OpenSpearman_StoreLink();
 			break;
 		case PSmallGames.TheCatapult:
-			Links.OpenCatapultMarketLink();
+			Links.OpenCatapult_StoreLink();
 			break;
 		}
 	}

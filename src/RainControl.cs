@@ -67,6 +67,8 @@ public class RainControl : MonoBehaviour {
         }
     }
 
+    public void ffl(bool toggle) => ToggleRain(toggle);
+
     private void ToggleRainEffects(ParticleSystem rainObj, bool toggle)
     {
         var emissionModule = rainObj.emission;
@@ -83,13 +85,13 @@ public class RainControl : MonoBehaviour {
     void DelayFunction(bool toggle, float time)
     {
         // The delayed call runs through gi with this component as owner.
-        gi.Delay(this, () => ToggleRainEffects(overCameraRain, toggle), time);
+        this.RunDelayed(() => ToggleRainEffects(overCameraRain, toggle), time);
     }
 
     void FollowCamera()
     {
         // Moves the over-camera rain vertically to the water surface height and keeps its x and z.
-        water2D = ReferencesHolder.Instance.Battle_Refs.wtr;
+        water2D = ReferencesHolder.Instance.waterChanger.GetCurrentWater();
         Vector3 stickToCameraPos = overCameraRain.transform.position;
         stickToCameraPos.y = water2D.transform.position.y;
         overCameraRain.transform.position = stickToCameraPos;

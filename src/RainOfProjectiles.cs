@@ -61,7 +61,7 @@ public class RainOfProjectiles : SkillsMain
             startPos.Add(arena.GetPointInArea(arena.ProjStartLeftAreaLeft, i, projectilesToInstantiate - 1));
             endPos.Add(arena.GetPointInArea(arena.ProjStartLeftAreaRight, i, projectilesToInstantiate - 1));
 
-            TimerUtils.DelayedCall(this, new UnityAction(ThrowRandomProjectile), Random.Range(delayFrom, delayTo));
+            this.RunDelayed(new UnityAction(ThrowRandomProjectile), Random.Range(delayFrom, delayTo));
         }
     }
 
@@ -86,7 +86,7 @@ public class RainOfProjectiles : SkillsMain
         // The launch direction runs from start to end point, is turned by upperPert degrees, then
         // scaled by coof.
         Vector2 dir = endPos[p] - startPos[p];
-        Vector3 dirRotated = TurnVector(dir, upperPert);
+        Vector3 dirRotated = Quaternion.Euler(0f, 0f, upperPert) * dir;
 
         rb2D.AddForce(dirRotated * coof, force);
         DeleteLastPointIndex(p);
@@ -97,16 +97,16 @@ public class RainOfProjectiles : SkillsMain
     {
         switch (skillType)
         {
-            case SkillType.RainOfArrows:
+            case ip.RainOfArrows:
                 TurnOnArrow(go);
                 break;
-            case SkillType.RainOfStones:
+            case ip.RainOfStones:
                 TurnOnStoneProjectile(go);
                 break;
-            case SkillType.RainOfBombs:
+            case ip.RainOfBombs:
                 TurnOnBombProjectile(go);
                 break;
-            case SkillType.RainOfFireArrows:
+            case ip.RainOfFireArrows:
                 TurnOnFireArrow(go);
                 break;
         }
@@ -131,7 +131,7 @@ public class RainOfProjectiles : SkillsMain
         projectile.FullDestroyDelayed(10f);
         projectile.GetComponent<ProjectileStone>().Init(null, null, true);
         // The sprite and collider are switched on only 0.1 seconds after spawning.
-        TimerUtils.DelayedCall(this, () =>
+        this.RunDelayed(() =>
         {
             if (projectile.spriteRenderer != null)
             {
@@ -149,7 +149,7 @@ public class RainOfProjectiles : SkillsMain
         projectile.shouldnt_destroy_timemode = true;
         projectile.FullDestroyDelayed(10f);
         projectile.GetComponent<ProjectileBomb>().Init(null, null, true);
-        TimerUtils.DelayedCall(this, () => projectile.colliderEnabled = true, 0.1f);
+        this.RunDelayed(() => projectile.colliderEnabled = true, 0.1f);
     }
 
     void TurnOnFireArrow(GameObject go)
@@ -157,7 +157,7 @@ public class RainOfProjectiles : SkillsMain
         TurnOnArrow(go);
         // Always true when reached through InitProjectile, since only the RainOfFireArrows case
         // calls this method.
-        if (skillType == SkillType.RainOfFireArrows)
+        if (skillType == ip.RainOfFireArrows)
         {
             FireDebris fireDebris = go.GetComponentInChildren<FireDebris>();
             if (fireDebris != null)

@@ -49,6 +49,21 @@ public class ReferencesHolder : Singleton<ReferencesHolder>
 
 	public PhysicsMaterial2D thirdPhysicsMaterial;
 
+	/// <summary>
+	/// Where swimming stickmen head: oba toward the tower, oaz and oay away from it (cannoneers and
+	/// the others).
+	/// </summary>
+	public Transform oba;
+
+	public Transform oaz;
+
+	public Transform oay;
+
+	/// <summary>
+	/// Where a warrior that got into the tower comes out on top of it.
+	/// </summary>
+	public Transform mWeaponRef;
+
 	[Space(10f)]
 	public GameObject firstPrefab;
 
@@ -59,6 +74,24 @@ public class ReferencesHolder : Singleton<ReferencesHolder>
 	public Transform spawnParent;
 
 	public LoadingScreen loadingScreen;
+
+	[Space(10f)]
+	public GameObject debugCanvasObj;
+
+	public GameObject oldWater;
+
+	public Collider2D playerCollider;
+
+	public Transform m_towerHolder;
+
+	/// <summary>
+	/// Stickmen that fall off their ship are put here.
+	/// </summary>
+	public Transform m_backgroundPool;
+
+	public ShipSpawnerManager m_smallShipList => shipSpawnerManager;
+
+	public FlyingShipSpawnerManager m_bigShipList => flyingShipSpawnerManager;
 
 	public GameObject GetLevelsRoot()
 	{
@@ -73,7 +106,7 @@ public class ReferencesHolder : Singleton<ReferencesHolder>
 	/// Returns the first wall whose side matches; throws if walls is unassigned and returns null
 	/// when nothing matches.
 	/// </summary>
-	public BlockWall FindWall(BlockWall.Side position)
+	public BlockWall FindWall(BlockWall.WallType position)
 	{
 		for (int i = 0; i < walls.Length; i++)
 		{
@@ -112,7 +145,7 @@ public class ReferencesHolder : Singleton<ReferencesHolder>
 		return null;
 	}
 
-	public BlockWall GetWall(BlockWall.Side position)
+	public BlockWall GetWall(BlockWall.WallType position)
 	{
 		for (int i = 0; i < walls.Length; i++)
 		{
@@ -131,16 +164,16 @@ public class ReferencesHolder : Singleton<ReferencesHolder>
 	private void PlaceBorders()
 	{
 		Vector3 position = leftBorder.position;
-		position.x = ScreenBorders.FromMargin(30f).Position;
+		position.x = GameExtensions.GetScreenBounds(30f).left;
 		leftBorder.position = position;
 		Vector3 position2 = rightBorder.position;
-		position2.x = ScreenBorders.FromMargin(30f).Position;
+		position2.x = GameExtensions.GetScreenBounds(30f).right;
 		rightBorder.position = position2;
 	}
 
 	public void RemoveDebugCoins(int creditsToRemove)
 	{
-		NewDataController.Instance.RemoveMoney(creditsToRemove);
+		NewDataController.Instance.SpendMoney(creditsToRemove);
 		NewDataController.Instance.SaveMoney();
 	}
 
@@ -163,14 +196,14 @@ public class ReferencesHolder : Singleton<ReferencesHolder>
 
 	public void RemoveCoins(int coinsToRemove)
 	{
-		NewDataController.Instance.RemoveMoney(coinsToRemove);
+		NewDataController.Instance.SpendMoney(coinsToRemove);
 		NewDataController.Instance.SaveMoney();
 	}
 
 	/// <summary>
 	/// Starts at index 1, so a match in walls[0] is skipped.
 	/// </summary>
-	public BlockWall FindWallFromSecond(BlockWall.Side position)
+	public BlockWall FindWallFromSecond(BlockWall.WallType position)
 	{
 		for (int i = 1; i < walls.Length; i++)
 		{

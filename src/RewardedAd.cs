@@ -22,6 +22,92 @@ public class RewardedAd : TimedAdBase
 
     public Text ShopVideoAdRewardText;
 
+    //A daily ad can be watched at most RewardedAdManager's daily limit of times per day
+    public bool isDaily;
+
+    //Seconds left of the current day, as last read
+    [HideInInspector]
+    public float ramdomCounter;
+
+    const string DAILY_START_KEY = "_RewardedAdDayStart";
+    const float SECONDS_PER_DAY = 86400f;
+
+    //True while the video can be offered: no wait is running and, for a daily ad, today's views are not used up
+    public bool ˢːˌʾˍˌˎ
+    {
+        get { return isWaiting && (!isDaily || CanWatchToday()); }
+    }
+
+    int GetDailyLimit()
+    {
+        return RewardedAdManager.Instance != null ? RewardedAdManager.Instance.rewardedAdDailyLimit : 3;
+    }
+
+    //Seconds left of the day that began with the first view of it; zero or less once it is over (or before any view)
+    float GetDailyTimeLeft()
+    {
+        string key = EventTimerKey + DAILY_START_KEY;
+        if (!PlayerPrefs.HasKey(key))
+        {
+            return 0f;
+        }
+
+        long start = long.Parse(PlayerPrefs.GetString(key));
+        double elapsed = TimeSpan.FromTicks(DateTime.Now.Ticks - start).TotalSeconds;
+        return SECONDS_PER_DAY - (float)elapsed;
+    }
+
+    //Called on each view: once the day is over a new one starts now with no views counted
+    void ResetRamdomCounter()
+    {
+        if (isDaily && GetDailyTimeLeft() <= 0f)
+        {
+            PlayerPrefs.SetString(EventTimerKey + DAILY_START_KEY, DateTime.Now.Ticks.ToString());
+            ResetWatchedTimesValue();
+        }
+
+        ramdomCounter = GetDailyTimeLeft();
+    }
+
+    bool CanWatchToday()
+    {
+        if (GetDailyTimeLeft() <= 0f)
+        {
+            return true;
+        }
+
+        return GetWatchedTimes() < GetDailyLimit();
+    }
+
+    //Reads the interval from RewardedAdManager and the stored last view and view count
+    void InitializeTimer()
+    {
+        if (RewardedAdManager.Instance != null)
+        {
+            TimedAdSeconds = RewardedAdManager.Instance.rewardedAdIntervalInMinutes * 60f;
+        }
+
+        Setup();
+        WatchedTimes = Mathf.Max(0, GetWatchedTimes());
+    }
+
+    //True while the wait after the last view is still running (also across restarts)
+    bool CheckIfNeedToWait()
+    {
+        return CanWatchTheAd();
+    }
+
+    //Starts the wait after a view, or resumes the one still running, and calls onFinished when it is over
+    void StartWaiting(Action onFinished)
+    {
+        if (!CanWatchTheAd())
+        {
+            StoreTimerEventTime();
+        }
+
+        Operate(onFinished);
+    }
+
     void UpdateShopVideoAdRewardText()
     {
         if (ShopVideoAdRewardText == null)

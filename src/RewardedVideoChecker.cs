@@ -12,7 +12,7 @@ public class RewardedVideoChecker : MonoBehaviour
 
     void OnDestroy()
     {
-        EventManager.OnStartAdsLoadded -= OnAdsLoaded_Event;
+        EventManager.OnRewardedVideoLoaded -= OnAdsLoaded_Event;
     }
 
     bool CheckEventExecutionWhenEnabled()
@@ -37,7 +37,7 @@ public class RewardedVideoChecker : MonoBehaviour
         _currentNumberOfVideoAds = 0;
         // The subscription lasts until OnDestroy, so an inactive checker still gets the event and
         // can reactivate itself.
-        EventManager.OnStartAdsLoadded += OnAdsLoaded_Event;
+        EventManager.OnRewardedVideoLoaded += OnAdsLoaded_Event;
     }
 
     void OnAdsLoaded_Event()

@@ -24,12 +24,12 @@ public class SELNONO_iCloudSaved : MonoBehaviour
         int countCoins = 0;
         try
         {
-            string str1 = GameData.GetString(keyValue);
+            string str1 = SecurePlayerPrefsPersistor.GetString(keyValue);
             if (str1 != string.Empty)
             {
                 // int.Parse throws on values like "12.5" or ones past int range. The catch turns
                 // those into 0.
-                countCoins = int.Parse(GameData.GetString(keyValue));
+                countCoins = int.Parse(SecurePlayerPrefsPersistor.GetString(keyValue));
             }
         }
         catch (Exception ex)
@@ -103,7 +103,7 @@ public class SELNONO_iCloudSaved : MonoBehaviour
         {
             // The value is written as plain decimal text, which Get_Value parses back.
             string str2 = String.Empty + value;
-            GameData.SetString(keyValue, str2);
+            SecurePlayerPrefsPersistor.SetString(keyValue, str2);
         }
         catch (Exception ex)
         {
@@ -143,7 +143,7 @@ public class SELNONO_iCloudSaved : MonoBehaviour
         try
         {
             string str2 = String.Empty + value;
-            GameData.SetString(keyValue, str2);
+            SecurePlayerPrefsPersistor.SetString(keyValue, str2);
         }
         catch (Exception ex)
         {
@@ -271,7 +271,7 @@ public class SELNONO_iCloudSaved : MonoBehaviour
 
             }
 
-            My_GoogleAnalytics._instance.Return_CoinsOnCloud();
+            My_GoogleAnalytics.Instance.Return_CoinsOnCloud();
 
 
         }
@@ -292,7 +292,7 @@ public class SELNONO_iCloudSaved : MonoBehaviour
 
             }
 
-            My_GoogleAnalytics._instance.Going_Back();
+            My_GoogleAnalytics.Instance.Going_Back();
 
 
         }
@@ -316,7 +316,7 @@ public class SELNONO_iCloudSaved : MonoBehaviour
         try
         {
             string str2 = String.Empty + value;
-            GameData.SetString(keyValue, str2);
+            SecurePlayerPrefsPersistor.SetString(keyValue, str2);
         }
         catch (Exception ex)
         {
@@ -342,7 +342,7 @@ public class SELNONO_iCloudSaved : MonoBehaviour
         try
         {
             string str2 = String.Empty + value;
-            GameData.SetString(keyValue, str2);
+            SecurePlayerPrefsPersistor.SetString(keyValue, str2);
         }
         catch (Exception ex)
         {

@@ -29,7 +29,7 @@ public class SailDetector : MonoBehaviour
         }
     }
     
-    public void InitBombDetector(ShipMain shipMain)
+    public void InitBombDetector(ig bombType)
     {
         // Marks the detector as a bomb so it starts drifting and can remove itself; the parent
         // object is destroyed after 3 seconds.
@@ -102,9 +102,9 @@ public class SailDetector : MonoBehaviour
     {
         for (int i = 0; i < m_Parus.Count; i++)
         {
-            var parusChecks = m_Parus[i].parusCheck.capsuleColliders;
+            var parusChecks = m_Parus[i].cloth.capsuleColliders;
             parusChecks[0] = null;
-            m_Parus[i].parusCheck.capsuleColliders = parusChecks;
+            m_Parus[i].cloth.capsuleColliders = parusChecks;
         }
         m_Parus.Clear();
     }

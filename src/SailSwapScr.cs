@@ -7,6 +7,8 @@ public class SailSwapScr : MonoBehaviour
     public GameObject sailMesh;
     
     public bool isSail;
+    // Set when the sail comes down; the flying ship reads and clears it.
+    [HideInInspector] public bool collectedSail;
     
     private Cloth parusCloth;
 
@@ -37,6 +39,7 @@ public class SailSwapScr : MonoBehaviour
         if (sailMesh != null && sailCollider != null)
         {
             isSail = true;
+            collectedSail = true;
             sailMesh.SetActive(false);
             // The cloth lives under the collider's parent, so enabling that parent shows the
             // simulated sail.

@@ -1,5 +1,7 @@
 using System;
 
+namespace Model
+{
 [System.Serializable]
 public class SavegameData
 {
@@ -29,12 +31,13 @@ public class SavegameData
 	{
 		this.mainData = new MainSavedData();
 		this.tutorialData = new TutorialSavedData();
-		this.catapultData = new CatapultSavedData(Logic.NewDataController.hqz.hrq.Length);
+		this.catapultData = new CatapultSavedData(Logic.NewDataController.hqz.catapultStates.Length);
 		this.projectileData = new ProjectileSavedData(Logic.ProjectileControl.iii.iil.Length);
-		this.shieldsData = new ShieldsSavedData(Logic.NewDataController.hqz.hrp.Length);
-		this.upgradesData = new UpgradesSavedData(Logic.NewDataController.hqz.hrr.Length);
+		this.shieldsData = new ShieldsSavedData(Logic.NewDataController.hqz.shieldStates.Length);
+		this.upgradesData = new UpgradesSavedData(Logic.NewDataController.hqz.upgradeStates.Length);
 		this.skillsData = new SkillsSavedData(Logic.SkillsControl.jui.jul.Length);
-		this.helmetsData = new HelmetsSavedData(Logic.NewDataController.hqz.hro.Length);
+		this.helmetsData = new HelmetsSavedData(Logic.NewDataController.hqz.helmetStates.Length);
 		this.statistics = new StatisticsManager.SavedStatistics();
 	}
+}
 }

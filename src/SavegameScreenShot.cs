@@ -76,9 +76,9 @@ public class SavegameScreenShot : MonoBehaviour
         this.cam.enabled = false;
         this.whiteFlashScreen.SetActive(false);
         SoundMgr.Instance.CameraShutterSound();
-        SavegameManager.se.SaveGameData(screenImage);
+        SavegameManager.Instance.SaveGameData(screenImage);
         Sprite thumb = Sprite.Create(screenImage, new Rect(0f, 0f, screenImage.width, screenImage.height), new Vector2(0.5f, 0.5f), 100f);
-        this.UI.whiteScreen.SetActive(true);
+        this.UI.screenshotSave.SetActive(true);
         this.UI.SetImage(thumb);
         yield return new WaitForSeconds(1f);
         // The next shot is allowed only once this animation reports completion through

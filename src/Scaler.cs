@@ -18,7 +18,7 @@ public class Scaler : MonoBehaviour
         originalScale = transform.localScale;
         originalPos = transform.localPosition;
         // The first scale starts one second after Start.
-        gi.Delay(this, () => Scale(), 1);
+        this.RunDelayed(() => Scale(), 1);
     }
 
     public void PrepareAppearAnim()

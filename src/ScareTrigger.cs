@@ -9,6 +9,8 @@ public class ScareTrigger : MonoBehaviour
 
 	public bool isIgnoringProjectiles;
 
+	public bool tutorialMode;
+
 	private StickmanAnimationController animationController;
 
 	private Collider2D triggerCollider;
@@ -89,11 +91,11 @@ public class ScareTrigger : MonoBehaviour
 			}
 			// The paired controller, when there is one, gets the same fear decision.
 			animationController.GetDecision(false);
-			if (animationController.pairedController == null)
+			if (animationController.mLinkedStickman == null)
 			{
 				return;
 			}
-			animationController.pairedController.GetDecision(false);
+			animationController.mLinkedStickman.GetDecision(false);
 		}
 	}
 

@@ -71,8 +71,8 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
 
     void Start()
     {
-        _shipSpawnerManager = Singleton<ReferencesHolder>.Instance.ShipSpawnerManager;
-        _flyingShipSpawnerManager = Singleton<ReferencesHolder>.Instance.FlyingShipSpawnerManager;
+        _shipSpawnerManager = Singleton<ReferencesHolder>.Instance.shipSpawnerManager;
+        _flyingShipSpawnerManager = Singleton<ReferencesHolder>.Instance.flyingShipSpawnerManager;
         currentLevelPrefs = LevelManager.Instance.GetCurrentLevelPrefs();
         SetLevelName(currentLevelPrefs);
         DeserializeScenarioData(scenariofileName);
@@ -81,7 +81,7 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
 
     private void Awake()
     {
-        enabled = LevelManager.Instance.IsScenarioMode;
+        enabled = LevelManager.Instance.levelModeActive;
     }
 
     private void Update()
@@ -105,9 +105,9 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
         SetupWaveData(0);
         SpawnBoss();
         _flyingShipSpawnerManager.ChangeBoundingBoxesDimensions(this);
-        Utils.InvokeWithDelay(this, StartWaterWave, waterWaveMinDelay);
-        Utils.InvokeWithDelay(this, StartKamikadzeWave, kamikadzeWaveMinDelay);
-        Utils.InvokeWithDelay(this, StartAirWave, airWaveMinDelay);
+        this.RunDelayed(StartWaterWave, waterWaveMinDelay);
+        this.RunDelayed(StartKamikadzeWave, kamikadzeWaveMinDelay);
+        this.RunDelayed(StartAirWave, airWaveMinDelay);
         InitProgressBar();
     }
 
@@ -146,27 +146,27 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
     #region Ship filters
     private static bool IsRegularWaterShip(string shipTag)
     {
-        return Utils.Ships.IsWaterShip(shipTag) && !Utils.Ships.IsKamikadze(shipTag) && !Utils.Ships.IsBoss(shipTag);
+        return GameExtensions.GameSettings.IsWater(shipTag) && !GameExtensions.GameSettings.IsKamikadze(shipTag) && !GameExtensions.GameSettings.IsBoss(shipTag);
     }
 
     private static bool IsRegularAirShip(string shipTag)
     {
-        return Utils.Ships.IsAirShip(shipTag) && !Utils.Ships.IsKamikadze(shipTag) && !Utils.Ships.IsBoss(shipTag);
+        return GameExtensions.GameSettings.IsFlying(shipTag) && !GameExtensions.GameSettings.IsKamikadze(shipTag) && !GameExtensions.GameSettings.IsBoss(shipTag);
     }
 
     private static bool IsKamikadzeShip(string shipTag)
     {
-        return Utils.Ships.IsKamikadze(shipTag) && !Utils.Ships.IsBoss(shipTag);
+        return GameExtensions.GameSettings.IsKamikadze(shipTag) && !GameExtensions.GameSettings.IsBoss(shipTag);
     }
 
     private static bool IsWaterBoss(string shipTag)
     {
-        return Utils.Ships.IsBoss(shipTag) && Utils.Ships.IsWaterShip(shipTag);
+        return GameExtensions.GameSettings.IsBoss(shipTag) && GameExtensions.GameSettings.IsWater(shipTag);
     }
 
     private static bool IsAirBoss(string shipTag)
     {
-        return Utils.Ships.IsBoss(shipTag) && Utils.Ships.IsAirShip(shipTag);
+        return GameExtensions.GameSettings.IsBoss(shipTag) && GameExtensions.GameSettings.IsFlying(shipTag);
     }
     #endregion
 
@@ -195,7 +195,7 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
             for (int j = 0; j < Data[i].Ships.Count; j++)
             {
                 string shipTag = Data[i].Ships[j];
-                if (Utils.Ships.IsWaterShip(shipTag))
+                if (GameExtensions.GameSettings.IsWater(shipTag))
                 {
                     waterCount++;
                 }
@@ -358,7 +358,7 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
     {
         if (Scenario.randomSpawn)
         {
-            Utils.Shuffle(Scenario.Ships);
+            Scenario.Ships.Shuffle();
         }
     }
 
@@ -394,10 +394,10 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
         {
             string shipTag = Scenario.Ships[i];
 
-            bool isWS = Utils.Ships.IsWaterShip(shipTag);
-            bool isAS = Utils.Ships.IsAirShip(shipTag);
-            bool isKamikadze = Utils.Ships.IsKamikadze(shipTag);
-            bool isBoss = Utils.Ships.IsBoss(shipTag);
+            bool isWS = GameExtensions.GameSettings.IsWater(shipTag);
+            bool isAS = GameExtensions.GameSettings.IsFlying(shipTag);
+            bool isKamikadze = GameExtensions.GameSettings.IsKamikadze(shipTag);
+            bool isBoss = GameExtensions.GameSettings.IsBoss(shipTag);
 
             // Each tag goes to exactly one manager list. Kamikaze bosses match no branch and are
             // not registered anywhere.
@@ -427,7 +427,7 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
 
     public void HasSpecialShipsInWave() {
         for(int i = 0; i < airShips.Count; i ++) {
-            if(Utils.Ships.IsSpecialShip(airShips[i])) {
+            if(GameExtensions.GameSettings.IsFlyingBigGun(airShips[i])) {
                 // Once set, this is never cleared here, so it stays true for later waves too.
                 hasSpecialShips = true;
             }
@@ -455,7 +455,7 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
 
     private bool OnlyBossLeft()
     {
-        if (Scenario.Ships.Count == 1 && Utils.Ships.IsBoss(Scenario.Ships[0]))
+        if (Scenario.Ships.Count == 1 && GameExtensions.GameSettings.IsBoss(Scenario.Ships[0]))
         {
             return true;
         }
@@ -516,7 +516,7 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
     /// </summary>
     private bool AirTrysExceeded()
     {
-        if (_flyingShipSpawnerManager.countOfTrys > airShips.Count)
+        if (_flyingShipSpawnerManager.FlyingSpawnPoint.count > airShips.Count)
         {
             return true;
         }
@@ -524,7 +524,7 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
     }
 
     private bool IsPlayerOut() {
-        if(_shipSpawnerManager._spawnContainer.childCount == 0 && _flyingShipSpawnerManager._spawnContainer.childCount == 0) {
+        if(_shipSpawnerManager.spawnPointMove.childCount == 0 && _flyingShipSpawnerManager.parentTransform.childCount == 0) {
              return true;
         }
         return false;
@@ -584,7 +584,7 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
                         // Boss-wave ships stay in Scenario.Ships so they can be repeated; only
                         // normal waves remove the killed tag.
                         if(isBossWave) {
-                            if(AirShipsOnScreen > 0 && Utils.Ships.IsAirShip(shipTag)) {
+                            if(AirShipsOnScreen > 0 && GameExtensions.GameSettings.IsFlying(shipTag)) {
                                 AirShipsOnScreen--;
                             }
                             if(repeatWaterShips) {
@@ -593,7 +593,7 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
                             if(repeatAirShips) {
                                 // The refill draws from Scenario.Ships, which still holds every
                                 // air tag because boss waves never remove them.
-                                Utils.InvokeWithDelay(this, AddRandomAirShip, fly_delay_between_spawn);
+                                this.RunDelayed(AddRandomAirShip, fly_delay_between_spawn);
                             }
                         } else {
                             Scenario.Ships.Remove(shipTag);
@@ -715,9 +715,9 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
         // below come after so they are not cancelled.
         StopAllCoroutines();
         if(isBossWave) SpawnBoss();
-        Utils.InvokeWithDelay(this, StartWaterWave, waterWaveMinDelay);
-        Utils.InvokeWithDelay(this, StartKamikadzeWave, kamikadzeWaveMinDelay);
-        Utils.InvokeWithDelay(this, StartAirWave, airWaveMinDelay);
+        this.RunDelayed(StartWaterWave, waterWaveMinDelay);
+        this.RunDelayed(StartKamikadzeWave, kamikadzeWaveMinDelay);
+        this.RunDelayed(StartAirWave, airWaveMinDelay);
     }
 
     private void IncreaseWave()
@@ -747,7 +747,7 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
 
     private void RepeatWaterShipsIfNeeded(string shipTag)
     {
-        if (Utils.Ships.IsWaterShip(shipTag))
+        if (GameExtensions.GameSettings.IsWater(shipTag))
         {
             repeatWaterCount++;
             int shipsLeft = waterShips.Count + kamikadzeShips.Count;
@@ -764,8 +764,8 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
                 TotalShipsInCurrentWave += waterShips.Count + kamikadzeShips.Count;
                 repeatWaterCount = 0;
                 StopSpawner(true);
-                Utils.InvokeWithDelay(this, StartWaterWave, waterWaveMinDelay);
-                Utils.InvokeWithDelay(this, StartKamikadzeWave, kamikadzeWaveMinDelay);
+                this.RunDelayed(StartWaterWave, waterWaveMinDelay);
+                this.RunDelayed(StartKamikadzeWave, kamikadzeWaveMinDelay);
             }
         }
     }
@@ -778,7 +778,7 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
         int index = Random.Range(0, regularAirShips.Count);
         string shipTag = regularAirShips[index];
         airShips.Add(shipTag);
-        _flyingShipSpawnerManager._flyControl.ResetCountTrys();
+        _flyingShipSpawnerManager.FlyingSpawnPoint.ResetCountTrys();
         TotalShipsInCurrentWave++;
         ResumeAirSpawning();
     }
@@ -877,7 +877,7 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
                 {
                     // With no room for the first ship, another tag is tried, starting at the try
                     // count and clamped to the last index, skipping the blocked tag.
-                    selectedTag = GetNextBoss(shipTag, _flyingShipSpawnerManager.countOfTrys);
+                    selectedTag = GetNextBoss(shipTag, _flyingShipSpawnerManager.FlyingSpawnPoint.count);
                 }
 
                 if (string.IsNullOrEmpty(selectedTag))
@@ -898,7 +898,7 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
             }
 
             _flyingShipSpawnerManager.TryToSpawnScenarioShip(canSpawn, selectedTag);
-            if (_flyingShipSpawnerManager.isShipSpawned)
+            if (_flyingShipSpawnerManager.activeSpawner)
             {
                 ScenarioShipsOnScreen++;
                 TotalAlreadySpawnedScenarioShips++;
@@ -924,11 +924,11 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
                 }
                 IsTryingToSpawnAirShip = false;
                 airShipSpawned = true;
-                _flyingShipSpawnerManager.isReadyToSpawn = true;
+                _flyingShipSpawnerManager.shipIsReady = true;
                 yield break;
             }
 
-            yield return new WaitForSeconds(_flyingShipSpawnerManager.RespawnTime);
+            yield return new WaitForSeconds(_flyingShipSpawnerManager.timeBetweenAtempts);
         }
     }
 
@@ -1054,9 +1054,9 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
             }
         }
 
-        _flyingShipSpawnerManager.shipOnLevel = true;
-        _flyingShipSpawnerManager.canZoom = true;
-        _flyingShipSpawnerManager.isSpecailSpawn = false;
+        _flyingShipSpawnerManager.shipIsOnScreenRight = true;
+        _flyingShipSpawnerManager.shipIsReady = true;
+        _flyingShipSpawnerManager.PointerSelected = false;
         StartCoroutine(SpawningAirShip(shipTag, isBoss));
     }
 
@@ -1100,7 +1100,7 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
     private void PauseAirSpawning(string shipTag, bool isBoss)
     {
         airSpawnPaused = true;
-        _flyingShipSpawnerManager.countOfTrys = 0;
+        _flyingShipSpawnerManager.FlyingSpawnPoint.count = 0;
         if (spawningAirCoroutine != null)
         {
             StopCoroutine(spawningAirCoroutine);
@@ -1115,7 +1115,7 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
         if (airSpawnPaused)
         {
             airSpawnPaused = false;
-            _flyingShipSpawnerManager.isReadyToSpawn = true;
+            _flyingShipSpawnerManager.shipIsReady = true;
             airShipSpawned = false;
             IsTryingToSpawnAirShip = false;
             StartAirWave();
@@ -1137,7 +1137,7 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
         }
         else if (airShips.Count == 0 && AirBosses.Count == 0)
         {
-            _flyingShipSpawnerManager._flyControl.ResetCountTrys();
+            _flyingShipSpawnerManager.FlyingSpawnPoint.ResetCountTrys();
             if (spawningAirCoroutine != null)
             {
                 StopCoroutine(spawningAirCoroutine);
@@ -1252,7 +1252,7 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
 
     private void SpawnBossWithDelay(string bossTag, float delay)
     {
-        Utils.InvokeWithDelay(this, () =>
+        this.RunDelayed(() =>
         {
             // The type is read when the delay expires, not when it was scheduled; KillBossShip
             // setting None in between cancels the spawn.

@@ -6,17 +6,17 @@ public class ShipHealthSystem : MonoBehaviour
     public ShipModule[] modules;
     
     private ShipMain _ship;
-    public float GetPartHealth(TempDType dt)
+    public float GetPartHealth(ShipPartType dt)
     {
-        return _ship.m_PlayerData.GetArmour(dt);
+        return _ship.Properties.GetPartHealth(dt);
     }
 
-    public ShipModule GetModule(ShipModule.ShModType type)
+    public ShipModule GetModule(ShipModule.ModulePart type)
     {
         for (var i = 0; i < modules.Length; i++)
         {
             // Returns the first module of the type, or null if none matches.
-            if (modules[i].type == type)
+            if (modules[i].Part == type)
             {
                 return modules[i];
             }

@@ -125,7 +125,7 @@ public abstract class ShipMain : MonoBehaviour
     [HideInInspector] public DrownShip _drownShip;
     [HideInInspector] public FlyingShip _flyingShip;
     [HideInInspector] public ShipMovementController _movementController;
-    [HideInInspector] public ShipMovementController.ShipStatus ShipAIStatus;
+    [HideInInspector] public ShipMovementController.ShipInfo ShipAIStatus;
     [HideInInspector] public PolygonCollider2D _shipBoundsObject;
     public UnityEngine.Collider2D _shipBoundsCollider;
     [HideInInspector] public Rigidbody2D _shipObjectBody;
@@ -151,6 +151,42 @@ public abstract class ShipMain : MonoBehaviour
     {
         get { return IsCenterOfShipDestroyed; }
     }
+
+    [HideInInspector] public bool isInWhirlpool;
+    [HideInInspector] public bool uij;
+    public bool isEnemy = true;
+    public bool isSpecialShip;
+    public bool hasSpecialPosition;
+    public bool DestroyForEditor;
+    public bool HasAscended;
+    public bool IsKamikazeCalledAnimationReady;
+    [HideInInspector] public bool isVictory;
+    public bool isBonusShip;
+
+    public bool IsFlying => ThisShipCategory == ShipCategory.Flying;
+    // Kamikadze boats are the spawner's "friendly" prefabs; bosses take the reserved slots.
+    public bool isFriendlyShip => ThisShipCategory == ShipCategory.WaterKamikadze;
+    public bool isInReserve => _movementController.spawnerManager.gridBuilder.reservedElements.Contains(this);
+
+    // Other names the files use for the members above.
+    public ShipCategory svh => ThisShipCategory;
+    public int svi => ShipNumber;
+    public DrownShip svj => _drownShip;
+    public FlyingShip svk => _flyingShip;
+    public ShipMovementController svl => _movementController;
+    public bool svn => IsWaterSorterShip;
+    public bool svp => IsBossShip;
+    public bool svr => IsOnScrapAlready;
+    public bool svt { get => isInWhirlpool; set => isInWhirlpool = value; }
+    public Rigidbody2D svy => _shipObjectBody;
+    public bool isRuinsShip => IsOnScrapAlready;
+    public bool IsVanillaShip => IsWaterSorterShip;
+    public bool IsWaterShip => IsWaterSorterShip;
+    public bool IsShipBeingDestroyed => IsOnScrapAlready;
+    public ShipKindOf mCurrentShipState => ShipKind;
+    public Camera mPipRef => MainCamera;
+    public ShipMovementController _properShipReference => _movementController;
+    public Collider2D pCollider => _shipBoundsObject;
     
     public void OnShipStartMoving(bool shipDied)
     {
@@ -161,7 +197,7 @@ public abstract class ShipMain : MonoBehaviour
     /// Init method that gets all necessary components
     /// </summary>
     protected void InitComponentsOfShip(
-        ShipMovementController.ShipStatus AI,
+        ShipMovementController.ShipInfo AI,
         Rigidbody2D shipRigDrownBlig,
         ShipMovementController ShipMovementController,
         PolygonCollider2D movementObjectPolygon,
@@ -176,6 +212,7 @@ public abstract class ShipMain : MonoBehaviour
         _movementController = ShipMovementController;
         _shipBoundsObject = movementObjectPolygon;
         _shipModules = shipHealthSystem;
+        MainCamera = Camera.main;
 
         IsWaterSorterShip = isWaterShip;
 
@@ -204,12 +241,12 @@ public abstract class ShipMain : MonoBehaviour
             _shipObjectBody.drag = 1f;
             _shipObjectBody.angularDrag = SHIP_DRAG;
         }
-        else DebugClass.ErrorLog("SHIP WITH PROBLEM " + name);
+        else Debug.LogError("SHIP WITH PROBLEM " + name);
     }
 
     protected void AddAllCoinsOnDeck()
     {
-        GameUtils.SetObjectState(gameObject, true);
+        gameObject.SetActive(true);
     }
 
     /// <summary>
@@ -286,7 +323,7 @@ public abstract class ShipMain : MonoBehaviour
         {
             // Non-sorter ships are registered with the current water, so they are removed from it
             // before being destroyed.
-            ReferencesHolder.instance.Environment.GetCurrentWater().WaterLogic.RemoveShipFromWater(this);
+            ReferencesHolder.instance.waterChanger.GetCurrentWater().GetComponent<ZippyWaterExtentions>().RemoveShipFromWater(this);
             Destroy(gameObject);
         }
         else
@@ -309,34 +346,34 @@ public abstract class ShipMain : MonoBehaviour
         // slot.
         if (!IsWaterSorterShip)
         {
-            if (_movementController.allPositioningBoxes.enabled)
-                _movementController.allPositioningBoxes.ReleasePosition(_movementController);
+            if (_movementController.spawnerManager.enabled)
+                _movementController.spawnerManager.ReleasePosition(_movementController);
         }
 
         RemoveShipsFromSpawner();
 
         if (ThisShipCategory == ShipCategory.Submarine || ThisShipCategory == ShipCategory.Water)
         {
-            _movementController.allPositioningBoxes.GetAllUntakenBlocks();
+            _movementController.spawnerManager.GetAllUntakenBlocks();
         }
 
-        var savedPointsOnShipDie = Properties.GetSavedCoins();
+        var savedPointsOnShipDie = Properties.GetDestroyShipPrize();
         Logic.GlobalLogic.Instance.AddCoinsOnShipKill(savedPointsOnShipDie);
         GlobalLogic.Instance.AddPoint();
         StatisticsManager.instance.SaveShipKills();
-        StatisticsManager.instance.statistic.UpdateKilledShipsLevel();
+        StatisticsManager.instance.currentGameStats.AddKill();
         IsOnScrapAlready = true;
     }
 
 
     public void RemoveShipsFromSpawner()
     {
-        var scenarioSpawner = ReferencesHolder.instance.ScenarioSpawner;
-        var endlessSpawner = ReferencesHolder.instance.EndlessSpawner;
+        var scenarioSpawner = ReferencesHolder.instance.scenarioSpawner;
+        var endlessSpawner = ReferencesHolder.instance.endlessSpawner;
 
         // Only the spawner that matches the current level mode is told about the kill. If neither
         // spawner is enabled for the mode, the kill is not reported.
-        if (scenarioSpawner.enabled && LevelManager.instance.IsScenario)
+        if (scenarioSpawner.enabled && LevelManager.instance.levelModeActive)
         {
             if (IsBossShip)
             {
@@ -353,7 +390,7 @@ public abstract class ShipMain : MonoBehaviour
                 GameMenuControl.Instance.DisableLevelTutorial();
             }
         }
-        else if (endlessSpawner.enabled && !LevelManager.instance.IsScenario)
+        else if (endlessSpawner.enabled && !LevelManager.instance.levelModeActive)
         {
             if (IsBossShip)
             {
@@ -392,14 +429,14 @@ public abstract class ShipMain : MonoBehaviour
 
     public void RemoveShipFromScenarioType()
     {
-        var scenarioSpawner = ReferencesHolder.instance.ScenarioSpawner;
-        var endlessSpawner = ReferencesHolder.instance.EndlessSpawner;
+        var scenarioSpawner = ReferencesHolder.instance.scenarioSpawner;
+        var endlessSpawner = ReferencesHolder.instance.endlessSpawner;
 
-        if (scenarioSpawner.enabled && LevelManager.instance.IsScenario)
+        if (scenarioSpawner.enabled && LevelManager.instance.levelModeActive)
         {
             RemoveShipFromScenario(scenarioSpawner);
         }
-        else if (endlessSpawner.enabled && !LevelManager.instance.IsScenario)
+        else if (endlessSpawner.enabled && !LevelManager.instance.levelModeActive)
         {
             RemoveShipFromEndless(endlessSpawner);
         }
@@ -441,7 +478,7 @@ public abstract class ShipMain : MonoBehaviour
         }
     }
 
-    public List<StickmanAnimationController> GetEnemiesOfType(StickmanAnimationController.StickmanState stickState,
+    public List<StickmanAnimationController> GetEnemiesOfType(StickmanAnimationController.Animations stickState,
         DrownShip.Enemies[] enemiesOfShip)
     {
         List<StickmanAnimationController> enemies = new List<StickmanAnimationController>();
@@ -474,7 +511,7 @@ public abstract class ShipMain : MonoBehaviour
         {
             // Each entry must have both characterLogic and cannonLogic set. One or the other being
             // dead or destroyed is enough.
-            if (allEnemies[i].characterLogic.IsDead || allEnemies[i].cannonLogic.IsPanelDestroyed)
+            if (allEnemies[i].characterLogic.IsDead || allEnemies[i].cannonLogic.cannonPartsConstructive)
             {
                 statuses.Add(true);
             }
@@ -519,7 +556,7 @@ public abstract class ShipMain : MonoBehaviour
             return false;
         }
 
-        var previousStatus = SpecialWeaponSpawns.All(x => x.IsPanelDestroyed);
+        var previousStatus = SpecialWeaponSpawns.All(x => x.cannonPartsConstructive);
 
         if (previousStatus)
         {
@@ -593,7 +630,7 @@ public abstract class ShipMain : MonoBehaviour
         if (!_movementController.IsStickOnDeckPositionFlag)
         {
             _movementController.IsStickOnDeckPositionFlag = true;
-            GameUtils.RunAfterDelay(this, IsStickOnDeckPositionFlagFalse, .5f);
+            this.RunDelayed(IsStickOnDeckPositionFlagFalse, .5f);
             forceOnShipHit = projectile.GetForceOnShipHit() * 1.5f;
         }
 
@@ -615,7 +652,7 @@ public abstract class ShipMain : MonoBehaviour
         if (IsBossShip)
         {
             // The boss is sunk by destroying its right module.
-            shipBoss.DrownShipFromSide(ShipModule.ModuleKind.Right);
+            shipBoss.DrownShipFromSide(ShipModule.ModulePart.Right);
             _movementController.SetSpecialShipPosition();
         }
     }
@@ -630,7 +667,7 @@ public abstract class ShipMain : MonoBehaviour
         UnityAction ShipEvent = () =>
         {
             // The object is disabled before the event runs, so the event runs on an inactive ship.
-            GameUtils.SetObjectState(gameObject, false);
+            gameObject.SetActive(false);
             if (eventToAction != null)
                 eventToAction();
         };
@@ -640,7 +677,7 @@ public abstract class ShipMain : MonoBehaviour
         if (IsOnScreenFlag && !IsWaterSorterShip)
         {
             isShipNotActive = true;
-            GameUtils.RunAfterDelay(this, ShipEvent, duration);
+            this.RunDelayed(ShipEvent, duration);
         }
     }
 
@@ -655,7 +692,7 @@ public abstract class ShipMain : MonoBehaviour
         }
     }
 
-    public ShipModule GetModule(ShipModule.ModuleKind module)
+    public ShipModule GetModule(ShipModule.ModulePart module)
     {
         ShipModule shipModuleToDestroy = _shipModules.GetModule(module);
 
@@ -666,7 +703,7 @@ public abstract class ShipMain : MonoBehaviour
     /// Safe destroy ShipModule
     /// </summary>
     /// <param name="moduleSide"></param>
-    public void DrownShipFromSide(ShipModule.ModuleKind moduleSide)
+    public void DrownShipFromSide(ShipModule.ModulePart moduleSide)
     {
         if (IsOnScrapAlready)
         {
@@ -692,9 +729,9 @@ public abstract class ShipMain : MonoBehaviour
         if (deactivated)
             return;
 
-        for (int i = 0; i < _shipModules.ShipModules.Length; i++)
+        for (int i = 0; i < _shipModules.modules.Length; i++)
         {
-            ShipModule shipModule = _shipModules.ShipModules[i];
+            ShipModule shipModule = _shipModules.modules[i];
             shipModule.DestroyAllModuleParts();
         }
     }
@@ -711,11 +748,11 @@ public abstract class ShipMain : MonoBehaviour
 
         // The ship is scrapped by destroying the center module. If there is no center module,
         // nothing happens and IsOnScrapAlready is not set.
-        var centerModule = _shipModules.GetModule(ShipModule.ModuleKind.Center);
+        var centerModule = _shipModules.GetModule(ShipModule.ModulePart.Center);
 
         if (centerModule != null)
         {
-            GameUtils.RunAfterDelay(this, () => { centerModule.DestroyAllModuleParts(); }, time);
+            this.RunDelayed(() => { centerModule.DestroyAllModuleParts(); }, time);
         }
     }
 

@@ -11,6 +11,7 @@ public class ShipModule : MonoBehaviour
 	public bool IsDestroyed;
 	private int partCount;
 	public List<ShipScrap> Parts = new List<ShipScrap>();
+	public ShipPropertiesTemplate Settings => Ship.Properties;
 
 	public enum ModulePart
 	{
@@ -34,8 +35,8 @@ public class ShipModule : MonoBehaviour
 		{
 			for (int i = 0; i < partCount; i++)
 			{
-				// Sail parts (ScrapType.Parus) are spared when a critical part is hit.
-				if (Parts[i] != null && Parts[i].Type != ScrapType.Parus)
+				// Sail parts (ShipPartType.Parus) are spared when a critical part is hit.
+				if (Parts[i] != null && Parts[i].shipPart != ShipPartType.Parus)
 				{
 					Parts[i].DealDamage(damage);
 				}
@@ -46,7 +47,7 @@ public class ShipModule : MonoBehaviour
 		DestroyConnectedModules();
 		// Checked after the damage loop, so a critical part destroyed by this same hit sinks the
 		// boat now.
-		if (shipScrap.IsCritical && shipScrap.IsDestroyed)
+		if (shipScrap.IsCritical && shipScrap.died)
 		{
 			DrownBoat();
 		}
@@ -129,7 +130,7 @@ public class ShipModule : MonoBehaviour
 
 	public void DrownBoat()
 	{
-		if (Ship.IsDead)
+		if (Ship.IsOnScrapAlready)
 		{
 			return;
 		}
@@ -232,7 +233,7 @@ public class ShipModule : MonoBehaviour
 
 	private void RotateBalloon(bool right)
 	{
-		Ship.FlyingShip.RotateBalloon(right);
+		Ship._flyingShip.RotateBalloon(right);
 	}
 
 	public List<ShipScrap> GetCriticalParts()
@@ -260,31 +261,31 @@ public class ShipModule : MonoBehaviour
 		switch (module)
 		{
 			case ModulePart.Left:
-				Ship.Sinking.LeftBoat(damage);
+				Ship._drownShip.LeftBoat(damage);
 				break;
 			case ModulePart.Center:
-				Ship.Sinking.CenterBoat(damage);
-				if (Ship.Type == ShipMain.ShipType.Submarine)
+				Ship._drownShip.CenterBoat(damage);
+				if (Ship.ThisShipCategory == ShipMain.ShipCategory.Submarine)
 				{
 					Ship.MakeAllModulesOnScrap(false);
 				}
 				break;
 			case ModulePart.Right:
-				Ship.Sinking.RightBoat(damage);
+				Ship._drownShip.RightBoat(damage);
 				break;
 		}
 	}
 
 	private void DisableAllFires()
 	{
-		for (int i = 0; i < Ship.Hull.Modules.Length; i++)
+		for (int i = 0; i < Ship._shipModules.modules.Length; i++)
 		{
-			ShipModule shipModule = Ship.Hull.Modules[i];
+			ShipModule shipModule = Ship._shipModules.modules[i];
 			for (int l = 0; l < shipModule.Parts.Count; l++)
 			{
-				if (shipModule.Parts[l] != null && !shipModule.Parts[l].IsDestroyed && shipModule.Parts[l].Fire != null)
+				if (shipModule.Parts[l] != null && !shipModule.Parts[l].died && shipModule.Parts[l].shipOnFire != null)
 				{
-					shipModule.Parts[l].Fire.DisableFire(true);
+					shipModule.Parts[l].shipOnFire.DisableFire(true);
 				}
 			}
 		}
@@ -292,13 +293,13 @@ public class ShipModule : MonoBehaviour
 
 	public void DrownFlyingShip()
 	{
-		if (Ship.IsFlying && Ship.Type == ShipMain.ShipType.Flying)
+		if (Ship.IsFlying && Ship.ThisShipCategory == ShipMain.ShipCategory.Flying)
 		{
-			Ship.FlyingShip.StopMoving();
-			Ship.FlyingShip.IfAllSidesDestroyed();
-			Ship.FlyingShip.TriggerBalloonToSky();
-			Ship.FlyingShip.TriggerShipRigidbody();
-			Ship.FlyingShip.ActivateRagdolls();
+			Ship._flyingShip.StopMoving();
+			Ship._flyingShip.IfAllSidesDestroyed();
+			Ship._flyingShip.TriggerBalloonToSky();
+			Ship._flyingShip.TriggerShipRigidbody();
+			Ship._flyingShip.ActivateRagdolls();
 		}
 	}
 
@@ -312,19 +313,19 @@ public class ShipModule : MonoBehaviour
 		{
 			return;
 		}
-		if (shipScrap.Ship == null)
+		if (shipScrap.shipMain == null)
 		{
 			return;
 		}
-		if (Ship.IsDead)
+		if (Ship.IsOnScrapAlready)
 		{
 			return;
 		}
-		if (shipScrap.Ship.IsFlying)
+		if (shipScrap.shipMain.IsFlying)
 		{
-			DelayedCall.Run(this, () =>
+			this.RunAtEndOfFrame(() =>
 			{
-				if (shipScrap.Ship.FlyingShip.IsDestroyed)
+				if (shipScrap.shipMain._flyingShip.IsDestroyed)
 				{
 					projectile.ProjectileKillShip(Ship);
 				}
@@ -332,9 +333,9 @@ public class ShipModule : MonoBehaviour
 		}
 		else
 		{
-			DelayedCall.Run(this, () =>
+			this.RunAtEndOfFrame(() =>
 			{
-				if (shipScrap.Ship.Sinking.IsDrowned)
+				if (shipScrap.shipMain._drownShip.isDrowning)
 				{
 					projectile.ProjectileKillShip(Ship);
 				}
@@ -380,7 +381,7 @@ public class ShipModule : MonoBehaviour
 		{
 			TiltFlyingShip();
 		}
-		else if (!Ship.IsDead)
+		else if (!Ship.IsOnScrapAlready)
 		{
 			DestroyAllModuleParts();
 		}
@@ -388,7 +389,7 @@ public class ShipModule : MonoBehaviour
 
 	private void TiltFlyingShip()
 	{
-		if (Ship.IsFlying && Ship.Type == ShipMain.ShipType.Flying)
+		if (Ship.IsFlying && Ship.ThisShipCategory == ShipMain.ShipCategory.Flying)
 		{
 			if (Part == ModulePart.Left)
 			{
@@ -414,11 +415,11 @@ public class ShipModule : MonoBehaviour
 
 	private void DestroyFlyingShipSide(bool left)
 	{
-		Ship.FlyingShip.ShipSideDestroyed(left);
+		Ship._flyingShip.ShipSideDestroyed(left);
 	}
 
 	private void DestroyAllFlyingShipSides()
 	{
-		Ship.FlyingShip.DestroyAllSides();
+		Ship._flyingShip.DestroyAllSides();
 	}
 }

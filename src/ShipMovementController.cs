@@ -87,6 +87,21 @@ public class ShipMovementController : MonoBehaviour
     public ShipSpawnerManager spawnerManager;
 
     public ShipInfo type;
+
+    [HideInInspector]
+    public bool IsStickOnDeckPositionFlag;
+
+    // Other names the files use for members of this class.
+    public ShipMain myShip => mainController;
+    public ShipInfo shipType => type;
+    public int shipSize => blocksCountToSet;
+    public bool syy { get => isStationary; set => isStationary = value; }
+    public ShipSpawnerManager szm => spawnerManager;
+    public int szp => blocksCountToSet;
+    public bool szz => canDestoySafe;
+    public bool tac => isMoveStart;
+    public bool mCurrentlyDraining => drownController != null && drownController.isDrowning;
+    public float mHealthBar => mainController.IsOnScrapAlready ? 0f : 1f;
     
     //последний плывущий корабль на момент установки позиции
     [HideInInspector]
@@ -141,12 +156,12 @@ public class ShipMovementController : MonoBehaviour
     {
         // A boss takes consecutive level slots starting at nextWaypointIdentity, one per block.
         // For example, identity 7 with 3 blocks takes slots 7, 8 and 9.
-        if (mainController.isBoss)
+        if (mainController.IsBossShip)
         {
             int currentIdentity = nextWaypointIdentity;
 
             List<Transform> currentLevelShipPositions =
-                                spawnerManager.mainLevel.shipPositions;
+                                spawnerManager.gridBuilder.spawnedPositions;
 
             for (int i = currentIdentity;
                     i < currentIdentity + blocksCountToSet; i++)
@@ -170,10 +185,10 @@ public class ShipMovementController : MonoBehaviour
         // Guarded so the target and parent are assigned only once. Later calls do nothing.
         if (!isShipPositionSet)
         {
-            if (!mainController.isDead)
+            if (!mainController.IsOnScrapAlready)
             {
 
-                if (spawnerManager.currentLevel != null)
+                if (spawnerManager.gridBuilder != null)
                 {
                     spawnerManager.SetShipParent();
 
@@ -184,7 +199,7 @@ public class ShipMovementController : MonoBehaviour
                     // The first block is the base point that the ship steers toward.
                     position = shipPosition.blocks[0];
 
-                    if (mainController.type == ShipMain.ShipType.Submarine
+                    if (mainController.ThisShipCategory == ShipMain.ShipCategory.Submarine
                         )
                     {
                         // This must run before TryCreatePeriscope, because it lowers the slot
@@ -268,12 +283,12 @@ public class ShipMovementController : MonoBehaviour
     /// <param name="createPosition">позиция подлодки</param>
     private void TryCreatePeriscope(Vector3 createPosition)
     {
-        if (mainController.shipHealthBar.periscopeFlyingEffect != null)
+        if (drownController.periscopeSubmarine != null)
         {
             //создание перископа ниже нижней границы экрана на 20 для демонстрации подводного характера кораблей
 
             Vector3 periscopeInstatiationPosition = mainController.
-                                   mainCamera.ScreenToWorldPoint(
+                                   MainCamera.ScreenToWorldPoint(
                                             new Vector3(0,
                                                 -20,
                                             0));
@@ -283,7 +298,7 @@ public class ShipMovementController : MonoBehaviour
                                 periscopeInstatiationPosition.y,
                                 0);
 
-            mainController.shipHealthBar.periscopeFlyingEffect.
+            drownController.periscopeSubmarine.
                         CreatePeriscope(createSubmarinePeriscopPosition);
         }
     }
@@ -341,7 +356,7 @@ public class ShipMovementController : MonoBehaviour
         {
             return;
         }
-        if (mainController.hasOnPosition)
+        if (canDestoySafe)
         {
             return;
         }
@@ -427,7 +442,7 @@ public class ShipMovementController : MonoBehaviour
         }
         else
         {
-            thisShipMoveSpeed = GameBalance.instance.SUBMARINE_SINK_SPEED;
+            thisShipMoveSpeed = GameBalance.data.SUBMARINE_SINK_SPEED;
         }
 
         //рассчет данных для передвижения в к позиции
@@ -461,11 +476,11 @@ public class ShipMovementController : MonoBehaviour
         // Random.Range with ints excludes the upper bound. With 20 positions it picks 7 to 11, the
         // five slots around the middle. The count must be at least 6, or the index becomes
         // negative.
-        int ship = Random.Range(spawnerManager.mainLevel.shipPositionsCount /
+        int ship = Random.Range(spawnerManager.gridBuilder.spawnedPositions.Count /
                                 2 - 3,
-                                spawnerManager.mainLevel.shipPositionsCount /
+                                spawnerManager.gridBuilder.spawnedPositions.Count /
                                 2 + 2);
-        position = spawnerManager.mainLevel.shipPositions[ship].transform;
+        position = spawnerManager.gridBuilder.spawnedPositions[ship].transform;
     }
 
     /// <summary>
@@ -480,7 +495,7 @@ public class ShipMovementController : MonoBehaviour
         float ReturnShipMoveSpeed = 1;
 
         ReturnShipMoveSpeed = mainController.
-                            myShipData.shipMoveSpeed.TransformToFloat();
+                            Properties.shipMoveSpeed.GetSpeed();
 
         if (ReturnShipMoveSpeed > 0f)
         {
@@ -562,7 +577,7 @@ public class ShipMovementController : MonoBehaviour
         blocksCountToSet = GetBlocksCount();
 
         spawnerManager = Singleton<ReferencesHolder>.
-                                        instance.spawnerManager;
+                                        instance.shipSpawnerManager;
 
         #region Для скрама
         // This is the world position of the screen's top-right corner, used as the right-edge
@@ -598,7 +613,7 @@ public class ShipMovementController : MonoBehaviour
             isMoveStart = true;
         }
 
-        if (!drownController.isDrowned && !mainController.isDestroyed && IsExceedDestroyUpper())
+        if (!drownController.isDrowning && !mainController.IsOnScrapAlready && IsExceedDestroyUpper())
         {
             mainController.SecureDestroyWaterShip();
         }
@@ -622,11 +637,11 @@ public class ShipMovementController : MonoBehaviour
 
         // Only a non-boss ship that still sits in a reserve slot is moved, and its reserved slot
         // is freed at the same time.
-        if (GlobalLogic.gameRoot.IsBossSpawned() && !mainController.isBoss && mainController.isInReserve)
+        if (GlobalLogic.gameRoot.IsBossSpawned() && !mainController.IsBossShip && mainController.isInReserve)
         {
             SetForceMoveToPosition();
 
-            spawnerManager.mainLevel.RemoveShipAtReservedSlot(mainController);
+            spawnerManager.gridBuilder.RemoveShipAtReservedSlot(mainController);
 
             isMovedAsideForBoss = true;
         }
@@ -696,7 +711,7 @@ public class ShipMovementController : MonoBehaviour
             // reserved state, and any other block clears its normal state.
             block.ToggleEmptySpaceBlock(false);
 
-            if (!block.isReserved)
+            if (!block.reserved)
             {
                 block.ToggleBlock(false);
             }
@@ -714,7 +729,7 @@ public class ShipMovementController : MonoBehaviour
 
         if (mainController.isInReserve)
         {
-            spawnerManager.mainLevel.RemoveShipAtReservedSlot(mainController);
+            spawnerManager.gridBuilder.RemoveShipAtReservedSlot(mainController);
         }
     }
 
@@ -769,15 +784,15 @@ public class ShipMovementController : MonoBehaviour
 
                 drownController.DisableBossHitCollider();
 
-                if (TutorialManager.Instance.isTutorialActivated)
+                if (TutorialManager.Instance.IsTutorial)
                 {
                     // This tutorial step is set only after the first spawner, and only on level 1.
                     if (Singleton<ScenarioSpawner>.instance.
-                        currentSpawnerIndex > 0 &&
-                         LevelManager.Instance.selectingLevel == 1)
+                        wave > 1 &&
+                         LevelManager.Instance.currentLevel == 1)
                     {
                         TutorialManager.Instance.SetTutorialStep(
-                            TutorialManager.TutorialStep.AimingIfStay);
+                            TutorialManager.TutorialSteps.AimingIfStay);
                     }
                 }
 

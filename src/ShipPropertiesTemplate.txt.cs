@@ -31,6 +31,9 @@ public class ShipPropertiesTemplate : ScriptableObject
     [Header("Archers Data")]
     public ArrowsData arrowsData;
 
+    [Tooltip("Fires on this ship's parts finish their setup a moment after they start.")]
+    public bool DelayFireEffects;
+
 
     public int GetDestroyShipPrize() => destroyShipPrize;
 

@@ -19,6 +19,20 @@ public class ShipScrap : MonoBehaviour
     private float waterHitTime = 1f;
     public ShipScrap[] scrapItems;
     public ShipPartType shipPart;
+    [HideInInspector] public int Index;
+    public bool IsChainPart;
+    public bool IsCritical => shipPart == ShipPartType.Critical;
+    // Other names the files use for members of this class.
+    public ShipMain rvx => shipMain;
+    public ShipModule rvy => module;
+    public bool rwm => died;
+    public Animator rwd => animator;
+    public ShipModule exploder => module;
+    public ShipModule Ship => module;
+    public bool IsAttached => !died;
+    public bool affectedByWater => hitWater;
+    public Behaviour MonoToggle => waterSplashEffector;
+    public GameObject ParticleTrail => fireParticlePf;
     public float health;
     public float maxHealth;
     public int scrapScoreReward;
@@ -69,7 +83,7 @@ public class ShipScrap : MonoBehaviour
     {
         if (shipMain.isEnemy)
         {
-            GameUtils.SetSpriteSortingLayer(scrapSprite, GameUtils.SortingLayerType.Default, -51);
+            GameExtensions.SetSortingLayer(scrapSprite, GameExtensions.Layers.Default, -51);
         }
     }
 
@@ -152,15 +166,15 @@ public class ShipScrap : MonoBehaviour
             {
                 DisableFire();
             }
-            GameUtils.FadeOutSprite(scrapSprite, destroyAfter, callback);
+            GameExtensions.FadeOut(scrapSprite, destroyAfter, callback);
         }
     }
     
     void OnBecameVisible()
     {
-        if (shipMain.battleEntityState == ShipMain.EntityState.Flying)
+        if (shipMain.ThisShipCategory == ShipMain.ShipCategory.Flying)
         {
-            shipMain.shipVisualAppearing.OnShipBecameVisible();
+            shipMain._flyingShip.OnShipBecameVisible();
         }
     }
 
@@ -280,7 +294,7 @@ public class ShipScrap : MonoBehaviour
 
     IEnumerator SetColor()
     {
-        return GameUtils.FlashSpriteColor(scrapSprite, Color.red, waterHitTime);
+        return GameExtensions.PulseColor(scrapSprite, Color.red, waterHitTime);
     }
 
     /// <summary>
@@ -289,7 +303,7 @@ public class ShipScrap : MonoBehaviour
     /// </summary>
     void InitializeVariables()
     {
-        maxHealth = shipMain.shipData.GetPartHealth(shipPart);
+        maxHealth = shipMain.Properties.GetPartHealth(shipPart);
         health = maxHealth;
     }
 
@@ -331,7 +345,7 @@ public class ShipScrap : MonoBehaviour
 
     IEnumerator StartTween()
     {
-        return GameUtils.FlashSpriteColor(scrapSprite, Color.red, waterHitTime);
+        return GameExtensions.PulseColor(scrapSprite, Color.red, waterHitTime);
     }
     
     /// <summary>
@@ -373,7 +387,7 @@ public class ShipScrap : MonoBehaviour
     {
         if (shipMain.isEnemy)
         {
-            GameUtils.SetSpriteSortingLayer(scrapSprite, GameUtils.SortingLayerType.Background, 125);
+            GameExtensions.SetSortingLayer(scrapSprite, GameExtensions.Layers.Background, 125);
         }
     }
 
@@ -428,17 +442,17 @@ public class ShipScrap : MonoBehaviour
             }
             else
             {
-                switch (shipMain.myShipType)
+                switch (shipMain.ShipAIStatus)
                 {
-                    case ShipMovementController.ShipType.Ship_5_Blocks :
+                    case ShipMovementController.ShipInfo.Ship_5_Blocks :
                         return UnityEngine.Random.Range(-50f, 100f);
-                    case ShipMovementController.ShipType.Ship_4_Blocks :
+                    case ShipMovementController.ShipInfo.Ship_4_Blocks :
                         return UnityEngine.Random.Range(-50f, 100f);
-                    case ShipMovementController.ShipType.Ship_3_Blocks :
+                    case ShipMovementController.ShipInfo.Ship_3_Blocks :
                         return UnityEngine.Random.Range(-150f, 250f);
-                    case ShipMovementController.ShipType.Ship_2_Blocks :
+                    case ShipMovementController.ShipInfo.Ship_2_Blocks :
                         return UnityEngine.Random.Range(-150f, 250f);
-                    case ShipMovementController.ShipType.Ship_1_Blocks :
+                    case ShipMovementController.ShipInfo.Ship_1_Blocks :
                         return UnityEngine.Random.Range(-150f, 250f);
                     default:
                         return UnityEngine.Random.Range(-150f, 250f);
@@ -484,7 +498,7 @@ public class ShipScrap : MonoBehaviour
             isFiring = true;
             if (gameObject.activeSelf && scrapSprite != null)
             {
-                GameUtils.DelayedCall(this, DisableFire, smokeOnShipDuration);
+                this.RunDelayed(DisableFire, smokeOnShipDuration);
             }
             fireParticlePf = Instantiate(particle, transform.position, transform.rotation, transform);
             fireParticlePf.layer = 27;
@@ -562,13 +576,13 @@ public class ShipScrap : MonoBehaviour
         SetNormalAngulard();
         if (waterSplashEffector != null)
         {
-            GameUtils.DelayedCall(this, DisableScrapCollider, enableScrapColliderTime);    
+            this.RunDelayed(DisableScrapCollider, enableScrapColliderTime);    
         }
         
         if (gameObject.activeSelf)
         {
             // The fall-and-fade sequence is only queued while the object is active.
-            GameUtils.DelayedCall(this, FallingToTheWater, waterHitDuration);
+            this.RunDelayed(FallingToTheWater, waterHitDuration);
         }
         FireParticleIntoDestroyedPart();
         // Module destruction is only reported when enableGizmos is set, so it is tied to that
@@ -602,15 +616,15 @@ public class ShipScrap : MonoBehaviour
             {
                 DisableFire();
             }
-            GameUtils.FadeOutSprite(scrapSprite, destroyAfter, callback);
+            GameExtensions.FadeOut(scrapSprite, destroyAfter, callback);
         }
     }
 
     void CheckIfPart()
     {
-        if (shipMain.battleEntityState == ShipMain.EntityState.Dressing)
+        if (shipMain.ThisShipCategory == ShipMain.ShipCategory.Flying)
         {
-            shipMain.shipVisualAppearing.OnShipBecameVisible();
+            shipMain._flyingShip.OnShipBecameVisible();
         }
     }
     
@@ -714,17 +728,17 @@ public class ShipScrap : MonoBehaviour
             }
             else
             {
-                switch (shipMain.myShipType)
+                switch (shipMain.ShipAIStatus)
                 {
-                    case ShipMovementController.ShipType.Ship_5_Blocks :
+                    case ShipMovementController.ShipInfo.Ship_5_Blocks :
                         return UnityEngine.Random.Range(506f, 1239f);
-                    case ShipMovementController.ShipType.Ship_4_Blocks :
+                    case ShipMovementController.ShipInfo.Ship_4_Blocks :
                         return UnityEngine.Random.Range(1648f, 1228f);
-                    case ShipMovementController.ShipType.Ship_3_Blocks :
+                    case ShipMovementController.ShipInfo.Ship_3_Blocks :
                         return UnityEngine.Random.Range(1952f, 1526f);
-                    case ShipMovementController.ShipType.Ship_2_Blocks :
+                    case ShipMovementController.ShipInfo.Ship_2_Blocks :
                         return UnityEngine.Random.Range(1759f, 1083f);
-                    case ShipMovementController.ShipType.Ship_1_Blocks :
+                    case ShipMovementController.ShipInfo.Ship_1_Blocks :
                         return UnityEngine.Random.Range(1569f, 374f);
                     default:
                         return UnityEngine.Random.Range(1105f, 39f);

@@ -25,8 +25,12 @@ public class ShipSpawnerManager : MonoBehaviour
     public Transform spawnPointMove;
     public Transform rightShipPoint, firstShipStartPoint, lastShipPoint;
     public Transform leftShipPoint;
+    public Transform deadShipsMovePosition;
+    public Transform towerCenter1transform, towerCenter2transform;
     [Space(5f)]
     public GameObject spawnedShip;
+    public GameObject lastEnemy => spawnedShip;
+    public Transform shipSpawnPool => spawnPointMove;
     private GameObject spawnObject;
     public FreePositions nearestFreePos;
     public LastDestroyedShipData lastDestroyedShipData;
@@ -44,6 +48,7 @@ public class ShipSpawnerManager : MonoBehaviour
     private List<ShipPosition> aiSpawnedShips = new List<ShipPosition>();
 
     public int shipSpawnPeak;
+    public int maxEnemies { get => shipSpawnPeak; set => shipSpawnPeak = value; }
     public int shipsSpawned = 0;
     public ShipSpawnFilter shipSpawnFilter;
 
@@ -64,7 +69,7 @@ public class ShipSpawnerManager : MonoBehaviour
     private void ResetData()
     {
         lastDestroyedShipData = new LastDestroyedShipData();
-        lastDestroyedShipData.shipType = ShipMovementController.ShipSize.None;
+        lastDestroyedShipData.shipType = ShipMovementController.ShipInfo.None;
         lastDestroyedShipData.shipSize = -1;
         lastDestroyedShipData.shipStartIndex = -1;
         lastDestroyedShipData.shipEndIndex = -1;
@@ -78,10 +83,10 @@ public class ShipSpawnerManager : MonoBehaviour
         // GetReservedPositionBlock sees them.
         gridBuilder.SetReservedSlots(5);
         var index = GetMaxReservedPositionIndex(shipSize);
-        if (shipController.myShip.onReservedSlot)
+        if (shipController.myShip.IsBossShip)
         {
             // Ships on a reserved slot store the reserved start index as their submerged level.
-            shipController.submergedLvl = index;
+            shipController.nextWaypointIdentity = index;
         }
 
         // The incoming startIndex is ignored and replaced by the reserved block's id, so callers'
@@ -101,7 +106,7 @@ public class ShipSpawnerManager : MonoBehaviour
         shipPos.ship = ship;
         shipPos.shipType = ship.shipType;
         shipPos.canMoveToPosition = true;
-        if (gridBlock.reservedPosition)
+        if (gridBlock.reserved)
         {
             gridBuilder.SetShipOnReservedSlot(ship.myShip);
         }
@@ -111,7 +116,7 @@ public class ShipSpawnerManager : MonoBehaviour
 
     void SetShipOnGridBlock(GridBlock block, ShipMovementController shipController)
     {
-        shipController.gridPositions.Add(block);
+        shipController.occupiedBlocks.Add(block);
         block.SetShipOnBlock(shipController);
     }
 
@@ -178,7 +183,7 @@ public class ShipSpawnerManager : MonoBehaviour
         aiShips.Remove(shipController);
         // Removes by currentPosition, which must be the same ShipPosition instance stored in
         // aiSpawnedShips for the removal to take effect.
-        aiSpawnedShips.Remove(shipController.currentPosition);
+        aiSpawnedShips.Remove(shipController.shipPosition);
         // Guarded so the count cannot fall below zero when a ship is released more than once.
         if (shipsSpawned > 0)
         {
@@ -290,7 +295,7 @@ public class ShipSpawnerManager : MonoBehaviour
 
         // In debug mode a non-blank name must have room on the grid first; an empty name skips the
         // check and GetShipPrefabsListByName then returns null, so nothing spawns.
-        if (debug && !StringExtensions.IsNullOrEmpty(name) && !StringExtensions.IsNullOrWhiteSpace(name) && !HasSpaceForShip(name))
+        if (debug && !string.IsNullOrEmpty(name) && !string.IsNullOrWhiteSpace(name) && !HasSpaceForShip(name))
         {
             return;
         }
@@ -302,11 +307,11 @@ public class ShipSpawnerManager : MonoBehaviour
             // Parenting to the spawn point must happen before positioning, so the ship rides along
             // while the spawn point slides left.
             SetParentForAIKamikadze(spawnedShip);
-            ShipMovementController shipController = spawnObject.GetComponent<ShipMain>().myShip;
+            ShipMovementController shipController = spawnObject.GetComponent<ShipMain>()._movementController;
             aiShips.Add(shipController);
             shipsSpawned++;
-            ReferencesHolder.Instance.gameSolver.IncrementRandomShipOnScreen();
-            if (TutorialManager.Instance.GetTutorialActive)
+            ReferencesHolder.Instance.scenarioSpawner.IncrementRandomShipOnScreen();
+            if (TutorialManager.Instance.IsTutorial)
             {
                 SpawnFirstAIShip(shipController);
             }
@@ -324,7 +329,7 @@ public class ShipSpawnerManager : MonoBehaviour
             // hasSpecialPosition leaves it unchanged, so the previous ship's position would be
             // reused.
             shipController.SetPosition(shipPosition);
-            ReferencesHolder.Instance.water.GetCurrentWater().shipBehaviorInWater.AddShipInWater(shipController.myShip);
+            ReferencesHolder.Instance.waterChanger.GetCurrentWater().GetComponent<ZippyWaterExtentions>().AddShipInWater(shipController.myShip);
         }
     }
 
@@ -333,7 +338,7 @@ public class ShipSpawnerManager : MonoBehaviour
         var battleShipType = GetBShipType(ship.gameObject);
         float xAxis = GetXAxisOffsetForSubmarine(battleShipType, ship);
         float yAxis = -30;
-        if (battleShipType == ShipMain.BattleshipType.Submarine)
+        if (battleShipType == ShipMain.ShipCategory.Submarine)
         {
             // Only submarines are moved here: they go under the first grid block, pushed right by
             // their type offset and down to y = -30.
@@ -341,22 +346,22 @@ public class ShipSpawnerManager : MonoBehaviour
         }
     }
 
-    private float GetXAxisOffsetForSubmarine(ShipMain.BattleshipType battleShipType, Transform ship)
+    private float GetXAxisOffsetForSubmarine(ShipMain.ShipCategory battleShipType, Transform ship)
     {
         var shipController = ship.GetComponentInChildren<ShipMovementController>();
-        if (battleShipType == ShipMain.BattleshipType.Submarine)
+        if (battleShipType == ShipMain.ShipCategory.Submarine)
         {
             switch (shipController.shipType)
             {
-                case ShipMovementController.ShipSize.Submarine_1_Blocks:
+                case ShipMovementController.ShipInfo.Submarine_1_Blocks:
                     return 2f;
-                case ShipMovementController.ShipSize.Submarine_2_Blocks:
+                case ShipMovementController.ShipInfo.Submarine_2_Blocks:
                     return 5f;
-                case ShipMovementController.ShipSize.Ship_3_Blocks:
+                case ShipMovementController.ShipInfo.Ship_3_Blocks:
                     return 7f;
-                case ShipMovementController.ShipSize.Submarine_3_Blocks:
+                case ShipMovementController.ShipInfo.Submarine_3_Blocks:
                     return 4f;
-                case ShipMovementController.ShipSize.Submarine_4_Blocks:
+                case ShipMovementController.ShipInfo.Submarine_4_Blocks:
                     return 9f;
             }
         }
@@ -395,14 +400,14 @@ public class ShipSpawnerManager : MonoBehaviour
         var shipSize = shipController.shipSize;
         var blocks = gridBuilder.blocksList;
         var startIndex = 0;
-        if (playerHasLuckyShip && shipController.myShip.onReservedSlot)
+        if (playerHasLuckyShip && shipController.myShip.IsBossShip)
         {
             var shipPosition = new ShipPosition();
             SetReservedSlotPosition(startIndex, shipSize, shipController, shipPosition);
             aiSpawnedShips.Add(shipPosition);
             return shipPosition;
         }
-        else if (playerHasLuckyShip && !shipController.myShip.onReservedSlot)
+        else if (playerHasLuckyShip && !shipController.myShip.IsBossShip)
         {
             var shipPosition = new ShipPosition();
             startIndex = GetFreePositionByShipSize(shipController.shipSize);
@@ -428,8 +433,8 @@ public class ShipSpawnerManager : MonoBehaviour
             // wave = true selects friendly prefabs and false selects non-friendly ones. boss =
             // true requires onReservedSlot, and false requires it to be off.
             var withWave = wave ? shipMain.isFriendlyShip : !shipMain.isFriendlyShip;
-            var withWater = boss ? shipMain.onReservedSlot : shipMain.onReservedSlot == false;
-            var eligible = name == shipMain.balloonShipName && withWave && withWater;
+            var withWater = boss ? shipMain.IsBossShip : shipMain.IsBossShip == false;
+            var eligible = name == shipMain.shipId && withWave && withWater;
             if (eligible)
             {
                 return shipMain.gameObject;
@@ -447,9 +452,9 @@ public class ShipSpawnerManager : MonoBehaviour
         for (var i = 0; i < shipPrefabs.Length; i++)
         {
             var shipMain = shipPrefabs[i].gameObject.GetComponent<ShipMain>();
-            if (name == shipMain.balloonShipName)
+            if (name == shipMain.shipId)
             {
-                return shipMain.shipId;
+                return shipMain.ShipNumber;
             }
         }
         return -1;
@@ -461,7 +466,7 @@ public class ShipSpawnerManager : MonoBehaviour
         // spawnedShip first, so both are the same object there.
         var shipSize = spawnedShip.GetComponentInChildren<ShipMovementController>().shipSize * 2;       
         var battleShipType = GetBShipType(spawnObject);
-        if (battleShipType == ShipMain.BattleshipType.BloonShips || battleShipType == ShipMain.BattleshipType.WaterKamikadze)
+        if (battleShipType == ShipMain.ShipCategory.Flying || battleShipType == ShipMain.ShipCategory.WaterKamikadze)
         {
             // Moves the spawn point right by twice the ship's block count, so a 3-block ship
             // starts 6 units further out; travel is then re-enabled so Update slides it back.
@@ -476,7 +481,7 @@ public class ShipSpawnerManager : MonoBehaviour
         [HideInInspector]
         public string name;
         public ShipMovementController ship;
-        public ShipMovementController.ShipSize shipType;
+        public ShipMovementController.ShipInfo shipType;
         public bool canMoveToPosition;
         public List<Transform> blocks = new List<Transform>();
     }
@@ -517,7 +522,7 @@ public class ShipSpawnerManager : MonoBehaviour
     [Serializable]
     public class LastDestroyedShipData
     {
-        public ShipMovementController.ShipSize shipType;
+        public ShipMovementController.ShipInfo shipType;
         public int shipSize;
         public int shipStartIndex;
         public int shipEndIndex;
@@ -615,14 +620,14 @@ public class ShipSpawnerManager : MonoBehaviour
     void SpawnFirstAIShip(ShipMovementController ship)
     {
         if (TutorialManager.Instance.GetTutorialSequence == TutorialManager.Sequence.Battle &&
-            ScenarioSpawner.Instance.ChallengeCount == 0)
+            ScenarioSpawner.Instance.ScenarioShipsOnScreen == 0)
         {
             // In the tutorial battle with no challenges the ship is placed from block 5; once
             // there are challenges it is placed from block 9.
             shipPosition = SetLastBlocksToPosition(ship, 5);
             SetPositionShipInLocalPos(ship, shipPosition.blocks[0].position);
         }
-        else if (ScenarioSpawner.Instance.ChallengeCount > 0 &&
+        else if (ScenarioSpawner.Instance.ScenarioShipsOnScreen > 0 &&
             TutorialManager.Instance.GetTutorialSequence == TutorialManager.Sequence.Battle)
         {
             shipPosition = SetLastBlocksToPosition(ship, 9);
@@ -743,7 +748,7 @@ public class ShipSpawnerManager : MonoBehaviour
 
     private void SetPositionOfFirstAIShipToLastGridPositions(ShipMovementController shipController)
     {
-        var playerHasLuckyShip = shipController.myShip.luckyShip;
+        var playerHasLuckyShip = shipController.myShip.IsBossShip;
         if (shipController.myShip.hasSpecialPosition)
         {
             return;
@@ -801,7 +806,7 @@ public class ShipSpawnerManager : MonoBehaviour
         if (aiTakenBlocks.Count == 0)
             return false;
 
-        // GetShipIndexById returns the prefab's shipId, and it is used here as the ship length in
+        // GetShipIndexById returns the prefab's ShipNumber, and it is used here as the ship length in
         // blocks. An unknown name gives -1, so IsFreePosition checks no blocks and reports free.
         var index = GetShipIndexById(name);
         for (var i = 0; i < gridBuilder.BlocksCount; i++)
@@ -856,7 +861,7 @@ public class ShipSpawnerManager : MonoBehaviour
         for (int i = 0; i < shipPrefabs.Length; i++)
         {
             var shipMain = shipPrefabs[i].gameObject.GetComponent<ShipMain>();
-            if (name == shipMain.balloonShipName)
+            if (name == shipMain.shipId)
             {
                 GameObject spawnObject = Instantiate(shipPrefabs[i], spawnPoint.transform.position, Quaternion.identity);
                 return spawnObject;
@@ -908,36 +913,36 @@ public class ShipSpawnerManager : MonoBehaviour
     Vector3 OffsetSpawn(ShipMovementController shipController)
     {
         var shipSize = shipController.shipType;
-        if (shipSize == ShipMovementController.ShipSize.Ship_5_Blocks)
+        if (shipSize == ShipMovementController.ShipInfo.Ship_5_Blocks)
         {
             return new Vector3(10f, 0f, 0f);
         }
-        if (shipSize == ShipMovementController.ShipSize.Ship_4_Blocks)
+        if (shipSize == ShipMovementController.ShipInfo.Ship_4_Blocks)
         {
             return new Vector3(0f, 0f, 0f);
         }
-        if (shipSize == ShipMovementController.ShipSize.Ship_3_Blocks)
+        if (shipSize == ShipMovementController.ShipInfo.Ship_3_Blocks)
         {
             return new Vector3(0f, -1f, 0f);
         }
-        if (shipSize == ShipMovementController.ShipSize.Ship_2_Blocks && shipController.myShip.battleshipType != ShipMain.BattleshipType.WaterKamikadze)
+        if (shipSize == ShipMovementController.ShipInfo.Ship_2_Blocks && shipController.myShip.ThisShipCategory != ShipMain.ShipCategory.WaterKamikadze)
         {
             return new Vector3(0f, 0.5f, 0f);
         }
-        if (shipSize == ShipMovementController.ShipSize.Ship_2_Blocks && shipController.myShip.battleshipType == ShipMain.BattleshipType.WaterKamikadze)
+        if (shipSize == ShipMovementController.ShipInfo.Ship_2_Blocks && shipController.myShip.ThisShipCategory == ShipMain.ShipCategory.WaterKamikadze)
         {
             return new Vector3(0f, -5f, 0f);
         }
-        if (shipSize == ShipMovementController.ShipSize.Ship_1_Blocks)
+        if (shipSize == ShipMovementController.ShipInfo.Ship_1_Blocks)
         {
             return new Vector3(0f, -5f, 0f);
         }
         return Vector3.zero;
     }
     
-    private ShipMain.BattleshipType GetBShipType(GameObject ship)
+    private ShipMain.ShipCategory GetBShipType(GameObject ship)
     {
         var bShipMain = ship.GetComponent<ShipMain>();
-        return bShipMain.battleshipType;
+        return bShipMain.ThisShipCategory;
     }
 }

@@ -23,6 +23,9 @@ public class SkillArea : MonoBehaviour
     private float extraWidth;
     private GameMenuControl menuControl;
 
+    public RectTransform ProjStartLeftAreaLeft => jqx;
+    public RectTransform ProjStartLeftAreaRight => jqw;
+
     public void jri(bool isActive)
     {
         gameObject.SetActive(isActive);
@@ -75,7 +78,7 @@ public class SkillArea : MonoBehaviour
     private void Awake()
     {
         menuControl = GetComponentInParent<GameMenuControl>();
-        water = Singleton<ReferencesHolder>.ugf.oau.GetCurrentWater();
+        water = Singleton<ReferencesHolder>.ugf.waterChanger.GetCurrentWater();
         // Sizes are captured here, before any expand call, so ResetAreaSize has a baseline;
         // menuControl and water must already be set because GetAreaSize reads both.
         GetAreaSize();
@@ -346,7 +349,7 @@ public class SkillArea : MonoBehaviour
     private void InitArea()
     {
         menuControl = GetComponentInParent<GameMenuControl>();
-        water = Singleton<ReferencesHolder>.ugf.oau.GetCurrentWater();
+        water = Singleton<ReferencesHolder>.ugf.waterChanger.GetCurrentWater();
         GetAreaSize();
     }
     public void jsc(bool isActive)

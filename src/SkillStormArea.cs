@@ -12,7 +12,7 @@ public class SkillStormArea : StormBase
     private Vector3 rightEdge;
     private Vector3 screenEdgeA;
     private Vector3 screenEdgeB;
-    private StormGenerationType controlHand;
+    private ControlHandednessMode controlHand;
     private float offsetX;
 
     public void ScheduleCannon()
@@ -64,7 +64,7 @@ public class SkillStormArea : StormBase
     {
         // With the Around hand the screen's left maps to screenEdgeA. Otherwise the mapping is
         // swapped because the storm is turned 180 degrees.
-        if (controlHand == StormGenerationType.Around)
+        if (controlHand == ControlHandednessMode.LeftHand)
         {
             screenEdgeA = GlobalLogic.Instance.MainCamera.ScreenToWorldPoint(Vector3.zero);
             screenEdgeB = GlobalLogic.Instance.MainCamera.ScreenToWorldPoint(new Vector3(

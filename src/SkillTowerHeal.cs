@@ -46,11 +46,11 @@ public class SkillTowerHeal : SkillsMain
     }
     private void Heal()
     {
-        tower = UpgradesControl.Instance.Tower;
+        tower = UpgradesControl.Instance.towerLogic;
 
         // A jammed tower gets no heal and no effect, and this object is then never destroyed by
         // DestroyAfterDelay.
-        if (!tower.isJammed)
+        if (!tower.towerDestroyed)
         {
             // The amount must be computed before RecoverTower is called, because healAmount is
             // only written here.

@@ -35,6 +35,13 @@ public abstract class SkillsMain : MonoBehaviour
         set;
     }
 
+    protected int skillLevel => uhu;
+    protected int projectilesToInstantiate => uhv;
+    protected SkillArea arena => jwe;
+    protected SkillArea owner => jwe;
+    protected GameObject tossablePrefab => jwa;
+    protected ip skillType => jwb;
+
     /// <summary>
     /// Init must run before KillShip, because jwg is only created here. Only the rain skills get a
     /// pool of projectile indices.
@@ -46,7 +53,7 @@ public abstract class SkillsMain : MonoBehaviour
         uhu = a;
         jwe = d;
         jwg = new List<int>();
-        multiKillBonusGold = GameBalance.dnp.MULTI_KILL_BONUS_GOLD;
+        multiKillBonusGold = GameBalance.data.MULTI_KILL_BONUS_GOLD;
         if (jwo())
         {
             uhv = GetProjectileCount(b);
@@ -215,6 +222,10 @@ public abstract class SkillsMain : MonoBehaviour
     {
         freeIndices.Remove(a);
     }
+
+    protected int GetNextPointIndex() => jwq();
+    protected void DeleteLastPointIndex(int a) => jwr(a);
+    protected void BeginSkill() => jwt();
 
     /// <summary>
     /// Single-player only. A ship counts once per skill by instance ID. The first kill pays

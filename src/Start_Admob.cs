@@ -33,6 +33,8 @@ public class Start_Admob : MonoBehaviour
 	private Coroutine rewardedRetryRoutine;
 	private Action rewardCallback;
 	private bool rewardEarned;
+	// What follows the interstitial being shown, run when it closes.
+	private Action interstitialClosedAction;
 
 	/// <summary>
 	/// Timed interstitial: shows only if ads are active, an ad is loaded, the purchase check passes
@@ -55,6 +57,7 @@ public class Start_Admob : MonoBehaviour
 				interstitialsShown++;
 				lastAdTime = Time.time;
 				SetAdState(false);
+				interstitialClosedAction = ForceLoadScene;
 				interstitial.Show();
 				if (GlobalSettings.Instance.noAdShownYet)
 				{
@@ -69,6 +72,43 @@ public class Start_Admob : MonoBehaviour
 		else
 		{
 			ForceLoadScene();
+		}
+	}
+
+	/// <summary>
+	/// Shows a loaded interstitial on the same terms as Show_Inter_default and runs onFinished when
+	/// it closes; with no interstitial to show, onFinished runs at once and no scene is loaded.
+	/// </summary>
+	public void ShowInterstitialVideo(Action onFinished)
+	{
+		if (interstitial != null && adsActive && interstitial.IsLoaded() && Unity_PurchaiseIAP.uev.uew)
+		{
+			interstitialsShown++;
+			lastAdTime = Time.time;
+			SetAdState(false);
+			interstitialClosedAction = onFinished;
+			interstitial.Show();
+			if (GlobalSettings.Instance.noAdShownYet)
+			{
+				GlobalSettings.Instance.noAdShownYet = false;
+			}
+		}
+		else if (onFinished != null)
+		{
+			onFinished();
+		}
+	}
+
+	public void HandleInterstitialClosed(object a, EventArgs b)
+	{
+		print("HandleInterstitialClosed event received");
+		// A fresh interstitial is requested for next time, then the game goes on where it left off.
+		RequestNewInterstitialAd();
+		var closedAction = interstitialClosedAction;
+		interstitialClosedAction = null;
+		if (closedAction != null)
+		{
+			closedAction();
 		}
 	}
 
@@ -92,7 +132,7 @@ public class Start_Admob : MonoBehaviour
 		print("HandleRewardBasedVideoClosed event received");
 		// Reloads the next rewarded video two seconds after closing, so one is ready for the next
 		// request.
-		gi.eie(this, RequestRewardedVideo, 2f);
+		this.RunDelayedRealtime(RequestRewardedVideo, 2f);
 		SetAdState(true);
 		EventManager.OnRewardedVideoLoadHandle();
 	}
@@ -110,6 +150,7 @@ public class Start_Admob : MonoBehaviour
 			}
 
 			interstitial = new InterstitialAd(currentAdUnitId);
+			interstitial.OnAdClosed += HandleInterstitialClosed;
 			if (GlobalSettings.Instance.IsAdMobPersonalized())
 			{
 				interstitialRequest = new AdRequest.Builder().Build();
@@ -181,7 +222,7 @@ public class Start_Admob : MonoBehaviour
 
 	public void ForceLoadScene()
 	{
-		var loadingScreen = Singleton<ReferencesHolder>.ugf.obm;
+		var loadingScreen = Singleton<ReferencesHolder>.ugf.loadingScreen;
 		if (loadingScreen != null)
 		{
 			loadingScreen.ActivateLoadingScreen();
@@ -203,7 +244,7 @@ public class Start_Admob : MonoBehaviour
 		}
 
 		// Any pending retry is stopped first so at most one 60-second reload is queued.
-		rewardedRetryRoutine = gi.eie(this, RequestRewardedVideo, 60f);
+		rewardedRetryRoutine = this.RunDelayedRealtime(RequestRewardedVideo, 60f);
 	}
 
 	public void ShowRewardVideo(Action a = null)
@@ -250,6 +291,7 @@ public class Start_Admob : MonoBehaviour
 			interstitialsShown++;
 			lastAdTime = Time.time;
 			SetAdState(false);
+			interstitialClosedAction = ForceLoadScene;
 			interstitial.Show();
 			if (GlobalSettings.Instance.noAdShownYet)
 			{
@@ -297,6 +339,8 @@ public class Start_Admob : MonoBehaviour
 	{
 		MobileAds.Initialize("YOUR_ADMOB_APP_ID");
 		Invoke("˓ˊ˒˶˟ˤʹ", 1.4f);
+		// The name above is no method's, so nothing else would start the ads.
+		Invoke(nameof(InitializeAds), 1.4f);
 	}
 
 	public void RequestNewInterstitialAd_OnAdFail()
@@ -306,7 +350,7 @@ public class Start_Admob : MonoBehaviour
 			StopCoroutine(interstitialRetryRoutine);
 		}
 
-		interstitialRetryRoutine = gi.eie(this, RequestNewInterstitialAd, 60f);
+		interstitialRetryRoutine = this.RunDelayedRealtime(RequestNewInterstitialAd, 60f);
 	}
 
 	public void HandleRewardBasedVideoFailedToLoad(object a, AdFailedToLoadEventArgs b)
@@ -344,6 +388,8 @@ public class Start_Admob : MonoBehaviour
 
 		rewardBasedVideo = RewardBasedVideoAd.Instance;
 		Invoke("˪˕˱ˤˢ˔˗", 3f);
+		// Likewise the first rewarded video is requested here.
+		Invoke(nameof(RequestRewardedVideo), 3f);
 		rewardBasedVideo.OnAdLoaded += HandleRewardBasedVideoLoaded;
 		rewardBasedVideo.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
 		rewardBasedVideo.OnAdOpening += HandleRewardBasedVideoOpened;

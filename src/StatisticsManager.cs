@@ -27,9 +27,9 @@ public class StatisticsManager : MonoBehaviour
     /// </summary>
     private bool projectilesInitialized = false;
 
-    public OneGameStats currentGameStats;
+    public OneGameStats currentGameStats = new OneGameStats();
 
-    public SavedStatistics savedStatistics;
+    public SavedStatistics savedStatistics = new SavedStatistics();
 
     /// <summary>
     /// Stats for one match only. They live in memory and are never written to PlayerPrefs here.
@@ -476,6 +476,14 @@ public class StatisticsManager : MonoBehaviour
         {
             Destroy(gameObject);
         }
+    }
+
+    /// <summary>
+    /// The saved totals are read back once the managers of the first scene are awake.
+    /// </summary>
+    private void Start()
+    {
+        LoadAllData();
     }
 
     /// <summary>

@@ -1,11 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Logic;
-using Configs;
-using GameView;
 using DG.Tweening;
-using Util.Result;
-using CutScene;
 using View;
 
 /// <summary>
@@ -61,7 +57,7 @@ public class StatisticsUI : MonoBehaviour
         copiedSuccesfullyPanel.SetActive(true);
         // The popup hides itself after 5 seconds; OnDisable hides it earlier if the panel is
         // turned off first.
-        CoroutineManager.StartCoroutine(this, HideCopiedSuccesfullyPopUp, 5f);
+        this.RunDelayed(HideCopiedSuccesfullyPopUp, 5f);
     }
 
     private void Awake()
@@ -102,28 +98,28 @@ public class StatisticsUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Career totals from MainData. Accuracy is recomputed just before it is read, so this call
+    /// Career totals from savedStatistics. Accuracy is recomputed just before it is read, so this call
     /// must stay ahead of the accuracy row.
     /// </summary>
     private void UpdateStatistics()
     {
-        killedShipsText.SetItemData("Ships killed:", statManager.MainData.killedShips.ToString());
-        playerDeathCount_Text.SetItemData("Deaths:", statManager.MainData.playerDeathsCount.ToString());
-        towerDestroyedCount_Text.SetItemData("Tower destroyed:", statManager.MainData.towerDestroyedCount.ToString());
-        crowKillsCount_Text.SetItemData("Crows killed:", statManager.MainData.crowKillsCount.ToString());
-        shotsFired_Text.SetItemData("Total shots:", statManager.MainData.totalShots.ToString());
+        killedShipsText.SetItemData("Ships killed:", statManager.savedStatistics.killedShips.ToString());
+        playerDeathCount_Text.SetItemData("Deaths:", statManager.savedStatistics.playerDeathsCount.ToString());
+        towerDestroyedCount_Text.SetItemData("Tower destroyed:", statManager.savedStatistics.towerDestroyedCount.ToString());
+        crowKillsCount_Text.SetItemData("Crows killed:", statManager.savedStatistics.crowKillsCount.ToString());
+        shotsFired_Text.SetItemData("Total shots:", statManager.savedStatistics.totalShots.ToString());
         statManager.CalculateGlobalAccuracy();
         // Accuracy is shown with a percent sign, e.g. 42 becomes "42%".
-        accuracyText.SetItemData("Accuracy:", statManager.MainData.accuracy + "%");
-        moneyEarned_text.SetItemData("Money earned:", statManager.MainData.earnedMoney.ToString());
-        moneySpent_Text.SetItemData("Money spent:", statManager.MainData.spendedMoney.ToString());
+        accuracyText.SetItemData("Accuracy:", statManager.savedStatistics.accuracy + "%");
+        moneyEarned_text.SetItemData("Money earned:", statManager.savedStatistics.earnedMoney.ToString());
+        moneySpent_Text.SetItemData("Money spent:", statManager.savedStatistics.spendedMoney.ToString());
     }
 
     public void DisplayStatOneGame()
     {
-        shotsFired_Text.DeflateDisplayedReset("Enemy", statManager.OneGameData.totalShots.ToString());
-        killedShipsText.ShowDisplayedSetup("InitAds", statManager.OneGameData.kills.ToString());
-        accuracyText.LoadDisplayedNextButton("EnablingCollider", statManager.OneGameData.accuracy.ToString() + "EndRecharge");
+        shotsFired_Text.DeflateDisplayedReset("Enemy", statManager.currentGameStats.totalShots.ToString());
+        killedShipsText.ShowDisplayedSetup("InitAds", statManager.currentGameStats.kills.ToString());
+        accuracyText.LoadDisplayedNextButton("EnablingCollider", statManager.currentGameStats.accuracy.ToString() + "EndRecharge");
     }
 
     private void HideCopiedSuccesfullyPopUp()
@@ -171,9 +167,9 @@ public class StatisticsUI : MonoBehaviour
     /// </summary>
     public void SetOneGameStatisticsData()
     {
-        shotsFired_Text.SetItemData("Shots", statManager.OneGameData.totalShots.ToString());
-        killedShipsText.SetItemData("Kills", statManager.OneGameData.kills.ToString());
-        accuracyText.SetItemData("Accuracy", statManager.OneGameData.accuracy.ToString() + "%");
+        shotsFired_Text.SetItemData("Shots", statManager.currentGameStats.totalShots.ToString());
+        killedShipsText.SetItemData("Kills", statManager.currentGameStats.kills.ToString());
+        accuracyText.SetItemData("Accuracy", statManager.currentGameStats.accuracy.ToString() + "%");
     }
 
     public void ClosePanel()
@@ -198,9 +194,9 @@ public class StatisticsUI : MonoBehaviour
 
     public void DisplayStatOneGameCompact()
     {
-        shotsFired_Text.DecreaseDisplayedChangeViewStyle("Is", statManager.OneGameData.totalShots.ToString());
-        killedShipsText.DecreaseDisplayedChangeViewStyle("ScrapPart", statManager.OneGameData.kills.ToString());
-        accuracyText.LoadDisplayedNextButton("visiblToggleGoogleAnl", statManager.OneGameData.accuracy.ToString() + "AirPosition");
+        shotsFired_Text.DecreaseDisplayedChangeViewStyle("Is", statManager.currentGameStats.totalShots.ToString());
+        killedShipsText.DecreaseDisplayedChangeViewStyle("ScrapPart", statManager.currentGameStats.kills.ToString());
+        accuracyText.LoadDisplayedNextButton("visiblToggleGoogleAnl", statManager.currentGameStats.accuracy.ToString() + "AirPosition");
     }
 
     private void FinishOpeningProcess()

@@ -1,11 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Logic;
-using Configs;
-using GameView;
 using DG.Tweening;
-using Util.Result;
-using CutScene;
 using View;
 
 /// <summary>

@@ -52,6 +52,18 @@ public class StickmanAnimationController : MonoBehaviour
     private int mHighJumpCounter = 4;
     private int mGroundJumpCounter = 4;
 
+    [HideInInspector]
+    public bool isHiding;
+
+    public Animations stickmanType => mCurrentAnimation;
+    public Animations WhatStickmanState => mCurrentAnimation;
+    public Animations tka => mCurrentAnimation;
+    public Animator tko => mAnimator;
+    public Animator notCatapultTranb => mAnimator;
+    public bool DeathActived => IsStickmanDead();
+    public bool tku => IsStickmanDead();
+    public CharacterLogic.CharacterData characterData => mStMainLogic.characterData;
+
     /// <summary>
     /// A Cannoneer only marks the water as used here and returns, without a splash-driven swim or
     /// drown. Animations has just seven members, so the cast to 7 below never matches a defined
@@ -163,9 +175,9 @@ public class StickmanAnimationController : MonoBehaviour
     private void AttachWaterAnimation()
     {
         if (mCurrentAnimation == Animations.Warrior)
-            transform.parent.transform.SetParent(ReferencesHolder.Instance.mWaterBackgroundRef);
+            transform.parent.transform.SetParent(ReferencesHolder.Instance.m_backgroundPool);
         else
-            transform.SetParent(ReferencesHolder.Instance.mWaterBackgroundRef);
+            transform.SetParent(ReferencesHolder.Instance.m_backgroundPool);
 
         if (mCurrentAnimation == Animations.Cannoneer)
         {
@@ -200,7 +212,7 @@ public class StickmanAnimationController : MonoBehaviour
             mStickmaAnimatorBehavior.TrackChanges = true;
 
         PlayJumpingAnimation(true);
-        GlobalFuctions.StartDelayedAction(this, AttachCastleSortGroup, 0.625f);
+        this.RunDelayed(AttachCastleSortGroup, 0.625f);
 
         mAnimationTriggered = true;
         mJumpStarted = true;
@@ -225,7 +237,7 @@ public class StickmanAnimationController : MonoBehaviour
         if (mStMainLogic.IsGameOveringAnimationPlay)
             return;
 
-        if (mShipRef.mCurrentShipState == ShipMain.ShipStates.Ship_1B_Water)
+        if (mShipRef.mCurrentShipState == ShipMain.ShipKindOf.Ship_1B_Water)
         {
             if(!mShipRef.HasAscended)
             {
@@ -239,8 +251,8 @@ public class StickmanAnimationController : MonoBehaviour
             mStickmaAnimatorBehavior.TrackChanges = true;
 
         PlayJumpingAnimation(true);
-        GlobalFuctions.StartDelayedAction(this, mStMainLogic.DisablePaddles, 0.3f);
-        GlobalFuctions.StartDelayedAction(this, AddSortingGroup, 1.0f);
+        this.RunDelayed(mStMainLogic.DisablePaddles, 0.3f);
+        this.RunDelayed(AddSortingGroup, 1.0f);
 
 
         mAnimationTriggered = true;
@@ -313,7 +325,7 @@ public class StickmanAnimationController : MonoBehaviour
             if (mStickmanSwimController != null)
             {
                 if(mStickmaAnimatorBehavior != null)
-                    mStickmaAnimatorBehavior.ReEnableSubmarinerTracking(false);
+                    mStickmaAnimatorBehavior.TrackChanges = false;
 
                 mStickmanSwimController.BeginSwim(mRigitBodyReference);
             }
@@ -344,7 +356,7 @@ public class StickmanAnimationController : MonoBehaviour
 
     private bool IsMakingSharkDestroyAnimantion()
     {
-        bool wasAnimationPlayed = GlobalFuctions.IsRendererWithinSight(mStMainLogic.mRigidRef[0].GetComponent<SpriteRenderer>(), mShipRef.mPipRef);
+        bool wasAnimationPlayed = GameExtensions.IsVisibleFrom(mStMainLogic.mRigidRef[0].GetComponent<SpriteRenderer>(), mShipRef.mPipRef);
         if (wasAnimationPlayed)
             return true;
         return false;
@@ -424,7 +436,7 @@ public class StickmanAnimationController : MonoBehaviour
         if (mLayerSortingGroup == null)
             return;
 
-        int layerVal = GlobalFuctions.GetLayer("EnemyTop");
+        int layerVal = GameExtensions.GetLayerNumber("EnemyTop");
         if (layerVal == gameObject.layer)
         {
             // Only stickmen on the "EnemyTop" layer are reparented. Sibling index 0 draws them
@@ -433,7 +445,7 @@ public class StickmanAnimationController : MonoBehaviour
             transform.SetSiblingIndex(0);
         }
 
-        GlobalFuctions.SetLayerOrder(mLayerSortingGroup, GlobalFuctions.SortingLayers.Front, 10);
+        GameExtensions.SetSortingLayer(mLayerSortingGroup, GameExtensions.Layers.Front, 10);
 
         // The parent is reset only while the ship is intact, the stickman has not been moved to
         // the water, and it is not a cannoneer.
@@ -498,13 +510,13 @@ public class StickmanAnimationController : MonoBehaviour
     /// </summary>
     public bool IsSpikeWallDestroyed()
     {
-        UpgradeSpikeWall spikeUpgrade = UpgradesControl.Instance.mSpikeWallRef;
+        UpgradeSpikeWall spikeUpgrade = UpgradesControl.Instance.upgradeSpikeWall;
         if (spikeUpgrade == null)
             return true;
 
-        if (spikeUpgrade.isSpikesDestroyed)
+        if (spikeUpgrade.m_isDestroyed)
             return true;
-        else if (!spikeUpgrade.isSpikesDestroyed)
+        else if (!spikeUpgrade.m_isDestroyed)
             return false;
 
         return false;
@@ -549,7 +561,7 @@ public class StickmanAnimationController : MonoBehaviour
             if (mStickmaAnimatorBehavior != null)
                 mStickmaAnimatorBehavior.TrackChanges = true;
 
-            GlobalFuctions.StartDelayedAction(this, AttachCastleSortGroup, 0.5f);
+            this.RunDelayed(AttachCastleSortGroup, 0.5f);
 
             if (mShipRef.IsShipBeingDestroyed)
             {
@@ -562,7 +574,7 @@ public class StickmanAnimationController : MonoBehaviour
                 PlayJumpingAnimation(true);
             }
             mAimController.mtxtAmmoCounter.enabled = true;
-            GlobalFuctions.StartNextFrameAction(this, ShowFrontComponentParts);
+            this.RunAtEndOfFrame(ShowFrontComponentParts);
             TurnOffArcherWeaponAnimation();
 
             mJumpStarted = true;
@@ -611,7 +623,7 @@ public class StickmanAnimationController : MonoBehaviour
                 return;
 
             PlayJumpingAnimation(true);
-            GlobalFuctions.StartDelayedAction(this, AttachCastleSortGroup, mAnimationSpeedModifier);
+            this.RunDelayed(AttachCastleSortGroup, mAnimationSpeedModifier);
 
             mAnimationTriggered = true;
             mJumpStarted = true;
@@ -620,8 +632,8 @@ public class StickmanAnimationController : MonoBehaviour
 
     public bool IsTowerDoorDestroyed()
     {
-        TowerLogic castle = UpgradesControl.Instance.mTowerLogicRef;
-        return castle._IsDestroyed;
+        TowerLogic castle = UpgradesControl.Instance.towerLogic;
+        return castle.towerDoorDestroyed;
     }
 
     private void PickJumpingAnimation(bool playimmediately = false)
@@ -662,7 +674,7 @@ public class StickmanAnimationController : MonoBehaviour
     {
         FlipStickman();
         EnableHideFrontComponentParts(false);
-        GlobalFuctions.EnableRendered(mAimController.mflashAttack, false);
+        GameExtensions.SetChildSpritesVisible(mAimController.mflashAttack.transform, false);
         mAimController.mBowForPump.GetComponent<SpriteRenderer>().enabled = false;
     }
 
@@ -687,7 +699,7 @@ public class StickmanAnimationController : MonoBehaviour
     // Called in animation utility to change move to castle
     private void OnMovedInsideTower()
     {
-        TowerLogic castle = UpgradesControl.Instance.mTowerLogicRef;
+        TowerLogic castle = UpgradesControl.Instance.towerLogic;
         mAnimator.SetBool(AnimationsNames.DoorsWereDestroyed, false);
         mAnimator.SetBool(AnimationsNames.DestroyedTowerBeforeWalk, false);
         mAnimator.SetBool(AnimationsNames.DoorsWereDestroyed, false);
@@ -697,7 +709,7 @@ public class StickmanAnimationController : MonoBehaviour
         ChangeCharScale();
         gameObject.SetActive(false);
 
-        GlobalFuctions.SetLayerOrder(mLayerSortingGroup, GlobalFuctions.SortingLayers.Mid, 0);
+        GameExtensions.SetSortingLayer(mLayerSortingGroup, GameExtensions.Layers.Mid, 0);
         mStMainLogic.ToggleAllColliders(true);
 
         transform.position = ReferencesHolder.Instance.mWeaponRef.position;
@@ -779,7 +791,7 @@ public class StickmanAnimationController : MonoBehaviour
     {
         FlipStickman();
         EnableHideFrontComponentParts(false);
-        GlobalFuctions.EnableRendered(mAimController.mflashAttack, false);
+        GameExtensions.SetChildSpritesVisible(mAimController.mflashAttack.transform, false);
         mAimController.mBowForPump.GetComponent<SpriteRenderer>().enabled = true;
     }
 
@@ -835,7 +847,7 @@ public class StickmanAnimationController : MonoBehaviour
     // Called from animation utility.
     private void SetStickmanSortingPosback()
     {
-        GlobalFuctions.SetLayerOrder(mLayerSortingGroup, GlobalFuctions.SortingLayers.Back, -1);
+        GameExtensions.SetSortingLayer(mLayerSortingGroup, GameExtensions.Layers.Back, -1);
     }
 
     public void MoveWarriorToSpikeOrDoor()
@@ -849,7 +861,7 @@ public class StickmanAnimationController : MonoBehaviour
         }
         else
         {
-            mEnemyMeleeAttack.mIsMovingToDoor = true;
+            mEnemyMeleeAttack.IsUpgradeSpikeActive = true;
             mAnimator.SetBool(AnimationsNames.GoToDoor, true);
         }
     }
@@ -933,6 +945,14 @@ public class StickmanAnimationController : MonoBehaviour
         mOnWaterWasUsed = true;
     }
 
+    /// <summary>
+    /// Freezes this stickman's animation where it stands.
+    /// </summary>
+    public void PauseGame()
+    {
+        mAnimator.enabled = false;
+    }
+
     public void FlipStickman()
     {
         transform.rotation = Quaternion.Euler(0f, 180f, 0f);
@@ -973,7 +993,7 @@ public class StickmanAnimationController : MonoBehaviour
             mStMainLogic.ToggleAllColliders(false);
             mAnimator.SetBool(AnimationsNames.FallingFromTower, false);
             mStMainLogic.mIsInsideTower = true;
-            GlobalFuctions.StartDelayedAction(this, SetStickmanSortingPosback, 0.5f);
+            this.RunDelayed(SetStickmanSortingPosback, 0.5f);
 
             if (useTowerEntry)
                 mAnimator.SetBool(AnimationsNames.DestroyedTowerBeforeWalk, true);
@@ -981,7 +1001,7 @@ public class StickmanAnimationController : MonoBehaviour
                 mAnimator.SetBool(AnimationsNames.DoorsWereDestroyed, true);
 
             transform.rotation = Quaternion.Euler(0f, 0f, -10f);
-            GlobalFuctions.StartDelayedAction(this, OnMovedInsideTower, 2f);
+            this.RunDelayed(OnMovedInsideTower, 2f);
         }
     }
 

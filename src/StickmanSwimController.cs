@@ -28,7 +28,7 @@ public class StickmanSwimController : MonoBehaviour
 
     private StickmanAnimationController animationController;
 
-    private StickmanAnimationController.nb stickmanType;
+    private StickmanAnimationController.Animations stickmanType;
 
     public bool hasArrived;
 
@@ -107,11 +107,11 @@ public class StickmanSwimController : MonoBehaviour
         {
             hasArrived = true;
             StopSwimming();
-            if (stickmanType == StickmanAnimationController.nb.Cannoneer)
+            if (stickmanType == StickmanAnimationController.Animations.Cannoneer)
             {
                 Destroy(base.transform.gameObject);
             }
-            else if (stickmanType == StickmanAnimationController.nb.Warrior)
+            else if (stickmanType == StickmanAnimationController.Animations.Warrior)
             {
                 animationController.MoveWarriorToCastle();
             }
@@ -173,7 +173,7 @@ public class StickmanSwimController : MonoBehaviour
             case SwimMode.Attack:
                 return Singleton<ReferencesHolder>.ugf.oba;
             case SwimMode.Flee:
-                if (stickmanType == StickmanAnimationController.nb.Cannoneer)
+                if (stickmanType == StickmanAnimationController.Animations.Cannoneer)
                 {
                     return Singleton<ReferencesHolder>.ugf.oaz;
                 }

@@ -36,6 +36,16 @@ public class StormBase : SkillsMain
 
     protected ZippyWater2D water;
 
+    protected int jyv { get { return spawnedCount; } set { spawnedCount = value; } }
+    protected void jzo() => ApplyHandRotation();
+    protected void jzf() => ApplyHandRotationTilted();
+    protected void jzz(bool infinity) => StartParameters(infinity);
+    protected void kaa(bool infinity) => StartParametersLegacy(infinity);
+    protected void jzy(bool infinity) => PositionStorm(infinity);
+    protected void jzl(bool infinity) => PositionStormAlt(infinity);
+    protected float jzw() => GetStormPower();
+    protected void jzg(float time) => StopStorm(time);
+
     /// <summary>
     /// The search follows the hits in LinecastAll order, nearest first, so the first hit that
     /// qualifies is returned. Null means the bolt falls to the water.
@@ -175,7 +185,7 @@ public class StormBase : SkillsMain
 
     protected void ApplyHandRotationTilted()
     {
-        if (NewDataController.Instance.GetControlHand() != StormGenerationType.Around)
+        if (NewDataController.Instance.GetControlHand() != ControlHandednessMode.LeftHand)
         {
             transform.eulerAngles = new Vector3(481f, 1641f, 1455f);
         }
@@ -199,7 +209,7 @@ public class StormBase : SkillsMain
 
     protected void ShowLightningRay(Vector3 hitTarget)
     {
-        lightningRay.duration = 20f;
+        lightningRay.distance = 20f;
         lightningRay.SetSides(startPoint, hitTarget);
     }
 
@@ -280,7 +290,7 @@ public class StormBase : SkillsMain
 
     protected void PositionStormAlt(bool infinity)
     {
-        if (NewDataController.Instance.GetControlHand() == StormGenerationType.Around)
+        if (NewDataController.Instance.GetControlHand() == ControlHandednessMode.LeftHand)
         {
             rightCorner = GlobalLogic.Instance.MainCamera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 1379f));
             leftCorner = GlobalLogic.Instance.MainCamera.ScreenToWorldPoint(new Vector3(166f, Screen.height, 78f));
@@ -318,7 +328,7 @@ public class StormBase : SkillsMain
         if (component != null)
         {
             SetExplosionDamageStats(component);
-            component.Detonate();
+            component.Explode();
             ShowBoltEffect(pos);
         }
 
@@ -421,7 +431,7 @@ public class StormBase : SkillsMain
     /// </summary>
     protected void PositionStorm(bool infinity)
     {
-        if (NewDataController.Instance.GetControlHand() == StormGenerationType.Around)
+        if (NewDataController.Instance.GetControlHand() == ControlHandednessMode.LeftHand)
         {
             rightCorner = GlobalLogic.Instance.MainCamera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0f));
             leftCorner = GlobalLogic.Instance.MainCamera.ScreenToWorldPoint(new Vector3(0f, Screen.height, 0f));
@@ -528,7 +538,7 @@ public class StormBase : SkillsMain
     /// </summary>
     private void Awake()
     {
-        water = Singleton<ReferencesHolder>.Instance.WaterController.GetCurrentWater();
+        water = Singleton<ReferencesHolder>.Instance.waterChanger.GetCurrentWater();
     }
 
     protected void StartParametersExtended(bool infinity)
@@ -613,7 +623,7 @@ public class StormBase : SkillsMain
 
     protected void ApplyHandRotation()
     {
-        if (NewDataController.Instance.GetControlHand() != StormGenerationType.Around)
+        if (NewDataController.Instance.GetControlHand() != ControlHandednessMode.LeftHand)
         {
             transform.eulerAngles = new Vector3(0f, 180f, 0f);
         }

@@ -90,9 +90,9 @@ public class TimedAdBase : MonoBehaviour {
     string IspressionTimeString(float timeleftFloat)
     {
         if (ShowTimeInHrs)
-            return TimeConverter.ToHoursString(timeleftFloat);
+            return GameExtensions.FormatTime(timeleftFloat);
         else
-            return TimeConverter.ToMinutesString(timeleftFloat);
+            return GameExtensions.FormatMinutesSeconds(timeleftFloat);
 
     }
 
@@ -144,7 +144,7 @@ public class TimedAdBase : MonoBehaviour {
         ulong result = ulong.Parse(PlayerPrefs.GetString(EventTimerKey));
         return result;
     }
-    void ResetWatchedTimesValue()
+    protected void ResetWatchedTimesValue()
     {
         if (!LimitWatchCount)
             return;

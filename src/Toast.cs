@@ -47,7 +47,7 @@ public class Toast : MonoBehaviour
     private void OnShown()
     {
         // The 3 is the pause between arriving and starting Hide.
-        gi.eid(this, Hide, 3);
+        this.RunDelayed(Hide, 3);
     }
 
     private void OnHidden()

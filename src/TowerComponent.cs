@@ -1,6 +1,7 @@
 using UnityEngine;
 using DG.Tweening;
 using Logic;
+using iv = GameMaterials;
 
 [RequireComponent(typeof(SpriteRenderer), typeof(PolygonCollider2D), typeof(Rigidbody2D))]
 public class TowerComponent : MonoBehaviour
@@ -19,6 +20,13 @@ public class TowerComponent : MonoBehaviour
 	public bool isInnerPart;
 	public bool ignoreCatapultCollision;
 	public bool isCritical;
+	public bool isBlocked;
+	public bool autoDestroy;
+	public bool isTowerChild;
+	public Rigidbody2D rb => body;
+	public Collider2D boxColl => polygonCollider;
+	public TowerLogic RootTowerPart => towerLogic;
+	public TowerLogic kik => towerLogic;
 	[HideInInspector]
 	public bool inWater;
 	[HideInInspector]
@@ -70,7 +78,7 @@ public class TowerComponent : MonoBehaviour
 		fadeDelay = 3.0f;
 		fadeDuration = 1.5f;
 		criticalDelay = 0.75f;
-		gi.eik(spriteRenderer, gi.gk.Water, 100);
+		GameExtensions.SetSortingLayer(spriteRenderer, GameExtensions.Layers.Water, 100);
 		transform.parent = startParent;
 		DestroyStuckArrows();
 		AnimateRecovery();
@@ -107,14 +115,14 @@ public class TowerComponent : MonoBehaviour
 		// The delayed calls are only scheduled on active objects, so an inactive part never fades
 		// or fires the critical callback.
 		if (gameObject.activeSelf)
-			gi.eid(this, FadeAndHide, fadeDelay);
+			this.RunDelayed(FadeAndHide, fadeDelay);
 		if (isCritical)
 		{
 			towerLogic.TowerDestroyed();
 			KillCatapultStickmans();
 			towerLogic.KillStickmanWarriorOnTower();
 			if (gameObject.activeSelf)
-				gi.eid(this, OnCriticalDestroyed, criticalDelay);
+				this.RunDelayed(OnCriticalDestroyed, criticalDelay);
 			// Only critical parts kill their tweens, so a recovery animation running on this
 			// transform is cut short.
 			StopTweens();
@@ -217,7 +225,7 @@ public class TowerComponent : MonoBehaviour
 		fadeDelay = 1928.0f;
 		fadeDuration = 1648.0f;
 		criticalDelay = 86.0f;
-		gi.eik(spriteRenderer, gi.gk.UI, -93);
+		GameExtensions.SetSortingLayer(spriteRenderer, GameExtensions.Layers.UI, -93);
 		transform.parent = startParent;
 		DestroyStuckArrows();
 		AnimateRecovery();
@@ -234,7 +242,7 @@ public class TowerComponent : MonoBehaviour
 	}
 	void FadeOut(float duration, UnityEngine.Events.UnityAction onComplete = null)
 	{
-		fadeTween = gi.eir(spriteRenderer, duration, onComplete);
+		fadeTween = GameExtensions.FadeOutTween(spriteRenderer, duration, onComplete);
 	}
 	bool IsBroken()
 	{
@@ -366,7 +374,7 @@ public class TowerComponent : MonoBehaviour
 		fadeDelay = 530.0f;
 		fadeDuration = 1030.0f;
 		criticalDelay = 1131.0f;
-		gi.eik(spriteRenderer, gi.gk.Foreground, 117);
+		GameExtensions.SetSortingLayer(spriteRenderer, GameExtensions.Layers.Front, 117);
 		transform.parent = startParent;
 		ReleaseStuckArrows();
 		AnimateRecovery();
@@ -396,7 +404,7 @@ public class TowerComponent : MonoBehaviour
 	}
 	void OnGroundHit(Vector3 position)
 	{
-		ParticleManager.nyh.ShowParticle(ie.Ground, position, Quaternion.identity, null);
+		ParticleManager.nyh.ShowParticle(ParticleType.Ground, position, Quaternion.identity, null);
 		hitGround = true;
 	}
 	void OnRecoveryComplete()
@@ -404,14 +412,14 @@ public class TowerComponent : MonoBehaviour
 		// Collider is only turned back on when the recovery tween ends, so a moving part cannot
 		// knock others while returning.
 		spriteRenderer.sortingOrder = startSortingOrder;
-		gi.eik(spriteRenderer, gi.gk.Default, startSortingOrder);
+		GameExtensions.SetSortingLayer(spriteRenderer, GameExtensions.Layers.Default, startSortingOrder);
 		polygonCollider.enabled = true;
 	}
 	public void DealDamage(float damage, Vector3 hitPoint, bool showParticle = true)
 	{
 		TowerHitSound();
 		// In god mode the hit sound plays but no damage, particle or continuous collision follows.
-		if (GameBalance.dnp.GOD_MODE == 1)
+		if (GameBalance.data.GOD_MODE == 1)
 			return;
 		if (IsBroken())
 		{
@@ -487,7 +495,7 @@ public class TowerComponent : MonoBehaviour
 	void EnableContinuousCollision()
 	{
 		body.collisionDetectionMode = CollisionDetectionMode2D.Continuous;
-		gi.eid(this, ResetCollisionDetection, 0.1f);
+		this.RunDelayed(ResetCollisionDetection, 0.1f);
 	}
 	public void InitPart()
 	{
@@ -534,11 +542,11 @@ public class TowerComponent : MonoBehaviour
 	PhysicsMaterial2D GetPhysicsMaterial()
 	{
 		if (protectionMaterial == iv.Wood)
-			return towerLogic.knb.obe;
+			return towerLogic.knb.firstPhysicsMaterial;
 		if (protectionMaterial == iv.Stone)
-			return towerLogic.knb.obf;
+			return towerLogic.knb.secondPhysicsMaterial;
 		if (protectionMaterial == iv.Metal)
-			return towerLogic.knb.obg;
+			return towerLogic.knb.thirdPhysicsMaterial;
 		return null;
 	}
 	void StopTweens()

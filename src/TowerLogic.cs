@@ -45,6 +45,19 @@ public class TowerLogic : MonoBehaviour
     public TowerComponent[] TowerPartsMenu;
     private int TowerPartsMenuLenght;
     private bool TowerMenuIsOn;
+
+    public bool kmu => towerDestroyed;
+    public Transform kmh => transform.parent;
+    public TowerComponent[] kmz => brokenParts.ToArray();
+    public bool kmv => passCatapult != null;
+    public CatapultLogic kmf => passCatapult;
+    public ReferencesHolder knb => references;
+    public float kmx => kamikadzeForceHold;
+    public CatapultLogic towerAnimation => passCatapult;
+    public CharacterLogic catapultPlayer => characterInTower;
+    public Transform m_towerPart => towerTargetRaycast;
+    public Transform m_catapultParent => towerTopPoint;
+    public bool m_towerAccomPlished => towerDestroyed;
     private void GetAllPieces()
     {
         allParts = GetComponentsInChildren<TowerComponent>();
@@ -97,7 +110,7 @@ public class TowerLogic : MonoBehaviour
                 break;
         }
 
-        ParticleManager.current.ShowParticle(type, spawnPos, Quaternion.identity, null);
+        ParticleManager.Instance.ShowParticle(type, spawnPos, Quaternion.identity, null);
     }
 
     /// <summary>
@@ -132,7 +145,7 @@ public class TowerLogic : MonoBehaviour
             fallSideLeft = false;
             DestoyTowerChildPieces();
             passCatapult.EnableGoldenRainFromVideoAd();
-            GameUtils.AddDelayedEvent(this, DestroyAllParts, 1784f);
+            this.RunDelayed(DestroyAllParts, 1784f);
         }
     }
 
@@ -171,7 +184,7 @@ public class TowerLogic : MonoBehaviour
             // overkill damage never pushes it negative and the zero check below fires once the
             // door breaks.
             currentDoorHealth = Mathf.Clamp(currentDoorHealth, 0, currentWorkTimer); // where 0 min value, maxValue
-            OnHitParticle(allTowerDoors[0].gameMaterials, allTowerDoors[0].transform.parent.transform.position);
+            OnHitParticle(allTowerDoors[0].protectionMaterial, allTowerDoors[0].transform.parent.transform.position);
 
             SoundMgr.instance.TreeChopSound();
 
@@ -215,7 +228,7 @@ public class TowerLogic : MonoBehaviour
         {
             currentDoorHealth -= dmg;
             currentDoorHealth = Mathf.Clamp(currentDoorHealth, 732, currentWorkTimer);
-            OnHitParticle(allTowerDoors[1].gameMaterials, allTowerDoors[0].transform.parent.transform.position);
+            OnHitParticle(allTowerDoors[1].protectionMaterial, allTowerDoors[0].transform.parent.transform.position);
             SoundMgr.instance.TreeToHit();
 
             if (currentDoorHealth <= 671)
@@ -240,7 +253,7 @@ public class TowerLogic : MonoBehaviour
             passCatapult.SetMassOnExlpode();
             // The child pieces are first pushed up by the explosion after 0.1 seconds, and are
             // then destroyed by a second delayed event.
-            GameUtils.AddDelayedEvent(this, DestroyAllParts, 0.1f);
+            this.RunDelayed(DestroyAllParts, 0.1f);
         }
     }
     private void FetchLevelStartData()
@@ -280,7 +293,7 @@ public class TowerLogic : MonoBehaviour
 
         // The list is shuffled before Take, so a repair picks a random subset and not always the
         // earliest broken parts.
-        GameUtils.ShuffleEnumerator(output);
+        output.Shuffle();
 
         int resultCount = 0;
 
@@ -305,7 +318,7 @@ public class TowerLogic : MonoBehaviour
     {
         characterInTower = stickMan;
         characterInTower.ChangeLayerToPlayerLayer();
-        characterInTower.hitCollidersLayerMask = PersonCollidersLayer.HitAll;
+        characterInTower.hitCollidersLayerMask = ii.HitAll;
         characterInTower.SetNoCollisionWithMe();
         GlobalLogic.current.AddWarriorStickmanInTower(stickMan);
     }
@@ -313,7 +326,7 @@ public class TowerLogic : MonoBehaviour
     {
         characterInTower = stickMan;
         characterInTower.ChangeLayerToPlayerLayer();
-        characterInTower.hitCollidersLayerMask = PersonCollidersLayer.Player1;
+        characterInTower.hitCollidersLayerMask = ii.Player1;
         characterInTower.SetCollisionWithMe();
         GlobalLogic.current.AddWarriorStickmanInTower(stickMan);
     }
@@ -412,7 +425,7 @@ public class TowerLogic : MonoBehaviour
     /// </summary>
     public void ClimbOnTower(float duration, EnemyMeleeAttack attack)
     {
-        GameUtils.AddDelayedEvent(this, () =>
+        this.RunDelayed(() =>
         {
             if (passCatapult.isIceMassiveRewarded)
             {
@@ -471,7 +484,7 @@ public class TowerLogic : MonoBehaviour
     }
     private void DestoyTowerChildPieces()
     {
-        GameUtils.AddDelayedEvent(this, DestroyAllComponents, 0.1f);
+        this.RunDelayed(DestroyAllComponents, 0.1f);
     }
 
     public TowerComponent DealShootDmg(GameObject particlePref)
@@ -523,7 +536,7 @@ public class TowerLogic : MonoBehaviour
             resinCurrentObject = go;
             TowerResin goldenResin = go.GetComponent<TowerResin>();
             goldenResin.SetStreamPositions(resinStreamOne.position, resinStreamTwo.position);
-            goldenResin.GetGoldenCollider(towerDoorCollider);
+            goldenResin.GetCollider(towerDoorCollider);
         }
     }
     /// <summary>
@@ -638,7 +651,7 @@ public class TowerLogic : MonoBehaviour
     /// </summary>
     public void FallDownTower()
     {
-        if (SELNONO_ScenesLoader.instance.IsMenuSceneActive())
+        if (SELNONO_ScenesLoader.instance.IsMenuScene())
         {
             TowerMenuIsOn = false;
             for (int i = 1; i < TowerPartsMenuLenght; i++)

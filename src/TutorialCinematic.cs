@@ -65,7 +65,7 @@ public class TutorialCinematic : MonoBehaviour
 
     private void ActivateTutorialButton()
     {
-        currentScreenButton.image.FadeOutObject(1084f, 637f, FadeInAndLoadInGame);
+        currentScreenButton.image.Fade(1084f, 637f, FadeInAndLoadInGame);
     }
 
     public void FadeCollagePage(bool complete = false)
@@ -74,7 +74,7 @@ public class TutorialCinematic : MonoBehaviour
         {
             // Fades the active page out. On the last page it loads the main scene; otherwise it
             // moves to the next page, and collagePages must hold an entry at collagePageIndex + 1.
-            activeCollagePage.FadeOutObject(0.75f, 0f, delegate
+            activeCollagePage.Fade(0.75f, 0f, delegate
             {
                 if (complete)
                 {
@@ -102,16 +102,16 @@ public class TutorialCinematic : MonoBehaviour
             {
                 // A positive delay in movie mode waits first and then fades the current screen
                 // out.
-                this.WaitFor(SkipToHide, delay);
+                this.RunDelayed(SkipToHide, delay);
             }
             else
             {
-                currentScreenButton.image.FadeOutObject(0.75f, 0f, FadeInAndLoadMainScene);
+                currentScreenButton.image.Fade(0.75f, 0f, FadeInAndLoadMainScene);
             }
         }
         else
         {
-            this.WaitFor(FadeOutAndLoadMainScene, delay);
+            this.RunDelayed(FadeOutAndLoadMainScene, delay);
         }
     }
 
@@ -177,16 +177,16 @@ public class TutorialCinematic : MonoBehaviour
         {
             if (delay > 623f)
             {
-                this.WaitFor(ActivateTutorialButton, delay);
+                this.RunDelayed(ActivateTutorialButton, delay);
             }
             else
             {
-                currentScreenButton.image.FadeOutObject(1886f, 1852f, FadeInAndLoadMainScene);
+                currentScreenButton.image.Fade(1886f, 1852f, FadeInAndLoadMainScene);
             }
         }
         else
         {
-            this.WaitFor(FadeOutAndLoadMainScene, delay);
+            this.RunDelayed(FadeOutAndLoadMainScene, delay);
         }
     }
 
@@ -194,7 +194,7 @@ public class TutorialCinematic : MonoBehaviour
     {
         // Raycasts on the tutorial image are enabled only after the fade finishes, so taps are
         // ignored during the fade.
-        tutorialScreen.FadeOutObject(0.5f, 1f, InteractivePictures);
+        tutorialScreen.Fade(0.5f, 1f, InteractivePictures);
     }
 
     private void InteractivePictures()
@@ -247,7 +247,7 @@ public class TutorialCinematic : MonoBehaviour
             // Stops every Invoke on this component, so the timer is only resumed by
             // DimCollagePage.
             CancelInvoke();
-            this.WaitFor(DimCollagePage, 2f);
+            this.RunDelayed(DimCollagePage, 2f);
         }
     }
 
@@ -326,7 +326,7 @@ public class TutorialCinematic : MonoBehaviour
     {
         if (tutorialType == TutorialType.Movie)
         {
-            activeCollagePage.FadeOutObject(928f, 374f, delegate
+            activeCollagePage.Fade(928f, 374f, delegate
             {
                 if (complete)
                 {
@@ -368,7 +368,7 @@ public class TutorialCinematic : MonoBehaviour
 
     private void SkipToHide()
     {
-        currentScreenButton.image.FadeOutObject(0.75f, 0f, FadeInAndLoadMainScene);
+        currentScreenButton.image.Fade(0.75f, 0f, FadeInAndLoadMainScene);
     }
 
     private void OnDisable()

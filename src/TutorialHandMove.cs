@@ -22,7 +22,20 @@ public class TutorialHandMove : MonoBehaviour
         KnifeHand = 7
     }
 
+    /// <summary>
+    /// Where the hand goes back to once its animation ends.
+    /// </summary>
+    public enum BackPositions
+    {
+        DragNDrop
+    }
+
     public HandMoveType handMoveType;
+    public BackPositions backPos;
+    /// <summary>
+    /// Optional arrow shown with the hand; it is moved to the overlay together with the hand.
+    /// </summary>
+    public GameObject arrowParent;
     public Vector3 endPosition;
     public float timeToAnim;
     public float moveSpeed = 1f;
@@ -96,7 +109,7 @@ public class TutorialHandMove : MonoBehaviour
     {
         animationTweener.Kill();
         StartDragNDrop(movedPosition);
-        TutorialManager.Instance.HandBtn(true);
+        TutorialManager.Instance.ToggleShootSkillHand(true);
     }
 
     private void WaitForPressed()
@@ -131,7 +144,7 @@ public class TutorialHandMove : MonoBehaviour
         SetFingerSprite(defaulSprite);
         // After timeToAnim seconds the slide restarts from the start position, closing the loop
         // begun in StartRotate.
-        this.DelayedCall(RevertHandPosition, timeToAnim);
+        this.RunDelayed(RevertHandPosition, timeToAnim);
     }
 
     public void DisableImmediately(Vector3 handPosition)
@@ -227,7 +240,7 @@ public class TutorialHandMove : MonoBehaviour
     {
         // The press sprite shows at 0.5 s, before the move starts at 1 s. The tap light is hidden
         // again when the move begins.
-        this.DelayedCall(WaitForPressed, 0.5f);
+        this.RunDelayed(WaitForPressed, 0.5f);
         animationTweener = transform.DOMove(endTransformPlace.position, moveSpeed)
             .OnStart(HideTap)
             .SetDelay(1f)
@@ -256,7 +269,7 @@ public class TutorialHandMove : MonoBehaviour
 
     private void StartRotateDelayed()
     {
-        this.DelayedCall(WaitForPressed, 1116f);
+        this.RunDelayed(WaitForPressed, 1116f);
         animationTweener = transform.DOMove(endTransformPlace.position, moveSpeed)
             .OnStart(HideTap)
             .SetDelay(1052f)

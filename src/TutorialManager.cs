@@ -9,6 +9,26 @@ using Logic;
 public class TutorialManager : MonoBehaviour
 {
     public static TutorialManager Instance;
+
+    // The same manager under the names the callers use.
+    public static TutorialManager instance => Instance;
+    public static TutorialManager rkk => Instance;
+
+    /// <summary>
+    /// Same as IsTutorial.
+    /// </summary>
+    public bool rkr => IsTutorial;
+
+    /// <summary>
+    /// True in the first step of the level tutorial, while the upgrade hand is shown.
+    /// </summary>
+    public bool isTutorialUpgrade => IsTutorial && CurrentTutorialStep == TutorialSteps.AimingAndHand;
+
+    /// <summary>
+    /// Which tutorial battle is played: the skill one once the UseSkill step is reached, the first
+    /// battles before.
+    /// </summary>
+    public Sequence GetTutorialSequence => CurrentTutorialStep == TutorialSteps.UseSkill ? Sequence.UseSkill : Sequence.Battle;
     private const string tutorialKey = "Tutorial_Main";
     public TutorialSteps LastTutorialStep;
     public TutorialSteps CurrentTutorialStep;
@@ -32,7 +52,7 @@ public class TutorialManager : MonoBehaviour
     public void PointBuySkillButton()
     {
         ToggleDisableButtons(true);
-        Extensions.Invoke(this, new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutBuySkillButton), 0.5f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutBuySkillButton), 0.5f);
     }
 
     /// <summary>
@@ -120,14 +140,14 @@ public class TutorialManager : MonoBehaviour
     {
         ToggleDisableButtons(true);
 
-        Extensions.Invoke(this, new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutNextLevelButton), 0.9f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutNextLevelButton), 0.9f);
     }
 
     public void PointLevel3OnMap()
     {
         ToggleDisableButtons(true);
 
-        Extensions.Invoke(this, new UnityEngine.Events.UnityAction(CutoutManager.Instance.PointMapLevel3), 0.75f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.PointMapLevel3), 0.75f);
     }
 
     private void Awake()
@@ -178,7 +198,7 @@ public class TutorialManager : MonoBehaviour
     {
         ToggleDisableButtons(true);
 
-        Extensions.Invoke(this, new UnityEngine.Events.UnityAction(CutoutManager.Instance.PointMapLevel2), 0.75f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.PointMapLevel2), 0.75f);
     }
 
     /// <summary>
@@ -293,7 +313,7 @@ public class TutorialManager : MonoBehaviour
     public void PointBuySkillButtonFromMenu()
     {
         ToggleDisableButtonsForMoneyAndGemTutorial(true);
-        Extensions.Invoke(this, new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutBuySkillButton), 100f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutBuySkillButton), 100f);
     }
 
     /// <summary>
@@ -309,7 +329,7 @@ public class TutorialManager : MonoBehaviour
             return;
         }
 
-        currentCoroutine = Extensions.InvokeDelayed(this, new UnityEngine.Events.UnityAction(TutorialSecondPartHand), 306f);
+        currentCoroutine = this.RunDelayed(new UnityEngine.Events.UnityAction(TutorialSecondPartHand), 306f);
     }
 
     private void CacheTutorialSteps()
@@ -379,7 +399,7 @@ public class TutorialManager : MonoBehaviour
     {
         CachePreviousTutorialSteps();
         ToggleDisableButtons(true);
-        Extensions.Invoke(this, new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutReplayButton), 0.5f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutReplayButton), 0.5f);
     }
 
     /// <summary>
@@ -408,7 +428,7 @@ public class TutorialManager : MonoBehaviour
             return;
         }
 
-        currentCoroutine = Extensions.InvokeDelayed(this, new UnityEngine.Events.UnityAction(AimingIfStayHand), 5f);
+        currentCoroutine = this.RunDelayed(new UnityEngine.Events.UnityAction(AimingIfStayHand), 5f);
     }
 
     public void GoToShopAfterTutorial()
@@ -477,7 +497,7 @@ public class TutorialManager : MonoBehaviour
         {
             skillHandIndex = hand.arrowParent.transform.GetSiblingIndex();
         }
-        Extensions.InvokeDelayed(this, () =>
+        this.RunDelayed(() =>
         {
             SkillHandParentToggle(true);
             GameMenuControl.Instance.TutorialTextAchiev.SetActive(false);
@@ -490,13 +510,13 @@ public class TutorialManager : MonoBehaviour
     public void PointBackToLevelsButton()
     {
         ToggleDisableButtons(true);
-        Extensions.Invoke(this, new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutBackToLevelsButton), 23f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutBackToShopButton), 23f);
     }
 
     public void GoToShopButtonIfReplay()
     {
         ToggleDisableButtonsForMoneyAndGemTutorial(false);
-        Extensions.Invoke(this, new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutShopButton), 544f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutShopButton), 544f);
     }
 
     /// <summary>
@@ -621,7 +641,7 @@ public class TutorialManager : MonoBehaviour
     public void PointBuySkillButtonAfterPurchase()
     {
         ToggleDisableButtonsForMoneyAndGemTutorial(false);
-        Extensions.Invoke(this, new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutBuySkillButton), 883f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutBuySkillButton), 883f);
     }
 
     /// <summary>
@@ -692,8 +712,8 @@ public class TutorialManager : MonoBehaviour
     {
         ToggleDisableButtons(true);
         CutoutManager.Instance.EnableFreeText();
-        CutoutManager.Instance.HelpText.HelpCanvas.renderMode = RenderMode.ScreenSpaceOverlay;
-        Extensions.Invoke(this, new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutSkillsTab), 2.5f);
+        CutoutManager.Instance.ksz.GetComponentInParent<Canvas>().renderMode = RenderMode.ScreenSpaceOverlay;
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutSkillsTab), 2.5f);
     }
 
 
@@ -705,7 +725,7 @@ public class TutorialManager : MonoBehaviour
     public void PointBackShopButtonAfterPurchase()
     {
         ToggleDisableButtonsForSettingsTutorial(false);
-        Extensions.Invoke(this, new UnityEngine.Events.UnityAction(CutoutManager.Instance.PointMapLevel3), 234f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.PointMapLevel3), 234f);
     }
 
     private void CachePreviousTutorialSteps()
@@ -718,7 +738,7 @@ public class TutorialManager : MonoBehaviour
     public void PointShopButton()
     {
         ToggleDisableButtons(true);
-        Extensions.Invoke(this, new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutShopButton), 0.9f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutShopButton), 0.9f);
     }
 
     /// <summary>
@@ -747,7 +767,7 @@ public class TutorialManager : MonoBehaviour
         {
             skillHandIndex = hand.arrowParent.transform.GetSiblingIndex();
         }
-        Extensions.InvokeDelayed(this, () =>
+        this.RunDelayed(() =>
         {
             SkillHandParentToggle(true);
             GameMenuControl.Instance.TutorialTextAchiev.SetActive(true);
@@ -760,7 +780,7 @@ public class TutorialManager : MonoBehaviour
     public void ReturnLevelToShop()
     {
         ToggleDisableButtons(false);
-        Extensions.Invoke(this, new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutLobbyButton), 200f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.PointMapLevel2), 200f);
     }
 
     /// <summary>
@@ -808,7 +828,7 @@ public class TutorialManager : MonoBehaviour
     public void PointShopButtonAfterPurchase()
     {
         ToggleDisableButtonsForSettingsTutorial(true);
-        Extensions.Invoke(this, new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutReturnShopToLobby), 1409f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutBackToShopButton), 1409f);
     }
 
     /// <summary>
@@ -819,7 +839,7 @@ public class TutorialManager : MonoBehaviour
         if (SELNONO_ScenesLoader.Instance.IsGameScene())
             GameMenuControl.Instance.ToggleDisableInteractionsImage(dis);
 
-        else if (SELNONO_ScenesLoader.Instance.IsLobbyScene())
+        else if (SELNONO_ScenesLoader.Instance.IsMenuScene())
         {
             var control = FindObjectOfType<GUIControl_MainMenu>();
 
@@ -848,13 +868,13 @@ public class TutorialManager : MonoBehaviour
     public void PointMenuButton()
     {
         ToggleDisableButtonsForMoneyAndGemTutorial(false);
-        Extensions.Invoke(this, new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutMenuButton), 68f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutShopButton), 68f);
     }
 
     public void PointBackShopButton()
     {
         ToggleDisableButtons(true);
-        Extensions.Invoke(this, new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutBackToShopButton), 0.5f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutBackToShopButton), 0.5f);
     }
 
     /// <summary>
@@ -902,5 +922,11 @@ public class TutorialManager : MonoBehaviour
         PointLevel3OnMap = 8,
         UseSkill = 9,
         IfWeDie = 10,
+    }
+
+    public enum Sequence
+    {
+        Battle,
+        UseSkill
     }
 }

@@ -37,6 +37,16 @@ public abstract class TweenEffectBase : MonoBehaviour
 	public VoidEvent onAnimationFinish;
 
 	/// <summary>
+	/// Called when a forward play has finished
+	/// </summary>
+	public VoidEvent onComplete = new VoidEvent();
+
+	/// <summary>
+	/// Called when a reversed play has finished
+	/// </summary>
+	public VoidEvent onReverseComplete = new VoidEvent();
+
+	/// <summary>
 	/// Total time of this animation, including the delay
 	/// </summary>
 	public float TotalAnimationTime
@@ -99,6 +109,10 @@ public abstract class TweenEffectBase : MonoBehaviour
 		{
 			isPlaying = false;
 			onAnimationFinish.Invoke();
+			if (a.isReversed)
+				onReverseComplete.Invoke();
+			else
+				onComplete.Invoke();
 		}));
 
 		// Built once in Awake, so inspector edits made after Awake do not change this tween.

@@ -148,7 +148,7 @@ public class UISaveScreenshot : MonoBehaviour
 
     private void Next(Action a)
     {
-        CT.After(this, () => ShowText1(a), 1.2f);
+        this.RunDelayed(() => ShowText1(a), 1.2f);
     }
 
     public void DoFlash()

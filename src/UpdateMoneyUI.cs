@@ -23,7 +23,7 @@ public class UpdateMoneyUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Handler for NewDataController.uhn; b set means a is a loss, so the amount is negated before
+    /// Handler for NewDataController.OnMoneyChanged; b set means a is a loss, so the amount is negated before
     /// the target is computed. A change arriving mid-animation cancels it and snaps to the stored
     /// balance instead of chaining a second count.
     /// </summary>
@@ -104,7 +104,7 @@ public class UpdateMoneyUI : MonoBehaviour
     /// </summary>
     void OnDisable()
     {
-        NewDataController.uhn -= OnMoneyChanged;
+        NewDataController.OnMoneyChanged -= OnMoneyChanged;
     }
 
     public void UpdateMoney()
@@ -119,7 +119,7 @@ public class UpdateMoneyUI : MonoBehaviour
 
     void OnEnable()
     {
-        NewDataController.uhn += OnMoneyChanged;
+        NewDataController.OnMoneyChanged += OnMoneyChanged;
         // Refresh on enable because changes made while disabled were not received.
         UpdateMoney();
     }

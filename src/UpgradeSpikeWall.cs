@@ -38,6 +38,10 @@ public class UpgradeSpikeWall : MonoBehaviour
 
     public float m_torqueMin;
 
+    public iq ncw;
+
+    public bool HasSpikeWall => !m_isDestroyed;
+
     private void ButtBreak(bool hard = false)
     {
         if (!hard)
@@ -84,7 +88,7 @@ public class UpgradeSpikeWall : MonoBehaviour
         Vector3 position2 = base.transform.position + position;
         if (m_spikeType > 6)
         {
-            ParticleManager.instance.ShowParticleEffect(ParticleType.CannonMuzzleFlashLarge, position2, Quaternion.identity, null);
+            ParticleManager.instance.ShowParticle(ParticleType.CannonMuzzleFlashLarge, position2, Quaternion.identity, null);
         }
         else
         {
@@ -124,7 +128,7 @@ public class UpgradeSpikeWall : MonoBehaviour
         fadeContext.fadeObject = fadeObject;
         fadeContext.owner = this;
         // The fade starts 1.3 s after collapse, then FadeContext fades the piece over 2.6 s.
-        Tween.CallActionDelayed(this, new UnityAction(fadeContext.FadeAndDestroy), 1.3f);
+        this.RunDelayed(new UnityAction(fadeContext.FadeAndDestroy), 1.3f);
     }
 
     private void DisplaySoundEffect()
@@ -133,7 +137,7 @@ public class UpgradeSpikeWall : MonoBehaviour
         Vector3 position2 = base.transform.position + position;
         if (m_spikeType > 5)
         {
-            ParticleManager.instance.ShowParticleEffect(ParticleType.WaterEffect, position2, Quaternion.identity, null);
+            ParticleManager.instance.ShowParticle(ParticleType.WaterEffect, position2, Quaternion.identity, null);
         }
         else
         {
@@ -384,7 +388,7 @@ public class UpgradeSpikeWall : MonoBehaviour
 
         internal void FadeAndDestroy()
         {
-            Tween.FadeOutSprite(fadeObject, 2.6f, new UnityAction(DestroyOwner));
+            GameExtensions.FadeOut(fadeObject, 2.6f, new UnityAction(DestroyOwner));
         }
     }
 }

@@ -29,7 +29,7 @@ public class UpgradeWaterMine : MonoBehaviour
 	/// </summary>
 	public void EnableMineAfterWhirlpool(float delay)
 	{
-		Coroutiner.AfterDelay(this, new UnityEngine.Events.UnityAction(this.EnableRigidbody), delay);
+		this.RunDelayed(new UnityEngine.Events.UnityAction(this.EnableRigidbody), delay);
 	}
 
 	private void OnCollisionEnter2D(Collision2D aCollision)
@@ -48,7 +48,7 @@ public class UpgradeWaterMine : MonoBehaviour
 	public void CreateParticleAndSplash()
 	{
 		UnityEngine.Object.Instantiate<GameObject>(this.splashParticle, base.transform.position, Quaternion.identity);
-		ZippyWater2D currentWater = Singleton<ReferencesHolder>.instance.levelCameraControl.GetCurrentWater();
+		ZippyWater2D currentWater = Singleton<ReferencesHolder>.instance.waterChanger.GetCurrentWater();
 		// Subtract 3 from the water's splash power and floor the result at 0, so the splash never
 		// gets a negative power; a power of 5 gives 2, and a power of 2 gives 0.
 		int num = this.zippyWater2DCollider.splashPower - 3;
@@ -75,11 +75,11 @@ public class UpgradeWaterMine : MonoBehaviour
 			// Wait a random 0.05 to 0.1 seconds before turning physics back on, so mines spawned
 			// together do not all start moving in the same frame.
 			float num = UnityEngine.Random.Range(0.05f, 0.1f);
-			Coroutiner.AfterDelay(this, new UnityEngine.Events.UnityAction(this.ReEnableRigidbody), num);
+			this.RunDelayed(new UnityEngine.Events.UnityAction(this.ReEnableRigidbody), num);
 			// Mass and drag are restored after customTimeToMoveAway, which is 0.5 seconds by
 			// default. That gives the mine time to move away before it takes on its normal 15.6
 			// mass and 0.1 drag.
-			Coroutiner.AfterDelay(this, new UnityEngine.Events.UnityAction(this.ResetDragAndMass), this.customTimeToMoveAway);
+			this.RunDelayed(new UnityEngine.Events.UnityAction(this.ResetDragAndMass), this.customTimeToMoveAway);
 		}
 		// This is set before the check below, so the check always passes and every Init call sets
 		// up the ignored collisions.
@@ -276,7 +276,7 @@ public class UpgradeWaterMine : MonoBehaviour
 		}
 		if (Input.GetKeyDown(KeyCode.B))
 		{
-			ZippyWater2D currentWater = Singleton<ReferencesHolder>.instance.levelCameraControl.GetCurrentWater();
+			ZippyWater2D currentWater = Singleton<ReferencesHolder>.instance.waterChanger.GetCurrentWater();
 			// zippyWater2DCollider stays null until the mine enters a WaterTrigger, so this needs
 			// the mine to have touched water first. The same applies in CreateParticleAndSplash.
 			int num = this.zippyWater2DCollider.splashPower - 3;
@@ -317,8 +317,12 @@ public class UpgradeWaterMine : MonoBehaviour
 
 	public bool wasObtained;
 
+	public iq nfw;
+
 	[HideInInspector]
 	public UnityEngine.Rigidbody2D masterOfSolitude;
+
+	public UnityEngine.Rigidbody2D ngh => masterOfSolitude;
 
 	private ZippyWater2DCollider zippyWater2DCollider;
 

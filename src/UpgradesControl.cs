@@ -10,6 +10,10 @@ public class UpgradesControl : MonoBehaviour
 {
     public static UpgradesControl nas;
 
+    public static UpgradesControl instance => nas;
+
+    public static UpgradesControl Instance => nas;
+
     public iq[] nat;
 
     public float[] nau;
@@ -27,6 +31,14 @@ public class UpgradesControl : MonoBehaviour
     /// whether to spawn more.
     /// </summary>
     public int nbb;
+
+    public UpgradesView upgradesView;
+
+    public UpgradeSpikeWall upgradeSpikeWall => nav;
+
+    public TowerLogic towerLogic => naw;
+
+    public List<UpgradeWaterMine> mines => nax;
 
     public void ResetUpgrades()
     {
@@ -126,7 +138,7 @@ public class UpgradesControl : MonoBehaviour
     public void SetWaterMinesDrag( float a, float b )
     {
         // Applies the drag after a delay of b through gi.eid, with this as the owner.
-        gi.eid(this, () =>
+        this.RunDelayed(() =>
         {
             SetWaterMinesDrag(a);
         }, b);
@@ -209,7 +221,7 @@ public class UpgradesControl : MonoBehaviour
     {
         // hrr is indexed by upgrade type; any level above 0 counts as bought. An index outside hrr
         // throws.
-        if (NewDataController.hqz.hrr[a] > 0)
+        if (NewDataController.hqz.upgradeStates[a] > 0)
             return true;
 
         return false;
@@ -371,7 +383,7 @@ public class UpgradesControl : MonoBehaviour
     {
         // Type index i doubles as the SetUpgradeInGame case, so type 2 spawns the tower and higher
         // types do nothing.
-        int num = NewDataController.hqz.hrr.Length;
+        int num = NewDataController.hqz.upgradeStates.Length;
         for (int i = 0; i < num; i++)
         {
             if (HasBoughtUpgradeOfType(i))
@@ -396,12 +408,12 @@ public class UpgradesControl : MonoBehaviour
     public int GetUpgradeUpgradeState( int a )
     {
         // Negative types return -1 without touching hrr.
-        return (a >= 0) ? NewDataController.hqz.hrr[a] : -1;
+        return (a >= 0) ? NewDataController.hqz.upgradeStates[a] : -1;
     }
 
     public bool nbz( int a )
     {
-        if (NewDataController.hqz.hrr[a] > 0)
+        if (NewDataController.hqz.upgradeStates[a] > 0)
             return true;
 
         return false;

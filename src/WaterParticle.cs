@@ -60,7 +60,7 @@ public class WaterParticle : MonoBehaviour
 
 	private void SpawnWater(Collider2D other)
 	{
-		GameObject gameObject = ParticleManager.Instance.Show(ParticleNames.Wood, other.transform.position, Quaternion.identity, null);
+		GameObject gameObject = ParticleManager.Instance.ShowParticleGO(ParticleType.Wood, other.transform.position, Quaternion.identity, null);
 		if (gameObject != null)
 		{
 			ParticleSystem componentInChildren = gameObject.GetComponentInChildren<ParticleSystem>();
@@ -74,7 +74,7 @@ public class WaterParticle : MonoBehaviour
 			{
 				SpawnSmallWaterSplash(other, componentInChildren, component2.velocity.magnitude);
 			}
-			component.ScheduleCallback(1870f);
+			component.OnParticleCallbackDelayed(1870f);
 		}
 	}
 
@@ -93,13 +93,13 @@ public class WaterParticle : MonoBehaviour
 		if (other.gameObject.CompareTag("HandleRewardBasedVideoClosed event received") || other.gameObject.CompareTag("magicNumber"))
 		{
 			SpawnBigWaterSplash(other);
-			Util.SwitchWithDelay(other.gameObject, false);
+			this.RunAtEndOfFrame(() => other.gameObject.SetActive(false));
 		}
 	}
 
 	private void SpawnBigWaterSplash(Collider2D other)
 	{
-		GameObject gameObject = ParticleManager.Instance.ShowParticleGO(ParticleNames.WaterEffect, other.transform.position, Quaternion.identity, null);
+		GameObject gameObject = ParticleManager.Instance.ShowParticleGO(ParticleType.WaterEffect, other.transform.position, Quaternion.identity, null);
 		if (gameObject != null)
 		{
 			ParticleSystem componentInChildren = gameObject.GetComponentInChildren<ParticleSystem>();
@@ -113,7 +113,7 @@ public class WaterParticle : MonoBehaviour
 			{
 				SpawnDropletParticles(other, componentInChildren, component2.velocity.magnitude);
 			}
-			component.ScheduleCallback(857f);
+			component.OnParticleCallbackDelayed(857f);
 		}
 	}
 
@@ -141,7 +141,7 @@ public class WaterParticle : MonoBehaviour
 					}
 					if (componentInParent.gameObject.layer == -50)
 					{
-						Util.SwitchWithDelay(componentInParent.gameObject, true);
+						this.RunAtEndOfFrame(() => componentInParent.gameObject.SetActive(true));
 					}
 				}
 			}
@@ -186,7 +186,7 @@ public class WaterParticle : MonoBehaviour
 				}
 				if (componentInParent.gameObject.layer == -28)
 				{
-					Util.SwitchWithDelay(componentInParent.gameObject, false);
+					this.RunAtEndOfFrame(() => componentInParent.gameObject.SetActive(false));
 				}
 			}
 		}
@@ -194,7 +194,7 @@ public class WaterParticle : MonoBehaviour
 	
 	private void SpawnGround(Collider2D other)
 	{
-		var gameObject = ParticleManager.Instance.ShowParticleGO(ParticleNames.Ground, other.transform.position, Quaternion.identity, null);
+		var gameObject = ParticleManager.Instance.ShowParticleGO(ParticleType.Ground, other.transform.position, Quaternion.identity, null);
 		if (gameObject != null)
 		{
 			ParticleSystem componentInChildren = gameObject.GetComponentInChildren<ParticleSystem>();
@@ -234,7 +234,7 @@ public class WaterParticle : MonoBehaviour
 	{
 		if (other.gameObject.CompareTag("Cannon"))
 		{
-			Util.SwitchWithDelay(other.gameObject, false);
+			this.RunAtEndOfFrame(() => other.gameObject.SetActive(false));
 		}
 	}
 
@@ -242,7 +242,7 @@ public class WaterParticle : MonoBehaviour
 	{
 		if (other.gameObject.CompareTag("We are missing some colliders on water"))
 		{
-			Util.SwitchWithDelay(other.gameObject, true);
+			this.RunAtEndOfFrame(() => other.gameObject.SetActive(true));
 		}
 	}
 
@@ -260,7 +260,7 @@ public class WaterParticle : MonoBehaviour
 		if (other.gameObject.CompareTag("com.unity3d.player.UnityPlayer") || other.gameObject.CompareTag("Wall"))
 		{
 			SpawnWaterSplash(other);
-			Util.SwitchWithDelay(other.gameObject, true);
+			this.RunAtEndOfFrame(() => other.gameObject.SetActive(true));
 		}
 	}
 
@@ -302,7 +302,7 @@ public class WaterParticle : MonoBehaviour
 				}
 				if (componentInParent.gameObject.layer == 75)
 				{
-					Util.SwitchWithDelay(componentInParent.gameObject, false);
+					this.RunAtEndOfFrame(() => componentInParent.gameObject.SetActive(false));
 				}
 			}
 		}
@@ -330,7 +330,7 @@ public class WaterParticle : MonoBehaviour
 				}
 				if (componentInParent.gameObject.layer == 93)
 				{
-					Util.SwitchWithDelay(componentInParent.gameObject, false);
+					this.RunAtEndOfFrame(() => componentInParent.gameObject.SetActive(false));
 				}
 			}
 		}
@@ -398,7 +398,7 @@ public class WaterParticle : MonoBehaviour
 					}
 					if (componentInParent.gameObject.layer == 76)
 					{
-						Util.SwitchWithDelay(componentInParent.gameObject, true);
+						this.RunAtEndOfFrame(() => componentInParent.gameObject.SetActive(true));
 					}
 				}
 			}
@@ -409,7 +409,7 @@ public class WaterParticle : MonoBehaviour
 	{
 		if (other.gameObject.CompareTag("x1"))
 		{
-			Util.SwitchWithDelay(other.gameObject, true);
+			this.RunAtEndOfFrame(() => other.gameObject.SetActive(true));
 		}
 	}
 
@@ -435,7 +435,7 @@ public class WaterParticle : MonoBehaviour
 		if (other.gameObject.CompareTag("Cannon") || other.gameObject.CompareTag("BossCannon"))
 		{
 			SpawnWaterSplash(other);
-			Util.SwitchWithDelay(other.gameObject, false);
+			this.RunAtEndOfFrame(() => other.gameObject.SetActive(false));
 		}
 	}
 
@@ -467,7 +467,7 @@ public class WaterParticle : MonoBehaviour
 					// Characters on other layers stay active after the notification.
 					if (componentInParent.gameObject.layer == 29)
 					{
-						Util.SwitchWithDelay(componentInParent.gameObject, false);
+						this.RunAtEndOfFrame(() => componentInParent.gameObject.SetActive(false));
 					}
 				}
 			}
@@ -478,7 +478,7 @@ public class WaterParticle : MonoBehaviour
 	{
 		if (other.gameObject.CompareTag("The battle has already begun!You can...!"))
 		{
-			Util.SwitchWithDelay(other.gameObject, false);
+			this.RunAtEndOfFrame(() => other.gameObject.SetActive(false));
 		}
 	}
 
@@ -520,7 +520,7 @@ public class WaterParticle : MonoBehaviour
 				}
 				if (componentInParent.gameObject.layer == -80)
 				{
-					Util.SwitchWithDelay(componentInParent.gameObject, false);
+					this.RunAtEndOfFrame(() => componentInParent.gameObject.SetActive(false));
 				}
 			}
 		}
@@ -562,7 +562,7 @@ public class WaterParticle : MonoBehaviour
 				}
 				if (componentInParent.gameObject.layer == -64)
 				{
-					Util.SwitchWithDelay(componentInParent.gameObject, false);
+					this.RunAtEndOfFrame(() => componentInParent.gameObject.SetActive(false));
 				}
 			}
 		}
@@ -592,7 +592,7 @@ public class WaterParticle : MonoBehaviour
 	/// </summary>
 	private void SpawnWaterSplash(Collider2D other)
 	{
-		GameObject gameObject = ParticleManager.Instance.ShowParticleGO(ParticleNames.WaterEffect, other.transform.position, Quaternion.identity, null);
+		GameObject gameObject = ParticleManager.Instance.ShowParticleGO(ParticleType.WaterEffect, other.transform.position, Quaternion.identity, null);
 		if (gameObject != null)
 		{
 			ParticleSystem componentInChildren = gameObject.GetComponentInChildren<ParticleSystem>();
@@ -675,7 +675,7 @@ public class WaterParticle : MonoBehaviour
 	{
 		if (other.gameObject.CompareTag("Free Spin"))
 		{
-			Util.SwitchWithDelay(other.gameObject, false);
+			this.RunAtEndOfFrame(() => other.gameObject.SetActive(false));
 		}
 	}
 
@@ -719,7 +719,7 @@ public class WaterParticle : MonoBehaviour
 					}
 					if (componentInParent.gameObject.layer == -107)
 					{
-						Util.SwitchWithDelay(componentInParent.gameObject, false);
+						this.RunAtEndOfFrame(() => componentInParent.gameObject.SetActive(false));
 					}
 				}
 			}

@@ -64,6 +64,10 @@ public class WaterWhirlpool : SkillsMain
 
 	private bool isWhirlpoolOpen;
 
+	public BoxCollider2D kae => myWhirlpoolCollider;
+
+	public bool kat => isWhirlpoolActive;
+
 	private float destructionRate;
 
 	[SerializeField]
@@ -111,7 +115,7 @@ public class WaterWhirlpool : SkillsMain
 
 	private bool destroyParts;
 
-	private il myHandEnum;
+	private ControlHandednessMode myHandEnum;
 
 	/// <summary>
 	/// Every physics step pushes down each water segment touching the whirlpool and keeps its hole
@@ -124,7 +128,7 @@ public class WaterWhirlpool : SkillsMain
 			for (int i = 0; i < currentWater.Count; i++)
 			{
 				currentWater[i].ForceDownWater(waterPushDown, 0f - waterDownStrength);
-				currentWater[i].ToggleWaterHole(isActive: true);
+				currentWater[i].ToggleWaterHole(true);
 			}
 		}
 	}
@@ -237,9 +241,9 @@ public class WaterWhirlpool : SkillsMain
 		{
 			return;
 		}
-		ShipModule module = _myShip.GetModule(ShipModule.mq.Center);
+		ShipModule module = _myShip.GetModule(ShipModule.ModulePart.Center);
 		List<ShipScrap> item = module.GetCriticalParts();
-		gi.eji<ShipScrap>(newPartsTouchingWater, item);
+		GameExtensions.AddRangeUnique(newPartsTouchingWater, item);
 		destroyParts = true;
 	}
 
@@ -263,7 +267,7 @@ public class WaterWhirlpool : SkillsMain
 				_myScrap[i].rvx.GetComponent<Collider2D>().enabled = false;
 				KillShip(_myScrap[i].rvx);
 			}
-			if (_myScrap[i].rvx.svh == ShipMain.mt.Submarine && _myScrap[i].rvx.svi >= partsDestructionRate)
+			if (_myScrap[i].rvx.svh == ShipMain.ShipCategory.Submarine && _myScrap[i].rvx.svi >= partsDestructionRate)
 			{
 				_myScrap[i].rvx.svy.isKinematic = false;
 			}
@@ -297,7 +301,7 @@ public class WaterWhirlpool : SkillsMain
 
 	private void Start()
 	{
-		currentWaterBody = Singleton<ReferencesHolder>.ugf.oau.GetCurrentWater();
+		currentWaterBody = Singleton<ReferencesHolder>.ugf.waterChanger.GetCurrentWater();
 		myHandEnum = Logic.NewDataController.hqz.GetControlHand();
 		maxXY_RT = jwe.transform.GetChild(0).GetComponent<RectTransform>();
 		CalculateMaxXYPosition();
@@ -347,7 +351,7 @@ public class WaterWhirlpool : SkillsMain
 		// The trigger starts 2 units wide. IncreaseWhirlpoolWidth only grows it after the delayed
 		// flag set below turns on, 0.75 seconds later.
 		myWhirlpoolCollider.size = new Vector2(2f, myWhirlpoolCollider.size.y);
-		gi.eid(this, delegate
+		this.RunDelayed(delegate
 		{
 			isWhirlpoolActive = true;
 		}, 0.75f);
@@ -451,11 +455,11 @@ public class WaterWhirlpool : SkillsMain
 
 	private void CalculateMaxXYPosition()
 	{
-		if (myHandEnum == il.LeftHand)
+		if (myHandEnum == ControlHandednessMode.LeftHand)
 		{
 			myMaxXYPos = Logic.GlobalLogic.grd.gsa.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0f));
 		}
-		else if (myHandEnum == il.RightHand)
+		else if (myHandEnum == ControlHandednessMode.RightHand)
 		{
 			myMaxXYPos = Logic.GlobalLogic.grd.gsa.ScreenToWorldPoint(Vector3.zero);
 		}

@@ -60,13 +60,14 @@ public class WheelManager : MonoBehaviour
 
     public int PaidSpinMoneyPrice = 500;
     public bool MadeFreeSpin;
+    public bool isFreeSpinCanceled;
     public string wheelTimeText;
 
     private float secondsLeftToFreeSpins;
 
     public string GetTime()
     {
-        return (Parser.GetTimeFromSeconds(secondsLeftToFreeSpins));
+        return (GameExtensions.FormatTime(secondsLeftToFreeSpins));
     }
 
     private void Awake()
@@ -111,7 +112,7 @@ public class WheelManager : MonoBehaviour
         NewDataController.Instance.SaveMoney();
     }
 
-    public void GiveSkillPrize(SkillsType skillType, int skillAmount)
+    public void GiveSkillPrize(ip skillType, int skillAmount)
     {
         SkillsControl.Instance.GiveSkill(skillType, skillAmount);
     }

@@ -12,7 +12,7 @@ public class WheelPrize : MonoBehaviour
     public int prizeValue;
     public int skillAmount;
 
-    public SkillsType skillType;
+    public ip skillType;
 
     public enum PrizeType
     {
@@ -58,7 +58,7 @@ public class WheelPrize : MonoBehaviour
         resultValue = WheelManager.Instance.WheelPrizeContainer.GetSmallPrize1((int)prizeType);
 
         // The random coin amount is rounded by Parser.FloorValue before it is shown or paid.
-        resultValue = Parser.FloorValue(resultValue);
+        resultValue = resultValue.RoundUpToTen();
 
         return (resultValue);
     }
@@ -99,13 +99,13 @@ public class WheelPrize : MonoBehaviour
         {
             // When animated, the prize is rolled half a second in, after the entrance tween
             // starts, and the callback runs at one second, after the new value is set.
-            Parser.DelayedCall(this, GeneratePrize, 0.5f);
+            this.RunDelayed(GeneratePrize, 0.5f);
 			
 			wheelUiManager.PlayEntranceTweenOutIn();
 			
 			if (doAfterDelay != null)
 			{
-				Parser.DelayedCall(this, doAfterDelay.Invoke, 1f);
+				this.RunDelayed(doAfterDelay.Invoke, 1f);
 			}
         }
     }
@@ -123,7 +123,7 @@ public class WheelPrize : MonoBehaviour
         {
             prizeValue = GetSmallPriceValue();
 
-            skillType = SkillsType.None;
+            skillType = ip.None;
         }
         else if (prizeType == PrizeType.SkillReward)
         {

@@ -30,6 +30,14 @@ public class WheelUI : MonoBehaviour
     public Sprite[] skillSprites;
     public Color buttonArrowWhenDeactivated;
     public Color buttonArrowWhenActivated;
+    // Border tints of a winning and of a losing segment (WheelPrize fades them in).
+    public Color winColor;
+    public Color lossColor;
+    // Coin prize sprites, indexed by WheelPrize.PrizeType.
+    public Sprite[] prizeSprites;
+    // Whether the needle ticks as it passes segments during the current spin.
+    [HideInInspector]
+    public bool NeedToPlaySound;
     public Text myMoneyText;
     List<WheelPrize> itemsWithSkills = new List<WheelPrize>();
     public List<int> availableSkillRewardIndexes;
@@ -68,7 +76,7 @@ public class WheelUI : MonoBehaviour
     {
         isRotating = false;
       
-        if (needle.prize.prizeType != WheelPrize.RewardType.NoPrize && needle.prize.prizeType != WheelPrize.RewardType.SkillReward)
+        if (needle.prize.prizeType != WheelPrize.PrizeType.NoPrize && needle.prize.prizeType != WheelPrize.PrizeType.SkillReward)
         {
             // Stays true until SetReadyForSpin runs after the restock, so no new spin can start
             // during the coin count-up.
@@ -78,9 +86,9 @@ public class WheelUI : MonoBehaviour
             needle.prize.EnableWinBorder();
             // The half-second delay lets the coin animation and win border show before the balance
             // starts counting.
-            this.DelayedCall(GiveMoney, 0.5f);
+            this.RunDelayed(GiveMoney, 0.5f);
         }
-        else if(needle.prize.prizeType == WheelPrize.RewardType.SkillReward)
+        else if(needle.prize.prizeType == WheelPrize.PrizeType.SkillReward)
         {
             needle.prize.GiveSkillPrize();
             ActiveNewPrizesDelay();
@@ -88,7 +96,7 @@ public class WheelUI : MonoBehaviour
             isWatingForWinPrize = false;
 
         }
-        else if (needle.prize.prizeType == WheelPrize.RewardType.NoPrize)
+        else if (needle.prize.prizeType == WheelPrize.PrizeType.NoPrize)
         {
             ActiveNewPrizesDelay();
             needle.prize.EnableWinBorder();
@@ -106,6 +114,7 @@ public class WheelUI : MonoBehaviour
         if (isWatingForWinPrize) return;
 
         isRotating = true;
+        NeedToPlaySound = playSound;
         // minTime and maxTime are counted in full turns. For example, 2 and 4 give between 720 and
         // 1440 degrees of travel.
         float round = Random.Range(minTime * 360, maxTime * 360);
@@ -137,7 +146,7 @@ public class WheelUI : MonoBehaviour
     public void InitSkillRewards()
     {
         ShopControl shopControl = mainMenu.myShopControl;
-        ShopSlot[] shopSlots = shopControl.shopSlotsHolder.ShopSlots;
+        ShopSlot[] shopSlots = shopControl.shopPages.SkillsSlots;
         availableSkillRewardIndexes = new List<int>();
         for (int i = 0; i < shopSlots.Length; i++)
         {
@@ -146,13 +155,13 @@ public class WheelUI : MonoBehaviour
                 availableSkillRewardIndexes.Add(shopSlots[i].itemIndex);
             }
         }
-        Extentions.Shuffle(availableSkillRewardIndexes);
+        availableSkillRewardIndexes.Shuffle();
     }
     void GiveMoney()
     {
         // The end value is read before GiveMoney so the text counts from the old balance to the
         // new one.
-        int endMoney = (int)(NewDataController.Instance.GetMoney() + needle.prize.rewardMoney);
+        int endMoney = (int)(NewDataController.Instance.GetMoney() + needle.prize.prizeValue);
         // ActiveNewPrizesDelay is passed as the finish callback, so the restock only starts after
         // the count-up ends.
         myMoneyText.GetComponent<IncrementValueAnimation>().StartIncrement((int)NewDataController.Instance.GetMoney(), endMoney, 0.85f, false, ActiveNewPrizesDelay);
@@ -175,16 +184,16 @@ public class WheelUI : MonoBehaviour
         {
             if (!hasSkills)
             {
-                itemsWithSkills[i].rewardSkillIndex = availableSkillRewardIndexes[i];
+                itemsWithSkills[i].skillAmount = availableSkillRewardIndexes[i];
             }
             else
             {
                 int randomSkillIndex = availableSkillRewardIndexes[Random.Range(0, availableSkillRewardIndexes.Count)];
-                itemsWithSkills[i].rewardSkillIndex = randomSkillIndex;
+                itemsWithSkills[i].skillAmount = randomSkillIndex;
             }
-            // The skill index is cast straight to SkillType, so shop item indexes and enum values
+            // The skill index is cast straight to ip, so shop item indexes and enum values
             // must stay aligned.
-            itemsWithSkills[i].skillType = (SkillType)itemsWithSkills[i].rewardSkillIndex;
+            itemsWithSkills[i].skillType = (ip)itemsWithSkills[i].skillAmount;
 
         }
     }
@@ -196,7 +205,7 @@ public class WheelUI : MonoBehaviour
     {
         for (int i = 0; i < skillsPrizesInWheel.Length; i++)
         {
-            if (skillsPrizesInWheel[i].prizeType == WheelPrize.RewardType.SkillReward && !itemsWithSkills.Contains(skillsPrizesInWheel[i]))
+            if (skillsPrizesInWheel[i].prizeType == WheelPrize.PrizeType.SkillReward && !itemsWithSkills.Contains(skillsPrizesInWheel[i]))
             {
                 itemsWithSkills.Add(skillsPrizesInWheel[i]);
             }
@@ -209,7 +218,7 @@ public class WheelUI : MonoBehaviour
       
         SoundMgr.instance.ButtonPress();
         // Money is saved only when the spend succeeds. A failed spend just punches the button.
-        if (NewDataController.Instance.SpendMoney(WheelManager.instance.costForSpin))
+        if (NewDataController.Instance.SpendMoney(WheelManager.Instance.PaidSpinMoneyPrice))
         {
             NewDataController.Instance.SaveMoney();
             UpdateMyMoney();
@@ -256,25 +265,25 @@ public class WheelUI : MonoBehaviour
     void SetReadyForSpin()
     {
         isWatingForWinPrize = false;
-        SetPaySpinInfo(WheelManager.instance.costForSpin);
+        SetPaySpinInfo(WheelManager.Instance.PaidSpinMoneyPrice);
     }
     void ActiveNewPrizesDelay()
     {
-         this.DelayedCall(SetNewPrizes, 1f);
+         this.RunDelayed(SetNewPrizes, 1f);
     }
     public Sprite GetSkillSprite(int index)
     {
-        return SkillsControl.instance.GetSpriteByIndex(index);
+        return SkillsControl.Instance.GetSpriteByIndex(index);
     }
     public void FreeSpin()
     {
         if (!mainMenu.CanClickOnButton()) return;
         if (!CanSpin()) return;
-        if (!WheelManager.instance.CanMakeFreeSpin()) return;
+        if (!WheelManager.Instance.CanMakeFreeSpin()) return;
         SoundMgr.instance.ButtonPress();
-        WheelManager.instance.SetLastFreeSpin();
+        WheelManager.Instance.SetLastFreeSpin();
         // The free-spin timestamp is recorded before spinning, so a second tap sees the cooldown.
-        WheelManager.instance.isFreeSpinCanceled = false;
+        WheelManager.Instance.isFreeSpinCanceled = false;
         SpinWheel();
     }
     public void AdSpin()
@@ -303,13 +312,13 @@ public class WheelUI : MonoBehaviour
         if (Time.time >= second)
         {
             second = Mathf.FloorToInt(Time.time) + 1;
-            if (WheelManager.instance.CanMakeFreeSpin())
+            if (WheelManager.Instance.CanMakeFreeSpin())
             {
                 timerText.text = "Free Spin";
             }
             else
             {
-                timerText.text = WheelManager.instance.GetTime();
+                timerText.text = WheelManager.Instance.GetTime();
             }
         }
     }
@@ -319,7 +328,7 @@ public class WheelUI : MonoBehaviour
         myTweenEffectBase.PlayReversed();
         // The 0.75-second wait lets the reversed tween play before the needle is reset and the
         // tween replays.
-        this.DelayedCall(CloseScreenDelay, 0.75f);
+        this.RunDelayed(CloseScreenDelay, 0.75f);
     }
 
     void SpawnWheelItemsPrizes()

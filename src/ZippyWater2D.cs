@@ -81,6 +81,13 @@ public class ZippyWater2D : MonoBehaviour
 	public Transform particleEnd;
 	public bool UpdateColliderMotions = false;
 	public bool AllCollidersAreTriggers = false;
+	public float affectIntensity = 1f;
+	public bool allowSplashing = true;
+	public float clampDownForce = 10f;
+	public float randomizeRotationForces = 1f;
+	public float randomizeRotationForcesMultiplier = 1f;
+	public Transform uf;
+	public Transform ug;
 
 	[HideInInspector]
 	public Transform _transform;
@@ -131,6 +138,17 @@ public class ZippyWater2D : MonoBehaviour
     }
 
     public List<ColliderPositions> positions = new List<ColliderPositions>();
+
+    public List<Transform> affectedRig => transformPositionsGivenToTriggers;
+    public List<Collider2D> affectedRigOldState => TriggersInWater;
+    public BoxCollider2D g3 => col;
+    public PolygonCollider2D g4 => Polycol;
+    public PolygonCollider2D g5 => Polycol2;
+    public float sy => clampDownForce;
+    public BoxCollider2D uc => col;
+    public PolygonCollider2D ud => Polycol;
+    public PolygonCollider2D ue => Polycol2;
+    public List<ColliderPositions> uh => positions;
     public void CacheColliderPositions()
     {
         if(col == null || Polycol == null || Polycol2 == null)
@@ -558,11 +576,11 @@ public class ZippyWater2D : MonoBehaviour
 
                 // Add a script and set the index of this ColliderGameObject equal to this for loop's iterator
                 ZippyWater2DCollider ZippyCollider = this.ColliderGameObjects[i].AddComponent<ZippyWater2DCollider>();
-                ZippyCollider.index = i;
+                ZippyCollider.colliderId = i;
 
                 // Add a BoxCollider2D
                 BoxCollider2D collider = this.ColliderGameObjects[i].AddComponent<BoxCollider2D>();
-                ZippyCollider.offset = collider.bounds.size.y;
+                ZippyCollider.buoyancyOffset = collider.bounds.size.y;
                 collider.isTrigger = true;
 
                 // Scale the size of the box collider accordingly
@@ -722,7 +740,7 @@ public class ZippyWater2D : MonoBehaviour
         // velocity.
         for (int i = 0; i < this.XSize; i++)
         {
-            this.ZippyCollider[i].velocity = this.yVelocity[i];
+            this.ZippyCollider[i].oldForce = this.yVelocity[i];
         }
 
         // This is stored last so deltaY in the spring step covers exactly one step of movement.
@@ -781,7 +799,7 @@ public class ZippyWater2D : MonoBehaviour
 		int i = 1;
 		// The scroll direction is reversed for right-hand control only on the first call, from
 		// Awake. Later calls always scroll by +textureScroll.
-		if (randomKek && Logic.NewDataController.Instance.GetControlHand() == ControlHand.RightHand)
+		if (randomKek && Logic.NewDataController.Instance.GetControlHand() == ControlHandednessMode.RightHand)
 		{
 			i = -1;
 		}

@@ -19,8 +19,8 @@ public class ZippyWater2DAnimateColors : MonoBehaviour {
         hue += Time.deltaTime*speed;					
 		// hue grows without bound and % 1f wraps it into 0..1, so both gradients loop once every
 		// 1/speed seconds.
-		zippyWater2D.color1 = gradientA.Evaluate(hue % 1f);
-		zippyWater2D.color2 = gradientB.Evaluate(hue % 1f);		
+		zippyWater2D.Viz = gradientA.Evaluate(hue % 1f);
+		zippyWater2D.NoViz = gradientB.Evaluate(hue % 1f);		
 		zippyWater2D.GenerateMeshColors ();
 	}
 }

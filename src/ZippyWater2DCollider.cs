@@ -13,6 +13,10 @@ public class ZippyWater2DCollider : MonoBehaviour {
 	public float buoyancyOffset = 0;
 	public bool waterHole;
 	public bool onlyWhenVisible;
+	[HideInInspector]
+	public bool PlayerInWater;
+	public int splashPower => colliderId;
+	public bool aak { get { return waterHole; } set { waterHole = value; } }
 	Collider2D thisCollider;
 	ZippyWater2D parent_ZippyWater2D;
 
@@ -26,7 +30,7 @@ public class ZippyWater2DCollider : MonoBehaviour {
 		thisCollider = GetComponent<Collider2D> ();
 		// onlyWhenVisible is overwritten here from camera overlap, replacing any inspector value,
 		// and the collider stays disabled when off-screen.
-		onlyWhenVisible = ZippyWater2DCameraHelper.RectTransformOverlapsRect (thisCollider,Singleton<ReferencesHolder>.Instance.mainCamera);
+		onlyWhenVisible = GameExtensions.IsVisibleFrom (thisCollider,Singleton<ReferencesHolder>.Instance.mainCamera);
 		ToggleCollider (onlyWhenVisible);
 	}
 
@@ -130,6 +134,7 @@ public class ZippyWater2DCollider : MonoBehaviour {
 		if (affectingCheck (col.transform)) {
 			parent_ZippyWater2D.affectedRig.Remove(col.transform);
 		}
+		if (col.gameObject.CompareTag ("Player")) {PlayerInWater = false;}
 		if (!parent_ZippyWater2D.allowSplashing) {return;}
 		Rigidbody2D rig = col.transform.GetComponent<Rigidbody2D> ();
 		if(rig==null){return;}
@@ -150,6 +155,7 @@ public class ZippyWater2DCollider : MonoBehaviour {
 		if (!affectingCheck (col.transform)) {
 			parent_ZippyWater2D.affectedRig.Add(col.transform);
 		}
+		if (col.gameObject.CompareTag ("Player")) {PlayerInWater = true;}
 		Rigidbody2D rig = col.transform.GetComponent<Rigidbody2D> ();
 		if(rig==null){return;}
 		if (rig.position.y > thisTransform.position.y) {

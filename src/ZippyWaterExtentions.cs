@@ -520,7 +520,7 @@ public class ZippyWaterExtentions : MonoBehaviour
         if (col.gameObject.CompareTag("x10"))
         {
             var part = col.gameObject.GetComponent<PartParticle>();
-            if (part != null) part.OnWaterHitZero();
+            if (part != null) part.OnWaterHit();
 
             var fire = col.gameObject.GetComponent<FireDebris>();
             if (fire != null)
@@ -532,7 +532,7 @@ public class ZippyWaterExtentions : MonoBehaviour
             var fireParticle = col.gameObject.GetComponent<FireParticle>();
             if (fireParticle != null)
             {
-                fireParticle.StopFire(false);
+                fireParticle.DisableFire(false);
             }
             
             var acid = col.gameObject.GetComponent<AcidParticle>();

@@ -54,7 +54,7 @@ namespace Logic
             else if (other.gameObject.CompareTag("Free Gift"))
             {
                 SoundMgr.Get.AcidExplode();
-                if (NewDataController.SD.GetCurrentGameMode() == GameMode.Single)
+                if (NewDataController.Instance.GetCurrentGameMode() == GameMode.Single)
                     if (other.gameObject.GetComponent<CatapultComponent>().stickman.m_playerNumber != m_thrower)
                         other.gameObject.GetComponent<CatapultComponent>().stickman.PosionCatapult(catapultPosionAPP,
                             stickmanPosionAPP);
@@ -83,7 +83,7 @@ namespace Logic
                 // The sound plays on every catapult hit. Poisoning applies only in the Single game
                 // mode and only to the other side's catapult.
                 SoundMgr.Get.AcidExplode();
-                if (NewDataController.SD.GetGameMode() == GameMode.Single)
+                if (NewDataController.Instance.GetGameMode() == GameMode.Single)
                     if (other.gameObject.GetComponent<CatapultComponent>().stickman.m_playerNumber != m_thrower)
                         other.gameObject.GetComponent<CatapultComponent>().stickman.PosionCatapult(catapultPosionAPP,
                             stickmanPosionAPP);
@@ -163,7 +163,7 @@ namespace Logic
             else if (other.gameObject.CompareTag("ProjectileParticle"))
             {
                 SoundMgr.Get.AcidExplode();
-                if (NewDataController.SD.GetGameMode() == GameMode.Single)
+                if (NewDataController.Instance.GetGameMode() == GameMode.Single)
                     if (other.gameObject.GetComponent<CatapultComponent>().stickman.m_playerNumber != m_thrower)
                         other.gameObject.GetComponent<CatapultComponent>().stickman.PosionCatapult(catapultPosionAPP,
                             stickmanPosionAPP);
@@ -189,7 +189,7 @@ namespace Logic
             else if (other.gameObject.CompareTag("getLanguageID"))
             {
                 SoundMgr.Get.AcidExplode();
-                if (NewDataController.SD.GetGameMode() == GameMode.Single)
+                if (NewDataController.Instance.GetGameMode() == GameMode.Single)
                     if (other.gameObject.GetComponent<CatapultComponent>().stickman.m_playerNumber != m_thrower)
                         other.gameObject.GetComponent<CatapultComponent>().stickman.PosionCatapult(catapultPosionAPP,
                             stickmanPosionAPP);

@@ -25,7 +25,7 @@ namespace Logic
 		/// </summary>
 		public void Init(int dirPower, bool menuShop = false, MenuControl menuLogic = null)
 		{
-			if (NewDataController.controller.GetControlHand() == ControlHand.RIGHT)
+			if (NewDataController.Instance.GetControlHand() == ControlHandednessMode.RightHand)
 			{
 				horizontalSpeed *= dirPower;
 				// Facing flips with the control hand, so with dirPower 1 a right-handed setup
@@ -43,7 +43,7 @@ namespace Logic
 			{
 				m_menuControl = menuLogic;
 				gameObject.layer = 5;
-				SortingLayerControl.SetSortingLayerAndOrderInLayer(GetComponent<SpriteRenderer>(), SortingLayerControl.SortingLayers.UI, 25);
+				GameExtensions.SetSortingLayer(GetComponent<SpriteRenderer>(), GameExtensions.Layers.UI, 25);
 			}
 			else
 			{
@@ -59,14 +59,14 @@ namespace Logic
 			m_rig = GetComponent<Rigidbody2D>();
 			m_boxCollider = GetComponent<CapsuleCollider2D>();
 			// get the amount of coins by the parameter, which is decided in game balance table
-			m_coins = GameBalance.GBTable.INGAME_BIRD_BONUS_COINS;
-			m_moneyPrize = GameBalance.GBTable.MENU_BIRD_BONUS_COINS;
-			m_LoadingScreen = Singleton<ReferencesHolder>.Instance.LoadingScreen;
+			m_coins = GameBalance.data.INGAME_BIRD_BONUS_COINS;
+			m_moneyPrize = GameBalance.data.MENU_BIRD_BONUS_COINS;
+			m_LoadingScreen = Singleton<ReferencesHolder>.Instance.loadingScreen;
 			horizontalSpeed = 10f;
 			m_shopTouched = false;
 		}
 
-		public void KilledByPlayer(Owner owner, bool fromShop = false)
+		public void KilledByPlayer(ii owner, bool fromShop = false)
 		{
 			// Kills outside the camera view give no reward and leave the bird alive.
 			if (!gameObject.GetComponent<Renderer>().isVisible)
@@ -112,18 +112,18 @@ namespace Logic
 
 			// The payout depends on game mode; in any mode other than Single or None no reward is
 			// given, yet the kill is still counted and the bird destroyed.
-			if (NewDataController.controller.GetGameMode() == GameMode.Single)
+			if (NewDataController.Instance.GetGameMode() == GameMode.Single)
 			{
 				GlobalLogic.gLogic.AddCoins(m_coins);
 				isHitted = true;
-				if (LevelManager.levelManager.isLevelThemeScene)
+				if (LevelManager.Instance.levelModeActive)
 				{
 					GlobalLogic.gLogic.CheckForBirdInLevelMode();
 				}
 			}
-			else if (NewDataController.controller.GetGameMode() == GameMode.None)
+			else if (NewDataController.Instance.GetGameMode() == GameMode.None)
 			{
-				NewDataController.controller.AddMoney(m_moneyPrize);
+				NewDataController.Instance.AddMoney(m_moneyPrize);
 				isHitted = true;
 				if (m_shopTouchEnabled)
 				{
@@ -132,7 +132,7 @@ namespace Logic
 			}
 
 
-			StatisticsManager.statisticsManager.SaveCrowKillsCount();
+			StatisticsManager.instance.SaveCrowKillsCount();
 			Destroy(gameObject);
 		}
 
@@ -155,7 +155,7 @@ namespace Logic
 				}
 			}
 			if (other.gameObject.CompareTag("e_arrow")) {
-				var op = other.gameObject.GetComponentInChildren<Logic.ArrowLogic>().owner_p;
+				var op = other.gameObject.GetComponentInChildren<ArrowLogic>().owner_p;
 				if (op != Owner.AI)
 				{
 					KilledByPlayer(op, false);

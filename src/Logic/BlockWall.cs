@@ -6,6 +6,11 @@ namespace Logic
     {
         public BlockWall.WallType ddp;
 
+        public BlockWall.WallType side
+        {
+            get { return ddp; }
+        }
+
         private void Start()
         {
             this.SetStartPosition();
@@ -146,7 +151,7 @@ namespace Logic
                 // loses its colliders and is marked to return to the pool after a delay.
                 if (component.hzr != ig.KamikadzeBomb)
                 {
-                    gi.ejd(a.gameObject, false);
+                    GameExtensions.SetCollidersEnabled(a.gameObject, false);
                     component.ToggleReturnDelayed(true);
                 }
                 if (component.hzm)
@@ -170,7 +175,7 @@ namespace Logic
             }
             if (a.gameObject.CompareTag("e_arrow"))
             {
-                gi.ejd(a.gameObject, false);
+                GameExtensions.SetCollidersEnabled(a.gameObject, false);
             }
             if (a.gameObject.CompareTag("BossHitCollider") && a.gameObject.GetComponent<BossHitShip>() != null)
             {
@@ -182,12 +187,12 @@ namespace Logic
         {
             switch (this.ddp)
             {
-                case BlockWall.WallType.Left: return gi.ein(60f).ugm;
-                case BlockWall.WallType.Right: return gi.ein(18f).ugn;
-                case BlockWall.WallType.Bottom: return gi.ein(18f).ugp;
-                case BlockWall.WallType.Top: return gi.ein(18f).ugo;
-                case BlockWall.WallType.ColliderDisabler: return gi.ein(1.5f).ugn;
-                case BlockWall.WallType.BlockWall: return gi.ein(3f).ugn;
+                case BlockWall.WallType.Left: return GameExtensions.GetScreenBounds(60f).left;
+                case BlockWall.WallType.Right: return GameExtensions.GetScreenBounds(18f).right;
+                case BlockWall.WallType.Bottom: return GameExtensions.GetScreenBounds(18f).bottom;
+                case BlockWall.WallType.Top: return GameExtensions.GetScreenBounds(18f).top;
+                case BlockWall.WallType.ColliderDisabler: return GameExtensions.GetScreenBounds(1.5f).right;
+                case BlockWall.WallType.BlockWall: return GameExtensions.GetScreenBounds(3f).right;
                 case BlockWall.WallType.NoPosition: return 0f;
                 default: return 0f;
             }

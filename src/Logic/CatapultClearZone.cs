@@ -18,13 +18,13 @@ namespace Logic
 					// holding a GroundedDetail is skipped so it is never marked twice.
 					if (other.gameObject.GetComponent<Projectile>().hzs != ownerSide && !other.gameObject.GetComponent<GroundedDetail>())
 					{
-						other.gameObject.AddComponent<GroundedDetail>().Init(1, character: true);
+						other.gameObject.AddComponent<GroundedDetail>().Init(1, isGhost: true);
 					}
 				}
 				else if (other.gameObject.CompareTag("CatapultParticle") || other.gameObject.CompareTag("ProjectileParticle"))
 				{
 					// Particles get no side or duplicate check.
-					other.gameObject.AddComponent<GroundedDetail>().Init(2, character: true);
+					other.gameObject.AddComponent<GroundedDetail>().Init(2, isGhost: true);
 				}
 			}
 		}

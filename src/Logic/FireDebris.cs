@@ -16,6 +16,15 @@ namespace Logic
 
 		public GameObject stickmanFirePrefab=null;
 		public bool fireDisabled = false;
+
+		/// <summary>
+		/// Set when the debris falls into water: it no longer lights anything.
+		/// </summary>
+		public bool WaterHit
+		{
+			get { return fireDisabled; }
+			set { fireDisabled = value; }
+		}
 		private ParticleSystem[] particleSystems;
 
 		/// <summary>
@@ -35,7 +44,7 @@ namespace Logic
 			}
 			// The balance value replaces the 10 DPS field default before any hit can pass damage
 			// on.
-			SetDamagePerSecond(GameBalance.dnp.SCRAP_PART_ON_FIRE_DAMAGE);
+			SetDamagePerSecond(GameBalance.data.SCRAP_PART_ON_FIRE_DAMAGE);
 		}
 
 		public void PushWithRandomOffset(Vector3 j)

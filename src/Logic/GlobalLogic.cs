@@ -4,9 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Random = UnityEngine.Random;
 using System.Linq;
-using Data;
-using Skills.StuffLogic;
-using Uinity;
 using UnityEngine.SocialPlatforms;
 
 namespace Logic
@@ -67,6 +64,119 @@ namespace Logic
         public float m_ravenSpawnChance = 20f;
 
         public bool WinLevelModeActive { get; set; }
+
+        // The names the other scripts reach this object and its members by.
+        public static GlobalLogic instance { get { return Instance; } }
+        public static GlobalLogic current { get { return Instance; } }
+        public static GlobalLogic grd { get { return Instance; } }
+        public static GlobalLogic gGL { get { return Instance; } }
+        public static GlobalLogic gLogic { get { return Instance; } }
+        public static GlobalLogic Sa { get { return Instance; } }
+        public static GlobalLogic LogicMain { get { return Instance; } }
+        public static GlobalLogic gameRoot { get { return Instance; } }
+
+        public GlobalLogic _gameStateSBehaviour { get { return this; } }
+
+        public CatapultLogic catapultLogic { get { return m_catapult; } }
+        public CatapultLogic grh { get { return m_catapult; } }
+
+        public Camera MainCamera { get { return m_camera; } }
+        public Camera mainCamera { get { return m_camera; } }
+        public Camera Camera { get { return m_camera; } }
+        public Camera gsa { get { return m_camera; } }
+
+        public RainControl rainController { get { return m_rainControl; } }
+        public RainControl weatherController { get { return m_rainControl; } }
+
+        public Transform TowerPoint { get { return towers; } }
+        public Transform gri { get { return towers; } }
+
+        /// <summary>
+        /// Start of the line along which the enemies look for the tower part in front of the catapult.
+        /// </summary>
+        public Transform catapultSlotDirectionLeft;
+
+        /// <summary>
+        /// Parents of the spike wall and of the water mine slots in the battle.
+        /// </summary>
+        public Transform grj;
+        public Transform grk;
+
+        public ShipSpawnerManager EnemiesSpawn { get { return m_refs.shipSpawnerManager; } }
+
+        /// <summary>
+        /// The player's stickman on the catapult.
+        /// </summary>
+        public CharacterLogic CharacterProperties
+        {
+            get { return m_catapult != null && m_catapult.m_charOnCatapult.Length > 0 ? m_catapult.m_charOnCatapult[0] : null; }
+        }
+
+        public bool handShowedSkill;
+        public bool shootingEnabled = true;
+        public bool isUpgradesWindowActivated;
+        public bool ImbaCoinsOnDrown;
+        public bool bossCanGoUp = true;
+
+        public bool IsBossOnScene
+        {
+            get { return m_isBossSpawned; }
+            set { m_isBossSpawned = value; }
+        }
+
+        public bool isBossActive
+        {
+            get { return m_isBossSpawned; }
+            set { m_isBossSpawned = value; }
+        }
+
+        /// <summary>
+        /// The round is over: the player died or the level was won.
+        /// </summary>
+        public bool IsGameFinished { get { return m_isTowerDestroyed || WinLevelModeActive; } }
+        public bool isGameOver { get { return IsGameFinished; } }
+        public bool mIsGameOver { get { return IsGameFinished; } }
+
+        public bool IsGameRunning { get { return !IsGameFinished; } }
+        public bool running { get { return IsGameRunning; } }
+        public bool ugw { get { return IsGameRunning; } }
+        public bool isControllerOn { get { return IsGameRunning && shootingEnabled; } }
+
+        public bool isGamePaused { get { return Time.timeScale <= 0f; } }
+        public bool interruptPause { get { return isGamePaused; } }
+        public bool gsd { get { return isGamePaused; } }
+
+        // The player's resurrection under the names its listeners use.
+        public event PlayerRessurected OnResurrection { add { m_playerRessurected += value; } remove { m_playerRessurected -= value; } }
+        public event PlayerRessurected onPlayerRessurection { add { m_playerRessurected += value; } remove { m_playerRessurected -= value; } }
+        public event PlayerRessurected ugz { add { m_playerRessurected += value; } remove { m_playerRessurected -= value; } }
+        public event PlayerRessurected AfterCheckpointLoad { add { m_playerRessurected += value; } remove { m_playerRessurected -= value; } }
+
+        public void WinScenarioMode()
+        {
+            WinLevelMode();
+        }
+
+        public void SetSpawningEnabled(bool a)
+        {
+            InitController.Instance.canSpawnShipFromPool = a;
+        }
+
+        public void SetBossCanGoUp(bool a)
+        {
+            bossCanGoUp = a;
+        }
+
+        /// <summary>
+        /// Stops every enemy ship where it is.
+        /// </summary>
+        public void TurnAllEnemiesBack()
+        {
+            foreach (var ship in FindObjectsOfType<ShipMovementController>())
+            {
+                ship.StopShipMoving();
+            }
+        }
 
         internal float Coins
         {
@@ -216,7 +326,7 @@ namespace Logic
         /// </summary>
         public void CheckForBirdInLevelMode()
         {
-            var scenarioSpawner = m_refs.m_scenarioSpawner;
+            var scenarioSpawner = m_refs.scenarioSpawner;
 
             if (scenarioSpawner == null)
             {
@@ -268,12 +378,12 @@ namespace Logic
         {
             // Outside debug mode random stickmen are always allowed. In debug mode they are
             // allowed only when enemies may shoot.
-            if (GameBalance.instance.IS_DEBUG_MODE == 0)
+            if (GameBalance.data.IS_DEBUG_MODE == 0)
             {
                 return true;
             }
 
-            if (GameBalance.instance.CAN_ENEMIES_SHOOT == 1)
+            if (GameBalance.data.CAN_ENEMIES_SHOOT == 1)
             {
                 return true;
             }
@@ -414,8 +524,8 @@ namespace Logic
         public void SetOneGameStatistics()
         {
             // Each round starts with fresh statistics.
-            StatisticsManager.GetInstance().oneGameStats = null;
-            StatisticsManager.GetInstance().oneGameStats = new StatisticsManager.OneGameStats();
+            StatisticsManager.instance.currentGameStats = null;
+            StatisticsManager.instance.currentGameStats = new StatisticsManager.OneGameStats();
         }
 
         /// <summary>
@@ -423,17 +533,17 @@ namespace Logic
         /// </summary>
         public bool IsInLevelTutorial()
         {
-            if (!TutorialManager.instance.m_inTutorial)
+            if (!TutorialManager.Instance.IsTutorial)
             {
                 return false;
             }
             
-            if (!LevelManager.instance.m_inLevel)
+            if (!LevelManager.Instance.levelModeActive)
             {
                 return false;
             }
 
-            if (LevelManager.instance.m_levelNumber != 1)
+            if (LevelManager.Instance.currentLevel != 1)
             {
                 return false;
             }
@@ -463,7 +573,7 @@ namespace Logic
             // tower setup.
             UpgradesControl.instance.RemoveUpgrades();
             UpgradesControl.instance.SpawnUpgrades();
-            IngameShop._instance.ReInitShield();
+            IngameShop.Instance.ReInitShield();
 
             DestroyAllWarriorsOnTower();
 
@@ -482,7 +592,7 @@ namespace Logic
         {
             if (m_gameMenu.m_ressurectionsCount > 0)
             {
-                ActionDelayer.DoAfterSeconds(this, action.Invoke, 2f);
+                this.RunDelayed(action.Invoke, 2f);
             }
         }
 
@@ -493,7 +603,7 @@ namespace Logic
             m_camera = Camera.main;
             Instance = this;
             m_isTowerDestroyed = false;
-            InitController.instance.isSeatBossSuccess = false;
+            InitController.Instance.isSeatBossSuccess = false;
             m_changeBallType = -1;
             m_animatingWinLevelMode = false;
         }
@@ -510,10 +620,10 @@ namespace Logic
 
         void Start()
         {
-            InitController.instance.ResetPoint();
+            InitController.Instance.ResetPoint();
             m_coins = 0;
             GenerateWorld();
-            InitController.instance.canSpawnShipFromPool = true;
+            InitController.Instance.canSpawnShipFromPool = true;
 
 
             SetOneGameStatistics();
@@ -521,10 +631,10 @@ namespace Logic
 
         public void AddPoint()
         {
-            InitController.instance.AddPoint();
+            InitController.Instance.AddPoint();
 
             // The score display is refreshed only outside level mode.
-            if (!LevelManager.instance.m_inLevel)
+            if (!LevelManager.Instance.levelModeActive)
             {
                 m_gameMenu.UpdateScore(true);
             }
@@ -578,7 +688,7 @@ namespace Logic
             // Setting this flag makes every target getter return null, so enemies lose their
             // targets at once.
             m_isTowerDestroyed = true;
-            StatisticsManager.GetInstance().SavePlayerDeaths();
+            StatisticsManager.instance.SavePlayerDeaths();
 
             StartCoroutine(ShowRevivePanelWithDelay());
         }
@@ -587,7 +697,7 @@ namespace Logic
         {
             // Levels 1 to 3 of level mode always target the tower, so the catapult crew is never
             // aimed at there.
-            if (LevelManager.instance.m_inLevel && LevelManager.instance.m_levelNumber <= 3)
+            if (LevelManager.Instance.levelModeActive && LevelManager.Instance.currentLevel <= 3)
             {
                 return GetTowerAsEnemyTarget();
             }
@@ -668,7 +778,7 @@ namespace Logic
 
                 // The next spawn waits a random time between the balance minimum and maximum, in
                 // seconds of scaled game time.
-                m_timeToNextRaven = Random.Range(GameBalance.instance.INGAME_RAVEN_SPAWN_TIME_MIN, GameBalance.instance.INGAME_RAVEN_SPAWN_TIME_MAX);
+                m_timeToNextRaven = Random.Range(GameBalance.data.INGAME_RAVEN_SPAWN_TIME_MIN, GameBalance.data.INGAME_RAVEN_SPAWN_TIME_MAX);
             }
         }
 
@@ -700,7 +810,7 @@ namespace Logic
             // A coin gain updates the round total, the saved money and the popup together.
             // Negative amounts pass through unchecked.
             m_coins += score;
-            Data.NewDataController.instance.AddMoney(score);
+            NewDataController.Instance.AddMoney(score);
             m_gameMenu.AddToPopup(score);
         }
 
@@ -716,7 +826,7 @@ namespace Logic
 
         private void SpawnLogic()
         {
-            m_timeToNextRaven = Random.Range(GameBalance.instance.INGAME_RAVEN_SPAWN_TIME_MIN, GameBalance.instance.INGAME_RAVEN_SPAWN_TIME_MAX);
+            m_timeToNextRaven = Random.Range(GameBalance.data.INGAME_RAVEN_SPAWN_TIME_MIN, GameBalance.data.INGAME_RAVEN_SPAWN_TIME_MAX);
             m_canSpawnBirdBonus = true;
             m_gameMenu.UpdateScore(false);
 
@@ -761,7 +871,7 @@ namespace Logic
 
         public void SpawnPlayer()
         {
-            var selectedCatapult = Data.NewDataController.instance.GetCurrentCatapultType();
+            var selectedCatapult = NewDataController.Instance.GetCurrentCatapultType();
             // The saved catapult type is used directly as an index into newAddedCatapults, so it
             // must lie within the array.
             var catapultPrefab = newAddedCatapults[selectedCatapult];
@@ -781,7 +891,7 @@ namespace Logic
 
             // The position is set one frame later, after the new catapult and its crew have been
             // placed, so their positions can be read.
-            ActionDelayer.DoNextFrame(this, () =>
+            this.RunAtEndOfFrame(() =>
             {
                 Singleton<ReferencesHolder>.Instance.m_towerHolder.position = GetTowerPositionAtCatapult(towerLogic);
             });

@@ -285,8 +285,7 @@ namespace Logic
                     break;
             }
 
-            // This uses GetActiveGameMode while Init uses GetGameMode.
-            if (NewDataController.Instance.GetActiveGameMode() == GameMode.Single)
+            if (NewDataController.Instance.GetGameMode() == GameMode.Single)
             {
                 if (isGhost)
                 {
@@ -391,7 +390,7 @@ namespace Logic
                     break;
             }
 
-            if (NewDataController.Instance.GetActiveGameMode() == GameMode.Single)
+            if (NewDataController.Instance.GetGameMode() == GameMode.Single)
             {
                 if (isGhost)
                 {

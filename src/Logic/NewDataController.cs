@@ -15,6 +15,8 @@ namespace Logic
         /// their own game object.
         /// </summary>
         public static NewDataController Instance;
+        public static NewDataController instance => Instance;
+        public static NewDataController hqz => Instance;
         public bool reservedFlag = false;
         /// <summary>
         /// Highest catapult level; catapult states run from 0 to this value, so the state array
@@ -40,7 +42,7 @@ namespace Logic
         private int currentShield; // -1 - no shield (by default); 0 - first shield
 
         private ij aimingHelp;
-        private il controlHand = il.LeftHand;
+        private ControlHandednessMode controlHand = ControlHandednessMode.LeftHand;
         private im localNotifications;
         private ih gameMode;
 
@@ -143,7 +145,7 @@ namespace Logic
             if (playerShop == null)
                 return;
 
-            catapultsData.hbv(GetCurrentCatapultType());
+            catapultsData.SetCurrentCatapult(GetCurrentCatapultType());
 
             // Indexes catapultStates by shop slot, so the shop's catapult list must not be longer
             // than catapultStates.
@@ -154,11 +156,11 @@ namespace Logic
                 // The progression value is the catapult level itself.
                 int catapultPurchaseProgression = catapultPurchaseLevel;
 
-                catapultsData.hbz(i, catapultPurchaseShopId, catapultPurchaseLevel, catapultPurchaseProgression);
+                catapultsData.SetCatapultData(i, catapultPurchaseShopId, catapultPurchaseLevel, catapultPurchaseProgression);
             }
 
             // Needs ProjectileControl.iii to exist; it is used without a null check here.
-            projectilesData.hdw(ProjectileControl.iii.iiq);
+            projectilesData.SetSelectedProjectiles(ProjectileControl.iii.iiq);
 
             for (int i = 0; i < playerShop.iwe.Length; i++)
             {
@@ -166,10 +168,10 @@ namespace Logic
                 int projectilesCount = (int)playerShop.iwe[i].GetItemCount();
                 bool isProjectilePurchased = playerShop.iwe[i].jfu;
 
-                projectilesData.hdx(i, projectileShopId, projectilesCount, isProjectilePurchased);
+                projectilesData.SetProjectileData(i, projectileShopId, projectilesCount, isProjectilePurchased);
             }
 
-            shieldsData.hfh(GetCurrentShieldIndex());
+            shieldsData.SetCurrentShield(GetCurrentShieldIndex());
 
             for (int i = 0; i < playerShop.iwf.Length; i++)
             {
@@ -178,7 +180,7 @@ namespace Logic
                 int shieldPurchaseShopIndex = shieldStates[i];
                 bool isShieldPurchased = playerShop.iwf[i].jfu;
 
-                shieldsData.hfp(i, shieldPurchasePrefabId, shieldPurchaseShopIndex, isShieldPurchased);
+                shieldsData.SetShieldData(i, shieldPurchasePrefabId, shieldPurchaseShopIndex, isShieldPurchased);
             }
 
             for (int i = 0; i < playerShop.iwg.Length; i++)
@@ -188,11 +190,11 @@ namespace Logic
                 int upgradePurchaseProgression = playerShop.iwg[i].jfq;
                 bool isUpgradeLocked = playerShop.iwg[i].jfu;
 
-                upgradesData.hhu(i, upgradePrefabId, upgradeShopIndex, upgradePurchaseProgression, isUpgradeLocked);
+                upgradesData.SetUpgradeData(i, upgradePrefabId, upgradeShopIndex, upgradePurchaseProgression, isUpgradeLocked);
             }
 
             // Needs SkillsControl.jui to exist; it is used without a null check here.
-            skillsData.hix(SkillsControl.jui.jur);
+            skillsData.SetSelectedSkills(SkillsControl.jui.jur);
             for (int i = 0; i < playerShop.iwh.Length; i++)
             {
                 string skillPrefabId = playerShop.iwh[i].jex;
@@ -200,17 +202,17 @@ namespace Logic
                 int skillPurchaseProgression = playerShop.iwh[i].jfq;
                 bool isSkillPurchased = playerShop.iwh[i].jfu;
 
-                skillsData.hjo(i, skillPrefabId, skillUpgradeLevel, skillPurchaseProgression, isSkillPurchased);
+                skillsData.SetSkillData(i, skillPrefabId, skillUpgradeLevel, skillPurchaseProgression, isSkillPurchased);
             }
 
-            helmetsData.hlw(GetCurrentHelmetIndex());
+            helmetsData.SetCurrentHelmet(GetCurrentHelmetIndex());
             for (int i = 0; i < playerShop.iwd.Length; i++)
             {
                 string helmetPrefabId = playerShop.iwd[i].jex;
                 int helmetShopIndex = helmetStates[i];
                 bool isHelmetPurchased = playerShop.iwd[i].jfu;
 
-                helmetsData.hme(i, helmetPrefabId, helmetShopIndex, isHelmetPurchased);
+                helmetsData.SetHelmetData(i, helmetPrefabId, helmetShopIndex, isHelmetPurchased);
             }
         }
       
@@ -234,7 +236,7 @@ namespace Logic
         public void OverwriteCurrentShield(int shieldIndex)
         {
             // The record is updated first, then the live value, then PlayerPrefs.
-            shieldsData.hfh(shieldIndex);
+            shieldsData.SetCurrentShield(shieldIndex);
 
             SetCurrentShield(shieldIndex);
             SaveCurrentShield();
@@ -311,13 +313,13 @@ namespace Logic
             // CONTROL HAND
             if (!PlayerPrefs.HasKey("ControlHand"))
             {
-                SetControlHand(il.LeftHand);
-                // 0 is the stored form of il.LeftHand.
+                SetControlHand(ControlHandednessMode.LeftHand);
+                // 0 is the stored form of ControlHandednessMode.LeftHand.
                 PlayerPrefs.SetInt("ControlHand", 0);
             }
             else
             {
-                SetControlHand((il)PlayerPrefs.GetInt("ControlHand"));
+                SetControlHand((ControlHandednessMode)PlayerPrefs.GetInt("ControlHand"));
             }
 
             // NOTIFICATION
@@ -340,7 +342,7 @@ namespace Logic
             {
                 _playerMoney += moneyAmount;
                 UpdateMoneyEvent(moneyAmount, false);
-                StatisticsManager.rdc.SaveEarnedMoney(moneyAmount);
+                StatisticsManager.instance.SaveEarnedMoney(moneyAmount);
             }
         }
 
@@ -373,7 +375,7 @@ namespace Logic
         {
             // Records the chosen catapult, then stores that catapult's state under its key. The
             // CurrentCatapult key is written only by SaveCurrentCatapultType.
-            catapultsData.hbv(catapultIndex);
+            catapultsData.SetCurrentCatapult(catapultIndex);
 
             SetCurrentCatapultType(catapultIndex);
             SaveCatapultState(catapultIndex);
@@ -396,7 +398,7 @@ namespace Logic
 
         public void OverwriteCurrentHelmet(int helmetIndex)
         {
-            helmetsData.hlw(helmetIndex);
+            helmetsData.SetCurrentHelmet(helmetIndex);
 
             SetCurrentHelmet(helmetIndex);
 
@@ -448,7 +450,7 @@ namespace Logic
 
         public void OverwriteCatapultsData(int id, string prefabId, int shopIndex, int progression)
         {
-            catapultsData.hbz(id, prefabId, shopIndex, progression);
+            catapultsData.SetCatapultData(id, prefabId, shopIndex, progression);
 
             // The state is read back from the record and passes the 0 to maxCatapultLevel check,
             // so an out-of-range value is left unchanged in memory but still saved.
@@ -458,7 +460,7 @@ namespace Logic
 
         public void OverwriteSkillsData(int id, string prefabId, int skillLevel, int progression, bool isLocked)
         {
-            skillsData.hjo(id, prefabId, skillLevel, progression, isLocked);
+            skillsData.SetSkillData(id, prefabId, skillLevel, progression, isLocked);
 
             // The record is updated even when no SkillsControl exists.
             if (SkillsControl.jui != null)
@@ -525,7 +527,7 @@ namespace Logic
             PlayerPrefs.SetInt("Tutorial_Intro", newState);
         }
 
-        public void SetControlHand(il newControlHand)
+        public void SetControlHand(ControlHandednessMode newControlHand)
         {
             controlHand = newControlHand;
             SaveControlHand();
@@ -552,7 +554,7 @@ namespace Logic
             PlayerPrefs.SetFloat("Money", _playerMoney);
         }
 
-        public il GetControlHand()
+        public ControlHandednessMode GetControlHand()
         {
             return controlHand;
         }
@@ -578,10 +580,13 @@ namespace Logic
 
         public bool SpendMoney(float moneyAmount)
         {
-            // There is no balance check, so spending more than the balance makes it negative.
+            // A price above the balance is refused and nothing is spent; every caller has a no-coins
+            // branch for the false result.
+            if (moneyAmount > _playerMoney)
+                return false;
             _playerMoney -= moneyAmount;
             UpdateMoneyEvent(moneyAmount, true);
-            StatisticsManager.rdc.SaveSpendedMoney(moneyAmount);
+            StatisticsManager.instance.SaveSpendedMoney(moneyAmount);
             return true;
         }
 
@@ -689,7 +694,7 @@ namespace Logic
             SetMoney(playerMoney);
             SaveMoney();
             SetAimingHelp((ij)aimingHelp);
-            SetControlHand((il)controlHand);
+            SetControlHand((ControlHandednessMode)controlHand);
             LevelManager.OverrideLevel(lastLevel);
             SetLocalNotifications((im)soundState);
         }
@@ -751,7 +756,7 @@ namespace Logic
             {
                 _playerMoney += moneyAmount;
                 UpdateMoneyEvent(moneyAmount, true);
-                StatisticsManager.rdc.SaveEarnedMoney(moneyAmount);
+                StatisticsManager.instance.SaveEarnedMoney(moneyAmount);
             }
         }
 
@@ -788,7 +793,7 @@ namespace Logic
 
         public void OverwriteUpgradeData(int id, string prefab_id, int shopIndex, int progression, bool isLocked)
         {
-            upgradesData.hhu(id, prefab_id, shopIndex, progression, isLocked);
+            upgradesData.SetUpgradeData(id, prefab_id, shopIndex, progression, isLocked);
             // Copies the upgrade level back from the record, bypassing the 0 to 5 check in
             // SetUpgradesState.
             upgradeStates[id] = upgradesData.upgradesData[id].upgradeLevel;
@@ -837,12 +842,12 @@ namespace Logic
             // Needs ProjectileControl.iii to exist; the record is then refilled from its current
             // slots.
             ProjectileControl.iii.SetCurrentSlots(projectileSlotsData);
-            projectilesData.hdw(ProjectileControl.iii.iiq);
+            projectilesData.SetSelectedProjectiles(ProjectileControl.iii.iiq);
         }
 
         public void OverwriteProjectileData(int id, string projectilePrefabId, int projectileIndex, bool projectileIsLocked)
         {
-            projectilesData.hdx(id, projectilePrefabId, projectileIndex, projectileIsLocked);
+            projectilesData.SetProjectileData(id, projectilePrefabId, projectileIndex, projectileIsLocked);
 
             if (ProjectileControl.iii != null)
             {
@@ -891,7 +896,7 @@ namespace Logic
         public void OverrideCurrentUsedSkillSlots(SkillsSavedData skillSlotsData)
         {
             SkillsControl.jui.SetCurrentSlots(skillSlotsData);
-            skillsData.hix(SkillsControl.jui.jur);
+            skillsData.SetSelectedSkills(SkillsControl.jui.jur);
         }
 
         public void SetLocalNotifications(im notificationsState)
@@ -967,7 +972,7 @@ namespace Logic
 
         public void OverwriteShieldsData(int id, string prefabId, int shopIndex, bool isLocked)
         {
-            shieldsData.hfp(id, prefabId, shopIndex, isLocked);
+            shieldsData.SetShieldData(id, prefabId, shopIndex, isLocked);
             // SetShieldState drops any state other than 0 or 1, but SaveShieldState then stores
             // whatever the array already holds.
             SetShieldState(id, shieldsData.shieldsData[id].shieldPurchasesIndex);
@@ -990,7 +995,7 @@ namespace Logic
 
         public void OverwriteHelmetsData(int id, string prefabId, int shopIndex, bool isLocked)
         {
-            helmetsData.hme(id, prefabId, shopIndex, isLocked);
+            helmetsData.SetHelmetData(id, prefabId, shopIndex, isLocked);
             SetHelmetState(id, helmetsData.helmetsData[id].helmetPurchasesIndex);
 
             SetCurrentHelmet(helmetsData.currentHelmet);
@@ -1059,7 +1064,7 @@ namespace Logic
             if (playerShop == null)
                 return;
 
-            catapultsData.hbv(GetCurrentCatapultType());
+            catapultsData.SetCurrentCatapult(GetCurrentCatapultType());
 
             for (int i = 0; i < playerShop.iwc.Length; i++)
             {
@@ -1067,10 +1072,10 @@ namespace Logic
                 int catapultPurchaseLevel = catapultStates[i];
                 int catapultPurchaseProgression = catapultPurchaseLevel;
 
-                catapultsData.hbe(i, catapultPurchaseShopId, catapultPurchaseLevel, catapultPurchaseProgression);
+                catapultsData.SetCatapultData(i, catapultPurchaseShopId, catapultPurchaseLevel, catapultPurchaseProgression);
             }
 
-            projectilesData.hef(ProjectileControl.iii.iiq);
+            projectilesData.SetSelectedProjectiles(ProjectileControl.iii.iiq);
 
             for (int i = 0; i < playerShop.iwe.Length; i++)
             {
@@ -1078,10 +1083,10 @@ namespace Logic
                 int projectilesCount = (int)playerShop.iwe[i].GetItemCount();
                 bool isProjectilePurchased = playerShop.iwe[i].jfu;
 
-                projectilesData.hdl(i, projectileShopId, projectilesCount, isProjectilePurchased);
+                projectilesData.SetProjectileData(i, projectileShopId, projectilesCount, isProjectilePurchased);
             }
 
-            shieldsData.hfo(GetCurrentShieldIndex());
+            shieldsData.SetCurrentShield(GetCurrentShieldIndex());
 
             for (int i = 0; i < playerShop.iwf.Length; i++)
             {
@@ -1089,7 +1094,7 @@ namespace Logic
                 int shieldPurchaseShopIndex = shieldStates[i];
                 bool isShieldPurchased = playerShop.iwf[i].jfu;
 
-                shieldsData.hfk(i, shieldPurchasePrefabId, shieldPurchaseShopIndex, isShieldPurchased);
+                shieldsData.SetShieldData(i, shieldPurchasePrefabId, shieldPurchaseShopIndex, isShieldPurchased);
             }
 
             for (int i = 0; i < playerShop.iwg.Length; i++)
@@ -1099,28 +1104,28 @@ namespace Logic
                 int upgradePurchaseProgression = playerShop.iwg[i].jfq;
                 bool isUpgradeLocked = playerShop.iwg[i].jfu;
 
-                upgradesData.hhk(i, upgradePrefabId, upgradeShopIndex, upgradePurchaseProgression, isUpgradeLocked);
+                upgradesData.SetUpgradeData(i, upgradePrefabId, upgradeShopIndex, upgradePurchaseProgression, isUpgradeLocked);
             }
 
-            skillsData.hjp(SkillsControl.jui.jur);
+            skillsData.SetSelectedSkills(SkillsControl.jui.jur);
             for (int i = 0; i < playerShop.iwh.Length; i++)
             {
                 string skillPrefabId = playerShop.iwh[i].jex;
-                int skillUpgradeLevel = (int)playerShop.iwh[i].jgj();
+                int skillUpgradeLevel = (int)playerShop.iwh[i].GetItemCount();
                 int skillPurchaseProgression = playerShop.iwh[i].jfq;
                 bool isSkillPurchased = playerShop.iwh[i].jfu;
 
-                skillsData.his(i, skillPrefabId, skillUpgradeLevel, skillPurchaseProgression, isSkillPurchased);
+                skillsData.SetSkillData(i, skillPrefabId, skillUpgradeLevel, skillPurchaseProgression, isSkillPurchased);
             }
 
-            helmetsData.hlw(GetCurrentHelmetIndex());
+            helmetsData.SetCurrentHelmet(GetCurrentHelmetIndex());
             for (int i = 0; i < playerShop.iwd.Length; i++)
             {
                 string helmetPrefabId = playerShop.iwd[i].jex;
                 int helmetShopIndex = helmetStates[i];
                 bool isHelmetPurchased = playerShop.iwd[i].jfu;
 
-                helmetsData.hmd(i, helmetPrefabId, helmetShopIndex, isHelmetPurchased);
+                helmetsData.SetHelmetData(i, helmetPrefabId, helmetShopIndex, isHelmetPurchased);
             }
         }
     }

@@ -41,7 +41,7 @@ namespace Logic
             if (canBeHitted)
                 return;
             
-            TimerController.WaitForFixedSeconds(this, ModifyRigidbody, 1621f);
+            GameExtensions.RunDelayed(this, ModifyRigidbody, 1621f);
             canBeHitted = true;
         }
 
@@ -75,7 +75,7 @@ namespace Logic
             if (canBeHitted)
                 return;
             
-            TimerController.WaitForFixedSeconds(this, ModifyRigidbody01, 183f);
+            GameExtensions.RunDelayed(this, ModifyRigidbody01, 183f);
             canBeHitted = false;
         }
 
@@ -204,7 +204,7 @@ namespace Logic
             if (canBeHitted) return;
             // 0.05 s is about one to three physics steps at Unity's default 0.02 s fixed timestep,
             // so the part slows almost at once on contact with water.
-            TimerController.WaitForFixedSeconds(this, ModifyRigidbody011, .05F);
+            GameExtensions.RunDelayed(this, ModifyRigidbody011, .05F);
             canBeHitted = true;
         }
 
@@ -244,7 +244,7 @@ namespace Logic
             if (canBeHitted)
                 return;
 
-            TimerController.WaitForFixedSeconds(this, ModifyRigidbody1, 331f);
+            GameExtensions.RunDelayed(this, ModifyRigidbody1, 331f);
             canBeHitted = false;
         }
 
@@ -253,7 +253,7 @@ namespace Logic
             if (canBeHitted)
                 return;
 
-            TimerController.WaitForFixedSeconds(this, ModifyRigidbody011, 704f);
+            GameExtensions.RunDelayed(this, ModifyRigidbody011, 704f);
             canBeHitted = false;
         }
 

@@ -43,9 +43,9 @@ namespace Logic
 			if (this.body != null && force != 0f)
 			{
 				int i = -1;
-				Vector2 v = MathFunctions.GetRelativeVector(this.unit, force, flip, i);
+				Vector2 v = ThrowCalculator.GetThrowForce(this.unit, force, flip, i);
 				this.rg.AddForce(v, ForceMode2D.Impulse);
-				StatisticsManager.Instance.SaveProjectileFired(this.projectileType);
+				StatisticsManager.instance.SaveProjectileFired(this.projectileRank);
 			}
 			this.isShot = true;
 		}
@@ -213,7 +213,7 @@ namespace Logic
 		{
 			if (this.isInvisible)
 			{
-				SetLayerRecursively.SetLayer(base.gameObject, true);
+				GameExtensions.SetChildSpritesVisible(base.transform, true);
 			}
 		}
 

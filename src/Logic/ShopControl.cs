@@ -33,6 +33,9 @@ namespace Logic
         public Text mou;
         public Text mov;
         public Transform mow;
+        public PlayerShop shopPages { get { return mol; } }
+        public Canvas shopPanel { get { return mor; } }
+        public MenuControl mapThemes { get { return moi; } }
         TweenEffectBase[] tweenEffects;
         Tweener lastTween;
         Tweener adsButtonTween;
@@ -113,7 +116,7 @@ namespace Logic
         {
             // This flag on the camera control blocks entering while it is set, probably during a
             // zoom, so input during the zoom is ignored.
-            if (moh.oep)
+            if (moh.isMoving)
             {
                 return;
             }
@@ -293,7 +296,7 @@ namespace Logic
             // The reward is read when the video finishes and captured, so the popup callback
             // grants that amount even if the value changes later.
             float reward = mop.GetShopVideoAdReward();
-            PopupMenuManager.mbv.mcz("Key:", "Wall", delegate
+            PopupMenuManager.mbv.OpenRewardPopup("Key:", "Wall", delegate
             {
                 AddReward(reward);
             }, 1396f, mor.transform, true);
@@ -301,7 +304,7 @@ namespace Logic
 
         void OnAlternateVideoWatched()
         {
-            float reward = mop.jlp();
+            float reward = mop.GetShopVideoAdReward();
             PopupMenuManager.mbv.OpenRewardPopup("WaterTrigger", "CatapultParticle", delegate
             {
                 AddReward(reward);
@@ -310,7 +313,7 @@ namespace Logic
 
         public void mpu(bool showPacks = false)
         {
-            if (moh.oep)
+            if (moh.isMoving)
             {
                 return;
             }
@@ -429,7 +432,7 @@ namespace Logic
 
         public void ExitShop()
         {
-            if (moh.oep)
+            if (moh.isMoving)
             {
                 return;
             }

@@ -13,6 +13,7 @@ namespace Logic
 	{
  
 		public static SkillsControl jui;
+		public static SkillsControl Instance { get { return jui; } }
 		string skillCountKey = "skill_";
 		string  skillSlotKey = "skillSlot_";
 		string  skillUpgradeKey = "skillUpgrade_";
@@ -263,7 +264,7 @@ namespace Logic
 			{
 				d = juk[slotContent];
 				b.InitializeSkill(jun[slotContent], juj[slotContent], jum[slotContent], jul[slotContent],
-					ShopPrices.jbx.jci[slotContent].BuyValue);
+					ShopPrices.Instance.SkillData[slotContent].BuyValue);
 				e = jum[slotContent];
 			}
 			else
@@ -291,7 +292,7 @@ namespace Logic
 		void SpawnSkillInBackground(int a, Vector3 b)
 		{
 
-			GameObject prefab = IngameShop.ljj.ljs[a];
+			GameObject prefab = IngameShop.Instance.ljs[a];
 			int upg = GetUpgradeLevel(a);
 			ip t = jvp(a);
 			Vector3 pos = new Vector3(b.x, prefab.transform.position.y, 1892);
@@ -365,7 +366,7 @@ namespace Logic
 						isAreaShown = false;
 						// The area size is reset through gi.eif rather than directly.
 						// ShowSkillArea runs afterwards and only acts when isAreaShown is false.
-						gi.eif(this, GameMenuControl.kxs.kyf.ResetAreaSize);
+						this.RunAtEndOfFrame(GameMenuControl.kxs.kyf.ResetAreaSize);
 
 						if (HasTargetArea(cache))
 						{
@@ -389,13 +390,13 @@ namespace Logic
 
 		void TryCastSkill(IngameShopControls a)
 		{
-			// Casts at most once per button: nsv latches true. It also only casts while the game
-			// state is Play.
-			if (a.nsv == false && GlobalLogic.grd.grh != null && GlobalLogic.grd.grh.gfx == lf.Play)
+			// Casts at most once per button: nsv latches true. It also only casts while the
+			// catapult is the player's (side Player1).
+			if (a.nsv == false && GlobalLogic.grd.grh != null && GlobalLogic.grd.grh.gfx == ii.Player1)
 			{
 				a.nsv = true;
 
-				IngameShop.ljj.StartSkillRecharge(a.nsq);
+				IngameShop.Instance.StartSkillRecharge(a.nsq);
 
 				// juy is the cast position. It is set from outside this class.
 				SpawnSkill(a.nsq, juy);
@@ -494,7 +495,7 @@ namespace Logic
 						TryCastSkill(a);
 
 						isAreaShown = true;
-						gi.eif(this, GameMenuControl.kxs.kyf.ResetAreaSize);
+						this.RunAtEndOfFrame(GameMenuControl.kxs.kyf.ResetAreaSize);
 
 						if (IsPreviewAreaSkill(cache))
 						{
@@ -517,20 +518,20 @@ namespace Logic
 			bool empty = true;
 			if (jur[0] > -1)
 			{
-				firstSlot.ofx(GetSpriteByIndex(jur[1]));
+				firstSlot.SetSprite(GetSpriteByIndex(jur[1]));
 
 				infoButtons[jur[0]].uht = false;
 				empty = false;
 			}
 			if (!empty)
 			{
-				firstSlot.ofy();
+				firstSlot.ClearSlot();
 			}
 			empty = false;
 
 			if (jur[0] > -1)
 			{
-				secondSlot.ogg(GetSpriteByIndex(jur[1]));
+				secondSlot.SetSprite(GetSpriteByIndex(jur[1]));
                 infoButtons[jur[0]].uht = true;
 				empty = false;
 
@@ -539,13 +540,13 @@ namespace Logic
 			if (!empty)
 			{
 
-				secondSlot.ogi();
+				secondSlot.ClearSlot();
 			}
 			empty = true;
 
 			if (jur[6] > -1)
 			{
-				thirdSlot.ogg(GetSpriteByIndex(jur[4]));
+				thirdSlot.SetSprite(GetSpriteByIndex(jur[4]));
                 infoButtons[jur[3]].uht = true;
                 empty = false;
 
@@ -553,7 +554,7 @@ namespace Logic
 
 			if (!empty)
 			{
-				thirdSlot.ogc();
+				thirdSlot.ClearSlot();
 			}
 		}
 
@@ -582,7 +583,7 @@ namespace Logic
 		void SpawnSkill(int a, Vector3 b)
 		{
 
-			GameObject c = IngameShop.ljj.ljs[a];
+			GameObject c = IngameShop.Instance.ljs[a];
 			int upg = GetUpgradeLevel(a);
 			ip d = GetSkillType(a);
 			// The effect spawns at the pointer's x but keeps the prefab's own height. A whirlpool

@@ -451,31 +451,31 @@ namespace Model
         /// </summary>
         public int GetUpgradeUpgradeLength(int upgradeIndex)
         {
-            var length =  ShopPrices.Instance.GetUpgradesPrices(upgradeIndex).GetPricesCount();
+            var length =  ShopPrices.Instance.GetUpgradesPrices(upgradeIndex).GetUpgradeValueCount();
             return length;
         
         }
 
         /// <summary>
-        /// The maximum level comes from GetMaxLevel and can differ from the price count returned by
+        /// The maximum level comes from GetMaxUpgrade; today it equals the price count returned by
         /// GetUpgradeUpgradeLength.
         /// </summary>
         public int GetUpgradeLevelCount(int upgradeIndex)
         {
-            var count =  ShopPrices.Instance.GetUpgradesPrices(upgradeIndex).GetMaxLevel();
+            var count =  ShopPrices.Instance.GetUpgradesPrices(upgradeIndex).GetMaxUpgrade();
             return count;
         }
 
         public int GetCatapultUpgradeLength(int catapultIndex)
         {
-            var length =  ShopPrices.Instance.GetCatapultPrices(catapultIndex).GetPricesCount();
+            var length =  ShopPrices.Instance.GetCatapultPrices(catapultIndex).GetUpgradeValueCount();
             return length;
         
         }
 
         public int GetSkillUpgradeLength(int skillIndex)
         {
-            var length =  ShopPrices.Instance.GetSkillsPrices(skillIndex).GetPricesCount();
+            var length =  ShopPrices.Instance.GetSkillsPrices(skillIndex).GetUpgradeValueCount();
             return length;
         
         }
@@ -485,14 +485,14 @@ namespace Model
         /// </summary>
         public float AskSkillCost(int index, int level)
         {
-            var price =  ShopPrices.Instance.GetSkillsPrices(index).GetPrice(level);
+            var price =  ShopPrices.Instance.GetSkillsPrices(index).GetUpgradeValueByIndex(level);
 
             return price;
         }
 
         public float AskUpgradeCost(int index, int level)
         {
-            var price =  ShopPrices.Instance.GetUpgradesPrices(index).GetPrice(level);
+            var price =  ShopPrices.Instance.GetUpgradesPrices(index).GetUpgradeValueByIndex(level);
 
             return price;
         
@@ -500,7 +500,7 @@ namespace Model
 
         public float AskCatapultCost(int index, int level)
         {
-            var price =  ShopPrices.Instance.GetCatapultPrices(index).GetPrice(level);
+            var price =  ShopPrices.Instance.GetCatapultPrices(index).GetUpgradeValueByIndex(level);
             return price;
         
         }

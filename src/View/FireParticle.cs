@@ -84,7 +84,7 @@ namespace View
             }
 
             UnregisterSound();
-            GameUtils.StopParticles(gameObject);
+            GameExtensions.StopParticles(gameObject);
             if (audioSource != null)
             {
                 audioSource.Stop();
@@ -114,6 +114,42 @@ namespace View
             // again.
             DisableCollider();
         }
+
+        /// <summary>
+        /// Off puts the fire out as DisableFire does; on lights a fire that was put out again.
+        /// </summary>
+        public void SetEnabled(bool enabled)
+        {
+            if (!enabled)
+            {
+                DisableFire();
+                return;
+            }
+
+            if (!isDisabled)
+            {
+                return;
+            }
+
+            isDisabled = false;
+            Logic.SoundMgr.Instance.RegisterFireDebris(audioSource);
+            if (audioSource != null)
+            {
+                audioSource.enabled = Logic.SoundMgr.Instance.CanPlayDebrisSounds();
+            }
+
+            if (particleSystems != null)
+            {
+                for (int i = 0; i < particleSystems.Length; i++)
+                {
+                    particleSystems[i].Play();
+                }
+            }
+        }
+
+        public void SetEnabledUp(bool enabled) => SetEnabled(enabled);
+
+        public void SetEnabledDown(bool enabled) => SetEnabled(enabled);
 
         public void SetFireDamagePerSecond(float damagePerSecond)
         {

@@ -208,11 +208,11 @@ namespace View
 
 		public bool CheckResinSlotLevel()
 		{
-			if (!LevelManager.Instance.IsDefaultEnvironment)
+			if (!LevelManager.Instance.levelModeActive)
 			{
 				return true;
 			}
-			if (LevelManager.Instance.CurrentSublevel < GameBalance.Instance.MINIMUM_LEVEL_FOR_WARRIORS_TO_APPEAR)
+			if (LevelManager.Instance.currentLevel < GameBalance.Instance.MINIMUM_LEVEL_FOR_WARRIORS_TO_APPEAR)
 			{
 				base.gameObject.SetActive(value: false);
 				return false;
@@ -224,9 +224,9 @@ namespace View
 		{
 			// The level gate applies only in the default environment. Elsewhere the slot always
 			// stays active.
-			if (LevelManager.Instance.IsDefaultEnvironment)
+			if (LevelManager.Instance.levelModeActive)
 			{
-				if (LevelManager.Instance.CurrentSublevel < GameBalance.Instance.MINIMUM_LEVEL_FOR_WARRIORS_TO_APPEAR)
+				if (LevelManager.Instance.currentLevel < GameBalance.Instance.MINIMUM_LEVEL_FOR_WARRIORS_TO_APPEAR)
 				{
 					base.gameObject.SetActive(value: false);
 					return true;

@@ -32,7 +32,7 @@ namespace View
 			isActive = false;
 			isRecharging = true;
 			fillImage.fillAmount = 0;
-            IngameShop.ljj.DisableShield();
+            IngameShop.Instance.DisableShield();
             fillImage.DOFillAmount(1f,rechargeTime).SetEase(Ease.Linear);
             // EndRecharge is timed to match the tween length, so fillImage.fillAmount is forced to
             // exactly 1 when the tween finishes.

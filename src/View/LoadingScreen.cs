@@ -296,7 +296,7 @@ namespace View
 		{
 			Application.backgroundLoadingPriority = ThreadPriority.BelowNormal;
 
-			SELNONO_ScenesLoader.agg.agx(a.name);
+			SELNONO_ScenesLoader.agg.SetCurrentScene(a.name);
 
 			gameObject.SetActive(false);
 		}
@@ -310,7 +310,7 @@ namespace View
 		{
 			Application.backgroundLoadingPriority = ThreadPriority.Low;
 
-			SELNONO_ScenesLoader.agg.agq(a.name);
+			SELNONO_ScenesLoader.agg.SetCurrentScene(a.name);
 
 			gameObject.SetActive(true);
 		}
@@ -319,7 +319,7 @@ namespace View
 		{
 			Application.backgroundLoadingPriority = ThreadPriority.Low;
 
-			SELNONO_ScenesLoader.agg.agz(a.name);
+			SELNONO_ScenesLoader.agg.SetCurrentScene(a.name);
 
 			gameObject.SetActive(true);
 		}

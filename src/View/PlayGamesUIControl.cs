@@ -21,14 +21,14 @@ namespace View
 
         private void OnDisable()
         {
-            EventManager.OnPlayServiceSignInStatusUpdate -= this.HandleOnLoginStatus;
+            EventManager.OnPlayGamesConnect -= this.HandleOnLoginStatus;
         }
 
         private void Start()
         {
             // Subscribes first, then applies the current status at once, so the UI is right before
             // any event fires.
-            EventManager.OnPlayServiceSignInStatusUpdate += this.HandleOnLoginStatus;
+            EventManager.OnPlayGamesConnect += this.HandleOnLoginStatus;
             this.HandleOnLoginStatus();
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for the Google Mobile Ads plugin (GoogleMobileAds.Api): no network, nothing drawn.
 // A load succeeds at once; a shown rewarded video opens and starts at once, then on the next frame
-// rewards and closes (Start_Admob stores its reward callback just after Show returns).
+// rewards and closes (Start_Admob stores its reward callback just after Show returns); a shown
+// interstitial closes on the next frame.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -45,6 +46,8 @@ namespace GoogleMobileAds.Api
     {
         private bool loaded;
 
+        public event EventHandler<EventArgs> OnAdClosed;
+
         public InterstitialAd(string adUnitId)
         {
         }
@@ -61,7 +64,19 @@ namespace GoogleMobileAds.Api
 
         public void Show()
         {
+            if (!loaded)
+            {
+                return;
+            }
+
             loaded = false;
+            AdFrames.Run(Close());
+        }
+
+        private IEnumerator Close()
+        {
+            yield return null;
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
 
         public void Destroy()

@@ -43,6 +43,8 @@ namespace UnityEngine
         // No controller assets exist here: there are no states to play and none carries a behaviour.
         public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { }
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = 0f) { }
+        // Steps the animation by deltaTime; with no states there is nothing to advance.
+        public void Update(float deltaTime) { }
         public T GetBehaviour<T>() where T : StateMachineBehaviour => null;
     }
 

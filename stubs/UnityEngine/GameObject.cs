@@ -85,6 +85,7 @@ namespace UnityEngine
             if (componentType.IsAbstract) { Debug.LogError("Cannot add component of abstract type " + componentType.Name); return null; }
             if (componentType.IsDefined(typeof(DisallowMultipleComponent), true) && GetComponent(componentType) != null) return null;
             var c = (Component)Cloner.CreateInstance(componentType);
+            if (c is MonoBehaviour) Cloner.InitSerialized(c);
             c.m_GameObject = this;
             m_Components.Add(c);
             Engine.SyncComponent(c);

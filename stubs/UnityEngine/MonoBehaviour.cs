@@ -58,6 +58,7 @@ namespace UnityEngine
         public static ScriptableObject CreateInstance(Type type)
         {
             var so = (ScriptableObject)Cloner.CreateInstance(type);
+            Cloner.InitSerialized(so);
             Lifecycle.Call(so, "Awake");
             Lifecycle.Call(so, "OnEnable");
             return so;

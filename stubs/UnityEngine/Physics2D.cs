@@ -176,6 +176,7 @@ namespace UnityEngine
     {
         public Vector2 anchor;
         public Vector2 connectedAnchor;
+        public bool autoConfigureConnectedAnchor = true;
     }
 
     public class HingeJoint2D : AnchoredJoint2D

@@ -1,0 +1,7 @@
+public enum CatapultType
+{
+    SimpleCatapult,
+    Trebuchet,
+    DoubleCatapult,
+    Ballista
+}

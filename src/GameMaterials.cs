@@ -1,0 +1,9 @@
+/// <summary>
+/// Material of a tower part; picks its health and hit particles.
+/// </summary>
+public enum GameMaterials
+{
+    Wood,
+    Stone,
+    Metal
+}

@@ -1,0 +1,105 @@
+using DG.Tweening;
+using Logic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// One skill button of the battle's shop bar. It shows the skill of its battle slot (nsq) and its
+/// count, buys one more for coins, and hands drags to SkillsControl, which casts the skill where
+/// the drag is released. A button with no skill hides itself.
+/// </summary>
+public class IngameShopControls : MonoBehaviour
+{
+    public Image nsm; // icon copied to follow the pointer while dragging
+    public int nsq; // battle skill slot of this button
+    public bool nsv; // set when the skill is cast, cleared when the recharge ends
+    public Text countText;
+    public Text priceText;
+    public Image rechargeImage;
+
+    ip skillType = ip.None;
+    int count;
+    int price;
+    float rechargeTime;
+
+    public void InitializeSkill(ip type, Sprite icon, float recharge, int skillCount, int skillPrice)
+    {
+        skillType = type;
+        rechargeTime = recharge;
+        count = skillCount;
+        price = skillPrice;
+        nsv = false;
+        if (nsm != null)
+            nsm.sprite = icon;
+        if (priceText != null)
+            priceText.text = price.ToString();
+        UpdateCount();
+        gameObject.SetActive(type != ip.None);
+    }
+
+    /// <summary>
+    /// Buys one more of this skill during the battle, paid like the menu shop.
+    /// </summary>
+    public void BuySkill()
+    {
+        if (skillType == ip.None)
+            return;
+        if (NewDataController.Instance.SpendMoney(price))
+        {
+            NewDataController.Instance.SaveMoney();
+            count = SkillsControl.jui.BuySkillIngame(nsq);
+            UpdateCount();
+        }
+        else
+        {
+            SoundMgr.Instance.NoCoinsSound(1f);
+        }
+    }
+
+    /// <summary>
+    /// Drag start; an empty or recharging skill cannot be dragged.
+    /// </summary>
+    public void BeginDrag()
+    {
+        if (count > 0 && !nsv)
+            SkillsControl.jui.OnStartDrag(this);
+    }
+
+    public void Drag()
+    {
+        SkillsControl.jui.OnDragging(this);
+    }
+
+    public void EndDrag()
+    {
+        SkillsControl.jui.OnEndDrag(this);
+    }
+
+    /// <summary>
+    /// Called by IngameShop when the skill was cast; the button unlocks after the recharge time.
+    /// </summary>
+    public void StartRecharge(int skillCount)
+    {
+        count = skillCount;
+        UpdateCount();
+        if (rechargeImage != null)
+        {
+            rechargeImage.fillAmount = 0f;
+            rechargeImage.DOFillAmount(1f, rechargeTime).SetEase(Ease.Linear);
+        }
+        Invoke("EndRecharge", rechargeTime);
+    }
+
+    void EndRecharge()
+    {
+        nsv = false;
+        if (rechargeImage != null)
+            rechargeImage.fillAmount = 1f;
+    }
+
+    void UpdateCount()
+    {
+        if (countText != null)
+            countText.text = count.ToString();
+    }
+}

@@ -1,0 +1,103 @@
+using Logic;
+using UnityEngine;
+using View;
+
+/// <summary>
+/// The main menu's scenery: the tower with its upgrades and the catapult standing on it, and the
+/// equipped shield shown on them while the shop is browsed.
+/// </summary>
+public class MenuControl : MonoBehaviour
+{
+    /// <summary>
+    /// The main menu this scenery belongs to.
+    /// </summary>
+    public GUIControl_MainMenu lxk;
+
+    /// <summary>
+    /// The catapult spawned on the menu tower; replaced when another catapult is equipped.
+    /// </summary>
+    public GameObject lxx;
+
+    /// <summary>
+    /// Parent of the menu tower.
+    /// </summary>
+    public Transform lxz;
+
+    /// <summary>
+    /// Parent of the spike wall upgrade.
+    /// </summary>
+    public Transform lya;
+
+    /// <summary>
+    /// Holds one child slot per water mine.
+    /// </summary>
+    public Transform lyb;
+
+    public ShopControl shopControl;
+
+    /// <summary>
+    /// Catapult prefabs by catapult type, as GlobalLogic.newAddedCatapults in the battle.
+    /// </summary>
+    public GameObject[] catapultPrefabs;
+
+    /// <summary>
+    /// Shield pictures by shield index, shown on the menu tower.
+    /// </summary>
+    public GameObject[] menuShields = new GameObject[0];
+
+    /// <summary>
+    /// The shop's shield slots refresh the menu shield through this.
+    /// </summary>
+    public MenuControl lastShieldManager
+    {
+        get { return this; }
+    }
+
+    public ShopControl GetShopControl()
+    {
+        return shopControl;
+    }
+
+    /// <summary>
+    /// Puts the equipped catapult on the menu tower; the tower must have been spawned first.
+    /// </summary>
+    public void SpawnMenuCatapult()
+    {
+        int selectedCatapult = NewDataController.Instance.GetCurrentCatapultType();
+        Transform catapultParent = UpgradesControl.instance.towerLogic.m_catapultParent;
+        lxx = Instantiate(catapultPrefabs[selectedCatapult], catapultParent.position, Quaternion.identity, catapultParent);
+        RefreshShield();
+    }
+
+    public void ToggleCatapultLogic(bool active)
+    {
+        lxx.GetComponentInChildren<CatapultLogic>().enabled = active;
+    }
+
+    /// <summary>
+    /// Shows the equipped shield (none while no shield is equipped) or hides every shield.
+    /// </summary>
+    public void ActivateMenuShield(bool active)
+    {
+        int currentShield = NewDataController.Instance.GetCurrentShield();
+        for (int i = 0; i < menuShields.Length; i++)
+        {
+            menuShields[i].SetActive(active && i == currentShield);
+        }
+    }
+
+    public void RefreshShield()
+    {
+        ActivateMenuShield(true);
+    }
+
+    public void ResetShield()
+    {
+        ActivateMenuShield(true);
+    }
+
+    public void DisableShield()
+    {
+        ActivateMenuShield(false);
+    }
+}

@@ -1,0 +1,9 @@
+public enum UpgradeType
+{
+    None,
+    SpikeWall,
+    WaterMine,
+    Tower,
+    Archers,
+    Cannon
+}

@@ -1,0 +1,23 @@
+/// <summary>
+/// Kind of a projectile (Projectile.hzr): what it is made of and how it hits.
+/// </summary>
+public enum ig
+{
+    Stone,
+    StoneThorns,
+    Steel,
+    StoneFire,
+    StoneShoot,
+    ShootPart,
+    Bomb,
+    BombThorns,
+    KamikadzeBomb,
+    WaterMine,
+    BossProjectile,
+    Fragment,
+    Lead,
+    Chain,
+    Charge,
+    Harpoon,
+    Barren
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Local notifications setting, saved as its number under "LocalNotifications".
+/// </summary>
+public enum im
+{
+    Off = 0,
+    On = 1
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Kind of water in the level; WaterChanger.qe holds one water object per value, in this order.
+/// </summary>
+public enum it
+{
+    Wavy = 0,
+    Poison = 1,
+    Lava = 2
+}
