@@ -102,6 +102,8 @@ public class PlayerShop : MonoBehaviour
     public void EquipProjectile(int index)
     {
         int slot = ProjectileControl.instance.EquipProjectile(index);
+        if (slot < 0)
+            return;
         for (int i = 0; i < weaponSlots.Length; i++)
         {
             if (weaponSlots[i].slotNum == slot)
@@ -116,13 +118,13 @@ public class PlayerShop : MonoBehaviour
     public void EquipSkill(int index)
     {
         int slot = SkillsControl.jui.EquipSkill(index, 0);
+        if (slot < 0)
+            return;
+        SkillsSlots[index].uht = true;
         for (int i = 0; i < skillSlots.Length; i++)
         {
             if (skillSlots[i].slotNum == slot)
-            {
                 skillSlots[i].SetSprite(SkillsControl.jui.GetSpriteByIndex(index));
-                SkillsSlots[index].uht = true;
-            }
         }
     }
 
