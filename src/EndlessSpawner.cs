@@ -1051,7 +1051,6 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
         ResetWave();
         ResetLevelStats();
         CheckCurrentSegment();
-        currentBalance.bossKilled = false;
 
         SetLevel();
 

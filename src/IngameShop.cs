@@ -6,8 +6,8 @@ using View;
 
 /// <summary>
 /// The battle's shop bar: the skill buttons (panels from firstSkillPanel on hold battle skill slots
-/// 0, 1, 2...), the shield button, the pool of projectile fragments, and projectiles lent to other
-/// shooters from ProjectileControl's catalogue.
+/// 0, 1, 2...), the shield button, the resin slot, the pool of projectile fragments, and projectiles
+/// lent to other shooters from ProjectileControl's catalogue.
 /// </summary>
 public class IngameShop : MonoBehaviour
 {
@@ -26,6 +26,7 @@ public class IngameShop : MonoBehaviour
     /// </summary>
     public GameObject[] ljs;
     public IngameSkillControl shieldControl;
+    public IngameResinControl resinControl;
     /// <summary>
     /// Fragment prefab of each ProjectileType, in the enum's order.
     /// </summary>
@@ -43,6 +44,8 @@ public class IngameShop : MonoBehaviour
     {
         InitSkills();
         ReInitShield();
+        if (resinControl != null)
+            resinControl.InitSlot(InitController.InitData.GetResinIcon(0), InitController.InitData.GetResinActive(0), InitController.InitData.GetResinRecharge(0));
     }
 
     void InitSkills()
@@ -106,6 +109,24 @@ public class IngameShop : MonoBehaviour
     {
         if (shield != null && shieldControl != null && shieldControl.SkillSlotClick())
             shield.Activate();
+    }
+
+    /// <summary>
+    /// Weapon slot button: the catapult loads the projectile equipped in battle slot a (the plain
+    /// stone while the slot is empty or its projectiles are used up).
+    /// </summary>
+    public void ChooseProjectile(int a)
+    {
+        GlobalLogic.Instance.ChangeProjectile(ProjectileControl.instance.iiq[a]);
+    }
+
+    /// <summary>
+    /// Resin button: while the slot is charged the tower pours resin on the warriors at its door.
+    /// </summary>
+    public void UseResin()
+    {
+        if (resinControl != null && resinControl.ResinSlotClick())
+            UpgradesControl.Instance.towerLogic.EnableResin(InitController.InitData.GetResinPrefab(0));
     }
 
     public void DisableShield()

@@ -53,6 +53,14 @@ public class MenuControl : MonoBehaviour
         get { return this; }
     }
 
+    /// <summary>
+    /// The menu shows the bought upgrades on its tower, and the tower the equipped catapult.
+    /// </summary>
+    private void Start()
+    {
+        UpgradesControl.instance.SpawnUpgrades();
+    }
+
     public ShopControl GetShopControl()
     {
         return shopControl;
@@ -66,6 +74,10 @@ public class MenuControl : MonoBehaviour
         int selectedCatapult = NewDataController.Instance.GetCurrentCatapultType();
         Transform catapultParent = UpgradesControl.instance.towerLogic.m_catapultParent;
         lxx = Instantiate(catapultPrefabs[selectedCatapult], catapultParent.position, Quaternion.identity, catapultParent);
+        // As GlobalLogic.SpawnPlayer does: the crew and parts know their catapult, and the tower knows it too.
+        CatapultLogic catapult = lxx.GetComponentInChildren<CatapultLogic>();
+        catapult.InitCatapultInPool();
+        UpgradesControl.instance.towerLogic.SetCatapult(catapult);
         RefreshShield();
     }
 

@@ -100,7 +100,8 @@ public class ShipMovementController : MonoBehaviour
     public int szp => blocksCountToSet;
     public bool szz => canDestoySafe;
     public bool tac => isMoveStart;
-    public bool mCurrentlyDraining => drownController != null && drownController.isDrowning;
+    // At anchor: stopped at its slot (FinishMove then lets the warriors decide) or sinking.
+    public bool mCurrentlyDraining => isStationary;
     public float mHealthBar => mainController.IsOnScrapAlready ? 0f : 1f;
     
     //последний плывущий корабль на момент установки позиции
@@ -194,7 +195,7 @@ public class ShipMovementController : MonoBehaviour
 
                     this.shipPosition = shipPosition;
 
-                    isStationary = shipPosition.canMoveToPosition;
+                    isMovingToPosition = shipPosition.canMoveToPosition;
 
                     // The first block is the base point that the ship steers toward.
                     position = shipPosition.blocks[0];

@@ -294,8 +294,9 @@ public class ShipSpawnerManager : MonoBehaviour
         }
 
         // In debug mode a non-blank name must have room on the grid first; an empty name skips the
-        // check and GetShipPrefabsListByName then returns null, so nothing spawns.
-        if (debug && !string.IsNullOrEmpty(name) && !string.IsNullOrWhiteSpace(name) && !HasSpaceForShip(name))
+        // check and GetShipPrefabsListByName then returns null, so nothing spawns. A boss needs none:
+        // it takes the reserved slots, and ships sitting there move aside (TryMoveAsideForBoss).
+        if (debug && !string.IsNullOrEmpty(name) && !string.IsNullOrWhiteSpace(name) && !GameExtensions.GameSettings.IsBoss(name) && !HasSpaceForShip(name))
         {
             return;
         }

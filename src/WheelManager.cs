@@ -163,6 +163,15 @@ public class WheelManager : MonoBehaviour
         {
             sec = 0;
         }
+
+        // As the free gift does: a due free spin is told once in the running battle; the next free
+        // spin (WheelUI.FreeSpin) lets it be told again.
+        if (secondsLeftToFreeSpins < 0 && !isFreeSpinCanceled && SELNONO_ScenesLoader.agg.IsGameScene()
+            && GameMenuControl.kxs.uhw && !GlobalLogic.grd.IsInLevelTutorial())
+        {
+            isFreeSpinCanceled = true;
+            EventManager.WheelFreeSpinEvent();
+        }
     }
 
 	public void DeserializeJsonData()

@@ -249,6 +249,8 @@ namespace Logic
             {
                 endLevelCoinsText.text = Mathf.RoundToInt(GlobalLogic.Instance.Coins).ToString();
             }
+            // The battle's coins and the campaign's progress go to the leaderboard (only while signed in).
+            Leaderboard.Instance.IncludeScoreInLeaderboard(Mathf.RoundToInt(GlobalLogic.Instance.Coins), LevelManager.GetMaxReachedLevel());
             SetEndLevelTutorialStep(lost);
         }
 

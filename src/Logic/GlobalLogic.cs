@@ -604,8 +604,17 @@ namespace Logic
             Instance = this;
             m_isTowerDestroyed = false;
             InitController.Instance.isSeatBossSuccess = false;
+            // The loading curtain that brought the battle in blocked input (gva) and is gone now.
+            InitController.Instance.gva = false;
             m_changeBallType = -1;
             m_animatingWinLevelMode = false;
+            // The battle is the single-player mode the projectiles, birds and skills check for.
+            NewDataController.Instance.SetGameMode(ih.Single);
+        }
+
+        void OnDestroy()
+        {
+            NewDataController.Instance.SetGameMode(ih.None);
         }
 
         /// <summary>
@@ -811,6 +820,7 @@ namespace Logic
             // Negative amounts pass through unchecked.
             m_coins += score;
             NewDataController.Instance.AddMoney(score);
+            NewDataController.Instance.SaveMoney();
             m_gameMenu.AddToPopup(score);
         }
 

@@ -635,6 +635,8 @@ namespace Logic
         {
             // create default save values, if no save
             LoadOrCreateDefaults();
+            // the saved notification setting reaches the notification manager
+            SetNotifications();
             // catapults
             LoadCatapultStates();
             // shields

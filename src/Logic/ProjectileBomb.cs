@@ -73,6 +73,8 @@ namespace Logic
 		{
 			hzr = ig.WaterMine;
 			hzs = ii.Player1;
+			// A laid mine is in play: it goes off on the first ship that touches it.
+			isShot = true;
 			// A mine hurts ships by its blast, not by touching them.
 			is_immortal = a;
 			igp = GetComponent<UpgradeWaterMine>();

@@ -22,6 +22,9 @@ namespace Logic
 
 		private int[] counts;
 		private List<Projectile>[] pools;
+		// Kept in PlayerPrefs under a prefix plus an index, as SkillsControl keeps the skills.
+		const string countKey = "projectileCount_";
+		const string slotKey = "projectileSlot_";
 
 		public static ProjectileControl instance
 		{
@@ -59,6 +62,11 @@ namespace Logic
 			for (int i = 0; i < projectiles.Length; i++)
 			{
 				pools[i] = new List<Projectile>();
+				counts[i] = PlayerPrefs.GetInt(countKey + i);
+			}
+			for (int i = 0; i < iiq.Length; i++)
+			{
+				iiq[i] = PlayerPrefs.GetInt(slotKey + i);
 			}
 		}
 
@@ -86,6 +94,7 @@ namespace Logic
 		public int BuyProjectile(int index, int count)
 		{
 			counts[index] += count;
+			PlayerPrefs.SetInt(countKey + index, counts[index]);
 			return counts[index];
 		}
 
@@ -97,6 +106,7 @@ namespace Logic
 			if (index > 0 && counts[index] > 0)
 			{
 				counts[index]--;
+				PlayerPrefs.SetInt(countKey + index, counts[index]);
 			}
 		}
 
@@ -115,6 +125,7 @@ namespace Logic
 				if (iiq[i] == 0)
 				{
 					iiq[i] = index;
+					PlayerPrefs.SetInt(slotKey + i, index);
 					return i;
 				}
 			}
@@ -127,6 +138,7 @@ namespace Logic
 		public void ClearSlot(int slot)
 		{
 			iiq[slot] = 0;
+			PlayerPrefs.SetInt(slotKey + slot, 0);
 		}
 
 		public void SetCurrentSlots(ProjectileSavedData data)

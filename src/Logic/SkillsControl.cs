@@ -398,7 +398,7 @@ namespace Logic
 
 				IngameShop.Instance.StartSkillRecharge(a.nsq);
 
-				// juy is the cast position. It is set from outside this class.
+				// juy is the cast position, the strike point set while the skill is dragged.
 				SpawnSkill(a.nsq, juy);
 				TutorialManager.rkk.EndTutorial();
 			}
@@ -628,6 +628,7 @@ namespace Logic
 							ShowSkillArea(true, a.nsq, cache);
 						//Falling area needed
 						GameMenuControl.kxs.kyf.SetPosition(c);
+						juy = c;
 					}
 					UpdateDragIconPosition();
 				}

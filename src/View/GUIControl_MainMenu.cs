@@ -42,6 +42,8 @@ namespace View
         public Map mapScroller;
         public LoadingScreen loadingScreen;
         public DailyRewardsUI dailyRewardsUI;
+        public FreeGiftUI freeGiftUI;
+        public PromoBanner promoBanner;
         public GameObject settingsPanel;
         public GameObject wheelPanel;
         public GameObject disableInteractionsImage;
@@ -76,6 +78,8 @@ namespace View
             {
                 StartCampaign(true);
             }
+            // The banner decides itself whether it is due (once a session, not in the tutorial).
+            promoBanner.ShowPromoBanner();
         }
 
         #region Input
@@ -119,6 +123,8 @@ namespace View
             m_CurrentMenuState = MenuState.CampaignMode;
             nle.SetActive(false);
             LevelManager.Instance.Init();
+            // The map scrolls from where the camera stands now up to the last open level.
+            mapScroller.ToggleScrollingMap(true);
         }
 
         /// <summary>
@@ -127,14 +133,30 @@ namespace View
         public void StartCampaignGame()
         {
             LevelManager levelManager = LevelManager.Instance;
+            // The first level of a pending tutorial starts the tutorial's steps (nothing once it is done).
+            if (levelManager.currentLevel == 1)
+            {
+                TutorialManager.Instance.BeginTutorial();
+            }
             levelManager.SetCurrentLevel(levelManager.currentLevel);
             levelManager.ToggleLevelMode(true);
             loadingScreen.LoadScene("GameScene");
         }
 
+        /// <summary>
+        /// The endless battle: the game scene out of level mode.
+        /// </summary>
+        public void StartEndlessGame()
+        {
+            LevelManager.Instance.ToggleLevelMode(false);
+            loadingScreen.LoadScene("GameScene");
+        }
+
+        /// <summary>
+        /// LevelManager has chosen level 1; StartCampaignGame begins the tutorial with it.
+        /// </summary>
         public void StartTutorial(bool fromMap)
         {
-            TutorialManager.Instance.BeginTutorial();
             StartCampaignGame();
         }
 
@@ -145,6 +167,8 @@ namespace View
         {
             SoundMgr.Instance.ButtonPress();
             LevelManager.Instance.DeactivateLevels();
+            mapScroller.ToggleScrollingMap(false);
+            mapScroller.MoveToStartPosition();
             m_CurrentMenuState = MenuState.MainMenu;
             nle.SetActive(true);
         }
@@ -206,9 +230,29 @@ namespace View
 
         #region Dialogs
 
+        /// <summary>
+        /// Once a day: the dialog opens only when the day's reward can be claimed.
+        /// </summary>
         public void OpenDailyRewardsDialog()
         {
+            if (!DailyRewardsManager.Instance.CanClaimReward())
+            {
+                return;
+            }
             dailyRewardsUI.OpenWindow();
+        }
+
+        /// <summary>
+        /// The free gift opens only once its cooldown is over.
+        /// </summary>
+        public void OpenFreeGift()
+        {
+            if (!FreeGiftManager.Instance.CanClaimFreeGift())
+            {
+                return;
+            }
+            SoundMgr.Instance.ButtonPress();
+            freeGiftUI.OpenPanel();
         }
 
         public void OpenWheelOfFortune()
@@ -254,6 +298,7 @@ namespace View
             SoundMgr.Instance.ButtonPress();
             NewDataController dataController = NewDataController.Instance;
             dataController.SetNotificationsState(dataController.GetLocalNotifications() == im.On ? im.Off : im.On);
+            dataController.SetNotifications();
         }
 
         public void ToggleControlHand_Click()

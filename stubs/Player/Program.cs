@@ -5,15 +5,19 @@ using System.Reflection;
 using System.Globalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Opencoding.CommandHandlerSystem;
 
 public static class Program
 {
     const int FramesPerLine = 30;
 
+    // No argument: boot to the menu. `ConsoleDemo`: the touch console's demo. A scene's name: boot and stop there
+    // (e.g. `CinematicIntroScene` on a first run, to watch or skip the intro).
     public static void Main(string[] args)
     {
-        Boot();
+        if (args.Length > 0 && args[0] == "ConsoleDemo") BootConsoleDemo();
+        else Boot(args.Length > 0 ? args[0] : null);
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -24,9 +28,34 @@ public static class Program
 
     public static void Boot()
     {
+        Boot(null);
+    }
+
+    // Boots the first scene and runs frames while the game needs no player: the loader's bar and, on a first run, the
+    // intro cinematic, which ends by itself (at most 30 s); or until the scene named stopAt is active.
+    public static void Boot(string stopAt)
+    {
         SceneManager.BuildScenes = Scenes.Names;
         SceneManager.Builder = Scenes.Build;
+        SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("[scene " + scene.name + "]");
         SceneManager.LoadScene(Scenes.Names[0]);
+        int frame = 0;
+        string active;
+        do
+        {
+            Engine.RunFrame();
+            active = SceneManager.GetActiveScene().name;
+        }
+        while (++frame < 1800 && active != stopAt && (active == "InitScene" || active == "CinematicIntroScene"));
+        Engine.RunFrames(FramesPerLine);
+    }
+
+    // The touch console's demo, a build of its one scene.
+    public static void BootConsoleDemo()
+    {
+        SceneManager.BuildScenes = new[] { "ConsoleDemo" };
+        SceneManager.Builder = name => { Scenes.BuildConsoleDemoScene(); return true; };
+        SceneManager.LoadScene("ConsoleDemo");
         Engine.RunFrames(FramesPerLine);
     }
 
@@ -42,33 +71,64 @@ public static class Program
         }
         if (verb == "tap") Tap(rest);
         else if (verb == "get") Get(rest);
+        else if (verb == "key")
+        {
+            // The key is down during the next frame, e.g. `key Escape`.
+            if (Enum.TryParse(rest, true, out KeyCode key)) Input.PressKey(key);
+            else Console.WriteLine("No key " + rest + " (" + string.Join(", ", Enum.GetNames(typeof(KeyCode))) + ")");
+        }
         else CommandHandlers.Execute(line);
         Engine.RunFrames(FramesPerLine);
     }
 
-    // Finds the active component whose class is named by "Component.member".
+    // Finds the component named by "Component.member" or "Component[ObjectName].member" (the one on the object of that
+    // name): an active one, else an inactive one (a button's persistent call reaches a closed panel too).
     static Component Find(string path, out string member)
     {
-        int dot = path.LastIndexOf('.');
+        int close = path.IndexOf(']');
+        int dot = close < 0 ? path.LastIndexOf('.') : path.IndexOf('.', close);
         member = dot < 0 ? "" : path.Substring(dot + 1);
-        string typeName = dot < 0 ? path : path.Substring(0, dot);
+        string typeName = dot < 0 ? path : path.Substring(0, dot), objectName = null;
+        int open = typeName.IndexOf('[');
+        if (open > 0 && typeName.EndsWith("]"))
+        {
+            objectName = typeName.Substring(open + 1, typeName.Length - open - 2);
+            typeName = typeName.Substring(0, open);
+        }
         Type type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
             .FirstOrDefault(t => typeof(Component).IsAssignableFrom(t) && (t.Name == typeName || t.FullName == typeName));
-        Component found = type == null ? null : UnityEngine.Object.FindObjectOfType(type) as Component;
-        if (found == null) Console.WriteLine("No active " + typeName);
+        Component found = null;
+        for (int pass = 0; type != null && found == null && pass < 2; pass++)
+            found = UnityEngine.Object.FindObjectsOfType(type, pass == 1).Cast<Component>()
+                .FirstOrDefault(c => objectName == null || c.gameObject.name == objectName);
+        if (found == null) Console.WriteLine("No " + typeName + (objectName == null ? "" : " on " + objectName));
         return found;
     }
 
+    // "tap Component.Method [argument]" calls the method (parameters left out take their defaults);
+    // "tap ObjectName" clicks the Button on the active object of that name.
     static void Tap(string rest)
     {
         string[] parts = rest.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
-        if (parts.Length == 0) { Console.WriteLine("tap Component.Method [argument]"); return; }
+        if (parts.Length == 0) { Console.WriteLine("tap Component.Method [argument] | tap ObjectName"); return; }
+        if (parts.Length == 1 && !parts[0].Contains('.'))
+        {
+            GameObject go = GameObject.Find(parts[0]);
+            Button button = go == null ? null : go.GetComponent<Button>();
+            if (button == null) Console.WriteLine("No active button " + parts[0]);
+            else if (!button.interactable || !button.isActiveAndEnabled) Console.WriteLine("Button " + parts[0] + " is not interactable");
+            else button.onClick.Invoke();
+            return;
+        }
         Component target = Find(parts[0], out string name);
         if (target == null) return;
+        int given = parts.Length - 1;
         MethodInfo method = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-            .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == (parts.Length > 1 ? 1 : 0));
+            .Where(m => m.Name == name && m.GetParameters().Length >= given && m.GetParameters().Skip(given).All(p => p.IsOptional))
+            .OrderBy(m => m.GetParameters().Length).FirstOrDefault();
         if (method == null) { Console.WriteLine("No public method " + name + " on " + target.GetType().Name); return; }
-        object[] arguments = parts.Length > 1 ? new[] { Convert(parts[1], method.GetParameters()[0].ParameterType) } : new object[0];
+        object[] arguments = method.GetParameters()
+            .Select((p, i) => i < given ? Convert(parts[1], p.ParameterType) : p.HasDefaultValue ? p.DefaultValue : Type.Missing).ToArray();
         method.Invoke(target, arguments);
     }
 

@@ -8,8 +8,8 @@
 //                                     not found by Find/FindObjectOfType and survive scene loads; Instantiate of it gives
 //                                     a live object. Parent children under it before adding their components.
 // A frame: fixed steps (FixedUpdate, WaitForFixedUpdate) as the fixed-time accumulator requires, Start of components
-// not started yet, Update, coroutines (null, WaitForSeconds, WaitUntil, ...), Invoke timers, LateUpdate,
-// WaitForEndOfFrame coroutines, pending Destroys, pending scene loads.
+// not started yet (and of those their Start makes), Update, coroutines (null, WaitForSeconds, WaitUntil, ...), Invoke timers, LateUpdate,
+// OnPostRender of the scripts on enabled cameras, WaitForEndOfFrame coroutines, pending Destroys, pending scene loads.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -57,14 +57,20 @@ namespace UnityEngine
                 finally { Time.s_InFixedStep = false; }
             }
 
-            foreach (var mb in s_Scripts.ToArray())
+            // Scripts made by another's Start are started in the same pass, before any Update (as in Unity).
+            for (bool started = true; started;)
             {
-                if (!mb.m_OnEnabled || mb.m_Started || mb.m_Destroyed) continue;
-                mb.m_Started = true;
-                var start = Lifecycle.Info(mb.GetType()).Start;
-                if (start == null) continue;
-                var ret = Lifecycle.Invoke(mb, start, Array.Empty<object>());
-                if (ret is IEnumerator routine && !mb.m_Destroyed) StartCoroutine(mb, routine, null);
+                started = false;
+                foreach (var mb in s_Scripts.ToArray())
+                {
+                    if (!mb.m_OnEnabled || mb.m_Started || mb.m_Destroyed) continue;
+                    mb.m_Started = true;
+                    started = true;
+                    var start = Lifecycle.Info(mb.GetType()).Start;
+                    if (start == null) continue;
+                    var ret = Lifecycle.Invoke(mb, start, Array.Empty<object>());
+                    if (ret is IEnumerator routine && !mb.m_Destroyed) StartCoroutine(mb, routine, null);
+                }
             }
 
             var scripts = s_Scripts.ToArray();
@@ -76,6 +82,11 @@ namespace UnityEngine
 
             foreach (var mb in scripts)
                 if (mb.m_OnEnabled && mb.m_Started && !mb.m_Destroyed) CallMessage(mb, Lifecycle.Info(mb.GetType()).LateUpdate);
+
+            // Rendering (nothing is drawn): each enabled camera's enabled scripts get OnPostRender.
+            foreach (var cam in Camera.AllEnabled())
+                foreach (var c in cam.gameObject.m_Components.ToArray())
+                    if (c is MonoBehaviour mb && mb.m_OnEnabled && mb.m_Started && !mb.m_Destroyed) CallMessage(mb, Lifecycle.Find(mb.GetType(), "OnPostRender"));
 
             ResumeWaiting(typeof(WaitForEndOfFrame));
             RunPendingDestroys();

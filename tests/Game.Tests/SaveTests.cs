@@ -1,8 +1,13 @@
+using System.IO;
+using Logic;
 using UnityEngine;
 using Xunit;
 
+// Saved progress: the balance data, the key stores and the cloud copy written with the menu's screenshot.
 public class SaveTests : GameTest
 {
+    string CloudFile => Path.Combine(SaveFolder, "CloudSavedGame.json");
+
     [Fact]
     public void BalanceLoadsFromResources()
     {
@@ -18,5 +23,93 @@ public class SaveTests : GameTest
         Engine.Reset();
         Application.persistentDataPath = SaveFolder;
         Assert.Equal("level 7", SecurePlayerPrefsPersistor.GetString("progress"));
+    }
+
+    [Fact]
+    public void CloudCopySavedWithTheScreenshotRestoresTheCoins()
+    {
+        Boot();
+        Type("add_coins 500");
+        Type("tap PlayServicesButton");
+
+        Type("tap SavegameScreenShot.TakeScreenshot");
+        Assert.True(File.Exists(CloudFile));
+
+        Type("spend_coins");
+        Assert.Equal(0f, NewDataController.Instance.GetMoney());
+        Type("tap Unity_SavedGame.Load_GameFromCloud");
+        Assert.Equal(500f, NewDataController.Instance.GetMoney());
+
+        Restart();
+        Assert.Equal(500f, NewDataController.Instance.GetMoney());
+    }
+
+    [Fact]
+    public void SignedOutPlayerGetsNoCloudCopy()
+    {
+        Boot();
+        Type("add_coins 500");
+        bool failed = false;
+        EventManager.LoadGameFailHandler onFail = () => failed = true;
+        EventManager.OnLoadGameFail += onFail;
+
+        Type("tap SavegameScreenShot.TakeScreenshot");
+        Type("tap Unity_SavedGame.Load_GameFromCloud");
+        EventManager.OnLoadGameFail -= onFail;
+
+        Assert.False(File.Exists(CloudFile));
+        Assert.True(failed);
+        Assert.Equal(500f, NewDataController.Instance.GetMoney());
+    }
+
+    [Fact]
+    public void NotificationsSwitchedOffStayOffAfterARestart()
+    {
+        Boot();
+        Type("tap GUIControl_MainMenu.ToggleNotifications_Click");
+        Restart();
+        bool scheduled = false;
+        Application.LogCallback onLog = (message, stack, type) => scheduled |= message.StartsWith("Free gift notification");
+        Application.logMessageReceived += onLog;
+
+        FreeGiftManager.Instance.SetNotification();
+        Application.logMessageReceived -= onLog;
+
+        Assert.Equal(im.Off, NewDataController.Instance.GetLocalNotifications());
+        Assert.False(scheduled);
+    }
+
+    [Fact]
+    public void ScreenshotShowsItsThumbnailAndTakesNoOtherShotUntilItHasGone()
+    {
+        Boot();
+        var saver = Object.FindObjectOfType<SavegameScreenShot>();
+
+        Type("tap GUIControl_MainMenu.OpenSettings");
+        Type("tap SaveButton");
+        Assert.True(saver.UI.screenshotSave.activeSelf);
+        Assert.NotNull(saver.UI.img.sprite);
+        Assert.False(saver.GetComponent<Camera>().enabled);
+        var first = saver.UI.img.sprite;
+
+        Type("tap SavegameScreenShot.TakeScreenshot");
+        Assert.Same(first, saver.UI.img.sprite);
+
+        Type("frames 300");
+        Assert.False(saver.UI.screenshotSave.activeSelf);
+        Assert.True(saver.isSnapshotTaking);
+    }
+
+    [Fact]
+    public void SpaceKeyCapturesTheScreenIntoThePreview()
+    {
+        Boot();
+        var snapshot = Object.FindObjectOfType<SnapshotCamera>();
+        Assert.Null(snapshot.output.sprite);
+
+        Type("key Space");
+
+        Assert.NotNull(snapshot.output.sprite);
+        Assert.Equal(Screen.width, snapshot.snap.width);
     }
 }

@@ -1,0 +1,343 @@
+using Logic;
+using UnityEngine;
+using Xunit;
+
+// Battles started the game's way: boot, the menu, then a campaign level through the map's LevelManager.
+public abstract class BattleTest : GameTest
+{
+    protected void StartLevel(int level = 1)
+    {
+        Boot();
+        WaitForScene("MainScene");
+        Type("tap LevelManager.LoadLevel " + level);
+        WaitForScene("GameScene");
+        Engine.RunFrames(2);
+    }
+
+    protected static CatapultLogic Catapult => GlobalLogic.Instance.catapultLogic;
+    protected static TowerLogic Tower => UpgradesControl.Instance.towerLogic;
+    protected static GameMenuControl Menu => GameMenuControl.Instance;
+    protected static float Money => NewDataController.Instance.GetMoney();
+
+    protected static TowerComponent TowerPart(string name) => System.Array.Find(Tower.allParts, part => part.name == name);
+
+    // A contact as the engine reports it: the scripts of both objects hear of the other, as a trigger when either
+    // collider is one, else as a collision at the midpoint with the given relative velocity; disabled colliders and
+    // inactive objects touch nothing.
+    protected static void Touch(Collider2D a, Collider2D b, Vector2 relativeVelocity = default)
+    {
+        if (!a.isActiveAndEnabled || !b.isActiveAndEnabled) return;
+        if (a.isTrigger || b.isTrigger)
+        {
+            a.SendMessage("OnTriggerEnter2D", b, SendMessageOptions.DontRequireReceiver);
+            b.SendMessage("OnTriggerEnter2D", a, SendMessageOptions.DontRequireReceiver);
+            return;
+        }
+        var contact = new ContactPoint2D { point = (a.transform.position + b.transform.position) * 0.5f };
+        a.SendMessage("OnCollisionEnter2D", new Collision2D(b, relativeVelocity, contact), SendMessageOptions.DontRequireReceiver);
+        b.SendMessage("OnCollisionEnter2D", new Collision2D(a, -relativeVelocity, contact), SendMessageOptions.DontRequireReceiver);
+    }
+
+    // A shot from an enemy cannon, as BigCannonLogic makes one: a catalogue projectile lent by the battle shop.
+    protected static Projectile EnemyShot(int catalogueIndex, Vector3 position)
+    {
+        GameObject go = IngameShop.Instance.BorrowProjectile(catalogueIndex, false);
+        go.transform.position = position;
+        var shot = go.GetComponent<Projectile>();
+        shot.InitEnemyProjectile(true, 5);
+        return shot;
+    }
+
+    // The first ship of the level's wave and one of its crew.
+    protected static ShipMain FirstShip()
+    {
+        Transform pool = ReferencesHolder.Instance.shipSpawnerManager.shipSpawnPool;
+        for (int i = 0; i < 600 && pool.childCount == 0; i++) Engine.RunFrame();
+        return pool.GetChild(0).GetComponent<ShipMain>();
+    }
+}
+
+public class BattleTests : BattleTest
+{
+    [Fact]
+    public void CatapultThrowsTheLoadedShotAndLoadsTheNext()
+    {
+        StartLevel();
+        Projectile shot = Catapult.LoadedProjectile;
+
+        Type("tap CatapultLogic.Fire 8");
+
+        Assert.True(shot.isShot);
+        Assert.Null(shot.transform.parent);
+        Rigidbody2D body = shot.GetRigidbody();
+        Assert.Equal(RigidbodyType2D.Dynamic, body.bodyType);
+        // Power 8 gives the player's direction (20, 12.8) times 5 + 7 * 1.82 for a body of mass 10.
+        Assert.Equal(20f * 17.74f / 10f, body.velocity.x, 3);
+        Assert.Equal(12.8f * 17.74f / 10f, body.velocity.y, 3);
+        Type("frames 5");
+        Assert.NotNull(Catapult.LoadedProjectile);
+        Assert.NotSame(shot, Catapult.LoadedProjectile);
+    }
+
+    [Fact]
+    public void DraggingThePointerAimsAndReleasingThrows()
+    {
+        StartLevel();
+        Projectile shot = Catapult.LoadedProjectile;
+
+        Input.SetMouse(new Vector3(900f, 500f, 0f), true);
+        Engine.RunFrame();
+        Input.SetMouse(new Vector3(600f, 300f, 0f), true);
+        Engine.RunFrame();
+        Assert.True(Catapult.Power > 1f);
+        Input.SetMouse(new Vector3(600f, 300f, 0f), false);
+        Engine.RunFrame();
+
+        Assert.True(shot.isShot);
+    }
+
+    [Fact]
+    public void WeaponSlotThrowsTheEquippedProjectileWhileAnyAreLeft()
+    {
+        StartLevel();
+        ProjectileControl.instance.BuyProjectile(2, 1);
+        ProjectileControl.instance.EquipProjectile(2);
+
+        Type("tap WeaponSlot1");
+        Assert.IsType<ProjectileBomb>(Catapult.LoadedProjectile);
+        Type("tap CatapultLogic.Fire 6");
+
+        Assert.Equal(0, ProjectileControl.instance.GetProjectileCount(2));
+        Assert.IsType<ProjectileStone>(Catapult.LoadedProjectile);
+    }
+
+    [Fact]
+    public void BombExplodesOnContactAndKillsTheCrewInItsBlast()
+    {
+        StartLevel();
+        ShipMain ship = FirstShip();
+        ProjectileControl.instance.BuyProjectile(2, 1);
+        ProjectileControl.instance.EquipProjectile(2);
+        Type("tap WeaponSlot1");
+        Projectile bomb = Catapult.LoadedProjectile;
+        Type("tap CatapultLogic.Fire 6");
+
+        Collider2D deck = ship.GetComponentsInChildren<ShipScrap>()[0].GetComponent<Collider2D>();
+        bomb.transform.position = deck.transform.position + Vector3.up * 0.5f;
+        Touch(bomb.GetComponent<Collider2D>(), deck, new Vector2(10f, -5f));
+        Engine.RunFrame();
+
+        Assert.True(bomb.isExploded);
+        Assert.False(bomb.gameObject.activeSelf);
+        Assert.All(ship.GetComponentsInChildren<CharacterLogic>(), man => Assert.True(man.isDead));
+    }
+
+    [Fact]
+    public void SplitShotFansItsPartsOutPastTheTopOfItsArc()
+    {
+        StartLevel();
+        ProjectileControl.instance.BuyProjectile(5, 1);
+        ProjectileControl.instance.EquipProjectile(5);
+        Type("tap WeaponSlot1");
+        var shot = (ProjectileShoot)Catapult.LoadedProjectile;
+        ProjectileShootPart[] parts = shot.parts;
+        Type("tap CatapultLogic.Fire 6");
+        Assert.All(parts, part => Assert.False(part.gameObject.activeSelf));
+
+        // Gravity turns the flight downwards (no physics runs here, so the body's velocity is set as it would be).
+        shot.GetRigidbody().velocity = new Vector2(20f, -1f);
+        Engine.RunFrame();
+
+        Assert.All(parts, part =>
+        {
+            Assert.True(part.gameObject.activeSelf);
+            Assert.Null(part.transform.parent);
+            Assert.Equal(ig.ShootPart, part.hzr);
+            Assert.Equal(shot.damage / 3f, part.damage);
+            Assert.True(part.GetComponent<Rigidbody2D>().velocity.x > 20f);
+        });
+        Assert.True(shot == null);
+    }
+
+    [Fact]
+    public void FireStoneBurstsIntoDebrisThatSetsEnemiesAlight()
+    {
+        StartLevel();
+        ShipMain ship = FirstShip();
+        ProjectileControl.instance.BuyProjectile(9, 1);
+        ProjectileControl.instance.EquipProjectile(9);
+        Type("tap WeaponSlot1");
+        Projectile stone = Catapult.LoadedProjectile;
+        Type("tap CatapultLogic.Fire 6");
+
+        Collider2D deck = ship.GetComponentsInChildren<ShipScrap>()[0].GetComponent<Collider2D>();
+        stone.transform.position = deck.transform.position;
+        Touch(stone.GetComponent<Collider2D>(), deck, new Vector2(10f, -5f));
+        FireDebris[] debris = Object.FindObjectsOfType<FireDebris>();
+        Assert.Equal(3, debris.Length);
+        Assert.False(stone.gameObject.activeSelf);
+
+        CharacterLogic rower = ship.GetComponentsInChildren<CharacterLogic>()[0];
+        Touch(debris[0].GetComponent<Collider2D>(), rower.GetComponentInChildren<CharacterPart>().GetComponent<Collider2D>());
+        Assert.True(rower.isFire);
+        Type("frames 120");
+        Assert.True(rower.isDead);
+    }
+
+    [Fact]
+    public void AcidBarrelPoisonsTheCrewItSplashesWithoutSettingThemAlight()
+    {
+        StartLevel();
+        ShipMain ship = FirstShip();
+        ProjectileControl.instance.BuyProjectile(8, 1);
+        ProjectileControl.instance.EquipProjectile(8);
+        Type("tap WeaponSlot1");
+        Projectile barrel = Catapult.LoadedProjectile;
+        Type("tap CatapultLogic.Fire 6");
+        Collider2D deck = ship.GetComponentsInChildren<ShipScrap>()[0].GetComponent<Collider2D>();
+        barrel.transform.position = deck.transform.position;
+        Touch(barrel.GetComponent<Collider2D>(), deck, new Vector2(10f, -5f));
+        AcidParticle[] drops = Object.FindObjectsOfType<AcidParticle>();
+        Assert.Equal(5, drops.Length);
+
+        CharacterLogic rower = ship.GetComponentsInChildren<CharacterLogic>()[0];
+        Touch(drops[0].GetComponent<Collider2D>(), rower.GetComponentInChildren<CharacterPart>().GetComponent<Collider2D>());
+        Type("frames 30");
+
+        Assert.False(rower.isFire);
+        Assert.True(rower.health < rower.maxHealth);
+    }
+
+    [Fact]
+    public void EnemyShotLandingByTheCatapultIsClearedAway()
+    {
+        StartLevel();
+        Collider2D zone = Catapult.GetComponentInChildren<CatapultClearZone>().GetComponent<Collider2D>();
+        Projectile shot = EnemyShot(3, zone.transform.position);
+
+        Touch(shot.GetComponent<Collider2D>(), zone);
+        Type("frames 150");
+        Assert.True(shot.gameObject.activeSelf);
+        Type("frames 90");
+
+        Assert.False(shot.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void BombFallingIntoTheSeaSinksWithoutExploding()
+    {
+        StartLevel();
+        ProjectileControl.instance.BuyProjectile(2, 1);
+        ProjectileControl.instance.EquipProjectile(2);
+        Type("tap WeaponSlot1");
+        Projectile bomb = Catapult.LoadedProjectile;
+        Type("tap CatapultLogic.Fire 6");
+        float speed = bomb.GetRigidbody().velocity.magnitude;
+
+        Touch(bomb.GetComponent<Collider2D>(), ReferencesHolder.Instance.waterChanger.GetCurrentWater().col);
+
+        Assert.True(bomb.isHarmless);
+        Assert.Equal(speed * 0.25f, bomb.GetRigidbody().velocity.magnitude, 3);
+        Type("frames 120");
+        Assert.False(bomb.isExploded);
+        Assert.False(bomb.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void WinningTheLevelShowsItsCoinsAndOpensTheNextLevel()
+    {
+        StartLevel(1);
+        float before = Money;
+
+        Type("win 1");
+        Type("frames 120");
+
+        Assert.True(Menu.levelCompletePanel.activeSelf);
+        Assert.Equal(2f, Menu.progressBar.maxProgress);
+        Assert.True(Menu.progressBar.progress > 0f);
+        Assert.True(Money > before);
+        Assert.Equal((Money - before).ToString(), Menu.endLevelCoinsText.text);
+        Assert.True(LevelManager.Instance.GetLevelPassed(1));
+        Type("tap NextLevelButton");
+        WaitForScene("MainScene");
+        Type("frames 30");
+        Assert.NotEqual(MapLevel.LevelState.Locked, LevelManager.Instance.levels[1].levelState);
+    }
+
+    [Fact]
+    public void CoinsEarnedInBattleAreKeptAfterAQuit()
+    {
+        StartLevel(1);
+        Type("win 1");
+        float earned = Money;
+        Assert.True(earned > 0f);
+
+        Restart();
+
+        Assert.Equal(earned, Money);
+    }
+
+    [Fact]
+    public void LosingOffersOneReviveThenEndsTheLevel()
+    {
+        StartLevel(1);
+        Type("die");
+        Type("frames 120");
+        Assert.True(Menu.revivePanel.gameObject.activeSelf);
+
+        Type("tap RevivePanel.OnWatchAds_Click");
+        Type("frames 30");
+        Assert.False(Menu.revivePanel.gameObject.activeSelf);
+        Assert.False(Catapult.is_died);
+        Assert.NotNull(Catapult.LoadedProjectile);
+
+        Type("die");
+        Type("frames 120");
+        Assert.False(Menu.revivePanel.gameObject.activeSelf);
+        Assert.True(Menu.levelFailedPanel.activeSelf);
+        Assert.False(LevelManager.Instance.GetLevelPassed(1));
+    }
+
+    [Fact]
+    public void ReviveNotTakenInTimeEndsTheLevel()
+    {
+        StartLevel(1);
+        Type("die");
+        Type("frames 120");
+        Assert.True(Menu.revivePanel.gameObject.activeSelf);
+
+        Type("frames 660");
+
+        Assert.False(Menu.revivePanel.gameObject.activeSelf);
+        Assert.True(Menu.levelFailedPanel.activeSelf);
+    }
+
+    [Fact]
+    public void GodModeKeepsTheTowerStandingButDieStillLoses()
+    {
+        StartLevel(1);
+        Type("god");
+        Type("kill_tower_critPart");
+        Assert.False(Tower.towerDestroyed);
+
+        Type("die");
+        Type("frames 120");
+
+        Assert.True(Catapult.is_died);
+        Assert.True(Menu.revivePanel.gameObject.activeSelf);
+        Assert.True(InitController.Instance.IsInGodMode());
+    }
+
+    [Fact]
+    public void DebugCanvasTogglesFromTheConsole()
+    {
+        StartLevel(1);
+        GameObject debug = ReferencesHolder.Instance.debugCanvasObj;
+        Assert.True(debug.activeSelf);
+
+        Type("toggle_debug_canvas");
+        Assert.False(debug.activeSelf);
+        Type("toggle_debug_canvas");
+        Assert.True(debug.activeSelf);
+    }
+}

@@ -1,0 +1,504 @@
+using System.Linq;
+using Logic;
+using UnityEngine;
+using Xunit;
+
+// Jobs 4 (level waves), 5 (ships), 6 (enemy weapons and boarders) and 9 (endless mode): the enemy side of the battle
+// as GameEnemies.cs builds it. No physics runs: where the engine's physics would move a body or report a contact, a
+// test moves the body to where its velocity takes it, or sends the contact message the engine would send.
+public class EnemyTests : GameTest
+{
+    static ReferencesHolder Refs => ReferencesHolder.Instance;
+    static Transform WaterPool => Refs.shipSpawnerManager.spawnPointMove;
+    static Transform AirPool => Refs.flyingShipSpawnerManager.parentTransform;
+
+    // A player who finished the tutorial in an earlier run, back at the main menu.
+    void BootPastTutorial()
+    {
+        Boot();
+        WaitForScene("MainScene");
+        TutorialManager.Instance.SetTutorialState(1);
+        Restart();
+        WaitForScene("MainScene");
+    }
+
+    // The campaign button, then the map's level button (MapLevel.ClickOnLevel's call).
+    void StartLevel(int level)
+    {
+        BootPastTutorial();
+        Type("tap GUIControl_MainMenu.StartCampaign 1");
+        Type("tap LevelManager.LoadLevel " + level);
+        WaitForScene("GameScene");
+    }
+
+    // Runs frames until a live ship of the kind is in the pool (null if none comes).
+    static T WaitForShip<T>(Transform pool, string id, int maxFrames = 3000) where T : ShipMain
+    {
+        for (int i = 0; i < maxFrames; i++)
+        {
+            foreach (Transform t in pool)
+            {
+                var ship = t.GetComponent<T>();
+                if (ship != null && ship.shipId == id && !ship.IsOnScrapAlready) return ship;
+            }
+            Engine.RunFrame();
+        }
+        return null;
+    }
+
+    // The debug panel's spawn (DebugOnly): a ship of the kind, now.
+    static DrownShip SpawnWaterShip(string id)
+    {
+        Refs.shipSpawnerManager.DebugAISpawn(id);
+        return Refs.shipSpawnerManager.spawnedShip.GetComponent<DrownShip>();
+    }
+
+    // The physics step carries a sailing ship to its slot.
+    static void ArriveAtSlot(DrownShip ship)
+    {
+        ship.transform.position = ship._movementController.position.position;
+        Engine.RunFrames(3);
+    }
+
+    // A stone from the catapult's catalogue, in flight, meeting the part (the trigger contact the engine reports).
+    static void HitWithStone(ShipScrap part)
+    {
+        var stone = ProjectileControl.instance.GetProjectile(0);
+        stone.Shoot();
+        stone.GetComponent<Rigidbody2D>().velocity = new Vector2(15f, -5f);
+        stone.gameObject.SendMessage("OnTriggerEnter2D", part.scrapCollider);
+    }
+
+    static ShipScrap Hull(ShipMain ship, ShipModule.ModulePart side = ShipModule.ModulePart.Center) =>
+        ship._shipModules.GetModule(side).Parts.First(p => p.shipPart == ShipPartType.Critical);
+
+    static float Coins => NewDataController.Instance.GetMoney();
+
+    // ---- job 4: level scenario waves ----
+
+    [Fact]
+    public void ALevelsFirstWaveSailsInFromItsData()
+    {
+        StartLevel(20);
+        Engine.RunFrames(1800);
+
+        // Level_20's first wave: Ship_1B_Water, Ship_3B_Water, Ship_4B_Water1_1, Ship_2B_Flying_BigGun_1, Ship_1B_Flying,
+        // Submarine_1B_Water; each kind goes to its own spawner.
+        var water = WaterPool.Cast<Transform>().Select(t => t.GetComponent<ShipMain>().shipId).OrderBy(s => s).ToArray();
+        var air = AirPool.Cast<Transform>().Select(t => t.GetComponent<ShipMain>().shipId).OrderBy(s => s).ToArray();
+        Assert.Equal(new[] { "Ship_1B_Water", "Ship_3B_Water", "Ship_4B_Water1_1", "Submarine_1B_Water" }, water);
+        Assert.Equal(new[] { "Ship_1B_Flying", "Ship_2B_Flying_BigGun_1" }, air);
+        Assert.Equal(1, Refs.scenarioSpawner.wave);
+        Assert.Equal(6, Refs.scenarioSpawner.ScenarioShipsOnScreen);
+    }
+
+    [Fact]
+    public void KillingAWaveStartsTheNextAndTheLastWavePassesTheLevel()
+    {
+        StartLevel(4);
+        var scenario = Refs.scenarioSpawner;
+        Assert.NotNull(WaitForShip<DrownShip>(WaterPool, "Ship_2B_Water"));
+        Engine.RunFrames(600);
+
+        Type("kill_All_Spawned_Ships");
+        Engine.RunFrames(120);
+        Assert.Equal(2, scenario.wave);
+        Assert.NotNull(WaitForShip<FlyingShip>(AirPool, "Ship_1B_Flying"));
+        Assert.False(LevelManager.Instance.GetLevelPassed(4));
+
+        for (int i = 0; i < 10 && !scenario.IsLevelPassed(); i++)
+        {
+            Engine.RunFrames(600);
+            Type("kill_All_Spawned_Ships");
+        }
+        Assert.True(scenario.IsLevelPassed());
+        Assert.Equal(4, scenario.KilledScenarioShips);
+        Assert.True(LevelManager.Instance.GetLevelPassed(4));
+        Assert.True(GlobalLogic.Instance.WinLevelModeActive);
+    }
+
+    [Fact]
+    public void TheBossTakesTheReservedSlotsAndItsDeathSinksTheRestAndPassesTheLevel()
+    {
+        StartLevel(10);
+        DrownShip boss = null;
+        for (int i = 0; i < 20 && boss == null; i++)
+        {
+            boss = WaitForShip<DrownShip>(WaterPool, "Ship_4B_Water_Boss1", 600);
+            if (boss == null) Type("kill_All_Spawned_Ships");
+        }
+        Assert.NotNull(boss);
+        Assert.True(GlobalLogic.Instance.IsBossSpawned());
+        // The five rightmost of the 13 grid blocks are reserved for bosses.
+        var blocks = boss._movementController.occupiedBlocks.Select(b => b.blockId).ToArray();
+        Assert.Equal(4, blocks.Length);
+        Assert.All(blocks, b => Assert.InRange(b, 8, 12));
+        Assert.True(boss.isInReserve);
+        Engine.RunFrames(300);
+        var others = WaterPool.Cast<Transform>().Select(t => t.GetComponent<ShipMain>()).Where(s => s != boss && !s.IsOnScrapAlready).ToArray();
+        Assert.NotEmpty(others);
+
+        // Its guns are its special weapons: with all of them shot off the boss goes down.
+        foreach (var gun in boss.GetComponentsInChildren<BossCannonComponent>()) gun.DealDamageOnCannonPart(1000f);
+        Engine.RunFrames(180);
+        Assert.True(boss.IsOnScrapAlready);
+        Assert.True(GlobalLogic.Instance.IsBossKilled());
+        // Level_10's boss wave has ifBossDieKillAll: every other ship goes down with it and the level is won.
+        Assert.All(others, s => Assert.True(s.IsOnScrapAlready));
+        Assert.True(Refs.scenarioSpawner.IsLevelPassed());
+        Assert.True(LevelManager.Instance.GetLevelPassed(10));
+    }
+
+    [Fact]
+    public void WaterShipsHoldSeparateGridRunsAndFreeThemWhenTheySink()
+    {
+        StartLevel(6);
+        Engine.RunFrames(600);
+        var a = SpawnWaterShip("Ship_3B_Water");
+        var b = SpawnWaterShip("Ship_2B_Water");
+        Engine.RunFrames(2);
+        var blocksA = a._movementController.occupiedBlocks.Select(x => x.blockId).ToArray();
+        var blocksB = b._movementController.occupiedBlocks.Select(x => x.blockId).ToArray();
+        // A block's id is its place in the row; each ship holds a run as long as the ship, apart from the other.
+        Assert.Equal(Enumerable.Range(blocksA[0], 3), blocksA);
+        Assert.Equal(Enumerable.Range(blocksB[0], 2), blocksB);
+        Assert.Empty(blocksA.Intersect(blocksB));
+        Assert.Equal(Refs.shipSpawnerManager.gridBuilder.blocksList[blocksA[0]], a._movementController.position);
+
+        for (int i = 0; i < 5 && !a.IsOnScrapAlready; i++) HitWithStone(Hull(a));
+        Engine.RunFrames(2);
+        Assert.True(a.IsOnScrapAlready);
+        Assert.All(blocksA, id => Assert.False(Refs.shipSpawnerManager.gridBuilder.blocksList[id].GetComponent<GridBlock>().blockTaken));
+        Assert.All(blocksB, id => Assert.True(Refs.shipSpawnerManager.gridBuilder.blocksList[id].GetComponent<GridBlock>().blockTaken));
+    }
+
+    [Fact]
+    public void ABossComesEvenWhenShipsHoldItsReservedSlots()
+    {
+        StartLevel(6);
+        Engine.RunFrames(600);
+        var spawner = Refs.shipSpawnerManager;
+        // Ordinary ships fill the row, reserved blocks included, until no five free blocks are left in a row.
+        for (int i = 0; i < 10 && spawner.HasSpaceForShip("Ship_5B_Water_Boss3"); i++) SpawnWaterShip("Ship_1B_Water");
+        Assert.False(spawner.HasSpaceForShip("Ship_5B_Water_Boss3"));
+        Assert.Contains(spawner.gridBuilder.blocksList, b => b.GetComponent<GridBlock>().reserved && b.GetComponent<GridBlock>().blockTaken);
+
+        // The boss wave's spawn (ScenarioSpawner.SpawnWaterBoss): the boss goes onto the reserved slots all the same.
+        spawner.AISpawn(true, "Ship_5B_Water_Boss3");
+        var boss = spawner.spawnedShip.GetComponent<DrownShip>();
+        Assert.Equal("Ship_5B_Water_Boss3", boss.shipId);
+        Assert.Equal(Enumerable.Range(8, 5), boss._movementController.occupiedBlocks.Select(b => b.blockId));
+    }
+
+    // ---- job 5: ships ----
+
+    [Fact]
+    public void StonesBreakAShipPartByPartUntilItSinksForItsPrize()
+    {
+        StartLevel(2);
+        var ship = WaitForShip<DrownShip>(WaterPool, "Ship_2B_Water");
+        Assert.NotNull(ship);
+        Engine.RunFrames(5);
+        float coins = Coins;
+        var hull = Hull(ship);
+        var deck = ship._shipModules.GetModule(ShipModule.ModulePart.Left).Parts.First(p => p.shipPart == ShipPartType.Light);
+
+        HitWithStone(deck);
+        Engine.RunFrames(2);
+        Assert.True(deck.died);
+        Assert.False(ship.isDrowning);
+
+        HitWithStone(hull);
+        Engine.RunFrames(2);
+        Assert.True(hull.health < hull.maxHealth);
+        Assert.False(ship.isDrowning);
+
+        HitWithStone(hull);
+        Engine.RunFrames(2);
+        Assert.True(ship.isDrowning);
+        Assert.Equal(coins + ship.Properties.destroyShipPrize, Coins);
+        Assert.Equal(1, Refs.scenarioSpawner.KilledScenarioShips);
+        // It sinks for ShipDrownTime, then it is gone.
+        Engine.RunFrames((int)(ship.ShipDrownTime * 60) + 10);
+        Assert.True(ship == null);
+    }
+
+    [Fact]
+    public void AWaterShipSailsToItsSlotAndAnchorsThere()
+    {
+        StartLevel(6);
+        Engine.RunFrames(600);
+        var ship = SpawnWaterShip("Ship_2B_Water");
+        var move = ship._movementController;
+        Engine.RunFrames(2);
+        Vector2 towardSlot = (Vector2)(move.position.position - ship.transform.position);
+        Assert.True(Vector2.Dot(move.rb.velocity, towardSlot) > 0f);
+        Assert.False(move.isStationary);
+
+        ArriveAtSlot(ship);
+        Assert.True(move.isStationary);
+        Assert.True(move.canDestoySafe);
+        Assert.Equal(Vector2.zero, move.rb.velocity);
+    }
+
+    [Fact]
+    public void AFlyingShipWhoseBalloonBurstsFallsAndPays()
+    {
+        StartLevel(4);
+        Engine.RunFrames(600);
+        Type("kill_All_Spawned_Ships");
+        // Level_4's second wave: two Ship_1B_Flying.
+        var ship = WaitForShip<FlyingShip>(AirPool, "Ship_1B_Flying");
+        Assert.NotNull(ship);
+        // It flies to its spot in the air box: the physics step carries it there.
+        Engine.RunFrames(2);
+        Assert.NotEqual(Vector2.zero, ship.GetComponent<Rigidbody2D>().velocity);
+        ship.transform.position = ship.moveToPos;
+        Engine.RunFrames(2);
+        Assert.Equal(Vector2.zero, ship.GetComponent<Rigidbody2D>().velocity);
+        float coins = Coins;
+
+        var balloon = ship._shipModules.GetModule(ShipModule.ModulePart.Center).Parts.First(p => p.shipPart == ShipPartType.Parus);
+        HitWithStone(balloon);
+        Engine.RunFrames(2);
+        Assert.True(balloon.died);
+        Assert.True(ship.IsDestroyed);
+        Engine.RunFrames(120);
+        Assert.True(ship.IsOnScrapAlready);
+        Assert.Equal(coins + ship.Properties.destroyShipPrize, Coins);
+        Engine.RunFrames((int)(ship.floatingTimeValues * 60));
+        Assert.True(ship == null);
+    }
+
+    [Fact]
+    public void ASinkingKamikazeBoatsBombSinksItsNeighbour()
+    {
+        StartLevel(6);
+        Engine.RunFrames(600);
+        var boat = SpawnWaterShip("Ship_1B_Water_KamikadzeRower");
+        var neighbour = SpawnWaterShip("Ship_1B_Water");
+        Engine.RunFrames(2);
+        neighbour.transform.position = boat.transform.position + new Vector3(2f, 0f, 0f);
+
+        HitWithStone(Hull(boat));
+        HitWithStone(Hull(boat));
+        Engine.RunFrames(12);
+        Assert.True(boat.GetComponent<KamikadzeShip>()._bomb.isExploded);
+        Assert.True(neighbour.IsOnScrapAlready);
+    }
+
+    [Fact]
+    public void ASubmarineRisesToItsSlotAndSinksOnceItsGunIsLost()
+    {
+        StartLevel(6);
+        Engine.RunFrames(600);
+        var sub = SpawnWaterShip("Submarine_1B_Water");
+        var move = sub._movementController;
+        var slot = Refs.shipSpawnerManager.gridBuilder.blocksList[move.occupiedBlocks[0].blockId];
+        // It comes up from the depth to a point 2.5 under its slot, and dives to a point 10 below that.
+        Assert.Equal(-30f, sub.transform.position.y);
+        Assert.Equal(slot, move.position);
+        Assert.Equal(-17f - 2.5f, move.position.position.y, 3);
+        Assert.Equal(-17f - 12.5f, move.submarineDrownPosition.transform.position.y, 3);
+        ArriveAtSlot(sub);
+        float coins = Coins;
+
+        var gun = sub.GetComponentInChildren<BigCannonLogic>();
+        gun.DealDamage(1000f);
+        Assert.True(gun.cannonierLogic.isDead);
+        Engine.RunFrames(120);
+        Assert.True(move.isMovingToDrownPoint);
+        Assert.Equal(coins + sub.Properties.destroyShipPrize, Coins);
+    }
+
+    [Fact]
+    public void AShipBelowTheBottomWallIsDestroyedAndCounted()
+    {
+        StartLevel(2);
+        var ship = WaitForShip<DrownShip>(WaterPool, "Ship_2B_Water");
+        Engine.RunFrames(5);
+        ship.transform.position = new Vector3(ship.transform.position.x, -45f, 0f);
+        Engine.RunFrames(2);
+        Assert.True(ship == null);
+        Assert.Equal(1, Refs.scenarioSpawner.KilledScenarioShips);
+    }
+
+    // ---- job 6: enemy weapons and boarders ----
+
+    [Fact]
+    public void AnArcherInSightShootsTheCatapultsCrew()
+    {
+        StartLevel(2);
+        var ship = WaitForShip<DrownShip>(WaterPool, "Ship_2B_Water");
+        Engine.RunFrames(5);
+        ArriveAtSlot(ship);
+        var archer = ship.GetComponentInChildren<EnemyAimingD>();
+        var crew = GlobalLogic.Instance.catapultLogic.m_charOnCatapult[0];
+        Engine.RunFrames(600);
+        Assert.Empty(Object.FindObjectsOfType<ArrowLogic>());
+
+        // It starts aiming once its body has come out past the right wall (the trigger exit the engine reports).
+        var wall = Refs.walls.First(w => w.side == BlockWall.WallType.Right);
+        wall.gameObject.SendMessage("OnTriggerExit2D", archer.GetComponent<CharacterLogic>().mComponentParts[1].GetComponent<Collider2D>());
+        Engine.RunFrames(600);
+        var arrow = Object.FindObjectsOfType<ArrowLogic>().FirstOrDefault();
+        Assert.NotNull(arrow);
+        Assert.Equal(Side.AI, arrow.arrowSide);
+        Assert.True(arrow.rb2d.velocity.x < 0f);
+
+        // The arrow reaches the crew: without a helmet a stickman dies of it, and with him the round.
+        arrow.SendMessage("OnTriggerEnter2D", crew.mComponentParts.First(p => p.ItsBodyPart).GetComponent<Collider2D>());
+        Assert.True(arrow.ArrowHited);
+        Assert.True(crew.isDead);
+    }
+
+    [Fact]
+    public void ShipGunsFireShellsAndAMortarShipSinksWhenItsMortarIsShotOff()
+    {
+        StartLevel(6);
+        Engine.RunFrames(600);
+        var ship = SpawnWaterShip("Ship_3B_Water_Mortier_1");
+        ArriveAtSlot(ship);
+        var mortar = ship.GetComponentInChildren<BigCannonLogic>();
+        Assert.Equal(new CannonMain[] { mortar }, ship.SpecialWeaponSpawns);
+        Engine.RunFrames(60 * 10);
+        var shell = Object.FindObjectsOfType<ProjectileBomb>().FirstOrDefault(b => b.hzs == ii.AI && b.isShot);
+        Assert.NotNull(shell);
+        Assert.True(shell.rg.velocity.x < 0f);
+
+        mortar.DealDamage(mortar.cannonHealth);
+        Assert.True(mortar.cannonPartsConstructive);
+        Engine.RunFrames(150);
+        Assert.True(ship.IsOnScrapAlready);
+    }
+
+    [Fact]
+    public void AWarriorLeavesHisAnchoredShipSwimsToTheTowerAndBreaksTheDoor()
+    {
+        StartLevel(5);
+        var ship = WaitForShip<DrownShip>(WaterPool, "Ship_3B_Water");
+        Engine.RunFrames(20);
+        var warrior = ship.GetComponentInChildren<EnemyMeleeAttack>().GetComponent<StickmanAnimationController>();
+        int crew = ship.NumberOfEnemiesOnShip;
+        Assert.False(warrior.mJumpStarted);
+
+        // Once the ship anchors at its slot, its warriors decide to jump.
+        ArriveAtSlot(ship);
+        Assert.True(warrior.mJumpStarted);
+        Assert.Equal(crew - 1, ship.NumberOfEnemiesOnShip);
+
+        // The sea's trigger meets his body: he swims for the tower.
+        warrior.OnHitWater();
+        Engine.RunFrames(3);
+        var swim = warrior.GetComponent<StickmanSwimController>();
+        Assert.True(swim.isSwimming);
+        Assert.Equal(Refs.oba, swim.target);
+        Assert.Equal(Refs.m_backgroundPool, warrior.transform.parent.parent);
+        Assert.True(swim.body.velocity.x < 0f);
+        warrior.transform.position = swim.target.position;
+        Engine.RunFrames(2);
+        Assert.True(swim.hasArrived);
+        Assert.True(warrior.mAnimator.GetBool(AnimationsNames.StepTwoCharFinished));
+
+        // From here his animation clips drive him; their events reach him as the engine sends them.
+        var tower = UpgradesControl.Instance.towerLogic;
+        warrior.gameObject.SendMessage("MoveWarriorToSpikeOrDoor");
+        Assert.True(warrior.mAnimator.GetBool(AnimationsNames.GoToDoor));
+        float door = tower.currentDoorHealth;
+        warrior.gameObject.SendMessage("OnWorriorAttack");
+        Assert.Equal(door - 1f, tower.currentDoorHealth);
+        for (int i = 0; i < door; i++) warrior.gameObject.SendMessage("OnWorriorAttack");
+        Assert.True(tower.towerDoorDestroyed);
+
+        warrior.gameObject.SendMessage("MoveOnDoorOrInTower");
+        Assert.True(warrior.mStMainLogic.mIsInsideTower);
+        Engine.RunFrames(60 * 4);
+        Assert.Equal(warrior.mStMainLogic, tower.characterInTower);
+        Assert.True(warrior.mEnemyMeleeAttack.isOnTower);
+        Assert.Equal(Refs.mWeaponRef.position, warrior.transform.position);
+    }
+
+    [Fact]
+    public void AShotPastASmallBoatScaresItsRowerOverboard()
+    {
+        StartLevel(2);
+        var ship = WaitForShip<DrownShip>(WaterPool, "Ship_1B_Water");
+        Engine.RunFrames(5);
+        var rower = ship.enemies.Select(e => e.characterLogic).First(c => c.animationController.stickmanType == StickmanAnimationController.Animations.Rower);
+        int crew = ship.NumberOfEnemiesOnShip;
+
+        var stone = ProjectileControl.instance.GetProjectile(0);
+        stone.Shoot();
+        rower.animationController.mScareTriggerControl.gameObject.SendMessage("OnTriggerEnter2D", stone.GetComponent<Collider2D>());
+        Assert.True(rower.animationController.mJumpStarted);
+        Assert.Equal(crew - 1, ship.NumberOfEnemiesOnShip);
+        Assert.True(ship._movementController.isStationary);
+        Assert.Equal(Refs.m_backgroundPool, rower.transform.parent);
+    }
+
+    // ---- job 9: endless mode ----
+
+    [Fact]
+    public void EndlessModeRunsTheScenarioOfTheScoresSegment()
+    {
+        BootPastTutorial();
+        Type("tap GUIControl_MainMenu.StartEndlessGame");
+        WaitForScene("GameScene");
+        var endless = Refs.endlessSpawner;
+        Assert.True(endless.enabled);
+        Assert.False(Refs.scenarioSpawner.enabled);
+        // No points yet: the first segment, which plays scenario 0 or 1, one wave.
+        Assert.Equal(0, endless.currentBalance.segmentIndex);
+        Assert.InRange(endless.scenarioIndex, 0, 1);
+        Engine.RunFrames(60 * 8);
+        Assert.True(WaterPool.childCount + AirPool.childCount > 0);
+
+        // A scenario played out, the next is drawn from the segment the score has reached: ten kills make the second.
+        for (int i = 0; i < 20 && endless.currentBalance.segmentIndex == 0; i++)
+        {
+            Type("kill_All_Spawned_Ships");
+            Engine.RunFrames(60 * 8);
+        }
+        Assert.Equal(1, endless.currentBalance.segmentIndex);
+        Assert.InRange(InitController.Instance.GetPoint(), 10, 24);
+        Assert.InRange(endless.scenarioIndex, 0, 3);
+    }
+
+    [Fact]
+    public void AnEndlessBossSegmentPlaysItsBossWaveUntilTheBossFalls()
+    {
+        BootPastTutorial();
+        Type("tap GUIControl_MainMenu.StartEndlessGame");
+        WaitForScene("GameScene");
+        var endless = Refs.endlessSpawner;
+        for (int i = 0; i < 60 && endless.currentBalance.segmentIndex < 2; i++)
+        {
+            Type("kill_All_Spawned_Ships");
+            Engine.RunFrames(60 * 8);
+        }
+        // The third segment (score 25 to 40) has a boss: its boss level, cut down to the boss wave alone.
+        Assert.True(2 == endless.currentBalance.segmentIndex, $"seg={endless.currentBalance.segmentIndex} pts={InitController.Instance.GetPoint()} scen={endless.scenarioIndex} spawned={endless.spawnedShipsCount}/{endless.levelShipsCount} killed={endless.killedShipsCount} W[{string.Join(",", endless.waterShips)}] A[{string.Join(",", endless.airShips)}] K[{string.Join(",", endless.kamikadzeShips)}] running={endless.isScenarioRunning} airFinished={endless.isAirWaveFinished} spawning={endless.isAirShipSpawning} water={WaterPool.childCount} air={AirPool.childCount} S[{string.Join(",", endless.currentWave.Ships)}]");
+        Assert.Equal(6, endless.scenarioIndex);
+        Assert.Single(endless.waveData);
+        Assert.True(endless.isBossWave);
+        var boss = WaitForShip<DrownShip>(WaterPool, "Ship_4B_Water_Boss1");
+        Assert.NotNull(boss);
+        Engine.RunFrames(300);
+        var others = WaterPool.Cast<Transform>().Select(t => t.GetComponent<ShipMain>()).Where(x => x != boss && !x.IsOnScrapAlready).ToArray();
+        int points = InitController.Instance.GetPoint();
+
+        // The tester's console: kill the bosses on screen.
+        Type("kill_boss_only");
+        Assert.True(boss.IsOnScrapAlready);
+        // The boss wave ends with its boss: the ships still afloat go down, and with the segment's boss beaten the next
+        // scenario is a level of the segment without its boss wave.
+        Assert.All(others, x => Assert.True(x.IsOnScrapAlready));
+        Assert.True(InitController.Instance.GetPoint() >= points + 1 + others.Length);
+        Assert.True(endless.currentBalance.bossKilled);
+        Assert.True(endless.isScenarioRunning);
+        Assert.False(endless.isBossWave);
+        Assert.False(GlobalLogic.Instance.IsBossSpawned());
+        Engine.RunFrames(60 * 10);
+        Assert.DoesNotContain(WaterPool.Cast<Transform>(), t => t.GetComponent<ShipMain>().IsBossShip && !t.GetComponent<ShipMain>().IsOnScrapAlready);
+    }
+}

@@ -1,0 +1,359 @@
+using System.Linq;
+using Logic;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using View;
+using Xunit;
+
+// Base of the menu's tests: the Player started as a player starts it (a first run: the intro plays into the menu),
+// with helpers to press the scene's buttons by name as the Player's `tap ObjectName` does.
+public abstract class MenuTest : GameTest
+{
+    protected MenuTest()
+    {
+        // A new program: nothing marked bought, and a fresh sign-in platform (signed out, no scores).
+        StandInStore.ClearBoughtForTest();
+        typeof(GooglePlayGames.PlayGamesPlatform).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+    }
+
+    protected GUIControl_MainMenu Menu => Object.FindObjectOfType<GUIControl_MainMenu>();
+    protected NewDataController Data => NewDataController.Instance;
+
+    protected void ToMenu()
+    {
+        Boot();
+        WaitForScene("MainScene");
+    }
+
+    protected static void Frames(int n) => Engine.RunFrames(n);
+
+    protected static void Seconds(float s) => Engine.RunFrames(Mathf.CeilToInt(s * 60f));
+
+    // The component on the object of that name (shown or not), as the scene names it.
+    protected static T Named<T>(string name) where T : Component =>
+        Object.FindObjectsOfType<T>(true).First(c => c.gameObject.name == name);
+
+    // A tap on the button of that name: its click runs what the scene and the game hung on it.
+    protected static void Click(string name)
+    {
+        var button = Object.FindObjectsOfType<Button>().First(b => b.gameObject.name == name);
+        Assert.True(button.interactable, name + " is not interactable");
+        button.onClick.Invoke();
+        Frames(2);
+    }
+
+    protected static MapLevel Level(int n) => Named<MapLevel>("Level_" + n);
+
+    // The pending tutorial skipped, as its skip does.
+    protected static void SkipTutorial() => TutorialManager.Instance.ExitFromTutorial();
+}
+
+public class MenuTests : MenuTest
+{
+    [Fact]
+    public void CampaignMapShowsProgressAndStartsTheChosenLevel()
+    {
+        ToMenu();
+        Type("tap GUIControl_MainMenu.StartCampaign");
+        Assert.Equal(GUIControl_MainMenu.MenuState.CampaignMode, Menu.m_CurrentMenuState);
+        Assert.Equal(Level(1), LevelManager.Instance.lastOpenLevel);
+        Assert.Equal(MapLevel.LevelState.Locked, Level(2).levelState);
+
+        Type("tap MapLevel[Level_2].ClickOnLevel");
+        Assert.Equal("MainScene", SceneManager.GetActiveScene().name);
+
+        Type("tap MapLevel[Level_1].ClickOnLevel");
+        WaitForScene("GameScene");
+        Assert.True(LevelManager.Instance.levelModeActive);
+        Assert.Equal(1, LevelManager.Instance.currentLevel);
+    }
+
+    [Fact]
+    public void MapScrollsFromTheMenuUpToTheLastOpenLevelAndBack()
+    {
+        ToMenu();
+        for (int level = 1; level <= 4; level++) LevelManager.SetPassedLevel(level);
+        Type("tap GUIControl_MainMenu.StartCampaign");
+        Frames(60);
+        var map = Menu.mapScroller;
+        Assert.Equal(Level(5), LevelManager.Instance.lastOpenLevel);
+        Assert.Equal(Level(5).transform.position.x, map.transform.position.x, 3);
+
+        // Held arrows pan the camera, but never past the last open level nor before the start.
+        map.ToggleMoveRight(true);
+        Frames(120);
+        Assert.Equal(Level(5).transform.position.x, map.transform.position.x, 3);
+        map.ToggleMoveLeft(true);
+        Frames(6);
+        float x = map.transform.position.x;
+        Assert.InRange(x, 1f, Level(5).transform.position.x - 1f);
+        Frames(240);
+        Assert.Equal(0f, map.transform.position.x, 3);
+        map.ToggleMoveLeft(false);
+
+        Menu.BackToMainMenu();
+        Frames(60);
+        Assert.False(LevelManager.Instance.levelsParent.activeSelf);
+        Assert.Equal(GUIControl_MainMenu.MenuState.MainMenu, Menu.m_CurrentMenuState);
+        Assert.True(Menu.nle.activeSelf);
+    }
+
+    [Fact]
+    public void SettingsToggleSoundNotificationsAndHandAndKeepThem()
+    {
+        ToMenu();
+        Type("tap SettingsButton");
+        Assert.True(Menu.settingsPanel.activeSelf);
+        Type("tap SoundButton");
+        Type("tap NotificationsButton");
+        Type("tap ControlHandButton");
+        Assert.False(SoundMgr.Instance.IsSoundOn());
+        // Notifications off: the free gift no longer schedules its notice.
+        Assert.Equal(im.Off, Data.GetLocalNotifications());
+        var log = new System.IO.StringWriter();
+        var output = System.Console.Out;
+        System.Console.SetOut(log);
+        try { FreeGiftManager.Instance.SetNotification(); }
+        finally { System.Console.SetOut(output); }
+        Assert.DoesNotContain("Free gift notification", log.ToString());
+        Type("tap CloseSettings");
+        Assert.False(Menu.settingsPanel.activeSelf);
+
+        Restart();
+        WaitForScene("MainScene");
+        Assert.False(SoundMgr.Instance.IsSoundOn());
+        Assert.Equal(im.Off, Data.GetLocalNotifications());
+        Assert.Equal(ControlHandednessMode.RightHand, Data.GetControlHand());
+    }
+
+    [Fact]
+    public void PopupsOpenOneAtATimeAndCloseOnTheirButton()
+    {
+        ToMenu();
+        Type("popup_Error");
+        Frames(5);
+        var popup = Object.FindObjectOfType<PopupMenu>();
+        Assert.Equal("Error", popup.Title.text);
+        Assert.Equal(ReferencesHolder.Instance.mainCanvas.transform, popup.transform.parent);
+        PopupMenuManager.Instance.OpenPopup("Second", "dropped", PopupMenuManager.Instance.CloseCurrentPopup);
+        Assert.Single(Object.FindObjectsOfType<PopupMenu>());
+
+        Click("OkButton");
+        Frames(2);
+        Assert.Null(Object.FindObjectOfType<PopupMenu>());
+        Type("popup_Error");
+        Assert.NotNull(Object.FindObjectOfType<PopupMenu>());
+    }
+
+    [Fact]
+    public void RateUsIsOfferedOnTheMapFromLevelFiveUntilAnswered()
+    {
+        ToMenu();
+        SkipTutorial();
+        LevelManager.SetMaxReachedLevelOnWin(5);
+        Type("tap GUIControl_MainMenu.StartCampaign");
+        Seconds(1);
+        Assert.NotNull(Object.FindObjectOfType<PopupMenu>());
+        Click("NegativeButton");
+        Frames(2);
+        Assert.Null(Object.FindObjectOfType<PopupMenu>());
+        Assert.Equal(1, PlayerPrefs.GetInt("AppRated"));
+
+        Menu.BackToMainMenu();
+        Type("tap GUIControl_MainMenu.StartCampaign");
+        Seconds(1);
+        Assert.Null(Object.FindObjectOfType<PopupMenu>());
+    }
+
+    [Fact]
+    public void BattleToastsTellOfTheDueFreeSpinThenTheFreeGift()
+    {
+        ToMenu();
+        SkipTutorial();
+        Type("tap GUIControl_MainMenu.StartCampaign");
+        Level(1).ClickOnLevel();
+        WaitForScene("GameScene");
+        Seconds(2);
+        var toast = Object.FindObjectOfType<Toast>();
+        Assert.Equal("Free spin is available!", toast.txtMessage.text);
+        Assert.Equal(GameMenuControl.Instance.ToastsHolder.transform, toast.transform.parent);
+        // One toast at a time: it slides in, waits and goes, and the next one follows.
+        Seconds(4.5f);
+        Assert.Equal("Free gift is available!", Object.FindObjectOfType<Toast>().txtMessage.text);
+        Seconds(6);
+        Assert.Null(Object.FindObjectOfType<Toast>());
+    }
+
+    [Fact]
+    public void PromoBannerIsOfferedOnceAndItsPlayOpensTheStore()
+    {
+        // A new program session (the banner shows at most once a session).
+        typeof(PromoBanner).GetField("UpdatedButtonPressed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+        ToMenu();
+        Assert.False(Menu.promoBanner.gameObject.activeSelf);
+        SkipTutorial();
+        Restart();
+        WaitForScene("MainScene");
+        Seconds(1);
+        Assert.True(Menu.promoBanner.gameObject.activeSelf);
+
+        var log = new System.IO.StringWriter();
+        var output = System.Console.Out;
+        System.Console.SetOut(log);
+        try { Click("PromoPlay"); }
+        finally { System.Console.SetOut(output); }
+        Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=", log.ToString());
+        Assert.False(Menu.promoBanner.gameObject.activeSelf);
+
+        typeof(PromoBanner).GetField("UpdatedButtonPressed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+        Restart();
+        WaitForScene("MainScene");
+        Assert.False(Menu.promoBanner.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void PromoSignOpensItsGamesStoreAndShowsTheNextGame()
+    {
+        ToMenu();
+        var sign = Object.FindObjectOfType<PromoSmall>();
+        var shown = sign.currentBannerName;
+        var log = new System.IO.StringWriter();
+        var output = System.Console.Out;
+        System.Console.SetOut(log);
+        try { sign.eventTrigger.triggers[0].callback.Invoke(null); }
+        finally { System.Console.SetOut(output); }
+        Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=", log.ToString());
+        Assert.Equal(((int)shown + 1) % sign.bannersSprites.Length, (int)sign.currentBannerName);
+    }
+
+    [Fact]
+    public void SignInFromTheMenuFlipsItsButtonsAndSignOutFlipsThemBack()
+    {
+        ToMenu();
+        Assert.True(Named<Button>("PlayServicesButton").gameObject.activeSelf);
+        Type("tap GUIControl_MainMenu.PlayServicesButton_Click");
+        Assert.True(Unity_SavedGame.Instance.GetStatus_PlayService());
+        Assert.False(Named<Button>("PlayServicesButton").gameObject.activeSelf);
+        Assert.True(Named<Button>("PlayServicesSignedIn").gameObject.activeSelf);
+        Assert.Equal("Sign out", Named<Text>("Label").text);
+
+        Click("SignInOutButton");
+        Assert.False(Unity_SavedGame.Instance.GetStatus_PlayService());
+        Assert.Equal("Sign in", Named<Text>("Label").text);
+        Assert.True(Named<Button>("PlayServicesButton").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void SignedInPlayerScoresReachTheLeaderboardAtTheBattleEnd()
+    {
+        ToMenu();
+        Type("tap GUIControl_MainMenu.StartCampaign");
+        Level(1).ClickOnLevel();
+        WaitForScene("GameScene");
+        Seconds(1);
+        // Signed out: the score is dropped.
+        GameMenuControl.Instance.EndGame(true);
+        Assert.Empty(Scores());
+
+        // Signed in: the battle's coins (none yet) plus the campaign's progress (level 1).
+        Unity_SavedGame.Instance.PlayService_SignIN(null);
+        GameMenuControl.Instance.EndGame(true);
+        Assert.Single(Scores());
+        Assert.Equal(1, Scores()[0].value);
+    }
+
+    static UnityEngine.SocialPlatforms.IScore[] Scores()
+    {
+        UnityEngine.SocialPlatforms.IScore[] scores = null;
+        Social.LoadScores("YOUR_LEADERBOARD_ID", s => scores = s);
+        return scores;
+    }
+
+    [Fact]
+    public void StatisticsScreenShowsTheSavedTotals()
+    {
+        ToMenu();
+        Type("add_coins 800");
+        Type("spend_coins 300");
+        Type("tap StatisticsButton");
+        Seconds(1);
+        var stats = Object.FindObjectOfType<StatisticsUI>();
+        Assert.Equal("Money earned:", stats.moneyEarned_text.titleText.text);
+        Assert.Equal("800", stats.moneyEarned_text.resultText.text);
+        Assert.Equal("300", stats.moneySpent_Text.resultText.text);
+        Assert.Equal("0%", stats.accuracyText.resultText.text);
+        stats.ClosePanel();
+        Seconds(1);
+    }
+
+    [Fact]
+    public void TutorialTakesTheWonFirstLevelToLevelTwoOnTheMap()
+    {
+        ToMenu();
+        Type("tap GUIControl_MainMenu.StartCampaign");
+        Level(1).ClickOnLevel();
+        WaitForScene("GameScene");
+        Seconds(1);
+        // Level 1 begins the tutorial: its first hand shows.
+        Assert.True(GameMenuControl.Instance.levelTutorialHands[0].activeSelf);
+        Type("win");
+        Seconds(3);
+        Assert.Equal(TutorialManager.TutorialSteps.GoToNextLevel2, TutorialManager.Instance.CurrentTutorialStep);
+        GameMenuControl.Instance.NextLevelButton_Click();
+        WaitForScene("MainScene");
+        Seconds(2);
+        Assert.Equal(TutorialManager.TutorialSteps.PointLevel2OnMap, TutorialManager.Instance.CurrentTutorialStep);
+        Assert.True(CutoutManager.Instance.CutoutButtonsForCampaignTutorial.activeSelf);
+
+        Click("TutorialLevelButton");
+        WaitForScene("GameScene");
+        Assert.Equal(2, LevelManager.Instance.currentLevel);
+    }
+
+    [Fact]
+    public void TutorialShopStepGivesTheFirstSkillFreeAndRestoresItsPrice()
+    {
+        ToMenu();
+        Type("tap GUIControl_MainMenu.StartCampaign");
+        Level(1).ClickOnLevel();
+        for (int level = 1; level <= 2; level++)
+        {
+            WaitForScene("GameScene");
+            Seconds(1);
+            Type("win");
+            Seconds(3);
+            if (level == 1)
+            {
+                GameMenuControl.Instance.NextLevelButton_Click();
+                WaitForScene("MainScene");
+                Seconds(2);
+                Click("TutorialLevelButton");
+            }
+        }
+        Assert.Equal(TutorialManager.TutorialSteps.GoToShop, TutorialManager.Instance.CurrentTutorialStep);
+        GameMenuControl.Instance.ShopButton_Click();
+        WaitForScene("MainScene");
+        Seconds(4);
+        Assert.True(Object.FindObjectOfType<ShopControl>().IsInShop());
+        float money = Data.GetMoney();
+
+        Click("SkillsTab");
+        Seconds(1);
+        Click("Buy_RainOfArrows");
+        Assert.Equal(TutorialManager.TutorialSteps.BackToLevels, TutorialManager.Instance.CurrentTutorialStep);
+        Assert.Equal(money, Data.GetMoney());
+        Seconds(1);
+        Assert.Equal(50f, Named<ShopSlot>("RainOfArrows").jfp);
+
+        Click("BackButton");
+        Seconds(1);
+        Type("tap GUIControl_MainMenu.StartCampaign");
+        Seconds(2);
+        Assert.Equal(TutorialManager.TutorialSteps.PointLevel3OnMap, TutorialManager.Instance.CurrentTutorialStep);
+        Click("TutorialLevelButton");
+        WaitForScene("GameScene");
+        Assert.Equal(3, LevelManager.Instance.currentLevel);
+    }
+}

@@ -1,0 +1,131 @@
+using Logic;
+using UnityEngine;
+using Xunit;
+
+// Job 10: battle skills bought and equipped in the shop, dragged from the battle's shop bar onto the battle.
+public class SkillTests : BattleTest
+{
+    // Buys the skill in the menu's shop, puts it in the first battle slot and starts level 1.
+    void StartWithSkill(ip skill, int count = 2)
+    {
+        Boot();
+        WaitForScene("MainScene");
+        SkillsControl.jui.BuySkill((int)skill, count);
+        SkillsControl.jui.EquipSkill((int)skill, 0f);
+        Type("tap LevelManager.LoadLevel 1");
+        WaitForScene("GameScene");
+        Engine.RunFrames(2);
+    }
+
+    // Drags the first skill button out and lets go over the battle at world x.
+    void DragSkillTo(float worldX)
+    {
+        Input.SetMouse(new Vector3((worldX / (20f * 16f / 9f) + 1f) * 960f, 540f, 0f), false);
+        Type("tap IngameShopControls[SkillSlot1].BeginDrag");
+        Type("tap IngameShopControls[SkillSlot1].Drag");
+        Type("tap IngameShopControls[SkillSlot1].EndDrag");
+    }
+
+    static IngameShopControls SkillButton => IngameShop.Instance.panels[IngameShop.Instance.firstSkillPanel];
+
+    [Fact]
+    public void DraggedSkillIsCastWhereItIsDropped()
+    {
+        StartWithSkill(ip.RainOfStones);
+        Assert.Equal("2", SkillButton.countText.text);
+
+        DragSkillTo(7f);
+
+        var rain = Object.FindObjectOfType<RainOfProjectiles>();
+        Assert.Equal(7f, rain.transform.position.x, 1);
+        Assert.Equal("1", SkillButton.countText.text);
+        Assert.Equal(1, PlayerPrefs.GetInt("skill_" + (int)ip.RainOfStones));
+        Type("frames 120");
+        ProjectileStone[] stones = rain.GetComponentsInChildren<ProjectileStone>();
+        Assert.Equal(3, stones.Length);
+        Assert.All(stones, stone => Assert.True(stone.isShot && stone.GetRigidbody().velocity.magnitude > 0f));
+    }
+
+    [Fact]
+    public void ASkillRechargesBeforeItCanBeCastAgain()
+    {
+        StartWithSkill(ip.RainOfStones);
+        DragSkillTo(7f);
+
+        DragSkillTo(0f);
+
+        Assert.Single(Object.FindObjectsOfType<RainOfProjectiles>());
+        Assert.Equal("1", SkillButton.countText.text);
+    }
+
+    [Fact]
+    public void SkillBoughtInBattleCostsItsPrice()
+    {
+        StartWithSkill(ip.RainOfStones);
+        Type("tap IngameShopControls[SkillSlot1].BuySkill");
+        Assert.Equal("2", SkillButton.countText.text);
+
+        Type("add_coins 100");
+        Type("tap IngameShopControls[SkillSlot1].BuySkill");
+
+        Assert.Equal("3", SkillButton.countText.text);
+        Assert.Equal(100f - ShopPrices.Instance.SkillData[(int)ip.RainOfStones].BuyValue, Money);
+    }
+
+    [Fact]
+    public void AreaStormStrikesTheShipBelowIt()
+    {
+        StartWithSkill(ip.AreaStorm);
+        ShipMain ship = FirstShip();
+
+        DragSkillTo(ship.transform.position.x);
+        Type("frames 240");
+
+        Assert.Contains(ship.GetComponentsInChildren<CharacterLogic>(), man => man.health < man.maxHealth);
+    }
+
+    [Fact]
+    public void MegaShieldStopsEnemyShots()
+    {
+        StartWithSkill(ip.MegaShield);
+        DragSkillTo(0f);
+        var shield = Object.FindObjectOfType<SkillMegaShield>();
+
+        Projectile shot = EnemyShot(3, shield.transform.position);
+        Touch(shot.GetComponent<Collider2D>(), shield.GetComponent<Collider2D>());
+
+        Assert.False(shot.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TowerHealPutsBrokenPartsBack()
+    {
+        StartWithSkill(ip.TowerHeal);
+        Tower.DamageOnTowerDoor(Tower.currentDoorHealth);
+        Assert.All(Tower.allTowerDoors, door => Assert.True(door.isDestroyed));
+
+        DragSkillTo(0f);
+        Type("frames 120");
+
+        Assert.All(Tower.allTowerDoors, door =>
+        {
+            Assert.False(door.isDestroyed);
+            Assert.Equal(door.maxHealth, door.health);
+        });
+        Assert.Empty(Tower.brokenParts);
+    }
+
+    [Fact]
+    public void WhirlpoolHoldsTheShipsThatSailIntoIt()
+    {
+        StartWithSkill(ip.WaterWhirlpool);
+        ShipMain ship = FirstShip();
+        DragSkillTo(ship.transform.position.x);
+        var whirlpool = Object.FindObjectOfType<WaterWhirlpool>();
+
+        Touch(whirlpool.myWhirlpoolCollider, ship.GetComponent<Collider2D>());
+
+        Assert.Contains(ship, whirlpool.currentShips);
+        Assert.True(ship.svt);
+    }
+}

@@ -1,0 +1,145 @@
+using Logic;
+using UnityEngine;
+using Xunit;
+
+// Job 7: the tower and its defences take damage, heal and fall.
+public class TowerTests : BattleTest
+{
+    [Fact]
+    public void BreakingTheCriticalPartBringsTheTowerDownWithItsCrew()
+    {
+        StartLevel();
+
+        Type("kill_tower_critPart");
+
+        Assert.True(Tower.towerDestroyed);
+        Assert.True(TowerPart("Base").isDestroyed);
+        Assert.True(TowerPart("Middle").isDestroyed);
+        Assert.True(TowerPart("Top").isDestroyed);
+        Assert.All(Catapult.m_charOnCatapult, man => Assert.True(man.isDead));
+        Type("frames 120");
+        Assert.True(Menu.revivePanel.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void OnlyEnemyBombsHurtTheTower()
+    {
+        StartLevel();
+        TowerComponent middle = TowerPart("Middle");
+        Collider2D target = middle.GetComponent<Collider2D>();
+        ProjectileControl.instance.BuyProjectile(2, 1);
+        ProjectileControl.instance.EquipProjectile(2);
+        Type("tap WeaponSlot1");
+        Projectile own = Catapult.LoadedProjectile;
+        Type("tap CatapultLogic.Fire 6");
+        own.transform.position = middle.transform.position;
+        Touch(own.GetComponent<Collider2D>(), target, new Vector2(-10f, 0f));
+        Assert.True(own.isExploded);
+        Assert.Equal(middle.maxHealth, middle.health);
+
+        Projectile enemy = EnemyShot(2, middle.transform.position);
+        Touch(enemy.GetComponent<Collider2D>(), target, new Vector2(10f, 0f));
+
+        Assert.True(enemy.isExploded);
+        Assert.True(middle.health < middle.maxHealth);
+    }
+
+    [Fact]
+    public void SlowEnemyStonesLeaveTheTowerWhole()
+    {
+        StartLevel();
+        TowerComponent top = TowerPart("Top");
+        var slow = (ProjectileStone)EnemyShot(3, top.transform.position);
+        slow.GetRigidbody().velocity = new Vector2(-3f, -3f);
+        Touch(slow.circleCollider, top.GetComponent<Collider2D>());
+        Assert.Equal(top.maxHealth, top.health);
+        Engine.RunFrame();
+
+        var fast = (ProjectileStone)EnemyShot(3, top.transform.position);
+        fast.GetRigidbody().velocity = new Vector2(-20f, -5f);
+        Touch(fast.circleCollider, top.GetComponent<Collider2D>());
+
+        Assert.True(top.health < top.maxHealth);
+    }
+
+    [Fact]
+    public void BrokenDoorDropsAllItsPieces()
+    {
+        StartLevel();
+        Tower.DamageOnTowerDoor(Tower.currentDoorHealth / 2f);
+        Assert.False(Tower.towerDoorDestroyed);
+
+        Tower.DamageOnTowerDoor(Tower.currentDoorHealth);
+
+        Assert.True(Tower.towerDoorDestroyed);
+        Assert.All(Tower.allTowerDoors, door => Assert.True(door.isDestroyed));
+        Assert.False(Tower.towerDestroyed);
+    }
+
+    [Fact]
+    public void ShieldRaisedByItsButtonStopsEnemyShots()
+    {
+        Boot();
+        WaitForScene("MainScene");
+        NewDataController.Instance.SetCurrentShield((int)ShieldType.FullDestroy);
+        Type("tap LevelManager.LoadLevel 1");
+        WaitForScene("GameScene");
+        Engine.RunFrames(2);
+        PvEShield shield = Object.FindObjectOfType<PvEShield>();
+        Projectile early = EnemyShot(3, shield.transform.position);
+        Touch(early.GetComponent<Collider2D>(), shield.GetComponent<Collider2D>());
+        Assert.True(early.gameObject.activeSelf);
+
+        Type("tap ShieldButton");
+        Projectile late = EnemyShot(3, shield.transform.position);
+        Touch(late.GetComponent<Collider2D>(), shield.GetComponent<Collider2D>());
+
+        Assert.False(late.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ShootingDownTheBirdPaysTheBattleBonus()
+    {
+        StartLevel();
+        float before = Money;
+        var bird = Object.Instantiate(GlobalLogic.Instance.m_birdBonus, new Vector3(0f, 10f, 0f), Quaternion.identity).GetComponent<BirdBonusLogic>();
+        bird.Init(1);
+        var stone = (ProjectileStone)Catapult.LoadedProjectile;
+        Type("tap CatapultLogic.Fire 8");
+        Type("frames 5");
+
+        Touch(stone.circleCollider, bird.GetComponent<Collider2D>());
+        Engine.RunFrame();
+
+        Assert.True(bird == null);
+        Assert.Equal(before + GameBalance.data.INGAME_BIRD_BONUS_COINS, Money);
+        Assert.Equal("+" + GameBalance.data.INGAME_BIRD_BONUS_COINS, Menu.coinsPopupText.text);
+    }
+
+    [Fact]
+    public void ShotsLeavingThePlayAreaGoBackToThePool()
+    {
+        StartLevel();
+        Projectile stone = Catapult.LoadedProjectile;
+        Type("tap CatapultLogic.Fire 8");
+        BlockWall right = System.Array.Find(ReferencesHolder.Instance.walls, w => w.side == BlockWall.WallType.Right);
+
+        Touch(stone.GetComponent<Collider2D>(), right.GetComponent<Collider2D>());
+        Type("frames 60");
+
+        Assert.False(stone.gameObject.activeSelf);
+        Assert.Same(ProjectileControl.instance.transform, stone.transform.parent);
+    }
+
+    [Fact]
+    public void CatapultFallingOntoTheShoreBlowsUp()
+    {
+        StartLevel();
+
+        Touch(Catapult.catapult.GetComponent<Collider2D>(), ReferencesHolder.Instance.groundCollider, new Vector2(0f, -8f));
+
+        Assert.True(Catapult.is_died);
+        Type("frames 120");
+        Assert.True(Menu.revivePanel.gameObject.activeSelf);
+    }
+}
