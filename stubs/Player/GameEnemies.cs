@@ -19,6 +19,9 @@ public static partial class Scenes
         // Flying ships: three bounding boxes on the right of the screen (their Start places them, so they are
         // added before the spawners that read them) and the probe that tries each spawn spot.
         var boxes = Add<AirBoundingBoxManager>("AirBoundingBoxes", side);
+        // The big box starts left of x = 0 on this 71-unit-wide screen, as AirBoundingBox.ChangeBoxDimensions'
+        // width (|left.x| + |right.x|) takes it to.
+        boxes.BigBoxOffset = 30f;
         boxes.BigBox = AirBox(boxes.transform, AirBoundingBoxManager.lr.BigBox);
         boxes.SpecialBox = AirBox(boxes.transform, AirBoundingBoxManager.lr.SpecialBox);
         boxes.BossBox = AirBox(boxes.transform, AirBoundingBoxManager.lr.BossBox);

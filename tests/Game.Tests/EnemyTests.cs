@@ -79,17 +79,18 @@ public class EnemyTests : GameTest
     [Fact]
     public void ALevelsFirstWaveSailsInFromItsData()
     {
-        StartLevel(20);
+        StartLevel(10);
         Engine.RunFrames(1800);
 
-        // Level_20's first wave: Ship_1B_Water, Ship_3B_Water, Ship_4B_Water1_1, Ship_2B_Flying_BigGun_1, Ship_1B_Flying,
-        // Submarine_1B_Water; each kind goes to its own spawner.
-        var water = WaterPool.Cast<Transform>().Select(t => t.GetComponent<ShipMain>().shipId).OrderBy(s => s).ToArray();
-        var air = AirPool.Cast<Transform>().Select(t => t.GetComponent<ShipMain>().shipId).OrderBy(s => s).ToArray();
-        Assert.Equal(new[] { "Ship_1B_Water", "Ship_3B_Water", "Ship_4B_Water1_1", "Submarine_1B_Water" }, water);
-        Assert.Equal(new[] { "Ship_1B_Flying", "Ship_2B_Flying_BigGun_1" }, air);
+        // Level_10's first wave: Ship_2B_Flying, Ship_2B_Water, Ship_2B_Flying, Ship_2B_Water; each kind goes to its
+        // own spawner.
+        var water = WaterPool.Cast<Transform>().Select(t => t.GetComponent<ShipMain>().shipId).ToArray();
+        var air = AirPool.Cast<Transform>().Select(t => t.GetComponent<ShipMain>().shipId).ToArray();
+        Assert.Equal(new[] { "Ship_2B_Water", "Ship_2B_Water" }, water);
+        Assert.Equal(new[] { "Ship_2B_Flying", "Ship_2B_Flying" }, air);
         Assert.Equal(1, Refs.scenarioSpawner.wave);
-        Assert.Equal(6, Refs.scenarioSpawner.ScenarioShipsOnScreen);
+        Assert.Equal(4, Refs.scenarioSpawner.ScenarioShipsOnScreen);
+        Assert.Equal(14, Refs.scenarioSpawner.TotalShipsInScenario);
     }
 
     [Fact]
