@@ -39,18 +39,18 @@ public static partial class Scenes
         // they sail in and the points kamikaze boats and dead ships head for.
         var water = Obj("ShipSpawnerManager", side);
         var grid = water.AddComponent<GridBuilder>();
-        grid.startPoint = Point("GridStart", water.transform, new Vector3(-10f, -17f, 0f));
-        grid.endPoint = Point("GridEnd", water.transform, new Vector3(29f, -17f, 0f));
+        grid.startPoint = Point(water.transform, "GridStart", -10f, -17f);
+        grid.endPoint = Point(water.transform, "GridEnd", 29f, -17f);
         grid.parentObject = Obj("GridBlocks", water.transform).transform;
         grid.gridBlock = s_GridBlock;
         var ships = water.AddComponent<ShipSpawnerManager>();
         ships.shipPrefabs = s_WaterShips;
         ships.shipSpawnPeak = 13; // one per grid block: the scenario decides how many sail at once
-        ships.spawnPoint = Point("ShipSpawnPoint", side, new Vector3(40f, -17f, 0f)).gameObject;
+        ships.spawnPoint = Point(side, "ShipSpawnPoint", 40f, -17f).gameObject;
         ships.spawnPointMove = Obj("WaterShips", side).transform;
-        ships.deadShipsMovePosition = Point("DeadShipsPoint", side, new Vector3(50f, -17f, 0f));
-        ships.towerCenter1transform = Point("TowerCenter1", side, new Vector3(-24f, -17f, 0f));
-        ships.towerCenter2transform = Point("TowerCenter2", side, new Vector3(-20f, -17f, 0f));
+        ships.deadShipsMovePosition = Point(side, "DeadShipsPoint", 50f, -17f);
+        ships.towerCenter1transform = Point(side, "TowerCenter1", -24f, -17f);
+        ships.towerCenter2transform = Point(side, "TowerCenter2", -20f, -17f);
 
         var scenario = Add<ScenarioSpawner>("ScenarioSpawner", side);
         var endless = Add<EndlessSpawner>("EndlessSpawner", side);
@@ -62,16 +62,9 @@ public static partial class Scenes
         refs.scenarioSpawner = scenario;
         refs.endlessSpawner = endless;
         refs.m_backgroundPool = Obj("LooseStickmen", side).transform;
-        refs.oba = Point("SwimToTower", side, new Vector3(-22f, -20f, 0f));
-        refs.oaz = Point("SwimAwayCannoneers", side, new Vector3(45f, -21f, 0f));
-        refs.oay = Point("SwimAway", side, new Vector3(45f, -20f, 0f));
-    }
-
-    static Transform Point(string name, Transform parent, Vector3 position)
-    {
-        var t = Obj(name, parent).transform;
-        t.position = position;
-        return t;
+        refs.oba = Point(side, "SwimToTower", -22f, -20f);
+        refs.oaz = Point(side, "SwimAwayCannoneers", 45f, -21f);
+        refs.oay = Point(side, "SwimAway", 45f, -20f);
     }
 
     // A box frame: four edge colliders and the body, under one holder that is shown for the current box.

@@ -49,30 +49,9 @@ public static partial class Scenes
         refs.spawnParent = Point(world, "Spawned", 0f, 0f);
         refs.playerCollider = ground.GetComponent<Collider2D>();
 
-        var particles = Add<ParticleManager>("ParticleManager", world);
-        particles.woodParticle = ParticlePrefab("WoodParticle");
-        particles.stoneParticle = ParticlePrefab("StoneParticle");
-        particles.metalParticle = ParticlePrefab("MetalParticle");
-        particles.groundParticle = ParticlePrefab("GroundParticle");
-        particles.waterEffect = ParticlePrefab("WaterEffect");
-        particles.lightningBoltEffect = ParticlePrefab("LightningBolt");
-        particles.cannonMuzzleFlashSmall = ParticlePrefab("MuzzleFlashSmall");
-        particles.cannonMuzzleFlashMedium = ParticlePrefab("MuzzleFlashMedium");
-        particles.cannonMuzzleFlashLarge = ParticlePrefab("MuzzleFlashLarge");
-
         // Upgrades first: GlobalLogic's Start asks it for the tower, the spike wall and the water mines.
-        var upgrades = Add<UpgradesControl>("UpgradesControl");
-        upgrades.nau = new[] { 10f, 20f, 30f };
+        var upgrades = SceneManagers(world);
         upgrades.upgradesView = upgrades.gameObject.AddComponent<UpgradesView>();
-
-        var skills = Add<SkillsControl>("SkillsControl");
-        skills.juk = SkillPrefabs();
-        skills.juj = SkillSprites();
-        skills.jun = new[] { ip.RainOfArrows, ip.RainOfStones, ip.RainOfBombs, ip.WaterWhirlpool, ip.RainOfFireArrows, ip.AreaStorm, ip.FullMapStorm, ip.MegaShield, ip.TowerHeal };
-        skills.jum = new[] { 10f, 10f, 12f, 15f, 12f, 15f, 20f, 15f, 20f };
-        skills.jul = new int[9];
-        skills.jus = new int[9];
-        skills.jur = new[] { -1, -1, -1 };
 
         // The canvas's first child is the HUD (console canvas_toggle shows and hides it).
         var canvas = Ui("Canvas");
@@ -162,6 +141,33 @@ public static partial class Scenes
     static Vector2[] FunnelPoints()
     {
         return new[] { new Vector2(0f, 0f), new Vector2(1f, 0f), new Vector2(1f, -2f), new Vector2(0f, -4f), new Vector2(-1f, -2f), new Vector2(-1f, 0f) };
+    }
+
+    // The particle manager (every effect it pools), the upgrades and the scene's own skills manager, which the menu
+    // and the battle each hold.
+    static UpgradesControl SceneManagers(Transform world)
+    {
+        var particles = Add<ParticleManager>("ParticleManager", world);
+        particles.woodParticle = ParticlePrefab("WoodParticle");
+        particles.stoneParticle = ParticlePrefab("StoneParticle");
+        particles.metalParticle = ParticlePrefab("MetalParticle");
+        particles.groundParticle = ParticlePrefab("GroundParticle");
+        particles.waterEffect = ParticlePrefab("WaterEffect");
+        particles.lightningBoltEffect = ParticlePrefab("LightningBolt");
+        particles.cannonMuzzleFlashSmall = ParticlePrefab("MuzzleFlashSmall");
+        particles.cannonMuzzleFlashMedium = ParticlePrefab("MuzzleFlashMedium");
+        particles.cannonMuzzleFlashLarge = ParticlePrefab("MuzzleFlashLarge");
+        var upgrades = Add<UpgradesControl>("UpgradesControl");
+        upgrades.nau = new[] { 10f, 20f, 30f };
+        var skills = Add<SkillsControl>("SkillsControl");
+        skills.juk = SkillPrefabs();
+        skills.juj = SkillSprites();
+        skills.jun = new[] { ip.RainOfArrows, ip.RainOfStones, ip.RainOfBombs, ip.WaterWhirlpool, ip.RainOfFireArrows, ip.AreaStorm, ip.FullMapStorm, ip.MegaShield, ip.TowerHeal };
+        skills.jum = new[] { 10f, 10f, 12f, 15f, 12f, 15f, 20f, 15f, 20f };
+        skills.jul = new int[9];
+        skills.jus = new int[9];
+        skills.jur = new[] { -1, -1, -1 };
+        return upgrades;
     }
 
     // A pooled effect of ParticleManager (each carries a ParticleCallback).

@@ -42,29 +42,9 @@ public static partial class Scenes
         canvas.gameObject.AddComponent<GraphicRaycaster>();
         refs.loadingScreen = LoadingScreenUnder(canvas);
 
-        // The menu tower's parts show their hit effects through it (it pools every effect it knows).
-        var particles = Add<ParticleManager>("ParticleManager", world);
-        particles.woodParticle = ParticlePrefab("WoodParticle");
-        particles.stoneParticle = ParticlePrefab("StoneParticle");
-        particles.metalParticle = ParticlePrefab("MetalParticle");
-        particles.groundParticle = ParticlePrefab("GroundParticle");
-        particles.waterEffect = ParticlePrefab("WaterEffect");
-        particles.lightningBoltEffect = ParticlePrefab("LightningBolt");
-        particles.cannonMuzzleFlashSmall = ParticlePrefab("MuzzleFlashSmall");
-        particles.cannonMuzzleFlashMedium = ParticlePrefab("MuzzleFlashMedium");
-        particles.cannonMuzzleFlashLarge = ParticlePrefab("MuzzleFlashLarge");
-
-        // Before the scenery: MenuControl's Start spawns the tower through it.
-        var upgrades = Add<UpgradesControl>("UpgradesControl");
-        upgrades.nau = new[] { 10f, 20f, 30f };
-        var skills = Add<SkillsControl>("SkillsControl");
-        skills.juk = SkillPrefabs();
-        skills.juj = SkillSprites();
-        skills.jun = new[] { ip.RainOfArrows, ip.RainOfStones, ip.RainOfBombs, ip.WaterWhirlpool, ip.RainOfFireArrows, ip.AreaStorm, ip.FullMapStorm, ip.MegaShield, ip.TowerHeal };
-        skills.jum = new[] { 10f, 10f, 12f, 15f, 12f, 15f, 20f, 15f, 20f };
-        skills.jul = new int[9];
-        skills.jus = new int[9];
-        skills.jur = new[] { -1, -1, -1 };
+        // The menu tower's parts show their hit effects through the particle manager; the upgrades come before the
+        // scenery: MenuControl's Start spawns the tower through them.
+        var upgrades = SceneManagers(world);
 
         var levels = Add<LevelManager>("LevelManager");
         var popups = Add<PopupMenuManager>("PopupMenuManager");
