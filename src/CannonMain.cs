@@ -393,8 +393,8 @@ public abstract class CannonMain : MonoBehaviour
     }
 
     /// <summary>
-    /// Checks run in order: game running, cannon not broken apart, ship not in ruins, then no
-    /// upgrade window, no water hit and a living submarine.
+    /// Checks run in order: game running, cannon not broken apart, guns switched on, ship not in
+    /// ruins, then no upgrade window, no water hit and a living submarine.
     /// </summary>
     public bool CanShoot()
     {

@@ -3,7 +3,7 @@ using UnityEngine;
 public class CheckDebugObject : MonoBehaviour
 {
 	/// <summary>
-	/// Runs once at scene start, so later changes to IsDebug aren't reflected.
+	/// Runs once at scene start, so later changes to isDebugMode aren't reflected.
 	/// </summary>
 	private void Start()
 	{

@@ -320,7 +320,7 @@ public class ConsoleCommands : MonoBehaviour
 
 		// The level is passed only if it has started. Ships are destroyed either way.
 		if (LevelManager.instance.levelModeActive) {
-			// Stops every coroutine on gameManager before LevelPassed runs, so none of them keeps
+			// Stops every coroutine on scenarioSpawner before LevelPassed runs, so none of them keeps
 			// running alongside the pass.
 			ReferencesHolder.Instance.scenarioSpawner.StopAllCoroutines ();
 			ReferencesHolder.Instance.scenarioSpawner.LevelPassed (false, false);

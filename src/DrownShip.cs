@@ -313,8 +313,8 @@ public class DrownShip : ShipMain
 
     /// <summary>
     /// Components must be cached before rowers are collected, because CollectRowers reads
-    /// characterLogic. Warriors are removed before SetupEnemies so that dropped warriors are never
-    /// set up. The whirlpool part sink speed is twice the normal one.
+    /// characterLogic. Warriors are removed before EnemiesWereAddedToObject so that dropped
+    /// warriors are never counted. The whirlpool part sink speed is twice the normal one.
     /// </summary>
     private void Start()
     {

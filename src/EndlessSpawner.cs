@@ -457,8 +457,8 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
                 yield break;
             }
 
-            // The spawn may fail. hasSpawnedShip decides whether to count it or to wait retryDelay
-            // and loop again.
+            // The spawn may fail. activeSpawner decides whether to count it or to wait
+            // timeBetweenAtempts and loop again.
             _flySpawner.TryToSpawnScenarioShip(isScenarioRunning, shipToSpawn);
 
             if (_flySpawner.activeSpawner)

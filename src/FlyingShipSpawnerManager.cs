@@ -100,7 +100,7 @@ public class FlyingShipSpawnerManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Compares against each prefab's ShipMain.loadKey and returns the first match. Returns null on
+    /// Compares against each prefab's ShipMain.shipId and returns the first match. Returns null on
     /// an empty name, an empty array or no match.
     /// </summary>
     private GameObject GetSpecificShip(string shipName)
@@ -425,7 +425,7 @@ public class FlyingShipSpawnerManager : MonoBehaviour
 
     void SpawnScenarioShip(bool flyingRight, bool scale)
     {
-        // For a non-scaling ship, nothing spawns while the spawn point reports touchingScreen.
+        // For a non-scaling ship, nothing spawns while the spawn point reports needsToSpawn.
         // That flag is reset before CheckForCollision runs.
         if (scale == false && FlyingSpawnPoint.needsToSpawn == true)
             return;

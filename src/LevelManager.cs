@@ -44,7 +44,7 @@ public class LevelManager : MonoBehaviour
     /// <summary>
     /// True while the battle under way is a boss level.
     /// </summary>
-    public bool isBossRoom => Logic.GlobalLogic.Instance != null && Logic.GlobalLogic.Instance.m_isBossLevel;
+    public bool isBossRoom => Logic.GlobalLogic.Instance.m_isBossLevel;
 
     private void Awake()
     {

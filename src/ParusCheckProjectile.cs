@@ -26,7 +26,7 @@ public class ParusCheckProjectile : MonoBehaviour
 	{
 		this.cloth = base.GetComponent<Cloth>();
 		this.boxCollider = base.GetComponent<BoxCollider>();
-		// gi.eid schedules DisableParent on this component after 5 seconds.
+		// RunDelayed schedules DisableParent on this component after 5 seconds.
 		this.RunDelayed(new UnityAction(this.DisableParent), 5f);
 	}
 

@@ -4,6 +4,5 @@
 /// </summary>
 public static class ProjectileOwnerType
 {
-    public const ii Player1 = ii.Player1;
     public const ii AI = ii.AI;
 }

@@ -84,7 +84,7 @@ public class RainControl : MonoBehaviour {
 
     void DelayFunction(bool toggle, float time)
     {
-        // The delayed call runs through gi with this component as owner.
+        // The delayed call runs through RunDelayed with this component as owner.
         this.RunDelayed(() => ToggleRainEffects(overCameraRain, toggle), time);
     }
 

@@ -40,7 +40,7 @@ public class RewardedAd : TimedAdBase
 
     int GetDailyLimit()
     {
-        return RewardedAdManager.Instance != null ? RewardedAdManager.Instance.rewardedAdDailyLimit : 3;
+        return RewardedAdManager.Instance.rewardedAdDailyLimit;
     }
 
     //Seconds left of the day that began with the first view of it; zero or less once it is over (or before any view)
@@ -82,10 +82,7 @@ public class RewardedAd : TimedAdBase
     //Reads the interval from RewardedAdManager and the stored last view and view count
     void InitializeTimer()
     {
-        if (RewardedAdManager.Instance != null)
-        {
-            TimedAdSeconds = RewardedAdManager.Instance.rewardedAdIntervalInMinutes * 60f;
-        }
+        TimedAdSeconds = RewardedAdManager.Instance.rewardedAdIntervalInMinutes * 60f;
 
         Setup();
         WatchedTimes = Mathf.Max(0, GetWatchedTimes());

@@ -12,8 +12,6 @@ public class SELNONO_ScenesLoader : Singleton<SELNONO_ScenesLoader>
     public enum SceneEnum
     {
         None,
-        InitScene,
-        CinematicIntroScene,
         MainScene,
         GameScene
     }

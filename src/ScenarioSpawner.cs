@@ -672,8 +672,8 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
 
     private void ResetScenario()
     {
-        // Stops every coroutine on this component, including pending InvokeWithDelay calls, if
-        // Utils runs them as coroutines here.
+        // Stops every coroutine on this component, including pending RunDelayed calls, which run
+        // as coroutines here.
         StopAllCoroutines();
         Data = null;
         Scenario = null;

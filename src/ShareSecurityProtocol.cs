@@ -2,40 +2,33 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Shares the statistics as text, a screenshot or a link. There is no share sheet here, so the last
-/// shared text and screenshot are kept and the share is logged.
+/// Shares the statistics as text, a screenshot or a link. There is no share sheet here, so the share
+/// is logged.
 /// </summary>
 public class ShareSecurityProtocol
 {
     public static ShareSecurityProtocol instance = CreateImageSharer();
 
-    public static string lastSharedText;
-
-    public static Texture2D lastSharedImage;
-
-    private readonly bool withImage;
-
     private readonly string kind;
 
-    private ShareSecurityProtocol(string kind, bool withImage)
+    private ShareSecurityProtocol(string kind)
     {
         this.kind = kind;
-        this.withImage = withImage;
     }
 
     public static ShareSecurityProtocol CreateTextSharer()
     {
-        return new ShareSecurityProtocol("text", false);
+        return new ShareSecurityProtocol("text");
     }
 
     public static ShareSecurityProtocol CreateImageSharer()
     {
-        return new ShareSecurityProtocol("image", true);
+        return new ShareSecurityProtocol("image");
     }
 
     public static ShareSecurityProtocol CreateLinkSharer()
     {
-        return new ShareSecurityProtocol("link", false);
+        return new ShareSecurityProtocol("link");
     }
 
     public IEnumerator ShareImageWithSecurityProtocol(string text)
@@ -48,17 +41,9 @@ public class ShareSecurityProtocol
         return ShareWithSecurityProtocol(text);
     }
 
-    /// <summary>
-    /// Waits for the end of the frame so a screenshot holds the finished frame.
-    /// </summary>
     public IEnumerator ShareWithSecurityProtocol(string text)
     {
         yield return new WaitForEndOfFrame();
-        if (withImage)
-        {
-            lastSharedImage = ScreenCapture.CaptureScreenshotAsTexture();
-        }
-        lastSharedText = text;
         Debug.Log("Shared " + kind + ": " + text);
     }
 }

@@ -181,7 +181,7 @@ public class ShipSpawnerManager : MonoBehaviour
         
         shipController.ReleasePosition();
         aiShips.Remove(shipController);
-        // Removes by currentPosition, which must be the same ShipPosition instance stored in
+        // Removes by shipPosition, which must be the same ShipPosition instance stored in
         // aiSpawnedShips for the removal to take effect.
         aiSpawnedShips.Remove(shipController.shipPosition);
         // Guarded so the count cannot fall below zero when a ship is released more than once.
@@ -432,7 +432,7 @@ public class ShipSpawnerManager : MonoBehaviour
         {
             var shipMain = shipPrefabs[i].gameObject.GetComponent<ShipMain>();
             // wave = true selects friendly prefabs and false selects non-friendly ones. boss =
-            // true requires onReservedSlot, and false requires it to be off.
+            // true requires IsBossShip, and false requires it to be off.
             var withWave = wave ? shipMain.isFriendlyShip : !shipMain.isFriendlyShip;
             var withWater = boss ? shipMain.IsBossShip : shipMain.IsBossShip == false;
             var eligible = name == shipMain.shipId && withWave && withWater;

@@ -62,7 +62,7 @@ public class SkillStormArea : StormBase
     /// </summary>
     private void ClampToScreen()
     {
-        // With the Around hand the screen's left maps to screenEdgeA. Otherwise the mapping is
+        // With the left hand the screen's left maps to screenEdgeA. Otherwise the mapping is
         // swapped because the storm is turned 180 degrees.
         if (controlHand == ControlHandednessMode.LeftHand)
         {

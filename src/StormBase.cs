@@ -426,7 +426,7 @@ public class StormBase : SkillsMain
     }
 
     /// <summary>
-    /// Anchors the storm one unit below the top of the screen. With the non-Around hand the corners
+    /// Anchors the storm one unit below the top of the screen. With the right hand the corners
     /// are swapped to match the 180-degree rotation.
     /// </summary>
     protected void PositionStorm(bool infinity)

@@ -11,7 +11,6 @@ public class TutorialManager : MonoBehaviour
     public static TutorialManager Instance;
 
     // The same manager under the names the callers use.
-    public static TutorialManager instance => Instance;
     public static TutorialManager rkk => Instance;
 
     /// <summary>

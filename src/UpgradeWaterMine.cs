@@ -24,7 +24,7 @@ public class UpgradeWaterMine : MonoBehaviour
 	}
 
 	/// <summary>
-	/// delay is given in seconds and is passed to Coroutiner, which runs EnableRigidbody after it
+	/// delay is given in seconds and is passed to RunDelayed, which runs EnableRigidbody after it
 	/// has elapsed.
 	/// </summary>
 	public void EnableMineAfterWhirlpool(float delay)

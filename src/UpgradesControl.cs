@@ -137,7 +137,7 @@ public class UpgradesControl : MonoBehaviour
 
     public void SetWaterMinesDrag( float a, float b )
     {
-        // Applies the drag after a delay of b through gi.eid, with this as the owner.
+        // Applies the drag after a delay of b through RunDelayed, with this as the owner.
         this.RunDelayed(() =>
         {
             SetWaterMinesDrag(a);
@@ -219,8 +219,8 @@ public class UpgradesControl : MonoBehaviour
 
     public bool HasBoughtUpgradeOfType( int a )
     {
-        // hrr is indexed by upgrade type; any level above 0 counts as bought. An index outside hrr
-        // throws.
+        // upgradeStates is indexed by upgrade type; any level above 0 counts as bought. An index
+        // outside it throws.
         if (NewDataController.hqz.upgradeStates[a] > 0)
             return true;
 
@@ -407,7 +407,7 @@ public class UpgradesControl : MonoBehaviour
 
     public int GetUpgradeUpgradeState( int a )
     {
-        // Negative types return -1 without touching hrr.
+        // Negative types return -1 without touching upgradeStates.
         return (a >= 0) ? NewDataController.hqz.upgradeStates[a] : -1;
     }
 

@@ -430,7 +430,7 @@ public class WaterParticle : MonoBehaviour
 			SpawnFire(other);
 			DisableRocket2(other);
 		}
-		// Cannons get a splash and are then switched off through Util.SwitchWithDelay rather than
+		// Cannons get a splash and are then switched off at the end of the frame rather than
 		// at once.
 		if (other.gameObject.CompareTag("Cannon") || other.gameObject.CompareTag("BossCannon"))
 		{

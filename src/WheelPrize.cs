@@ -57,7 +57,7 @@ public class WheelPrize : MonoBehaviour
 
         resultValue = WheelManager.Instance.WheelPrizeContainer.GetSmallPrize1((int)prizeType);
 
-        // The random coin amount is rounded by Parser.FloorValue before it is shown or paid.
+        // The random coin amount is rounded up to a multiple of ten before it is shown or paid.
         resultValue = resultValue.RoundUpToTen();
 
         return (resultValue);

@@ -173,7 +173,7 @@ namespace Logic
 				return;
 			}
 			// A finger held on a battle button is not an aim.
-			if (InitController.Instance != null && InitController.Instance.gva)
+			if (InitController.Instance.gva)
 			{
 				return;
 			}
@@ -254,18 +254,12 @@ namespace Logic
 			projectile.Shoot(m_power, m_alternate);
 			// The double catapult throws from its two arms in turn.
 			m_alternate = !m_alternate;
-			if (ProjectileControl.iii != null)
-			{
-				ProjectileControl.iii.UseProjectile(m_loadedIndex);
-			}
+			ProjectileControl.iii.UseProjectile(m_loadedIndex);
 			if (GlobalLogic.Instance != null)
 			{
 				GlobalLogic.Instance.m_isCatapultShoot = true;
 			}
-			if (StatisticsManager.instance != null)
-			{
-				StatisticsManager.instance.SaveTotalShots();
-			}
+			StatisticsManager.instance.SaveTotalShots();
 			Invoke("LoadProjectile", reloadTime);
 		}
 
@@ -321,7 +315,7 @@ namespace Logic
 
 		private void LoadProjectile()
 		{
-			if (m_catapultDead || ggj || m_loadedProjectile != null || ProjectileControl.iii == null)
+			if (m_catapultDead || ggj || m_loadedProjectile != null)
 			{
 				return;
 			}
@@ -447,11 +441,6 @@ namespace Logic
 			{
 				ExplodeCatapultAndDie(0, point, true);
 			}
-		}
-
-		public float GetHealth()
-		{
-			return m_health;
 		}
 
 		/// <summary>

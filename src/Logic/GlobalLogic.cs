@@ -109,7 +109,7 @@ namespace Logic
         /// </summary>
         public CharacterLogic CharacterProperties
         {
-            get { return m_catapult != null && m_catapult.m_charOnCatapult.Length > 0 ? m_catapult.m_charOnCatapult[0] : null; }
+            get { return m_catapult.m_charOnCatapult[0]; }
         }
 
         public bool handShowedSkill;

@@ -542,7 +542,7 @@ namespace Logic
         {
             float playerMoney = GetMoney();
 
-            // SpendMoney always returns true, so the balance is saved every time.
+            // Spending exactly the balance always succeeds, so the balance is saved every time.
             if (SpendMoney(playerMoney))
             {
                 SaveMoney();

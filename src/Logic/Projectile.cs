@@ -409,10 +409,7 @@ namespace Logic
 				return;
 			}
 			hitCounted = true;
-			if (StatisticsManager.instance != null)
-			{
-				StatisticsManager.instance.SaveTotalHits();
-			}
+			StatisticsManager.instance.SaveTotalHits();
 		}
 
 		/// <summary>
@@ -650,7 +647,7 @@ namespace Logic
 				body.angularVelocity = 0f;
 				body.bodyType = RigidbodyType2D.Kinematic;
 			}
-			if (poolIndex >= 0 && ProjectileControl.iii != null)
+			if (poolIndex >= 0)
 			{
 				ProjectileControl.iii.ReturnProjectile(this);
 			}

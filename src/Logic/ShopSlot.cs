@@ -79,7 +79,7 @@ namespace Logic
 			if (ShopItem.ItemRoot == null)
 				ShopItem.ItemRoot = gameObject;
 
-			ShopPrices.ShopData data = ShopPrices.Instance != null ? ShopPrices.Instance.GetDataBySlot(this) : null;
+			ShopPrices.ShopData data = ShopPrices.Instance.GetDataBySlot(this);
 			if (data != null)
 			{
 				jfp = data.BuyValue;

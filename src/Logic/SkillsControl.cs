@@ -364,7 +364,7 @@ namespace Logic
 						//выставляем точку взрыва в экран
 						TryCastSkill(a);
 						isAreaShown = false;
-						// The area size is reset through gi.eif rather than directly.
+						// The area size is reset at the end of the frame rather than directly.
 						// ShowSkillArea runs afterwards and only acts when isAreaShown is false.
 						this.RunAtEndOfFrame(GameMenuControl.kxs.kyf.ResetAreaSize);
 

@@ -11,7 +11,6 @@ namespace DG.Tweening
         static readonly System.Random random = new System.Random();
 
         internal static float LerpFloat(float a, float b, float t) => a + (b - a) * t;
-        static Vector2 LerpVector2(Vector2 a, Vector2 b, float t) => new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
         static Vector3 LerpVector3(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
         static Color LerpColor(Color a, Color b, float t) => new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
         static Vector3 Round(Vector3 v) => new Vector3(Mathf.Round(v.x), Mathf.Round(v.y), Mathf.Round(v.z));

@@ -9,8 +9,6 @@ namespace GooglePlayGames
     {
         private static PlayGamesPlatform instance;
 
-        public static bool DebugLogEnabled { get; set; }
-
         public static PlayGamesPlatform Instance
         {
             get { return instance ?? (instance = new PlayGamesPlatform()); }
@@ -21,11 +19,6 @@ namespace GooglePlayGames
         {
             Social.Active = Instance;
             return Instance;
-        }
-
-        public bool IsAuthenticated()
-        {
-            return localUser.authenticated;
         }
 
         public void SignOut()

@@ -79,7 +79,6 @@ namespace UnityEngine
                 dst.tag = src.tag;
                 dst.layer = src.layer;
                 dst.isStatic = src.isStatic;
-                dst.hideFlags = src.hideFlags;
                 map[src] = dst;
                 if (src != srcRoot)
                 {
@@ -101,7 +100,6 @@ namespace UnityEngine
                     var cc = (Component)CreateInstance(c.GetType());
                     cc.m_GameObject = dst;
                     if (c is Behaviour b) ((Behaviour)cc).m_Enabled = b.m_Enabled;
-                    cc.hideFlags = c.hideFlags;
                     dst.m_Components.Add(cc);
                     map[c] = cc;
                     pairs.Add(new KeyValuePair<Component, Component>(c, cc));

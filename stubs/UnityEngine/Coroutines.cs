@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine: Coroutine and the yield instructions (WaitForSeconds, WaitUntil, AsyncOperation...).
-using System;
+// Stand-in for the Unity engine: Coroutine and the yield instructions (WaitForSeconds, WaitForSecondsRealtime, AsyncOperation...).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -55,44 +54,19 @@ namespace UnityEngine
         public override void Reset() { m_WaitUntil = -1; }
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting => !m_Predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting => m_Predicate();
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         internal bool m_IsDone;
         internal float m_Progress;
         internal bool m_AllowSceneActivation = true;
-        Action<AsyncOperation> m_Completed;
 
         public bool isDone => m_IsDone;
         public float progress => m_Progress;
-        public int priority { get; set; }
         public bool allowSceneActivation { get => m_AllowSceneActivation; set => m_AllowSceneActivation = value; }
-        public event Action<AsyncOperation> completed
-        {
-            add { if (m_IsDone) value(this); else m_Completed += value; }
-            remove { m_Completed -= value; }
-        }
         internal void Complete()
         {
             m_Progress = 1f;
             m_IsDone = true;
-            var c = m_Completed;
-            m_Completed = null;
-            if (c == null) return;
-            try { c(this); } catch (Exception e) { Debug.LogException(e); }
         }
     }
 }

@@ -3,12 +3,11 @@
 //   Engine.Reset()                    destroy every object (DontDestroyOnLoad and assets too), clear scenes and the
 //                                     SceneManager events, time, invokes, coroutines and the in-memory PlayerPrefs
 //                                     (the next read reloads the file). Builder and BuildScenes stay.
-//   Engine.ApplicationFocus(bool) / ApplicationPause(bool)  send OnApplicationFocus / OnApplicationPause to the scripts.
 //   Engine.CreateAsset(name)          a prefab root: it and everything parented under it get no lifecycle calls, are
 //                                     not found by Find/FindObjectOfType and survive scene loads; Instantiate of it gives
 //                                     a live object. Parent children under it before adding their components.
 // A frame: fixed steps (FixedUpdate, WaitForFixedUpdate) as the fixed-time accumulator requires, Start of components
-// not started yet (and of those their Start makes), Update, coroutines (null, WaitForSeconds, WaitUntil, ...), Invoke timers, LateUpdate,
+// not started yet (and of those their Start makes), Update, coroutines (null, WaitForSeconds, ...), Invoke timers, LateUpdate,
 // OnPostRender of the scripts on enabled cameras, WaitForEndOfFrame coroutines, pending Destroys, pending scene loads.
 using System;
 using System.Collections;
@@ -97,10 +96,6 @@ namespace UnityEngine
         {
             if (m != null) Lifecycle.Invoke(mb, m, Array.Empty<object>());
         }
-
-        // The host's focus / pause changes, sent as OnApplicationFocus(bool) / OnApplicationPause(bool) to the live scripts.
-        public static void ApplicationFocus(bool hasFocus) => SendToScripts("OnApplicationFocus", hasFocus);
-        public static void ApplicationPause(bool paused) => SendToScripts("OnApplicationPause", paused);
 
         internal static void SendToScripts(string message, object arg)
         {
@@ -444,11 +439,6 @@ namespace UnityEngine
                 var e = s_Invokes[i];
                 if (ReferenceEquals(e.Target, target) && (method == null || e.Method == method)) { e.Cancelled = true; s_Invokes.RemoveAt(i); }
             }
-        }
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            foreach (var e in s_Invokes) if (ReferenceEquals(e.Target, target) && (method == null || e.Method == method)) return true;
-            return false;
         }
         static void RunInvokes()
         {

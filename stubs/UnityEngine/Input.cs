@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Input (idle unless the host sets touches, mouse or a key press), Touch, KeyCode and the immediate-mode GUI label.
+// Stand-in for the Unity engine: Input (idle unless the host sets the mouse or a key press), Touch, KeyCode and the immediate-mode GUI label.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -14,7 +14,7 @@ namespace UnityEngine
         public TouchPhase phase { get; set; }
     }
 
-    // Stand-in-only host API: SetTouches, SetMouse and PressKey (a key is down during the next frame only).
+    // Stand-in-only host API: SetMouse and PressKey (a key is down during the next frame only).
     public static class Input
     {
         static Touch[] s_Touches = new Touch[0];
@@ -28,7 +28,6 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => s_KeyFrames.TryGetValue(key, out var f) && f == Time.frameCount;
         public static float GetAxis(string axisName) => 0f;
 
-        public static void SetTouches(params Touch[] touches) => s_Touches = touches ?? new Touch[0];
         public static void SetMouse(Vector3 position, bool leftButton)
         {
             mousePosition = position;

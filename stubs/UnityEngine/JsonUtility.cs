@@ -50,7 +50,6 @@ namespace UnityEngine
             DateParseHandling = DateParseHandling.None,
         };
 
-        public static string ToJson(object obj) => ToJson(obj, false);
         public static string ToJson(object obj, bool prettyPrint)
         {
             if (obj == null) return "";

@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     internal sealed class ScriptInfo
     {
-        public MethodInfo Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy;
+        public MethodInfo Start, FixedUpdate, Update, LateUpdate;
     }
 
     internal static class Lifecycle
@@ -21,9 +21,8 @@ namespace UnityEngine
             if (s_Infos.TryGetValue(t, out var info)) return info;
             info = new ScriptInfo
             {
-                Awake = Find(t, "Awake"), OnEnable = Find(t, "OnEnable"), Start = Find(t, "Start"),
+                Start = Find(t, "Start"),
                 FixedUpdate = Find(t, "FixedUpdate"), Update = Find(t, "Update"), LateUpdate = Find(t, "LateUpdate"),
-                OnDisable = Find(t, "OnDisable"), OnDestroy = Find(t, "OnDestroy"),
             };
             s_Infos[t] = info;
             return info;

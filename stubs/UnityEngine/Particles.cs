@@ -2,7 +2,7 @@
 namespace UnityEngine
 {
     public enum ParticleSystemStopBehavior { StopEmitting = 1 }
-    public enum ParticleSystemStopAction { None = 0, Callback = 3 }
+    public enum ParticleSystemStopAction { Callback = 3 }
 
     public class ParticleSystem : Component
     {

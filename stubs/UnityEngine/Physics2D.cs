@@ -7,8 +7,8 @@ namespace UnityEngine
     public enum ForceMode2D { Force = 0, Impulse = 1 }
     public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
     public enum CollisionDetectionMode2D { Discrete = 0, Continuous = 1 }
-    public enum RigidbodySleepMode2D { NeverSleep = 0, StartAwake = 1, StartAsleep = 2 }
-    public enum CapsuleDirection2D { Vertical = 0, Horizontal = 1 }
+    public enum RigidbodySleepMode2D { StartAwake = 1, StartAsleep = 2 }
+    public enum CapsuleDirection2D { }
 
     [Flags]
     public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezeAll = 7 }

@@ -10,33 +10,22 @@ namespace UnityEngine.Purchasing
     public enum ProductType
     {
         Consumable,
-        NonConsumable,
-        Subscription
+        NonConsumable
     }
 
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
-        NoProductsAvailable,
-        AppNotKnown
     }
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
-        ExistingPurchasePending,
         ProductUnavailable,
-        SignatureInvalid,
-        UserCancelled,
-        PaymentDeclined,
-        DuplicateTransaction,
-        Unknown
+        PaymentDeclined
     }
 
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public interface IStoreListener
@@ -51,7 +40,6 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
         void InitiatePurchase(Product product);
-        void InitiatePurchase(string productId);
     }
 
     public interface IStoreExtension
@@ -107,10 +95,6 @@ namespace UnityEngine.Purchasing
         }
 
         public string id { get; }
-        public string storeSpecificId
-        {
-            get { return id; }
-        }
         public ProductType type { get; }
     }
 
@@ -128,17 +112,6 @@ namespace UnityEngine.Purchasing
         public bool hasReceipt
         {
             get { return StandInStore.IsBought(definition.id); }
-        }
-
-        /// <summary>Empty unless a test marked the product bought.</summary>
-        public string receipt
-        {
-            get { return hasReceipt ? "{\"Store\":\"StandIn\",\"TransactionID\":\"test-" + definition.id + "\"}" : ""; }
-        }
-
-        public string transactionID
-        {
-            get { return hasReceipt ? "test-" + definition.id : null; }
         }
     }
 
@@ -217,13 +190,6 @@ namespace UnityEngine.Purchasing
         }
 
         public ProductCollection products { get; }
-
-        public void InitiatePurchase(string productId)
-        {
-            var product = products.WithID(productId)
-                          ?? new Product(new ProductDefinition(productId, ProductType.Consumable), false);
-            InitiatePurchase(product);
-        }
 
         public void InitiatePurchase(Product product)
         {

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Random (xorshift128; fixed start seed so runs repeat; InitState re-seeds).
+// Stand-in for the Unity engine: Random (xorshift128; fixed start seed so runs repeat; state can be saved and restored).
 using System;
 
 namespace UnityEngine
@@ -31,8 +31,6 @@ namespace UnityEngine
             return s_State.s3;
         }
 
-        public static void InitState(int seed) { s_State = Seed(seed); }
-        [Obsolete] public static int seed { get => (int)s_State.s0; set => InitState(value); }
         public static State state { get => s_State; set => s_State = value; }
 
         // Uniform in [0, 1], both ends included.
@@ -53,36 +51,6 @@ namespace UnityEngine
                 float angle = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(value);
                 return new Vector2(Mathf.Cos(angle) * r, Mathf.Sin(angle) * r);
             }
-        }
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                float z = Range(-1f, 1f), angle = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(1f - z * z);
-                return new Vector3(Mathf.Cos(angle) * r, Mathf.Sin(angle) * r, z);
-            }
-        }
-        public static Vector3 insideUnitSphere => onUnitSphere * Mathf.Pow(value, 1f / 3f);
-        public static Quaternion rotation => rotationUniform;
-        public static Quaternion rotationUniform
-        {
-            get
-            {
-                float u1 = value, u2 = value * 2f * Mathf.PI, u3 = value * 2f * Mathf.PI;
-                float a = Mathf.Sqrt(1f - u1), b = Mathf.Sqrt(u1);
-                return new Quaternion(a * Mathf.Sin(u2), a * Mathf.Cos(u2), b * Mathf.Sin(u3), b * Mathf.Cos(u3));
-            }
-        }
-
-        public static Color ColorHSV() => ColorHSV(0f, 1f, 0f, 1f, 0f, 1f, 1f, 1f);
-        public static Color ColorHSV(float hueMin, float hueMax) => ColorHSV(hueMin, hueMax, 0f, 1f, 0f, 1f, 1f, 1f);
-        public static Color ColorHSV(float hueMin, float hueMax, float saturationMin, float saturationMax) => ColorHSV(hueMin, hueMax, saturationMin, saturationMax, 0f, 1f, 1f, 1f);
-        public static Color ColorHSV(float hueMin, float hueMax, float saturationMin, float saturationMax, float valueMin, float valueMax) => ColorHSV(hueMin, hueMax, saturationMin, saturationMax, valueMin, valueMax, 1f, 1f);
-        public static Color ColorHSV(float hueMin, float hueMax, float saturationMin, float saturationMax, float valueMin, float valueMax, float alphaMin, float alphaMax)
-        {
-            var c = Color.HSVToRGB(Mathf.Lerp(hueMin, hueMax, value), Mathf.Lerp(saturationMin, saturationMax, value), Mathf.Lerp(valueMin, valueMax, value));
-            c.a = Mathf.Lerp(alphaMin, alphaMax, value);
-            return c;
         }
     }
 }

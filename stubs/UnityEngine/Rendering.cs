@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: renderers, sprites, textures, materials, meshes, lights and gradients (plain value holders; nothing is drawn).
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -112,20 +111,15 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
-        readonly Dictionary<string, Vector4> m_Vectors = new Dictionary<string, Vector4>();
-        readonly HashSet<string> m_Keywords = new HashSet<string>();
-        public Shader shader;
         public Vector2 mainTextureOffset;
         public Vector2 mainTextureScale = Vector2.one;
 
-        public Material(Shader shader) { this.shader = shader; }
+        public Material(Shader shader) { }
 
-        public void SetFloat(string name, float value) => m_Floats[name] = value;
-        public float GetFloat(string name) => m_Floats.TryGetValue(name, out var v) ? v : 0f;
-        public void SetVector(string name, Vector4 value) => m_Vectors[name] = value;
-        public void EnableKeyword(string keyword) => m_Keywords.Add(keyword);
-        public void DisableKeyword(string keyword) => m_Keywords.Remove(keyword);
+        public void SetFloat(string name, float value) { }
+        public void SetVector(string name, Vector4 value) { }
+        public void EnableKeyword(string keyword) { }
+        public void DisableKeyword(string keyword) { }
     }
 
     public class Light : Behaviour

@@ -11,8 +11,6 @@ namespace UnityEngine
     {
         readonly byte[] m_Bytes;
 
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text ?? ""); }
         internal TextAsset(string name, byte[] bytes) { this.name = name; m_Bytes = bytes; }
 
         public string text
@@ -24,15 +22,7 @@ namespace UnityEngine
                 return Encoding.UTF8.GetString(b, skip, b.Length - skip);
             }
         }
-        public byte[] bytes => (byte[])m_Bytes.Clone();
-        public long dataSize => m_Bytes.Length;
         public override string ToString() => text;
-    }
-
-    public class ResourceRequest : AsyncOperation
-    {
-        internal Object m_Asset;
-        public Object asset => m_Asset;
     }
 
     public static class Resources
@@ -62,43 +52,6 @@ namespace UnityEngine
             return ta;
         }
 
-        public static Object Load(string path) => LoadText(path);
         public static T Load<T>(string path) where T : Object => LoadText(path) as T;
-        public static Object Load(string path, Type systemTypeInstance) => systemTypeInstance.IsAssignableFrom(typeof(TextAsset)) ? LoadText(path) : null;
-
-        public static ResourceRequest LoadAsync(string path) => LoadAsync(path, typeof(Object));
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object => LoadAsync(path, typeof(T));
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            var r = new ResourceRequest { m_Asset = Load(path, type) };
-            r.Complete();
-            return r;
-        }
-
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            var list = new List<T>();
-            foreach (var o in LoadAll(path, typeof(T))) list.Add((T)o);
-            return list.ToArray();
-        }
-        public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
-        public static Object[] LoadAll(string path, Type systemTypeInstance)
-        {
-            var list = new List<Object>();
-            if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return list.ToArray();
-            var dir = Path.Combine(Root, path ?? "");
-            if (!Directory.Exists(dir)) return list.ToArray();
-            foreach (var f in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
-            {
-                if (f.EndsWith(".meta")) continue;
-                var rel = Path.GetRelativePath(Root, f).Replace('\\', '/');
-                var ta = LoadText(rel.Substring(0, rel.Length - Path.GetExtension(rel).Length));
-                if (ta != null) list.Add(ta);
-            }
-            return list.ToArray();
-        }
-
-        public static void UnloadAsset(Object assetToUnload) { }
-        public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Complete(); return op; }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: UnityEngine.SceneManagement. Stand-in-only API:
 //   SceneManager.Builder      set by the host: builds the named scene's objects, returns false for an unknown name.
-//   SceneManager.BuildScenes  set by the host: the scene names in build order (for build indexes; names not listed are unknown).
+//   SceneManager.BuildScenes  set by the host: the scene names in build order (names not listed are unknown).
 // Loads run at the end of the frame (Engine.RunFrame): a single load destroys the loaded scenes' objects (not
 // DontDestroyOnLoad ones, not assets), then calls Builder; the objects it makes belong to the new scene, and their
 // Awake / OnEnable run when Builder returns (so a builder may set fields first, as a scene file would); then sceneLoaded.
@@ -18,7 +18,6 @@ namespace UnityEngine.SceneManagement
         static int s_NextHandle;
         public readonly int handle = ++s_NextHandle;
         public string name = "";
-        public int buildIndex = -1;
         public bool isLoaded;
     }
 
@@ -29,11 +28,8 @@ namespace UnityEngine.SceneManagement
 
         public int handle => m_Data?.handle ?? 0;
         public string name => m_Data?.name;
-        public string path => m_Data == null ? "" : "Assets/Scenes/" + m_Data.name + ".unity";
-        public int buildIndex => m_Data?.buildIndex ?? -1;
         public bool isLoaded => m_Data != null && m_Data.isLoaded;
         public bool IsValid() => m_Data != null;
-        public int rootCount => GetRootGameObjects().Length;
 
         public GameObject[] GetRootGameObjects()
         {
@@ -43,7 +39,6 @@ namespace UnityEngine.SceneManagement
                 if (go.m_Transform.m_Parent == null && go.m_Scene == m_Data) list.Add(go);
             return list.ToArray();
         }
-        public void GetRootGameObjects(List<GameObject> rootGameObjects) { rootGameObjects.Clear(); rootGameObjects.AddRange(GetRootGameObjects()); }
 
         public static bool operator ==(Scene a, Scene b) => a.m_Data == b.m_Data;
         public static bool operator !=(Scene a, Scene b) => a.m_Data != b.m_Data;
@@ -72,8 +67,6 @@ namespace UnityEngine.SceneManagement
         static readonly List<PendingLoad> s_Pending = new List<PendingLoad>();
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static event UnityAction<Scene> sceneUnloaded;
-        public static event UnityAction<Scene, Scene> activeSceneChanged;
 
         internal static SceneData ActiveData
         {
@@ -88,58 +81,27 @@ namespace UnityEngine.SceneManagement
             }
         }
 
-        public static int sceneCount => Math.Max(1, s_Scenes.Count);
-        public static int sceneCountInBuildSettings => BuildScenes?.Length ?? 0;
         public static Scene GetActiveScene() => new Scene(ActiveData);
         public static bool SetActiveScene(Scene scene)
         {
             foreach (var s in s_Scenes)
                 if (scene == new Scene(s) && s.isLoaded)
                 {
-                    var old = ActiveData;
                     s_Active = s;
-                    Raise(activeSceneChanged, new Scene(old), scene);
                     return true;
                 }
             return false;
         }
-        public static Scene GetSceneAt(int index) => new Scene(index < s_Scenes.Count ? s_Scenes[index] : ActiveData);
         public static Scene GetSceneByName(string name)
         {
             foreach (var s in s_Scenes) if (s.name == name) return new Scene(s);
             return default;
         }
-        public static Scene GetSceneByBuildIndex(int buildIndex)
-        {
-            foreach (var s in s_Scenes) if (s.buildIndex == buildIndex) return new Scene(s);
-            return default;
-        }
 
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
         public static void LoadScene(string sceneName, LoadSceneMode mode) => Queue(sceneName, -1, mode, null);
-        public static void LoadScene(int sceneBuildIndex) => LoadScene(sceneBuildIndex, LoadSceneMode.Single);
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => Queue(null, sceneBuildIndex, mode, null);
         public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { var op = new AsyncOperation(); Queue(sceneName, -1, mode, op); return op; }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) { var op = new AsyncOperation(); Queue(null, sceneBuildIndex, mode, op); return op; }
-
-        public static AsyncOperation UnloadSceneAsync(string sceneName) => UnloadSceneAsync(GetSceneByName(sceneName));
-        public static AsyncOperation UnloadSceneAsync(int sceneBuildIndex) => UnloadSceneAsync(GetSceneByBuildIndex(sceneBuildIndex));
-        public static AsyncOperation UnloadSceneAsync(Scene scene)
-        {
-            var op = new AsyncOperation();
-            foreach (var s in s_Scenes.ToArray())
-                if (new Scene(s) == scene) Unload(s);
-            op.Complete();
-            return op;
-        }
-
-        public static void MoveGameObjectToScene(GameObject go, Scene scene)
-        {
-            foreach (var s in s_Scenes)
-                if (new Scene(s) == scene && go.transform.parent == null) go.m_Scene = s;
-        }
 
         static void Queue(string name, int index, LoadSceneMode mode, AsyncOperation op)
         {
@@ -163,25 +125,15 @@ namespace UnityEngine.SceneManagement
 
         static void Load(string name, int index, LoadSceneMode mode)
         {
-            if (name == null)
-            {
-                if (BuildScenes == null || index < 0 || index >= BuildScenes.Length)
-                {
-                    Debug.LogError("Scene with build index " + index + " couldn't be loaded because it has not been added to the build settings.");
-                    return;
-                }
-                name = BuildScenes[index];
-            }
-            else if (BuildScenes != null) index = Array.IndexOf(BuildScenes, name);
+            if (BuildScenes != null) index = Array.IndexOf(BuildScenes, name);
             if (Builder == null || (BuildScenes != null && index < 0))
             {
                 Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
                 return;
             }
-            var old = ActiveData;
             if (mode == LoadSceneMode.Single)
                 foreach (var s in s_Scenes.ToArray()) Unload(s);
-            var scene = new SceneData { name = name, buildIndex = index };
+            var scene = new SceneData { name = name };
             s_Scenes.Add(scene);
             if (mode == LoadSceneMode.Single) s_Active = scene;
             s_Loading = scene;
@@ -199,11 +151,6 @@ namespace UnityEngine.SceneManagement
                 return;
             }
             scene.isLoaded = true;
-            if (mode == LoadSceneMode.Single)
-            {
-                Time.s_LevelLoadTime = Time.s_Time;
-                Raise(activeSceneChanged, new Scene(old), new Scene(scene));
-            }
             Raise(sceneLoaded, new Scene(scene), mode);
         }
 
@@ -213,7 +160,6 @@ namespace UnityEngine.SceneManagement
             s.isLoaded = false;
             s_Scenes.Remove(s);
             if (s_Active == s) s_Active = null;
-            Raise(sceneUnloaded, new Scene(s));
         }
 
         // Each handler is called on its own; an exception is logged like Unity does and the others still run.
@@ -234,8 +180,6 @@ namespace UnityEngine.SceneManagement
             s_Loading = null;
             s_Pending.Clear();
             sceneLoaded = null;
-            sceneUnloaded = null;
-            activeSceneChanged = null;
             s_DontDestroyScene = new SceneData { name = "DontDestroyOnLoad", isLoaded = true };
         }
     }

@@ -40,13 +40,7 @@ namespace UnityEngine
 
 namespace UnityEngine.SocialPlatforms
 {
-    public interface IUserProfile
-    {
-        string userName { get; }
-        string id { get; }
-    }
-
-    public interface ILocalUser : IUserProfile
+    public interface ILocalUser
     {
         bool authenticated { get; }
         void Authenticate(Action<bool> callback);
@@ -54,9 +48,7 @@ namespace UnityEngine.SocialPlatforms
 
     public interface IScore
     {
-        string leaderboardID { get; }
         long value { get; }
-        string userID { get; }
     }
 
     public interface ISocialPlatform
@@ -104,7 +96,7 @@ namespace UnityEngine.SocialPlatforms
                 return;
             }
 
-            callback?.Invoke(new IScore[] { new Score(leaderboardID, value, user.id) });
+            callback?.Invoke(new IScore[] { new Score(value) });
         }
 
         public void ShowLeaderboardUI()
@@ -134,11 +126,6 @@ namespace UnityEngine.SocialPlatforms
                 get { return "Local user"; }
             }
 
-            public string id
-            {
-                get { return "local"; }
-            }
-
             public bool authenticated { get; set; }
 
             public void Authenticate(Action<bool> callback)
@@ -150,16 +137,12 @@ namespace UnityEngine.SocialPlatforms
 
         private class Score : IScore
         {
-            public Score(string leaderboardID, long value, string userID)
+            public Score(long value)
             {
-                this.leaderboardID = leaderboardID;
                 this.value = value;
-                this.userID = userID;
             }
 
-            public string leaderboardID { get; }
             public long value { get; }
-            public string userID { get; }
         }
     }
 }

@@ -4,7 +4,7 @@ namespace UnityEngine
     public static class Time
     {
         public const float FrameStep = 1f / 60f;
-        internal static double s_Time, s_UnscaledTime, s_FixedTime, s_RealtimeSinceStartup, s_LevelLoadTime;
+        internal static double s_Time, s_FixedTime, s_RealtimeSinceStartup;
         internal static float s_DeltaTime, s_UnscaledDeltaTime;
         internal static int s_FrameCount;
         internal static bool s_InFixedStep;
@@ -13,20 +13,11 @@ namespace UnityEngine
 
         public static float time => s_InFixedStep ? (float)s_FixedTime : (float)s_Time;
         public static float deltaTime => s_InFixedStep ? s_FixedDeltaTime : s_DeltaTime;
-        public static float unscaledTime => (float)s_UnscaledTime;
         public static float unscaledDeltaTime => s_UnscaledDeltaTime;
-        public static float fixedTime => (float)s_FixedTime;
-        public static float fixedUnscaledTime => (float)s_FixedTime;
         public static float fixedDeltaTime { get => s_FixedDeltaTime; set => s_FixedDeltaTime = value > 0.0001f ? value : 0.0001f; }
-        public static float fixedUnscaledDeltaTime => s_FixedDeltaTime;
         public static float smoothDeltaTime => s_DeltaTime;
         public static float maximumDeltaTime { get; set; } = 0.3333333f;
-        public static float realtimeSinceStartup => (float)s_RealtimeSinceStartup;
-        public static double realtimeSinceStartupAsDouble => s_RealtimeSinceStartup;
-        public static float timeSinceLevelLoad => (float)(s_Time - s_LevelLoadTime);
         public static int frameCount => s_FrameCount;
-        public static bool inFixedTimeStep => s_InFixedStep;
-        public static int captureFramerate { get; set; }
         public static float timeScale
         {
             get => s_TimeScale;
@@ -37,7 +28,6 @@ namespace UnityEngine
         {
             s_FrameCount++;
             s_UnscaledDeltaTime = FrameStep;
-            s_UnscaledTime += FrameStep;
             s_RealtimeSinceStartup += FrameStep;
             s_DeltaTime = System.Math.Min(FrameStep * s_TimeScale, maximumDeltaTime);
             s_Time += s_DeltaTime;
@@ -45,7 +35,7 @@ namespace UnityEngine
 
         internal static void ResetAll()
         {
-            s_Time = s_UnscaledTime = s_FixedTime = s_RealtimeSinceStartup = s_LevelLoadTime = 0;
+            s_Time = s_FixedTime = s_RealtimeSinceStartup = 0;
             s_DeltaTime = s_UnscaledDeltaTime = 0f;
             s_FrameCount = 0;
             s_InFixedStep = false;

@@ -63,9 +63,6 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable
     {
-        [Serializable] public class ToggleEvent : UnityEvent<bool> { }
-
-        public ToggleEvent onValueChanged = new ToggleEvent();
         bool m_IsOn = true;
 
         public bool isOn
@@ -73,33 +70,26 @@ namespace UnityEngine.UI
             get => m_IsOn;
             set
             {
-                if (m_IsOn == value) return;
                 m_IsOn = value;
-                onValueChanged.Invoke(value);
             }
         }
     }
 
     public class Slider : Selectable
     {
-        [Serializable] public class SliderEvent : UnityEvent<float> { }
-
-        public SliderEvent onValueChanged = new SliderEvent();
         float m_MinValue, m_MaxValue = 1f, m_Value;
 
         public float minValue { get => m_MinValue; set { m_MinValue = value; this.value = m_Value; } }
         public float maxValue { get => m_MaxValue; set { m_MaxValue = value; this.value = m_Value; } }
 
-        // Kept within the range; a change is reported to the listeners.
+        // Kept within the range.
         public float value
         {
             get => m_Value;
             set
             {
                 value = Mathf.Clamp(value, m_MinValue, m_MaxValue);
-                if (m_Value == value) return;
                 m_Value = value;
-                onValueChanged.Invoke(value);
             }
         }
     }

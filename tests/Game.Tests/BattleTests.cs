@@ -5,10 +5,11 @@ using Xunit;
 // Battles started the game's way: boot, the menu, then a campaign level through the map's LevelManager.
 public abstract class BattleTest : GameTest
 {
-    protected void StartLevel(int level = 1)
+    // inMenu: what the player did at the menu before (bought, equipped, skipped the tutorial...).
+    protected void StartLevel(int level = 1, System.Action inMenu = null)
     {
-        Boot();
-        WaitForScene("MainScene");
+        ToMenu();
+        inMenu?.Invoke();
         Type("tap LevelManager.LoadLevel " + level);
         WaitForScene("GameScene");
         Engine.RunFrames(2);
@@ -48,7 +49,32 @@ public abstract class BattleTest : GameTest
         return shot;
     }
 
-    // The first ship of the level's wave and one of its crew.
+    // A bonus bird in flight (they come at random times) puts a win off until it has flown out past a side wall; no
+    // physics runs here, so the wall's contact is sent as the engine would send it.
+    protected static void LetTheBonusBirdLeave()
+    {
+        BirdBonusLogic bird = GlobalLogic.Instance.m_bonusBird;
+        if (bird == null) return;
+        BlockWall left = System.Array.Find(ReferencesHolder.Instance.walls, w => w.side == BlockWall.WallType.Left);
+        Touch(bird.GetComponent<Collider2D>(), left.GetComponent<Collider2D>());
+        Engine.RunFrames(2);
+    }
+
+    // One of the catalogue's projectiles bought and equipped, taken from the first weapon slot and thrown.
+    protected Projectile ThrowEquipped(int catalogueIndex)
+    {
+        ProjectileControl.instance.BuyProjectile(catalogueIndex, 1);
+        ProjectileControl.instance.EquipProjectile(catalogueIndex);
+        Type("tap WeaponSlot1");
+        Projectile shot = Catapult.LoadedProjectile;
+        Type("tap CatapultLogic.Fire 6");
+        return shot;
+    }
+
+    // A ship's first breakable part (its deck).
+    protected static Collider2D Deck(ShipMain ship) => ship.GetComponentsInChildren<ShipScrap>()[0].GetComponent<Collider2D>();
+
+    // The first ship of the level's wave.
     protected static ShipMain FirstShip()
     {
         Transform pool = ReferencesHolder.Instance.shipSpawnerManager.shipSpawnPool;
@@ -100,13 +126,11 @@ public class BattleTests : BattleTest
     public void WeaponSlotThrowsTheEquippedProjectileWhileAnyAreLeft()
     {
         StartLevel();
-        ProjectileControl.instance.BuyProjectile(2, 1);
-        ProjectileControl.instance.EquipProjectile(2);
 
-        Type("tap WeaponSlot1");
-        Assert.IsType<ProjectileBomb>(Catapult.LoadedProjectile);
-        Type("tap CatapultLogic.Fire 6");
+        Projectile bomb = ThrowEquipped(2);
 
+        Assert.IsType<ProjectileBomb>(bomb);
+        Assert.True(bomb.isShot);
         Assert.Equal(0, ProjectileControl.instance.GetProjectileCount(2));
         Assert.IsType<ProjectileStone>(Catapult.LoadedProjectile);
     }
@@ -116,13 +140,9 @@ public class BattleTests : BattleTest
     {
         StartLevel();
         ShipMain ship = FirstShip();
-        ProjectileControl.instance.BuyProjectile(2, 1);
-        ProjectileControl.instance.EquipProjectile(2);
-        Type("tap WeaponSlot1");
-        Projectile bomb = Catapult.LoadedProjectile;
-        Type("tap CatapultLogic.Fire 6");
+        Projectile bomb = ThrowEquipped(2);
 
-        Collider2D deck = ship.GetComponentsInChildren<ShipScrap>()[0].GetComponent<Collider2D>();
+        Collider2D deck = Deck(ship);
         bomb.transform.position = deck.transform.position + Vector3.up * 0.5f;
         Touch(bomb.GetComponent<Collider2D>(), deck, new Vector2(10f, -5f));
         Engine.RunFrame();
@@ -133,15 +153,27 @@ public class BattleTests : BattleTest
     }
 
     [Fact]
+    public void BombFallingIntoTheSeaSinksWithoutExploding()
+    {
+        StartLevel();
+        Projectile bomb = ThrowEquipped(2);
+        float speed = bomb.GetRigidbody().velocity.magnitude;
+
+        Touch(bomb.GetComponent<Collider2D>(), ReferencesHolder.Instance.waterChanger.GetCurrentWater().col);
+
+        Assert.True(bomb.isHarmless);
+        Assert.Equal(speed * 0.25f, bomb.GetRigidbody().velocity.magnitude, 3);
+        Type("frames 120");
+        Assert.False(bomb.isExploded);
+        Assert.False(bomb.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void SplitShotFansItsPartsOutPastTheTopOfItsArc()
     {
         StartLevel();
-        ProjectileControl.instance.BuyProjectile(5, 1);
-        ProjectileControl.instance.EquipProjectile(5);
-        Type("tap WeaponSlot1");
-        var shot = (ProjectileShoot)Catapult.LoadedProjectile;
+        var shot = (ProjectileShoot)ThrowEquipped(5);
         ProjectileShootPart[] parts = shot.parts;
-        Type("tap CatapultLogic.Fire 6");
         Assert.All(parts, part => Assert.False(part.gameObject.activeSelf));
 
         // Gravity turns the flight downwards (no physics runs here, so the body's velocity is set as it would be).
@@ -164,13 +196,9 @@ public class BattleTests : BattleTest
     {
         StartLevel();
         ShipMain ship = FirstShip();
-        ProjectileControl.instance.BuyProjectile(9, 1);
-        ProjectileControl.instance.EquipProjectile(9);
-        Type("tap WeaponSlot1");
-        Projectile stone = Catapult.LoadedProjectile;
-        Type("tap CatapultLogic.Fire 6");
+        Projectile stone = ThrowEquipped(9);
 
-        Collider2D deck = ship.GetComponentsInChildren<ShipScrap>()[0].GetComponent<Collider2D>();
+        Collider2D deck = Deck(ship);
         stone.transform.position = deck.transform.position;
         Touch(stone.GetComponent<Collider2D>(), deck, new Vector2(10f, -5f));
         FireDebris[] debris = Object.FindObjectsOfType<FireDebris>();
@@ -189,12 +217,8 @@ public class BattleTests : BattleTest
     {
         StartLevel();
         ShipMain ship = FirstShip();
-        ProjectileControl.instance.BuyProjectile(8, 1);
-        ProjectileControl.instance.EquipProjectile(8);
-        Type("tap WeaponSlot1");
-        Projectile barrel = Catapult.LoadedProjectile;
-        Type("tap CatapultLogic.Fire 6");
-        Collider2D deck = ship.GetComponentsInChildren<ShipScrap>()[0].GetComponent<Collider2D>();
+        Projectile barrel = ThrowEquipped(8);
+        Collider2D deck = Deck(ship);
         barrel.transform.position = deck.transform.position;
         Touch(barrel.GetComponent<Collider2D>(), deck, new Vector2(10f, -5f));
         AcidParticle[] drops = Object.FindObjectsOfType<AcidParticle>();
@@ -224,27 +248,7 @@ public class BattleTests : BattleTest
     }
 
     [Fact]
-    public void BombFallingIntoTheSeaSinksWithoutExploding()
-    {
-        StartLevel();
-        ProjectileControl.instance.BuyProjectile(2, 1);
-        ProjectileControl.instance.EquipProjectile(2);
-        Type("tap WeaponSlot1");
-        Projectile bomb = Catapult.LoadedProjectile;
-        Type("tap CatapultLogic.Fire 6");
-        float speed = bomb.GetRigidbody().velocity.magnitude;
-
-        Touch(bomb.GetComponent<Collider2D>(), ReferencesHolder.Instance.waterChanger.GetCurrentWater().col);
-
-        Assert.True(bomb.isHarmless);
-        Assert.Equal(speed * 0.25f, bomb.GetRigidbody().velocity.magnitude, 3);
-        Type("frames 120");
-        Assert.False(bomb.isExploded);
-        Assert.False(bomb.gameObject.activeSelf);
-    }
-
-    [Fact]
-    public void WinningTheLevelShowsItsCoinsAndOpensTheNextLevel()
+    public void WinningPaysTheLevelsCoinsAndOpensTheNextLevel_BothKeptAfterAQuit()
     {
         StartLevel(1);
         float before = Money;
@@ -258,23 +262,12 @@ public class BattleTests : BattleTest
         Assert.True(Money > before);
         Assert.Equal((Money - before).ToString(), Menu.endLevelCoinsText.text);
         Assert.True(LevelManager.Instance.GetLevelPassed(1));
-        Type("tap NextLevelButton");
-        WaitForScene("MainScene");
-        Type("frames 30");
-        Assert.NotEqual(MapLevel.LevelState.Locked, LevelManager.Instance.levels[1].levelState);
-    }
-
-    [Fact]
-    public void CoinsEarnedInBattleAreKeptAfterAQuit()
-    {
-        StartLevel(1);
-        Type("win 1");
         float earned = Money;
-        Assert.True(earned > 0f);
 
         Restart();
 
         Assert.Equal(earned, Money);
+        Assert.NotEqual(MapLevel.LevelState.Locked, LevelManager.Instance.levels[1].levelState);
     }
 
     [Fact]
@@ -310,34 +303,5 @@ public class BattleTests : BattleTest
 
         Assert.False(Menu.revivePanel.gameObject.activeSelf);
         Assert.True(Menu.levelFailedPanel.activeSelf);
-    }
-
-    [Fact]
-    public void GodModeKeepsTheTowerStandingButDieStillLoses()
-    {
-        StartLevel(1);
-        Type("god");
-        Type("kill_tower_critPart");
-        Assert.False(Tower.towerDestroyed);
-
-        Type("die");
-        Type("frames 120");
-
-        Assert.True(Catapult.is_died);
-        Assert.True(Menu.revivePanel.gameObject.activeSelf);
-        Assert.True(InitController.Instance.IsInGodMode());
-    }
-
-    [Fact]
-    public void DebugCanvasTogglesFromTheConsole()
-    {
-        StartLevel(1);
-        GameObject debug = ReferencesHolder.Instance.debugCanvasObj;
-        Assert.True(debug.activeSelf);
-
-        Type("toggle_debug_canvas");
-        Assert.False(debug.activeSelf);
-        Type("toggle_debug_canvas");
-        Assert.True(debug.activeSelf);
     }
 }

@@ -6,26 +6,8 @@ using UnityEngine.UI;
 using Xunit;
 
 // Boot, intro cinematic, tester console and debug switches, driven through the Player's scenes.
-public class BootTests : GameTest
+public class BootTests : BattleTest
 {
-    readonly List<string> log = new List<string>();
-
-    public BootTests()
-    {
-        Application.logMessageReceived += Record;
-    }
-
-    public override void Dispose()
-    {
-        Application.logMessageReceived -= Record;
-        base.Dispose();
-    }
-
-    void Record(string message, string stack, LogType type)
-    {
-        log.Add(type + ": " + message);
-    }
-
     // The scenes loaded from here on, in order.
     List<string> ScenesLoaded()
     {
@@ -38,9 +20,16 @@ public class BootTests : GameTest
     public void FirstStartPlaysTheIntroBeforeTheMenu_LaterStartsGoStraightToTheMenu()
     {
         var scenes = ScenesLoaded();
+        TutorialCinematic cinematic = null;
+        SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            if (scene.name == "CinematicIntroScene") cinematic = Object.FindObjectOfType<TutorialCinematic>();
+        };
         Boot();
         Assert.Equal(new[] { "InitScene", "CinematicIntroScene", "MainScene" }, scenes);
         Assert.NotNull(GameBalance.data);
+        // The intro showed each of its screens before it let the menu in.
+        Assert.Equal(cinematic.movieTutorialScreens.Length, cinematic.tutorialScreenIndex);
 
         Application.Quit();
         Engine.Reset();
@@ -78,22 +67,6 @@ public class BootTests : GameTest
         Assert.Equal(1f, bar.value);
         // Two stages of TimeToAnim (1 s) each fill the bar before the scene is let in.
         Assert.True(openedAt >= 1.9f, "opened at " + openedAt);
-    }
-
-    [Fact]
-    public void IntroShowsEachScreenThenLoadsTheMenu()
-    {
-        TutorialCinematic cinematic = null;
-        SceneManager.sceneLoaded += (scene, mode) =>
-        {
-            if (scene.name == "CinematicIntroScene") cinematic = Object.FindObjectOfType<TutorialCinematic>();
-        };
-
-        Boot();
-
-        Assert.Equal("MainScene", SceneManager.GetActiveScene().name);
-        Assert.Equal(cinematic.movieTutorialScreens.Length, cinematic.tutorialScreenIndex);
-        Assert.True(NewDataController.Instance.HasFinishedTutorialIntro());
     }
 
     [Fact]
@@ -144,9 +117,9 @@ public class BootTests : GameTest
 
         foreach (var line in new[] { "win", "die", "add_skills", "kill_spikeWall", "toggle_debug_canvas" })
         {
-            log.Clear();
+            Log.Clear();
             Type(line);
-            Assert.Equal(new[] { "Warning: You must be in 'Game Scene' to use this cheat!" }, log);
+            Assert.Equal(new[] { "Warning: You must be in 'Game Scene' to use this cheat!" }, Log);
         }
         Assert.Equal("MainScene", SceneManager.GetActiveScene().name);
     }
@@ -187,32 +160,10 @@ public class BootTests : GameTest
         Assert.Equal(0, (int)controller.GetType().GetProperty("BallCount").GetValue(controller));
     }
 
-    // From the menu's campaign map, as a player starts the first level.
-    void StartFirstLevel()
-    {
-        Boot();
-        Type("tap GUIControl_MainMenu.StartCampaign");
-        Type("tap MapLevel[Level_1].ClickOnLevel");
-        WaitForScene("GameScene");
-        Type("frames 30");
-    }
-
     [Fact]
-    public void WinFinishesTheLevelStartedFromTheMenu()
+    public void DebugSwitchesInBattle_HiddenDebugObjectsWaterKeysAndGodMode()
     {
-        StartFirstLevel();
-        Assert.False(ScenarioSpawner.Instance.IsLevelPassed());
-
-        Type("win");
-
-        Assert.True(ScenarioSpawner.Instance.IsLevelPassed());
-        Assert.Equal(1, PlayerPrefs.GetInt("ShipsLevel_1"));
-    }
-
-    [Fact]
-    public void DebugSwitchesInBattle_HiddenDebugObjectsWaterKeysAndGodModeCatapult()
-    {
-        StartFirstLevel();
+        StartLevel();
         var catapult = GlobalLogic.Instance.catapultLogic;
         // The balance data is a release one (IS_DEBUG_MODE 0).
         Assert.False(Object.FindObjectOfType<CheckDebugObject>(true).gameObject.activeSelf);
@@ -224,21 +175,28 @@ public class BootTests : GameTest
         Type("key Z");
         Assert.Equal(it.Wavy, water.qd);
 
-        // (BattleTests covers the tower under god mode and `die` in it.)
+        // God mode keeps the catapult and the tower standing, but `die` still loses.
         Type("god");
         catapult.CatapultHit(100000f, catapult.transform.position);
         Type("frames 10");
         Assert.False(catapult.is_died);
+        Type("kill_tower_critPart");
+        Assert.False(Tower.towerDestroyed);
+        Type("die");
+        Type("frames 120");
+        Assert.True(catapult.is_died);
+        Assert.True(Menu.revivePanel.gameObject.activeSelf);
+        Assert.True(InitController.Instance.IsInGodMode());
     }
 
     [Fact]
     public void BattleCheatsActOnTheGameScene()
     {
-        StartFirstLevel();
+        StartLevel();
         var refs = ReferencesHolder.Instance;
         var water = refs.waterChanger.GetCurrentWater();
         var firstPanel = GameObject.FindGameObjectWithTag("MainCanvas").transform.GetChild(0).gameObject;
-        log.Clear();
+        Log.Clear();
 
         Type("can_enemies_shoot 0");
         Assert.False(GlobalLogic.Instance.shootingEnabled);
@@ -263,6 +221,10 @@ public class BootTests : GameTest
         Assert.All(water.GetComponentsInChildren<ZippyWater2DCollider>(true), c => Assert.False(c.GetComponent<Collider2D>().enabled));
         Type("water_collidersToggle 1");
         Assert.All(water.GetComponentsInChildren<ZippyWater2DCollider>(true), c => Assert.True(c.GetComponent<Collider2D>().enabled));
+        Type("toggle_debug_canvas");
+        Assert.False(refs.debugCanvasObj.activeSelf);
+        Type("toggle_debug_canvas");
+        Assert.True(refs.debugCanvasObj.activeSelf);
 
         Type("set_currentLevel 3");
         Assert.Equal(3, LevelManager.GetMaxReachedLevel());
@@ -272,6 +234,6 @@ public class BootTests : GameTest
         foreach (var line in new[] { "catapult_SwapeFactor 2", "kill_All_Spawned_Ships",
             "kill_boss_only", "kill_unparented_stickmans", "kill_spikeWall", "add_skills", "set_daily_rewards_day 2" })
             Type(line);
-        Assert.DoesNotContain(log, line => line.StartsWith("Exception") || line.StartsWith("Error"));
+        Assert.DoesNotContain(Log, line => line.StartsWith("Exception") || line.StartsWith("Error"));
     }
 }

@@ -6,28 +6,20 @@ using Xunit;
 // Jobs 4 (level waves), 5 (ships), 6 (enemy weapons and boarders) and 9 (endless mode): the enemy side of the battle
 // as GameEnemies.cs builds it. No physics runs: where the engine's physics would move a body or report a contact, a
 // test moves the body to where its velocity takes it, or sends the contact message the engine would send.
-public class EnemyTests : GameTest
+public class EnemyTests : BattleTest
 {
     static ReferencesHolder Refs => ReferencesHolder.Instance;
     static Transform WaterPool => Refs.shipSpawnerManager.spawnPointMove;
     static Transform AirPool => Refs.flyingShipSpawnerManager.parentTransform;
 
-    // A player who finished the tutorial in an earlier run, back at the main menu.
-    void BootPastTutorial()
-    {
-        Boot();
-        WaitForScene("MainScene");
-        TutorialManager.Instance.SetTutorialState(1);
-        Restart();
-        WaitForScene("MainScene");
-    }
+    // A level started by a player past the tutorial.
+    void StartLevel(int level) => StartLevel(level, SkipTutorial);
 
-    // The campaign button, then the map's level button (MapLevel.ClickOnLevel's call).
-    void StartLevel(int level)
+    void StartEndless()
     {
-        BootPastTutorial();
-        Type("tap GUIControl_MainMenu.StartCampaign 1");
-        Type("tap LevelManager.LoadLevel " + level);
+        ToMenu();
+        SkipTutorial();
+        Type("tap GUIControl_MainMenu.StartEndlessGame");
         WaitForScene("GameScene");
     }
 
@@ -72,7 +64,6 @@ public class EnemyTests : GameTest
     static ShipScrap Hull(ShipMain ship, ShipModule.ModulePart side = ShipModule.ModulePart.Center) =>
         ship._shipModules.GetModule(side).Parts.First(p => p.shipPart == ShipPartType.Critical);
 
-    static float Coins => NewDataController.Instance.GetMoney();
 
     // ---- job 4: level scenario waves ----
 
@@ -111,6 +102,7 @@ public class EnemyTests : GameTest
         {
             Engine.RunFrames(600);
             Type("kill_All_Spawned_Ships");
+            LetTheBonusBirdLeave();
         }
         Assert.True(scenario.IsLevelPassed());
         Assert.Equal(4, scenario.KilledScenarioShips);
@@ -146,6 +138,7 @@ public class EnemyTests : GameTest
         Assert.True(GlobalLogic.Instance.IsBossKilled());
         // Level_10's boss wave has ifBossDieKillAll: every other ship goes down with it and the level is won.
         Assert.All(others, s => Assert.True(s.IsOnScrapAlready));
+        LetTheBonusBirdLeave();
         Assert.True(Refs.scenarioSpawner.IsLevelPassed());
         Assert.True(LevelManager.Instance.GetLevelPassed(10));
     }
@@ -200,7 +193,7 @@ public class EnemyTests : GameTest
         var ship = WaitForShip<DrownShip>(WaterPool, "Ship_2B_Water");
         Assert.NotNull(ship);
         Engine.RunFrames(5);
-        float coins = Coins;
+        float coins = Money;
         var hull = Hull(ship);
         var deck = ship._shipModules.GetModule(ShipModule.ModulePart.Left).Parts.First(p => p.shipPart == ShipPartType.Light);
 
@@ -217,7 +210,7 @@ public class EnemyTests : GameTest
         HitWithStone(hull);
         Engine.RunFrames(2);
         Assert.True(ship.isDrowning);
-        Assert.Equal(coins + ship.Properties.destroyShipPrize, Coins);
+        Assert.Equal(coins + ship.Properties.destroyShipPrize, Money);
         Assert.Equal(1, Refs.scenarioSpawner.KilledScenarioShips);
         // It sinks for ShipDrownTime, then it is gone.
         Engine.RunFrames((int)(ship.ShipDrownTime * 60) + 10);
@@ -257,7 +250,7 @@ public class EnemyTests : GameTest
         ship.transform.position = ship.moveToPos;
         Engine.RunFrames(2);
         Assert.Equal(Vector2.zero, ship.GetComponent<Rigidbody2D>().velocity);
-        float coins = Coins;
+        float coins = Money;
 
         var balloon = ship._shipModules.GetModule(ShipModule.ModulePart.Center).Parts.First(p => p.shipPart == ShipPartType.Parus);
         HitWithStone(balloon);
@@ -266,7 +259,7 @@ public class EnemyTests : GameTest
         Assert.True(ship.IsDestroyed);
         Engine.RunFrames(120);
         Assert.True(ship.IsOnScrapAlready);
-        Assert.Equal(coins + ship.Properties.destroyShipPrize, Coins);
+        Assert.Equal(coins + ship.Properties.destroyShipPrize, Money);
         Engine.RunFrames((int)(ship.floatingTimeValues * 60));
         Assert.True(ship == null);
     }
@@ -302,14 +295,14 @@ public class EnemyTests : GameTest
         Assert.Equal(-17f - 2.5f, move.position.position.y, 3);
         Assert.Equal(-17f - 12.5f, move.submarineDrownPosition.transform.position.y, 3);
         ArriveAtSlot(sub);
-        float coins = Coins;
+        float coins = Money;
 
         var gun = sub.GetComponentInChildren<BigCannonLogic>();
         gun.DealDamage(1000f);
         Assert.True(gun.cannonierLogic.isDead);
         Engine.RunFrames(120);
         Assert.True(move.isMovingToDrownPoint);
-        Assert.Equal(coins + sub.Properties.destroyShipPrize, Coins);
+        Assert.Equal(coins + sub.Properties.destroyShipPrize, Money);
     }
 
     [Fact]
@@ -440,11 +433,9 @@ public class EnemyTests : GameTest
     // ---- job 9: endless mode ----
 
     [Fact]
-    public void EndlessModeRunsTheScenarioOfTheScoresSegment()
+    public void EndlessModeDrawsEachScenarioFromTheScoresSegment_ABossSegmentPlaysItsBossWave()
     {
-        BootPastTutorial();
-        Type("tap GUIControl_MainMenu.StartEndlessGame");
-        WaitForScene("GameScene");
+        StartEndless();
         var endless = Refs.endlessSpawner;
         Assert.True(endless.enabled);
         Assert.False(Refs.scenarioSpawner.enabled);
@@ -455,30 +446,12 @@ public class EnemyTests : GameTest
         Assert.True(WaterPool.childCount + AirPool.childCount > 0);
 
         // A scenario played out, the next is drawn from the segment the score has reached: ten kills make the second.
-        for (int i = 0; i < 20 && endless.currentBalance.segmentIndex == 0; i++)
-        {
-            Type("kill_All_Spawned_Ships");
-            Engine.RunFrames(60 * 8);
-        }
-        Assert.Equal(1, endless.currentBalance.segmentIndex);
+        KillScenariosUntilSegment(endless, 1);
         Assert.InRange(InitController.Instance.GetPoint(), 10, 24);
         Assert.InRange(endless.scenarioIndex, 0, 3);
-    }
 
-    [Fact]
-    public void AnEndlessBossSegmentPlaysItsBossWaveUntilTheBossFalls()
-    {
-        BootPastTutorial();
-        Type("tap GUIControl_MainMenu.StartEndlessGame");
-        WaitForScene("GameScene");
-        var endless = Refs.endlessSpawner;
-        for (int i = 0; i < 60 && endless.currentBalance.segmentIndex < 2; i++)
-        {
-            Type("kill_All_Spawned_Ships");
-            Engine.RunFrames(60 * 8);
-        }
+        KillScenariosUntilSegment(endless, 2);
         // The third segment (score 25 to 40) has a boss: its boss level, cut down to the boss wave alone.
-        Assert.True(2 == endless.currentBalance.segmentIndex, $"seg={endless.currentBalance.segmentIndex} pts={InitController.Instance.GetPoint()} scen={endless.scenarioIndex} spawned={endless.spawnedShipsCount}/{endless.levelShipsCount} killed={endless.killedShipsCount} W[{string.Join(",", endless.waterShips)}] A[{string.Join(",", endless.airShips)}] K[{string.Join(",", endless.kamikadzeShips)}] running={endless.isScenarioRunning} airFinished={endless.isAirWaveFinished} spawning={endless.isAirShipSpawning} water={WaterPool.childCount} air={AirPool.childCount} S[{string.Join(",", endless.currentWave.Ships)}]");
         Assert.Equal(6, endless.scenarioIndex);
         Assert.Single(endless.waveData);
         Assert.True(endless.isBossWave);
@@ -501,5 +474,15 @@ public class EnemyTests : GameTest
         Assert.False(GlobalLogic.Instance.IsBossSpawned());
         Engine.RunFrames(60 * 10);
         Assert.DoesNotContain(WaterPool.Cast<Transform>(), t => t.GetComponent<ShipMain>().IsBossShip && !t.GetComponent<ShipMain>().IsOnScrapAlready);
+    }
+
+    void KillScenariosUntilSegment(EndlessSpawner endless, int segment)
+    {
+        for (int i = 0; i < 60 && endless.currentBalance.segmentIndex < segment; i++)
+        {
+            Type("kill_All_Spawned_Ships");
+            Engine.RunFrames(60 * 8);
+        }
+        Assert.Equal(segment, endless.currentBalance.segmentIndex);
     }
 }

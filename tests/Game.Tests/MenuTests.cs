@@ -1,7 +1,6 @@
 using System.Linq;
 using Logic;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using View;
@@ -11,21 +10,8 @@ using Xunit;
 // with helpers to press the scene's buttons by name as the Player's `tap ObjectName` does.
 public abstract class MenuTest : GameTest
 {
-    protected MenuTest()
-    {
-        // A new program: nothing marked bought, and a fresh sign-in platform (signed out, no scores).
-        StandInStore.ClearBoughtForTest();
-        typeof(GooglePlayGames.PlayGamesPlatform).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-    }
-
     protected GUIControl_MainMenu Menu => Object.FindObjectOfType<GUIControl_MainMenu>();
     protected NewDataController Data => NewDataController.Instance;
-
-    protected void ToMenu()
-    {
-        Boot();
-        WaitForScene("MainScene");
-    }
 
     protected static void Frames(int n) => Engine.RunFrames(n);
 
@@ -45,9 +31,6 @@ public abstract class MenuTest : GameTest
     }
 
     protected static MapLevel Level(int n) => Named<MapLevel>("Level_" + n);
-
-    // The pending tutorial skipped, as its skip does.
-    protected static void SkipTutorial() => TutorialManager.Instance.ExitFromTutorial();
 }
 
 public class MenuTests : MenuTest
@@ -110,22 +93,18 @@ public class MenuTests : MenuTest
         Type("tap NotificationsButton");
         Type("tap ControlHandButton");
         Assert.False(SoundMgr.Instance.IsSoundOn());
-        // Notifications off: the free gift no longer schedules its notice.
         Assert.Equal(im.Off, Data.GetLocalNotifications());
-        var log = new System.IO.StringWriter();
-        var output = System.Console.Out;
-        System.Console.SetOut(log);
-        try { FreeGiftManager.Instance.SetNotification(); }
-        finally { System.Console.SetOut(output); }
-        Assert.DoesNotContain("Free gift notification", log.ToString());
         Type("tap CloseSettings");
         Assert.False(Menu.settingsPanel.activeSelf);
 
         Restart();
         WaitForScene("MainScene");
         Assert.False(SoundMgr.Instance.IsSoundOn());
-        Assert.Equal(im.Off, Data.GetLocalNotifications());
         Assert.Equal(ControlHandednessMode.RightHand, Data.GetControlHand());
+        // Notifications still off: the free gift no longer schedules its notice.
+        Assert.Equal(im.Off, Data.GetLocalNotifications());
+        FreeGiftManager.Instance.SetNotification();
+        Assert.DoesNotContain(Log, line => line.Contains("Free gift notification"));
     }
 
     [Fact]
@@ -189,8 +168,6 @@ public class MenuTests : MenuTest
     [Fact]
     public void PromoBannerIsOfferedOnceAndItsPlayOpensTheStore()
     {
-        // A new program session (the banner shows at most once a session).
-        typeof(PromoBanner).GetField("UpdatedButtonPressed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
         ToMenu();
         Assert.False(Menu.promoBanner.gameObject.activeSelf);
         SkipTutorial();
@@ -199,15 +176,11 @@ public class MenuTests : MenuTest
         Seconds(1);
         Assert.True(Menu.promoBanner.gameObject.activeSelf);
 
-        var log = new System.IO.StringWriter();
-        var output = System.Console.Out;
-        System.Console.SetOut(log);
-        try { Click("PromoPlay"); }
-        finally { System.Console.SetOut(output); }
-        Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=", log.ToString());
+        Click("PromoPlay");
+        Assert.Contains(Log, line => line.Contains("OpenURL: https://play.google.com/store/apps/details?id="));
         Assert.False(Menu.promoBanner.gameObject.activeSelf);
 
-        typeof(PromoBanner).GetField("UpdatedButtonPressed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+        // (Restart is a new session: the banner could show again, but the store has been opened.)
         Restart();
         WaitForScene("MainScene");
         Assert.False(Menu.promoBanner.gameObject.activeSelf);
@@ -219,12 +192,8 @@ public class MenuTests : MenuTest
         ToMenu();
         var sign = Object.FindObjectOfType<PromoSmall>();
         var shown = sign.currentBannerName;
-        var log = new System.IO.StringWriter();
-        var output = System.Console.Out;
-        System.Console.SetOut(log);
-        try { sign.eventTrigger.triggers[0].callback.Invoke(null); }
-        finally { System.Console.SetOut(output); }
-        Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=", log.ToString());
+        sign.eventTrigger.triggers[0].callback.Invoke(null);
+        Assert.Contains(Log, line => line.Contains("OpenURL: https://play.google.com/store/apps/details?id="));
         Assert.Equal(((int)shown + 1) % sign.bannersSprites.Length, (int)sign.currentBannerName);
     }
 
@@ -284,12 +253,10 @@ public class MenuTests : MenuTest
         Assert.Equal("800", stats.moneyEarned_text.resultText.text);
         Assert.Equal("300", stats.moneySpent_Text.resultText.text);
         Assert.Equal("0%", stats.accuracyText.resultText.text);
-        stats.ClosePanel();
-        Seconds(1);
     }
 
     [Fact]
-    public void TutorialTakesTheWonFirstLevelToLevelTwoOnTheMap()
+    public void TutorialLeadsFromTheFirstLevelsWinThroughTheShopsFreeSkillToLevelThree()
     {
         ToMenu();
         Type("tap GUIControl_MainMenu.StartCampaign");
@@ -310,28 +277,9 @@ public class MenuTests : MenuTest
         Click("TutorialLevelButton");
         WaitForScene("GameScene");
         Assert.Equal(2, LevelManager.Instance.currentLevel);
-    }
-
-    [Fact]
-    public void TutorialShopStepGivesTheFirstSkillFreeAndRestoresItsPrice()
-    {
-        ToMenu();
-        Type("tap GUIControl_MainMenu.StartCampaign");
-        Level(1).ClickOnLevel();
-        for (int level = 1; level <= 2; level++)
-        {
-            WaitForScene("GameScene");
-            Seconds(1);
-            Type("win");
-            Seconds(3);
-            if (level == 1)
-            {
-                GameMenuControl.Instance.NextLevelButton_Click();
-                WaitForScene("MainScene");
-                Seconds(2);
-                Click("TutorialLevelButton");
-            }
-        }
+        Seconds(1);
+        Type("win");
+        Seconds(3);
         Assert.Equal(TutorialManager.TutorialSteps.GoToShop, TutorialManager.Instance.CurrentTutorialStep);
         GameMenuControl.Instance.ShopButton_Click();
         WaitForScene("MainScene");

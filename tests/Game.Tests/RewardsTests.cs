@@ -86,7 +86,7 @@ public class RewardsTests : MenuTest
     [Fact]
     public void CountdownCountsDownThenCallsBackAndHides()
     {
-        ToMenu();
+        // (Nothing in the game starts a countdown yet, so the test puts one up itself.)
         var go = new GameObject("Countdown");
         var text = go.AddComponent<Text>();
         var countdown = go.AddComponent<CountdownText>();

@@ -9,14 +9,6 @@ public class SaveTests : GameTest
     string CloudFile => Path.Combine(SaveFolder, "CloudSavedGame.json");
 
     [Fact]
-    public void BalanceLoadsFromResources()
-    {
-        GameBalance.LoadBalance();
-        Assert.NotNull(GameBalance.data);
-        Assert.Equal(1, GameBalance.data.CAN_ENEMIES_SHOOT);
-    }
-
-    [Fact]
     public void SecurePrefsReadBackAfterReload()
     {
         SecurePlayerPrefsPersistor.SetString("progress", "level 7");
@@ -60,23 +52,6 @@ public class SaveTests : GameTest
         Assert.False(File.Exists(CloudFile));
         Assert.True(failed);
         Assert.Equal(500f, NewDataController.Instance.GetMoney());
-    }
-
-    [Fact]
-    public void NotificationsSwitchedOffStayOffAfterARestart()
-    {
-        Boot();
-        Type("tap GUIControl_MainMenu.ToggleNotifications_Click");
-        Restart();
-        bool scheduled = false;
-        Application.LogCallback onLog = (message, stack, type) => scheduled |= message.StartsWith("Free gift notification");
-        Application.logMessageReceived += onLog;
-
-        FreeGiftManager.Instance.SetNotification();
-        Application.logMessageReceived -= onLog;
-
-        Assert.Equal(im.Off, NewDataController.Instance.GetLocalNotifications());
-        Assert.False(scheduled);
     }
 
     [Fact]

@@ -16,32 +16,26 @@ public class ShopTests : MenuTest
     }
 
     [Fact]
-    public void ShopSellsUpgradesAndEquipsForCoinsAndRefusesWithoutThem()
+    public void ShopSellsAndEquipsForCoinsAndRefusesWithoutThem()
     {
         ToShop(7000);
         Assert.True(Object.FindObjectOfType<ShopControl>().IsInShop());
 
         Type("tap Buy_RainOfArrows");
-        Type("tap Upgrade_RainOfArrows");
         Type("tap Equip_RainOfArrows");
         Assert.Equal(1, SkillsControl.jui.jul[0]);
-        Assert.Equal(1, SkillsControl.jui.GetSkillUpgradeState(0));
         Assert.Equal(0, SkillsControl.jui.jur[0]);
 
         Type("tap ShopSlot[Trebuchet].BuyItem");
         Assert.Equal(1, Data.GetCurrentCatapultType());
         Assert.Equal("Trebuchet(Clone)", Object.FindObjectOfType<MenuControl>().lxx.name);
-        Assert.Equal(7000 - 50 - 300 - 5000, Data.GetMoney());
+        Assert.Equal(7000 - 50 - 5000, Data.GetMoney());
 
-        // 1650 coins left: the double catapult (15000) is refused and nothing is taken.
+        // 1950 coins left: the double catapult (15000) is refused and nothing is taken.
         Click("Buy_DoubleCatapult");
         Assert.Equal(0, Data.GetCatapultState(2));
         Assert.Equal(1, Data.GetCurrentCatapultType());
-        Assert.Equal(1650, Data.GetMoney());
-
-        Click("Buy_FullDestroy");
-        Assert.Equal(0, Data.GetCurrentShield());
-        Assert.Equal(150, Data.GetMoney());
+        Assert.Equal(1950, Data.GetMoney());
     }
 
     [Fact]

@@ -6,16 +6,11 @@ using Xunit;
 public class SkillTests : BattleTest
 {
     // Buys the skill in the menu's shop, puts it in the first battle slot and starts level 1.
-    void StartWithSkill(ip skill, int count = 2)
+    void StartWithSkill(ip skill) => StartLevel(1, () =>
     {
-        Boot();
-        WaitForScene("MainScene");
-        SkillsControl.jui.BuySkill((int)skill, count);
+        SkillsControl.jui.BuySkill((int)skill, 2);
         SkillsControl.jui.EquipSkill((int)skill, 0f);
-        Type("tap LevelManager.LoadLevel 1");
-        WaitForScene("GameScene");
-        Engine.RunFrames(2);
-    }
+    });
 
     // Drags the first skill button out and lets go over the battle at world x.
     void DragSkillTo(float worldX)
@@ -103,6 +98,7 @@ public class SkillTests : BattleTest
         StartWithSkill(ip.TowerHeal);
         Tower.DamageOnTowerDoor(Tower.currentDoorHealth);
         Assert.All(Tower.allTowerDoors, door => Assert.True(door.isDestroyed));
+        Assert.False(Tower.towerDestroyed);
 
         DragSkillTo(0f);
         Type("frames 120");

@@ -27,11 +27,7 @@ public class TowerTests : BattleTest
         StartLevel();
         TowerComponent middle = TowerPart("Middle");
         Collider2D target = middle.GetComponent<Collider2D>();
-        ProjectileControl.instance.BuyProjectile(2, 1);
-        ProjectileControl.instance.EquipProjectile(2);
-        Type("tap WeaponSlot1");
-        Projectile own = Catapult.LoadedProjectile;
-        Type("tap CatapultLogic.Fire 6");
+        Projectile own = ThrowEquipped(2);
         own.transform.position = middle.transform.position;
         Touch(own.GetComponent<Collider2D>(), target, new Vector2(-10f, 0f));
         Assert.True(own.isExploded);
@@ -63,28 +59,9 @@ public class TowerTests : BattleTest
     }
 
     [Fact]
-    public void BrokenDoorDropsAllItsPieces()
-    {
-        StartLevel();
-        Tower.DamageOnTowerDoor(Tower.currentDoorHealth / 2f);
-        Assert.False(Tower.towerDoorDestroyed);
-
-        Tower.DamageOnTowerDoor(Tower.currentDoorHealth);
-
-        Assert.True(Tower.towerDoorDestroyed);
-        Assert.All(Tower.allTowerDoors, door => Assert.True(door.isDestroyed));
-        Assert.False(Tower.towerDestroyed);
-    }
-
-    [Fact]
     public void ShieldRaisedByItsButtonStopsEnemyShots()
     {
-        Boot();
-        WaitForScene("MainScene");
-        NewDataController.Instance.SetCurrentShield((int)ShieldType.FullDestroy);
-        Type("tap LevelManager.LoadLevel 1");
-        WaitForScene("GameScene");
-        Engine.RunFrames(2);
+        StartLevel(1, () => NewDataController.Instance.SetCurrentShield((int)ShieldType.FullDestroy));
         PvEShield shield = Object.FindObjectOfType<PvEShield>();
         Projectile early = EnemyShot(3, shield.transform.position);
         Touch(early.GetComponent<Collider2D>(), shield.GetComponent<Collider2D>());

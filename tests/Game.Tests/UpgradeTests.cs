@@ -8,14 +8,12 @@ public class UpgradeTests : BattleTest
     // Buys the upgrades at the given levels in the menu (spike wall, water mines, tower) and starts level n.
     void StartWithUpgrades(int spikeWall, int waterMines, int tower, int level = 1)
     {
-        Boot();
-        WaitForScene("MainScene");
-        NewDataController.Instance.SetUpgradesState(0, spikeWall);
-        NewDataController.Instance.SetUpgradesState(1, waterMines);
-        NewDataController.Instance.SetUpgradesState(2, tower);
-        Type("tap LevelManager.LoadLevel " + level);
-        WaitForScene("GameScene");
-        Engine.RunFrames(2);
+        StartLevel(level, () =>
+        {
+            NewDataController.Instance.SetUpgradesState(0, spikeWall);
+            NewDataController.Instance.SetUpgradesState(1, waterMines);
+            NewDataController.Instance.SetUpgradesState(2, tower);
+        });
     }
 
     [Fact]
@@ -39,11 +37,7 @@ public class UpgradeTests : BattleTest
         StartWithUpgrades(1, 0, 0);
         UpgradeSpikeWall wall = UpgradesControl.Instance.upgradeSpikeWall;
         Collider2D spikes = wall.m_spriteObject.GetComponent<Collider2D>();
-        ProjectileControl.instance.BuyProjectile(2, 1);
-        ProjectileControl.instance.EquipProjectile(2);
-        Type("tap WeaponSlot1");
-        Projectile own = Catapult.LoadedProjectile;
-        Type("tap CatapultLogic.Fire 6");
+        Projectile own = ThrowEquipped(2);
         own.transform.position = spikes.transform.position;
         Touch(own.GetComponent<Collider2D>(), spikes, new Vector2(5f, -5f));
         Assert.False(wall.m_isDestroyed);
@@ -62,7 +56,7 @@ public class UpgradeTests : BattleTest
         StartWithUpgrades(0, 1, 0);
         ShipMain ship = FirstShip();
         UpgradeWaterMine mine = UpgradesControl.Instance.mines[0];
-        Collider2D hull = ship.GetComponentsInChildren<ShipScrap>()[0].GetComponent<Collider2D>();
+        Collider2D hull = Deck(ship);
         mine.transform.position = hull.transform.position + Vector3.down;
 
         Touch(mine.wtrMnCollider, hull, new Vector2(-2f, 1f));
