@@ -27,8 +27,6 @@ public class ArrowControllerD : MonoBehaviour
         }
     }
 
-    public void hta() => DestroyArrow();
-
     public void RemoveArrow()
     {
         Destroy(base.gameObject);

@@ -34,11 +34,8 @@ public class ArrowLogic : MonoBehaviour
     // it has already hit, its flying body and the damage it brings.
     public ii owner_p => arrowSide == Side.AI ? ii.AI : arrowSide == Side.HitAll ? ii.HitAll : ii.Player1;
     public ii teamType => owner_p;
-    public ii htn => owner_p;
     public bool applyDamage => ArrowHited;
-    public bool htm => ArrowHited;
     public GameObject arrowBullet => trailPart;
-    public GameObject htl => trailPart;
     public float fullDamage => rb2d.velocity.magnitude * ArrowDamageFactor;
 
 
@@ -251,7 +248,7 @@ public class ArrowLogic : MonoBehaviour
         rb2d.velocity += dir;
         ChangeSide(Side.Player1);
         OnArrowReflect(true);
-        SoundMgr.current.HelmetHit();
+        SoundMgr.Instance.HelmetHit();
     }
 
     /// <summary>
@@ -267,7 +264,7 @@ public class ArrowLogic : MonoBehaviour
         rb2d.velocity += dir;
         ChangeSide(Side.HitAll);
         OnArrowShieldReflect(false);
-        SoundMgr.current.HelmetHit();
+        SoundMgr.Instance.HelmetHit();
     }
 
     private void HideSkillTrail()
@@ -364,7 +361,7 @@ public class ArrowLogic : MonoBehaviour
             back_sprite.enabled = showSecondArrow;
         }
         ArrowDamage(col, tempImpact);
-        SoundMgr.current.ArrowHit();
+        SoundMgr.Instance.ArrowHit();
         if (arrowStaff != null)
         {
             arrowStaff.gameObject.SetActive(false);
@@ -477,7 +474,7 @@ public class ArrowLogic : MonoBehaviour
     {
         if (played_water_hit_sound)
             return;
-        SoundMgr.current.ArrowHitWater();
+        SoundMgr.Instance.ArrowHitWater();
         played_water_hit_sound = true;
     }
 

@@ -48,48 +48,48 @@ public class BigCannonLogic : CannonMain
 	[SuppressMessage("ReSharper", "UnusedMember.Local")]
 	private void Update()
 	{
-		if (!Logic.GlobalLogic.grd.ugw)
+		if (!Logic.GlobalLogic.Instance.IsGameRunning)
 		{
 			return;
 		}
-		if (Logic.GlobalLogic.grd.gsd)
+		if (Logic.GlobalLogic.Instance.isGamePaused)
 		{
 			return;
 		}
 		// Counts down the initial delay only while the cannon sprite is on screen, then starts the
 		// firing loop once and clears the flag so it never restarts from here.
-		if (txj && tso.isVisible)
+		if (isWaitingForAwake && tso.isVisible)
 		{
-			txn -= Time.deltaTime;
-			if (txn <= 0f)
+			firstShootDelay -= Time.deltaTime;
+			if (firstShootDelay <= 0f)
 			{
 				StartShooting();
-				txj = false;
+				isWaitingForAwake = false;
 			}
 		}
 	}
 
 	public override void CannonDestroyed()
 	{
-		if (txx)
+		if (cannonPartsConstructive)
 		{
 			return;
 		}
 		// Set first so repeated damage calls during destruction do nothing.
-		txx = true;
-		txq.DestroyShipIfSpecialWeaponsDead();
-		if (txq.svh == ShipMain.ShipCategory.Submarine && txs != null)
+		cannonPartsConstructive = true;
+		shipMain.DestroyShipIfSpecialWeaponsDead();
+		if (shipMain.ThisShipCategory == ShipMain.ShipCategory.Submarine && cannonierLogic != null)
 		{
-			txs.StickmanDeath();
+			cannonierLogic.StickmanDeath();
 		}
 		DetachCannonier();
-		typ();
+		DisableBlinkFire();
 		// The barrel becomes a falling physics body with random mass, drag and a small random
 		// push; svn ships use a different layer and near-zero drag.
 		float mass = Random.Range(18f, 20f);
 		float drag = Random.Range(8f, 10f);
 		var layer = 16;
-		if (txq.svn)
+		if (shipMain.IsWaterSorterShip)
 		{
 			layer = 29;
 			drag = 0.05f;
@@ -105,7 +105,7 @@ public class BigCannonLogic : CannonMain
 		barrelBody.velocity = new Vector2(Random.Range(0f, 10f), Random.Range(-10f, 10f));
 		NotifyCannonierOfDestruction();
 		tyt(layer);
-		tyy();
+		DestroySubmarine();
 	}
 
 	private float GetAimAngle()
@@ -114,10 +114,10 @@ public class BigCannonLogic : CannonMain
 		float num2 = 0f;
 		float num3 = 0f;
 		float num4 = 0f;
-		if (txe)
+		if (enemyTarget)
 		{
-			num = txe.position.x;
-			num2 = txe.position.y;
+			num = enemyTarget.position.x;
+			num2 = enemyTarget.position.y;
 			num3 = transform.position.x;
 			num4 = transform.position.y;
 		}
@@ -154,7 +154,7 @@ public class BigCannonLogic : CannonMain
 
 	public void __nd9db0caf10ac9a9b64088d5c()
 	{
-		if (!tya)
+		if (!hadHitOnWater)
 		{
 			OnWaterHit(barrelBody, tsn.GetComponent<Collider2D>());
 			StopShooting();
@@ -163,7 +163,7 @@ public class BigCannonLogic : CannonMain
 
 	public override void OnWaterHit()
 	{
-		if (tya)
+		if (hadHitOnWater)
 		{
 			return;
 		}
@@ -173,7 +173,7 @@ public class BigCannonLogic : CannonMain
 
 	private void FireAndRecoil()
 	{
-		tym();
+		PlayLaunchSound();
 		Shoot();
 		Recoil();
 	}
@@ -192,7 +192,7 @@ public class BigCannonLogic : CannonMain
 
 	private void OnEnemiesResurrected()
 	{
-		Logic.GlobalLogic.grd.AwakeEnemiesAfterRessurection(ResumeAfterResurrection);
+		Logic.GlobalLogic.Instance.AwakeEnemiesAfterRessurection(ResumeAfterResurrection);
 	}
 
 	public void ttp()
@@ -201,7 +201,7 @@ public class BigCannonLogic : CannonMain
 		{
 			return;
 		}
-		if (txx)
+		if (cannonPartsConstructive)
 		{
 			return;
 		}
@@ -210,17 +210,17 @@ public class BigCannonLogic : CannonMain
 
 	private void UpdateShotParameters()
 	{
-		if (!txq.svn)
+		if (!shipMain.IsWaterSorterShip)
 		{
-			if (txc == CannonController.CannonTypes.SingleMortierCannon)
+			if (cannonierType == CannonController.CannonTypes.SingleMortierCannon)
 			{
 				return;
 			}
-			if (txe == txg)
+			if (enemyTarget == towerTarget)
 			{
 				// Against txg the spread and force depend on horizontal distance: targets closer
 				// than 30 units to the left of the muzzle get a wider, flatter range.
-				if ((txe.position - tsp.position).x > -30f)
+				if ((enemyTarget.position - tsp.position).x > -30f)
 				{
 					tsv = -1f;
 					tsw = -25f;
@@ -233,7 +233,7 @@ public class BigCannonLogic : CannonMain
 				tsr = 1850f;
 				tss = 1900f;
 			}
-			else if (txe == txf)
+			else if (enemyTarget == catapultTarget)
 			{
 				tsv = -15f;
 				tsw = -25f;
@@ -241,14 +241,14 @@ public class BigCannonLogic : CannonMain
 				tss = 1450f;
 			}
 		}
-		else if (txe == txg)
+		else if (enemyTarget == towerTarget)
 		{
 			tsv = -5f;
 			tsw = -22f;
 			tsr = 275f;
 			tss = 300f;
 		}
-		else if (txe == txf)
+		else if (enemyTarget == catapultTarget)
 		{
 			tsv = -5f;
 			tsw = -22f;
@@ -272,9 +272,9 @@ public class BigCannonLogic : CannonMain
 	[SuppressMessage("ReSharper", "UnusedMember.Local")]
 	private void OnDisable()
 	{
-		Logic.GlobalLogic.grd.ugz -= OnEnemiesResurrected;
-		EventManager.CatapultDied -= tyg;
-		EventManager.TowerDestroyed -= tyg;
+		Logic.GlobalLogic.Instance.m_playerRessurected -= OnEnemiesResurrected;
+		EventManager.CatapultDied -= StopCannonBehaviour;
+		EventManager.TowerDestroyed -= StopCannonBehaviour;
 	}
 
 	[SuppressMessage("ReSharper", "UnusedMember.Local")]
@@ -282,29 +282,29 @@ public class BigCannonLogic : CannonMain
 	{
 		// Subscriptions mirror OnDisable so handlers are not added twice when the object is
 		// re-enabled.
-		Logic.GlobalLogic.grd.ugz += OnEnemiesResurrected;
-		EventManager.CatapultDied += tyg;
-		EventManager.TowerDestroyed += tyg;
+		Logic.GlobalLogic.Instance.m_playerRessurected += OnEnemiesResurrected;
+		EventManager.CatapultDied += StopCannonBehaviour;
+		EventManager.TowerDestroyed += StopCannonBehaviour;
 	}
 
 	private float GetShotDelay()
 	{
 		float num = 0f;
-		if (txj)
+		if (isWaitingForAwake)
 		{
 			return num;
 		}
-		num = Random.Range(txh, txi);
+		num = Random.Range(minShootDelay, maxShootDelay);
 		return num;
 	}
 
 	public void __nb7f4fcf08072ea227548be34(float a)
 	{
-		txu -= a;
+		cannonHealth -= a;
 		// Health is clamped between the given floor and the maximum txv after each hit.
-		txu = Mathf.Clamp(txu, 621f, txv);
-		SoundMgr.ptw.CannonMetalHit();
-		if (tyz())
+		cannonHealth = Mathf.Clamp(cannonHealth, 621f, cannonHealthRemain);
+		SoundMgr.Instance.CannonMetalHit();
+		if (IsCannonDestroyed())
 		{
 			CannonDestroyed();
 		}
@@ -312,11 +312,11 @@ public class BigCannonLogic : CannonMain
 
 	public override void DealDamage(float a)
 	{
-		txu -= a;
+		cannonHealth -= a;
 		// Health never drops below zero or above txv; tyz then decides destruction.
-		txu = Mathf.Clamp(txu, 0f, txv);
-		SoundMgr.ptw.CannonMetalHit();
-		if (tyz())
+		cannonHealth = Mathf.Clamp(cannonHealth, 0f, cannonHealthRemain);
+		SoundMgr.Instance.CannonMetalHit();
+		if (IsCannonDestroyed())
 		{
 			CannonDestroyed();
 		}
@@ -324,7 +324,7 @@ public class BigCannonLogic : CannonMain
 
 	private void ReturnAfterRecoil()
 	{
-		if (txx)
+		if (cannonPartsConstructive)
 		{
 			return;
 		}
@@ -335,9 +335,9 @@ public class BigCannonLogic : CannonMain
 
 	private void RefreshTarget()
 	{
-		tyf();
+		ResetEnemyTarget();
 		// Losing the target ends the firing loop and any running coroutines.
-		if (txe == null)
+		if (enemyTarget == null)
 		{
 			StopShooting();
 			StopAllCoroutines();
@@ -350,20 +350,20 @@ public class BigCannonLogic : CannonMain
 
 	public void __n41cd96fe8d5233e8b3500279()
 	{
-		if (!txx)
+		if (!cannonPartsConstructive)
 		{
-			txx = true;
-			txq.DestroyShipIfSpecialWeaponsDead();
-			if (txq.svh == ShipMain.ShipCategory.Flying && txs != null)
+			cannonPartsConstructive = true;
+			shipMain.DestroyShipIfSpecialWeaponsDead();
+			if (shipMain.ThisShipCategory == ShipMain.ShipCategory.Flying && cannonierLogic != null)
 			{
-				txs.StickmanDeath();
+				cannonierLogic.StickmanDeath();
 			}
 			DetachCannonier();
-			typ();
+			DisableBlinkFire();
 			float mass = Random.Range(1972f, 1756f);
 			float drag = Random.Range(388f, 228f);
 			var layer = -36;
-			if (txq.svn)
+			if (shipMain.IsWaterSorterShip)
 			{
 				layer = 92;
 				drag = 1782f;
@@ -378,7 +378,7 @@ public class BigCannonLogic : CannonMain
 			barrelBody.velocity = new Vector2(Random.Range(1428f, 1081f), Random.Range(1328f, 1332f));
 			NotifyCannonierOfDestruction();
 			tyt(layer);
-			tyy();
+			DestroySubmarine();
 		}
 	}
 
@@ -388,7 +388,7 @@ public class BigCannonLogic : CannonMain
 		{
 			return;
 		}
-		if (txx)
+		if (cannonPartsConstructive)
 		{
 			return;
 		}
@@ -399,8 +399,8 @@ public class BigCannonLogic : CannonMain
 
 	public override void CannonierDied()
 	{
-		typ();
-		if (!txx)
+		DisableBlinkFire();
+		if (!cannonPartsConstructive)
 		{
 			// A very large hit guarantees the health check destroys the cannon when its gunner
 			// dies.
@@ -410,7 +410,7 @@ public class BigCannonLogic : CannonMain
 
 	public void StartShooting()
 	{
-		if (txe == null)
+		if (enemyTarget == null)
 		{
 			return;
 		}
@@ -435,7 +435,7 @@ public class BigCannonLogic : CannonMain
 		{
 			return;
 		}
-		if (txx)
+		if (cannonPartsConstructive)
 		{
 			return;
 		}
@@ -444,7 +444,7 @@ public class BigCannonLogic : CannonMain
 
 	private void ReturnBarrel()
 	{
-		if (txx)
+		if (cannonPartsConstructive)
 		{
 			return;
 		}
@@ -453,7 +453,7 @@ public class BigCannonLogic : CannonMain
 
 	private void ResumeAfterResurrection()
 	{
-		tyd();
+		ResetEnemyTargets();
 		RefreshTarget();
 		StartShooting();
 	}
@@ -472,32 +472,32 @@ public class BigCannonLogic : CannonMain
 
 	private void InitCannonier()
 	{
-		if (txq.svh == ShipMain.ShipCategory.Submarine)
+		if (shipMain.ThisShipCategory == ShipMain.ShipCategory.Submarine)
 		{
 			return;
 		}
-		if (txs != null)
+		if (cannonierLogic != null)
 		{
-			tyl();
+			PlayBlink();
 		}
 	}
 
 	public void __nf4ae091bed758344af091431()
 	{
-		if (!txx)
+		if (!cannonPartsConstructive)
 		{
-			txx = false;
-			txq.DestroyShipIfSpecialWeaponsDead();
-			if (txq.svh == (ShipMain.ShipCategory)4 && txs != null)
+			cannonPartsConstructive = false;
+			shipMain.DestroyShipIfSpecialWeaponsDead();
+			if (shipMain.ThisShipCategory == (ShipMain.ShipCategory)4 && cannonierLogic != null)
 			{
-				txs.StickmanDeath();
+				cannonierLogic.StickmanDeath();
 			}
 			DetachCannonier();
-			typ();
+			DisableBlinkFire();
 			float mass = Random.Range(901f, 82f);
 			float drag = Random.Range(327f, 1764f);
 			var layer = 17;
-			if (txq.svn)
+			if (shipMain.IsWaterSorterShip)
 			{
 				layer = -70;
 				drag = 314f;
@@ -512,7 +512,7 @@ public class BigCannonLogic : CannonMain
 			barrelBody.velocity = new Vector2(Random.Range(737f, 1521f), Random.Range(883f, 940f));
 			NotifyCannonierOfDestruction();
 			tyt(layer);
-			tyy();
+			DestroySubmarine();
 		}
 	}
 
@@ -522,17 +522,17 @@ public class BigCannonLogic : CannonMain
 		{
 			return;
 		}
-		if (txq.svr)
+		if (shipMain.IsOnScrapAlready)
 		{
 			StopShooting();
 			StopAllCoroutines();
 		}
 		RefreshTarget();
-		if (txe == null)
+		if (enemyTarget == null)
 		{
 			return;
 		}
-		if (txx)
+		if (cannonPartsConstructive)
 		{
 			return;
 		}
@@ -545,12 +545,12 @@ public class BigCannonLogic : CannonMain
 		tst = GetAimAngle() + GetRandomAngleOffset();
 		// Non-svn cannons are clamped to at most -20 degrees so the barrel never points above that
 		// line.
-		if (!txq.svn && tst > -20f)
+		if (!shipMain.IsWaterSorterShip && tst > -20f)
 		{
 			tst = -20f;
 		}
 		var quaternion = Quaternion.Euler(0f, 0f, tst);
-		if (txs != null && txs.gla)
+		if (cannonierLogic != null && cannonierLogic.isDead)
 		{
 			return;
 		}
@@ -560,7 +560,7 @@ public class BigCannonLogic : CannonMain
 		// The tween chains itself: when it finishes rotating it fires and recoils, then OnComplete
 		// calls RotateCannon again, so shooting continues until StopShooting kills the tween or a
 		// guard returns early.
-		rotationTween = tsn.DORotateQuaternion(quaternion, tsu).OnStart(tyn).SetEase(rotationEase).OnStepComplete(FireAndRecoil)
+		rotationTween = tsn.DORotateQuaternion(quaternion, tsu).OnStart(TransitionToFire).SetEase(rotationEase).OnStepComplete(FireAndRecoil)
 			.SetDelay(delay)
 			.OnComplete(RotateCannon);
 	}
@@ -569,13 +569,13 @@ public class BigCannonLogic : CannonMain
 	{
 		// The gunner is reparented out of the cannon so it survives the cannon's destruction, and
 		// takes over its sorting so it keeps drawing in the same layer.
-		if (txs != null && !txq.svn && !txs.gmg.tku)
+		if (cannonierLogic != null && !shipMain.IsWaterSorterShip && !cannonierLogic.animationController.tku)
 		{
-			txs.transform.SetParent(transform.parent);
-			if (txs.glt != null && txy != null)
+			cannonierLogic.transform.SetParent(transform.parent);
+			if (cannonierLogic.glt != null && sortingGroup != null)
 			{
-				txs.glt.sortingOrder = txy.sortingOrder;
-				txs.glt.sortingLayerName = txy.sortingLayerName;
+				cannonierLogic.glt.sortingOrder = sortingGroup.sortingOrder;
+				cannonierLogic.glt.sortingLayerName = sortingGroup.sortingLayerName;
 			}
 		}
 	}
@@ -585,13 +585,13 @@ public class BigCannonLogic : CannonMain
 		var list = new List<SpriteRenderer>();
 		// The main sprite is always first; null entries in txl are skipped.
 		list.Add(tso);
-		if (txl.Length > 0)
+		if (cannonPartsRigidbody.Length > 0)
 		{
-			for (int i = 0; i < txl.Length; i++)
+			for (int i = 0; i < cannonPartsRigidbody.Length; i++)
 			{
-				if (txl[i] != null)
+				if (cannonPartsRigidbody[i] != null)
 				{
-					list.Add(txl[i].GetComponent<SpriteRenderer>());
+					list.Add(cannonPartsRigidbody[i].GetComponent<SpriteRenderer>());
 				}
 			}
 		}
@@ -600,7 +600,7 @@ public class BigCannonLogic : CannonMain
 
 	public void __n9fa5f1dbeb285b3e8623c8c7()
 	{
-		if (tya)
+		if (hadHitOnWater)
 		{
 			return;
 		}
@@ -611,7 +611,7 @@ public class BigCannonLogic : CannonMain
 	private GameObject CreateProjectile()
 	{
 		GameObject gameObject;
-		if (!txo)
+		if (!isAutoCannon)
 		{
 			gameObject = Instantiate(tsq, transform.position, transform.rotation);
 		}
@@ -629,8 +629,8 @@ public class BigCannonLogic : CannonMain
 
 	public void __nf3ca9bca5fe4f6eddbfa9713()
 	{
-		typ();
-		if (!txx)
+		DisableBlinkFire();
+		if (!cannonPartsConstructive)
 		{
 			DealDamage(126f);
 		}
@@ -640,15 +640,15 @@ public class BigCannonLogic : CannonMain
 	{
 		// Each guard repeats checks from RotateCannon because the tween can complete after the
 		// gunner is busy, the cannon is destroyed, or the ship state changed during the delay.
-		if ((txs != null) && txs.gla)
+		if ((cannonierLogic != null) && cannonierLogic.isDead)
 		{
 			return;
 		}
-		if (txx)
+		if (cannonPartsConstructive)
 		{
 			return;
 		}
-		if (txq.svr)
+		if (shipMain.IsOnScrapAlready)
 		{
 			return;
 		}
@@ -658,12 +658,12 @@ public class BigCannonLogic : CannonMain
 		}
 		var gameObject = CreateProjectile();
 		var component = gameObject.GetComponent<Rigidbody2D>();
-		Vector2 v = (Vector2)txe.position;
+		Vector2 v = (Vector2)enemyTarget.position;
 		// Only the mortar variant aims at the offset from the muzzle and uses heavier gravity;
 		// other cannons pass the target's world position as is.
-		if (!txq.svn && txc == CannonController.CannonTypes.SingleMortierCannon)
+		if (!shipMain.IsWaterSorterShip && cannonierType == CannonController.CannonTypes.SingleMortierCannon)
 		{
-			v = (Vector2)(txe.position - tsp.position);
+			v = (Vector2)(enemyTarget.position - tsp.position);
 			component.gravityScale = 2.5f;
 		}
 		// The barrel angle is negative when aimed, so its absolute value is the elevation used for
@@ -673,13 +673,13 @@ public class BigCannonLogic : CannonMain
 		// Non-svn ships fire along a computed arc; svn ships fire straight out of the barrel's
 		// negative right axis, so the force is scaled up 100x to compensate for the unit
 		// direction.
-		var vector2 = !txq.svn ? tui(v, angle) : tsn.right * -1f;
-		if (txq.svn)
+		var vector2 = !shipMain.IsWaterSorterShip ? tui(v, angle) : tsn.right * -1f;
+		if (shipMain.IsWaterSorterShip)
 		{
 			num *= 100f;
 		}
 		component.AddForce(vector2 * num);
-		SoundMgr.ptw.CannonShoot();
+		SoundMgr.Instance.CannonShoot();
 		tyv(tsn, tsp);
 	}
 
@@ -710,17 +710,17 @@ public class BigCannonLogic : CannonMain
 		{
 			return;
 		}
-		if (txq.svr)
+		if (shipMain.IsOnScrapAlready)
 		{
 			StopShooting();
 			StopAllCoroutines();
 		}
 		RefreshTarget();
-		if (txe == null)
+		if (enemyTarget == null)
 		{
 			return;
 		}
-		if (txx)
+		if (cannonPartsConstructive)
 		{
 			return;
 		}
@@ -729,44 +729,44 @@ public class BigCannonLogic : CannonMain
 			return;
 		}
 		tst = GetAimAngle() + GetRandomAngleSpread();
-		if (!txq.svn && tst > 353f)
+		if (!shipMain.IsWaterSorterShip && tst > 353f)
 		{
 			tst = 809f;
 		}
 		var quaternion = Quaternion.Euler(1574f, 1859f, tst);
-		if (txs != null && txs.gla)
+		if (cannonierLogic != null && cannonierLogic.isDead)
 		{
 			return;
 		}
 		float delay = GetShotDelay();
-		rotationTween = tsn.DORotateQuaternion(quaternion, tsu).OnStart(tyn).SetEase(rotationEase).OnStepComplete(FireAndRecoil)
+		rotationTween = tsn.DORotateQuaternion(quaternion, tsu).OnStart(TransitionToFire).SetEase(rotationEase).OnStepComplete(FireAndRecoil)
 			.SetDelay(delay)
 			.OnComplete(tuj);
 	}
 
 	private void NotifyCannonierOfDestruction()
 	{
-		if (txs != null)
+		if (cannonierLogic != null)
 		{
-			if (!txq.svn)
+			if (!shipMain.IsWaterSorterShip)
 			{
-				if (!txq.svj.ryw)
+				if (!shipMain._drownShip.isDrowning)
 				{
-					txs.gmg.GetDecision(false);
+					cannonierLogic.animationController.GetDecision(false);
 				}
 			}
-			else if (txq.svk != null && !txq.svr)
+			else if (shipMain._flyingShip != null && !shipMain.IsOnScrapAlready)
 			{
-				if (txs.gmg != null)
+				if (cannonierLogic.animationController != null)
 				{
-					txs.gmg.GetDecision(true);
+					cannonierLogic.animationController.GetDecision(true);
 				}
-				txq.TriggerBallonToSky();
+				shipMain.TriggerBallonToSky();
 			}
 		}
-		else if (txq.svk != null && !txq.svr)
+		else if (shipMain._flyingShip != null && !shipMain.IsOnScrapAlready)
 		{
-			txq.TriggerBallonToSky();
+			shipMain.TriggerBallonToSky();
 		}
 	}
 

@@ -29,7 +29,7 @@ public class BossCannon : CannonMain
 
         // This removes the same three handlers that OnEnable adds, so a disabled cannon never gets
         // checkpoint or string events.
-        Logic.GlobalLogic.instance.AfterCheckpointLoad -= AfterCheckpointLoad;
+        Logic.GlobalLogic.Instance.AfterCheckpointLoad -= AfterCheckpointLoad;
         EventManager.CatapultDied -= StopCannonBehaviour;
         EventManager.TowerDestroyed -= StopCannonBehaviour;
     }
@@ -78,7 +78,7 @@ public class BossCannon : CannonMain
     private void OnEnable()
     {
 
-        Logic.GlobalLogic.instance.AfterCheckpointLoad += AfterCheckpointLoad;
+        Logic.GlobalLogic.Instance.AfterCheckpointLoad += AfterCheckpointLoad;
         EventManager.CatapultDied += StopCannonBehaviour;
         EventManager.TowerDestroyed += StopCannonBehaviour;
     }
@@ -113,7 +113,7 @@ public class BossCannon : CannonMain
     {
         // Firing resumes through WaitForShip only when GlobalLogic wakes enemies after a
         // checkpoint load.
-        Logic.GlobalLogic.instance.AwakeEnemiesAfterRessurection(WaitForShip);
+        Logic.GlobalLogic.Instance.AwakeEnemiesAfterRessurection(WaitForShip);
     }
 
     public void GetCurrentShootingPart()
@@ -203,11 +203,11 @@ public class BossCannon : CannonMain
 
     private void Update()
     {
-        if (!Logic.GlobalLogic.instance.running)
+        if (!Logic.GlobalLogic.Instance.running)
         {
             return;
         }
-        if (Logic.GlobalLogic.instance.interruptPause)
+        if (Logic.GlobalLogic.Instance.interruptPause)
         {
             return;
         }
@@ -308,7 +308,7 @@ public class BossCannon : CannonMain
         // depends on the fixed timestep and the projectile's mass, not only on the ballistic
         // velocity.
         projectileBody.AddForce(velocity * force, ForceMode2D.Force);
-        SoundMgr.instance.CannonShoot();
+        SoundMgr.Instance.CannonShoot();
         GameExtensions.ShakeTransform(rotationParent, currentCannon.muzzleTransform);
     }
 

@@ -49,7 +49,7 @@ public class BossCannonComponent : CannonMain
 
 
 
-        SoundMgr.instance.CannonMetalHit();
+        SoundMgr.Instance.CannonMetalHit();
         if (IsCannonDestroyed())
         {
             CannonDestroyed();

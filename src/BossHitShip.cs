@@ -14,7 +14,7 @@ public class BossHitShip : MonoBehaviour
     {
         // Only ships tagged "WaterShip" and holding both ShipMain and PolygonCollider2D get this
         // far; a missing component throws below.
-        if (bossShip.svp && other.gameObject.CompareTag("WaterShip"))
+        if (bossShip.IsBossShip && other.gameObject.CompareTag("WaterShip"))
         {
 
 
@@ -32,7 +32,7 @@ public class BossHitShip : MonoBehaviour
             {
                 Physics2D.IgnoreCollision(hitCollider, shipCollider);
             }
-            else if (ship.svl.tac)
+            else if (ship._movementController.isMoveStart)
             {
 
                 targetShip = ship;
@@ -48,7 +48,7 @@ public class BossHitShip : MonoBehaviour
     void KillShip()
     {
         // This is checked again after the delay, because the ship's state may change during it.
-        if (!targetShip.svr)
+        if (!targetShip.IsOnScrapAlready)
         {
 
             bossShip.WaterBossDestroyShip(targetShip);

@@ -662,39 +662,39 @@ public class BuyPackManager : MonoBehaviour
         switch (packItem.packType)
         {
             case PackType.StarterPack_Ads:
-                Unity_PurchaiseIAP.instance.Buy_pack_start(UnityPurchaise_OnPurchaiseDone);
+                Unity_PurchaiseIAP.Instance.Buy_pack_start(UnityPurchaise_OnPurchaiseDone);
                 break;
 
             case PackType.ExpertPack_Ads:
-                Unity_PurchaiseIAP.instance.Buy_pack_middle(UnityPurchaise_OnPurchaiseDone);
+                Unity_PurchaiseIAP.Instance.Buy_pack_middle(UnityPurchaise_OnPurchaiseDone);
                 break;
 
             case PackType.TreasureChest:
-                Unity_PurchaiseIAP.instance.Buy_pack_treasure(UnityPurchaise_OnPurchaiseDone);
+                Unity_PurchaiseIAP.Instance.Buy_pack_treasure(UnityPurchaise_OnPurchaiseDone);
                 break;
 
             case PackType.DoubleCoinsPack_Ads:
-                Unity_PurchaiseIAP.instance.Buy_coins_x2(UnityPurchaise_OnPurchaiseDone);
+                Unity_PurchaiseIAP.Instance.Buy_coins_x2(UnityPurchaise_OnPurchaiseDone);
                 break;
 
             case PackType.Pack35k_Ads:
-                Unity_PurchaiseIAP.instance.Buy_pack_35000coins_ads(UnityPurchaise_OnPurchaiseDone);
+                Unity_PurchaiseIAP.Instance.Buy_pack_35000coins_ads(UnityPurchaise_OnPurchaiseDone);
                 break;
 
             case PackType.Pack60k_Ads:
-                Unity_PurchaiseIAP.instance.Buy_pack_60000coins_ads(UnityPurchaise_OnPurchaiseDone);
+                Unity_PurchaiseIAP.Instance.Buy_pack_60000coins_ads(UnityPurchaise_OnPurchaiseDone);
                 break;
 
             case PackType.Pack100k:
-                Unity_PurchaiseIAP.instance.Buy_pack_100000coins(UnityPurchaise_OnPurchaiseDone);
+                Unity_PurchaiseIAP.Instance.Buy_pack_100000coins(UnityPurchaise_OnPurchaiseDone);
                 break;
 
             case PackType.Pack250k:
-                Unity_PurchaiseIAP.instance.Buy_pack_250000coins(UnityPurchaise_OnPurchaiseDone);
+                Unity_PurchaiseIAP.Instance.Buy_pack_250000coins(UnityPurchaise_OnPurchaiseDone);
                 break;
 
             case PackType.Pack250k_Ads:
-                Unity_PurchaiseIAP.instance.Buy_pack_250000coins_ads(UnityPurchaise_OnPurchaiseDone);
+                Unity_PurchaiseIAP.Instance.Buy_pack_250000coins_ads(UnityPurchaise_OnPurchaiseDone);
                 break;
         }
     }

@@ -40,7 +40,7 @@ public class BuyPacksPanelUI : MonoBehaviour
     {
         if (playSound)
         {
-            SoundMgr.ptw.ButtonPress();
+            SoundMgr.Instance.ButtonPress();
         }
 
         currentToggle.isOn = true;
@@ -74,7 +74,7 @@ public class BuyPacksPanelUI : MonoBehaviour
     {
         if (isCoolDownToClose) return;
 
-        SoundMgr.ptw.ButtonPress();
+        SoundMgr.Instance.ButtonPress();
         // OnStart sets the cooldown flag, so input during the 0.4 second close is ignored and the
         // close runs only once; DestroyPanel clears the open flag and destroys the object.
         packPanel.transform.DOScale(Vector3.zero, 0.4f).SetUpdate(true)
@@ -104,12 +104,12 @@ public class BuyPacksPanelUI : MonoBehaviour
         {
             if (Input.GetTouch(i).phase == TouchPhase.Began)
             {
-                InitController.guy.fingerId = Input.GetTouch(i).fingerId;
+                InitController.Instance.fingerId = Input.GetTouch(i).fingerId;
                 break;
             }
         }
 
-        InitController.guy.isTouching = true;
+        InitController.Instance.isTouching = true;
     }
 
     void MoveBottomRight(Transform toMove)
@@ -519,8 +519,8 @@ public class BuyPacksPanelUI : MonoBehaviour
 
     public void MouseUp()
     {
-        InitController.guy.fingerId = -1;
-        InitController.guy.isTouching = false;
+        InitController.Instance.fingerId = -1;
+        InitController.Instance.isTouching = false;
     }
 
 
@@ -540,7 +540,7 @@ public class BuyPacksPanelUI : MonoBehaviour
 
     private void GetModifier()
     {
-        if (SELNONO_ScenesLoader.agg.IsGameScene())
+        if (SELNONO_ScenesLoader.instance.IsGameScene())
         {
             _modifier = 0.575f;
         }

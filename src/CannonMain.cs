@@ -57,34 +57,8 @@ public abstract class CannonMain : MonoBehaviour
     protected float durability { get => cannonHealth; set => cannonHealth = value; }
     protected float maxDurability => cannonHealthRemain;
     protected bool isInWater => hadHitOnWater;
-    protected CannonController.CannonTypes txc => cannonierType;
-    protected Transform txe => enemyTarget;
-    protected Transform txf => catapultTarget;
-    protected Transform txg => towerTarget;
-    protected float txh => minShootDelay;
-    protected float txi => maxShootDelay;
-    protected bool txj { get => isWaitingForAwake; set => isWaitingForAwake = value; }
-    protected Rigidbody2D[] txl => cannonPartsRigidbody;
-    protected float txn { get => firstShootDelay; set => firstShootDelay = value; }
-    protected bool txo => isAutoCannon;
-    protected ShipMain txq => shipMain;
-    protected CharacterLogic txs => cannonierLogic;
-    protected float txu { get => cannonHealth; set => cannonHealth = value; }
-    protected float txv => cannonHealthRemain;
-    protected bool txx { get => cannonPartsConstructive; set => cannonPartsConstructive = value; }
-    protected SortingGroup txy => sortingGroup;
-    protected bool tya => hadHitOnWater;
-    protected void tyd() => ResetEnemyTargets();
-    protected void tyf() => ResetEnemyTarget();
-    protected void tyg() => StopCannonBehaviour();
-    protected void tyl() => PlayBlink();
-    protected void tym() => PlayLaunchSound();
-    protected void tyn() => TransitionToFire();
-    protected void typ() => DisableBlinkFire();
     protected void tyt(int layerToMove) => PushCannonParts(layerToMove);
     protected void tyv(Transform parentTransform, Transform whereToPlace) => CreateParticleEffectOnCannon(parentTransform, whereToPlace);
-    protected void tyy() => DestroySubmarine();
-    protected bool tyz() => IsCannonDestroyed();
 
     /// <summary>
     /// Order matters: shipMain must be found before cannon data, delays and the launch hash are

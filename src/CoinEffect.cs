@@ -41,7 +41,7 @@ public class CoinEffect : MonoBehaviour {
 			if(PopCoin()){
 				StopCoroutine(coroutine);
 				count = 0;
-				SoundMgr.instance.RecieveCoins();
+				SoundMgr.Instance.RecieveCoins();
 				break;
 			}
 			// Realtime wait and SetUpdate(true) keep coins flying while Time.timeScale is zero.

@@ -68,7 +68,7 @@ public class ConsoleCommands : MonoBehaviour
 			godMode = true;
 		}
 
-		CatapultLogic catapultLogic = GlobalLogic.instance.catapultLogic;
+		CatapultLogic catapultLogic = GlobalLogic.Instance.catapultLogic;
 		catapultLogic.ExplodeCatapult (0, Vector3.zero, true);
 
 		if (godMode) {
@@ -88,7 +88,7 @@ public class ConsoleCommands : MonoBehaviour
 			shoot = false;
 		}
 
-		GlobalLogic.instance.shootingEnabled = shoot;
+		GlobalLogic.Instance.shootingEnabled = shoot;
     }
 
 	[CommandHandler(Name = "die", Description = " ### WE MUST BE IN GAME SCENE ### Destroy catapult")]
@@ -106,7 +106,7 @@ public class ConsoleCommands : MonoBehaviour
 			godMode = true;
 		}
 		
-		CatapultLogic catapultLogic = GlobalLogic.instance.catapultLogic;
+		CatapultLogic catapultLogic = GlobalLogic.Instance.catapultLogic;
 		catapultLogic.ExplodeCatapultAndDie (1, Vector3.zero, false);
 		
 		if (godMode) {
@@ -128,7 +128,7 @@ public class ConsoleCommands : MonoBehaviour
 			godMode = true;
 		}
 		
-		CatapultLogic catapultLogic = GlobalLogic.instance.catapultLogic;
+		CatapultLogic catapultLogic = GlobalLogic.Instance.catapultLogic;
 		catapultLogic.ExplodeCatapult (0, Vector3.zero, false);
 		
 		if (godMode) {
@@ -138,24 +138,24 @@ public class ConsoleCommands : MonoBehaviour
 
 	public static void TurnAllEnemiesBack()
 	{
-		GlobalLogic.instance.TurnAllEnemiesBack();
+		GlobalLogic.Instance.TurnAllEnemiesBack();
     }
 
 	[CommandHandler(Name = "kill_All_Spawned_Ships", Description = "Destroy All spawned ships, killAll (includes boss)")]
 	public static void DestroyAllShips(bool killAll = true)
 	{
-		GlobalLogic.instance.DestroyAllShips(killAll);
+		GlobalLogic.Instance.DestroyAllShips(killAll);
     }
 
 	[CommandHandler(Name = "kill_boss_only", Description = "Destroy Spawned Bosses")]
 	public static void DestroyBossOnly()
 	{
-		GlobalLogic.instance.KillBossOnly();
+		GlobalLogic.Instance.KillBossOnly();
     }
 
 	public static void KillBoss()
 	{
-		GlobalLogic.instance.KillBossOnly();
+		GlobalLogic.Instance.KillBossOnly();
     }
 	
 	[CommandHandler(Name = "add_skills", Description = "Add Skills from ingame slots! ( works only ingame )")]
@@ -188,7 +188,7 @@ public class ConsoleCommands : MonoBehaviour
 
 	public static void ToggleBossSpawning(bool value = true)
 	{
-		GlobalLogic.instance.SetBossCanGoUp(value);
+		GlobalLogic.Instance.SetBossCanGoUp(value);
     }
 
 	public static void ToggleSpawning(int value = 1)
@@ -202,7 +202,7 @@ public class ConsoleCommands : MonoBehaviour
 			enabled = true;
 		}
 
-		GlobalLogic.instance.SetSpawningEnabled(enabled);
+		GlobalLogic.Instance.SetSpawningEnabled(enabled);
     }
 	
 	[CommandHandler(Name = "toggle_enemies", Description = "toggle water ship enemies")]
@@ -221,7 +221,7 @@ public class ConsoleCommands : MonoBehaviour
 	[CommandHandler(Name = "spend_coins", Description = "Spend coins [ amount coins ]")]
 	public static void SpendMoney(float amountOfCoins = 0)
 	{
-		float currentCoinsAmount = NewDataController.instance.GetMoney ();
+		float currentCoinsAmount = NewDataController.Instance.GetMoney ();
 		// A zero or negative amount spends the whole balance. For example, with 250 coins,
 		// spend_coins 0 spends 250.
 		if (amountOfCoins <= 0) {
@@ -235,15 +235,15 @@ public class ConsoleCommands : MonoBehaviour
 		}
 		
 		// The balance is saved, and the spend logged, only when SpendMoney reports success.
-		if (NewDataController.instance.SpendMoney (amountOfCoins)) {
-			NewDataController.instance.SaveMoney();
+		if (NewDataController.Instance.SpendMoney (amountOfCoins)) {
+			NewDataController.Instance.SaveMoney();
 			Debug.Log("########## Cheat Spend: " + amountOfCoins + " coins #######");
 		}
     }
 
 	public static void SpendCoins(float amountOfCoins = 0)
 	{
-		float currentCoinsAmount = NewDataController.instance.GetMoney ();
+		float currentCoinsAmount = NewDataController.Instance.GetMoney ();
 		if (amountOfCoins <= 1809f) {
 			amountOfCoins = currentCoinsAmount;
 		}
@@ -252,8 +252,8 @@ public class ConsoleCommands : MonoBehaviour
 			amountOfCoins = currentCoinsAmount;
 		}
 		
-		if (NewDataController.instance.SpendMoney (amountOfCoins)) {
-			NewDataController.instance.SaveMoney();
+		if (NewDataController.Instance.SpendMoney (amountOfCoins)) {
+			NewDataController.Instance.SaveMoney();
 			Debug.Log("WaterMine" + amountOfCoins + "Tutorial_Level");
 		}
     }
@@ -291,20 +291,20 @@ public class ConsoleCommands : MonoBehaviour
 			amountOfCoins = 100000;
 		}
 		
-		NewDataController.instance.AddMoney(amountOfCoins);
-		NewDataController.instance.SaveMoney();
+		NewDataController.Instance.AddMoney(amountOfCoins);
+		NewDataController.Instance.SaveMoney();
     }
 	
 	[CommandHandler(Name = "ads_bought_delete", Description = "Delete ads buyght ")]
 	public static void DeleteBouughtAds()
 	{
-		Unity_PurchaiseIAP.instance.DeleteBoughtAds();
+		Unity_PurchaiseIAP.Instance.DeleteBoughtAds();
     }
 	
 	[CommandHandler(Name = "reset_daily_rewards", Description = "Resets daily Reward system")]
 	public static void ResetDaily()
 	{
-		DailyRewardsManager.instance.ResetDaily();
+		DailyRewardsManager.Instance.ResetDaily();
     }
 	
 	[CommandHandler(Name = "win", Description = "Finish current level")]
@@ -316,10 +316,10 @@ public class ConsoleCommands : MonoBehaviour
 
 		// Only 1 passes true. Any other value, including the default 0, passes false.
 		bool killEveryone = (killAll == 1);
-		GlobalLogic.instance.DestroyAllShips (killEveryone);
+		GlobalLogic.Instance.DestroyAllShips (killEveryone);
 
 		// The level is passed only if it has started. Ships are destroyed either way.
-		if (LevelManager.instance.levelModeActive) {
+		if (LevelManager.Instance.levelModeActive) {
 			// Stops every coroutine on scenarioSpawner before LevelPassed runs, so none of them keeps
 			// running alongside the pass.
 			ReferencesHolder.Instance.scenarioSpawner.StopAllCoroutines ();
@@ -330,7 +330,7 @@ public class ConsoleCommands : MonoBehaviour
 	[CommandHandler(Name = "set_daily_rewards_day", Description = "day 1 - maxDays, _timeTowaitInSeconds: time in seconds  ")]
 	public static void SetDailyRewardsCurrentDay(int day, float _timeTowaitInSeconds = 0)
 	{
-		DailyRewardsManager.instance.SetCurrentDayCheat (day, _timeTowaitInSeconds);
+		DailyRewardsManager.Instance.SetCurrentDayCheat (day, _timeTowaitInSeconds);
 		// The dialog is reopened only where a main menu object exists. In other scenes only the
 		// day is set.
 		GUIControl_MainMenu mainMenu = FindObjectOfType<GUIControl_MainMenu>();
@@ -408,7 +408,7 @@ public class ConsoleCommands : MonoBehaviour
 	[CommandHandler(Name = "set_currentLevel", Description = "Set Current Level -  ### DO NOT USE THE CHEAT IN THE CAMPAIGN ( MAP ) MENU###")]
 	public static void SetCurrentLevel(int lastlevel)
 	{
-		MapLevel[] levels = LevelManager.instance.levels;
+		MapLevel[] levels = LevelManager.Instance.levels;
 		// Levels at or below 0 become 1.
 		if (lastlevel <= 0) {
 			lastlevel = 1;
@@ -420,16 +420,16 @@ public class ConsoleCommands : MonoBehaviour
 		
 		// Clears all level progress, then marks levels passed up to the chosen one and records it
 		// as the highest level reached.
-		LevelManager.instance.DeleteAllLevels ();
+		LevelManager.Instance.DeleteAllLevels ();
 		LevelManager.SetAllLevelsToPassed (lastlevel);
 		LevelManager.SetMaxReachedLevel (lastlevel);
-		LevelManager.instance.SetCurrentLevel (lastlevel);
+		LevelManager.Instance.SetCurrentLevel (lastlevel);
     }
 	
 	[CommandHandler(Name = "kill_unparented_stickmans", Description = "Kill all unparented stickmans")]
 	public static void KillUnparentedStickmans()
 	{
-		GlobalLogic.instance.KillUnparentedStickmans();
+		GlobalLogic.Instance.KillUnparentedStickmans();
     }
 	
 	/// <summary>
@@ -437,7 +437,7 @@ public class ConsoleCommands : MonoBehaviour
 	/// </summary>
 	public static void SetCurrentLevelMapMenu(int lastlevel)
 	{
-		MapLevel[] levels = LevelManager.instance.levels;
+		MapLevel[] levels = LevelManager.Instance.levels;
 		if (lastlevel <= 0) {
 			lastlevel = 1;
 		}
@@ -446,10 +446,10 @@ public class ConsoleCommands : MonoBehaviour
 			lastlevel = levels.Length;
 		}
 		
-		LevelManager.instance.DeleteAllLevels ();
+		LevelManager.Instance.DeleteAllLevels ();
 		LevelManager.SetAllLevelsToPassed (lastlevel);
 		LevelManager.SetMaxReachedLevel (lastlevel);
-		LevelManager.instance.SetCurrentLevelMapMenu (lastlevel);
+		LevelManager.Instance.SetCurrentLevelMapMenu (lastlevel);
     }
 	
 	[CommandHandler(Name = "catapult_SwapeFactor", Description = "Change catapult swipe factor")]

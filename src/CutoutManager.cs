@@ -86,8 +86,8 @@ public class CutoutManager : MonoBehaviour
 
     public void CutoutShopButton()
     {
-        this.ksq.Show(GameMenuControl.kxs.kyo.transform, true, UICutoutImage.CutoutType.Circular, this.buttonOffset, this.cutoutSize, 1f);
-        this.AddHideOnClick(GameMenuControl.kxs.kyo, null);
+        this.ksq.Show(GameMenuControl.Instance.kyo.transform, true, UICutoutImage.CutoutType.Circular, this.buttonOffset, this.cutoutSize, 1f);
+        this.AddHideOnClick(GameMenuControl.Instance.kyo, null);
         this.ShowHand(this.ktd.position);
     }
 
@@ -104,7 +104,7 @@ public class CutoutManager : MonoBehaviour
 
     private void SetBackToLevelsStep()
     {
-        TutorialManager.rkk.SetTutorialStep(TutorialManager.TutorialSteps.BackToLevels);
+        TutorialManager.Instance.SetTutorialStep(TutorialManager.TutorialSteps.BackToLevels);
     }
 
     private void ShowHand(Vector3 position)
@@ -162,9 +162,9 @@ public class CutoutManager : MonoBehaviour
     private void AssignGameHand()
     {
         // Only game scenes swap in the menu's own hand; other scenes keep the assigned one.
-        if (SELNONO_ScenesLoader.agg.IsGameScene())
+        if (SELNONO_ScenesLoader.instance.IsGameScene())
         {
-            this.kss = GameMenuControl.kxs.lal;
+            this.kss = GameMenuControl.Instance.lal;
         }
     }
 
@@ -172,7 +172,7 @@ public class CutoutManager : MonoBehaviour
     {
         CutoutManager.ksp = this;
         // With the tutorial off, Start never runs, so the game hand is not assigned.
-        if (!TutorialManager.rkk.rkr)
+        if (!TutorialManager.Instance.IsTutorial)
         {
             base.enabled = false;
         }
@@ -180,15 +180,15 @@ public class CutoutManager : MonoBehaviour
 
     public void CutoutReplayButton()
     {
-        this.ksq.Show(GameMenuControl.kxs.kyp.transform, true, UICutoutImage.CutoutType.Circular, this.buttonOffset, this.cutoutSize, 1f);
-        this.AddHideOnClick(GameMenuControl.kxs.kyp, null);
+        this.ksq.Show(GameMenuControl.Instance.kyp.transform, true, UICutoutImage.CutoutType.Circular, this.buttonOffset, this.cutoutSize, 1f);
+        this.AddHideOnClick(GameMenuControl.Instance.kyp, null);
         this.ShowHand(this.kte.position);
     }
 
     public void CutoutNextLevelButton()
     {
-        this.ksq.Show(GameMenuControl.kxs.kzr.transform, false, UICutoutImage.CutoutType.Circular, this.buttonOffset, this.cutoutSize, 1f);
-        this.AddHideOnClick(GameMenuControl.kxs.kzr, null);
+        this.ksq.Show(GameMenuControl.Instance.kzr.transform, false, UICutoutImage.CutoutType.Circular, this.buttonOffset, this.cutoutSize, 1f);
+        this.AddHideOnClick(GameMenuControl.Instance.kzr, null);
         this.ShowHand(this.ʾʿˏʿˮˊˠ.position);
     }
 
@@ -211,7 +211,7 @@ public class CutoutManager : MonoBehaviour
 
     private static void EnableButtons()
     {
-        TutorialManager.rkk.ToggleDisableButtons(false);
+        TutorialManager.Instance.ToggleDisableButtons(false);
     }
 
     /// <summary>
@@ -231,7 +231,7 @@ public class CutoutManager : MonoBehaviour
 
     private void SetBuySkillStep()
     {
-        TutorialManager.rkk.SetTutorialStep(TutorialManager.TutorialSteps.BuySkill);
+        TutorialManager.Instance.SetTutorialStep(TutorialManager.TutorialSteps.BuySkill);
     }
 
     public void PointMapLevel2()

@@ -9,8 +9,6 @@ public class DailyRewardsManager : MonoBehaviour
 
     public static DailyRewardsManager Instance;
 
-    public static DailyRewardsManager instance => Instance;
-
     // JSON Data
     public TextAsset rewardsJson;
 
@@ -142,8 +140,8 @@ public class DailyRewardsManager : MonoBehaviour
     /// </summary>
     public void AddRewardForDay(int newDayIndex)
     {
-            Logic.NewDataController.hqz.AddMoney(newDayIndex);
-            Logic.NewDataController.hqz.SaveMoney();
+            Logic.NewDataController.Instance.AddMoney(newDayIndex);
+            Logic.NewDataController.Instance.SaveMoney();
 
             // Refreshes the pool for the current day after the claim; this appends another
             // shuffled set to the same list.
@@ -188,8 +186,8 @@ public class DailyRewardsManager : MonoBehaviour
     public void OpenChest(int newMoney)
     {
         
-            Logic.NewDataController.hqz.AddMoney(newMoney);
-            Logic.NewDataController.hqz.SaveMoney();
+            Logic.NewDataController.Instance.AddMoney(newMoney);
+            Logic.NewDataController.Instance.SaveMoney();
 
             currentDayData = GetDayData(currentDay);
           

@@ -58,8 +58,8 @@ public class DailyRewardsUI : MonoBehaviour
 		ToggleCoins(false);
 		EnableAdsSpinButton(false);
 		dailyRewardsEnd.gameObject.SetActive(true);
-		ChangeVisualDay(DailyRewardsManager.instance.currentDay,
-		                DailyRewardsManager.instance.maxDays);
+		ChangeVisualDay(DailyRewardsManager.Instance.currentDay,
+		                DailyRewardsManager.Instance.maxDays);
 		SetVisualReward();
 		SetChestsReward();
 		playerCurrentMoney = (int) NewDataController.Instance.GetMoney();
@@ -185,8 +185,8 @@ public class DailyRewardsUI : MonoBehaviour
 
 	private void PrepareChestsOpen()
 	{
-		DailyRewardsManager.instance.SetCurrentDayPrefs();
-		DailyRewardsManager.instance.SetLastOpenedChest();
+		DailyRewardsManager.Instance.SetCurrentDayPrefs();
+		DailyRewardsManager.Instance.SetLastOpenedChest();
 		ToggleCoins(true);
 	}
 
@@ -278,8 +278,8 @@ public class DailyRewardsUI : MonoBehaviour
 
 	private void SetVisualReward()
 	{
-		maxReward = DailyRewardsManager.instance.GetMaxRewardOfCurrentDay();
-		lastDayReward = DailyRewardsManager.instance.GetMaxRewardOfLastDay();
+		maxReward = DailyRewardsManager.Instance.GetMaxRewardOfCurrentDay();
+		lastDayReward = DailyRewardsManager.Instance.GetMaxRewardOfLastDay();
 		maxRewardText.text = lastDayReward.ToString();
 	}
 
@@ -307,8 +307,8 @@ public class DailyRewardsUI : MonoBehaviour
 
 	private void SetChestsReward()
 	{
-		int currentBead = DailyRewardsManager.instance.currentDay;
-		int maxDay = DailyRewardsManager.instance.maxDays;
+		int currentBead = DailyRewardsManager.Instance.currentDay;
+		int maxDay = DailyRewardsManager.Instance.maxDays;
 
 		for (int i = 0; i < rewards.Length; i++)
 		{

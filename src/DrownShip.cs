@@ -598,7 +598,6 @@ public class DrownShip : ShipMain
     public Enemies[] enemies;
 	public Animator[] cannonierAnimators;
     public bool isDrowning;
-    public bool ryw => isDrowning;
     public float ShipDrownTime = 5f;
     public bool isActivationSkipped;
     private bool isActive;

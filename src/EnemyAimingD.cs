@@ -359,11 +359,11 @@ public class EnemyAimingD : MonoBehaviour {
 
 	private void Update()
 	{
-		if (!GlobalLogic.gGL.isControllerOn)
+		if (!GlobalLogic.Instance.isControllerOn)
 		{
 			return;
 		}
-		if (GlobalLogic.gGL.isGameOver || shipMain.isVictory)
+		if (GlobalLogic.Instance.isGameOver || shipMain.isVictory)
 		{
 			this.StopAllActions();
 			return;
@@ -400,12 +400,12 @@ public class EnemyAimingD : MonoBehaviour {
  
 	private void OnEnable() 
 	{ 
-		GlobalLogic.gGL.onPlayerRessurection += AwakeAfterPlayerRessurection;
+		GlobalLogic.Instance.onPlayerRessurection += AwakeAfterPlayerRessurection;
 	}
  
 	private void OnDisable() 
 	{ 
-		GlobalLogic.gGL.onPlayerRessurection -= AwakeAfterPlayerRessurection;
+		GlobalLogic.Instance.onPlayerRessurection -= AwakeAfterPlayerRessurection;
 	} 
     
     void Start() 
@@ -433,7 +433,7 @@ public class EnemyAimingD : MonoBehaviour {
         
         bowHandHolderWorldBit = 0.4334147f;
 
-        trg = GlobalLogic.gGL.GetPlayerTransform();
+        trg = GlobalLogic.Instance.GetPlayerTransform();
         if (trg == null) 
         {
             return;
@@ -453,7 +453,7 @@ public class EnemyAimingD : MonoBehaviour {
     
     private void StartAfterAwake() 
     {
-        trg = GlobalLogic.gGL.GetPlayerTransform();
+        trg = GlobalLogic.Instance.GetPlayerTransform();
         isLaunching = true;
         // Clearing readyShoot lets Update restart the shooting loop after revival.
         readyShoot = false;
@@ -461,6 +461,6 @@ public class EnemyAimingD : MonoBehaviour {
  
     private void AwakeAfterPlayerRessurection() 
     {
-        GlobalLogic.gGL.AwakeEnemiesAfterRessurection(StartAfterAwake);
+        GlobalLogic.Instance.AwakeEnemiesAfterRessurection(StartAfterAwake);
     }
 } 

@@ -19,7 +19,7 @@ public class FPSScript : MonoBehaviour {
 	}
 	public void ToggleFps()
 	{
-		bool show = Logic.InitController.guy.FPS_ENABLED;
+		bool show = Logic.InitController.Instance.FPS_ENABLED;
 		// Disabling the component also stops Update, so a hidden label costs nothing.
 		this.enabled = show;
 		text.enabled = show;

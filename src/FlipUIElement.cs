@@ -16,7 +16,7 @@ public class FlipUIElement : MonoBehaviour
     /// </summary>
     private void FlipForHand()
     {
-        if (NewDataController.hqz.GetControlHand() == ControlHandednessMode.LeftHand)
+        if (NewDataController.Instance.GetControlHand() == ControlHandednessMode.LeftHand)
         {
             return;
         }

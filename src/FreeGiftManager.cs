@@ -45,8 +45,8 @@ public class FreeGiftManager : MonoBehaviour
 
     public void GiveBonusPrize(int a)
     {
-        NewDataController.hqz.AddMoney(a);
-        NewDataController.hqz.SaveMoney();
+        NewDataController.Instance.AddMoney(a);
+        NewDataController.Instance.SaveMoney();
     }
 
     private void UpdateTimeLeft()
@@ -112,13 +112,13 @@ public class FreeGiftManager : MonoBehaviour
 
     public void GivePrize(int a)
     {
-        NewDataController.hqz.AddMoney(a);
-        NewDataController.hqz.SaveMoney();
+        NewDataController.Instance.AddMoney(a);
+        NewDataController.Instance.SaveMoney();
     }
 
     public void SetNotification()
     {
-        GameNotificationManager.psb.SetFreeGiftNotification(giftData.RefreshTime);
+        GameNotificationManager.instance.SetFreeGiftNotification(giftData.RefreshTime);
     }
 
     private void Update()
@@ -232,17 +232,17 @@ public class FreeGiftManager : MonoBehaviour
 
     private void CheckFreeGiftAlt(float a)
     {
-        if (!SELNONO_ScenesLoader.agg.IsGameScene())
+        if (!SELNONO_ScenesLoader.instance.IsGameScene())
         {
             return;
         }
 
-        if (!GameMenuControl.kxs.uhw)
+        if (!GameMenuControl.Instance.uhw)
         {
             return;
         }
 
-        if (a < 1857f && !freeGiftEventSent && !GlobalLogic.grd.IsInLevelTutorial())
+        if (a < 1857f && !freeGiftEventSent && !GlobalLogic.Instance.IsInLevelTutorial())
         {
             freeGiftEventSent = true;
             EventManager.FreeGiftEvent();
@@ -353,19 +353,19 @@ public class FreeGiftManager : MonoBehaviour
     /// </summary>
     private void CheckFreeGift(float a)
     {
-        if (!SELNONO_ScenesLoader.agg.IsGameScene())
+        if (!SELNONO_ScenesLoader.instance.IsGameScene())
         {
             return;
         }
 
-        if (!GameMenuControl.kxs.uhw)
+        if (!GameMenuControl.Instance.uhw)
         {
             return;
         }
 
         // This fires at most once per cooldown, only in a game scene with the menu flag set and
         // outside the level tutorial. The UI clears freeGiftEventSent when a new cooldown starts.
-        if (a < 0f && !freeGiftEventSent && !GlobalLogic.grd.IsInLevelTutorial())
+        if (a < 0f && !freeGiftEventSent && !GlobalLogic.Instance.IsInLevelTutorial())
         {
             freeGiftEventSent = true;
             EventManager.FreeGiftEvent();

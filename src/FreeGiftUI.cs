@@ -94,7 +94,7 @@ public class FreeGiftUI : MonoBehaviour
         prizeText.text = string.Empty;
         SetPrizeGroupActive(false);
         // Money is truncated to int for display and for the count-up start value in GiveCoins.
-        currentCoins = (int)NewDataController.hqz.GetMoney();
+        currentCoins = (int)NewDataController.Instance.GetMoney();
         coinsText.text = currentCoins.ToString();
         SetPrize();
     }
@@ -225,7 +225,7 @@ public class FreeGiftUI : MonoBehaviour
         CreateCoinsAnimation();
         // The 0.75 s wait lets the coin effect play before the balance starts counting.
         this.RunDelayed(delegate { GiveCoins(a); }, 0.75f);
-        SoundMgr.ptw.ButtonPress();
+        SoundMgr.Instance.ButtonPress();
     }
 
     private void RevealPrizeAlt()
@@ -337,7 +337,7 @@ public class FreeGiftUI : MonoBehaviour
         SetDoubleButtonInteractable(false);
         prizeText.text = string.Empty;
         SetPrizeGroupActive(true);
-        currentCoins = (int)NewDataController.hqz.GetMoney();
+        currentCoins = (int)NewDataController.Instance.GetMoney();
         coinsText.text = currentCoins.ToString();
         SetRandomPrize();
     }

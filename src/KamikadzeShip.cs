@@ -23,7 +23,6 @@ public class KamikadzeShip : MonoBehaviour
     // Blast power against the tower's kamikadze hold (ProjectileExplosion reads it).
     public float sgy = 50f;
     public bool IsShipAttackPausedByExpansion;
-    public ProjectileBomb sgs => _bomb;
     private bool _isDead;
     private bool _isBombDrooped;
 
@@ -42,7 +41,7 @@ public class KamikadzeShip : MonoBehaviour
         _targetCenterPos = GetCenterWorldPosByLevelIdForWater();
         if (is_waterkamikadze)
         {
-            SoundMgr.SM.RegisterBoatEngineSound(_engineSound);
+            SoundMgr.Instance.RegisterBoatEngineSound(_engineSound);
         }
     }
 
@@ -56,7 +55,7 @@ public class KamikadzeShip : MonoBehaviour
 
         if (is_waterkamikadze)
         {
-            SoundMgr.SM.RegisterBoatEngineSound(_engineSound);
+            SoundMgr.Instance.RegisterBoatEngineSound(_engineSound);
         }
     }
 
@@ -70,7 +69,7 @@ public class KamikadzeShip : MonoBehaviour
 
         if (is_waterkamikadze)
         {
-            SoundMgr.SM.RegisterBoatEngineSound(_engineSound);
+            SoundMgr.Instance.RegisterBoatEngineSound(_engineSound);
         }
     }
 
@@ -84,7 +83,7 @@ public class KamikadzeShip : MonoBehaviour
 
         if (is_waterkamikadze)
         {
-            SoundMgr.SM.RegisterBoatEngineSound(_engineSound);
+            SoundMgr.Instance.RegisterBoatEngineSound(_engineSound);
         }
     }
 
@@ -98,7 +97,7 @@ public class KamikadzeShip : MonoBehaviour
 
         if (is_waterkamikadze)
         {
-            SoundMgr.SM.RegisterBoatEngineSound(_engineSound);
+            SoundMgr.Instance.RegisterBoatEngineSound(_engineSound);
         }
     }
 
@@ -112,7 +111,7 @@ public class KamikadzeShip : MonoBehaviour
 
         if (is_waterkamikadze)
         {
-            SoundMgr.SM.RegisterBoatEngineSound(_engineSound);
+            SoundMgr.Instance.RegisterBoatEngineSound(_engineSound);
         }
     }
 
@@ -126,7 +125,7 @@ public class KamikadzeShip : MonoBehaviour
 
         if (is_waterkamikadze)
         {
-            SoundMgr.SM.RegisterBoatEngineSound(_engineSound);
+            SoundMgr.Instance.RegisterBoatEngineSound(_engineSound);
         }
     }
 
@@ -140,7 +139,7 @@ public class KamikadzeShip : MonoBehaviour
 
         if (is_waterkamikadze)
         {
-            SoundMgr.SM.RegisterBoatEngineSound(_engineSound);
+            SoundMgr.Instance.RegisterBoatEngineSound(_engineSound);
         }
     }
 
@@ -191,7 +190,7 @@ public class KamikadzeShip : MonoBehaviour
 
         if (is_waterkamikadze)
         {
-            SoundMgr.SM.UnregisterBoatEngineSound(_engineSound);
+            SoundMgr.Instance.UnregisterBoatEngineSound(_engineSound);
         }
 
         _movementController.SetPositionToMove(_targetCenterPos);
@@ -210,7 +209,7 @@ public class KamikadzeShip : MonoBehaviour
 
         if (is_waterkamikadze)
         {
-            SoundMgr.SM.UnregisterBoatEngineSound(_engineSound);
+            SoundMgr.Instance.UnregisterBoatEngineSound(_engineSound);
         }
 
         _movementController.SetPositionToMove(_targetCenterPos);
@@ -227,7 +226,7 @@ public class KamikadzeShip : MonoBehaviour
 
         if (is_waterkamikadze)
         {
-            SoundMgr.SM.UnregisterBoatEngineSound(_engineSound);
+            SoundMgr.Instance.UnregisterBoatEngineSound(_engineSound);
         }
 
         _movementController.SetPositionToMove(_targetCenterPos);
@@ -249,7 +248,7 @@ public class KamikadzeShip : MonoBehaviour
 
         if (is_waterkamikadze)
         {
-            SoundMgr.SM.UnregisterBoatEngineSound(_engineSound);
+            SoundMgr.Instance.UnregisterBoatEngineSound(_engineSound);
         }
 
         _movementController.SetPositionToMove(_targetCenterPos);
@@ -388,7 +387,7 @@ public class KamikadzeShip : MonoBehaviour
     {
         if (is_waterkamikadze)
         {
-            SoundMgr.SM.UnregisterBoatEngineSound(_engineSound);
+            SoundMgr.Instance.UnregisterBoatEngineSound(_engineSound);
         }
     }
 
@@ -396,7 +395,7 @@ public class KamikadzeShip : MonoBehaviour
     {
         if (is_waterkamikadze)
         {
-            SoundMgr.SM.UnregisterBoatEngineSound(_engineSound);
+            SoundMgr.Instance.UnregisterBoatEngineSound(_engineSound);
         }
     }
 
@@ -404,7 +403,7 @@ public class KamikadzeShip : MonoBehaviour
     {
         if (is_waterkamikadze)
         {
-            SoundMgr.SM.UnregisterBoatEngineSound(_engineSound);
+            SoundMgr.Instance.UnregisterBoatEngineSound(_engineSound);
         }
     }
 
@@ -420,7 +419,7 @@ public class KamikadzeShip : MonoBehaviour
 
         if (is_waterkamikadze)
         {
-            SoundMgr.SM.UnregisterBoatEngineSound(_engineSound);
+            SoundMgr.Instance.UnregisterBoatEngineSound(_engineSound);
         }
     }
 
@@ -434,7 +433,7 @@ public class KamikadzeShip : MonoBehaviour
 
         if (is_waterkamikadze)
         {
-            SoundMgr.SM.UnregisterBoatEngineSound(_engineSound);
+            SoundMgr.Instance.UnregisterBoatEngineSound(_engineSound);
         }
     }
 
@@ -448,7 +447,7 @@ public class KamikadzeShip : MonoBehaviour
 
         if (is_waterkamikadze)
         {
-            SoundMgr.SM.UnregisterBoatEngineSound(_engineSound);
+            SoundMgr.Instance.UnregisterBoatEngineSound(_engineSound);
         }
     }
 
@@ -462,7 +461,7 @@ public class KamikadzeShip : MonoBehaviour
 
         if (is_waterkamikadze)
         {
-            SoundMgr.SM.UnregisterBoatEngineSound(_engineSound);
+            SoundMgr.Instance.UnregisterBoatEngineSound(_engineSound);
         }
     }
 
@@ -478,7 +477,7 @@ public class KamikadzeShip : MonoBehaviour
 
         if (is_waterkamikadze)
         {
-            SoundMgr.SM.UnregisterBoatEngineSound(_engineSound);
+            SoundMgr.Instance.UnregisterBoatEngineSound(_engineSound);
         }
     }
 

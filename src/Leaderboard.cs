@@ -10,7 +10,6 @@ using GooglePlayGames;
 public class Leaderboard : MonoBehaviour
 {
     public static Leaderboard Instance;
-    public static Leaderboard ale => Instance;
     private String alf = "TheCatapult_LeaderBoard";
     bool alg;
     private void Awake()
@@ -53,11 +52,11 @@ public class Leaderboard : MonoBehaviour
     }
     public void ShowLeaderboard()
     {
-        if (!Unity_SavedGame.avc.GetStatus_PlayService())
+        if (!Unity_SavedGame.instance.GetStatus_PlayService())
         {
             // The delegate takes no result, so the board opens whenever the sign-in call invokes
             // it.
-            Unity_SavedGame.avc.PlayService_SignIN(delegate ()
+            Unity_SavedGame.instance.PlayService_SignIN(delegate ()
             {
                 ShowLeaderbord2();
             });
@@ -73,9 +72,9 @@ public class Leaderboard : MonoBehaviour
 
     public void ShowPlayerLeaderboard()
     {
-        if (!Unity_SavedGame.avc.GetStatus_PlayService())
+        if (!Unity_SavedGame.instance.GetStatus_PlayService())
         {
-            Unity_SavedGame.avc.PlayService_SignIN(delegate ()
+            Unity_SavedGame.instance.PlayService_SignIN(delegate ()
             {
                 ShowLeaderboard_Player();
             });
@@ -103,9 +102,9 @@ public class Leaderboard : MonoBehaviour
 
     public void ShowLeaderboard_WithSilentMode()
     {
-        if (!Unity_SavedGame.avc.GetStatus_PlayService())
+        if (!Unity_SavedGame.instance.GetStatus_PlayService())
         {
-            Unity_SavedGame.avc.PlayService_SignIN(delegate ()
+            Unity_SavedGame.instance.PlayService_SignIN(delegate ()
             {
                 ShowLeaderbord2();
             });
@@ -158,7 +157,7 @@ public class Leaderboard : MonoBehaviour
                 int score = finalCoin + progress;
         // Scores are reported only while signed in. Otherwise this score is dropped, with no
         // sign-in attempt and no retry here.
-        if (!Unity_SavedGame.avc.GetStatus_PlayService())
+        if (!Unity_SavedGame.instance.GetStatus_PlayService())
         {
             return;
         }
@@ -176,9 +175,9 @@ public class Leaderboard : MonoBehaviour
     }
     public void ShowLeaderboard_ConsiderNotLogIn()
     {
-        if (!Unity_SavedGame.avc.GetStatus_PlayService())
+        if (!Unity_SavedGame.instance.GetStatus_PlayService())
         {
-            Unity_SavedGame.avc.PlayService_SignIN(delegate ()
+            Unity_SavedGame.instance.PlayService_SignIN(delegate ()
             {
                 ShowLeaderboard_Player();
             });
@@ -226,9 +225,9 @@ public class Leaderboard : MonoBehaviour
 
     public void ShowLeaderboard_SignInPlayer()
     {
-        if (!Unity_SavedGame.avc.GetStatus_PlayService())
+        if (!Unity_SavedGame.instance.GetStatus_PlayService())
         {
-            Unity_SavedGame.avc.PlayService_SignIN(delegate ()
+            Unity_SavedGame.instance.PlayService_SignIN(delegate ()
             {
                 ShowLeaderboard_Player();
             });
@@ -246,26 +245,4 @@ public class Leaderboard : MonoBehaviour
     {
             Social.localUser.Authenticate(callback);
     }
-
-    // The game scene's leaderboard buttons call these.
-    public void aln()
-    {
-        ShowPlayerLeaderboard();
-    }
-
-    public void alo()
-    {
-        ShowLeaderboard_WithSilentMode();
-    }
-
-    public void alr()
-    {
-        ShowLeaderboard_ConsiderNotLogIn();
-    }
-
-    public void amb()
-    {
-        ShowLeaderboard_SignInPlayer();
-    }
-
 }

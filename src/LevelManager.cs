@@ -11,10 +11,6 @@ public class LevelManager : MonoBehaviour
 
     public static LevelManager Instance;
 
-    // The same manager under the names the callers use.
-    public static LevelManager instance => Instance;
-    public static LevelManager lob => Instance;
-
     public GUIControl_MainMenu mainMenu;
 
     public GameObject levelsParent;
@@ -35,11 +31,6 @@ public class LevelManager : MonoBehaviour
     public bool returnToMap;
     [HideInInspector]
     public bool isLoadingLevel;
-
-    /// <summary>
-    /// Same as levelModeActive: a campaign level is played.
-    /// </summary>
-    public bool loi => levelModeActive;
 
     /// <summary>
     /// True while the battle under way is a boss level.

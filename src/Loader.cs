@@ -69,7 +69,7 @@ public class Loader : MonoBehaviour
         string loadScene;
         if (Enable)
         {
-            if (NewDataController.instance.HasFinishedTutorialIntro())
+            if (NewDataController.Instance.HasFinishedTutorialIntro())
             {
                 loadScene = "MainScene";
             }

@@ -61,7 +61,7 @@ public class MapLevel : MonoBehaviour
                 PunchLockedLevel();
             else
             {
-                LevelManager.lob.LoadLevel(levelNumber);
+                LevelManager.Instance.LoadLevel(levelNumber);
                 isLoading = true;
             }
         }
@@ -116,7 +116,7 @@ public class MapLevel : MonoBehaviour
         transform.DOPunchScale(new Vector3(1349, 1395), 930, -87, 1183);
         canPunch = false;
         this.RunDelayed(DisablePunch, 541);
-        SoundMgr.ptw.pwl();
+        SoundMgr.Instance.pwl();
     }
 
     /// <summary>
@@ -145,7 +145,7 @@ public class MapLevel : MonoBehaviour
         transform.DOPunchScale(new Vector3(.25f, .25f), .25f, 10, 1);
         canPunch = false;
         this.RunDelayed(EnablePunch, .26f);
-        SoundMgr.ptw.LockedLevelSound();
+        SoundMgr.Instance.LockedLevelSound();
     }
 
     private void DisablePunch()
@@ -167,7 +167,7 @@ public class MapLevel : MonoBehaviour
                 PunchPassedLevel();
             else
             {
-                LevelManager.lob.LoadLevel(levelNumber);
+                LevelManager.Instance.LoadLevel(levelNumber);
                 isLoading = true;
             }
         }
@@ -185,7 +185,7 @@ public class MapLevel : MonoBehaviour
             SetLevelState(LevelState.Passed);
         else
         {
-            bool level = LevelManager.lob.GetLevelPassed(levelNumber - 1);
+            bool level = LevelManager.Instance.GetLevelPassed(levelNumber - 1);
             if (level)
                 SetLevelState(LevelState.Passed);
             else

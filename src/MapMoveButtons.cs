@@ -7,6 +7,6 @@ public class MapMoveButtons : MonoBehaviour
     {
         // Clearing the flag on disable keeps map movement from staying on after the buttons are
         // hidden.
-        InitController.guy.gva = false;
+        InitController.Instance.gva = false;
     }
 }

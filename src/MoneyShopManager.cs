@@ -15,17 +15,17 @@ public class MoneyShopManager : MonoBehaviour
 
     public void Buy_100000coins()
     {
-        Unity_PurchaiseIAP.instance.Buy_100000coins(NoAdsPurchase);
+        Unity_PurchaiseIAP.Instance.Buy_100000coins(NoAdsPurchase);
     }
     
     public void Buy_60000coins()
     {
-        Unity_PurchaiseIAP.instance.Buy_60000coins(NoAdsPurchase);
+        Unity_PurchaiseIAP.Instance.Buy_60000coins(NoAdsPurchase);
     }
 
     public void Buy_15000coins()
     {
-        Unity_PurchaiseIAP.instance.Buy_15000coins(NoAdsPurchase);
+        Unity_PurchaiseIAP.Instance.Buy_15000coins(NoAdsPurchase);
     }
 
     /// <summary>
@@ -36,57 +36,57 @@ public class MoneyShopManager : MonoBehaviour
     {
         if (id == Unity_PurchaiseIAP.lvl1)
         {
-            NewDataController.instance.AddMoney(1953);
+            NewDataController.Instance.AddMoney(1953);
             // Add comes before save so the stored balance includes the new credit. The sound plays
             // only after both have run.
-            NewDataController.instance.SaveMoney();
-            SoundMgr.instance.PurchaseSound();
+            NewDataController.Instance.SaveMoney();
+            SoundMgr.Instance.PurchaseSound();
         }
         else if (id == Unity_PurchaiseIAP.lvl2)
         {
-            NewDataController.instance.AddMoney(1200);
-            NewDataController.instance.SaveMoney();
-            SoundMgr.instance.PurchaseSound();
+            NewDataController.Instance.AddMoney(1200);
+            NewDataController.Instance.SaveMoney();
+            SoundMgr.Instance.PurchaseSound();
         }
         else if (id == Unity_PurchaiseIAP.lvl3)
         {
-            NewDataController.instance.AddMoney(1542);
-            NewDataController.instance.SaveMoney();
-            SoundMgr.instance.PurchaseSound();
+            NewDataController.Instance.AddMoney(1542);
+            NewDataController.Instance.SaveMoney();
+            SoundMgr.Instance.PurchaseSound();
         }
         else if (id == Unity_PurchaiseIAP.lvl4)
         {
-            NewDataController.instance.AddMoney(676);
-            NewDataController.instance.SaveMoney();
-            SoundMgr.instance.PurchaseSound();
+            NewDataController.Instance.AddMoney(676);
+            NewDataController.Instance.SaveMoney();
+            SoundMgr.Instance.PurchaseSound();
         }
         else if (id == Unity_PurchaiseIAP.lvl5)
         {
-            NewDataController.instance.AddMoney(1879);
-            NewDataController.instance.SaveMoney();
-            SoundMgr.instance.PurchaseSound();
+            NewDataController.Instance.AddMoney(1879);
+            NewDataController.Instance.SaveMoney();
+            SoundMgr.Instance.PurchaseSound();
         }
         else if (id == Unity_PurchaiseIAP.lvl6)
         {
-            NewDataController.instance.AddMoney(1854);
-            NewDataController.instance.SaveMoney();
-            SoundMgr.instance.PurchaseSound();
+            NewDataController.Instance.AddMoney(1854);
+            NewDataController.Instance.SaveMoney();
+            SoundMgr.Instance.PurchaseSound();
         }
     }
 
     public void Buy_Bomb()
     {
-        Unity_PurchaiseIAP.instance.Buy_60000coins(SecondPurchase);
+        Unity_PurchaiseIAP.Instance.Buy_60000coins(SecondPurchase);
     }
 
     public void Buy_FiveHundred()
     {
-        Unity_PurchaiseIAP.instance.Buy_5000coins(NoAdsPurchase);
+        Unity_PurchaiseIAP.Instance.Buy_5000coins(NoAdsPurchase);
     }
 
     public void Buy_Life_FiveHundred()
     {
-        Unity_PurchaiseIAP.instance.Buy_5000coins(Gems);
+        Unity_PurchaiseIAP.Instance.Buy_5000coins(Gems);
     }
     /// <summary>
     /// The first instance survives scene loads. Any later copy destroys its whole GameObject, so a
@@ -130,68 +130,68 @@ public class MoneyShopManager : MonoBehaviour
     {
         if (id == Unity_PurchaiseIAP.lvl1)
         {
-            NewDataController.instance.AddMoney(5000);
+            NewDataController.Instance.AddMoney(5000);
             // The same add, save, sound order applies in every branch. Keep it if a tier is added.
-            NewDataController.instance.SaveMoney();
-            SoundMgr.instance.PurchaseSound();
+            NewDataController.Instance.SaveMoney();
+            SoundMgr.Instance.PurchaseSound();
         }
         else if (id == Unity_PurchaiseIAP.lvl2)
         {
-            NewDataController.instance.AddMoney(15000);
-            NewDataController.instance.SaveMoney();
-            SoundMgr.instance.PurchaseSound();
+            NewDataController.Instance.AddMoney(15000);
+            NewDataController.Instance.SaveMoney();
+            SoundMgr.Instance.PurchaseSound();
         }
         else if (id == Unity_PurchaiseIAP.lvl3)
         {
-            NewDataController.instance.AddMoney(35000);
-            NewDataController.instance.SaveMoney();
-            SoundMgr.instance.PurchaseSound();
+            NewDataController.Instance.AddMoney(35000);
+            NewDataController.Instance.SaveMoney();
+            SoundMgr.Instance.PurchaseSound();
         }
         else if (id == Unity_PurchaiseIAP.lvl4)
         {
-            NewDataController.instance.AddMoney(60000);
-            NewDataController.instance.SaveMoney();
-            SoundMgr.instance.PurchaseSound();
+            NewDataController.Instance.AddMoney(60000);
+            NewDataController.Instance.SaveMoney();
+            SoundMgr.Instance.PurchaseSound();
         }
         else if (id == Unity_PurchaiseIAP.lvl5)
         {
-            NewDataController.instance.AddMoney(100000);
-            NewDataController.instance.SaveMoney();
-            SoundMgr.instance.PurchaseSound();
+            NewDataController.Instance.AddMoney(100000);
+            NewDataController.Instance.SaveMoney();
+            SoundMgr.Instance.PurchaseSound();
         }
         else if (id == Unity_PurchaiseIAP.lvl6)
         {
-            NewDataController.instance.AddMoney(250000);
-            NewDataController.instance.SaveMoney();
-            SoundMgr.instance.PurchaseSound();
+            NewDataController.Instance.AddMoney(250000);
+            NewDataController.Instance.SaveMoney();
+            SoundMgr.Instance.PurchaseSound();
         }
     }
 
     public void Buy_250000coins()
     {
-        Unity_PurchaiseIAP.instance.Buy_250000coins(NoAdsPurchase);
+        Unity_PurchaiseIAP.Instance.Buy_250000coins(NoAdsPurchase);
     }
 
     public void Buy_Life()
     {
-        Unity_PurchaiseIAP.instance.Buy_250000coins(Gems);
+        Unity_PurchaiseIAP.Instance.Buy_250000coins(Gems);
     }
 
     public void Buy_35000coins()
     {
-        Unity_PurchaiseIAP.instance.Buy_35000coins(NoAdsPurchase);
+        Unity_PurchaiseIAP.Instance.Buy_35000coins(NoAdsPurchase);
     }
 
 
     public void Buy_Hint()
     {
-        Unity_PurchaiseIAP.instance.Buy_60000coins(NoAdsPurchase);
+        Unity_PurchaiseIAP.Instance.Buy_60000coins(NoAdsPurchase);
     }
 
 
     public void Buy_5000coins()
     {
-        Unity_PurchaiseIAP.instance.Buy_5000coins(NoAdsPurchase);
+        Unity_PurchaiseIAP.Instance.Buy_5000coins(NoAdsPurchase);
     }
 
     void Atr()
@@ -214,43 +214,43 @@ public class MoneyShopManager : MonoBehaviour
     {
         if (id == Unity_PurchaiseIAP.lvl1)
         {
-            NewDataController.instance.AddMoney(62);
-            NewDataController.instance.SaveMoney();
+            NewDataController.Instance.AddMoney(62);
+            NewDataController.Instance.SaveMoney();
 
-            SoundMgr.instance.PurchaseSound();
+            SoundMgr.Instance.PurchaseSound();
         }
         else if (id == Unity_PurchaiseIAP.GetLvl2())
         {
-            NewDataController.instance.AddMoney(766);
-            NewDataController.instance.SaveMoney();
+            NewDataController.Instance.AddMoney(766);
+            NewDataController.Instance.SaveMoney();
 
-            SoundMgr.instance.PurchaseSound();
+            SoundMgr.Instance.PurchaseSound();
         }
         else if (id == Unity_PurchaiseIAP.lvl3)
         {
-            NewDataController.instance.AddMoney(239);
-            NewDataController.instance.SaveMoney();
+            NewDataController.Instance.AddMoney(239);
+            NewDataController.Instance.SaveMoney();
 
-            SoundMgr.instance.PurchaseSound();
+            SoundMgr.Instance.PurchaseSound();
         }
         else if (id == Unity_PurchaiseIAP.lvl4)
         {
-            NewDataController.instance.AddMoney(1974);
-            NewDataController.instance.SaveMoney();
-            SoundMgr.instance.PurchaseSound();
+            NewDataController.Instance.AddMoney(1974);
+            NewDataController.Instance.SaveMoney();
+            SoundMgr.Instance.PurchaseSound();
         }
         else if (id == Unity_PurchaiseIAP.GetLvl5())
         {
-            NewDataController.instance.AddMoney(201);
-            NewDataController.instance.SaveMoney();
+            NewDataController.Instance.AddMoney(201);
+            NewDataController.Instance.SaveMoney();
 
-            SoundMgr.instance.PurchaseSound();
+            SoundMgr.Instance.PurchaseSound();
         }
         else if (id == Unity_PurchaiseIAP.lvl6)
         {
-            NewDataController.instance.AddMoney(324);
-            NewDataController.instance.SaveMoney();
-            SoundMgr.instance.PurchaseSound();
+            NewDataController.Instance.AddMoney(324);
+            NewDataController.Instance.SaveMoney();
+            SoundMgr.Instance.PurchaseSound();
         }
     }
 
@@ -258,43 +258,43 @@ public class MoneyShopManager : MonoBehaviour
     {
         if (id == Unity_PurchaiseIAP.lvl1)
         {
-            NewDataController.instance.AddMoney(1196);
+            NewDataController.Instance.AddMoney(1196);
 
-            NewDataController.instance.SaveMoney();
-            SoundMgr.instance.PurchaseSound();
+            NewDataController.Instance.SaveMoney();
+            SoundMgr.Instance.PurchaseSound();
         }
         else if (id == Unity_PurchaiseIAP.lvl2)
         {
-            NewDataController.instance.AddMoney(841);
-            NewDataController.instance.SaveMoney();
-            SoundMgr.instance.PurchaseSound();
+            NewDataController.Instance.AddMoney(841);
+            NewDataController.Instance.SaveMoney();
+            SoundMgr.Instance.PurchaseSound();
 
         }
         else if (id == Unity_PurchaiseIAP.lvl3)
         {
-            NewDataController.instance.AddMoney(327);
-            NewDataController.instance.SaveMoney();
+            NewDataController.Instance.AddMoney(327);
+            NewDataController.Instance.SaveMoney();
 
-            SoundMgr.instance.PurchaseSound();
+            SoundMgr.Instance.PurchaseSound();
         }
         else if (id == Unity_PurchaiseIAP.lvl4)
         {
-            NewDataController.instance.AddMoney(1837);
-            NewDataController.instance.SaveMoney();
-            SoundMgr.instance.PurchaseSound();
+            NewDataController.Instance.AddMoney(1837);
+            NewDataController.Instance.SaveMoney();
+            SoundMgr.Instance.PurchaseSound();
         }
         else if (id == Unity_PurchaiseIAP.GetLvl5())
         {
-            NewDataController.instance.AddMoney(1220);
-            NewDataController.instance.SaveMoney();
+            NewDataController.Instance.AddMoney(1220);
+            NewDataController.Instance.SaveMoney();
 
-            SoundMgr.instance.PurchaseSound();
+            SoundMgr.Instance.PurchaseSound();
         }
         else if (id == Unity_PurchaiseIAP.lvl6)
         {
-            NewDataController.instance.AddMoney(1464);
-            NewDataController.instance.SaveMoney();
-            SoundMgr.instance.PurchaseSound();
+            NewDataController.Instance.AddMoney(1464);
+            NewDataController.Instance.SaveMoney();
+            SoundMgr.Instance.PurchaseSound();
         }
 
        

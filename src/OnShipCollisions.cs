@@ -178,11 +178,11 @@ public class OnShipCollisions : MonoBehaviour
         {
             if (part.shipPart != ShipPartType.Parus)
             {
-                SoundMgr.instance.ShipWoodHit();
+                SoundMgr.Instance.ShipWoodHit();
             }
             else
             {
-                SoundMgr.instance.ShipHitAirBalloon();
+                SoundMgr.Instance.ShipHitAirBalloon();
             }
         }
     }

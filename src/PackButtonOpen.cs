@@ -43,8 +43,8 @@ public class PackButtonOpen : MonoBehaviour
     private void CloseAndTakeReward(float reward)
     {
         PopupMenuManager.mbv.CloseCurrentPopup();
-        NewDataController.hqz.AddMoney(reward);
-        NewDataController.hqz.SaveMoney();
+        NewDataController.Instance.AddMoney(reward);
+        NewDataController.Instance.SaveMoney();
     }
 
     /// <summary>
@@ -166,7 +166,7 @@ public class PackButtonOpen : MonoBehaviour
     private void OnRewardedVideoWatched()
     {
         float reward = ad.GetShopVideoAdReward();
-        PopupMenuManager.mbv.OpenRewardPopup("Reward", "You have successfully get your bonus!", () => CloseAndTakeReward(reward), 1.2f, GameMenuControl.kxs.kzh.transform, true);
+        PopupMenuManager.mbv.OpenRewardPopup("Reward", "You have successfully get your bonus!", () => CloseAndTakeReward(reward), 1.2f, GameMenuControl.Instance.kzh.transform, true);
     }
 
     private void ScheduleClose()
@@ -189,7 +189,7 @@ public class PackButtonOpen : MonoBehaviour
     {
         if (ad.ˢːˌʾˍˌˎ)
         {
-            SoundMgr.ptw.ButtonPress();
+            SoundMgr.Instance.ButtonPress();
             ad.WatchAd(OnRewardedVideoWatched);
         }
     }
@@ -220,7 +220,7 @@ public class PackButtonOpen : MonoBehaviour
 
     private bool CanUse()
     {
-        if (onlyInMainMenu && SELNONO_ScenesLoader.agg.IsGameScene() && TutorialManager.rkk.rkr)
+        if (onlyInMainMenu && SELNONO_ScenesLoader.instance.IsGameScene() && TutorialManager.Instance.IsTutorial)
             return false;
 
         return true;
@@ -230,7 +230,7 @@ public class PackButtonOpen : MonoBehaviour
     {
         if (ad.ˢːˌʾˍˌˎ)
         {
-            SoundMgr.ptw.ButtonPress();
+            SoundMgr.Instance.ButtonPress();
             ad.WatchAd(OnRewardedVideoWatched);
         }
     }

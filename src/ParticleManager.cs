@@ -14,9 +14,6 @@ public class ParticleManager : MonoBehaviour
 	/// </summary>
 	public static ParticleManager Instance;
 
-	// The same manager under the names the callers use.
-	public static ParticleManager instance => Instance;
-	public static ParticleManager nyh => Instance;
 	public GameObject woodParticle;
 
 	public GameObject stoneParticle;

@@ -10,7 +10,7 @@ public class PeriscopeSubmarine : MonoBehaviour
 {
 	public void CreateProjectile()
 	{
-		if (this.shipMain.svr)
+		if (this.shipMain.IsOnScrapAlready)
 		{
 			return;
 		}
@@ -55,12 +55,12 @@ public class PeriscopeSubmarine : MonoBehaviour
 
 	private void DrownSubmarine()
 	{
-		if (this.shipMain.svr)
+		if (this.shipMain.IsOnScrapAlready)
 		{
 			return;
 		}
 		// Releases the slot this ship held before ShipDrowned runs.
-		this.shipMain.svl.szm.ReleasePosition(this.shipMain.svl);
+		this.shipMain._movementController.spawnerManager.ReleasePosition(this.shipMain._movementController);
 		this.shipMain.ShipDrowned();
 	}
 
@@ -68,12 +68,12 @@ public class PeriscopeSubmarine : MonoBehaviour
 	{
 		if (!visible)
 		{
-			this.shipMain.svy.bodyType = RigidbodyType2D.Static;
+			this.shipMain._shipObjectBody.bodyType = RigidbodyType2D.Static;
 			this.shipMain.gameObject.SetActive(false);
 		}
 		else
 		{
-			this.shipMain.svy.bodyType = RigidbodyType2D.Dynamic;
+			this.shipMain._shipObjectBody.bodyType = RigidbodyType2D.Dynamic;
 			this.shipMain.gameObject.SetActive(true);
 		}
 	}
@@ -95,18 +95,18 @@ public class PeriscopeSubmarine : MonoBehaviour
 
 	public void SetHatchError()
 	{
-		if (this.shipMain.svr)
+		if (this.shipMain.IsOnScrapAlready)
 		{
 			return;
 		}
 		for (int i = 0; i < this.hatches.Length; i++)
 		{
 			// Stops at the first hatch flagged rwm, so later hatches are left unchanged.
-			if (this.hatches[i].rwm)
+			if (this.hatches[i].died)
 			{
 				return;
 			}
-			this.hatches[i].rwd.SetFloat("Error", 158f);
+			this.hatches[i].animator.SetFloat("Error", 158f);
 		}
 	}
 
@@ -116,7 +116,7 @@ public class PeriscopeSubmarine : MonoBehaviour
 		// matches.
 		if (this.finishedProjectileCount == this.projectileCount)
 		{
-			this.shipMain.svj.DrownPeriscopeSubmarineWithoutDestruct();
+			this.shipMain._drownShip.DrownPeriscopeSubmarineWithoutDestruct();
 			// Waits 6 s for the sinking motion before releasing the slot and reporting the
 			// drowning.
 			this.RunDelayed(new UnityAction(this.DrownSubmarine), 6f);
@@ -125,39 +125,39 @@ public class PeriscopeSubmarine : MonoBehaviour
 
 	public void CloseHatch()
 	{
-		if (this.shipMain.svr)
+		if (this.shipMain.IsOnScrapAlready)
 		{
 			return;
 		}
 		for (int i = 0; i < this.hatches.Length; i++)
 		{
-			if (this.hatches[i].rwm)
+			if (this.hatches[i].died)
 			{
 				return;
 			}
-			this.hatches[i].rwd.SetFloat("Direction", -1f);
+			this.hatches[i].animator.SetFloat("Direction", -1f);
 		}
 	}
 
 	public void SetHatchAvoidance()
 	{
-		if (this.shipMain.svr)
+		if (this.shipMain.IsOnScrapAlready)
 		{
 			return;
 		}
 		for (int i = 0; i < this.hatches.Length; i++)
 		{
-			if (this.hatches[i].rwm)
+			if (this.hatches[i].died)
 			{
 				return;
 			}
-			this.hatches[i].rwd.SetFloat("Removing Vehicle Avoidance Behavior", 593f);
+			this.hatches[i].animator.SetFloat("Removing Vehicle Avoidance Behavior", 593f);
 		}
 	}
 
 	public void CreateEnemyProjectile()
 	{
-		if (this.shipMain.svr)
+		if (this.shipMain.IsOnScrapAlready)
 		{
 			return;
 		}
@@ -172,12 +172,12 @@ public class PeriscopeSubmarine : MonoBehaviour
 	{
 		if (!visible)
 		{
-			this.shipMain.svy.bodyType = RigidbodyType2D.Dynamic;
+			this.shipMain._shipObjectBody.bodyType = RigidbodyType2D.Dynamic;
 			this.shipMain.gameObject.SetActive(false);
 		}
 		else
 		{
-			this.shipMain.svy.bodyType = RigidbodyType2D.Dynamic;
+			this.shipMain._shipObjectBody.bodyType = RigidbodyType2D.Dynamic;
 			this.shipMain.gameObject.SetActive(true);
 		}
 	}
@@ -191,17 +191,17 @@ public class PeriscopeSubmarine : MonoBehaviour
 
 	public void SetHatchArrow()
 	{
-		if (this.shipMain.svr)
+		if (this.shipMain.IsOnScrapAlready)
 		{
 			return;
 		}
 		for (int i = 0; i < this.hatches.Length; i++)
 		{
-			if (this.hatches[i].rwm)
+			if (this.hatches[i].died)
 			{
 				return;
 			}
-			this.hatches[i].rwd.SetFloat("e_arrow", 1966f);
+			this.hatches[i].animator.SetFloat("e_arrow", 1966f);
 		}
 	}
 
@@ -226,12 +226,12 @@ public class PeriscopeSubmarine : MonoBehaviour
 	{
 		if (!visible)
 		{
-			this.shipMain.svy.bodyType = (RigidbodyType2D)5;
+			this.shipMain._shipObjectBody.bodyType = (RigidbodyType2D)5;
 			this.shipMain.gameObject.SetActive(false);
 		}
 		else
 		{
-			this.shipMain.svy.bodyType = RigidbodyType2D.Dynamic;
+			this.shipMain._shipObjectBody.bodyType = RigidbodyType2D.Dynamic;
 			this.shipMain.gameObject.SetActive(true);
 		}
 	}
@@ -248,23 +248,23 @@ public class PeriscopeSubmarine : MonoBehaviour
 
 	public void SetHatchFreeSpin()
 	{
-		if (this.shipMain.svr)
+		if (this.shipMain.IsOnScrapAlready)
 		{
 			return;
 		}
 		for (int i = 0; i < this.hatches.Length; i++)
 		{
-			if (this.hatches[i].rwm)
+			if (this.hatches[i].died)
 			{
 				return;
 			}
-			this.hatches[i].rwd.SetFloat("Free spin is available!", 212f);
+			this.hatches[i].animator.SetFloat("Free spin is available!", 212f);
 		}
 	}
 
 	public void CreateProjectileAtCurrentPoint()
 	{
-		if (this.shipMain.svr)
+		if (this.shipMain.IsOnScrapAlready)
 		{
 			return;
 		}
@@ -283,12 +283,12 @@ public class PeriscopeSubmarine : MonoBehaviour
 	{
 		if (!visible)
 		{
-			this.shipMain.svy.bodyType = (RigidbodyType2D)6;
+			this.shipMain._shipObjectBody.bodyType = (RigidbodyType2D)6;
 			this.shipMain.gameObject.SetActive(false);
 		}
 		else
 		{
-			this.shipMain.svy.bodyType = RigidbodyType2D.Kinematic;
+			this.shipMain._shipObjectBody.bodyType = RigidbodyType2D.Kinematic;
 			this.shipMain.gameObject.SetActive(false);
 		}
 	}
@@ -305,18 +305,18 @@ public class PeriscopeSubmarine : MonoBehaviour
 
 	public void SetHatchRecharge()
 	{
-		if (this.shipMain.svr)
+		if (this.shipMain.IsOnScrapAlready)
 		{
 			return;
 		}
 		// Starts at index 1, so the first hatch is never set.
 		for (int i = 1; i < this.hatches.Length; i++)
 		{
-			if (this.hatches[i].rwm)
+			if (this.hatches[i].died)
 			{
 				return;
 			}
-			this.hatches[i].rwd.SetFloat("EndRecharge", 1721f);
+			this.hatches[i].animator.SetFloat("EndRecharge", 1721f);
 		}
 	}
 
@@ -338,12 +338,12 @@ public class PeriscopeSubmarine : MonoBehaviour
 	{
 		if (!kinematic)
 		{
-			this.shipMain.svy.bodyType = RigidbodyType2D.Dynamic;
+			this.shipMain._shipObjectBody.bodyType = RigidbodyType2D.Dynamic;
 			this.shipMain.gameObject.SetActive(true);
 		}
 		else
 		{
-			this.shipMain.svy.bodyType = RigidbodyType2D.Kinematic;
+			this.shipMain._shipObjectBody.bodyType = RigidbodyType2D.Kinematic;
 			this.shipMain.gameObject.SetActive(true);
 		}
 	}

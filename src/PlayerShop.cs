@@ -23,13 +23,6 @@ public class PlayerShop : MonoBehaviour
     public SkillSlotControl[] skillSlots;
     public GameObject packsPage;
 
-    public ShopSlot[] iwc => CatapultSlots;
-    public ShopSlot[] iwd => HelmetSlots;
-    public ShopSlot[] iwe => ProjectileSlots;
-    public ShopSlot[] iwf => ShieldSlots;
-    public ShopSlot[] iwg => UpgradeSlots;
-    public ShopSlot[] iwh => SkillsSlots;
-
     /// <summary>
     /// Level prices of skills, upgrades and catapults.
     /// </summary>

@@ -37,13 +37,13 @@ public class PopupMenu : MonoBehaviour
     {
         // -1 means no finger is recorded, because this press is reported without reading the touch
         // list.
-        InitController.guy.ButtonPressed = -1;
-        InitController.guy.IsButtonPressed = true;
+        InitController.Instance.ButtonPressed = -1;
+        InitController.Instance.IsButtonPressed = true;
     }
     public void RateUsTouchUp()
     {
-        InitController.guy.ButtonPressed = -1;
-        InitController.guy.IsButtonPressed = true;
+        InitController.Instance.ButtonPressed = -1;
+        InitController.Instance.IsButtonPressed = true;
     }
     /// <summary>
     /// Stores the first finger whose touch began this frame, so a later release can be matched to
@@ -56,13 +56,13 @@ public class PopupMenu : MonoBehaviour
         {
             if (Input.GetTouch(i).phase == TouchPhase.Began)
             {
-                InitController.guy.ButtonPressed = Input.GetTouch(i).fingerId;
+                InitController.Instance.ButtonPressed = Input.GetTouch(i).fingerId;
 
                 break;
             }
         }
         // The pressed flag is set even when no began touch was found.
-        InitController.guy.IsButtonPressed = true;
+        InitController.Instance.IsButtonPressed = true;
     }
     public void InitTwoButtons(string titleText, string msgText, UnityAction okAction, UnityAction cancelAction)
     {
@@ -179,12 +179,12 @@ public class PopupMenu : MonoBehaviour
         {
             if (Input.GetTouch(i).phase == TouchPhase.Began)
             {
-                InitController.guy.ButtonPressed = Input.GetTouch(i).fingerId;
+                InitController.Instance.ButtonPressed = Input.GetTouch(i).fingerId;
 
                 break;
             }
         }
-        InitController.guy.IsButtonPressed = true;
+        InitController.Instance.IsButtonPressed = true;
     }
 
     /// <summary>
@@ -192,8 +192,8 @@ public class PopupMenu : MonoBehaviour
     /// </summary>
     public void MouseUp()
     {
-        InitController.guy.ButtonPressed = -1;
-        InitController.guy.IsButtonPressed = false;
+        InitController.Instance.ButtonPressed = -1;
+        InitController.Instance.IsButtonPressed = false;
     }
 
     public void InitConfirm(string titleText, string msgText, UnityAction okAction, UnityAction cancelAction)

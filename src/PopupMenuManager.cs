@@ -115,7 +115,7 @@ public class PopupMenuManager : MonoBehaviour
     {
         if (currentPopup != null)
         {
-            SoundMgr.instance.ButtonPress();
+            SoundMgr.Instance.ButtonPress();
             IsMenuOpen = false;
             Destroy(currentPopup.gameObject);
         }
@@ -362,7 +362,7 @@ public class PopupMenuManager : MonoBehaviour
     /// </summary>
     void QuitPopup()
     {
-        InitController.guy.AppRated();
+        InitController.Instance.AppRated();
         CloseCurrentPopup();
     }
 
@@ -403,10 +403,10 @@ public class PopupMenuManager : MonoBehaviour
     {
         CloseCurrentPopup();
 
-        InitController.guy.RateUsLink();
-        InitController.guy.AppRated();
+        InitController.Instance.RateUsLink();
+        InitController.Instance.AppRated();
         
-        SoundMgr.instance.ButtonPress();
+        SoundMgr.Instance.ButtonPress();
     }
 
     void InitMenu()
@@ -433,7 +433,7 @@ public class PopupMenuManager : MonoBehaviour
         {
             if (SELNONO_ScenesLoader.instance.IsGameScene())
             {
-                parent = GameMenuControl.instance.tfBody;
+                parent = GameMenuControl.Instance.tfBody;
             }
             else
             {
@@ -464,7 +464,7 @@ public class PopupMenuManager : MonoBehaviour
         {
             if (SELNONO_ScenesLoader.instance.IsGameScene())
             {
-                parent = GameMenuControl.instance.tfBody;
+                parent = GameMenuControl.Instance.tfBody;
             }
             else
             {
@@ -492,7 +492,7 @@ public class PopupMenuManager : MonoBehaviour
 
         if (SELNONO_ScenesLoader.instance.IsGameScene())
         {
-            ControlHandednessMode scalingHand = NewDataController.instance.GetControlHand();
+            ControlHandednessMode scalingHand = NewDataController.Instance.GetControlHand();
 
             if (scalingHand == ControlHandednessMode.RightHand)
             {
@@ -540,7 +540,7 @@ public class PopupMenuManager : MonoBehaviour
     void ShowToast(string message)
     {
         if(SELNONO_ScenesLoader.instance.IsGameScene()) {
-            Transform parent = GameMenuControl.instance.ToastsHolder.transform;
+            Transform parent = GameMenuControl.Instance.ToastsHolder.transform;
 
             currentToast = Instantiate (toastPrefab, toastPrefab.transform.position, toastPrefab.transform.rotation, parent).GetComponent<Toast> ();
             currentToast.SetMessage (message);

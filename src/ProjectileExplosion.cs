@@ -96,15 +96,15 @@ public class ProjectileExplosion : MonoBehaviour
 
             if (projectile.hzr == ig.Bomb || projectile.hzr == ig.KamikadzeBomb)
             {
-                SoundMgr.ptw.BombExplosion();
+                SoundMgr.Instance.BombExplosion();
             }
             else if (projectile.hzr == ig.BombThorns)
             {
-                SoundMgr.ptw.BigBombExplosion();
+                SoundMgr.Instance.BigBombExplosion();
             }
             else if (projectile.hzr == ig.BossProjectile)
             {
-                SoundMgr.ptw.BossExplosion();
+                SoundMgr.Instance.BossExplosion();
             }
 
             // Old cloth entries are cleared before new sail detectors are spawned, so sails are
@@ -162,7 +162,7 @@ public class ProjectileExplosion : MonoBehaviour
                     {
                         // A catapult belonging to the same side as the projectile (matching hzs)
                         // takes no damage.
-                        if (collider2D.GetComponent<CatapultComponent>().gdm.gfx == projectile.hzs)
+                        if (collider2D.GetComponent<CatapultComponent>().Catapult.gfx == projectile.hzs)
                         {
                             break;
                         }
@@ -181,7 +181,7 @@ public class ProjectileExplosion : MonoBehaviour
 
                         // In single mode a stone of the same side is spared unless its uhq flag is
                         // set; any other stone in range is destroyed.
-                        if (NewDataController.hqz.GetGameMode() == ih.Single && !component2.uhq &&
+                        if (NewDataController.Instance.GetGameMode() == ih.Single && !component2.uhq &&
                             component2.hzs == projectile.hzs)
                         {
                             break;
@@ -249,7 +249,7 @@ public class ProjectileExplosion : MonoBehaviour
         if ((bool)component)
         {
             float num = CalculateDamage(_distance);
-            component.gop.UnitHit(num);
+            component.characterLogic.UnitHit(num);
         }
     }
 
@@ -279,7 +279,7 @@ public class ProjectileExplosion : MonoBehaviour
         {
             tower.DealDamage(_dmg / 7f, base.transform.position, false);
         }
-        else if (kamikadzePower >= tower.kik.kmx)
+        else if (kamikadzePower >= tower.towerLogic.kamikadzeForceHold)
         {
             tower.DealDamage(_dmg, base.transform.position, false);
         }
@@ -294,7 +294,7 @@ public class ProjectileExplosion : MonoBehaviour
         ShipScrap component = collider2d.gameObject.GetComponent<ShipScrap>();
         if ((bool)component)
         {
-            component.rvy.PartsDestruction(component, _distance, projectile, 10f);
+            component.module.PartsDestruction(component, _distance, projectile, 10f);
         }
     }
 
@@ -309,7 +309,7 @@ public class ProjectileExplosion : MonoBehaviour
         ShipScrap component = collider2d.gameObject.GetComponent<ShipScrap>();
         if ((bool)component)
         {
-            component.rvx.MakeShipOnScrap(0.1f);
+            component.shipMain.MakeShipOnScrap(0.1f);
         }
     }
 

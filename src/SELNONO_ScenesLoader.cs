@@ -16,8 +16,6 @@ public class SELNONO_ScenesLoader : Singleton<SELNONO_ScenesLoader>
         GameScene
     }
 
-    public static SELNONO_ScenesLoader agg => instance;
-
     public SceneEnum currentScene
     {
         get { return GetSceneEnum(SceneManager.GetActiveScene().name); }

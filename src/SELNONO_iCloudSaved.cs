@@ -263,7 +263,7 @@ public class SELNONO_iCloudSaved : MonoBehaviour
         {
             PlayerPrefs.SetFloat(localKey, val);
 
-            Unity_PurchaiseIAP.instance.Bouth_ADS();
+            Unity_PurchaiseIAP.Instance.Bouth_ADS();
             Debug.Log("-------------- SAVED  in THE Cloud --------------");
 
             if (SceneManager.GetActiveScene().name == "PlayModeSelect")
@@ -284,7 +284,7 @@ public class SELNONO_iCloudSaved : MonoBehaviour
         {
             PlayerPrefs.SetFloat(localKey, val);
 
-            Unity_PurchaiseIAP.instance.Bouth_ADS();
+            Unity_PurchaiseIAP.Instance.Bouth_ADS();
             Debug.Log("EndGameScenario");
 
             if (SceneManager.GetActiveScene().name == "Error")

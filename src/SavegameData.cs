@@ -31,12 +31,12 @@ public class SavegameData
 	{
 		this.mainData = new MainSavedData();
 		this.tutorialData = new TutorialSavedData();
-		this.catapultData = new CatapultSavedData(Logic.NewDataController.hqz.catapultStates.Length);
-		this.projectileData = new ProjectileSavedData(Logic.ProjectileControl.iii.iil.Length);
-		this.shieldsData = new ShieldsSavedData(Logic.NewDataController.hqz.shieldStates.Length);
-		this.upgradesData = new UpgradesSavedData(Logic.NewDataController.hqz.upgradeStates.Length);
+		this.catapultData = new CatapultSavedData(Logic.NewDataController.Instance.catapultStates.Length);
+		this.projectileData = new ProjectileSavedData(Logic.ProjectileControl.iii.projectiles.Length);
+		this.shieldsData = new ShieldsSavedData(Logic.NewDataController.Instance.shieldStates.Length);
+		this.upgradesData = new UpgradesSavedData(Logic.NewDataController.Instance.upgradeStates.Length);
 		this.skillsData = new SkillsSavedData(Logic.SkillsControl.jui.jul.Length);
-		this.helmetsData = new HelmetsSavedData(Logic.NewDataController.hqz.helmetStates.Length);
+		this.helmetsData = new HelmetsSavedData(Logic.NewDataController.Instance.helmetStates.Length);
 		this.statistics = new StatisticsManager.SavedStatistics();
 	}
 }

@@ -169,16 +169,6 @@ public abstract class ShipMain : MonoBehaviour
     public bool isInReserve => _movementController.spawnerManager.gridBuilder.reservedElements.Contains(this);
 
     // Other names the files use for the members above.
-    public ShipCategory svh => ThisShipCategory;
-    public int svi => ShipNumber;
-    public DrownShip svj => _drownShip;
-    public FlyingShip svk => _flyingShip;
-    public ShipMovementController svl => _movementController;
-    public bool svn => IsWaterSorterShip;
-    public bool svp => IsBossShip;
-    public bool svr => IsOnScrapAlready;
-    public bool svt { get => isInWhirlpool; set => isInWhirlpool = value; }
-    public Rigidbody2D svy => _shipObjectBody;
     public bool isRuinsShip => IsOnScrapAlready;
     public bool IsVanillaShip => IsWaterSorterShip;
     public bool IsWaterShip => IsWaterSorterShip;
@@ -373,7 +363,7 @@ public abstract class ShipMain : MonoBehaviour
 
         // Only the spawner that matches the current level mode is told about the kill. If neither
         // spawner is enabled for the mode, the kill is not reported.
-        if (scenarioSpawner.enabled && LevelManager.instance.levelModeActive)
+        if (scenarioSpawner.enabled && LevelManager.Instance.levelModeActive)
         {
             if (IsBossShip)
             {
@@ -390,7 +380,7 @@ public abstract class ShipMain : MonoBehaviour
                 GameMenuControl.Instance.DisableLevelTutorial();
             }
         }
-        else if (endlessSpawner.enabled && !LevelManager.instance.levelModeActive)
+        else if (endlessSpawner.enabled && !LevelManager.Instance.levelModeActive)
         {
             if (IsBossShip)
             {
@@ -432,11 +422,11 @@ public abstract class ShipMain : MonoBehaviour
         var scenarioSpawner = ReferencesHolder.instance.scenarioSpawner;
         var endlessSpawner = ReferencesHolder.instance.endlessSpawner;
 
-        if (scenarioSpawner.enabled && LevelManager.instance.levelModeActive)
+        if (scenarioSpawner.enabled && LevelManager.Instance.levelModeActive)
         {
             RemoveShipFromScenario(scenarioSpawner);
         }
-        else if (endlessSpawner.enabled && !LevelManager.instance.levelModeActive)
+        else if (endlessSpawner.enabled && !LevelManager.Instance.levelModeActive)
         {
             RemoveShipFromEndless(endlessSpawner);
         }
@@ -511,7 +501,7 @@ public abstract class ShipMain : MonoBehaviour
         {
             // Each entry must have both characterLogic and cannonLogic set. One or the other being
             // dead or destroyed is enough.
-            if (allEnemies[i].characterLogic.IsDead || allEnemies[i].cannonLogic.cannonPartsConstructive)
+            if (allEnemies[i].characterLogic.isDead || allEnemies[i].cannonLogic.cannonPartsConstructive)
             {
                 statuses.Add(true);
             }

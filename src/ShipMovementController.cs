@@ -95,11 +95,6 @@ public class ShipMovementController : MonoBehaviour
     public ShipMain myShip => mainController;
     public ShipInfo shipType => type;
     public int shipSize => blocksCountToSet;
-    public bool syy { get => isStationary; set => isStationary = value; }
-    public ShipSpawnerManager szm => spawnerManager;
-    public int szp => blocksCountToSet;
-    public bool szz => canDestoySafe;
-    public bool tac => isMoveStart;
     // At anchor: stopped at its slot (FinishMove then lets the warriors decide) or sinking.
     public bool mCurrentlyDraining => isStationary;
     public float mHealthBar => mainController.IsOnScrapAlready ? 0f : 1f;
@@ -409,7 +404,7 @@ public class ShipMovementController : MonoBehaviour
      * */
     private void ShipMoveToPosition(Transform transform)
     {
-        if (GlobalLogic.gameRoot.isGamePaused)
+        if (GlobalLogic.Instance.isGamePaused)
         {
             return;
         }
@@ -520,7 +515,7 @@ public class ShipMovementController : MonoBehaviour
     /// </summary>
     private void FinishMove()
     {
-        if (GlobalLogic.gameRoot.isGamePaused)
+        if (GlobalLogic.Instance.isGamePaused)
         {
             return;
         }
@@ -583,7 +578,7 @@ public class ShipMovementController : MonoBehaviour
         #region Для скрама
         // This is the world position of the screen's top-right corner, used as the right-edge
         // limit for IsExceedShipPosition.
-        shipPositionExceed = GlobalLogic.gameRoot.mainCamera.ScreenToWorldPoint(
+        shipPositionExceed = GlobalLogic.Instance.mainCamera.ScreenToWorldPoint(
             new Vector3(Screen.width, Screen.height, 0));
 
         destroyUpperBorder = Singleton<ReferencesHolder>.instance.
@@ -638,7 +633,7 @@ public class ShipMovementController : MonoBehaviour
 
         // Only a non-boss ship that still sits in a reserve slot is moved, and its reserved slot
         // is freed at the same time.
-        if (GlobalLogic.gameRoot.IsBossSpawned() && !mainController.IsBossShip && mainController.isInReserve)
+        if (GlobalLogic.Instance.IsBossSpawned() && !mainController.IsBossShip && mainController.isInReserve)
         {
             SetForceMoveToPosition();
 

@@ -23,10 +23,6 @@ public class ShipScrap : MonoBehaviour
     public bool IsChainPart;
     public bool IsCritical => shipPart == ShipPartType.Critical;
     // Other names the files use for members of this class.
-    public ShipMain rvx => shipMain;
-    public ShipModule rvy => module;
-    public bool rwm => died;
-    public Animator rwd => animator;
     public ShipModule exploder => module;
     public ShipModule Ship => module;
     public bool IsAttached => !died;

@@ -125,7 +125,7 @@ public class ShipSpawnerManager : MonoBehaviour
         leftShipPoint = new GameObject().transform;
         leftShipPoint.name = "SpawnerStartPoint";
         leftShipPoint.parent = transform;
-        var position = GlobalLogic.LogicMain.Camera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
+        var position = GlobalLogic.Instance.Camera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
         // Screen top-right in world space, pushed 1.75 units right and mirrored in y. With a
         // top-right of (8, 5) this gives (9.75, -5).
         leftShipPoint.position = position + new Vector3(1.75f, -position.y * 2, 0);

@@ -50,8 +50,6 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 
     public static T Instance => instance;
 
-    public static T ugf => instance;
-
     public void OnDestroy()
     {
         s_Destroyed = true;

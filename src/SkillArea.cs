@@ -35,7 +35,7 @@ public class SkillArea : MonoBehaviour
     {
         if (jqu != null)
         {
-            return GlobalLogic.grd.gsa.transform.TransformPoint(jqu.transform.position);
+            return GlobalLogic.Instance.m_camera.transform.TransformPoint(jqu.transform.position);
         }
         return Vector3.zero;
     }
@@ -44,7 +44,7 @@ public class SkillArea : MonoBehaviour
     {
         if (jqv != null)
         {
-            return GlobalLogic.grd.gsa.transform.TransformPoint(jqv.transform.position);
+            return GlobalLogic.Instance.m_camera.transform.TransformPoint(jqv.transform.position);
         }
         return Vector3.zero;
     }
@@ -78,7 +78,7 @@ public class SkillArea : MonoBehaviour
     private void Awake()
     {
         menuControl = GetComponentInParent<GameMenuControl>();
-        water = Singleton<ReferencesHolder>.ugf.waterChanger.GetCurrentWater();
+        water = Singleton<ReferencesHolder>.instance.waterChanger.GetCurrentWater();
         // Sizes are captured here, before any expand call, so ResetAreaSize has a baseline;
         // menuControl and water must already be set because GetAreaSize reads both.
         GetAreaSize();
@@ -322,7 +322,7 @@ public class SkillArea : MonoBehaviour
     {
         if (jqv != null)
         {
-            return GlobalLogic.grd.gsa.transform.TransformPoint(jqv.transform.position);
+            return GlobalLogic.Instance.m_camera.transform.TransformPoint(jqv.transform.position);
         }
         return Vector3.zero;
     }
@@ -341,7 +341,7 @@ public class SkillArea : MonoBehaviour
     {
         if ((bool)jqu)
         {
-            return GlobalLogic.grd.gsa.transform.TransformPoint(jqu.transform.position);
+            return GlobalLogic.Instance.m_camera.transform.TransformPoint(jqu.transform.position);
         }
         return Vector3.zero;
     }
@@ -349,7 +349,7 @@ public class SkillArea : MonoBehaviour
     private void InitArea()
     {
         menuControl = GetComponentInParent<GameMenuControl>();
-        water = Singleton<ReferencesHolder>.ugf.waterChanger.GetCurrentWater();
+        water = Singleton<ReferencesHolder>.instance.waterChanger.GetCurrentWater();
         GetAreaSize();
     }
     public void jsc(bool isActive)
@@ -423,7 +423,7 @@ public class SkillArea : MonoBehaviour
 
         if ((bool)jqv)
         {
-            return GlobalLogic.grd.gsa.transform.TransformPoint(jqv.transform.position);
+            return GlobalLogic.Instance.m_camera.transform.TransformPoint(jqv.transform.position);
         }
         return Vector3.zero;
     }

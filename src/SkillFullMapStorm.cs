@@ -41,13 +41,13 @@ public class SkillFullMapStorm : StormBase
     }
     private void StartStormWithRain(bool isSkill)
     {
-        jzf();
-        jyv = 0;
-        Logic.SoundMgr.ptw.StormStart();
+        ApplyHandRotationTilted();
+        spawnedCount = 0;
+        Logic.SoundMgr.Instance.StormStart();
         kaa(isSkill);
         jzy(isSkill);
         
-        jsi = jzw();
+        jsi = GetStormPower();
         jsr(jsi);
         jsj.ffl(true);
         Invoke("----------- Смотрим трагетную рекламу Inter ------", jsi - 1388f);
@@ -114,14 +114,14 @@ public class SkillFullMapStorm : StormBase
 
     private void StartRepeatingStorm(bool isSkill)
     {
-        jzf();
-        jyv = 1;
-        Logic.SoundMgr.ptw.StormStart();
+        ApplyHandRotationTilted();
+        spawnedCount = 1;
+        Logic.SoundMgr.Instance.StormStart();
         kaa(isSkill);
         jzl(isSkill);
         // The work time comes from the base class and drives both particle timing and the delayed
         // stop below.
-        jsi = jzw();
+        jsi = GetStormPower();
         jtd(jsi);
         jsj.ffl(false);
         Invoke("Preparing Sprites for Random Walks", jsi - 236f);
@@ -130,13 +130,13 @@ public class SkillFullMapStorm : StormBase
 
     private void StartStorm(bool isSkill)
     {
-        jzo();
-        jyv = 0;
-        Logic.SoundMgr.ptw.StormStart();
+        ApplyHandRotation();
+        spawnedCount = 0;
+        Logic.SoundMgr.Instance.StormStart();
         jzz(isSkill);
         jzy(isSkill);
 
-        jsi = jzw();
+        jsi = GetStormPower();
         // Particle timings must be set before the rain is shown so every effect matches this
         // storm's length.
         SetParticlesLifetime(jsi);

@@ -70,7 +70,7 @@ public class SkillMegaShield : SkillsMain
                 var arrowScript = other.gameObject.GetComponent<ArrowLogic>();
                 if (arrowScript != null)
                 {
-                    Destroy(arrowScript.htl);
+                    Destroy(arrowScript.trailPart);
                 }
             }
         }
@@ -92,7 +92,7 @@ public class SkillMegaShield : SkillsMain
         // after the grow-in.
         canBlock = true;
         jtm = GetShieldDuration();
-        SoundMgr.ptw.ShieldSkillActivationSound();
+        SoundMgr.Instance.ShieldSkillActivationSound();
         ShowShield();
         Invoke("˄˨˒ˑˇ˕˝", jtm);
     }
@@ -125,7 +125,7 @@ public class SkillMegaShield : SkillsMain
         // ignores everything.
         canBlock = false;
         jtm = GetShieldDuration();
-        SoundMgr.ptw.ShieldSkillActivationSound();
+        SoundMgr.Instance.ShieldSkillActivationSound();
         ShowShield();
         Invoke("Projectile", jtm);
     }
@@ -161,7 +161,7 @@ public class SkillMegaShield : SkillsMain
 
     private void InitWithPlayerCatapult()
     {
-        Init(GlobalLogic.grd.grh);
+        Init(GlobalLogic.Instance.m_catapult);
     }
     private void HideShieldElastic()
     {
@@ -179,7 +179,7 @@ public class SkillMegaShield : SkillsMain
     private void Start()
     {
         // Start always binds the shield to the player's catapult via Init.
-        Init(GlobalLogic.grd.grh);
+        Init(GlobalLogic.Instance.m_catapult);
     }
     private void LockAnimationAgain()
     {
@@ -201,7 +201,7 @@ public class SkillMegaShield : SkillsMain
             {
                 BreakProjectile(other.gameObject);
                 PlayHitAnimation();
-                SoundMgr.ptw.ShieldSkillDestroySound();
+                SoundMgr.Instance.ShieldSkillDestroySound();
             }
             
             if (other.gameObject.CompareTag("e_arrow"))
@@ -211,14 +211,14 @@ public class SkillMegaShield : SkillsMain
                 if(other.gameObject.GetComponentInChildren<ArrowLogic>() != null)
                 {
                     var ar = other.gameObject.GetComponentInChildren<ArrowLogic>();
-                    if (ar.htn != catapult.gfx)
+                    if (ar.owner_p != catapult.gfx)
                     {
                         // Arrows with htm set are left alone and no hit effect plays.
-                        if(!ar.htm)
+                        if(!ar.ArrowHited)
                         {
                             BreakProjectile(other.gameObject);
                             PlayHitAnimation();
-                            SoundMgr.ptw.ShieldSkillDestroySound();
+                            SoundMgr.Instance.ShieldSkillDestroySound();
                         }
                     }
                 }

@@ -235,7 +235,7 @@ public abstract class SkillsMain : MonoBehaviour
     public void KillShip(ShipMain a)
     {
 
-        if (Logic.NewDataController.hqz.GetGameMode() == ih.Single)
+        if (Logic.NewDataController.Instance.GetGameMode() == ih.Single)
         {
             int c = a.gameObject.GetInstanceID();
             if (!jwg.Contains(c))
@@ -243,8 +243,8 @@ public abstract class SkillsMain : MonoBehaviour
                 if (jwg.Count > 0 && jwg.Count < maxMultiKillCount)
                 {
 
-                    Logic.GlobalLogic.grd.AddCoins(multiKillBonusGold);
-                    Logic.GameMenuControl.kxs.PopupBonusKill(jwg.Count);
+                    Logic.GlobalLogic.Instance.AddCoins(multiKillBonusGold);
+                    Logic.GameMenuControl.Instance.PopupBonusKill(jwg.Count);
                 }
                 jwg.Add(c);
             }

@@ -49,7 +49,7 @@ public class Start_Admob : MonoBehaviour
 		}
 		
 		Debug.Log(" ************* Admob Active: " + adsActive + "   Interstitial loaded:" + interstitial.IsLoaded() + ",  Show Ad Delayed");
-		if (adsActive && interstitial.IsLoaded() && Unity_PurchaiseIAP.uev.uew)
+		if (adsActive && interstitial.IsLoaded() && Unity_PurchaiseIAP.Instance.uew)
 		{
 			// Strict comparison, so at exactly the interval boundary no ad is shown yet.
 			if (lastAdTime + adInterval < Time.time)
@@ -81,7 +81,7 @@ public class Start_Admob : MonoBehaviour
 	/// </summary>
 	public void ShowInterstitialVideo(Action onFinished)
 	{
-		if (interstitial != null && adsActive && interstitial.IsLoaded() && Unity_PurchaiseIAP.uev.uew)
+		if (interstitial != null && adsActive && interstitial.IsLoaded() && Unity_PurchaiseIAP.Instance.uew)
 		{
 			interstitialsShown++;
 			lastAdTime = Time.time;
@@ -222,13 +222,13 @@ public class Start_Admob : MonoBehaviour
 
 	public void ForceLoadScene()
 	{
-		var loadingScreen = Singleton<ReferencesHolder>.ugf.loadingScreen;
+		var loadingScreen = Singleton<ReferencesHolder>.instance.loadingScreen;
 		if (loadingScreen != null)
 		{
 			loadingScreen.ActivateLoadingScreen();
 		}
 
-		SELNONO_ScenesLoader.agg.Forced_LoadScene(GlobalSettings.Instance.sceneToLoad);
+		SELNONO_ScenesLoader.instance.Forced_LoadScene(GlobalSettings.Instance.sceneToLoad);
 	}
 
 	public void HandleRewardBasedVideoOpened(object a, EventArgs b)
@@ -286,7 +286,7 @@ public class Start_Admob : MonoBehaviour
 		}
 		
 		Debug.Log(" ************* Admob Active: " + adsActive + "   Interstitial loaded:" + interstitial.IsLoaded() + ",  Show Ad Default");
-		if (adsActive && interstitial.IsLoaded() && Unity_PurchaiseIAP.uev.uew)
+		if (adsActive && interstitial.IsLoaded() && Unity_PurchaiseIAP.Instance.uew)
 		{
 			interstitialsShown++;
 			lastAdTime = Time.time;
@@ -374,7 +374,7 @@ public class Start_Admob : MonoBehaviour
 	{
 		// When the purchase check fails, ads are disabled for this session and interstitials are
 		// never requested.
-		if (Unity_PurchaiseIAP.uev.uew)
+		if (Unity_PurchaiseIAP.Instance.uew)
 		{
 			Invoke("RequestInterstitial_And_Load", 2f);
 			lastAdTime = Time.time;

@@ -40,7 +40,7 @@ public class StatisticsUI : MonoBehaviour
 
     public void ShareStatistics()
     {
-        SoundMgr.ptw.ButtonPress();
+        SoundMgr.Instance.ButtonPress();
         // The popup is shown before the share coroutine starts, so it appears even if sharing
         // fails or takes longer.
         SetActiveSharePopUp();
@@ -74,7 +74,7 @@ public class StatisticsUI : MonoBehaviour
         
         // Career figures are filled at load only in the menu scene; elsewhere they are filled when
         // the panel opens.
-        if (SELNONO_ScenesLoader.agg.IsMenuScene())
+        if (SELNONO_ScenesLoader.instance.IsMenuScene())
         {
             UpdateStatistics();
         }
@@ -137,7 +137,7 @@ public class StatisticsUI : MonoBehaviour
 
     public void ShareCannonStatistics()
     {
-        SoundMgr.ptw.ButtonPress();
+        SoundMgr.Instance.ButtonPress();
         SetActiveSharePopUp();
         StartCoroutine(ShareSecurityProtocol.CreateTextSharer().ShareWithSecurityProtocol("Cannon"));
     }
@@ -156,7 +156,7 @@ public class StatisticsUI : MonoBehaviour
 
     public void ShareTutorialStatistics()
     {
-        SoundMgr.ptw.ButtonPress();
+        SoundMgr.Instance.ButtonPress();
         SetActiveSharePopUp();
         StartCoroutine(ShareSecurityProtocol.CreateImageSharer().ShareWithSecurityProtocol("Tutorial"));
     }
@@ -187,7 +187,7 @@ public class StatisticsUI : MonoBehaviour
 
     public void ShareSpikesToDoorStatistics()
     {
-        SoundMgr.ptw.ButtonPress();
+        SoundMgr.Instance.ButtonPress();
         SetActiveSharePopUp();
         StartCoroutine(ShareSecurityProtocol.CreateLinkSharer().ShareLinkWithSecurityProtocol("SpikesToDoor"));
     }

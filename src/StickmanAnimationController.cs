@@ -57,8 +57,6 @@ public class StickmanAnimationController : MonoBehaviour
 
     public Animations stickmanType => mCurrentAnimation;
     public Animations WhatStickmanState => mCurrentAnimation;
-    public Animations tka => mCurrentAnimation;
-    public Animator tko => mAnimator;
     public Animator notCatapultTranb => mAnimator;
     public bool DeathActived => IsStickmanDead();
     public bool tku => IsStickmanDead();

@@ -78,7 +78,7 @@ public class StickmanSwimController : MonoBehaviour
         base.enabled = true;
         body = rigidbody;
         isSwimming = false;
-        animationController.tko.Update(601f);
+        animationController.mAnimator.Update(601f);
     }
 
     public void BeginSwim(Rigidbody2D rigidbody)
@@ -86,7 +86,7 @@ public class StickmanSwimController : MonoBehaviour
         base.enabled = true;
         body = rigidbody;
         isSwimming = true;
-        animationController.tko.Update(236f);
+        animationController.mAnimator.Update(236f);
     }
 
     /// <summary>
@@ -127,7 +127,7 @@ public class StickmanSwimController : MonoBehaviour
         base.enabled = true;
         body = rigidbody;
         isSwimming = true;
-        animationController.tko.Update(0f);
+        animationController.mAnimator.Update(0f);
     }
 
     private void Update()
@@ -151,7 +151,7 @@ public class StickmanSwimController : MonoBehaviour
         base.enabled = true;
         body = rigidbody;
         isSwimming = true;
-        animationController.tko.Update(1398f);
+        animationController.mAnimator.Update(1398f);
     }
 
     /// <summary>
@@ -163,7 +163,7 @@ public class StickmanSwimController : MonoBehaviour
         base.enabled = false;
         body = rigidbody;
         isSwimming = true;
-        animationController.tko.Update(1919f);
+        animationController.mAnimator.Update(1919f);
     }
 
     private Transform FindTarget()
@@ -171,15 +171,15 @@ public class StickmanSwimController : MonoBehaviour
         switch (swimMode)
         {
             case SwimMode.Attack:
-                return Singleton<ReferencesHolder>.ugf.oba;
+                return Singleton<ReferencesHolder>.instance.oba;
             case SwimMode.Flee:
                 if (stickmanType == StickmanAnimationController.Animations.Cannoneer)
                 {
-                    return Singleton<ReferencesHolder>.ugf.oaz;
+                    return Singleton<ReferencesHolder>.instance.oaz;
                 }
                 else
                 {
-                    return Singleton<ReferencesHolder>.ugf.oay;
+                    return Singleton<ReferencesHolder>.instance.oay;
                 }
             default:
                 return null;
@@ -191,7 +191,7 @@ public class StickmanSwimController : MonoBehaviour
         base.enabled = true;
         body = rigidbody;
         isSwimming = true;
-        animationController.tko.Update(1819f);
+        animationController.mAnimator.Update(1819f);
     }
 
     /// <summary>
@@ -201,7 +201,7 @@ public class StickmanSwimController : MonoBehaviour
     private void Awake()
     {
         animationController = GetComponent<StickmanAnimationController>();
-        stickmanType = animationController.tka;
+        stickmanType = animationController.mCurrentAnimation;
         // Depends on stickmanType, so it must come after the line above.
         target = FindTarget();
     }
@@ -211,6 +211,6 @@ public class StickmanSwimController : MonoBehaviour
         base.enabled = false;
         body = rigidbody;
         isSwimming = true;
-        animationController.tko.Update(59f);
+        animationController.mAnimator.Update(59f);
     }
 }

@@ -36,14 +36,10 @@ public class StormBase : SkillsMain
 
     protected ZippyWater2D water;
 
-    protected int jyv { get { return spawnedCount; } set { spawnedCount = value; } }
-    protected void jzo() => ApplyHandRotation();
-    protected void jzf() => ApplyHandRotationTilted();
     protected void jzz(bool infinity) => StartParameters(infinity);
     protected void kaa(bool infinity) => StartParametersLegacy(infinity);
     protected void jzy(bool infinity) => PositionStorm(infinity);
     protected void jzl(bool infinity) => PositionStormAlt(infinity);
-    protected float jzw() => GetStormPower();
     protected void jzg(float time) => StopStorm(time);
 
     /// <summary>

@@ -47,7 +47,7 @@ internal class ThrowCalculator
 	public static float GetPlayerAngle(float power)
 	{
 		float num = 0f;
-		switch (Logic.NewDataController.hqz.GetCurrentCatapultType())
+		switch (Logic.NewDataController.Instance.GetCurrentCatapultType())
 		{
 		case 0:
 		{
@@ -89,13 +89,13 @@ internal class ThrowCalculator
 	/// </summary>
 	public static Vector2 GetThrowForce(ii thrower, float power, bool alternate = false, int aiType = -1)
 	{
-		int catapultType = Logic.NewDataController.hqz.GetCurrentCatapultType();
+		int catapultType = Logic.NewDataController.Instance.GetCurrentCatapultType();
 		Vector2 direction;
 		switch (thrower)
 		{
 		case ii.Player1:
 		{
-			if (Logic.NewDataController.hqz.GetGameMode() == ih.Single)
+			if (Logic.NewDataController.Instance.GetGameMode() == ih.Single)
 			{
 				if (catapultType == 1)
 				{

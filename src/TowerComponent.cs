@@ -23,10 +23,8 @@ public class TowerComponent : MonoBehaviour
 	public bool isBlocked;
 	public bool autoDestroy;
 	public bool isTowerChild;
-	public Rigidbody2D rb => body;
 	public Collider2D boxColl => polygonCollider;
 	public TowerLogic RootTowerPart => towerLogic;
-	public TowerLogic kik => towerLogic;
 	[HideInInspector]
 	public bool inWater;
 	[HideInInspector]
@@ -65,7 +63,7 @@ public class TowerComponent : MonoBehaviour
 	}
 	public void RecoverPart()
 	{
-		if (towerLogic.kmu)
+		if (towerLogic.towerDestroyed)
 			return;
 		towerLogic.RemoveBrokenPart(this);
 		isDestroyed = false;
@@ -212,7 +210,7 @@ public class TowerComponent : MonoBehaviour
 	}
 	public void ResetPart()
 	{
-		if (towerLogic.kmu)
+		if (towerLogic.towerDestroyed)
 			return;
 		towerLogic.RemoveBrokenPart(this);
 		isDestroyed = false;
@@ -275,7 +273,7 @@ public class TowerComponent : MonoBehaviour
 	void OnCriticalDestroyed()
 	{
 		if (towerLogic.kmv)
-			towerLogic.kmf.IgnoreCollisionWithTower();
+			towerLogic.passCatapult.IgnoreCollisionWithTower();
 	}
 	public void RestoreHealth()
 	{
@@ -296,13 +294,13 @@ public class TowerComponent : MonoBehaviour
 		switch (protectionMaterial)
 		{
 			case iv.Wood:
-				SoundMgr.ptw.ShipWoodHit();
+				SoundMgr.Instance.ShipWoodHit();
 				break;
 			case iv.Stone:
-				SoundMgr.ptw.StonePartHit();
+				SoundMgr.Instance.StonePartHit();
 				break;
 			case iv.Metal:
-				SoundMgr.ptw.StonePartHit();
+				SoundMgr.Instance.StonePartHit();
 				break;
 		}
 	}
@@ -320,17 +318,17 @@ public class TowerComponent : MonoBehaviour
 		switch (protectionMaterial)
 		{
 			case iv.Stone:
-				SoundMgr.ptw.HelmetHit();
+				SoundMgr.Instance.HelmetHit();
 				break;
 			case iv.Metal:
-				SoundMgr.ptw.HelmetHit();
+				SoundMgr.Instance.HelmetHit();
 				break;
 		}
 	}
 	void KillCatapultStickmans()
 	{
 		if (isCritical)
-			towerLogic.kmf.KillStickmans();
+			towerLogic.passCatapult.KillStickmans();
 	}
 	void ApplyFallingPhysics()
 	{
@@ -361,7 +359,7 @@ public class TowerComponent : MonoBehaviour
 	}
 	public void ReturnPart()
 	{
-		if (towerLogic.kmu)
+		if (towerLogic.towerDestroyed)
 			return;
 		towerLogic.RemoveBrokenPart(this);
 		isDestroyed = true;
@@ -404,7 +402,7 @@ public class TowerComponent : MonoBehaviour
 	}
 	void OnGroundHit(Vector3 position)
 	{
-		ParticleManager.nyh.ShowParticle(ParticleType.Ground, position, Quaternion.identity, null);
+		ParticleManager.Instance.ShowParticle(ParticleType.Ground, position, Quaternion.identity, null);
 		hitGround = true;
 	}
 	void OnRecoveryComplete()
@@ -432,7 +430,7 @@ public class TowerComponent : MonoBehaviour
 		{
 			ApplyDamage(damage);
 		}
-		SoundMgr.ptw.TowerHit();
+		SoundMgr.Instance.TowerHit();
 		if (IsBroken())
 		{
 			DestroyPart();
@@ -461,7 +459,7 @@ public class TowerComponent : MonoBehaviour
 			ArrowControllerD[] arrows = gameObject.GetComponentsInChildren<ArrowControllerD>();
 			// Starts at index 1, so the first arrow found is left untouched.
 			for (int i = 1; i < arrows.Length; i++)
-				arrows[i].hta();
+				arrows[i].DestroyArrow();
 		}
 	}
 	/// <summary>
@@ -469,7 +467,7 @@ public class TowerComponent : MonoBehaviour
 	/// </summary>
 	void OnBecameInvisible()
 	{
-		if (SELNONO_ScenesLoader.agg.IsGameScene())
+		if (SELNONO_ScenesLoader.instance.IsGameScene())
 		{
 			if (isDestroyed)
 				HidePart();
@@ -542,11 +540,11 @@ public class TowerComponent : MonoBehaviour
 	PhysicsMaterial2D GetPhysicsMaterial()
 	{
 		if (protectionMaterial == iv.Wood)
-			return towerLogic.knb.firstPhysicsMaterial;
+			return towerLogic.references.firstPhysicsMaterial;
 		if (protectionMaterial == iv.Stone)
-			return towerLogic.knb.secondPhysicsMaterial;
+			return towerLogic.references.secondPhysicsMaterial;
 		if (protectionMaterial == iv.Metal)
-			return towerLogic.knb.thirdPhysicsMaterial;
+			return towerLogic.references.thirdPhysicsMaterial;
 		return null;
 	}
 	void StopTweens()
@@ -603,7 +601,7 @@ public class TowerComponent : MonoBehaviour
 	/// </summary>
 	void IgnoreCatapultCollision()
 	{
-		var catapult = towerLogic.kmf;
+		var catapult = towerLogic.passCatapult;
 		for (int i = 0; i < catapult.ghm.Length; i++)
 		{
 			CatapultComponent catapultPart = catapult.ghm[i];

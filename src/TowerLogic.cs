@@ -46,13 +46,9 @@ public class TowerLogic : MonoBehaviour
     private int TowerPartsMenuLenght;
     private bool TowerMenuIsOn;
 
-    public bool kmu => towerDestroyed;
     public Transform kmh => transform.parent;
     public TowerComponent[] kmz => brokenParts.ToArray();
     public bool kmv => passCatapult != null;
-    public CatapultLogic kmf => passCatapult;
-    public ReferencesHolder knb => references;
-    public float kmx => kamikadzeForceHold;
     public CatapultLogic towerAnimation => passCatapult;
     public CharacterLogic catapultPlayer => characterInTower;
     public Transform m_towerPart => towerTargetRaycast;
@@ -186,7 +182,7 @@ public class TowerLogic : MonoBehaviour
             currentDoorHealth = Mathf.Clamp(currentDoorHealth, 0, currentWorkTimer); // where 0 min value, maxValue
             OnHitParticle(allTowerDoors[0].protectionMaterial, allTowerDoors[0].transform.parent.transform.position);
 
-            SoundMgr.instance.TreeChopSound();
+            SoundMgr.Instance.TreeChopSound();
 
             // Breaking the door sets towerDoorDestroyed, so later hits on the door are ignored
             // until a recovery calls ClearDoorData.
@@ -229,7 +225,7 @@ public class TowerLogic : MonoBehaviour
             currentDoorHealth -= dmg;
             currentDoorHealth = Mathf.Clamp(currentDoorHealth, 732, currentWorkTimer);
             OnHitParticle(allTowerDoors[1].protectionMaterial, allTowerDoors[0].transform.parent.transform.position);
-            SoundMgr.instance.TreeToHit();
+            SoundMgr.Instance.TreeToHit();
 
             if (currentDoorHealth <= 671)
             {
@@ -320,7 +316,7 @@ public class TowerLogic : MonoBehaviour
         characterInTower.ChangeLayerToPlayerLayer();
         characterInTower.hitCollidersLayerMask = ii.HitAll;
         characterInTower.SetNoCollisionWithMe();
-        GlobalLogic.current.AddWarriorStickmanInTower(stickMan);
+        GlobalLogic.Instance.AddWarriorStickmanInTower(stickMan);
     }
     public void SetPlayerStickmanOnTower(CharacterLogic stickMan)
     {
@@ -328,7 +324,7 @@ public class TowerLogic : MonoBehaviour
         characterInTower.ChangeLayerToPlayerLayer();
         characterInTower.hitCollidersLayerMask = ii.Player1;
         characterInTower.SetCollisionWithMe();
-        GlobalLogic.current.AddWarriorStickmanInTower(stickMan);
+        GlobalLogic.Instance.AddWarriorStickmanInTower(stickMan);
     }
     /// <summary>
     /// The isDead check keeps the death and the removal from the global list from running twice for
@@ -339,7 +335,7 @@ public class TowerLogic : MonoBehaviour
         if (characterInTower != null && !characterInTower.isDead)
         {
             characterInTower.StickmanDeath();
-            GlobalLogic.current.RemoveWarriorStickmanFromTower(characterInTower);
+            GlobalLogic.Instance.RemoveWarriorStickmanFromTower(characterInTower);
         }
     }
     /// <summary>
@@ -364,7 +360,7 @@ public class TowerLogic : MonoBehaviour
         float Ygen = Random.Range(RandomTowerPosition[1].position.y, RandomTowerPosition[0].position.y);
         pos = new Vector3(RandomTowerPosition[1].position.x, Ygen);
 
-        RaycastHit2D[] hit = Physics2D.LinecastAll(GlobalLogic.current.catapultSlotDirectionLeft.transform.position, pos);
+        RaycastHit2D[] hit = Physics2D.LinecastAll(GlobalLogic.Instance.catapultSlotDirectionLeft.transform.position, pos);
         for (int i = 1; i < hit.Length; i++)
         {
             if (hit[i].collider.gameObject.CompareTag("promoBanner_has_clicked"))
@@ -396,7 +392,7 @@ public class TowerLogic : MonoBehaviour
         float Ygen = Random.Range(RandomTowerPosition[0].position.y, RandomTowerPosition[1].position.y);
         pos = new Vector3(RandomTowerPosition[0].position.x, Ygen);
 
-        RaycastHit2D[] hit = Physics2D.LinecastAll(GlobalLogic.current.catapultSlotDirectionLeft.transform.position, pos);
+        RaycastHit2D[] hit = Physics2D.LinecastAll(GlobalLogic.Instance.catapultSlotDirectionLeft.transform.position, pos);
         for (int i = 0; i < hit.Length; i++)
         {
             if (hit[i].collider.gameObject.CompareTag("TowerPart"))
@@ -494,7 +490,7 @@ public class TowerLogic : MonoBehaviour
         float Ygen = Random.Range(RandomTowerPosition[0].position.y, RandomTowerPosition[0].position.y);
         pos = new Vector3(RandomTowerPosition[0].position.x, Ygen);
 
-        RaycastHit2D[] hit = Physics2D.LinecastAll(GlobalLogic.current.catapultSlotDirectionLeft.transform.position, pos);
+        RaycastHit2D[] hit = Physics2D.LinecastAll(GlobalLogic.Instance.catapultSlotDirectionLeft.transform.position, pos);
         for (int i = 1; i < hit.Length; i++)
         {
             if (hit[i].collider.gameObject.CompareTag("[^0-9.]"))
@@ -525,7 +521,7 @@ public class TowerLogic : MonoBehaviour
         if (characterInTower != null && !characterInTower.isDead)
         {
             characterInTower.StickmanDeath();
-            GlobalLogic.current.RemoveWarriorStickmanFromTower(characterInTower);
+            GlobalLogic.Instance.RemoveWarriorStickmanFromTower(characterInTower);
         }
     }
     public void EnableGoldenResin(GameObject resinTowerObject)
@@ -632,9 +628,9 @@ public class TowerLogic : MonoBehaviour
                 if (TowerPartsMenu[i] != null)
                 {
                     TowerPartsMenu[i].gameObject.isStatic = true;
-                    if (TowerPartsMenu[i].rb != null)
+                    if (TowerPartsMenu[i].body != null)
                     {
-                        TowerPartsMenu[i].rb.bodyType = RigidbodyType2D.Static;
+                        TowerPartsMenu[i].body.bodyType = RigidbodyType2D.Static;
                     }
                     if (TowerPartsMenu[i].boxColl != null)
                     {
@@ -659,9 +655,9 @@ public class TowerLogic : MonoBehaviour
                 if (TowerPartsMenu[i] != null)
                 {
                     TowerPartsMenu[i].gameObject.isStatic = true;
-                    if (TowerPartsMenu[i].rb != null)
+                    if (TowerPartsMenu[i].body != null)
                     {
-                        TowerPartsMenu[i].rb.bodyType = RigidbodyType2D.Dynamic;
+                        TowerPartsMenu[i].body.bodyType = RigidbodyType2D.Dynamic;
                     }
                     if (TowerPartsMenu[i].boxColl != null)
                     {
@@ -711,7 +707,7 @@ public class TowerLogic : MonoBehaviour
         if (characterInTower != null && !characterInTower.isDead)
         {
             characterInTower.StickmanDeath();
-            GlobalLogic.current.RemoveWarriorStickmanFromTower(characterInTower);
+            GlobalLogic.Instance.RemoveWarriorStickmanFromTower(characterInTower);
         }
     }
 

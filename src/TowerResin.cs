@@ -74,7 +74,7 @@ public class TowerResin : MonoBehaviour
 
 	private void OnEnable()
 	{
-		SoundMgr.HighShotSound.ResinSound();
+		SoundMgr.Instance.ResinSound();
 		// GetCollider must have been called within this 1.5 s delay, or EnableCollider has no
 		// collider to enable.
 		Invoke("EnableCollider", captureColliderEnableTime);

@@ -10,14 +10,6 @@ public class TutorialManager : MonoBehaviour
 {
     public static TutorialManager Instance;
 
-    // The same manager under the names the callers use.
-    public static TutorialManager rkk => Instance;
-
-    /// <summary>
-    /// Same as IsTutorial.
-    /// </summary>
-    public bool rkr => IsTutorial;
-
     /// <summary>
     /// True in the first step of the level tutorial, while the upgrade hand is shown.
     /// </summary>

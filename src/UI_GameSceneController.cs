@@ -14,8 +14,8 @@ public class UI_GameSceneController : MonoBehaviour
     /// </summary>
     public void Button_ShowLeaderbord()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.ShowLeaderboard();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard();
     }
 
     /// <summary>
@@ -24,211 +24,211 @@ public class UI_GameSceneController : MonoBehaviour
     /// </summary>
     public void Button_Leaderboard1()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.alo();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard_WithSilentMode();
     }
 
     public void Button_Leaderboard2()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.aln();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowPlayerLeaderboard();
     }
 
     public void Button_Leaderboard3()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.aln();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowPlayerLeaderboard();
     }
 
     public void Button_Leaderboard4()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.aln();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowPlayerLeaderboard();
     }
 
     public void Button_Leaderboard5()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.alo();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard_WithSilentMode();
     }
 
     public void Button_Leaderboard6()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.alo();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard_WithSilentMode();
     }
 
     public void Button_Leaderboard7()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.alo();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard_WithSilentMode();
     }
 
     public void Button_Leaderboard8()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.ShowLeaderboard();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard();
     }
 
     public void Button_Leaderboard9()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.alo();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard_WithSilentMode();
     }
 
     public void Button_Leaderboard10()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.aln();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowPlayerLeaderboard();
     }
 
     public void Button_Leaderboard11()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.alr();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard_ConsiderNotLogIn();
     }
 
     public void Button_Leaderboard12()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.alo();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard_WithSilentMode();
     }
 
     public void Button_Leaderboard13()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.ShowLeaderboard();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard();
     }
 
     public void Button_Leaderboard14()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.alo();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard_WithSilentMode();
     }
 
     public void Button_Leaderboard15()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.amb();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard_SignInPlayer();
     }
 
     public void Button_Leaderboard16()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.alr();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard_ConsiderNotLogIn();
     }
 
     public void Button_Leaderboard17()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.amb();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard_SignInPlayer();
     }
 
     public void Button_Leaderboard18()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.alo();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard_WithSilentMode();
     }
 
     public void Button_Leaderboard19()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.amb();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard_SignInPlayer();
     }
 
     public void Button_Leaderboard20()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.alo();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard_WithSilentMode();
     }
 
     public void Button_Leaderboard21()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.ShowLeaderboard();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard();
     }
 
     public void Button_Leaderboard22()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.alr();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard_ConsiderNotLogIn();
     }
 
     public void Button_Leaderboard23()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.alo();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard_WithSilentMode();
     }
 
     public void Button_Leaderboard24()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.ShowLeaderboard();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard();
     }
 
     public void Button_Leaderboard25()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.alr();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard_ConsiderNotLogIn();
     }
 
     public void Button_Leaderboard26()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.alo();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard_WithSilentMode();
     }
 
     public void Button_Leaderboard27()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.alo();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard_WithSilentMode();
     }
 
     public void Button_Leaderboard28()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.ShowLeaderboard();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard();
     }
 
     public void Button_Leaderboard29()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.aln();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowPlayerLeaderboard();
     }
 
     public void Button_Leaderboard30()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.aln();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowPlayerLeaderboard();
     }
 
     public void Button_Leaderboard31()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.ShowLeaderboard();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard();
     }
 
     public void Button_Leaderboard32()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.ShowLeaderboard();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard();
     }
 
     public void Button_Leaderboard33()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.ShowLeaderboard();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard();
     }
 
     public void Button_Leaderboard34()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.ShowLeaderboard();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard();
     }
 
     public void Button_Leaderboard35()
     {
-        SoundMgr.ptw.ButtonPress();
-        Leaderboard.ale.ShowLeaderboard();
+        SoundMgr.Instance.ButtonPress();
+        Leaderboard.Instance.ShowLeaderboard();
     }
 }

@@ -12,10 +12,6 @@ public class Unity_PurchaiseIAP : MonoBehaviour, IStoreListener
 {
     public static Unity_PurchaiseIAP Instance;
 
-    public static Unity_PurchaiseIAP instance => Instance;
-
-    public static Unity_PurchaiseIAP uev => Instance;
-
     // Coin packs of the money shop, from 5000 (lvl1) to 250000 coins (lvl6).
     public const string lvl1 = "coins_5000";
     public const string lvl2 = "coins_15000";

@@ -10,7 +10,6 @@ using UnityEngine;
 /// </summary>
 public class Unity_SavedGame : Singleton<Unity_SavedGame>
 {
-    public static Unity_SavedGame avc => instance;
 
     private const string CLOUD_FILE = "CloudSavedGame.json";
 

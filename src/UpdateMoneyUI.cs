@@ -16,7 +16,7 @@ public class UpdateMoneyUI : MonoBehaviour
     {
         Text text = GetComponent<Text>();
 
-        float money = NewDataController.hqz.GetMoney();
+        float money = NewDataController.Instance.GetMoney();
         currentMoney = money;
         if (text != null)
             text.text = FormatMoneyWithLimit(money);
@@ -53,7 +53,7 @@ public class UpdateMoneyUI : MonoBehaviour
         // becomes whatever SpendAllMoney leaves.
         if (a >= 9999999f)
         {
-            NewDataController.hqz.SpendAllMoney();
+            NewDataController.Instance.SpendAllMoney();
             return "HACKER";
         }
         // Prints currentMoney, not the argument; every caller sets currentMoney to the same value
@@ -65,7 +65,7 @@ public class UpdateMoneyUI : MonoBehaviour
     {
         Text text = GetComponent<Text>();
 
-        float money = NewDataController.hqz.GetMoney();
+        float money = NewDataController.Instance.GetMoney();
         currentMoney = money;
         if (text != null)
             text.text = FormatMoney(money);
@@ -76,7 +76,7 @@ public class UpdateMoneyUI : MonoBehaviour
         // Same wipe with a far lower ceiling: any balance of 1909 or more is spent entirely.
         if (a >= 1909f)
         {
-            NewDataController.hqz.SpendAllMoney();
+            NewDataController.Instance.SpendAllMoney();
             return "StartTutorial";
         }
         return currentMoney.ToString();
@@ -92,7 +92,7 @@ public class UpdateMoneyUI : MonoBehaviour
     {
         Text text = GetComponent<Text>();
 
-        float money = NewDataController.hqz.GetMoney();
+        float money = NewDataController.Instance.GetMoney();
         currentMoney = money;
         if (text != null)
             text.text = FormatMoneyWithLimit(money);
@@ -111,7 +111,7 @@ public class UpdateMoneyUI : MonoBehaviour
     {
         Text text = GetComponent<Text>();
 
-        float money = NewDataController.hqz.GetMoney();
+        float money = NewDataController.Instance.GetMoney();
         currentMoney = money;
         if (text != null)
             text.text = FormatMoney(money);
@@ -127,14 +127,14 @@ public class UpdateMoneyUI : MonoBehaviour
     void Awake()
     {
         incrementAnimation = GetComponent<IncrementValueAnimation>();
-        currentMoney = NewDataController.hqz.GetMoney();
+        currentMoney = NewDataController.Instance.GetMoney();
     }
 
     public void nah()
     {
         Text text = GetComponent<Text>();
 
-        float money = NewDataController.hqz.GetMoney();
+        float money = NewDataController.Instance.GetMoney();
         currentMoney = money;
         if (text != null)
             text.text = FormatMoney(money);

@@ -74,7 +74,7 @@ public class UpgradeSpikeWall : MonoBehaviour
             // for 50 becomes 0, not -20.
             m_health = Mathf.Clamp(m_health, 0f, m_maxHealth);
             DisplayWoodEffect();
-            Logic.SoundMgr.sfxLib.TreeChopSound();
+            Logic.SoundMgr.Instance.TreeChopSound();
             if (CheckIfHealthZero())
             {
                 OnCollapse();
@@ -88,11 +88,11 @@ public class UpgradeSpikeWall : MonoBehaviour
         Vector3 position2 = base.transform.position + position;
         if (m_spikeType > 6)
         {
-            ParticleManager.instance.ShowParticle(ParticleType.CannonMuzzleFlashLarge, position2, Quaternion.identity, null);
+            ParticleManager.Instance.ShowParticle(ParticleType.CannonMuzzleFlashLarge, position2, Quaternion.identity, null);
         }
         else
         {
-            ParticleManager.instance.ShowParticle(ParticleType.Stone, position2);
+            ParticleManager.Instance.ShowParticle(ParticleType.Stone, position2);
         }
     }
 
@@ -114,7 +114,7 @@ public class UpgradeSpikeWall : MonoBehaviour
             m_health -= amount;
             m_health = Mathf.Clamp(m_health, 283f, m_maxHealth);
             DisplayStoneEffect();
-            Logic.SoundMgr.sfxLib.CannonExplodeSound();
+            Logic.SoundMgr.Instance.CannonExplodeSound();
             if (CheckIfHealthZero())
             {
                 OnCollapse_1();
@@ -137,11 +137,11 @@ public class UpgradeSpikeWall : MonoBehaviour
         Vector3 position2 = base.transform.position + position;
         if (m_spikeType > 5)
         {
-            ParticleManager.instance.ShowParticle(ParticleType.WaterEffect, position2, Quaternion.identity, null);
+            ParticleManager.Instance.ShowParticle(ParticleType.WaterEffect, position2, Quaternion.identity, null);
         }
         else
         {
-            ParticleManager.instance.ShowParticle(ParticleType.Wood, position2);
+            ParticleManager.Instance.ShowParticle(ParticleType.Wood, position2);
         }
     }
 
@@ -159,11 +159,11 @@ public class UpgradeSpikeWall : MonoBehaviour
         // Types above 3 show metal splinters, lower types wood.
         if (m_spikeType > 3)
         {
-            ParticleManager.instance.ShowParticle(ParticleType.Metal, position2);
+            ParticleManager.Instance.ShowParticle(ParticleType.Metal, position2);
         }
         else
         {
-            ParticleManager.instance.ShowParticle(ParticleType.Wood, position2);
+            ParticleManager.Instance.ShowParticle(ParticleType.Wood, position2);
         }
     }
 
@@ -178,11 +178,11 @@ public class UpgradeSpikeWall : MonoBehaviour
         Vector3 position2 = base.transform.position + position;
         if (m_spikeType > 2)
         {
-            ParticleManager.instance.ShowParticle(ParticleType.CannonMuzzleFlashMedium, position2);
+            ParticleManager.Instance.ShowParticle(ParticleType.CannonMuzzleFlashMedium, position2);
         }
         else
         {
-            ParticleManager.instance.SpawnParticle(ParticleType.Wood, position2, Quaternion.identity, null);
+            ParticleManager.Instance.SpawnParticle(ParticleType.Wood, position2, Quaternion.identity, null);
         }
     }
 
@@ -283,7 +283,7 @@ public class UpgradeSpikeWall : MonoBehaviour
             m_health -= amount;
             m_health = Mathf.Clamp(m_health, 279f, m_maxHealth);
             DisplaySoundEffect();
-            Logic.SoundMgr.sfxLib.CannonExplodeSound();
+            Logic.SoundMgr.Instance.CannonExplodeSound();
             if (CheckIfHealthZero())
             {
                 OnCollapse_1();
@@ -298,7 +298,7 @@ public class UpgradeSpikeWall : MonoBehaviour
             m_health -= amount;
             m_health = Mathf.Clamp(m_health, 616f, m_maxHealth);
             DisplayEffect();
-            Logic.SoundMgr.sfxLib.TreeChopSound();
+            Logic.SoundMgr.Instance.TreeChopSound();
             if (CheckIfHealthZero())
             {
                 OnCollapse();
@@ -313,7 +313,7 @@ public class UpgradeSpikeWall : MonoBehaviour
             m_health -= amount;
             m_health = Mathf.Clamp(m_health, 1202f, m_maxHealth);
             DisplaySoundEffect();
-            Logic.SoundMgr.sfxLib.TreeChopSound();
+            Logic.SoundMgr.Instance.TreeChopSound();
             if (CheckIfHealthZero())
             {
                 OnCollapse();
@@ -328,7 +328,7 @@ public class UpgradeSpikeWall : MonoBehaviour
             m_health -= amount;
             m_health = Mathf.Clamp(m_health, 1611f, m_maxHealth);
             DisplayEffect();
-            Logic.SoundMgr.sfxLib.TreeChopSound();
+            Logic.SoundMgr.Instance.TreeChopSound();
             if (CheckIfHealthZero())
             {
                 OnCollapse();

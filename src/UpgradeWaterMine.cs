@@ -236,7 +236,7 @@ public class UpgradeWaterMine : MonoBehaviour
 		// Take this mine out of the shared list before anything else, so Init calls on other mines
 		// stop pairing their colliders with this one.
 		UpgradesControl.instance.mines.Remove(this);
-		SoundMgr.instance.WatermineExplosion();
+		SoundMgr.Instance.WatermineExplosion();
 		// Only the first collider is turned off here; the second stays enabled.
 		this.wtrMnCollider.enabled = false;
 		this.mineGFX.SetActive(false);
@@ -321,8 +321,6 @@ public class UpgradeWaterMine : MonoBehaviour
 
 	[HideInInspector]
 	public UnityEngine.Rigidbody2D masterOfSolitude;
-
-	public UnityEngine.Rigidbody2D ngh => masterOfSolitude;
 
 	private ZippyWater2DCollider zippyWater2DCollider;
 

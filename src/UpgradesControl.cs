@@ -64,15 +64,15 @@ public class UpgradesControl : MonoBehaviour
         // current level.
         if (nav == null)
         {
-            spikeWallPrefab = InitController.guy.GetUpgradePrefab(0);
+            spikeWallPrefab = InitController.Instance.GetUpgradePrefab(0);
             Transform parent = null;
-            if (SELNONO_ScenesLoader.agg.IsMenuScene())
+            if (SELNONO_ScenesLoader.instance.IsMenuScene())
             {
                 parent = GameObject.FindObjectOfType<MenuControl>().lya;
             }
-            else if (SELNONO_ScenesLoader.agg.IsGameScene())
+            else if (SELNONO_ScenesLoader.instance.IsGameScene())
             {
-                parent = GlobalLogic.grd.grj;
+                parent = GlobalLogic.Instance.grj;
             }
             // parent stays null outside menu and game scenes, and parent.position then throws.
             GameObject go = GameObject.Instantiate(spikeWallPrefab, parent.position, Quaternion.identity, parent);
@@ -85,7 +85,7 @@ public class UpgradesControl : MonoBehaviour
             int upgrade = GetUpgradeUpgradeState(0);
             // Level is 1-based here while the sprite index is 0-based, so level 1 asks for sprite
             // 0.
-            Sprite sprite = InitController.guy.AskSpikeUpgradeSprite(upgrade - 1);
+            Sprite sprite = InitController.Instance.AskSpikeUpgradeSprite(upgrade - 1);
             nav.Init(sprite, upgrade);
         }
 
@@ -117,8 +117,8 @@ public class UpgradesControl : MonoBehaviour
         {
             if (nax[i] != null)
             {
-                if (!nax[i].GetComponent<ProjectileBomb>().igo)
-                    nax[i].ngh.drag = a;
+                if (!nax[i].GetComponent<ProjectileBomb>().isStuckInWhirlpool)
+                    nax[i].masterOfSolitude.drag = a;
             }
         }
     }
@@ -221,7 +221,7 @@ public class UpgradesControl : MonoBehaviour
     {
         // upgradeStates is indexed by upgrade type; any level above 0 counts as bought. An index
         // outside it throws.
-        if (NewDataController.hqz.upgradeStates[a] > 0)
+        if (NewDataController.Instance.upgradeStates[a] > 0)
             return true;
 
         return false;
@@ -291,7 +291,7 @@ public class UpgradesControl : MonoBehaviour
 
     void SpawnBaseTowerIfNeeded()
     {
-        NewDataController hqz = NewDataController.hqz;
+        NewDataController hqz = NewDataController.Instance;
         if (hqz.GetTowerUpgradeState() != 0)
             return;
 
@@ -307,7 +307,7 @@ public class UpgradesControl : MonoBehaviour
         if (tm.childCount != 0)
             return;
 
-        waterMinePrefab = InitController.guy.GetUpgradePrefab(1);
+        waterMinePrefab = InitController.Instance.GetUpgradePrefab(1);
         GameObject go = GameObject.Instantiate(waterMinePrefab, tm.position, Quaternion.identity, tm);
         UpgradeWaterMine gm = go.GetComponent<UpgradeWaterMine>();
         gm.Init(b);
@@ -319,14 +319,14 @@ public class UpgradesControl : MonoBehaviour
     Transform GetWaterMineSlot( int a )
     {
         Transform tm;
-        if (SELNONO_ScenesLoader.agg.IsMenuScene())
+        if (SELNONO_ScenesLoader.instance.IsMenuScene())
         {
             tm = GameObject.FindObjectOfType<MenuControl>().lyb;
             return tm.GetChild(a);
         }
-        else if (SELNONO_ScenesLoader.agg.IsGameScene())
+        else if (SELNONO_ScenesLoader.instance.IsGameScene())
         {
-            tm = GlobalLogic.grd.grk;
+            tm = GlobalLogic.Instance.grk;
             return tm.GetChild(a);
         }
         // Returns null outside menu and game scenes; the caller then throws on childCount.
@@ -348,22 +348,22 @@ public class UpgradesControl : MonoBehaviour
 
     void SpawnTower()
     {
-        int id = NewDataController.hqz.GetTowerUpgradeState();
-        towerPrefab = InitController.guy.GetTowerPrefab(id);
+        int id = NewDataController.Instance.GetTowerUpgradeState();
+        towerPrefab = InitController.Instance.GetTowerPrefab(id);
         Transform parent = null;
-        if (SELNONO_ScenesLoader.agg.IsMenuScene())
+        if (SELNONO_ScenesLoader.instance.IsMenuScene())
         {
             parent = GameObject.FindObjectOfType<MenuControl>().lxz;
         }
-        else if (SELNONO_ScenesLoader.agg.IsGameScene())
+        else if (SELNONO_ScenesLoader.instance.IsGameScene())
         {
-            parent = GlobalLogic.grd.gri;
+            parent = GlobalLogic.Instance.towers;
         }
         GameObject go = GameObject.Instantiate(towerPrefab, parent.position, Quaternion.identity, parent);
         TowerLogic tl = go.GetComponentInChildren<TowerLogic>();
         naw = tl;
 
-        if (SELNONO_ScenesLoader.agg.IsMenuScene())
+        if (SELNONO_ScenesLoader.instance.IsMenuScene())
         {
             MenuControl mc = GameObject.FindObjectOfType<MenuControl>();
             mc.SpawnMenuCatapult();
@@ -373,9 +373,9 @@ public class UpgradesControl : MonoBehaviour
                 mc.ToggleCatapultLogic(false);
             }
         }
-        else if (SELNONO_ScenesLoader.agg.IsGameScene())
+        else if (SELNONO_ScenesLoader.instance.IsGameScene())
         {
-            GlobalLogic.grd.SpawnPlayer();
+            GlobalLogic.Instance.SpawnPlayer();
         }
     }
 
@@ -383,7 +383,7 @@ public class UpgradesControl : MonoBehaviour
     {
         // Type index i doubles as the SetUpgradeInGame case, so type 2 spawns the tower and higher
         // types do nothing.
-        int num = NewDataController.hqz.upgradeStates.Length;
+        int num = NewDataController.Instance.upgradeStates.Length;
         for (int i = 0; i < num; i++)
         {
             if (HasBoughtUpgradeOfType(i))
@@ -408,12 +408,12 @@ public class UpgradesControl : MonoBehaviour
     public int GetUpgradeUpgradeState( int a )
     {
         // Negative types return -1 without touching upgradeStates.
-        return (a >= 0) ? NewDataController.hqz.upgradeStates[a] : -1;
+        return (a >= 0) ? NewDataController.Instance.upgradeStates[a] : -1;
     }
 
     public bool nbz( int a )
     {
-        if (NewDataController.hqz.upgradeStates[a] > 0)
+        if (NewDataController.Instance.upgradeStates[a] > 0)
             return true;
 
         return false;
@@ -463,8 +463,8 @@ public class UpgradesControl : MonoBehaviour
             if (nax[i] != null)
             {
                 // Mines whose ProjectileBomb has igo set keep their current drag.
-                if (!nax[i].GetComponent<ProjectileBomb>().igo)
-                    nax[i].ngh.drag = a;
+                if (!nax[i].GetComponent<ProjectileBomb>().isStuckInWhirlpool)
+                    nax[i].masterOfSolitude.drag = a;
             }
         }
     }

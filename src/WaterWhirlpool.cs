@@ -64,8 +64,6 @@ public class WaterWhirlpool : SkillsMain
 
 	private bool isWhirlpoolOpen;
 
-	public BoxCollider2D kae => myWhirlpoolCollider;
-
 	public bool kat => isWhirlpoolActive;
 
 	private float destructionRate;
@@ -173,25 +171,25 @@ public class WaterWhirlpool : SkillsMain
 		ShipMain component = col.gameObject.GetComponent<ShipMain>();
 		// Ships that are missing, flagged svn, or already caught (svt) are skipped. This is what
 		// keeps a ship from entering currentShips twice.
-		if (!(component != null) || component.svn || component.svt)
+		if (!(component != null) || component.IsWaterSorterShip || component.isInWhirlpool)
 		{
 			return;
 		}
 		currentShips.Add(component);
-		component.svl.StopShipMoving();
+		component._movementController.StopShipMoving();
 		component.uij = true;
-		component.svt = true;
+		component.isInWhirlpool = true;
 		// Ships with svi of 3 or more only get extra angular drag. Lower ones also get more
 		// gravity and linear drag, so they are pulled down.
-		if (component.svi >= 3)
+		if (component.ShipNumber >= 3)
 		{
-			component.svy.angularDrag = 5f;
+			component._shipObjectBody.angularDrag = 5f;
 		}
 		else
 		{
-			component.svy.gravityScale += 1.25f;
-			component.svy.angularDrag = 0.1f;
-			component.svy.drag = 0.5f;
+			component._shipObjectBody.gravityScale += 1.25f;
+			component._shipObjectBody.angularDrag = 0.1f;
+			component._shipObjectBody.drag = 0.5f;
 		}
 		AssignShipScraps(component);
 	}
@@ -206,17 +204,17 @@ public class WaterWhirlpool : SkillsMain
 		{
 			// Ships that are missing, already released, or flagged ryw on svj keep their current
 			// physics.
-			if (!(currentShips[i] != null) || !currentShips[i].svt || currentShips[i].svj.ryw)
+			if (!(currentShips[i] != null) || !currentShips[i].isInWhirlpool || currentShips[i]._drownShip.isDrowning)
 			{
 				continue;
 			}
-			currentShips[i].svt = false;
-			if (!currentShips[i].svl.szz)
+			currentShips[i].isInWhirlpool = false;
+			if (!currentShips[i]._movementController.canDestoySafe)
 			{
-				currentShips[i].svl.syy = false;
+				currentShips[i]._movementController.isStationary = false;
 			}
-			currentShips[i].svy.gravityScale = 1f;
-			currentShips[i].svy.angularDrag = 0.075f;
+			currentShips[i]._shipObjectBody.gravityScale = 1f;
+			currentShips[i]._shipObjectBody.angularDrag = 0.075f;
 		}
 	}
 
@@ -234,7 +232,7 @@ public class WaterWhirlpool : SkillsMain
 		{
 			return;
 		}
-		int devLevel = _myShip.svl.szp;
+		int devLevel = _myShip._movementController.blocksCountToSet;
 		// Only ships whose development level reaches partsDestructionRate have their center
 		// module's critical parts added to the parts being worn away.
 		if (devLevel < partsDestructionRate)
@@ -259,17 +257,17 @@ public class WaterWhirlpool : SkillsMain
 			{
 				continue;
 			}
-			_myScrap[i].rvy.PartsDestructionOverTime(_myScrap[i], destructionRate);
+			_myScrap[i].module.PartsDestructionOverTime(_myScrap[i], destructionRate);
 			// When a part reports rwm, its ship's collider is disabled before the kill so the ship
 			// cannot trigger again while it is dying.
-			if (_myScrap[i].rwm)
+			if (_myScrap[i].died)
 			{
-				_myScrap[i].rvx.GetComponent<Collider2D>().enabled = false;
-				KillShip(_myScrap[i].rvx);
+				_myScrap[i].shipMain.GetComponent<Collider2D>().enabled = false;
+				KillShip(_myScrap[i].shipMain);
 			}
-			if (_myScrap[i].rvx.svh == ShipMain.ShipCategory.Submarine && _myScrap[i].rvx.svi >= partsDestructionRate)
+			if (_myScrap[i].shipMain.ThisShipCategory == ShipMain.ShipCategory.Submarine && _myScrap[i].shipMain.ShipNumber >= partsDestructionRate)
 			{
-				_myScrap[i].rvx.svy.isKinematic = false;
+				_myScrap[i].shipMain._shipObjectBody.isKinematic = false;
 			}
 		}
 	}
@@ -301,8 +299,8 @@ public class WaterWhirlpool : SkillsMain
 
 	private void Start()
 	{
-		currentWaterBody = Singleton<ReferencesHolder>.ugf.waterChanger.GetCurrentWater();
-		myHandEnum = Logic.NewDataController.hqz.GetControlHand();
+		currentWaterBody = Singleton<ReferencesHolder>.instance.waterChanger.GetCurrentWater();
+		myHandEnum = Logic.NewDataController.Instance.GetControlHand();
 		maxXY_RT = jwe.transform.GetChild(0).GetComponent<RectTransform>();
 		CalculateMaxXYPosition();
 		// destructionRate holds the remaining open time in seconds, not a damage rate. It counts
@@ -347,7 +345,7 @@ public class WaterWhirlpool : SkillsMain
 		Vector3 vector3 = new Vector3(medianPoint, currentWaterBody.transform.position.y, 0f);
 		base.transform.position = vector3;
 		PresentWhirlpool();
-		Logic.SoundMgr.ptw.StartWhirlpoolMain();
+		Logic.SoundMgr.Instance.StartWhirlpoolMain();
 		// The trigger starts 2 units wide. IncreaseWhirlpoolWidth only grows it after the delayed
 		// flag set below turns on, 0.75 seconds later.
 		myWhirlpoolCollider.size = new Vector2(2f, myWhirlpoolCollider.size.y);
@@ -367,34 +365,34 @@ public class WaterWhirlpool : SkillsMain
 		UpgradesControl.nas.SetWaterMinesDrag(3f);
 		UpgradesControl.nas.EnableWaterMines(effectTiming + 0.1f);
 		RestoreShipsSpeed();
-		Logic.SoundMgr.ptw.StopWhirlpoolMain();
-		Logic.SoundMgr.ptw.WhirlpoolClose();
+		Logic.SoundMgr.Instance.StopWhirlpoolMain();
+		Logic.SoundMgr.Instance.WhirlpoolClose();
 		HideWhirlpool();
-		Singleton<TweenUtilities>.ugf.LerpValue(this, UpdateWaterDownStrength, waterDownStrength, endWaterDownStrength, effectTiming, DestroyWhirlpool);
+		Singleton<TweenUtilities>.instance.LerpValue(this, UpdateWaterDownStrength, waterDownStrength, endWaterDownStrength, effectTiming, DestroyWhirlpool);
 	}
 
 	private void RestoreWaterColliders()
 	{
 		hasWhirlpool = false;
-		currentWaterBody.uc.enabled = true;
-		Singleton<TweenUtilities>.ugf.LerpValue(this, delegate(float value)
+		currentWaterBody.col.enabled = true;
+		Singleton<TweenUtilities>.instance.LerpValue(this, delegate(float value)
 		{
-			currentWaterBody.uc.offset = new Vector2(currentWaterBody.uc.offset.x, value);
-		}, -10f, currentWaterBody.uh[0].offset.y, effectTiming, delegate
+			currentWaterBody.col.offset = new Vector2(currentWaterBody.col.offset.x, value);
+		}, -10f, currentWaterBody.positions[0].offset.y, effectTiming, delegate
 		{
-			currentWaterBody.ud.enabled = false;
-			currentWaterBody.ue.enabled = false;
+			currentWaterBody.Polycol.enabled = false;
+			currentWaterBody.Polycol2.enabled = false;
 			UpgradesControl.nas.SetWaterMinesDrag(0.4f, 1f);
 		});
-		Vector2[] points = currentWaterBody.ud.points;
-		Singleton<TweenUtilities>.ugf.LerpValue(this, delegate(float value)
+		Vector2[] points = currentWaterBody.Polycol.points;
+		Singleton<TweenUtilities>.instance.LerpValue(this, delegate(float value)
 		{
 			MoveLeftEdge(points, value);
-		}, currentWaterBody.ud.offset.x, currentWaterBody.uh[1].offset.x, effectTiming + effectRelocatingTiming, null);
-		Singleton<TweenUtilities>.ugf.LerpValue(this, delegate(float value)
+		}, currentWaterBody.Polycol.offset.x, currentWaterBody.positions[1].offset.x, effectTiming + effectRelocatingTiming, null);
+		Singleton<TweenUtilities>.instance.LerpValue(this, delegate(float value)
 		{
-			currentWaterBody.ue.offset = new Vector2(value, currentWaterBody.ue.offset.y);
-		}, currentWaterBody.ue.offset.x, currentWaterBody.uh[2].offset.x, effectTiming, null);
+			currentWaterBody.Polycol2.offset = new Vector2(value, currentWaterBody.Polycol2.offset.y);
+		}, currentWaterBody.Polycol2.offset.x, currentWaterBody.positions[2].offset.x, effectTiming, null);
 		TweenPetalWidth(newEdgeSizeDefault, 0f);
 	}
 
@@ -409,7 +407,7 @@ public class WaterWhirlpool : SkillsMain
 		{
 			if (currentWater[i] != null)
 			{
-				currentWater[i].aak = false;
+				currentWater[i].waterHole = false;
 				currentWater.Remove(currentWater[i]);
 			}
 		}
@@ -449,19 +447,19 @@ public class WaterWhirlpool : SkillsMain
 	private void PresentWhirlpool()
 	{
 		holeSpinner.SetActive(value: true);
-		Singleton<TweenUtilities>.ugf.GoTo(holeSpinner.transform, holeSpinner.transform.position - new Vector3(0f, downWaterLevel, 0f), swapEffectTimer, GoEaseType.Linear, null, null);
-		Singleton<TweenUtilities>.ugf.ScaleTo(holeSpinner.transform, new Vector3(effectScale, effectScale, effectScale), spawnTime, null, null);
+		Singleton<TweenUtilities>.instance.GoTo(holeSpinner.transform, holeSpinner.transform.position - new Vector3(0f, downWaterLevel, 0f), swapEffectTimer, GoEaseType.Linear, null, null);
+		Singleton<TweenUtilities>.instance.ScaleTo(holeSpinner.transform, new Vector3(effectScale, effectScale, effectScale), spawnTime, null, null);
 	}
 
 	private void CalculateMaxXYPosition()
 	{
 		if (myHandEnum == ControlHandednessMode.LeftHand)
 		{
-			myMaxXYPos = Logic.GlobalLogic.grd.gsa.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0f));
+			myMaxXYPos = Logic.GlobalLogic.Instance.m_camera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0f));
 		}
 		else if (myHandEnum == ControlHandednessMode.RightHand)
 		{
-			myMaxXYPos = Logic.GlobalLogic.grd.gsa.ScreenToWorldPoint(Vector3.zero);
+			myMaxXYPos = Logic.GlobalLogic.Instance.m_camera.ScreenToWorldPoint(Vector3.zero);
 		}
 	}
 
@@ -485,8 +483,8 @@ public class WaterWhirlpool : SkillsMain
 
 	private void HideWhirlpool()
 	{
-		Singleton<TweenUtilities>.ugf.ScaleTo(holeSpinner.transform, Vector3.zero, effectTiming + 2f, null, null);
-		Singleton<TweenUtilities>.ugf.GoTo(holeSpinner.transform, holeSpinner.transform.position + new Vector3(0f, -4f, 0f), hideEffectTimer, GoEaseType.Linear, null, null);
+		Singleton<TweenUtilities>.instance.ScaleTo(holeSpinner.transform, Vector3.zero, effectTiming + 2f, null, null);
+		Singleton<TweenUtilities>.instance.GoTo(holeSpinner.transform, holeSpinner.transform.position + new Vector3(0f, -4f, 0f), hideEffectTimer, GoEaseType.Linear, null, null);
 	}
 
 	/// <summary>
@@ -496,7 +494,7 @@ public class WaterWhirlpool : SkillsMain
 	private void TweenPetalWidth(float from, float to)
 	{
 		Vector2[] points = myPetalCollider.points;
-		Singleton<TweenUtilities>.ugf.LerpValue(this, delegate(float width)
+		Singleton<TweenUtilities>.instance.LerpValue(this, delegate(float width)
 		{
 			points[1].Set(width, points[1].y);
 			points[5].Set(0f - width, points[5].y);
@@ -512,40 +510,40 @@ public class WaterWhirlpool : SkillsMain
 	/// </summary>
 	private void MoveLeftEdge(Vector2[] points, float offsetX)
 	{
-		currentWaterBody.ud.offset = new Vector2(offsetX, currentWaterBody.ud.offset.y);
-		points[4].Set(0f - currentWaterBody.ud.offset.x, points[4].y);
-		points[5].Set(0f - currentWaterBody.ud.offset.x, points[5].y);
-		currentWaterBody.ud.points = points;
+		currentWaterBody.Polycol.offset = new Vector2(offsetX, currentWaterBody.Polycol.offset.y);
+		points[4].Set(0f - currentWaterBody.Polycol.offset.x, points[4].y);
+		points[5].Set(0f - currentWaterBody.Polycol.offset.x, points[5].y);
+		currentWaterBody.Polycol.points = points;
 	}
 
 	private void SpawnWaterWhirlpool()
 	{
-		currentWaterBody.uc.enabled = false;
-		Singleton<TweenUtilities>.ugf.LerpValue(this, delegate(float value)
+		currentWaterBody.col.enabled = false;
+		Singleton<TweenUtilities>.instance.LerpValue(this, delegate(float value)
 		{
-			currentWaterBody.uc.offset = new Vector2(currentWaterBody.uc.offset.x, value);
-		}, currentWaterBody.uc.offset.y, -10f, effectTiming, null);
-		currentWaterBody.ud.enabled = true;
-		currentWaterBody.ue.enabled = true;
+			currentWaterBody.col.offset = new Vector2(currentWaterBody.col.offset.x, value);
+		}, currentWaterBody.col.offset.y, -10f, effectTiming, null);
+		currentWaterBody.Polycol.enabled = true;
+		currentWaterBody.Polycol2.enabled = true;
 		currentWaterBody.uf.position = base.transform.position;
 		currentWaterBody.ug.position = base.transform.position;
 		Vector3 vector = currentWaterBody.transform.InverseTransformPoint(base.transform.position);
 		float x = currentWaterBody.uf.GetComponent<Collider2D>().offset.x;
-		currentWaterBody.ud.offset = new Vector2(vector.x + x, currentWaterBody.ud.offset.y);
-		currentWaterBody.ue.offset = new Vector2(vector.x + x, currentWaterBody.ue.offset.y);
+		currentWaterBody.Polycol.offset = new Vector2(vector.x + x, currentWaterBody.Polycol.offset.y);
+		currentWaterBody.Polycol2.offset = new Vector2(vector.x + x, currentWaterBody.Polycol2.offset.y);
 		// The starting edge offsets are saved into uh[1] and uh[2], so closing can tween the edges
 		// back to the whirlpool's center.
-		currentWaterBody.uh[1].offset = currentWaterBody.ud.offset;
-		currentWaterBody.uh[2].offset = currentWaterBody.ue.offset;
-		Vector2[] points = currentWaterBody.ud.points;
-		Singleton<TweenUtilities>.ugf.LerpValue(this, delegate(float value)
+		currentWaterBody.positions[1].offset = currentWaterBody.Polycol.offset;
+		currentWaterBody.positions[2].offset = currentWaterBody.Polycol2.offset;
+		Vector2[] points = currentWaterBody.Polycol.points;
+		Singleton<TweenUtilities>.instance.LerpValue(this, delegate(float value)
 		{
 			MoveLeftEdge(points, value);
-		}, currentWaterBody.ud.offset.x, currentWaterBody.ud.offset.x - newEdgeSizeDefault / 2f, effectTiming + effectRelocatingTiming, null);
-		Singleton<TweenUtilities>.ugf.LerpValue(this, delegate(float value)
+		}, currentWaterBody.Polycol.offset.x, currentWaterBody.Polycol.offset.x - newEdgeSizeDefault / 2f, effectTiming + effectRelocatingTiming, null);
+		Singleton<TweenUtilities>.instance.LerpValue(this, delegate(float value)
 		{
-			currentWaterBody.ue.offset = new Vector2(value, currentWaterBody.ue.offset.y);
-		}, currentWaterBody.ue.offset.x, currentWaterBody.ue.offset.x + newEdgeSizeDefault / 2f, effectTiming + effectRelocatingTiming, null);
+			currentWaterBody.Polycol2.offset = new Vector2(value, currentWaterBody.Polycol2.offset.y);
+		}, currentWaterBody.Polycol2.offset.x, currentWaterBody.Polycol2.offset.x + newEdgeSizeDefault / 2f, effectTiming + effectRelocatingTiming, null);
 		TweenPetalWidth(0f, newEdgeSizeDefault);
 	}
 

@@ -166,8 +166,8 @@ public class WheelManager : MonoBehaviour
 
         // As the free gift does: a due free spin is told once in the running battle; the next free
         // spin (WheelUI.FreeSpin) lets it be told again.
-        if (secondsLeftToFreeSpins < 0 && !isFreeSpinCanceled && SELNONO_ScenesLoader.agg.IsGameScene()
-            && GameMenuControl.kxs.uhw && !GlobalLogic.grd.IsInLevelTutorial())
+        if (secondsLeftToFreeSpins < 0 && !isFreeSpinCanceled && SELNONO_ScenesLoader.instance.IsGameScene()
+            && GameMenuControl.Instance.uhw && !GlobalLogic.Instance.IsInLevelTutorial())
         {
             isFreeSpinCanceled = true;
             EventManager.WheelFreeSpinEvent();

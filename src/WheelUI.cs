@@ -100,7 +100,7 @@ public class WheelUI : MonoBehaviour
         {
             ActiveNewPrizesDelay();
             needle.prize.EnableWinBorder();
-            SoundMgr.instance.EvilLaughtSound();
+            SoundMgr.Instance.EvilLaughtSound();
             isWatingForWinPrize = false;
         }
         else
@@ -216,7 +216,7 @@ public class WheelUI : MonoBehaviour
         if (!mainMenu.CanClickOnButton()) return;
         if (!CanSpin()) return;
       
-        SoundMgr.instance.ButtonPress();
+        SoundMgr.Instance.ButtonPress();
         // Money is saved only when the spend succeeds. A failed spend just punches the button.
         if (NewDataController.Instance.SpendMoney(WheelManager.Instance.PaidSpinMoneyPrice))
         {
@@ -280,7 +280,7 @@ public class WheelUI : MonoBehaviour
         if (!mainMenu.CanClickOnButton()) return;
         if (!CanSpin()) return;
         if (!WheelManager.Instance.CanMakeFreeSpin()) return;
-        SoundMgr.instance.ButtonPress();
+        SoundMgr.Instance.ButtonPress();
         WheelManager.Instance.SetLastFreeSpin();
         // The free-spin timestamp is recorded before spinning, so a second tap sees the cooldown.
         WheelManager.Instance.isFreeSpinCanceled = false;

@@ -25,7 +25,7 @@ public class WhirlpoolEffactor : MonoBehaviour
 	{
 		this.whirlpool = base.GetComponentInParent<WaterWhirlpool>();
 		// Requires a WaterWhirlpool on this object or a parent, otherwise this throws.
-		this.whirlpoolCollider = this.whirlpool.kae;
+		this.whirlpoolCollider = this.whirlpool.myWhirlpoolCollider;
 	}
 
 	private void OnTriggerEnter2D(Collider2D other)
@@ -51,21 +51,21 @@ public class WhirlpoolEffactor : MonoBehaviour
 			{
 				return;
 			}
-			CharacterLogic gop = component.gop;
+			CharacterLogic gop = component.characterLogic;
 			if (gop != null)
 			{
-				if (!gop.gla)
+				if (!gop.isDead)
 				{
 					gop.glo = true;
 					gop.StickmanDeath();
 				}
 				// Only the first body in gks gets the new mass, gravity and drag.
-				gop.gks[0].mass = this.characterMass;
-				gop.gks[0].gravityScale = this.characterGravityScale;
-				gop.gks[0].drag = this.characterDrag;
+				gop.mRigidRef[0].mass = this.characterMass;
+				gop.mRigidRef[0].gravityScale = this.characterGravityScale;
+				gop.mRigidRef[0].drag = this.characterDrag;
 				// If the character was not yet dead (gla false), collisions with the whirlpool
 				// collider are ignored; otherwise they are restored.
-				if (!gop.gla)
+				if (!gop.isDead)
 				{
 					Physics2D.IgnoreCollision(other, this.whirlpoolCollider, true);
 				}

@@ -141,14 +141,6 @@ public class ZippyWater2D : MonoBehaviour
 
     public List<Transform> affectedRig => transformPositionsGivenToTriggers;
     public List<Collider2D> affectedRigOldState => TriggersInWater;
-    public BoxCollider2D g3 => col;
-    public PolygonCollider2D g4 => Polycol;
-    public PolygonCollider2D g5 => Polycol2;
-    public float sy => clampDownForce;
-    public BoxCollider2D uc => col;
-    public PolygonCollider2D ud => Polycol;
-    public PolygonCollider2D ue => Polycol2;
-    public List<ColliderPositions> uh => positions;
     public void CacheColliderPositions()
     {
         if(col == null || Polycol == null || Polycol2 == null)

@@ -16,7 +16,6 @@ public class ZippyWater2DCollider : MonoBehaviour {
 	[HideInInspector]
 	public bool PlayerInWater;
 	public int splashPower => colliderId;
-	public bool aak { get { return waterHole; } set { waterHole = value; } }
 	Collider2D thisCollider;
 	ZippyWater2D parent_ZippyWater2D;
 

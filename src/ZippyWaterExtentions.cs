@@ -200,9 +200,9 @@ public class ZippyWaterExtentions : MonoBehaviour
         // those contacts.
         if (ship.IsWaterShip)
         {
-            Physics2D.IgnoreCollision(ship.pCollider, _water.g3);
-            Physics2D.IgnoreCollision(ship.pCollider, _water.g4);
-            Physics2D.IgnoreCollision(ship.pCollider, _water.g5);
+            Physics2D.IgnoreCollision(ship.pCollider, _water.col);
+            Physics2D.IgnoreCollision(ship.pCollider, _water.Polycol);
+            Physics2D.IgnoreCollision(ship.pCollider, _water.Polycol2);
         }
     }
 
@@ -388,9 +388,9 @@ public class ZippyWaterExtentions : MonoBehaviour
     {
         if (ship.IsWaterShip)
         {
-            Physics2D.IgnoreCollision(ship.pCollider, _water.g3);
-            Physics2D.IgnoreCollision(ship.pCollider, _water.g4);
-            Physics2D.IgnoreCollision(ship.pCollider, _water.g5);
+            Physics2D.IgnoreCollision(ship.pCollider, _water.col);
+            Physics2D.IgnoreCollision(ship.pCollider, _water.Polycol);
+            Physics2D.IgnoreCollision(ship.pCollider, _water.Polycol2);
         }
     }
 
@@ -609,7 +609,7 @@ public class ZippyWaterExtentions : MonoBehaviour
                 Vector2 position = pos + new Vector2(Random.Range(-0.5f, 0.5f), 0f);
                 // Vertical momentum is clamped to ±_water.sy. For example velocity.y −10 and mass
                 // 2 give −20, which is capped at −sy. Splash size is speed plus a random 2 to 6.
-                _water.Splash(position, Mathf.Clamp(rb.velocity.y * rb.mass, -_water.sy, _water.sy), rb.velocity.magnitude + Random.Range(2f, 6f), 1f);
+                _water.Splash(position, Mathf.Clamp(rb.velocity.y * rb.mass, -_water.clampDownForce, _water.clampDownForce), rb.velocity.magnitude + Random.Range(2f, 6f), 1f);
             }
         }
     }

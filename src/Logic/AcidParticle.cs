@@ -53,7 +53,7 @@ namespace Logic
             }
             else if (other.gameObject.CompareTag("Free Gift"))
             {
-                SoundMgr.Get.AcidExplode();
+                SoundMgr.Instance.AcidExplode();
                 if (NewDataController.Instance.GetCurrentGameMode() == GameMode.Single)
                     if (other.gameObject.GetComponent<CatapultComponent>().stickman.m_playerNumber != m_thrower)
                         other.gameObject.GetComponent<CatapultComponent>().stickman.PosionCatapult(catapultPosionAPP,
@@ -82,7 +82,7 @@ namespace Logic
             {
                 // The sound plays on every catapult hit. Poisoning applies only in the Single game
                 // mode and only to the other side's catapult.
-                SoundMgr.Get.AcidExplode();
+                SoundMgr.Instance.AcidExplode();
                 if (NewDataController.Instance.GetGameMode() == GameMode.Single)
                     if (other.gameObject.GetComponent<CatapultComponent>().stickman.m_playerNumber != m_thrower)
                         other.gameObject.GetComponent<CatapultComponent>().stickman.PosionCatapult(catapultPosionAPP,
@@ -162,7 +162,7 @@ namespace Logic
             }
             else if (other.gameObject.CompareTag("ProjectileParticle"))
             {
-                SoundMgr.Get.AcidExplode();
+                SoundMgr.Instance.AcidExplode();
                 if (NewDataController.Instance.GetGameMode() == GameMode.Single)
                     if (other.gameObject.GetComponent<CatapultComponent>().stickman.m_playerNumber != m_thrower)
                         other.gameObject.GetComponent<CatapultComponent>().stickman.PosionCatapult(catapultPosionAPP,
@@ -188,7 +188,7 @@ namespace Logic
             }
             else if (other.gameObject.CompareTag("getLanguageID"))
             {
-                SoundMgr.Get.AcidExplode();
+                SoundMgr.Instance.AcidExplode();
                 if (NewDataController.Instance.GetGameMode() == GameMode.Single)
                     if (other.gameObject.GetComponent<CatapultComponent>().stickman.m_playerNumber != m_thrower)
                         other.gameObject.GetComponent<CatapultComponent>().stickman.PosionCatapult(catapultPosionAPP,

@@ -37,7 +37,7 @@ namespace Logic
 				horizontalSpeed *= dirPower * -1;
 				transform.localScale = new Vector3(transform.localScale.x * dirPower, transform.localScale.y);
 			}
-			SoundMgr.sounds.CrowScream();
+			SoundMgr.Instance.CrowScream();
 			m_shopTouchEnabled = menuShop;
 			if (menuShop)
 			{
@@ -91,7 +91,7 @@ namespace Logic
 			// being destroyed.
 			gameObject.layer = 0;
 			// play sounds
-			SoundMgr.sounds.CrowHit();
+			SoundMgr.Instance.CrowHit();
 			// particles
 			GameObject particle = Instantiate(m_actionParticlePrefab, my_transform.position - new Vector3(0.0f, 0.5f, 0.0f), Quaternion.identity);
 
@@ -114,11 +114,11 @@ namespace Logic
 			// given, yet the kill is still counted and the bird destroyed.
 			if (NewDataController.Instance.GetGameMode() == GameMode.Single)
 			{
-				GlobalLogic.gLogic.AddCoins(m_coins);
+				GlobalLogic.Instance.AddCoins(m_coins);
 				isHitted = true;
 				if (LevelManager.Instance.levelModeActive)
 				{
-					GlobalLogic.gLogic.CheckForBirdInLevelMode();
+					GlobalLogic.Instance.CheckForBirdInLevelMode();
 				}
 			}
 			else if (NewDataController.Instance.GetGameMode() == GameMode.None)

@@ -39,9 +39,9 @@ namespace Logic
             {
                 // An enemy part with an owner reports the whole character as out of bounds instead
                 // of being destroyed alone, so the owner can clean up all its parts.
-                if (a.gameObject.GetComponent<CharacterPart>().gop != null)
+                if (a.gameObject.GetComponent<CharacterPart>().characterLogic != null)
                 {
-                    a.gameObject.GetComponent<CharacterPart>().gop.OutOfBounds();
+                    a.gameObject.GetComponent<CharacterPart>().characterLogic.OutOfBounds();
                 }
                 else
                 {
@@ -112,7 +112,7 @@ namespace Logic
                 // set trigger SetIsVisible when they leave the wall.
                 if (charPart != null && charPart.goq)
                 {
-                    var charLogic = charPart.gop;
+                    var charLogic = charPart.characterLogic;
                     if (charLogic != null) charLogic.SetIsVisible();
                 }
             }
@@ -135,10 +135,10 @@ namespace Logic
             Destroy(a);
             // The bird check runs only when loi is set on the level manager, and it is skipped if
             // no GlobalLogic instance exists yet.
-            if (LevelManager.lob.loi)
+            if (LevelManager.Instance.levelModeActive)
             {
-                if (GlobalLogic.grd == null) return;
-                GlobalLogic.grd.CheckForBirdInLevelMode();
+                if (GlobalLogic.Instance == null) return;
+                GlobalLogic.Instance.CheckForBirdInLevelMode();
             }
         }
 
@@ -225,7 +225,7 @@ namespace Logic
             {
                 // Kamikaze ships explode instead of vanishing, so that their explosion still plays
                 // at the edge.
-                a.GetComponent<KamikadzeShip>().sgs.Explode(false, false);
+                a.GetComponent<KamikadzeShip>()._bomb.Explode(false, false);
             }
             if (a.gameObject.CompareTag("ScrapPart") || a.gameObject.CompareTag("ScrapPart_Air"))
             {

@@ -32,7 +32,7 @@ namespace Logic
 		private void Start()
 		{
 			// ownerSide is only set in single-player, so elsewhere it keeps its default value.
-			if (!fqq.ggj && NewDataController.hqz.GetGameMode() == ih.Single)
+			if (!fqq.ggj && NewDataController.Instance.GetGameMode() == ih.Single)
 			{
 				ownerSide = fqq.gfx;
 			}

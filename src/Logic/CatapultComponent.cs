@@ -27,11 +27,6 @@ namespace Logic
 			}
 		}
 
-		public CatapultLogic gdm
-		{
-			get { return Catapult; }
-		}
-
 		public CatapultLogic stickman
 		{
 			get { return Catapult; }

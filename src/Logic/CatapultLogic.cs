@@ -93,21 +93,6 @@ namespace Logic
 			get { return m_catapultDead; }
 		}
 
-		public bool gfy
-		{
-			get { return m_catapultDead; }
-		}
-
-		public GameObject ghc
-		{
-			get { return catapult; }
-		}
-
-		public CharacterLogic[] gfp
-		{
-			get { return m_charOnCatapult; }
-		}
-
 		public CharacterLogic[] playerStickmanMen
 		{
 			get { return m_charOnCatapult; }

@@ -35,8 +35,6 @@ namespace Logic
         /// </summary>
         public bool goq;
 
-        public CharacterLogic gop => characterLogic;
-
         public CharacterLogic character => characterLogic;
 
         public CharacterLogic stickmanFab => characterLogic;

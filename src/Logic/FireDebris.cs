@@ -132,7 +132,7 @@ namespace Logic
 					// treats player parts differently.
 					if (o.gameObject.GetComponent<CharacterPart>() != null && !fireDisabled)
 					{
-						o.gameObject.GetComponent<CharacterPart>().gop.SetStickmanOnFire(stickmanFirePrefab);
+						o.gameObject.GetComponent<CharacterPart>().characterLogic.SetStickmanOnFire(stickmanFirePrefab);
 					}
 				}
 				else if (o.gameObject.CompareTag("CatapultParticle"))
@@ -149,7 +149,7 @@ namespace Logic
 					// A Kamikadze ship is detonated whether or not fireDisabled is set.
 					if (o.gameObject.GetComponent<KamikadzeShip>())
 					{
-						o.gameObject.GetComponent<KamikadzeShip>().sgs.Explode(false);
+						o.gameObject.GetComponent<KamikadzeShip>()._bomb.Explode(false);
 					}
 				}
 				else if (o.gameObject.CompareTag("ScrapPart") || o.gameObject.CompareTag("ScrapPart_Air") || o.gameObject.CompareTag("Kamikadze"))
@@ -197,7 +197,7 @@ namespace Logic
 				{
 					if (o.gameObject.GetComponent<CharacterPart>() != null && !fireDisabled)
 					{
-						o.gameObject.GetComponent<CharacterPart>().gop.SetStickmanOnFire(stickmanFirePrefab);
+						o.gameObject.GetComponent<CharacterPart>().characterLogic.SetStickmanOnFire(stickmanFirePrefab);
 					}
 				}
 				else if (o.gameObject.CompareTag("Player"))
@@ -213,7 +213,7 @@ namespace Logic
 				{
 					if (o.gameObject.GetComponent<KamikadzeShip>())
 					{
-						o.gameObject.GetComponent<KamikadzeShip>().sgs.Explode(false);
+						o.gameObject.GetComponent<KamikadzeShip>()._bomb.Explode(false);
 					}
 				}
 				else if (o.gameObject.CompareTag("ScrapPart") || o.gameObject.CompareTag("ScrapPart_Air") || o.gameObject.CompareTag("Kamikadze"))
@@ -298,7 +298,7 @@ namespace Logic
 				{
 					if (h.gameObject.GetComponent<CharacterPart>() != null && !fireDisabled)
 					{
-						h.gameObject.GetComponent<CharacterPart>().gop.SetStickmanOnFire(stickmanFirePrefab);
+						h.gameObject.GetComponent<CharacterPart>().characterLogic.SetStickmanOnFire(stickmanFirePrefab);
 					}
 				}
 				else if (h.gameObject.CompareTag("b_qar"))
@@ -312,7 +312,7 @@ namespace Logic
 				{
 					if (h.gameObject.GetComponent<KamikadzeShip>())
 					{
-						h.gameObject.GetComponent<KamikadzeShip>().sgs.Explode(true, true);
+						h.gameObject.GetComponent<KamikadzeShip>()._bomb.Explode(true, true);
 					}
 				}
 				else if (h.gameObject.CompareTag("projectile_") || h.gameObject.CompareTag("EndRecharge") || h.gameObject.CompareTag("Cannon"))
@@ -378,7 +378,7 @@ namespace Logic
 				{
 					if (c.gameObject.GetComponent<CharacterPart>() != null && !fireDisabled)
 					{
-						c.gameObject.GetComponent<CharacterPart>().gop.SetStickmanOnFire(stickmanFirePrefab);
+						c.gameObject.GetComponent<CharacterPart>().characterLogic.SetStickmanOnFire(stickmanFirePrefab);
 					}
 				}
 				else if (c.gameObject.CompareTag("EnablingCollider"))
@@ -392,7 +392,7 @@ namespace Logic
 				{
 					if (c.gameObject.GetComponent<KamikadzeShip>())
 					{
-						c.gameObject.GetComponent<KamikadzeShip>().sgs.Explode(true, true);
+						c.gameObject.GetComponent<KamikadzeShip>()._bomb.Explode(true, true);
 					}
 				}
 				else if (c.gameObject.CompareTag("MainScene") || c.gameObject.CompareTag("DynamicParamsMethod1") || c.gameObject.CompareTag("yourKeyHere"))
@@ -455,7 +455,7 @@ namespace Logic
 				{
 					if (s.gameObject.GetComponent<CharacterPart>() != null && !fireDisabled)
 					{
-						s.gameObject.GetComponent<CharacterPart>().gop.SetStickmanOnFire(stickmanFirePrefab);
+						s.gameObject.GetComponent<CharacterPart>().characterLogic.SetStickmanOnFire(stickmanFirePrefab);
 					}
 				}
 				else if (s.gameObject.CompareTag("x10"))
@@ -469,7 +469,7 @@ namespace Logic
 				{
 					if (s.gameObject.GetComponent<KamikadzeShip>())
 					{
-						s.gameObject.GetComponent<KamikadzeShip>().sgs.Explode(false);
+						s.gameObject.GetComponent<KamikadzeShip>()._bomb.Explode(false);
 					}
 				}
 				else if (s.gameObject.CompareTag("This is a secure command") || s.gameObject.CompareTag("Cannon") || s.gameObject.CompareTag("Back"))
@@ -514,7 +514,7 @@ namespace Logic
 				{
 					if (b.gameObject.GetComponent<CharacterPart>() != null && !fireDisabled)
 					{
-						b.gameObject.GetComponent<CharacterPart>().gop.SetStickmanOnFire(stickmanFirePrefab);
+						b.gameObject.GetComponent<CharacterPart>().characterLogic.SetStickmanOnFire(stickmanFirePrefab);
 					}
 				}
 				else if (b.gameObject.CompareTag("CatapultParticle"))
@@ -528,7 +528,7 @@ namespace Logic
 				{
 					if (b.gameObject.GetComponent<KamikadzeShip>())
 					{
-						b.gameObject.GetComponent<KamikadzeShip>().sgs.Explode(true, false);
+						b.gameObject.GetComponent<KamikadzeShip>()._bomb.Explode(true, false);
 					}
 				}
 				else if (b.gameObject.CompareTag("SpawnLightning") || b.gameObject.CompareTag("MainScene") || b.gameObject.CompareTag(","))
@@ -580,7 +580,7 @@ namespace Logic
 				{
 					if (h.gameObject.GetComponent<CharacterPart>() != null && !fireDisabled)
 					{
-						h.gameObject.GetComponent<CharacterPart>().gop.SetStickmanOnFire(stickmanFirePrefab);
+						h.gameObject.GetComponent<CharacterPart>().characterLogic.SetStickmanOnFire(stickmanFirePrefab);
 					}
 				}
 				else if (h.gameObject.CompareTag("Enemy"))
@@ -594,7 +594,7 @@ namespace Logic
 				{
 					if (h.gameObject.GetComponent<KamikadzeShip>())
 					{
-						h.gameObject.GetComponent<KamikadzeShip>().sgs.Explode(false);
+						h.gameObject.GetComponent<KamikadzeShip>()._bomb.Explode(false);
 					}
 				}
 				else if (h.gameObject.CompareTag("   Current Time:  ") || h.gameObject.CompareTag("{\"health\": 42, \"player_name\": \"Player17\"}") || h.gameObject.CompareTag("BossCannon"))
@@ -672,7 +672,7 @@ namespace Logic
 				{
 					if (a.gameObject.GetComponent<CharacterPart>() != null && !fireDisabled)
 					{
-						a.gameObject.GetComponent<CharacterPart>().gop.SetStickmanOnFire(stickmanFirePrefab);
+						a.gameObject.GetComponent<CharacterPart>().characterLogic.SetStickmanOnFire(stickmanFirePrefab);
 					}
 				}
 				else if (a.gameObject.CompareTag("Weathering Buildings"))
@@ -686,7 +686,7 @@ namespace Logic
 				{
 					if (a.gameObject.GetComponent<KamikadzeShip>())
 					{
-						a.gameObject.GetComponent<KamikadzeShip>().sgs.Explode(true, true);
+						a.gameObject.GetComponent<KamikadzeShip>()._bomb.Explode(true, true);
 					}
 				}
 				else if (a.gameObject.CompareTag("Mid") || a.gameObject.CompareTag("You have successfully get your bonus!") || a.gameObject.CompareTag("EXTRA_TEXT"))

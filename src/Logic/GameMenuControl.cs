@@ -14,10 +14,6 @@ namespace Logic
     {
         public static GameMenuControl Instance;
 
-        // The same HUD under the names the callers use.
-        public static GameMenuControl instance => Instance;
-        public static GameMenuControl kxs => Instance;
-
         /// <summary>
         /// Revives offered per level; after that a loss goes straight to the end panel.
         /// </summary>

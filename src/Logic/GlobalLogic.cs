@@ -66,30 +66,18 @@ namespace Logic
         public bool WinLevelModeActive { get; set; }
 
         // The names the other scripts reach this object and its members by.
-        public static GlobalLogic instance { get { return Instance; } }
-        public static GlobalLogic current { get { return Instance; } }
-        public static GlobalLogic grd { get { return Instance; } }
-        public static GlobalLogic gGL { get { return Instance; } }
-        public static GlobalLogic gLogic { get { return Instance; } }
-        public static GlobalLogic Sa { get { return Instance; } }
-        public static GlobalLogic LogicMain { get { return Instance; } }
-        public static GlobalLogic gameRoot { get { return Instance; } }
-
         public GlobalLogic _gameStateSBehaviour { get { return this; } }
 
         public CatapultLogic catapultLogic { get { return m_catapult; } }
-        public CatapultLogic grh { get { return m_catapult; } }
 
         public Camera MainCamera { get { return m_camera; } }
         public Camera mainCamera { get { return m_camera; } }
         public Camera Camera { get { return m_camera; } }
-        public Camera gsa { get { return m_camera; } }
 
         public RainControl rainController { get { return m_rainControl; } }
         public RainControl weatherController { get { return m_rainControl; } }
 
         public Transform TowerPoint { get { return towers; } }
-        public Transform gri { get { return towers; } }
 
         /// <summary>
         /// Start of the line along which the enemies look for the tower part in front of the catapult.
@@ -139,17 +127,14 @@ namespace Logic
 
         public bool IsGameRunning { get { return !IsGameFinished; } }
         public bool running { get { return IsGameRunning; } }
-        public bool ugw { get { return IsGameRunning; } }
         public bool isControllerOn { get { return IsGameRunning && shootingEnabled; } }
 
         public bool isGamePaused { get { return Time.timeScale <= 0f; } }
         public bool interruptPause { get { return isGamePaused; } }
-        public bool gsd { get { return isGamePaused; } }
 
         // The player's resurrection under the names its listeners use.
         public event PlayerRessurected OnResurrection { add { m_playerRessurected += value; } remove { m_playerRessurected -= value; } }
         public event PlayerRessurected onPlayerRessurection { add { m_playerRessurected += value; } remove { m_playerRessurected -= value; } }
-        public event PlayerRessurected ugz { add { m_playerRessurected += value; } remove { m_playerRessurected -= value; } }
         public event PlayerRessurected AfterCheckpointLoad { add { m_playerRessurected += value; } remove { m_playerRessurected -= value; } }
 
         public void WinScenarioMode()
@@ -278,7 +263,7 @@ namespace Logic
         /// </summary>
         public bool BuyIngame(float price)
         {
-            if (NewDataController.instance.SpendMoney(price))
+            if (NewDataController.Instance.SpendMoney(price))
             {
                 return true;
             }
@@ -741,7 +726,7 @@ namespace Logic
             WinLevelModeActive = true;
             ToggleCatapultLogic(false);
             KillUnparentedStickmans();
-            SoundMgr.instance.WinSound();
+            SoundMgr.Instance.WinSound();
             m_catapult.WinAnimation();
         }
 

@@ -11,7 +11,6 @@ namespace Logic
     public class InitController : MonoBehaviour
     {
         public static InitController Instance;
-        public static InitController guy => Instance;
 
         /// <summary>
         /// The UpgradeShopData on the same object; set in Awake.

@@ -15,8 +15,6 @@ namespace Logic
         /// their own game object.
         /// </summary>
         public static NewDataController Instance;
-        public static NewDataController instance => Instance;
-        public static NewDataController hqz => Instance;
         public bool reservedFlag = false;
         /// <summary>
         /// Highest catapult level; catapult states run from 0 to this value, so the state array
@@ -149,9 +147,9 @@ namespace Logic
 
             // Indexes catapultStates by shop slot, so the shop's catapult list must not be longer
             // than catapultStates.
-            for (int i = 0; i < playerShop.iwc.Length; i++)
+            for (int i = 0; i < playerShop.CatapultSlots.Length; i++)
             {
-                string catapultPurchaseShopId = playerShop.iwc[i].jex;
+                string catapultPurchaseShopId = playerShop.CatapultSlots[i].ItemName;
                 int catapultPurchaseLevel = catapultStates[i];
                 // The progression value is the catapult level itself.
                 int catapultPurchaseProgression = catapultPurchaseLevel;
@@ -162,55 +160,55 @@ namespace Logic
             // Needs ProjectileControl.iii to exist; it is used without a null check here.
             projectilesData.SetSelectedProjectiles(ProjectileControl.iii.iiq);
 
-            for (int i = 0; i < playerShop.iwe.Length; i++)
+            for (int i = 0; i < playerShop.ProjectileSlots.Length; i++)
             {
-                string projectileShopId = playerShop.iwe[i].jex;
-                int projectilesCount = (int)playerShop.iwe[i].GetItemCount();
-                bool isProjectilePurchased = playerShop.iwe[i].jfu;
+                string projectileShopId = playerShop.ProjectileSlots[i].ItemName;
+                int projectilesCount = (int)playerShop.ProjectileSlots[i].GetItemCount();
+                bool isProjectilePurchased = playerShop.ProjectileSlots[i].mIsShown;
 
                 projectilesData.SetProjectileData(i, projectileShopId, projectilesCount, isProjectilePurchased);
             }
 
             shieldsData.SetCurrentShield(GetCurrentShieldIndex());
 
-            for (int i = 0; i < playerShop.iwf.Length; i++)
+            for (int i = 0; i < playerShop.ShieldSlots.Length; i++)
             {
-                string shieldPurchasePrefabId = playerShop.iwf[i].jex;
+                string shieldPurchasePrefabId = playerShop.ShieldSlots[i].ItemName;
                 // The shield's state code is passed in the shop-index slot.
                 int shieldPurchaseShopIndex = shieldStates[i];
-                bool isShieldPurchased = playerShop.iwf[i].jfu;
+                bool isShieldPurchased = playerShop.ShieldSlots[i].mIsShown;
 
                 shieldsData.SetShieldData(i, shieldPurchasePrefabId, shieldPurchaseShopIndex, isShieldPurchased);
             }
 
-            for (int i = 0; i < playerShop.iwg.Length; i++)
+            for (int i = 0; i < playerShop.UpgradeSlots.Length; i++)
             {
-                string upgradePrefabId = playerShop.iwg[i].jex;
+                string upgradePrefabId = playerShop.UpgradeSlots[i].ItemName;
                 int upgradeShopIndex = upgradeStates[i];
-                int upgradePurchaseProgression = playerShop.iwg[i].jfq;
-                bool isUpgradeLocked = playerShop.iwg[i].jfu;
+                int upgradePurchaseProgression = playerShop.UpgradeSlots[i].jfq;
+                bool isUpgradeLocked = playerShop.UpgradeSlots[i].mIsShown;
 
                 upgradesData.SetUpgradeData(i, upgradePrefabId, upgradeShopIndex, upgradePurchaseProgression, isUpgradeLocked);
             }
 
             // Needs SkillsControl.jui to exist; it is used without a null check here.
             skillsData.SetSelectedSkills(SkillsControl.jui.jur);
-            for (int i = 0; i < playerShop.iwh.Length; i++)
+            for (int i = 0; i < playerShop.SkillsSlots.Length; i++)
             {
-                string skillPrefabId = playerShop.iwh[i].jex;
-                int skillUpgradeLevel = (int)playerShop.iwh[i].GetItemCount();
-                int skillPurchaseProgression = playerShop.iwh[i].jfq;
-                bool isSkillPurchased = playerShop.iwh[i].jfu;
+                string skillPrefabId = playerShop.SkillsSlots[i].ItemName;
+                int skillUpgradeLevel = (int)playerShop.SkillsSlots[i].GetItemCount();
+                int skillPurchaseProgression = playerShop.SkillsSlots[i].jfq;
+                bool isSkillPurchased = playerShop.SkillsSlots[i].mIsShown;
 
                 skillsData.SetSkillData(i, skillPrefabId, skillUpgradeLevel, skillPurchaseProgression, isSkillPurchased);
             }
 
             helmetsData.SetCurrentHelmet(GetCurrentHelmetIndex());
-            for (int i = 0; i < playerShop.iwd.Length; i++)
+            for (int i = 0; i < playerShop.HelmetSlots.Length; i++)
             {
-                string helmetPrefabId = playerShop.iwd[i].jex;
+                string helmetPrefabId = playerShop.HelmetSlots[i].ItemName;
                 int helmetShopIndex = helmetStates[i];
-                bool isHelmetPurchased = playerShop.iwd[i].jfu;
+                bool isHelmetPurchased = playerShop.HelmetSlots[i].mIsShown;
 
                 helmetsData.SetHelmetData(i, helmetPrefabId, helmetShopIndex, isHelmetPurchased);
             }
@@ -412,11 +410,11 @@ namespace Logic
             {
                 // Only Off and On are handled; any other value leaves the notification manager
                 // untouched.
-                Logic.Global.GameNotificationManager.psb.StopNotification();
+                Logic.Global.GameNotificationManager.instance.StopNotification();
             }
             else if (notifications == im.On)
             {
-                Logic.Global.GameNotificationManager.psb.StartNotification();
+                Logic.Global.GameNotificationManager.instance.StartNotification();
             }
         }
 
@@ -1068,9 +1066,9 @@ namespace Logic
 
             catapultsData.SetCurrentCatapult(GetCurrentCatapultType());
 
-            for (int i = 0; i < playerShop.iwc.Length; i++)
+            for (int i = 0; i < playerShop.CatapultSlots.Length; i++)
             {
-                string catapultPurchaseShopId = playerShop.iwc[i].jex;
+                string catapultPurchaseShopId = playerShop.CatapultSlots[i].ItemName;
                 int catapultPurchaseLevel = catapultStates[i];
                 int catapultPurchaseProgression = catapultPurchaseLevel;
 
@@ -1079,53 +1077,53 @@ namespace Logic
 
             projectilesData.SetSelectedProjectiles(ProjectileControl.iii.iiq);
 
-            for (int i = 0; i < playerShop.iwe.Length; i++)
+            for (int i = 0; i < playerShop.ProjectileSlots.Length; i++)
             {
-                string projectileShopId = playerShop.iwe[i].jex;
-                int projectilesCount = (int)playerShop.iwe[i].GetItemCount();
-                bool isProjectilePurchased = playerShop.iwe[i].jfu;
+                string projectileShopId = playerShop.ProjectileSlots[i].ItemName;
+                int projectilesCount = (int)playerShop.ProjectileSlots[i].GetItemCount();
+                bool isProjectilePurchased = playerShop.ProjectileSlots[i].mIsShown;
 
                 projectilesData.SetProjectileData(i, projectileShopId, projectilesCount, isProjectilePurchased);
             }
 
             shieldsData.SetCurrentShield(GetCurrentShieldIndex());
 
-            for (int i = 0; i < playerShop.iwf.Length; i++)
+            for (int i = 0; i < playerShop.ShieldSlots.Length; i++)
             {
-                string shieldPurchasePrefabId = playerShop.iwf[i].jex;
+                string shieldPurchasePrefabId = playerShop.ShieldSlots[i].ItemName;
                 int shieldPurchaseShopIndex = shieldStates[i];
-                bool isShieldPurchased = playerShop.iwf[i].jfu;
+                bool isShieldPurchased = playerShop.ShieldSlots[i].mIsShown;
 
                 shieldsData.SetShieldData(i, shieldPurchasePrefabId, shieldPurchaseShopIndex, isShieldPurchased);
             }
 
-            for (int i = 0; i < playerShop.iwg.Length; i++)
+            for (int i = 0; i < playerShop.UpgradeSlots.Length; i++)
             {
-                string upgradePrefabId = playerShop.iwg[i].jex;
+                string upgradePrefabId = playerShop.UpgradeSlots[i].ItemName;
                 int upgradeShopIndex = upgradeStates[i];
-                int upgradePurchaseProgression = playerShop.iwg[i].jfq;
-                bool isUpgradeLocked = playerShop.iwg[i].jfu;
+                int upgradePurchaseProgression = playerShop.UpgradeSlots[i].jfq;
+                bool isUpgradeLocked = playerShop.UpgradeSlots[i].mIsShown;
 
                 upgradesData.SetUpgradeData(i, upgradePrefabId, upgradeShopIndex, upgradePurchaseProgression, isUpgradeLocked);
             }
 
             skillsData.SetSelectedSkills(SkillsControl.jui.jur);
-            for (int i = 0; i < playerShop.iwh.Length; i++)
+            for (int i = 0; i < playerShop.SkillsSlots.Length; i++)
             {
-                string skillPrefabId = playerShop.iwh[i].jex;
-                int skillUpgradeLevel = (int)playerShop.iwh[i].GetItemCount();
-                int skillPurchaseProgression = playerShop.iwh[i].jfq;
-                bool isSkillPurchased = playerShop.iwh[i].jfu;
+                string skillPrefabId = playerShop.SkillsSlots[i].ItemName;
+                int skillUpgradeLevel = (int)playerShop.SkillsSlots[i].GetItemCount();
+                int skillPurchaseProgression = playerShop.SkillsSlots[i].jfq;
+                bool isSkillPurchased = playerShop.SkillsSlots[i].mIsShown;
 
                 skillsData.SetSkillData(i, skillPrefabId, skillUpgradeLevel, skillPurchaseProgression, isSkillPurchased);
             }
 
             helmetsData.SetCurrentHelmet(GetCurrentHelmetIndex());
-            for (int i = 0; i < playerShop.iwd.Length; i++)
+            for (int i = 0; i < playerShop.HelmetSlots.Length; i++)
             {
-                string helmetPrefabId = playerShop.iwd[i].jex;
+                string helmetPrefabId = playerShop.HelmetSlots[i].ItemName;
                 int helmetShopIndex = helmetStates[i];
-                bool isHelmetPurchased = playerShop.iwd[i].jfu;
+                bool isHelmetPurchased = playerShop.HelmetSlots[i].mIsShown;
 
                 helmetsData.SetHelmetData(i, helmetPrefabId, helmetShopIndex, isHelmetPurchased);
             }

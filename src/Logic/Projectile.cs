@@ -82,26 +82,9 @@ namespace Logic
 		/// </summary>
 		internal int poolIndex = -1;
 
-		public Rigidbody2D rg
-		{
-			get { return body; }
-		}
-
 		public Rigidbody2D rigidbody
 		{
 			get { return GetRigidbody(); }
-		}
-
-		public float ian
-		{
-			get { return damage; }
-			set { damage = value; }
-		}
-
-		public float iao
-		{
-			get { return forceOnShipHit; }
-			set { forceOnShipHit = value; }
 		}
 
 		public bool colliderEnabled

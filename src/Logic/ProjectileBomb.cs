@@ -33,11 +33,6 @@ namespace Logic
 		/// </summary>
 		internal UpgradeWaterMine igp;
 
-		public bool igo
-		{
-			get { return isStuckInWhirlpool; }
-		}
-
 		protected override void Awake()
 		{
 			base.Awake();
@@ -198,7 +193,7 @@ namespace Logic
 			if (other.CompareTag("Catapult"))
 			{
 				CatapultComponent part = other.GetComponent<CatapultComponent>();
-				if (part != null && part.gdm != null && part.gdm.gfx == hzs)
+				if (part != null && part.Catapult != null && part.Catapult.gfx == hzs)
 				{
 					return;
 				}

@@ -31,11 +31,6 @@ namespace Logic
 			get { return iii; }
 		}
 
-		public GameObject[] iil
-		{
-			get { return projectiles; }
-		}
-
 		/// <summary>
 		/// One catalogue for the whole game: the saved data and the statistics read it from the first
 		/// scene on.

@@ -258,8 +258,8 @@ namespace Logic
         private void ScaleStatsFromShooter()
         {
             // The piece takes a third of the shooter's values. For example, 30 becomes 10.
-            ian = shooter.ian / 3;
-            iao = shooter.iao / 3;
+            damage = shooter.damage / 3;
+            forceOnShipHit = shooter.forceOnShipHit / 3;
         }
 
         public override void Update()
@@ -319,14 +319,14 @@ namespace Logic
 
         private void ScaleStatsFromShooterAlt()
         {
-            ian = shooter.ian / 664;
-            iao = shooter.iao / 94;
+            damage = shooter.damage / 664;
+            forceOnShipHit = shooter.forceOnShipHit / 94;
         }
 
         private void ScaleStatsFromShooterMin()
         {
-            ian = shooter.ian / 1863;
-            iao = shooter.iao / 1250;
+            damage = shooter.damage / 1863;
+            forceOnShipHit = shooter.forceOnShipHit / 1250;
         }
 
         public void LaunchVariantD(ProjectileShoot shootScript)
@@ -491,7 +491,7 @@ namespace Logic
                     CatapultComponent component = other.GetComponent<CatapultComponent>();
                     // This branch does not test canHit. Repeated hits are limited only by the
                     // isStuck guard in StickTo, and by the collider that StickTo turns off.
-                    if (component.gdm != null && this.hzq != null)
+                    if (component.Catapult != null && this.hzq != null)
                     {
                         // Damage depends on impact speed, so it is read before StickTo makes the
                         // body kinematic and parents it to the target.
@@ -515,7 +515,7 @@ namespace Logic
                 else if (other.gameObject.CompareTag("Player") || other.gameObject.CompareTag("Enemy"))
                 {
                     CharacterPart component2 = other.GetComponent<CharacterPart>();
-                    if (component2 != null && component2.gop != null)
+                    if (component2 != null && component2.characterLogic != null)
                     {
                         // The speed stays 0 when there is no body. In that case no hit is reported
                         // at all.
@@ -523,7 +523,7 @@ namespace Logic
                         if (this.hzq != null)
                         {
                             speed2 = this.hzq.velocity.magnitude;
-                            component2.gop.UnitHit(speed2);
+                            component2.characterLogic.UnitHit(speed2);
                             StickTo(other, false);
                         }
                     }

@@ -44,7 +44,7 @@ namespace Logic
 			{
 				int i = -1;
 				Vector2 v = ThrowCalculator.GetThrowForce(this.unit, force, flip, i);
-				this.rg.AddForce(v, ForceMode2D.Impulse);
+				this.body.AddForce(v, ForceMode2D.Impulse);
 				StatisticsManager.instance.SaveProjectileFired(this.projectileRank);
 			}
 			this.isShot = true;
@@ -69,7 +69,7 @@ namespace Logic
 			component.HelmetHitEffect();
 			// Damage is the current speed, e.g. 6 units/s on Steel against a center part gives 6 *
 			// 4 * 3 = 72.
-			float num = this.rg.velocity.magnitude;
+			float num = this.body.velocity.magnitude;
 
 			switch (this.projectileType)
 			{
@@ -112,11 +112,11 @@ namespace Logic
 			}
 			// Above 7 units/s a non-Steel stone shatters and the cannon still takes the hit; Steel
 			// never shatters.
-			if (this.projectileType != ProjectileType.Steel && this.rg.velocity.magnitude > 7f)
+			if (this.projectileType != ProjectileType.Steel && this.body.velocity.magnitude > 7f)
 			{
 				this.DestroySprite();
 			}
-			if (this.rg.velocity.magnitude > 7f)
+			if (this.body.velocity.magnitude > 7f)
 			{
 				this.OnCannonHit(other, 0f);
 			}
@@ -188,7 +188,7 @@ namespace Logic
 					case 4:
 						this.TeamTowerHit(other);
 						// Tower hits shatter visible non-Steel stones faster than 3 units/s.
-						if (this.projectileType != ProjectileType.Steel && this.rg.velocity.magnitude > 3f && !this.isInvisible)
+						if (this.projectileType != ProjectileType.Steel && this.body.velocity.magnitude > 3f && !this.isInvisible)
 						{
 							this.DestroySprite();
 						}
@@ -221,7 +221,7 @@ namespace Logic
 		{
 			// Own catapults in Single mode, projectiles and scrap parts add one back, so they cost
 			// no charge; anything else uses one of the pushes.
-			if (this.rg.bodyType == RigidbodyType2D.Dynamic && this.forceCounter > 0f)
+			if (this.body.bodyType == RigidbodyType2D.Dynamic && this.forceCounter > 0f)
 			{
 				if (other.gameObject.CompareTag("Catapult") && NewDataController.Instance.GetGameMode() == GameMode.Single && other.GetComponent<CatapultComponent>().eventEntry.unitOwnership == this.unit)
 				{
@@ -280,7 +280,7 @@ namespace Logic
 			if (NewDataController.Instance.GetGameMode() == GameMode.Single && SELNONO_ScenesLoader.instance.IsGameScene())
 			{
 				GameObject fragmentFromPool = IngameShop.Instance.GetFragmentFromPool(this.projectileType);
-				fragmentFromPool.GetComponent<DestroyedProjectilePart>().ActivateDestroyedPart(base.transform.position, this.rg.velocity);
+				fragmentFromPool.GetComponent<DestroyedProjectilePart>().ActivateDestroyedPart(base.transform.position, this.body.velocity);
 				UnityEngine.Object.Destroy(base.gameObject);
 			}
 		}
@@ -294,7 +294,7 @@ namespace Logic
 				{
 					float num = 0f;
 					num = this.GetDamageByProjectileType();
-					component.ComponentHit(num, null, new Vector3?(this.rg.position), new Vector2?(this.rg.velocity));
+					component.ComponentHit(num, null, new Vector3?(this.body.position), new Vector2?(this.body.velocity));
 				}
 			}
 		}
@@ -406,7 +406,7 @@ namespace Logic
 				// collide flag.
 				if (this.unit != Ownership.Player)
 				{
-					float num = this.rg.velocity.magnitude;
+					float num = this.body.velocity.magnitude;
 					if (num > 3f && !this.collide)
 					{
 						component.TowerHitSound();

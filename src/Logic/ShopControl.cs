@@ -45,8 +45,8 @@ namespace Logic
             // The popup is closed before the money is added and saved, so the reward is granted
             // only through the popup callback.
             PopupMenuManager.mbv.CloseCurrentPopup();
-            NewDataController.hqz.AddMoney(amount);
-            NewDataController.hqz.SaveMoney();
+            NewDataController.Instance.AddMoney(amount);
+            NewDataController.Instance.SaveMoney();
         }
 
         void KillAdsButtonTween()
@@ -62,7 +62,7 @@ namespace Logic
             // nothing, not even the button sound.
             if (mop.ˢːˌʾˍˌˎ)
             {
-                SoundMgr.ptw.ButtonPress();
+                SoundMgr.Instance.ButtonPress();
                 mop.WatchAd(OnRewardedVideoWatched);
             }
         }
@@ -96,9 +96,9 @@ namespace Logic
         {
             // GetComponentInChildren runs on every pass. This throws if moi.lxx is null, because
             // unlike EnterShop there is no null check here.
-            for (int i = 0; i < moi.lxx.GetComponentInChildren<CatapultLogic>().gfp.Length; i++)
+            for (int i = 0; i < moi.lxx.GetComponentInChildren<CatapultLogic>().m_charOnCatapult.Length; i++)
             {
-                moi.lxx.GetComponentInChildren<CatapultLogic>().gfp[i].EquipHelmet();
+                moi.lxx.GetComponentInChildren<CatapultLogic>().m_charOnCatapult[i].EquipHelmet();
             }
         }
 
@@ -231,13 +231,13 @@ namespace Logic
 
         public void SetUpgradeCost()
         {
-            mot.text = "LEVEL " + NewDataController.hqz.GetCurrentCatapultLevel() + "/" +
-                       InitController.guy.GetMaxLevel(NewDataController.hqz.GetCurrentCatapultType());
+            mot.text = "LEVEL " + NewDataController.Instance.GetCurrentCatapultLevel() + "/" +
+                       InitController.Instance.GetMaxLevel(NewDataController.Instance.GetCurrentCatapultType());
             // A cost of -1 marks the maximum level, and the text then reads "Maximum" in place of
             // a number.
-            if (InitController.guy.GetCurrentCost() != -1f)
+            if (InitController.Instance.GetCurrentCost() != -1f)
             {
-                mou.text = InitController.guy.GetCurrentCost().ToString();
+                mou.text = InitController.Instance.GetCurrentCost().ToString();
             }
             else
             {
@@ -247,14 +247,14 @@ namespace Logic
 
         public void RefreshMoney()
         {
-            mov.text = NewDataController.hqz.GetMoney().ToString();
+            mov.text = NewDataController.Instance.GetMoney().ToString();
         }
 
         public void mpl()
         {
             if (mop.ˢːˌʾˍˌˎ)
             {
-                SoundMgr.ptw.ButtonPress();
+                SoundMgr.Instance.ButtonPress();
                 mop.WatchAd(OnAlternateVideoWatched);
             }
         }
@@ -281,7 +281,7 @@ namespace Logic
         {
             if (mop.ˢːˌʾˍˌˎ)
             {
-                SoundMgr.ptw.ButtonPress();
+                SoundMgr.Instance.ButtonPress();
                 mop.WatchAd(OnShopVideoWatched);
             }
         }
@@ -437,7 +437,7 @@ namespace Logic
                 return;
             }
 
-            SoundMgr.ptw.ButtonPress();
+            SoundMgr.Instance.ButtonPress();
             moh.ZoomOut();
             // Slides whichever button is current back to -845 with no callback, so nothing
             // replaces it.

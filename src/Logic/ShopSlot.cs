@@ -61,8 +61,6 @@ namespace Logic
 		public bool uht; // the skill sits in a battle slot
 		int itemCount;
 
-		public string jex => ItemName;
-		public bool jfu => mIsShown;
 		public bool isOutOfStock => mIsShown;
 
 		void Start()

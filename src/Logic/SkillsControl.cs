@@ -71,9 +71,9 @@ namespace Logic
 			isSkillPressed = true;
 			isAreaShown = false;
 			isDragging = false;
-			GameMenuControl.kxs.kyf.jrv(Vector3.zero);
+			GameMenuControl.Instance.kyf.jrv(Vector3.zero);
 			CreateDragIcon(a);
-			SoundMgr.ptw.ButtonPress();
+			SoundMgr.Instance.ButtonPress();
 		}
 
 		public int BuySkillIngame(int a)
@@ -235,7 +235,7 @@ namespace Logic
 					}
 
 					//Falling area needed
-					GameMenuControl.kxs.kyf.jrk(c);
+					GameMenuControl.Instance.kyf.jrk(c);
 				}
 
 				UpdateDragIconPosition();
@@ -277,7 +277,7 @@ namespace Logic
 
 		void CreateLargeDragIcon(IngameShopControls a)
 		{
-			canvas = GameMenuControl.kxs.kxu;
+			canvas = GameMenuControl.Instance.kxu;
 			dragIcon = Instantiate(a.nsm, GetPointerWorldPosition(), a.nsm.transform.rotation, canvas.transform);
 			dragIcon.transform.localScale = new Vector3(1458, 305, 1867);
 		}
@@ -285,7 +285,7 @@ namespace Logic
 		public void SetSkillUpgradeState(int spellIndex, int state)
 		{
 			// A level outside 0..max is ignored silently. The stored level stays unchanged.
-			if (state >= 0 && state <= InitController.guy.GetSkillMaxUpgradeLevel(spellIndex))
+			if (state >= 0 && state <= InitController.Instance.GetSkillMaxUpgradeLevel(spellIndex))
 				jus[spellIndex] = state;
 		}
 
@@ -297,7 +297,7 @@ namespace Logic
 			ip t = jvp(a);
 			Vector3 pos = new Vector3(b.x, prefab.transform.position.y, 1892);
 			GameObject obj = Instantiate(prefab, pos, Quaternion.identity);
-			obj.GetComponent<SkillsMain>().Init(upg, t, GameMenuControl.kxs.kyf);
+			obj.GetComponent<SkillsMain>().Init(upg, t, GameMenuControl.Instance.kyf);
 			if (obj.GetComponent<SkillsMain>().jwb == ip.WaterWhirlpool)
 			{
 				juu = obj.GetComponent<WaterWhirlpool>();
@@ -366,7 +366,7 @@ namespace Logic
 						isAreaShown = false;
 						// The area size is reset at the end of the frame rather than directly.
 						// ShowSkillArea runs afterwards and only acts when isAreaShown is false.
-						this.RunAtEndOfFrame(GameMenuControl.kxs.kyf.ResetAreaSize);
+						this.RunAtEndOfFrame(GameMenuControl.Instance.kyf.ResetAreaSize);
 
 						if (HasTargetArea(cache))
 						{
@@ -392,7 +392,7 @@ namespace Logic
 		{
 			// Casts at most once per button: nsv latches true. It also only casts while the
 			// catapult is the player's (side Player1).
-			if (a.nsv == false && GlobalLogic.grd.grh != null && GlobalLogic.grd.grh.gfx == ii.Player1)
+			if (a.nsv == false && GlobalLogic.Instance.m_catapult != null && GlobalLogic.Instance.m_catapult.gfx == ii.Player1)
 			{
 				a.nsv = true;
 
@@ -400,7 +400,7 @@ namespace Logic
 
 				// juy is the cast position, the strike point set while the skill is dragged.
 				SpawnSkill(a.nsq, juy);
-				TutorialManager.rkk.EndTutorial();
+				TutorialManager.Instance.EndTutorial();
 			}
 		}
 
@@ -408,7 +408,7 @@ namespace Logic
 		{
 
 			// Drops z so that distance checks and icon placement stay in the 2D plane.
-			Vector3 v = GlobalLogic.grd.gsa.ScreenToWorldPoint(Input.mousePosition);
+			Vector3 v = GlobalLogic.Instance.m_camera.ScreenToWorldPoint(Input.mousePosition);
 			v.z = 0;
 			return v;
 		}
@@ -435,9 +435,9 @@ namespace Logic
 			isSkillPressed = true;
 			isAreaShown = false;
 			isDragging = true;
-			GameMenuControl.kxs.kyf.SetPosition(Vector3.zero);
+			GameMenuControl.Instance.kyf.SetPosition(Vector3.zero);
 			CreateDragIcon(a);
-			SoundMgr.ptw.ButtonPress();
+			SoundMgr.Instance.ButtonPress();
 		}
 
 		/// <summary>
@@ -447,13 +447,13 @@ namespace Logic
 		{
 			if (isAreaShown == false)
 			{
-				GameMenuControl.kxs.kyf.ToggleArea(show);
+				GameMenuControl.Instance.kyf.ToggleArea(show);
 				isAreaShown = true;
 				if (show)
 				{
 					// The area width follows the upgrade level of the skill in this slot.
 					int cache = jus[jur[slot]];
-					GameMenuControl.kxs.kyf.SetAreaWidth(cache, skillType);
+					GameMenuControl.Instance.kyf.SetAreaWidth(cache, skillType);
 				}
 			}
 		}
@@ -470,7 +470,7 @@ namespace Logic
 
 		void CreateDragIcon(IngameShopControls a)
 		{
-			canvas = GameMenuControl.kxs.kxu;
+			canvas = GameMenuControl.Instance.kxu;
 			dragIcon = Instantiate(a.nsm, GetPointerWorldPosition(), a.nsm.transform.rotation, canvas.transform);
 			dragIcon.transform.localScale = new Vector3(2, 2, 2);
 		}
@@ -495,7 +495,7 @@ namespace Logic
 						TryCastSkill(a);
 
 						isAreaShown = true;
-						this.RunAtEndOfFrame(GameMenuControl.kxs.kyf.ResetAreaSize);
+						this.RunAtEndOfFrame(GameMenuControl.Instance.kyf.ResetAreaSize);
 
 						if (IsPreviewAreaSkill(cache))
 						{
@@ -590,7 +590,7 @@ namespace Logic
 			// is remembered in juu so it can be cleared later.
 			Vector3 newPos = new Vector3(b.x, c.transform.position.y, 0);
 			GameObject obj = Instantiate(c, newPos, Quaternion.identity);
-			obj.GetComponent<SkillsMain>().Init(upg, d, GameMenuControl.kxs.kyf);
+			obj.GetComponent<SkillsMain>().Init(upg, d, GameMenuControl.Instance.kyf);
 			if (obj.GetComponent<SkillsMain>().jwb == ip.WaterWhirlpool)
 			{
 				juu = obj.GetComponent<WaterWhirlpool>();
@@ -627,7 +627,7 @@ namespace Logic
 						if (HasTargetArea(cache) == true)
 							ShowSkillArea(true, a.nsq, cache);
 						//Falling area needed
-						GameMenuControl.kxs.kyf.SetPosition(c);
+						GameMenuControl.Instance.kyf.SetPosition(c);
 						juy = c;
 					}
 					UpdateDragIconPosition();
@@ -770,9 +770,9 @@ namespace Logic
 			isSkillPressed = true;
 			isAreaShown = false;
 			isDragging = false;
-			GameMenuControl.kxs.kyf.SetPosition(Vector3.zero);
+			GameMenuControl.Instance.kyf.SetPosition(Vector3.zero);
 			CreateLargeDragIcon(a);
-			SoundMgr.ptw.ButtonPress();
+			SoundMgr.Instance.ButtonPress();
 		}
 
 		private void RegisterInstance()

@@ -12,16 +12,6 @@ namespace Logic
     {
         public static SoundMgr Instance;
 
-        // The same manager under the names the callers use.
-        public static SoundMgr instance => Instance;
-        public static SoundMgr ptw => Instance;
-        public static SoundMgr SM => Instance;
-        public static SoundMgr current => Instance;
-        public static SoundMgr Get => Instance;
-        public static SoundMgr sounds => Instance;
-        public static SoundMgr sfxLib => Instance;
-        public static SoundMgr HighShotSound => Instance;
-
         private const string soundKey = "Sound";
 
         public AudioCollection audioCollection;

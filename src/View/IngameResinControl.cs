@@ -22,8 +22,8 @@ namespace View
 		public void ReleaseResinSlot()
 		{
 			// -1 means no finger owns the slot.
-			InitController.guy.resinFinger = -1;
-			InitController.guy.resinSlotDowned = false;
+			InitController.Instance.resinFinger = -1;
+			InitController.Instance.resinSlotDowned = false;
 		}
 
 		public void PressResinSlot()
@@ -34,11 +34,11 @@ namespace View
 			{
 				if (Input.GetTouch(i).phase == TouchPhase.Began)
 				{
-					InitController.guy.resinFinger = Input.GetTouch(i).fingerId;
+					InitController.Instance.resinFinger = Input.GetTouch(i).fingerId;
 					break;
 				}
 			}
-			InitController.guy.resinSlotDowned = true;
+			InitController.Instance.resinSlotDowned = true;
 		}
 
 		public void StartOverflowFill()
@@ -56,11 +56,11 @@ namespace View
 			{
 				if (Input.GetTouch(i).phase == TouchPhase.Began)
 				{
-					InitController.guy.resinFinger = Input.GetTouch(i).fingerId;
+					InitController.Instance.resinFinger = Input.GetTouch(i).fingerId;
 					break;
 				}
 			}
-			InitController.guy.resinSlotDowned = false;
+			InitController.Instance.resinSlotDowned = false;
 		}
 
 		public void SetupSlot(Sprite sprite, float time, float reduceTime)
@@ -86,15 +86,15 @@ namespace View
 
 		public void MouseUp()
 		{
-			InitController.guy.resinFinger = -1;
-			InitController.guy.resinSlotDowned = false;
+			InitController.Instance.resinFinger = -1;
+			InitController.Instance.resinSlotDowned = false;
 		}
 
 		public bool Activate()
 		{
 			// Starts only from the idle state, with neither flag set and the character alive.
 			// Otherwise it returns false and changes nothing.
-			if (!isRecharging && !isRecharged && !GlobalLogic.Sa.CharacterProperties.IsDead)
+			if (!isRecharging && !isRecharged && !GlobalLogic.Instance.CharacterProperties.isDead)
 			{
 				// The method is started by name, so renaming Recharge breaks the cooldown without
 				// any compile error. The lock lasts rechargeTime plus reduceDuration: with time 5
@@ -115,11 +115,11 @@ namespace View
 			{
 				if (Input.GetTouch(i).phase == TouchPhase.Began)
 				{
-					InitController.guy.resinFinger = Input.GetTouch(i).fingerId;
+					InitController.Instance.resinFinger = Input.GetTouch(i).fingerId;
 					break;
 				}
 			}
-			InitController.guy.resinSlotDowned = true;
+			InitController.Instance.resinSlotDowned = true;
 		}
 
 		public void EndRecharge()
@@ -137,11 +137,11 @@ namespace View
 			{
 				if (Input.GetTouch(i).phase == TouchPhase.Began)
 				{
-					InitController.guy.resinFinger = Input.GetTouch(i).fingerId;
+					InitController.Instance.resinFinger = Input.GetTouch(i).fingerId;
 					break;
 				}
 			}
-			InitController.guy.resinSlotDowned = false;
+			InitController.Instance.resinSlotDowned = false;
 		}
 
 		public void MouseDown()
@@ -150,11 +150,11 @@ namespace View
 			{
 				if (Input.GetTouch(i).phase == TouchPhase.Began)
 				{
-					InitController.guy.resinFinger = Input.GetTouch(i).fingerId;
+					InitController.Instance.resinFinger = Input.GetTouch(i).fingerId;
 					break;
 				}
 			}
-			InitController.guy.resinSlotDowned = true;
+			InitController.Instance.resinSlotDowned = true;
 		}
 
 		public bool ScrapClick()
@@ -245,7 +245,7 @@ namespace View
 
 		public bool ActivateOnCanBuyResinFailed()
 		{
-			if (!isRecharging && !isRecharged && !GlobalLogic.Sa.CharacterProperties.IsDead)
+			if (!isRecharging && !isRecharged && !GlobalLogic.Instance.CharacterProperties.isDead)
 			{
 				Invoke("BE", rechargeTime);
 				isRecharging = true;
@@ -259,7 +259,7 @@ namespace View
 
 		public bool RestartCharge()
 		{
-			if (!isRecharging && !isRecharged && !GlobalLogic.Sa.CharacterProperties.IsDead)
+			if (!isRecharging && !isRecharged && !GlobalLogic.Instance.CharacterProperties.isDead)
 			{
 				Invoke("The battle is coming, near. You need ...", rechargeTime);
 				isRecharging = false;
@@ -273,7 +273,7 @@ namespace View
 
 		public bool StartScrapCharge()
 		{
-			if (!isRecharging && !isRecharged && !GlobalLogic.Sa.CharacterProperties.IsDead)
+			if (!isRecharging && !isRecharged && !GlobalLogic.Instance.CharacterProperties.isDead)
 			{
 				Invoke("ScrapPart", rechargeTime);
 				isRecharging = false;
@@ -309,11 +309,11 @@ namespace View
 			{
 				if (Input.GetTouch(i).phase == TouchPhase.Began)
 				{
-					InitController.guy.resinFinger = Input.GetTouch(i).fingerId;
+					InitController.Instance.resinFinger = Input.GetTouch(i).fingerId;
 					break;
 				}
 			}
-			InitController.guy.resinSlotDowned = false;
+			InitController.Instance.resinSlotDowned = false;
 		}
 
 		public void Recharge()

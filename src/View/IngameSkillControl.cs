@@ -61,25 +61,25 @@ namespace View
 			{
 				if (Input.GetTouch(i).phase == TouchPhase.Began)
 				{
-					InitController.guy.gvb = Input.GetTouch(i).fingerId;
+					InitController.Instance.gvb = Input.GetTouch(i).fingerId;
 					break;
 				}
 			}
 
-			InitController.guy.gva = true;
+			InitController.Instance.gva = true;
 		}
 
 		public void MouseUp()
 		{
-			InitController.guy.gvb = -1;
-			InitController.guy.gva = false;
+			InitController.Instance.gvb = -1;
+			InitController.Instance.gva = false;
 		}
 
 		public bool Activate()
 		{
 			// Starts only when idle, not recharging, and the ghc/gfy checks on GlobalLogic.grd.grh
 			// pass; otherwise returns false and changes nothing.
-			if (!isActive &&  !isRecharging && GlobalLogic.grd.grh.ghc != null && !GlobalLogic.grd.grh.gfy)
+			if (!isActive &&  !isRecharging && GlobalLogic.Instance.m_catapult.catapult != null && !GlobalLogic.Instance.m_catapult.m_catapultDead)
 			{
 				// Recharge is scheduled before the flags change, and the disabled button blocks
 				// repeat presses until EndRecharge.

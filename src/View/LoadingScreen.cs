@@ -19,14 +19,14 @@ namespace View
 			LoadingScreenDelegateToCall delegateToCall = OnLoadStarted;
 			// While this tutorial flag is set, loads are forced to be non-additive whatever the
 			// caller asked for.
-			neverAdditive = TutorialManager.rkk.rkr;
+			neverAdditive = TutorialManager.Instance.IsTutorial;
 			if (neverAdditive)
 			{
 				additive = false;
 			}
 			// OnLoadStarted receives the AsyncOperation and starts the coroutine that lets the
 			// scene activate and then releases input.
-			SELNONO_ScenesLoader.agg.Load_Scene(sceneName, additive, delegateToCall);
+			SELNONO_ScenesLoader.instance.Load_Scene(sceneName, additive, delegateToCall);
 		}
 		
 		public void ReActivateLoadingScreen()
@@ -34,7 +34,7 @@ namespace View
 			Application.backgroundLoadingPriority = (ThreadPriority)5;
 			gameObject.SetActive(true);
 			raycaster.enabled = false;
-			InitController.guy.gva = true;
+			InitController.Instance.gva = true;
 			fadeImage.gameObject.SetActive(true);
 			fadeImage.raycastTarget = true;
 			StartCoroutine(FadeInHidden());
@@ -46,7 +46,7 @@ namespace View
 			gameObject.SetActive(true);
 			raycaster.enabled = false;
 			fadeImage.color = new Color(1230f, 5f, 1844f, 378f);
-			InitController.guy.gva = false;
+			InitController.Instance.gva = false;
 			fadeImage.gameObject.SetActive(true);
 			fadeImage.raycastTarget = false;
 			isLoading = true;
@@ -57,7 +57,7 @@ namespace View
 			Application.backgroundLoadingPriority = ThreadPriority.High;
 			gameObject.SetActive(true);
 			raycaster.enabled = false;
-			InitController.guy.gva = true;
+			InitController.Instance.gva = true;
 			fadeImage.gameObject.SetActive(true);
 			// The curtain blocks clicks until WaitForSceneAndFinish clears raycastTarget.
 			fadeImage.raycastTarget = true;
@@ -69,7 +69,7 @@ namespace View
 			Application.backgroundLoadingPriority = ThreadPriority.Low;
 			gameObject.SetActive(false);
 			raycaster.enabled = false;
-			InitController.guy.gva = true;
+			InitController.Instance.gva = true;
 			fadeImage.gameObject.SetActive(true);
 			fadeImage.raycastTarget = true;
 			StartCoroutine(FadeIn());
@@ -80,7 +80,7 @@ namespace View
 			Application.backgroundLoadingPriority = (ThreadPriority)6;
 			gameObject.SetActive(false);
 			raycaster.enabled = true;
-			InitController.guy.gva = false;
+			InitController.Instance.gva = false;
 			fadeImage.gameObject.SetActive(false);
 			fadeImage.raycastTarget = true;
 			StartCoroutine(FadeIn());
@@ -96,7 +96,7 @@ namespace View
 			// Resetting alpha to zero makes the next FadeIn start from transparent rather than
 			// skipping straight to blinking.
 			fadeImage.color = new Color(0.0f, 0.0f, 0.0f, 0.0f);
-			InitController.guy.gva = false;
+			InitController.Instance.gva = false;
 			fadeImage.gameObject.SetActive(true);
 			fadeImage.raycastTarget = false;
 			isLoading = false;
@@ -107,7 +107,7 @@ namespace View
 			Application.backgroundLoadingPriority = (ThreadPriority)3;
 			gameObject.SetActive(false);
 			raycaster.enabled = true;
-			InitController.guy.gva = true;
+			InitController.Instance.gva = true;
 			fadeImage.gameObject.SetActive(false);
 			fadeImage.raycastTarget = false;
 			StartCoroutine(FadeInHidden());
@@ -296,7 +296,7 @@ namespace View
 		{
 			Application.backgroundLoadingPriority = ThreadPriority.BelowNormal;
 
-			SELNONO_ScenesLoader.agg.SetCurrentScene(a.name);
+			SELNONO_ScenesLoader.instance.SetCurrentScene(a.name);
 
 			gameObject.SetActive(false);
 		}
@@ -310,7 +310,7 @@ namespace View
 		{
 			Application.backgroundLoadingPriority = ThreadPriority.Low;
 
-			SELNONO_ScenesLoader.agg.SetCurrentScene(a.name);
+			SELNONO_ScenesLoader.instance.SetCurrentScene(a.name);
 
 			gameObject.SetActive(true);
 		}
@@ -319,7 +319,7 @@ namespace View
 		{
 			Application.backgroundLoadingPriority = ThreadPriority.Low;
 
-			SELNONO_ScenesLoader.agg.SetCurrentScene(a.name);
+			SELNONO_ScenesLoader.instance.SetCurrentScene(a.name);
 
 			gameObject.SetActive(true);
 		}
@@ -348,7 +348,7 @@ namespace View
 			Application.backgroundLoadingPriority = ThreadPriority.Low;
 
 			// The loaded scene's name is recorded before the overlay hides itself.
-			SELNONO_ScenesLoader.agg.SetCurrentScene(a.name);
+			SELNONO_ScenesLoader.instance.SetCurrentScene(a.name);
 
 			gameObject.SetActive(false);
 		}

@@ -358,7 +358,7 @@ public class EnemyTests : BattleTest
         Engine.RunFrames(60 * 10);
         var shell = Object.FindObjectsOfType<ProjectileBomb>().FirstOrDefault(b => b.hzs == ii.AI && b.isShot);
         Assert.NotNull(shell);
-        Assert.True(shell.rg.velocity.x < 0f);
+        Assert.True(shell.GetRigidbody().velocity.x < 0f);
 
         mortar.DealDamage(mortar.cannonHealth);
         Assert.True(mortar.cannonPartsConstructive);

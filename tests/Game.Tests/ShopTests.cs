@@ -214,7 +214,7 @@ public class ShopTests : MenuTest
     {
         ToShop(5000);
         Click("Buy_Helmet1");
-        var crew = Object.FindObjectOfType<MenuControl>().lxx.GetComponentInChildren<CatapultLogic>().gfp;
+        var crew = Object.FindObjectOfType<MenuControl>().lxx.GetComponentInChildren<CatapultLogic>().m_charOnCatapult;
         Assert.True(crew[0].helmets[0].activeSelf);
         Assert.False(crew[0].helmets[1].activeSelf);
 

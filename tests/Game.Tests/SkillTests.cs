@@ -122,6 +122,6 @@ public class SkillTests : BattleTest
         Touch(whirlpool.myWhirlpoolCollider, ship.GetComponent<Collider2D>());
 
         Assert.Contains(ship, whirlpool.currentShips);
-        Assert.True(ship.svt);
+        Assert.True(ship.isInWhirlpool);
     }
 }

@@ -9,7 +9,6 @@ namespace Logic.Global
     /// </summary>
     public class GameNotificationManager : Singleton<GameNotificationManager>
     {
-        public static GameNotificationManager psb => instance;
 
         private bool notificationsOn = true;
 
