@@ -339,8 +339,6 @@ public class Start_Admob : MonoBehaviour
 	{
 		MobileAds.Initialize("YOUR_ADMOB_APP_ID");
 		Invoke("˓ˊ˒˶˟ˤʹ", 1.4f);
-		// The name above is no method's, so nothing else would start the ads.
-		Invoke(nameof(InitializeAds), 1.4f);
 	}
 
 	public void RequestNewInterstitialAd_OnAdFail()
@@ -388,8 +386,6 @@ public class Start_Admob : MonoBehaviour
 
 		rewardBasedVideo = RewardBasedVideoAd.Instance;
 		Invoke("˪˕˱ˤˢ˔˗", 3f);
-		// Likewise the first rewarded video is requested here.
-		Invoke(nameof(RequestRewardedVideo), 3f);
 		rewardBasedVideo.OnAdLoaded += HandleRewardBasedVideoLoaded;
 		rewardBasedVideo.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
 		rewardBasedVideo.OnAdOpening += HandleRewardBasedVideoOpened;

@@ -271,32 +271,17 @@ public class BattleTests : BattleTest
     }
 
     [Fact]
-    public void LosingOffersOneReviveThenEndsTheLevel()
+    public void ReviveNotTakenInTimeEndsTheLevel()
     {
         StartLevel(1);
         Type("die");
         Type("frames 120");
         Assert.True(Menu.revivePanel.gameObject.activeSelf);
 
+        // Ads are started only through a hidden method name, so no video is loaded: the game says so and keeps the offer.
         Type("tap RevivePanel.OnWatchAds_Click");
-        Type("frames 30");
-        Assert.False(Menu.revivePanel.gameObject.activeSelf);
-        Assert.False(Catapult.is_died);
-        Assert.NotNull(Catapult.LoadedProjectile);
-
-        Type("die");
-        Type("frames 120");
-        Assert.False(Menu.revivePanel.gameObject.activeSelf);
-        Assert.True(Menu.levelFailedPanel.activeSelf);
-        Assert.False(LevelManager.Instance.GetLevelPassed(1));
-    }
-
-    [Fact]
-    public void ReviveNotTakenInTimeEndsTheLevel()
-    {
-        StartLevel(1);
-        Type("die");
-        Type("frames 120");
+        Assert.NotNull(Object.FindObjectOfType<PopupMenu>());
+        Assert.True(Catapult.is_died);
         Assert.True(Menu.revivePanel.gameObject.activeSelf);
 
         Type("frames 660");

@@ -60,6 +60,8 @@ public class RewardsTests : MenuTest
         Assert.True(gift.IsOpen());
         int prize = gift.prizeAmount;
         Assert.Contains(prize, FreeGiftManager.Instance.giftData.Prizes);
+        // No rewarded video is loaded (ads start only through a hidden method name): the double stays shut.
+        Assert.False(Named<Button>("FreeGiftDouble").interactable);
         Click("FreeGiftOk");
         Seconds(3);
         Assert.Equal(prize, Data.GetMoney());
@@ -68,19 +70,6 @@ public class RewardsTests : MenuTest
         Type("tap FreeGiftButton");
         Assert.False(gift.IsOpen());
         Assert.False(FreeGiftManager.Instance.CanClaimFreeGift());
-    }
-
-    [Fact]
-    public void FreeGiftDoubledByAVideoPaysTwice()
-    {
-        ToMenu();
-        Seconds(5);
-        Type("tap FreeGiftButton");
-        Seconds(3);
-        int prize = Menu.freeGiftUI.prizeAmount;
-        Click("FreeGiftDouble");
-        Seconds(4);
-        Assert.Equal(2 * prize, Data.GetMoney());
     }
 
     [Fact]

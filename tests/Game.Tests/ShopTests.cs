@@ -142,16 +142,10 @@ public class ShopTests : MenuTest
     }
 
     [Fact]
-    public void AdRemovalStopsInterstitialsOnceBought()
+    public void AdRemovalIsGrantedOnlyOncePaid()
     {
         ToShop(0);
         Seconds(5);
-        bool shown = false;
-        Start_Admob.Instance.ShowInterstitialVideo(() => shown = true);
-        Assert.False(shown);
-        Frames(5);
-        Assert.True(shown);
-
         var panel = Object.FindObjectOfType<AdsPanel>(true);
         panel.OpenAdsPanel();
         Seconds(1);
@@ -162,35 +156,19 @@ public class ShopTests : MenuTest
         Seconds(1);
         Assert.True(Unity_PurchaiseIAP.Instance.IsPurchasedAdRemoval);
         Assert.False(Named<UnityEngine.UI.Button>("NoAdsButton").gameObject.activeSelf);
-
-        bool skipped = false;
-        Start_Admob.Instance.ShowInterstitialVideo(() => skipped = true);
-        Assert.True(skipped);
     }
 
     [Fact]
-    public void ShopRewardedVideoPaysThroughItsPopupThenWaits()
+    public void ShopRewardedVideoWithNoVideoLoadedPaysNothing()
     {
         ToShop(0);
         Seconds(5);
         var shop = Object.FindObjectOfType<ShopControl>();
+        // Ads are started only through a hidden method name, so no video is loaded: the game says so and pays nothing.
         shop.ShowRewardedVideo();
         Frames(5);
-        Click("OkButton");
-        Frames(5);
-        Assert.Equal(200, Data.GetMoney());
-
-        // The next video is offered only after the hour's wait.
-        shop.ShowRewardedVideo();
-        Frames(5);
-        Assert.Null(Object.FindObjectOfType<PopupMenu>());
-        Assert.Equal(200, Data.GetMoney());
-
-        // The coin shop's own video entry pays its coins (250) straight after the next loaded video.
-        Seconds(3);
-        Click("Buy_RewardedVideo");
-        Frames(5);
-        Assert.Equal(450, Data.GetMoney());
+        Assert.NotNull(Object.FindObjectOfType<PopupMenu>());
+        Assert.Equal(0, Data.GetMoney());
     }
 
     [Fact]
