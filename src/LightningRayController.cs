@@ -18,7 +18,7 @@ public class LightningRayController : MonoBehaviour {
 
     public void DurationOfFlash(float value)
     {
-        distance = value;
+        destroyTime = value;
     }
 
     //call this function to set the lightning rays between two transforms,

@@ -2,8 +2,7 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Shares the statistics as text, a screenshot or a link. There is no share sheet here, so the share
-/// is logged.
+/// Shares the statistics through the device's share sheet as text, a screenshot or a link.
 /// </summary>
 public class ShareSecurityProtocol
 {
@@ -41,9 +40,12 @@ public class ShareSecurityProtocol
         return ShareWithSecurityProtocol(text);
     }
 
+    /// <summary>
+    /// The image sharer sends the screen as drawn at the end of this frame along with the text.
+    /// </summary>
     public IEnumerator ShareWithSecurityProtocol(string text)
     {
         yield return new WaitForEndOfFrame();
-        Debug.Log("Shared " + kind + ": " + text);
+        ShareSheet.Share(text, kind == "image" ? ScreenCapture.CaptureScreenshotAsTexture().EncodeToPNG() : null);
     }
 }

@@ -97,7 +97,23 @@ public class ShipMovementController : MonoBehaviour
     public int shipSize => blocksCountToSet;
     // At anchor: stopped at its slot (FinishMove then lets the warriors decide) or sinking.
     public bool mCurrentlyDraining => isStationary;
-    public float mHealthBar => mainController.IsOnScrapAlready ? 0f : 1f;
+    // Health left in the ship's parts, 0..1; a wreck has none.
+    public float mHealthBar
+    {
+        get
+        {
+            float health = 0f, maxHealth = 0f;
+            foreach (ShipModule module in mainController._shipModules.modules)
+            {
+                foreach (ShipScrap part in module.Parts)
+                {
+                    health += part.health;
+                    maxHealth += part.maxHealth;
+                }
+            }
+            return mainController.IsOnScrapAlready ? 0f : maxHealth > 0f ? health / maxHealth : 1f;
+        }
+    }
     
     //последний плывущий корабль на момент установки позиции
     [HideInInspector]

@@ -1,22 +1,18 @@
 using System;
-using System.IO;
 using GooglePlayGames;
+using GooglePlayGames.BasicApi;
+using GooglePlayGames.BasicApi.SavedGame;
 using Model;
 using UnityEngine;
 
 /// <summary>
-/// Play services sign-in and the cloud copy of the save. The cloud copy is one file under the
-/// persistent data path, written and read only while the player is signed in.
+/// Play services sign-in and the cloud copy of the save: one saved game of the signed-in player,
+/// with the screenshot as its cover image.
 /// </summary>
 public class Unity_SavedGame : Singleton<Unity_SavedGame>
 {
 
-    private const string CLOUD_FILE = "CloudSavedGame.json";
-
-    private string CloudPath
-    {
-        get { return Path.Combine(Application.persistentDataPath, CLOUD_FILE); }
-    }
+    private const string CLOUD_SAVE = "CloudSavedGame";
 
     private void Awake()
     {
@@ -57,8 +53,11 @@ public class Unity_SavedGame : Singleton<Unity_SavedGame>
         {
             return;
         }
-        Directory.CreateDirectory(Application.persistentDataPath);
-        File.WriteAllBytes(CloudPath, data);
+        OpenCloudSave(delegate (ISavedGameClient savedGame, ISavedGameMetadata game)
+        {
+            SavedGameMetadataUpdate update = new SavedGameMetadataUpdate.Builder().WithUpdatedPngCoverImage(screenshot.EncodeToPNG()).Build();
+            savedGame.CommitUpdate(game, update, data, delegate { });
+        });
     }
 
     /// <summary>
@@ -66,12 +65,40 @@ public class Unity_SavedGame : Singleton<Unity_SavedGame>
     /// </summary>
     public void Load_GameFromCloud()
     {
-        if (!GetStatus_PlayService() || !File.Exists(CloudPath))
+        if (!GetStatus_PlayService())
         {
             EventManager.LoadGameFail();
             return;
         }
-        SavegameManager.Instance.LoadGameData(File.ReadAllBytes(CloudPath));
-        EventManager.LoadGameSuccess();
+        OpenCloudSave(delegate (ISavedGameClient savedGame, ISavedGameMetadata game)
+        {
+            savedGame.ReadBinaryData(game, delegate (SavedGameRequestStatus status, byte[] data)
+            {
+                if (status != SavedGameRequestStatus.Success || data.Length == 0)
+                {
+                    EventManager.LoadGameFail();
+                    return;
+                }
+                SavegameManager.Instance.LoadGameData(data);
+                EventManager.LoadGameSuccess();
+            });
+        }, EventManager.LoadGameFail);
+    }
+
+    private void OpenCloudSave(Action<ISavedGameClient, ISavedGameMetadata> onOpened, Action onFailed = null)
+    {
+        ISavedGameClient savedGame = PlayGamesPlatform.Instance.SavedGame;
+        savedGame.OpenWithAutomaticConflictResolution(CLOUD_SAVE, DataSource.ReadCacheOrNetwork, ConflictResolutionStrategy.UseLongestPlaytime,
+            delegate (SavedGameRequestStatus status, ISavedGameMetadata game)
+            {
+                if (status == SavedGameRequestStatus.Success)
+                {
+                    onOpened(savedGame, game);
+                }
+                else if (onFailed != null)
+                {
+                    onFailed();
+                }
+            });
     }
 }

@@ -602,7 +602,7 @@ namespace Logic
 		}
 
 		/// <summary>
-		/// The level is won: the catapult stops and puts its shot away.
+		/// The level is won: the catapult stops and puts its shot away, and its crew still alive cheers.
 		/// </summary>
 		public void WinAnimation()
 		{
@@ -611,6 +611,13 @@ namespace Logic
 			if (arm != null)
 			{
 				arm.localRotation = Quaternion.identity;
+			}
+			for (int i = 0; i < m_charOnCatapult.Length; i++)
+			{
+				if (m_charOnCatapult[i] != null && !m_charOnCatapult[i].isDead && m_charOnCatapult[i].animationController != null)
+				{
+					m_charOnCatapult[i].animationController.mAnimator.SetTrigger(AnimationsNames.Win);
+				}
 			}
 		}
 

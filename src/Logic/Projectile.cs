@@ -427,11 +427,12 @@ namespace Logic
 		}
 
 		/// <summary>
-		/// True when a character hit must be ignored: the shot is not flying yet.
+		/// True when a character hit must be ignored: the shot is not flying yet, or the character is
+		/// already dead.
 		/// </summary>
 		protected bool AIDataProcessing(CharacterPart part)
 		{
-			return !isShot;
+			return !isShot || part.characterLogic.isDead;
 		}
 
 		/// <summary>

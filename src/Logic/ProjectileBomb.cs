@@ -206,11 +206,11 @@ namespace Logic
 		}
 
 		/// <summary>
-		/// A bomb that falls into the water goes out; a water mine lives there.
+		/// A bomb that falls into the water goes out; one laid under water (a water mine) lives there.
 		/// </summary>
 		public override void WaterHit()
 		{
-			if (hzr == ig.WaterMine)
+			if (isUnderWater)
 			{
 				return;
 			}

@@ -1,5 +1,7 @@
 // Stand-in for the Google Play Games plugin (GooglePlayGames.PlayGamesPlatform): the engine's plain
-// local social platform (sign-in succeeds, scores kept in memory) under the plugin's name.
+// local social platform (sign-in succeeds, scores kept in memory) under the plugin's name; its saved games are in
+// SavedGame.cs.
+using GooglePlayGames.BasicApi.SavedGame;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
@@ -13,6 +15,8 @@ namespace GooglePlayGames
         {
             get { return instance ?? (instance = new PlayGamesPlatform()); }
         }
+
+        public ISavedGameClient SavedGame { get; } = new SavedGameClient();
 
         /// <summary>Makes this platform the one Social uses.</summary>
         public static PlayGamesPlatform Activate()

@@ -107,6 +107,12 @@ namespace UnityEngine
         public void Apply() { }
     }
 
+    public static class ImageConversion
+    {
+        // Nothing is drawn, so the image encodes as the PNG signature alone.
+        public static byte[] EncodeToPNG(this Texture2D tex) => new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 };
+    }
+
     public class Shader : Object { }
 
     public class Material : Object

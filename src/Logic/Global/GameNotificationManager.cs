@@ -1,18 +1,16 @@
 using System;
-using UnityEngine;
+using UnityEngine.iOS;
 
 namespace Logic.Global
 {
     /// <summary>
-    /// Local notifications of the game. There is no device notification centre here, so a scheduled
-    /// notification is kept as its due time.
+    /// Local notifications of the game, scheduled with the device's notification centre while the
+    /// player has them on.
     /// </summary>
     public class GameNotificationManager : Singleton<GameNotificationManager>
     {
 
         private bool notificationsOn = true;
-
-        private DateTime? freeGiftNotificationTime;
 
         public void StartNotification()
         {
@@ -22,12 +20,12 @@ namespace Logic.Global
         public void StopNotification()
         {
             notificationsOn = false;
-            freeGiftNotificationTime = null;
+            NotificationServices.CancelAllLocalNotifications();
         }
 
         /// <summary>
-        /// Schedules the "free gift ready" notice the given number of seconds from now, replacing
-        /// an earlier one.
+        /// Schedules the "free gift ready" notice the given number of seconds from now. It is the
+        /// game's only notice, so it replaces whatever was scheduled before.
         /// </summary>
         public void SetFreeGiftNotification(float seconds)
         {
@@ -35,8 +33,11 @@ namespace Logic.Global
             {
                 return;
             }
-            freeGiftNotificationTime = DateTime.Now.AddSeconds(seconds);
-            Debug.Log("Free gift notification at " + freeGiftNotificationTime.Value);
+            NotificationServices.CancelAllLocalNotifications();
+            LocalNotification notification = new LocalNotification();
+            notification.fireDate = DateTime.Now.AddSeconds(seconds);
+            notification.alertBody = "Your free gift is ready!";
+            NotificationServices.ScheduleLocalNotification(notification);
         }
     }
 }
