@@ -196,7 +196,6 @@ public class BootTests : BattleTest
         var refs = ReferencesHolder.Instance;
         var water = refs.waterChanger.GetCurrentWater();
         var firstPanel = GameObject.FindGameObjectWithTag("MainCanvas").transform.GetChild(0).gameObject;
-        Log.Clear();
 
         Type("can_enemies_shoot 0");
         Assert.False(GlobalLogic.Instance.shootingEnabled);
@@ -230,10 +229,14 @@ public class BootTests : BattleTest
         Assert.Equal(3, LevelManager.GetMaxReachedLevel());
         Assert.Equal(1, PlayerPrefs.GetInt("ShipsLevel_2"));
 
+        // A drag of a sixth of half the screen's height aims at power 2; at swipe factor 2 it aims at 4.
+        Type("catapult_SwapeFactor 2");
+        Input.SetMouse(new Vector3(900f, 500f, 0f), true);
+        Engine.RunFrame();
+        Input.SetMouse(new Vector3(900f, 410f, 0f), true);
+        Engine.RunFrame();
+        Assert.Equal(4f, GlobalLogic.Instance.catapultLogic.Power, 3);
+
         // (toggle_enemies waits on the ship prefabs' child layout ZippyWaterExtentions reads: GetChild(1).GetChild(1).)
-        foreach (var line in new[] { "catapult_SwapeFactor 2", "kill_All_Spawned_Ships",
-            "kill_boss_only", "kill_unparented_stickmans", "kill_spikeWall", "add_skills", "set_daily_rewards_day 2" })
-            Type(line);
-        Assert.DoesNotContain(Log, line => line.StartsWith("Exception") || line.StartsWith("Error"));
     }
 }

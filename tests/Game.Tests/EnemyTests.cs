@@ -428,6 +428,10 @@ public class EnemyTests : BattleTest
         Assert.Equal(crew - 1, ship.NumberOfEnemiesOnShip);
         Assert.True(ship._movementController.isStationary);
         Assert.Equal(Refs.m_backgroundPool, rower.transform.parent);
+
+        // The tester's console kills the stickmen that have left their ships.
+        Type("kill_unparented_stickmans");
+        Assert.True(rower.isDead);
     }
 
     // ---- job 9: endless mode ----

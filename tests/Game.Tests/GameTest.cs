@@ -24,9 +24,11 @@ public abstract class GameTest : IDisposable
         Directory.CreateDirectory(SaveFolder);
         Engine.Reset();
         Application.persistentDataPath = SaveFolder;
-        // Nothing marked bought by another test, and a fresh sign-in platform (signed out, no scores).
+        // Nothing marked bought by another test, a fresh sign-in platform (signed out, no scores) and no notification
+        // scheduled.
         UnityEngine.Purchasing.StandInStore.ClearBoughtForTest();
         SetStatic(typeof(GooglePlayGames.PlayGamesPlatform), "instance", null);
+        UnityEngine.iOS.NotificationServices.CancelAllLocalNotifications();
         NewProcess();
         Application.logMessageReceived += Record;
     }

@@ -104,7 +104,7 @@ public class MenuTests : MenuTest
         // Notifications still off: the free gift no longer schedules its notice.
         Assert.Equal(im.Off, Data.GetLocalNotifications());
         FreeGiftManager.Instance.SetNotification();
-        Assert.DoesNotContain(Log, line => line.Contains("Free gift notification"));
+        Assert.Empty(UnityEngine.iOS.NotificationServices.scheduledLocalNotifications);
     }
 
     [Fact]

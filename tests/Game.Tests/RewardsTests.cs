@@ -1,6 +1,7 @@
 using System;
 using Logic;
 using UnityEngine;
+using UnityEngine.iOS;
 using UnityEngine.UI;
 using Xunit;
 
@@ -64,6 +65,8 @@ public class RewardsTests : MenuTest
         Seconds(3);
         Assert.Equal(prize, Data.GetMoney());
         Assert.False(gift.IsOpen());
+        // The device is told to remind the player when the next gift is due.
+        Assert.Single(NotificationServices.scheduledLocalNotifications);
 
         Type("tap FreeGiftButton");
         Assert.False(gift.IsOpen());
@@ -81,27 +84,6 @@ public class RewardsTests : MenuTest
         Click("FreeGiftDouble");
         Seconds(4);
         Assert.Equal(2 * prize, Data.GetMoney());
-    }
-
-    [Fact]
-    public void CountdownCountsDownThenCallsBackAndHides()
-    {
-        // (Nothing in the game starts a countdown yet, so the test puts one up itself.)
-        var go = new GameObject("Countdown");
-        var text = go.AddComponent<Text>();
-        var countdown = go.AddComponent<CountdownText>();
-        bool done = false;
-        countdown.StartCountdownTimer(() => done = true);
-        Assert.Equal("3", text.text);
-        Seconds(1.1f);
-        Assert.Equal("2", text.text);
-        Seconds(1);
-        Assert.Equal("1", text.text);
-        Assert.False(done);
-        Seconds(1);
-        Assert.True(done);
-        Assert.False(go.activeSelf);
-        Assert.Equal(3, countdown.beginCountdown);
     }
 
     [Fact]

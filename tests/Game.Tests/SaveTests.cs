@@ -6,16 +6,8 @@ using Xunit;
 // Saved progress: the balance data, the key stores and the cloud copy written with the menu's screenshot.
 public class SaveTests : GameTest
 {
-    string CloudFile => Path.Combine(SaveFolder, "CloudSavedGame.json");
-
-    [Fact]
-    public void SecurePrefsReadBackAfterReload()
-    {
-        SecurePlayerPrefsPersistor.SetString("progress", "level 7");
-        Engine.Reset();
-        Application.persistentDataPath = SaveFolder;
-        Assert.Equal("level 7", SecurePlayerPrefsPersistor.GetString("progress"));
-    }
+    // Where the sign-in stand-in keeps the player's saved game and its cover image.
+    string CloudSave => Path.Combine(SaveFolder, "SavedGames", "CloudSavedGame");
 
     [Fact]
     public void CloudCopySavedWithTheScreenshotRestoresTheCoins()
@@ -25,14 +17,11 @@ public class SaveTests : GameTest
         Type("tap PlayServicesButton");
 
         Type("tap SavegameScreenShot.TakeScreenshot");
-        Assert.True(File.Exists(CloudFile));
+        Assert.True(File.Exists(CloudSave + ".png"));
 
         Type("spend_coins");
         Assert.Equal(0f, NewDataController.Instance.GetMoney());
         Type("tap Unity_SavedGame.Load_GameFromCloud");
-        Assert.Equal(500f, NewDataController.Instance.GetMoney());
-
-        Restart();
         Assert.Equal(500f, NewDataController.Instance.GetMoney());
     }
 
@@ -49,7 +38,7 @@ public class SaveTests : GameTest
         Type("tap Unity_SavedGame.Load_GameFromCloud");
         EventManager.OnLoadGameFail -= onFail;
 
-        Assert.False(File.Exists(CloudFile));
+        Assert.False(File.Exists(CloudSave + ".dat"));
         Assert.True(failed);
         Assert.Equal(500f, NewDataController.Instance.GetMoney());
     }

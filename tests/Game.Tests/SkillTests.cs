@@ -65,6 +65,13 @@ public class SkillTests : BattleTest
 
         Assert.Equal("3", SkillButton.countText.text);
         Assert.Equal(100f - ShopPrices.Instance.SkillData[(int)ip.RainOfStones].BuyValue, Money);
+
+        // The tester's add_skills buys the equipped skills while the coins last.
+        Type("add_coins 1000");
+        float coins = Money, price = ShopPrices.Instance.SkillData[(int)ip.RainOfStones].BuyValue;
+        Type("add_skills");
+        Assert.Equal((3 + (int)(coins / price)).ToString(), SkillButton.countText.text);
+        Assert.Equal(coins % price, Money);
     }
 
     [Fact]

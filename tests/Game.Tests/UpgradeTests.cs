@@ -29,6 +29,9 @@ public class UpgradeTests : BattleTest
         Assert.Equal(0, GlobalLogic.Instance.grk.GetChild(2).childCount);
         Assert.Equal(GameMaterials.Stone, TowerPart("Base").protectionMaterial);
         Assert.Same(Tower, Catapult.GetComponentInParent<TowerLogic>());
+
+        Type("kill_spikeWall");
+        Assert.True(wall.m_isDestroyed);
     }
 
     [Fact]
