@@ -148,6 +148,11 @@ namespace View
         /// </summary>
         public void StartEndlessGame()
         {
+            if (LevelManager.GetMaxReachedLevel() < GameBalance.data.MINIMUM_LEVEL_TO_UNLOCK_ENDLESS_MODE)
+            {
+                PopupMenuManager.Instance.CreateToast(fx.EndlessModeLocked);
+                return;
+            }
             LevelManager.Instance.ToggleLevelMode(false);
             loadingScreen.LoadScene("GameScene");
         }

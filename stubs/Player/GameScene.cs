@@ -244,28 +244,28 @@ public static partial class Scenes
         panel.inner = Ui("Inner", revive.transform);
         panel.button_Yes = ButtonUnder(panel.inner, "YesButton");
         panel.button_No = ButtonUnder(panel.inner, "NoButton");
+        panel.button_Yes.onClick.AddListener(panel.OnWatchAds_Click);
+        panel.button_No.onClick.AddListener(panel.OnNoButton_Click);
         panel.countText = Label(panel.inner, "Count");
         menu.revivePanel = panel;
         menu.levelCompletePanel = EndPanel(hud, "LevelCompletePanel", menu, true);
         menu.levelFailedPanel = EndPanel(hud, "LevelFailedPanel", menu, false);
         menu.endLevelCoinsText = Label(hud, "EndLevelCoins");
 
-        menu.TutorialHand = Ui("TutorialHand", hud).gameObject;
         menu.TutorialHandOverlay = Ui("TutorialHandOverlay", hud).gameObject;
         menu.TutorialTextAchiev = Ui("TutorialText", hud).gameObject;
+        var text = menu.TutorialTextAchiev.AddComponent<ScaleTweenEffect>();
+        text.duration = 0.3f;
+        text.targetScale = Vector3.one;
         menu.levelTutorialHands = new GameObject[3];
         for (int i = 0; i < menu.levelTutorialHands.Length; i++)
         {
             menu.levelTutorialHands[i] = Ui("LevelTutorialHand" + (i + 1), hud).gameObject;
             menu.levelTutorialHands[i].SetActive(false);
         }
-        menu.TutorialHand.SetActive(false);
         menu.TutorialHandOverlay.SetActive(false);
         menu.TutorialTextAchiev.SetActive(false);
-        var hand = Ui("CutoutHand", hud).gameObject;
-        hand.AddComponent<Image>();
-        hand.SetActive(false);
-        menu.lal = hand.AddComponent<TutorialHandMove>();
+        menu.lal = Hand(hud, "CutoutHand", TutorialHandMove.HandMoveType.Click);
         menu.disableInteractionsImage = Ui("DisableInteractions", hud).gameObject;
         menu.disableInteractionsImage.SetActive(false);
 
@@ -282,8 +282,38 @@ public static partial class Scenes
         cutout.kamikadzeIndicator = Ui("KamikadzeIndicator", cutout.transform);
 
         menu.kyf = SkillAreaUnder(hud);
-        ShopBar(hud, logic);
+        // Level 3's skill step: the hand drags from its place (CurrentPlace) to the first skill button (the skill
+        // target) and on to the battle above the sea (the knife holder).
+        var skillHand = Hand(hud, "TutorialHand", TutorialHandMove.HandMoveType.DragNDrop);
+        menu.TutorialHand = skillHand.gameObject;
+        skillHand.CurrentPlace = Ui("TutorialHandPlace", hud);
+        skillHand.CurrentPlace.position = new Vector3(0f, -10f, 0f);
+        cutout.ktj = ShopBar(hud, logic);
+        cutout.ktk = Ui("SkillDropPoint", cutout.transform);
+        cutout.ktk.position = new Vector3(7f, 0f, 0f);
+        VideoOffer(hud);
         return menu;
+    }
+
+    // A tutorial hand (closed) in the given mode, with its finger glow and tap light.
+    static TutorialHandMove Hand(Transform parent, string name, TutorialHandMove.HandMoveType mode)
+    {
+        var image = ImageUnder(parent, name);
+        image.gameObject.SetActive(false);
+        var hand = image.gameObject.AddComponent<TutorialHandMove>();
+        hand.handMoveType = mode;
+        hand.fingerObj = ImageUnder(image.transform, "Finger").gameObject;
+        hand.tapLighting = Panel("TapLighting", image.transform, false);
+        return hand;
+    }
+
+    // The battle's rewarded video offer (PackButtonOpen), whose reward popup opens over GameMenuControl's PackReward.
+    static void VideoOffer(Transform hud)
+    {
+        var offer = Ui("VideoOffer", hud).gameObject.AddComponent<PackButtonOpen>();
+        offer.onlyInMainMenu = true;
+        offer.ad = VideoAd(offer.transform, "LevelRewardedAd");
+        offer.ad.ShopToWatchVideoButton.onClick.AddListener(offer.ShowRewardedVideo);
     }
 
     // An end-of-level panel: after a win the next level (kzr) and shop (kyo) buttons, after a loss the replay button
@@ -342,7 +372,8 @@ public static partial class Scenes
     // slots; the shield button and the resin slot.
     static readonly string[] s_ShopBarNames = { "StoneButton", "WeaponSlot1", "WeaponSlot2", "SkillSlot1", "SkillSlot2", "SkillSlot3" };
 
-    static void ShopBar(Transform parent, GlobalLogic logic)
+    // Returns the first skill button.
+    static RectTransform ShopBar(Transform parent, GlobalLogic logic)
     {
         // Along the bottom edge: a skill counts as dragged out once the pointer is far enough from its button.
         var bar = Ui("IngameShop", parent).gameObject;
@@ -358,6 +389,7 @@ public static partial class Scenes
             panel.priceText = Label(button.transform, "Price");
             panel.rechargeImage = Ui("Recharge", button.transform).gameObject.AddComponent<Image>();
             shop.panels[i] = panel;
+            if (i >= shop.firstSkillPanel) ButtonUnder(button.transform, "Buy" + s_ShopBarNames[i]).onClick.AddListener(panel.BuySkill);
         }
         shop.panels[0].GetComponent<Button>().onClick.AddListener(() => logic.ChangeProjectile(0));
         shop.panels[1].GetComponent<Button>().onClick.AddListener(() => shop.ChooseProjectile(0));
@@ -375,6 +407,7 @@ public static partial class Scenes
         shop.resinControl = resinButton.gameObject.AddComponent<IngameResinControl>();
         shop.resinControl.iconFill = Ui("Fill", resinButton.transform).gameObject.AddComponent<Image>();
         shop.resinControl.icon = resinButton.GetComponent<Image>();
+        return (RectTransform)shop.panels[shop.firstSkillPanel].transform;
     }
 
     // The pieces a shattered stone leaves (IngameShop.fragmentPrefabs).

@@ -196,9 +196,15 @@ public static partial class Scenes
             level.passedSprites = new Sprite[1];
             level.mapShip = ship.AddComponent<MapShip>();
             level.mapShip.type = n % 5 == 0 ? ShipMain.ShipCategory.Flying : default(ShipMain.ShipCategory);
+            level.mapShip.explosionObject = Obj("Explosion", shipBody.transform);
+            level.mapShip.explosionObject.SetActive(false);
+            go.AddComponent<Button>().onClick.AddListener(level.ClickOnLevel);
         }
-        // The map's pan arrows (held: Map.ToggleMoveLeft/Right), shown and hidden with the map.
-        Ui("MapMoveButtons", parent.transform).gameObject.AddComponent<MapMoveButtons>();
+        // The map's pan arrows (held: Map.ToggleMoveLeft/Right on press, released on release), shown and hidden with the map.
+        var arrows = Ui("MapMoveButtons", parent.transform);
+        arrows.gameObject.AddComponent<MapMoveButtons>();
+        Hold(arrows, "MapLeftArrow", map.ToggleMoveLeft);
+        Hold(arrows, "MapRightArrow", map.ToggleMoveRight);
         for (int i = 0; i < 3; i++)
         {
             var floating = Obj("FloatingObject" + i, parent.transform);
@@ -207,6 +213,18 @@ public static partial class Scenes
             floating.AddComponent<MapFloatingObject>();
         }
         return parent;
+    }
+
+    // A control held down: its press calls hold(true), its release hold(false).
+    static void Hold(Transform parent, string name, UnityEngine.Events.UnityAction<bool> hold)
+    {
+        var trigger = ImageUnder(parent, name).gameObject.AddComponent<EventTrigger>();
+        foreach (var down in new[] { true, false })
+        {
+            var entry = new EventTrigger.Entry { eventID = down ? EventTriggerType.PointerDown : EventTriggerType.PointerUp };
+            entry.callback.AddListener(_ => hold(down));
+            trigger.triggers.Add(entry);
+        }
     }
 
     // PopupMenuManager's dialogs and toast, made by Instantiate when one opens.
@@ -274,6 +292,7 @@ public static partial class Scenes
         var appear = content.gameObject.AddComponent<ScaleTweenEffect>();
         appear.duration = 0.2f;
         appear.targetScale = Vector3.one;
+        appear.onAnimationStart.AddListener(control.SetUpgradeCost);
         ButtonUnder(content, "BackButton").onClick.AddListener(control.ExitShop);
 
         var player = content.gameObject.AddComponent<PlayerShop>();
@@ -412,20 +431,22 @@ public static partial class Scenes
         return slot;
     }
 
-    // A rewarded video offer (RewardedAd): its waiting and ready looks and the button that plays it.
+    // A rewarded video offer (RewardedAd): the button that plays it, shown while the video can be watched, and the
+    // timer of the wait after a view. RewardedAd shows AdsWaitingButtonContainer while isWaiting (the video can be
+    // played) and AdsReadyButtonContainer during the wait, so the ready look is the first and the timer the second.
     static RewardedAd VideoAd(Transform parent, string key)
     {
         var root = Ui(key, parent);
-        var waiting = Panel("Waiting", root, true);
-        var ready = Panel("Ready", root, false);
+        var ready = Panel("Ready", root, true);
+        var waiting = Panel("Waiting", root, false);
         var button = ButtonUnder(ready.transform, "Watch_" + key);
         button.gameObject.AddComponent<RewardedVideoChecker>();
         var timer = Label(waiting.transform, "Timer");
         var reward = Label(ready.transform, "Reward");
         var ad = root.gameObject.AddComponent<RewardedAd>();
         ad.EventTimerKey = key;
-        ad.AdsWaitingButtonContainer = waiting;
-        ad.AdsReadyButtonContainer = ready;
+        ad.AdsWaitingButtonContainer = ready;
+        ad.AdsReadyButtonContainer = waiting;
         ad.ShopToWatchVideoButton = button;
         ad.ShopVideoAdRewardText = reward;
         ad.TimerText = timer;
@@ -486,6 +507,7 @@ public static partial class Scenes
         panel.noAdsButton = buy;
         panel.noAdsButtonDiscount = buyDiscount;
         buyDiscount.onClick.AddListener(panel.OnBuyAdsPress_Discount);
+        ButtonUnder(popup, "CloseAdsPanel").onClick.AddListener(panel.CloseAdsPanel);
         panel.discountObjects = new[] { coins.gameObject };
 
         var open = ButtonUnder(content, "NoAdsButton");
@@ -551,7 +573,11 @@ public static partial class Scenes
         panel.innerTopBarToggles = new[] { toggles[0], toggles[1], toggles[2], toggles[3] };
         panel.innerTopBarTogglesSquad = new[] { toggles[4] };
         panel.innerTopBarTogglesDrink = new[] { toggles[5], toggles[6], toggles[7] };
-        panel.currentToggle = toggles[0];
+        for (int i = 0; i < toggles.Length; i++)
+        {
+            int id = i;
+            toggles[i].onValueChanged.AddListener(on => panel.ToggleInnerPanel(id));
+        }
         panel.allPacksInPanel = packs;
         panel.drink0 = packs[0];
         panel.drink1 = packs[1];
@@ -635,7 +661,7 @@ public static partial class Scenes
     }
 
     // The wheel of fortune (closed): eight segments (four coin prizes, two skills, two empty) around a needle that
-    // rests on the first segment (no physics turns it: its trigger is never touched again).
+    // rests on the first segment; the segment its collider touches last during a spin is the prize.
     static WheelUI Wheel(Transform canvas, GUIControl_MainMenu menu)
     {
         var root = Ui("Wheel", canvas);
@@ -655,6 +681,7 @@ public static partial class Scenes
         wheel.spinDurationMin = wheel.spinDurationMax = 3f;
         wheel.needleRigidbody = needleObject.gameObject.AddComponent<Rigidbody2D>();
         wheel.needleRigidbody.bodyType = RigidbodyType2D.Kinematic;
+        needleObject.gameObject.AddComponent<BoxCollider2D>();
         wheel.needle = needleObject.gameObject.AddComponent<WheelNeedle>();
         wheel.spinButton = spin;
         spin.onClick.AddListener(() => wheel.PaidSpin());
@@ -772,6 +799,7 @@ public static partial class Scenes
         screenshot.whiteFlashScreen = Panel("WhiteFlash", canvas, false);
         screenshot.UI = saveUi;
         ButtonUnder(settings.transform, "SaveButton").onClick.AddListener(screenshot.TakeScreenshot);
+        ButtonUnder(settings.transform, "LoadButton").onClick.AddListener(() => Unity_SavedGame.Instance.Load_GameFromCloud());
         return settings;
     }
 
@@ -816,17 +844,16 @@ public static partial class Scenes
         var mapCutout = ImageUnder(root, "MapCutout");
         var levelButton = ButtonUnder(root, "TutorialLevelButton");
         levelButton.gameObject.SetActive(false);
-        var hand = ImageUnder(root, "Hand");
-        var mapHand = ImageUnder(root, "MapHand");
-        foreach (var go in new[] { cutout.gameObject, mapCutout.gameObject, hand.gameObject, mapHand.gameObject }) go.SetActive(false);
+        cutout.gameObject.SetActive(false);
+        mapCutout.gameObject.SetActive(false);
 
         var manager = root.gameObject.AddComponent<CutoutManager>();
         manager.ksq = cutout.gameObject.AddComponent<UICutoutImage>();
         manager.ksq.canvas = canvas.GetComponent<Canvas>();
         manager.ksr = mapCutout.gameObject.AddComponent<UICutoutImage>();
         manager.ksr.canvas = manager.ksq.canvas;
-        manager.kss = hand.gameObject.AddComponent<TutorialHandMove>();
-        manager.kst = mapHand.gameObject.AddComponent<TutorialHandMove>();
+        manager.kss = Hand(root, "Hand", TutorialHandMove.HandMoveType.Click);
+        manager.kst = Hand(root, "MapHand", TutorialHandMove.HandMoveType.Click);
         manager.ksu = campaignBlock;
         var content = shop.mow;
         manager.ksy = shop.mol.SkillsSlots[0];

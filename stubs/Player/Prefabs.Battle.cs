@@ -230,6 +230,8 @@ public static partial class Scenes
     {
         var root = Engine.CreateAsset("SpikeWall");
         var sprite = Obj("Spikes", root.transform, "Upgrade_SpikeWall");
+        // The debris of each level stays active: UpgradeSpikeWall.Init takes the pieces' bodies with
+        // GetComponentsInChildren, which skips inactive objects.
         var debris = new List<GameObject>();
         for (int level = 1; level <= 3; level++)
         {
@@ -240,7 +242,6 @@ public static partial class Scenes
                 piece.AddComponent<Rigidbody2D>();
                 piece.AddComponent<SpriteRenderer>();
             }
-            pieces.SetActive(false);
             debris.Add(pieces);
         }
         sprite.AddComponent<BoxCollider2D>().size = new Vector2(1.5f, 2f);

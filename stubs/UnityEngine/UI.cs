@@ -63,14 +63,20 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable
     {
+        [Serializable] public class ToggleEvent : UnityEvent<bool> { }
+
+        public ToggleEvent onValueChanged = new ToggleEvent();
         bool m_IsOn = true;
 
+        // A change calls the listeners, as the engine's toggle does.
         public bool isOn
         {
             get => m_IsOn;
             set
             {
+                if (m_IsOn == value) return;
                 m_IsOn = value;
+                onValueChanged.Invoke(value);
             }
         }
     }

@@ -2,7 +2,8 @@ using Logic;
 using UnityEngine;
 using Xunit;
 
-// Battles started the game's way: boot, the menu, then a campaign level through the map's LevelManager.
+// Battles started the game's way: boot, the menu, then a campaign level from the map (opened by
+// the tester console's set_currentLevel).
 public abstract class BattleTest : GameTest
 {
     // inMenu: what the player did at the menu before (bought, equipped, skipped the tutorial...).
@@ -10,7 +11,9 @@ public abstract class BattleTest : GameTest
     {
         ToMenu();
         inMenu?.Invoke();
-        Type("tap LevelManager.LoadLevel " + level);
+        if (level > 1) Type("set_currentLevel " + level);
+        Type("tap CampaignButton");
+        Type("tap Level_" + level);
         WaitForScene("GameScene");
         Engine.RunFrames(2);
     }
@@ -278,7 +281,7 @@ public class BattleTests : BattleTest
         Type("frames 120");
         Assert.True(Menu.revivePanel.gameObject.activeSelf);
 
-        Type("tap RevivePanel.OnWatchAds_Click");
+        Type("tap YesButton");
         Type("frames 30");
         Assert.False(Menu.revivePanel.gameObject.activeSelf);
         Assert.False(Catapult.is_died);

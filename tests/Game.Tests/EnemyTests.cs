@@ -19,7 +19,8 @@ public class EnemyTests : BattleTest
     {
         ToMenu();
         SkipTutorial();
-        Type("tap GUIControl_MainMenu.StartEndlessGame");
+        Type("set_currentLevel " + GameBalance.data.MINIMUM_LEVEL_TO_UNLOCK_ENDLESS_MODE);
+        Type("tap EndlessButton");
         WaitForScene("GameScene");
     }
 

@@ -39,15 +39,15 @@ public class MenuTests : MenuTest
     public void CampaignMapShowsProgressAndStartsTheChosenLevel()
     {
         ToMenu();
-        Type("tap GUIControl_MainMenu.StartCampaign");
+        Type("tap CampaignButton");
         Assert.Equal(GUIControl_MainMenu.MenuState.CampaignMode, Menu.m_CurrentMenuState);
         Assert.Equal(Level(1), LevelManager.Instance.lastOpenLevel);
         Assert.Equal(MapLevel.LevelState.Locked, Level(2).levelState);
 
-        Type("tap MapLevel[Level_2].ClickOnLevel");
+        Type("tap Level_2");
         Assert.Equal("MainScene", SceneManager.GetActiveScene().name);
 
-        Type("tap MapLevel[Level_1].ClickOnLevel");
+        Type("tap Level_1");
         WaitForScene("GameScene");
         Assert.True(LevelManager.Instance.levelModeActive);
         Assert.Equal(1, LevelManager.Instance.currentLevel);
@@ -58,7 +58,7 @@ public class MenuTests : MenuTest
     {
         ToMenu();
         for (int level = 1; level <= 4; level++) LevelManager.SetPassedLevel(level);
-        Type("tap GUIControl_MainMenu.StartCampaign");
+        Type("tap CampaignButton");
         Frames(60);
         var map = Menu.mapScroller;
         Assert.Equal(Level(5), LevelManager.Instance.lastOpenLevel);
@@ -132,7 +132,7 @@ public class MenuTests : MenuTest
         ToMenu();
         SkipTutorial();
         LevelManager.SetMaxReachedLevelOnWin(5);
-        Type("tap GUIControl_MainMenu.StartCampaign");
+        Type("tap CampaignButton");
         Seconds(1);
         Assert.NotNull(Object.FindObjectOfType<PopupMenu>());
         Click("NegativeButton");
@@ -141,7 +141,7 @@ public class MenuTests : MenuTest
         Assert.Equal(1, PlayerPrefs.GetInt("AppRated"));
 
         Menu.BackToMainMenu();
-        Type("tap GUIControl_MainMenu.StartCampaign");
+        Type("tap CampaignButton");
         Seconds(1);
         Assert.Null(Object.FindObjectOfType<PopupMenu>());
     }
@@ -151,7 +151,7 @@ public class MenuTests : MenuTest
     {
         ToMenu();
         SkipTutorial();
-        Type("tap GUIControl_MainMenu.StartCampaign");
+        Type("tap CampaignButton");
         Level(1).ClickOnLevel();
         WaitForScene("GameScene");
         Seconds(2);
@@ -202,7 +202,7 @@ public class MenuTests : MenuTest
     {
         ToMenu();
         Assert.True(Named<Button>("PlayServicesButton").gameObject.activeSelf);
-        Type("tap GUIControl_MainMenu.PlayServicesButton_Click");
+        Type("tap PlayServicesButton");
         Assert.True(Unity_SavedGame.Instance.GetStatus_PlayService());
         Assert.False(Named<Button>("PlayServicesButton").gameObject.activeSelf);
         Assert.True(Named<Button>("PlayServicesSignedIn").gameObject.activeSelf);
@@ -218,7 +218,7 @@ public class MenuTests : MenuTest
     public void SignedInPlayerScoresReachTheLeaderboardAtTheBattleEnd()
     {
         ToMenu();
-        Type("tap GUIControl_MainMenu.StartCampaign");
+        Type("tap CampaignButton");
         Level(1).ClickOnLevel();
         WaitForScene("GameScene");
         Seconds(1);
@@ -259,7 +259,7 @@ public class MenuTests : MenuTest
     public void TutorialLeadsFromTheFirstLevelsWinThroughTheShopsFreeSkillToLevelThree()
     {
         ToMenu();
-        Type("tap GUIControl_MainMenu.StartCampaign");
+        Type("tap CampaignButton");
         Level(1).ClickOnLevel();
         WaitForScene("GameScene");
         Seconds(1);
@@ -297,7 +297,7 @@ public class MenuTests : MenuTest
 
         Click("BackButton");
         Seconds(1);
-        Type("tap GUIControl_MainMenu.StartCampaign");
+        Type("tap CampaignButton");
         Seconds(2);
         Assert.Equal(TutorialManager.TutorialSteps.PointLevel3OnMap, TutorialManager.Instance.CurrentTutorialStep);
         Click("TutorialLevelButton");

@@ -13,7 +13,7 @@ public class RewardsTests : MenuTest
         Type("tap DailyRewardsButton");
         Seconds(1);
         Assert.Equal(2, DailyRewardsManager.Instance.currentDay);
-        Type("tap DailyReward.OnChestClick");
+        Type("tap Chest1");
         Seconds(5);
         // Day 1 of Resources/DailyRewards: chests of 100 to 350, one of them the day's top 1000.
         Assert.InRange(Data.GetMoney(), 100, 1000);
@@ -43,7 +43,7 @@ public class RewardsTests : MenuTest
         Type("set_daily_rewards_day 30");
         Seconds(1);
         foreach (var chest in Menu.dailyRewardsUI.rewards) Assert.Equal(6800, chest.Amount);
-        Type("tap DailyReward.OnChestClick");
+        Type("tap Chest1");
         Seconds(5);
         Assert.Equal(6800, Data.GetMoney());
         // Past the last day the streak starts again at day 1.

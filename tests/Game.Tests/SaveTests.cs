@@ -23,13 +23,14 @@ public class SaveTests : GameTest
         Boot();
         Type("add_coins 500");
         Type("tap PlayServicesButton");
+        Type("tap SettingsButton");
 
-        Type("tap SavegameScreenShot.TakeScreenshot");
+        Type("tap SaveButton");
         Assert.True(File.Exists(CloudFile));
 
         Type("spend_coins");
         Assert.Equal(0f, NewDataController.Instance.GetMoney());
-        Type("tap Unity_SavedGame.Load_GameFromCloud");
+        Type("tap LoadButton");
         Assert.Equal(500f, NewDataController.Instance.GetMoney());
 
         Restart();
@@ -45,8 +46,9 @@ public class SaveTests : GameTest
         EventManager.LoadGameFailHandler onFail = () => failed = true;
         EventManager.OnLoadGameFail += onFail;
 
-        Type("tap SavegameScreenShot.TakeScreenshot");
-        Type("tap Unity_SavedGame.Load_GameFromCloud");
+        Type("tap SettingsButton");
+        Type("tap SaveButton");
+        Type("tap LoadButton");
         EventManager.OnLoadGameFail -= onFail;
 
         Assert.False(File.Exists(CloudFile));
@@ -60,14 +62,14 @@ public class SaveTests : GameTest
         Boot();
         var saver = Object.FindObjectOfType<SavegameScreenShot>();
 
-        Type("tap GUIControl_MainMenu.OpenSettings");
+        Type("tap SettingsButton");
         Type("tap SaveButton");
         Assert.True(saver.UI.screenshotSave.activeSelf);
         Assert.NotNull(saver.UI.img.sprite);
         Assert.False(saver.GetComponent<Camera>().enabled);
         var first = saver.UI.img.sprite;
 
-        Type("tap SavegameScreenShot.TakeScreenshot");
+        Type("tap SaveButton");
         Assert.Same(first, saver.UI.img.sprite);
 
         Type("frames 300");

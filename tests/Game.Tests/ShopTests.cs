@@ -11,7 +11,7 @@ public class ShopTests : MenuTest
     {
         ToMenu();
         if (coins > 0) Type("add_coins " + coins);
-        Type("tap GUIControl_MainMenu.OpenShop");
+        Type("tap ShopButton");
         Frames(60);
     }
 
@@ -26,7 +26,7 @@ public class ShopTests : MenuTest
         Assert.Equal(1, SkillsControl.jui.jul[0]);
         Assert.Equal(0, SkillsControl.jui.jur[0]);
 
-        Type("tap ShopSlot[Trebuchet].BuyItem");
+        Type("tap Buy_Trebuchet");
         Assert.Equal(1, Data.GetCurrentCatapultType());
         Assert.Equal("Trebuchet(Clone)", Object.FindObjectOfType<MenuControl>().lxx.name);
         Assert.Equal(7000 - 50 - 5000, Data.GetMoney());
@@ -62,7 +62,7 @@ public class ShopTests : MenuTest
         LevelManager.SetCurrentLevelPrefs(3);
         Object.FindObjectOfType<ShopControl>().ExitShop();
         Frames(60);
-        Type("tap GUIControl_MainMenu.OpenShop");
+        Type("tap ShopButton");
         Frames(60);
         Assert.False(Slot("Bomb").mIsShown);
         Assert.Equal(2460, Data.GetMoney());

@@ -57,11 +57,11 @@ public class SkillTests : BattleTest
     public void SkillBoughtInBattleCostsItsPrice()
     {
         StartWithSkill(ip.RainOfStones);
-        Type("tap IngameShopControls[SkillSlot1].BuySkill");
+        Type("tap BuySkillSlot1");
         Assert.Equal("2", SkillButton.countText.text);
 
         Type("add_coins 100");
-        Type("tap IngameShopControls[SkillSlot1].BuySkill");
+        Type("tap BuySkillSlot1");
 
         Assert.Equal("3", SkillButton.countText.text);
         Assert.Equal(100f - ShopPrices.Instance.SkillData[(int)ip.RainOfStones].BuyValue, Money);
