@@ -150,7 +150,7 @@ namespace View
         {
             if (LevelManager.GetMaxReachedLevel() < GameBalance.data.MINIMUM_LEVEL_TO_UNLOCK_ENDLESS_MODE)
             {
-                PopupMenuManager.Instance.CreateToast(fx.EndlessModeLocked);
+                PopupMenuManager.Instance.OpenPopup(fx.EndlessModeLocked, "", PopupMenuManager.Instance.CloseCurrentPopup);
                 return;
             }
             LevelManager.Instance.ToggleLevelMode(false);

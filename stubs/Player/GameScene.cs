@@ -263,7 +263,6 @@ public static partial class Scenes
             menu.levelTutorialHands[i] = Ui("LevelTutorialHand" + (i + 1), hud).gameObject;
             menu.levelTutorialHands[i].SetActive(false);
         }
-        menu.TutorialHandOverlay.SetActive(false);
         menu.TutorialTextAchiev.SetActive(false);
         menu.lal = Hand(hud, "CutoutHand", TutorialHandMove.HandMoveType.Click);
         menu.disableInteractionsImage = Ui("DisableInteractions", hud).gameObject;

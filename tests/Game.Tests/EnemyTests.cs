@@ -24,6 +24,25 @@ public class EnemyTests : BattleTest
         WaitForScene("GameScene");
     }
 
+    [Fact]
+    public void EndlessModeIsRefusedBelowTheBalancesLevelThenStarts()
+    {
+        ToMenu();
+        SkipTutorial();
+        int level = GameBalance.data.MINIMUM_LEVEL_TO_UNLOCK_ENDLESS_MODE;
+        Type("set_currentLevel " + (level - 1));
+        Type("tap EndlessButton");
+        Assert.Equal(fx.EndlessModeLocked, Object.FindObjectOfType<PopupMenu>().Title.text);
+        Assert.Equal("MainScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Type("tap OkButton");
+
+        Type("set_currentLevel " + level);
+        Type("tap EndlessButton");
+        WaitForScene("GameScene");
+        Assert.True(Refs.endlessSpawner.enabled);
+        Assert.False(LevelManager.Instance.levelModeActive);
+    }
+
     // Runs frames until a live ship of the kind is in the pool (null if none comes).
     static T WaitForShip<T>(Transform pool, string id, int maxFrames = 3000) where T : ShipMain
     {

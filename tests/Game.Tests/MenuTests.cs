@@ -256,11 +256,11 @@ public class MenuTests : MenuTest
     }
 
     [Fact]
-    public void TutorialLeadsFromTheFirstLevelsWinThroughTheShopsFreeSkillToLevelThree()
+    public void TutorialLeadsFromTheFirstLevelsWinThroughTheShopsFreeSkillToLevelThreesSkill()
     {
         ToMenu();
         Type("tap CampaignButton");
-        Level(1).ClickOnLevel();
+        Type("tap Level_1");
         WaitForScene("GameScene");
         Seconds(1);
         // Level 1 begins the tutorial: its first hand shows.
@@ -268,40 +268,49 @@ public class MenuTests : MenuTest
         Type("win");
         Seconds(3);
         Assert.Equal(TutorialManager.TutorialSteps.GoToNextLevel2, TutorialManager.Instance.CurrentTutorialStep);
-        GameMenuControl.Instance.NextLevelButton_Click();
+        Assert.True(GameMenuControl.Instance.lal.gameObject.activeSelf);
+        Type("tap NextLevelButton");
         WaitForScene("MainScene");
         Seconds(2);
         Assert.Equal(TutorialManager.TutorialSteps.PointLevel2OnMap, TutorialManager.Instance.CurrentTutorialStep);
         Assert.True(CutoutManager.Instance.CutoutButtonsForCampaignTutorial.activeSelf);
+        Assert.True(CutoutManager.Instance.kst.gameObject.activeSelf);
 
-        Click("TutorialLevelButton");
+        Type("tap TutorialLevelButton");
         WaitForScene("GameScene");
         Assert.Equal(2, LevelManager.Instance.currentLevel);
         Seconds(1);
         Type("win");
         Seconds(3);
         Assert.Equal(TutorialManager.TutorialSteps.GoToShop, TutorialManager.Instance.CurrentTutorialStep);
-        GameMenuControl.Instance.ShopButton_Click();
+        Type("tap ShopButton");
         WaitForScene("MainScene");
         Seconds(4);
         Assert.True(Object.FindObjectOfType<ShopControl>().IsInShop());
         float money = Data.GetMoney();
 
-        Click("SkillsTab");
+        Type("tap SkillsTab");
         Seconds(1);
-        Click("Buy_RainOfArrows");
+        Assert.True(CutoutManager.Instance.kss.gameObject.activeSelf);
+        Type("tap Buy_RainOfArrows");
         Assert.Equal(TutorialManager.TutorialSteps.BackToLevels, TutorialManager.Instance.CurrentTutorialStep);
         Assert.Equal(money, Data.GetMoney());
         Seconds(1);
         Assert.Equal(50f, Named<ShopSlot>("RainOfArrows").jfp);
 
-        Click("BackButton");
+        Type("tap BackButton");
         Seconds(1);
         Type("tap CampaignButton");
         Seconds(2);
         Assert.Equal(TutorialManager.TutorialSteps.PointLevel3OnMap, TutorialManager.Instance.CurrentTutorialStep);
-        Click("TutorialLevelButton");
+        Type("tap TutorialLevelButton");
         WaitForScene("GameScene");
         Assert.Equal(3, LevelManager.Instance.currentLevel);
+        Seconds(2);
+        // The free skill waits in the first skill slot, and the hand shows how to drag it onto the battle.
+        Assert.Equal(TutorialManager.TutorialSteps.UseSkill, TutorialManager.Instance.CurrentTutorialStep);
+        Assert.Equal("5", IngameShop.Instance.panels[IngameShop.Instance.firstSkillPanel].countText.text);
+        Assert.True(GameMenuControl.Instance.TutorialHand.activeSelf);
+        Assert.DoesNotContain(Log, line => line.StartsWith("Exception"));
     }
 }
