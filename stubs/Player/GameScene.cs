@@ -216,7 +216,7 @@ public static partial class Scenes
     }
 
     // The battle HUD: score, popups, progress bar, the skill and shield bar, the resin slot, the skill area, the revive
-    // panel and the end panels.
+    // panel, the end panels, the tutorial's hands and the video offer.
     static GameMenuControl GameMenu(Transform canvas, Transform hud, LoadingScreen loading, GlobalLogic logic)
     {
         var menu = canvas.gameObject.AddComponent<GameMenuControl>();
@@ -368,7 +368,7 @@ public static partial class Scenes
     }
 
     // The battle's shop bar: the stone and the two weapon slot buttons, then the skill buttons of the three battle skill
-    // slots; the shield button and the resin slot.
+    // slots (each with its buy button); the shield button and the resin slot.
     static readonly string[] s_ShopBarNames = { "StoneButton", "WeaponSlot1", "WeaponSlot2", "SkillSlot1", "SkillSlot2", "SkillSlot3" };
 
     // Returns the first skill button.
