@@ -39,15 +39,15 @@ public class MenuTests : MenuTest
     public void CampaignMapShowsProgressAndStartsTheChosenLevel()
     {
         ToMenu();
-        Type("tap GUIControl_MainMenu.StartCampaign");
+        Type("tap CampaignButton");
         Assert.Equal(GUIControl_MainMenu.MenuState.CampaignMode, Menu.m_CurrentMenuState);
         Assert.Equal(Level(1), LevelManager.Instance.lastOpenLevel);
         Assert.Equal(MapLevel.LevelState.Locked, Level(2).levelState);
 
-        Type("tap MapLevel[Level_2].ClickOnLevel");
+        Type("tap Level_2");
         Assert.Equal("MainScene", SceneManager.GetActiveScene().name);
 
-        Type("tap MapLevel[Level_1].ClickOnLevel");
+        Type("tap Level_1");
         WaitForScene("GameScene");
         Assert.True(LevelManager.Instance.levelModeActive);
         Assert.Equal(1, LevelManager.Instance.currentLevel);
@@ -58,7 +58,7 @@ public class MenuTests : MenuTest
     {
         ToMenu();
         for (int level = 1; level <= 4; level++) LevelManager.SetPassedLevel(level);
-        Type("tap GUIControl_MainMenu.StartCampaign");
+        Type("tap CampaignButton");
         Frames(60);
         var map = Menu.mapScroller;
         Assert.Equal(Level(5), LevelManager.Instance.lastOpenLevel);
@@ -132,7 +132,7 @@ public class MenuTests : MenuTest
         ToMenu();
         SkipTutorial();
         LevelManager.SetMaxReachedLevelOnWin(5);
-        Type("tap GUIControl_MainMenu.StartCampaign");
+        Type("tap CampaignButton");
         Seconds(1);
         Assert.NotNull(Object.FindObjectOfType<PopupMenu>());
         Click("NegativeButton");
@@ -141,7 +141,7 @@ public class MenuTests : MenuTest
         Assert.Equal(1, PlayerPrefs.GetInt("AppRated"));
 
         Menu.BackToMainMenu();
-        Type("tap GUIControl_MainMenu.StartCampaign");
+        Type("tap CampaignButton");
         Seconds(1);
         Assert.Null(Object.FindObjectOfType<PopupMenu>());
     }
@@ -151,7 +151,7 @@ public class MenuTests : MenuTest
     {
         ToMenu();
         SkipTutorial();
-        Type("tap GUIControl_MainMenu.StartCampaign");
+        Type("tap CampaignButton");
         Level(1).ClickOnLevel();
         WaitForScene("GameScene");
         Seconds(2);
@@ -202,7 +202,7 @@ public class MenuTests : MenuTest
     {
         ToMenu();
         Assert.True(Named<Button>("PlayServicesButton").gameObject.activeSelf);
-        Type("tap GUIControl_MainMenu.PlayServicesButton_Click");
+        Type("tap PlayServicesButton");
         Assert.True(Unity_SavedGame.Instance.GetStatus_PlayService());
         Assert.False(Named<Button>("PlayServicesButton").gameObject.activeSelf);
         Assert.True(Named<Button>("PlayServicesSignedIn").gameObject.activeSelf);
@@ -218,7 +218,7 @@ public class MenuTests : MenuTest
     public void SignedInPlayerScoresReachTheLeaderboardAtTheBattleEnd()
     {
         ToMenu();
-        Type("tap GUIControl_MainMenu.StartCampaign");
+        Type("tap CampaignButton");
         Level(1).ClickOnLevel();
         WaitForScene("GameScene");
         Seconds(1);
@@ -256,11 +256,11 @@ public class MenuTests : MenuTest
     }
 
     [Fact]
-    public void TutorialLeadsFromTheFirstLevelsWinThroughTheShopsFreeSkillToLevelThree()
+    public void TutorialLeadsFromTheFirstLevelsWinThroughTheShopsFreeSkillToLevelThreesSkill()
     {
         ToMenu();
-        Type("tap GUIControl_MainMenu.StartCampaign");
-        Level(1).ClickOnLevel();
+        Type("tap CampaignButton");
+        Type("tap Level_1");
         WaitForScene("GameScene");
         Seconds(1);
         // Level 1 begins the tutorial: its first hand shows.
@@ -268,40 +268,49 @@ public class MenuTests : MenuTest
         Type("win");
         Seconds(3);
         Assert.Equal(TutorialManager.TutorialSteps.GoToNextLevel2, TutorialManager.Instance.CurrentTutorialStep);
-        GameMenuControl.Instance.NextLevelButton_Click();
+        Assert.True(GameMenuControl.Instance.lal.gameObject.activeSelf);
+        Type("tap NextLevelButton");
         WaitForScene("MainScene");
         Seconds(2);
         Assert.Equal(TutorialManager.TutorialSteps.PointLevel2OnMap, TutorialManager.Instance.CurrentTutorialStep);
         Assert.True(CutoutManager.Instance.CutoutButtonsForCampaignTutorial.activeSelf);
+        Assert.True(CutoutManager.Instance.kst.gameObject.activeSelf);
 
-        Click("TutorialLevelButton");
+        Type("tap TutorialLevelButton");
         WaitForScene("GameScene");
         Assert.Equal(2, LevelManager.Instance.currentLevel);
         Seconds(1);
         Type("win");
         Seconds(3);
         Assert.Equal(TutorialManager.TutorialSteps.GoToShop, TutorialManager.Instance.CurrentTutorialStep);
-        GameMenuControl.Instance.ShopButton_Click();
+        Type("tap ShopButton");
         WaitForScene("MainScene");
         Seconds(4);
         Assert.True(Object.FindObjectOfType<ShopControl>().IsInShop());
         float money = Data.GetMoney();
 
-        Click("SkillsTab");
+        Type("tap SkillsTab");
         Seconds(1);
-        Click("Buy_RainOfArrows");
+        Assert.True(CutoutManager.Instance.kss.gameObject.activeSelf);
+        Type("tap Buy_RainOfArrows");
         Assert.Equal(TutorialManager.TutorialSteps.BackToLevels, TutorialManager.Instance.CurrentTutorialStep);
         Assert.Equal(money, Data.GetMoney());
         Seconds(1);
         Assert.Equal(50f, Named<ShopSlot>("RainOfArrows").jfp);
 
-        Click("BackButton");
+        Type("tap BackButton");
         Seconds(1);
-        Type("tap GUIControl_MainMenu.StartCampaign");
+        Type("tap CampaignButton");
         Seconds(2);
         Assert.Equal(TutorialManager.TutorialSteps.PointLevel3OnMap, TutorialManager.Instance.CurrentTutorialStep);
-        Click("TutorialLevelButton");
+        Type("tap TutorialLevelButton");
         WaitForScene("GameScene");
         Assert.Equal(3, LevelManager.Instance.currentLevel);
+        Seconds(2);
+        // The free skill waits in the first skill slot, and the hand shows how to drag it onto the battle.
+        Assert.Equal(TutorialManager.TutorialSteps.UseSkill, TutorialManager.Instance.CurrentTutorialStep);
+        Assert.Equal("5", IngameShop.Instance.panels[IngameShop.Instance.firstSkillPanel].countText.text);
+        Assert.True(GameMenuControl.Instance.TutorialHand.activeSelf);
+        Assert.DoesNotContain(Log, line => line.StartsWith("Exception"));
     }
 }
