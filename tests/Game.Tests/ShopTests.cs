@@ -159,16 +159,12 @@ public class ShopTests : MenuTest
     }
 
     [Fact]
-    public void ShopRewardedVideoWithNoVideoLoadedPaysNothing()
+    public void ShopVideoOfferStaysHiddenWithNoVideoLoaded()
     {
         ToShop(0);
         Seconds(5);
-        var shop = Object.FindObjectOfType<ShopControl>();
-        // Ads are started only through a hidden method name, so no video is loaded: the game says so and pays nothing.
-        shop.ShowRewardedVideo();
-        Frames(5);
-        Assert.NotNull(Object.FindObjectOfType<PopupMenu>());
-        Assert.Equal(0, Data.GetMoney());
+        // Ads are started only through a hidden method name, so no video is loaded: the offer's button stays hidden.
+        Assert.False(Named<UnityEngine.UI.Button>("Watch_ShopRewardedAd").gameObject.activeInHierarchy);
     }
 
     [Fact]
