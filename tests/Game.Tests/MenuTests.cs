@@ -219,18 +219,24 @@ public class MenuTests : MenuTest
     {
         ToMenu();
         Type("tap CampaignButton");
-        Level(1).ClickOnLevel();
+        Type("tap Level_1");
         WaitForScene("GameScene");
-        Seconds(1);
+        Type("win");
+        Type("frames 120");
         // Signed out: the score is dropped.
-        GameMenuControl.Instance.EndGame(true);
         Assert.Empty(Scores());
 
-        // Signed in: the battle's coins (none yet) plus the campaign's progress (level 1).
-        Unity_SavedGame.Instance.PlayService_SignIN(null);
-        GameMenuControl.Instance.EndGame(true);
+        // Signed in: the battle's coins plus the campaign's progress.
+        Type("tap MenuButton");
+        WaitForScene("MainScene");
+        Type("tap PlayServicesButton");
+        Type("tap CampaignButton");
+        Type("tap Level_2");
+        WaitForScene("GameScene");
+        Type("win");
+        Type("frames 120");
         Assert.Single(Scores());
-        Assert.Equal(1, Scores()[0].value);
+        Assert.Equal(int.Parse(GameMenuControl.Instance.endLevelCoinsText.text) + LevelManager.GetMaxReachedLevel(), Scores()[0].value);
     }
 
     static UnityEngine.SocialPlatforms.IScore[] Scores()
