@@ -113,7 +113,7 @@ public class AdsPanel : MonoBehaviour
 	public void OnNoAdsDiscountPress()
 	{
 		SoundMgr.Instance.ButtonPress();
-		Unity_PurchaiseIAP.Instance.Buy_no_ads_offer(noAdsPurchaseSucceed);
+		Unity_PurchaiseIAP.Instance.Buy_no_ads_discount(noAdsPurchaseSucceed);
 	}
 
 	private void WhichAdsProductData()

@@ -30,14 +30,10 @@ public class ArrowLogic : MonoBehaviour
     public float tempImpact;
     public float ArrowDamageFactor;
 
-    // Other names the files use for the arrow's state: its side as the catapult's side type, whether
-    // it has already hit, its flying body and the damage it brings.
+    // The arrow's side as the catapult's side type (Neutral and Player2 count as Player1), and the
+    // damage it brings.
     public ii owner_p => arrowSide == Side.AI ? ii.AI : arrowSide == Side.HitAll ? ii.HitAll : ii.Player1;
-    public ii teamType => owner_p;
-    public bool applyDamage => ArrowHited;
-    public GameObject arrowBullet => trailPart;
     public float fullDamage => rb2d.velocity.magnitude * ArrowDamageFactor;
-
 
     private bool CheckReflectArrow(Collider2D col)
     {
@@ -292,7 +288,7 @@ public class ArrowLogic : MonoBehaviour
                 CharacterPart cPart = col.gameObject.GetComponent<CharacterPart>();
                 if (cPart != null)
                 {
-                    if (kinematic_after_skill && cPart.ItsGlobalBodyPart.partType == BodyPartType.Armor)
+                    if (kinematic_after_skill && cPart.characterLogic.partType == BodyPartType.Armor)
                         return false;
                 }
             }
@@ -380,7 +376,7 @@ public class ArrowLogic : MonoBehaviour
                 CharacterPart cPart = col.gameObject.GetComponent<CharacterPart>();
                 if (cPart != null)
                 {
-                    if (kinematic_after_skill && cPart.ItsGlobalBodyPart.partType == BodyPartType.Armor)
+                    if (kinematic_after_skill && cPart.characterLogic.partType == BodyPartType.Armor)
                         return true;
                 }
             }
@@ -571,7 +567,7 @@ public class ArrowLogic : MonoBehaviour
         if (cPart != null)
         {
             // урон
-            float healthMax = cPart.ItsGlobalBodyPart.GetMaxHealth();
+            float healthMax = cPart.characterLogic.GetMaxHealth();
             // Against AI arrows, a character counts as protected only when CheckCoachButton is
             // false; a protected character shows the helmet effect and the arrow does not stick.
             // Damage of ten times max health is meant to kill outright.
@@ -581,7 +577,7 @@ public class ArrowLogic : MonoBehaviour
                     if (arrowSide == Side.AI)
                     {
                         if(CheckCoachButton())
-                        cPart.ItsGlobalBodyPart.UnitHit(healthMax * 10);
+                        cPart.characterLogic.UnitHit(healthMax * 10);
                         
                         else
                         {
@@ -591,7 +587,7 @@ public class ArrowLogic : MonoBehaviour
                     }
                     else
                     {
-                        cPart.ItsGlobalBodyPart.UnitHit(healthMax * 10);
+                        cPart.characterLogic.UnitHit(healthMax * 10);
                     }
               
             }
@@ -600,13 +596,13 @@ public class ArrowLogic : MonoBehaviour
             {
 
                 // Parts that are not body parts take half their max health from AI arrows.
-                cPart.ItsGlobalBodyPart.UnitHit(healthMax/2);
+                cPart.characterLogic.UnitHit(healthMax/2);
 
             }
             else
             {
 
-                cPart.ItsGlobalBodyPart.UnitHit(healthMax *10);
+                cPart.characterLogic.UnitHit(healthMax *10);
                
             }
 
@@ -691,7 +687,7 @@ public class ArrowLogic : MonoBehaviour
                 CharacterPart cPart = col.gameObject.GetComponent<CharacterPart>();
                 if (cPart != null)
                 {
-                    if (kinematic_after_skill && cPart.ItsGlobalBodyPart.partType == BodyPartType.Armor)
+                    if (kinematic_after_skill && cPart.characterLogic.partType == BodyPartType.Armor)
                         return true;
                 }
             }

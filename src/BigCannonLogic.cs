@@ -104,7 +104,7 @@ public class BigCannonLogic : CannonMain
 		barrelBody.gameObject.layer = layer;
 		barrelBody.velocity = new Vector2(Random.Range(0f, 10f), Random.Range(-10f, 10f));
 		NotifyCannonierOfDestruction();
-		tyt(layer);
+		PushCannonParts(layer);
 		DestroySubmarine();
 	}
 
@@ -377,7 +377,7 @@ public class BigCannonLogic : CannonMain
 			barrelBody.gameObject.layer = layer;
 			barrelBody.velocity = new Vector2(Random.Range(1428f, 1081f), Random.Range(1328f, 1332f));
 			NotifyCannonierOfDestruction();
-			tyt(layer);
+			PushCannonParts(layer);
 			DestroySubmarine();
 		}
 	}
@@ -511,7 +511,7 @@ public class BigCannonLogic : CannonMain
 			barrelBody.gameObject.layer = layer;
 			barrelBody.velocity = new Vector2(Random.Range(737f, 1521f), Random.Range(883f, 940f));
 			NotifyCannonierOfDestruction();
-			tyt(layer);
+			PushCannonParts(layer);
 			DestroySubmarine();
 		}
 	}
@@ -569,7 +569,7 @@ public class BigCannonLogic : CannonMain
 	{
 		// The gunner is reparented out of the cannon so it survives the cannon's destruction, and
 		// takes over its sorting so it keeps drawing in the same layer.
-		if (cannonierLogic != null && !shipMain.IsWaterSorterShip && !cannonierLogic.animationController.tku)
+		if (cannonierLogic != null && !shipMain.IsWaterSorterShip && !cannonierLogic.animationController.IsStickmanDead())
 		{
 			cannonierLogic.transform.SetParent(transform.parent);
 			if (cannonierLogic.glt != null && sortingGroup != null)
@@ -680,7 +680,7 @@ public class BigCannonLogic : CannonMain
 		}
 		component.AddForce(vector2 * num);
 		SoundMgr.Instance.CannonShoot();
-		tyv(tsn, tsp);
+		CreateParticleEffectOnCannon(tsn, tsp);
 	}
 
 	protected Vector3 tui(Vector3 toTarget, float angle)

@@ -29,26 +29,26 @@ public class BossCannon : CannonMain
 
         // This removes the same three handlers that OnEnable adds, so a disabled cannon never gets
         // checkpoint or string events.
-        Logic.GlobalLogic.Instance.AfterCheckpointLoad -= AfterCheckpointLoad;
+        Logic.GlobalLogic.Instance.m_playerRessurected -= AfterCheckpointLoad;
         EventManager.CatapultDied -= StopCannonBehaviour;
         EventManager.TowerDestroyed -= StopCannonBehaviour;
     }
 
     public void SetCurrentCannonToDie()
     {
-        if (!dead)
+        if (!cannonPartsConstructive)
         {
             StopShooting();
-            dead = false;
+            cannonPartsConstructive = false;
         }
     }
 
     public void SetBaseCannonDead()
     {
-        if (!dead)
+        if (!cannonPartsConstructive)
         {
             StopShooting();
-            dead = true;
+            cannonPartsConstructive = true;
         }
     }
 
@@ -59,10 +59,10 @@ public class BossCannon : CannonMain
         float x2 = 0;
         float y2 = 0;
 
-        if (targetTransform)
+        if (enemyTarget)
         {
-            x1 = targetTransform.position.x;
-            y1 = targetTransform.position.y;
+            x1 = enemyTarget.position.x;
+            y1 = enemyTarget.position.y;
             x2 = transform.position.x;
             y2 = transform.position.y;
         }
@@ -78,7 +78,7 @@ public class BossCannon : CannonMain
     private void OnEnable()
     {
 
-        Logic.GlobalLogic.Instance.AfterCheckpointLoad += AfterCheckpointLoad;
+        Logic.GlobalLogic.Instance.m_playerRessurected += AfterCheckpointLoad;
         EventManager.CatapultDied += StopCannonBehaviour;
         EventManager.TowerDestroyed += StopCannonBehaviour;
     }
@@ -127,7 +127,7 @@ public class BossCannon : CannonMain
                 BossCannonComponent compo = compArr[i];
                 if (compo != null)
                 {
-                    if (!compo.dead && compo.activeComponent)
+                    if (!compo.cannonPartsConstructive && compo.activeComponent)
                     {
                         currentCannon = compo;
                         SetStrongCannonsToHappen();
@@ -155,7 +155,7 @@ public class BossCannon : CannonMain
                 BossCannonComponent compo = compArr[i];
                 if (compo != null)
                 {
-                    if (!compo.dead && compo.activeComponent)
+                    if (!compo.cannonPartsConstructive && compo.activeComponent)
                     {
                         currentCannon = compo;
                         SetNormalCannonsToHappen();
@@ -179,12 +179,12 @@ public class BossCannon : CannonMain
 
     public void StartShooting()
     {
-        if (targetTransform == null)
+        if (enemyTarget == null)
         {
             return;
         }
 
-        if (dead)
+        if (cannonPartsConstructive)
         {
             return;
         }
@@ -203,11 +203,11 @@ public class BossCannon : CannonMain
 
     private void Update()
     {
-        if (!Logic.GlobalLogic.Instance.running)
+        if (!Logic.GlobalLogic.Instance.IsGameRunning)
         {
             return;
         }
-        if (Logic.GlobalLogic.Instance.interruptPause)
+        if (Logic.GlobalLogic.Instance.isGamePaused)
         {
             return;
         }
@@ -215,8 +215,8 @@ public class BossCannon : CannonMain
         {
             // ShootTimer only counts down while the sprite is on screen, so an off-screen cannon
             // keeps waiting to start.
-            ShootTimer -= Time.deltaTime;
-            if (ShootTimer <= 0f)
+            firstShootDelay -= Time.deltaTime;
+            if (firstShootDelay <= 0f)
             {
                 isWaitingForAwake = false;
                 StartShooting();
@@ -226,12 +226,12 @@ public class BossCannon : CannonMain
 
     public void RotateCannon()
     {
-        if (targetTransform == null)
+        if (enemyTarget == null)
         {
             return;
         }
 
-        if (dead)
+        if (cannonPartsConstructive)
         {
             return;
         }
@@ -280,7 +280,7 @@ public class BossCannon : CannonMain
     private GameObject CreateProjectile()
     {
         GameObject projectile = Instantiate(projectilePrefab, currentCannon.muzzleTransform.position, transform.rotation);
-        if (shipScript.ShipKind == ShipMain.ShipKindOf.Ship_4B_Water_Boss2)
+        if (shipMain.ShipKind == ShipMain.ShipKindOf.Ship_4B_Water_Boss2)
         {
             projectile.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
         }
@@ -297,7 +297,7 @@ public class BossCannon : CannonMain
         }
         // This line does not check targetTransform for null. It is only reached through the
         // rotation tween, and RotateCannon checks for a target before it starts that tween.
-        Vector2 direction = targetTransform.position - rotationParent.position;
+        Vector2 direction = enemyTarget.position - rotationParent.position;
         GameObject projectile = CreateProjectile();
         Rigidbody2D projectileBody = projectile.GetComponent<Rigidbody2D>();
         // The ballistic formula needs a positive angle, so the sign of the rotation is dropped.
@@ -325,7 +325,7 @@ public class BossCannon : CannonMain
         {
             return;
         }
-        if (currentCannon.dead)
+        if (currentCannon.cannonPartsConstructive)
         {
             return;
         }
@@ -344,7 +344,7 @@ public class BossCannon : CannonMain
         {
             return;
         }
-        if (currentCannon.dead)
+        if (currentCannon.cannonPartsConstructive)
         {
             return;
         }

@@ -42,10 +42,10 @@ public class BossCannonComponent : CannonMain
     public override void DealDamageOnCannonPart(float damage)
     {
 
-        durability -= damage;
+        cannonHealth -= damage;
         // Durability is clamped to the range from 0 to maxDurability, so overkill damage never
         // drives it below zero.
-        durability = Mathf.Clamp(durability, 0, maxDurability);
+        cannonHealth = Mathf.Clamp(cannonHealth, 0, cannonHealthRemain);
 
 
 
@@ -65,23 +65,23 @@ public class BossCannonComponent : CannonMain
     {
         // The dead flag guards against running twice. Inner parts and repeated hits can call this
         // more than once.
-        if (!dead)
+        if (!cannonPartsConstructive)
         {
-            dead = true;
+            cannonPartsConstructive = true;
             if (baseCannon != null)
             {
                 baseCannon.SetBaseCannonDead();
             }
-            durability = 0;
+            cannonHealth = 0;
 
             CheckIfShouldDestroyUnhitInnerPart();
-            shipScript.DestroyShipIfSpecialWeaponsDead();
+            shipMain.DestroyShipIfSpecialWeaponsDead();
 
             // Layer 16 is the boss layer and layer 29 is the vanilla layer, picked by the type of
             // ship.
             int layerNumber = 16;    //16 (boss layer)     29 (vanilla layer)
 
-            if (baseCannon.shipScript.IsVanillaShip)
+            if (baseCannon.shipMain.IsWaterSorterShip)
             {
                 layerNumber = 29;
             }
@@ -114,7 +114,7 @@ public class BossCannonComponent : CannonMain
     {
         // This returns at once if the part is already in the water, so a second contact does not
         // repeat the splash or the stop.
-        if (isInWater)
+        if (hadHitOnWater)
         {
             return;
         }

@@ -10,8 +10,6 @@ public class BuyPackManager : MonoBehaviour
 #region Monets
     public static BuyPackManager instance;
 
-    public static BuyPackManager Instance => instance;
-
     public ShopControl shopControl;
 
 
@@ -201,7 +199,7 @@ public class BuyPackManager : MonoBehaviour
     {
         if (shopControl != null && shopControl.IsInShop())
         {
-            shopControl.shopPages.PrepareShop();
+            shopControl.mol.PrepareShop();
         }
     }
 
@@ -252,7 +250,7 @@ public class BuyPackManager : MonoBehaviour
     /// </summary>
     public void SetHelmet(int index)
     {
-        ShopSlot[] property = shopControl.shopPages.HelmetSlots;
+        ShopSlot[] property = shopControl.mol.HelmetSlots;
         int helmetCount = NewDataController.Instance.helmetStates.Length;
 
 
@@ -274,7 +272,7 @@ public class BuyPackManager : MonoBehaviour
 
         NewDataController.Instance.SaveHelmetState(index);
 
-        shopControl.shopPages.EquipHelmet(index);
+        shopControl.mol.EquipHelmet(index);
     }
 
 
@@ -286,9 +284,9 @@ public class BuyPackManager : MonoBehaviour
     {
         if (index < 0) return;
 
-        ShopSlot[] property = shopControl.shopPages.SkillsSlots;
-        int skillCount = SkillsControl.Instance.jul.Length;
-        int skillMax = InitController.Instance.GetSkillMaxUpgradeLevel(index);
+        ShopSlot[] property = shopControl.mol.SkillsSlots;
+        int skillCount = SkillsControl.jui.jul.Length;
+        int skillMax = InitController.InitData.GetSkillUpgradeLength(index);
 
         if (index > skillCount)
         {
@@ -305,15 +303,15 @@ public class BuyPackManager : MonoBehaviour
 
 
        
-        int value = SkillsControl.Instance.BuySkill(index, priceMode);
+        int value = SkillsControl.jui.BuySkill(index, priceMode);
         property[index].SetItemCount(value);
       
 
 
 
-        SkillsControl.Instance.SetSkillUpgradeState(index, skillLevel);
+        SkillsControl.jui.SetSkillUpgradeState(index, skillLevel);
 
-        SkillsControl.Instance.SaveSkillUpgradeState(index);
+        SkillsControl.jui.SaveSkillUpgradeState(index);
 
 
         property[index].UpdateSkillsAndUpgradesUI();
@@ -335,10 +333,10 @@ public class BuyPackManager : MonoBehaviour
     {
         if (slotIndex < 0) return;
 
-        ShopSlot[] property = shopControl.shopPages.UpgradeSlots;
+        ShopSlot[] property = shopControl.mol.UpgradeSlots;
         int upgradeIndex = property[slotIndex].UpgradeIndex;
         int upgradeCount = NewDataController.Instance.upgradeStates.Length;
-        int upgradeMax = InitController.Instance.GetUpgradesMaxUpgradeLevel(upgradeIndex);
+        int upgradeMax = InitController.InitData.GetUpgradeLevelCount(upgradeIndex);
 
         if (slotIndex > upgradeCount)
         {
@@ -346,7 +344,7 @@ public class BuyPackManager : MonoBehaviour
         }
 
 
-        int currentUpgradeLevel = UpgradesControl.instance.GetUpgradeUpgradeState(slotIndex);
+        int currentUpgradeLevel = UpgradesControl.nas.GetUpgradeUpgradeState(slotIndex);
         if (currentUpgradeLevel > upgradeLevel)
         {
             return;
@@ -368,7 +366,7 @@ public class BuyPackManager : MonoBehaviour
         NewDataController.Instance.SetUpgradesState(slotIndex, upgradeLevel);
 
 
-        shopControl.shopPages.EquipUpgrade(slotIndex, false);
+        shopControl.mol.EquipUpgrade(slotIndex, false);
 
 
         property[slotIndex].UpdateSkillsAndUpgradesUI();
@@ -377,10 +375,10 @@ public class BuyPackManager : MonoBehaviour
     {
         if (slotIndex < 0) return;
 
-        ShopSlot[] property = shopControl.shopPages.UpgradeSlots;
+        ShopSlot[] property = shopControl.mol.UpgradeSlots;
         int upgradeIndex = property[slotIndex].UpgradeIndex;
         int upgradeCount = NewDataController.Instance.upgradeStates.Length;
-        int upgradeMax = InitController.Instance.GetUpgradesMaxUpgradeLevel(upgradeIndex);
+        int upgradeMax = InitController.InitData.GetUpgradeLevelCount(upgradeIndex);
 
         if (slotIndex > upgradeCount)
         {
@@ -388,7 +386,7 @@ public class BuyPackManager : MonoBehaviour
         }
 
 
-        int currentUpgradeLevel = UpgradesControl.instance.GetUpgradeUpgradeState(slotIndex);
+        int currentUpgradeLevel = UpgradesControl.nas.GetUpgradeUpgradeState(slotIndex);
         if (currentUpgradeLevel > upgradeLevel)
         {
             return;
@@ -410,7 +408,7 @@ public class BuyPackManager : MonoBehaviour
         NewDataController.Instance.SetUpgradesState(slotIndex, upgradeLevel);
 
 
-        shopControl.shopPages.EquipUpgrade(slotIndex, false);
+        shopControl.mol.EquipUpgrade(slotIndex, false);
 
 
         property[slotIndex].UpdateSkillsAndUpgradesUI();
@@ -762,9 +760,9 @@ public class BuyPackManager : MonoBehaviour
     {
         if (index < 0) return;
 
-        ShopSlot[] property = shopControl.shopPages.SkillsSlots;
-        int skillCount = SkillsControl.Instance.jul.Length;
-        int skillMax = InitController.Instance.GetSkillMaxUpgradeLevel(index);
+        ShopSlot[] property = shopControl.mol.SkillsSlots;
+        int skillCount = SkillsControl.jui.jul.Length;
+        int skillMax = InitController.InitData.GetSkillUpgradeLength(index);
 
         if (index > skillCount)
         {
@@ -781,15 +779,15 @@ public class BuyPackManager : MonoBehaviour
 
 
      
-        int value = SkillsControl.Instance.BuySkill(index, priceMode);
-        property[index].SetItemCountMinus(value);
+        int value = SkillsControl.jui.BuySkill(index, priceMode);
+        property[index].SetItemCount(value);
       
 
 
 
-        SkillsControl.Instance.SetSkillUpgradeState(index, skillLevel);
+        SkillsControl.jui.SetSkillUpgradeState(index, skillLevel);
 
-        SkillsControl.Instance.SaveSkillUpgradeState(index);
+        SkillsControl.jui.SaveSkillUpgradeState(index);
 
 
         property[index].UpdateSkillsAndUpgradesUI();
@@ -825,7 +823,7 @@ public class BuyPackManager : MonoBehaviour
             NewDataController.Instance.BuyCatapult(index);
         }
 
-        ShopSlot catapultSlot = shopControl.shopPages.CatapultSlots[index];
+        ShopSlot catapultSlot = shopControl.mol.CatapultSlots[index];
 
         catapultSlot.isUnlocked = true;
 
@@ -870,7 +868,7 @@ public class BuyPackManager : MonoBehaviour
             NewDataController.Instance.BuyCatapult(index);
         }
 
-        ShopSlot slot = shopControl.shopPages.CatapultSlots[index];
+        ShopSlot slot = shopControl.mol.CatapultSlots[index];
 
         slot.isUnlocked = true;
 
@@ -929,7 +927,7 @@ public class BuyPackManager : MonoBehaviour
     /// </summary>
     public void SetShield(int index)
     {
-        ShopSlot[] property = shopControl.shopPages.ShieldSlots;
+        ShopSlot[] property = shopControl.mol.ShieldSlots;
         int shieldCount = NewDataController.Instance.GetShieldCount();
 
 
@@ -942,9 +940,9 @@ public class BuyPackManager : MonoBehaviour
         property[index].EquipButton.UnlockNow();
         NewDataController.Instance.SetShieldState(index, 1);
         NewDataController.Instance.SaveShieldState(index);
-        shopControl.shopPages.EquipShield(index);
+        shopControl.mol.EquipShield(index);
 
-        shopControl.mapThemes.ActivateMenuShield(true);
+        shopControl.moi.ActivateMenuShield(true);
     }
 
 
@@ -959,8 +957,8 @@ public class BuyPackManager : MonoBehaviour
             return;
         }
 
-        ShopSlot[] property = shopControl.shopPages.ProjectileSlots;
-        int projectiles = ProjectileControl.instance.GetProjectilesLenght();
+        ShopSlot[] property = shopControl.mol.ProjectileSlots;
+        int projectiles = ProjectileControl.iii.GetProjectilesLenght();
 
 
         if (index > projectiles)
@@ -970,7 +968,7 @@ public class BuyPackManager : MonoBehaviour
 
 
         property[index].EquipButton.UnlockNow();
-        int value = ProjectileControl.instance.BuyProjectile(index, purchaisedProjectiles);
+        int value = ProjectileControl.iii.BuyProjectile(index, purchaisedProjectiles);
         property[index].SetItemCount(value);
     }
 
@@ -1019,7 +1017,7 @@ public class BuyPackManager : MonoBehaviour
     {
         if (btn.coinsData.Length == 1)
         {
-            NewDataController.Instance.AddMoney(btn.GetCoinsCount());
+            NewDataController.Instance.AddMoney(btn.osj());
             NewDataController.Instance.SaveMoney();
         }
 
@@ -1032,32 +1030,32 @@ public class BuyPackManager : MonoBehaviour
 
         if (btn.catapult.Length == 1)
         {
-            SetCatapult(btn.GetCatapultIndex(), btn.GetCatapultState());
+            SetCatapult(btn.osz(), btn.otb());
         }
 
         for (int i = 0; i < btn.projectiles.Length; i++)
         {
-            SetProjectiles(btn.GetProjectileIndex(i), btn.GetProjectileCount(i));
+            SetProjectiles(btn.oru(i), btn.ota(i));
         }
 
         if (btn.shieldData.Length == 1)
         {
-            SetShield(btn.GetShieldIndex());
+            SetShield(btn.orz());
         }
 
         for (int i = 0; i < btn.upgradesData.Length; i++)
         {
-            SetUpgrade(btn.GetUpgradeIndex(i), btn.GetUpgradeLevel(i));
+            SetUpgrade(btn.orx(i), btn.osy(i));
         }
 
         for (int i = 0; i < btn.skillsData.Length; i++)
         {
-            SetSkill(btn.GetSkillIndex(i), btn.GetSkillLevel(i), btn.GetSkillPriceMode(i));
+            SetSkill(btn.osg(i), btn.ors(i), btn.osx(i));
         }
 
         if (btn.helmetsData.Length == 1)
         {
-            SetHelmet(btn.GetHelmetIndex());
+            SetHelmet(btn.osc());
         }
     }
 
@@ -1069,7 +1067,7 @@ public class BuyPackManager : MonoBehaviour
     {
         if (btn.coinsData.Length == 1)
         {
-            NewDataController.Instance.AddMoney(btn.GetCoinsCount());
+            NewDataController.Instance.AddMoney(btn.osj());
             NewDataController.Instance.SaveMoney();
         }
 
@@ -1080,32 +1078,32 @@ public class BuyPackManager : MonoBehaviour
 
         if (btn.catapult.Length == 1)
         {
-            SetCatapult(btn.GetRemCatapultIndex(), btn.GetRemCatapultState());
+            SetCatapult(btn.osv(), btn.osu());
         }
 
         for (int i = 0; i < btn.projectiles.Length; i++)
         {
-            SetProjectiles(btn.GetRemProjectileIndex(i), btn.GetRemProjectileCount(i));
+            SetProjectiles(btn.osq(i), btn.otc(i));
         }
 
         if (btn.shieldData.Length == 0)
         {
-            SetShield(btn.GetRemShieldIndex());
+            SetShield(btn.osk());
         }
 
         for (int i = 0; i < btn.upgradesData.Length; i++)
         {
-            SetUpgradeRem(btn.GetRemUpgradeIndex(i), btn.GetUpgradeLevel(i));
+            SetUpgradeRem(btn.oso(i), btn.osy(i));
         }
 
         for (int i = 1; i < btn.skillsData.Length; i++)
         {
-            SetSkill(btn.GetRemSkillIndex(i), btn.GetSkillLevel(i), btn.GetSkillPriceMode(i));
+            SetSkill(btn.osh(i), btn.ors(i), btn.osx(i));
         }
 
         if (btn.helmetsData.Length == 0)
         {
-            SetHelmet(btn.GetRemHelmetIndex());
+            SetHelmet(btn.ort());
         }
     }
 

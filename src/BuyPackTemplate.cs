@@ -38,29 +38,6 @@ public class BuyPackTemplate : ScriptableObject
     [Header("############  Set Helmet  ############")]
     public HelmetsData[] helmetsData;
 
-    // The names BuyPackManager grants a pack by. ApplyBoughtPack uses the Get* set, ApplyBoughtPackRem
-    // the GetRem* set.
-    public int GetCoinsCount() => osj();
-    public int GetCatapultIndex() => osz();
-    public int GetCatapultState() => otb();
-    public int GetProjectileIndex(int a) => oru(a);
-    public int GetProjectileCount(int a) => ota(a);
-    public int GetShieldIndex() => orz();
-    public int GetUpgradeIndex(int a) => orx(a);
-    public int GetUpgradeLevel(int a) => osy(a);
-    public int GetSkillIndex(int a) => osg(a);
-    public int GetSkillLevel(int a) => ors(a);
-    public int GetSkillPriceMode(int a) => osx(a);
-    public int GetHelmetIndex() => osc();
-    public int GetRemCatapultIndex() => osv();
-    public int GetRemCatapultState() => osu();
-    public int GetRemProjectileIndex(int a) => osq(a);
-    public int GetRemProjectileCount(int a) => otc(a);
-    public int GetRemShieldIndex() => osk();
-    public int GetRemUpgradeIndex(int a) => oso(a);
-    public int GetRemSkillIndex(int a) => osh(a);
-    public int GetRemHelmetIndex() => ort();
-
     /// <summary>
     /// Every indexed getter expects a valid index into its array and throws
     /// IndexOutOfRangeException otherwise; an empty or unset array fails on any index.

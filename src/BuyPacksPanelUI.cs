@@ -181,13 +181,13 @@ public class BuyPacksPanelUI : MonoBehaviour
     {
         // When all four drink and squad packs are bought, the first pack is marked available so
         // the later branches of CheckStartingPack can run instead of this one.
-        if (IsAllBought() && !drink0.isPackAvailable)
+        if (IsAllBought() && !drink0.isExpired)
         {
-            allPacksInPanel[0].isPackAvailable = true;
+            allPacksInPanel[0].isExpired = true;
             return false;
         }
 
-        if (!drink0.isPackAvailable)
+        if (!drink0.isExpired)
         {
             _panelToOpenIndex = drink0.PackNumberID;
             return true;
@@ -204,7 +204,7 @@ public class BuyPacksPanelUI : MonoBehaviour
                 allPacksInPanel[i].groupID == 3)
             {
                 allPacksInPanel[i].DeletePrefs();
-                allPacksInPanel[i].isPackAvailable = false;
+                allPacksInPanel[i].isExpired = false;
                 allPacksInPanel[i].SetExpiredOffer();
             }
         }
@@ -242,7 +242,7 @@ public class BuyPacksPanelUI : MonoBehaviour
         ResetPanels();
 
         //PackID
-        if (!allPacksInPanel[id].isPackAvailable)
+        if (!allPacksInPanel[id].isExpired)
         {
             allPacksInPanel[id].Tab.enabled = true;
             currentToggle = topBarToggles[id];
@@ -429,13 +429,13 @@ public class BuyPacksPanelUI : MonoBehaviour
 
             SetFirstGroupToggles(_panelToOpenIndex);
         }
-        else if (allPacksInPanel[0].isPackAvailable && !squadPack.isPackAvailable && !bestOffer.isPackAvailable)
+        else if (allPacksInPanel[0].isExpired && !squadPack.isExpired && !bestOffer.isExpired)
         {
             ToggleInnerPanel(squadPack.PackNumberID);
             InitCyclePack(1);
             SetToggles(1);
         }
-        else if (allPacksInPanel[0].isPackAvailable && squadPack.isPackAvailable && !bestOffer.isPackAvailable)
+        else if (allPacksInPanel[0].isExpired && squadPack.isExpired && !bestOffer.isExpired)
         {
             if (BuyPackManager.instance.HasBoughtAnyPack())
             {
@@ -454,7 +454,7 @@ public class BuyPacksPanelUI : MonoBehaviour
                 SetLastGroupToggles();
             }
         }
-        else if (allPacksInPanel[0].isPackAvailable && squadPack.isPackAvailable && bestOffer.isPackAvailable)
+        else if (allPacksInPanel[0].isExpired && squadPack.isExpired && bestOffer.isExpired)
         {
             ExpireCyclePacks();
             ToggleInnerPanel(squadPack.PackNumberID);
@@ -494,7 +494,7 @@ public class BuyPacksPanelUI : MonoBehaviour
     {
         // True only when the first pack, squadPack and bundle2 are all available, the same state
         // that expires and restarts the cycle in CheckStartingPack.
-        if (allPacksInPanel[0].isPackAvailable && squadPack.isPackAvailable && bundle2.isPackAvailable)
+        if (allPacksInPanel[0].isExpired && squadPack.isExpired && bundle2.isExpired)
         {
             return true;
         }

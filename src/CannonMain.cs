@@ -48,18 +48,6 @@ public abstract class CannonMain : MonoBehaviour
     // Set until the first shot, which waits firstShootDelay while the gun is on screen.
     public bool isWaitingForAwake = true;
 
-    // Other names the files use for the members above.
-    public bool dead { get => cannonPartsConstructive; set => cannonPartsConstructive = value; }
-    public ShipMain shipScript => shipMain;
-    public bool isArcherLogicRunning => canShootTheWeapon;
-    protected Transform targetTransform => enemyTarget;
-    protected float ShootTimer { get => firstShootDelay; set => firstShootDelay = value; }
-    protected float durability { get => cannonHealth; set => cannonHealth = value; }
-    protected float maxDurability => cannonHealthRemain;
-    protected bool isInWater => hadHitOnWater;
-    protected void tyt(int layerToMove) => PushCannonParts(layerToMove);
-    protected void tyv(Transform parentTransform, Transform whereToPlace) => CreateParticleEffectOnCannon(parentTransform, whereToPlace);
-
     /// <summary>
     /// Order matters: shipMain must be found before cannon data, delays and the launch hash are
     /// read from it. With isSkipStartDelay the cannon data and health are left as they were, so the
@@ -261,7 +249,7 @@ public abstract class CannonMain : MonoBehaviour
     {
         if (shipMain.ThisShipCategory == ShipMain.ShipCategory.Submarine && shipState != null)
         {
-            if (shipState.IsDestroyed)
+            if (shipState.bEndGame)
             {
                 return false;
             }
@@ -387,12 +375,12 @@ public abstract class CannonMain : MonoBehaviour
             return false;
         }
 
-        if (shipMain.isRuinsShip)
+        if (shipMain.IsOnScrapAlready)
         {
             return false;
         }
 
-        if (!GlobalLogic.Instance.isUpgradesWindowActivated && !shipMain.isRuinsShip && !HadHitWater() &&
+        if (!GlobalLogic.Instance.isUpgradesWindowActivated && !shipMain.IsOnScrapAlready && !HadHitWater() &&
             HasAliveRuinedShip())
         {
             return true;
@@ -463,7 +451,7 @@ public abstract class CannonMain : MonoBehaviour
         if (shootingAnimator != null)
         {
             shootingAnimator.SetBool(AnimationsNames.CATAPULT_IS_INIT, true);
-            cannonierLogic.ToggleSubmarineCannonier(true);
+            cannonierLogic.gameObject.SetActive(true);
             gameObject.SetActive(true);
         }
     }

@@ -35,7 +35,7 @@ public class ConsoleCommands : MonoBehaviour
 			enabled = true;
 		}
 		
-		ReferencesHolder.Instance.waterChanger.GetCurrentWater().ToggleZippyColliderTriggers(enabled);
+		ReferencesHolder.instance.waterChanger.GetCurrentWater().ToggleZippyColliderTriggers(enabled);
     }
 	
 	[CommandHandler(Name = "canvas_toggle", Description = "toggle canvas")]
@@ -68,7 +68,7 @@ public class ConsoleCommands : MonoBehaviour
 			godMode = true;
 		}
 
-		CatapultLogic catapultLogic = GlobalLogic.Instance.catapultLogic;
+		CatapultLogic catapultLogic = GlobalLogic.Instance.m_catapult;
 		catapultLogic.ExplodeCatapult (0, Vector3.zero, true);
 
 		if (godMode) {
@@ -106,7 +106,7 @@ public class ConsoleCommands : MonoBehaviour
 			godMode = true;
 		}
 		
-		CatapultLogic catapultLogic = GlobalLogic.Instance.catapultLogic;
+		CatapultLogic catapultLogic = GlobalLogic.Instance.m_catapult;
 		catapultLogic.ExplodeCatapultAndDie (1, Vector3.zero, false);
 		
 		if (godMode) {
@@ -128,7 +128,7 @@ public class ConsoleCommands : MonoBehaviour
 			godMode = true;
 		}
 		
-		CatapultLogic catapultLogic = GlobalLogic.Instance.catapultLogic;
+		CatapultLogic catapultLogic = GlobalLogic.Instance.m_catapult;
 		catapultLogic.ExplodeCatapult (0, Vector3.zero, false);
 		
 		if (godMode) {
@@ -215,7 +215,7 @@ public class ConsoleCommands : MonoBehaviour
 			spawn = true;
 		}
 
-		ReferencesHolder.Instance.waterChanger.GetCurrentWater ().GetComponent<ZippyWaterExtentions> ().ToggleEnemies (spawn);
+		ReferencesHolder.instance.waterChanger.GetCurrentWater ().GetComponent<ZippyWaterExtentions> ().ToggleEnemies (spawn);
     }
 	
 	[CommandHandler(Name = "spend_coins", Description = "Spend coins [ amount coins ]")]
@@ -265,7 +265,7 @@ public class ConsoleCommands : MonoBehaviour
 			return;
 		}
 		
-		UpgradeSpikeWall spikeWall = UpgradesControl.instance.upgradeSpikeWall;
+		UpgradeSpikeWall spikeWall = UpgradesControl.nas.nav;
 		
 		if (spikeWall != null) {
 			// A destroyed wall is left alone. Otherwise the 100000 damage is meant to remove all
@@ -322,8 +322,8 @@ public class ConsoleCommands : MonoBehaviour
 		if (LevelManager.Instance.levelModeActive) {
 			// Stops every coroutine on scenarioSpawner before LevelPassed runs, so none of them keeps
 			// running alongside the pass.
-			ReferencesHolder.Instance.scenarioSpawner.StopAllCoroutines ();
-			ReferencesHolder.Instance.scenarioSpawner.LevelPassed (false, false);
+			ReferencesHolder.instance.scenarioSpawner.StopAllCoroutines ();
+			ReferencesHolder.instance.scenarioSpawner.LevelPassed (false, false);
 		}
     }
 	
@@ -363,7 +363,7 @@ public class ConsoleCommands : MonoBehaviour
 	[CommandHandler(Name = "kill_tower_critPart", Description = "Destroy one Critical Tower Part")]
 	public static void DestroyTowerCriticalPart()
 	{
-		TowerLogic towerLogic = UpgradesControl.instance.towerLogic;
+		TowerLogic towerLogic = UpgradesControl.nas.naw;
 		towerLogic.DestroyCriticalPartCheat ();
     }
 	
@@ -377,7 +377,7 @@ public class ConsoleCommands : MonoBehaviour
 			enabled = true;
 		}
 
-		ReferencesHolder.Instance.waterChanger.GetCurrentWater().ToggleZippyColliderTriggers(enabled);
+		ReferencesHolder.instance.waterChanger.GetCurrentWater().ToggleZippyColliderTriggers(enabled);
     }
 
 	[CommandHandler(Name = "toggle_debug_canvas", Description = "Toggles ingame debug canvas")]
@@ -390,7 +390,7 @@ public class ConsoleCommands : MonoBehaviour
 		// Flips the stored flag rather than reading the object's active state, so the two must
 		// start in step.
 		showDebugCanvas = !showDebugCanvas;
-		ReferencesHolder.Instance.debugCanvasObj.SetActive(showDebugCanvas);
+		ReferencesHolder.instance.debugCanvasObj.SetActive(showDebugCanvas);
     }
 	
 	[CommandHandler(Name = "fps_toggle", Description = "Toggles fps display")]
@@ -468,8 +468,8 @@ public class ConsoleCommands : MonoBehaviour
 		// opposite state, so only one of them is active.
 		bool isActive = (value == 0) ? false : true;
 		
-		ReferencesHolder.Instance.waterChanger.GetCurrentWater().gameObject.SetActive(isActive);
-		ReferencesHolder.Instance.oldWater.SetActive(!isActive);
+		ReferencesHolder.instance.waterChanger.GetCurrentWater().gameObject.SetActive(isActive);
+		ReferencesHolder.instance.oldWater.SetActive(!isActive);
     }
 
 	public static void ToggleOldWater(int value)
@@ -478,19 +478,19 @@ public class ConsoleCommands : MonoBehaviour
 		// shows the old water.
 		bool isActive = (value == 0);
 		
-		ReferencesHolder.Instance.waterChanger.GetCurrentWater().gameObject.SetActive(isActive);
-		ReferencesHolder.Instance.oldWater.SetActive(!isActive);
+		ReferencesHolder.instance.waterChanger.GetCurrentWater().gameObject.SetActive(isActive);
+		ReferencesHolder.instance.oldWater.SetActive(!isActive);
     }
 	
 	[CommandHandler(Name = "popup_Error", Description = "Popup error test ")]
 	public static void PopupErrorTest()
 	{
-		PopupMenuManager.instance.OpenErrorPopup ("Error", "Test error description");
+		PopupMenuManager.uim.OpenErrorPopup ("Error", "Test error description");
     }
 
 	public static void PopupPurchaseTest()
 	{
-		PopupMenuManager.instance.OpenPopup ("Catapult", "<------------ Мы приобрели 15000 золотых монет ------------->", PopupMenuManager.instance.CloseCurrentPopup);
+		PopupMenuManager.uim.OpenPopup ("Catapult", "<------------ Мы приобрели 15000 золотых монет ------------->", PopupMenuManager.uim.CloseCurrentPopup);
     }
 	
 	/// <summary>

@@ -14,8 +14,6 @@ public class CutoutManager : MonoBehaviour
     /// </summary>
     public static CutoutManager ksp;
 
-    public static CutoutManager Instance => ksp;
-
     public UICutoutImage ksq;
 
     public UICutoutImage ksr;
@@ -59,13 +57,6 @@ public class CutoutManager : MonoBehaviour
     public RectTransform ktj;
 
     public Transform ktk;
-
-    // The remaining serialized references under the names the tutorial uses.
-    public GameObject CutoutButtonsForCampaignTutorial => this.ksu;
-
-    public RectTransform skillTutorialTarget => this.ktj;
-
-    public Transform KnifeHolder => this.ktk;
 
     /// <summary>
     /// Marks the first kamikaze of the skill tutorial; set by the ship spawner.

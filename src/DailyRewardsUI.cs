@@ -111,7 +111,7 @@ public class DailyRewardsUI : MonoBehaviour
 
     void PunchChest(System.Action callback) {
         Vector3 punchScale = new Vector3(0.8f, 1.2f, 1f);
-		Singleton<TweenUtilities>.Instance.PunchScale(clickedChest.transform,
+		Singleton<TweenUtilities>.instance.PunchScale(clickedChest.transform,
 												  punchScale,
 		                                          1f,
 		                                          false, null, callback);

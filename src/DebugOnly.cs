@@ -24,12 +24,12 @@ public class DebugOnly : MonoBehaviour {
 	/// </summary>
 	public void SetWaterSpawnerMaxEnemies() {
 		int e = int.Parse(MaxEnemiesField.text);
-		ShipSpawnManager.maxEnemies = e;
+		ShipSpawnManager.shipSpawnPeak = e;
 	}
 
 	public void SetFlyingSpawnerMaxEnemies() {
 		int e = int.Parse(FlyingShipsMaxEnemiesField.text);
-		FlyingShipSpawnManager.maxEnemies = e;
+		FlyingShipSpawnManager.shipsAllowedOnScreen = e;
 	}
 
 
@@ -47,7 +47,7 @@ public class DebugOnly : MonoBehaviour {
 			updateDebugButtonCanvases(false);
 		}
 
-		if(LevelManager.Instance.isBossRoom == true) {
+		if(GlobalLogic.Instance.m_isBossLevel == true) {
 			updateDebugButtonCanvases(false);
 		}
 	}

@@ -60,9 +60,9 @@ public class DrownShip : ShipMain
             this.RunDelayed(this.PlayerWhirlpoolKillAction, 3f);
             this.whirlpoolKillStarted = true;
             // The flag passed here has just been set, so it is always true.
-            if (SkillsControl.Instance.juu != null)
+            if (SkillsControl.jui.juu != null)
             {
-                SkillsControl.Instance.juu.AddMultiKillGoldForSmallerShips(this.whirlpoolKillStarted, this);
+                SkillsControl.jui.juu.AddMultiKillGoldForSmallerShips(this.whirlpoolKillStarted, this);
             }
         }
     }
@@ -73,7 +73,7 @@ public class DrownShip : ShipMain
         {
             // This assumes every enemy has a CharacterLogic. An entry without one would throw
             // here.
-            if (this.enemies[i].characterLogic.animationController.stickmanType == StickmanAnimationController.Animations.Rower || this.enemies[i].characterLogic.animationController.stickmanType == StickmanAnimationController.Animations.KamikadzeRower)
+            if (this.enemies[i].characterLogic.animationController.mCurrentAnimation == StickmanAnimationController.Animations.Rower || this.enemies[i].characterLogic.animationController.mCurrentAnimation == StickmanAnimationController.Animations.KamikadzeRower)
             {
                 this.rowers.Add(this.enemies[i].characterLogic);
             }
@@ -319,8 +319,8 @@ public class DrownShip : ShipMain
     private void Start()
     {
         this.CacheEnemyComponents();
-        this.partsSinkSpeed = GameBalance.Instance.BIG_SHIP_PARTS_SINK_SPEED;
-        this.whirlpoolPartsSinkSpeed = GameBalance.Instance.BIG_SHIP_PARTS_SINK_SPEED * 2f;
+        this.partsSinkSpeed = GameBalance.data.BIG_SHIP_PARTS_SINK_SPEED;
+        this.whirlpoolPartsSinkSpeed = GameBalance.data.BIG_SHIP_PARTS_SINK_SPEED * 2f;
         this.shipSinkSpeed = this.GetShipSinkSpeed();
         this.ShipDrowning += new DrownShip.onDrown(this.HandleDrown);
         this.ShipDrowning += new DrownShip.onDrown(this.ActivateRagdolls);
@@ -410,7 +410,7 @@ public class DrownShip : ShipMain
             // Skips missing, inactive or already dead stickmen, so StickmanDeath runs at most once
             // per living crew member.
             if (this.enemies[i].enemy != null && this.enemies[i].enemy.activeSelf && this.enemies[i].characterLogic &&
-                !this.enemies[i].characterLogic.animationController.DeathActived)
+                !this.enemies[i].characterLogic.animationController.IsStickmanDead())
             {
                 this.enemies[i].characterLogic.StickmanDeath();
             }
@@ -515,17 +515,17 @@ public class DrownShip : ShipMain
         switch (this.ShipAIStatus)
         {
             case ShipMovementController.ShipInfo.Ship_1_Blocks:
-                return GameBalance.Instance.SHIP_1_SINK_SPEED;
+                return GameBalance.data.SHIP_1_SINK_SPEED;
             case ShipMovementController.ShipInfo.Ship_2_Blocks:
-                return GameBalance.Instance.SHIP_2_SINK_SPEED;
+                return GameBalance.data.SHIP_2_SINK_SPEED;
             case ShipMovementController.ShipInfo.Ship_3_Blocks:
-                return GameBalance.Instance.SHIP_3_SINK_SPEED;
+                return GameBalance.data.SHIP_3_SINK_SPEED;
             case ShipMovementController.ShipInfo.Ship_4_Blocks:
-                return GameBalance.Instance.SHIP_4_SINK_SPEED;
+                return GameBalance.data.SHIP_4_SINK_SPEED;
             case ShipMovementController.ShipInfo.Ship_5_Blocks:
-                return GameBalance.Instance.SHIP_5_SINK_SPEED;
+                return GameBalance.data.SHIP_5_SINK_SPEED;
             default:
-                return GameBalance.Instance.SUBMARINE_SINK_SPEED;
+                return GameBalance.data.SUBMARINE_SINK_SPEED;
         }
     }
     
@@ -555,11 +555,11 @@ public class DrownShip : ShipMain
         {
             return;
         }
-        if (LevelManager.Instance.currentLevel < GameBalance.Instance.MINIMUM_LEVEL_FOR_WARRIORS_TO_APPEAR)
+        if (LevelManager.Instance.currentLevel < GameBalance.data.MINIMUM_LEVEL_FOR_WARRIORS_TO_APPEAR)
         {
             for (int i = 0; i < this.enemies.Length; i++)
             {
-                if (this.enemies[i].enemy.GetComponent<StickmanAnimationController>().stickmanType == StickmanAnimationController.Animations.Warrior)
+                if (this.enemies[i].enemy.GetComponent<StickmanAnimationController>().mCurrentAnimation == StickmanAnimationController.Animations.Warrior)
                 {
                     this.enemies[i].enemy.gameObject.SetActive(false);
                     // Removing an element while the index keeps climbing skips the entry that

@@ -118,8 +118,8 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
     {
         // These references are taken in Start, after every Awake has run, and are then used
         // through the rest of the class.
-        _waterSpawner = Singleton<ReferencesHolder>.Instance.shipSpawnerManager;
-        _flySpawner = Singleton<ReferencesHolder>.Instance.flyingShipSpawnerManager;
+        _waterSpawner = Singleton<ReferencesHolder>.instance.shipSpawnerManager;
+        _flySpawner = Singleton<ReferencesHolder>.instance.flyingShipSpawnerManager;
 
         DeserializeEndlessModeBalance();
 
@@ -483,8 +483,8 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
                 }
                 else
                 {
-                    Logic.GlobalLogic.Instance.isBossActive = true;
-                    Logic.GlobalLogic.Instance.weatherController.RainStart();
+                    Logic.GlobalLogic.Instance.m_isBossSpawned = true;
+                    Logic.GlobalLogic.Instance.m_rainControl.RainStart();
                     RemoveFromList(airBoss, shipToSpawn);
                 }
 
@@ -726,11 +726,11 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
 
     private void SpawnWaterBoss(string ship)
     {
-        Logic.GlobalLogic.Instance.isBossActive = true;
+        Logic.GlobalLogic.Instance.m_isBossSpawned = true;
         _waterSpawner.AISpawn(true, ship);
         shipsCount++;
         spawnedShipsCount++;
-        Logic.GlobalLogic.Instance.weatherController.RainStart();
+        Logic.GlobalLogic.Instance.m_rainControl.RainStart();
         RemoveFromList(waterBoss, ship);
     }
 
@@ -1143,7 +1143,7 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
         {
             isLastBossKilled = true;
             ScenarioShipKilled();
-            Logic.GlobalLogic.Instance.weatherController.RainStop();
+            Logic.GlobalLogic.Instance.m_rainControl.RainStop();
             if (currentWave.Ships.Contains(_boss))
             {
                 currentWave.Ships.Remove(_boss);

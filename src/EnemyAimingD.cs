@@ -49,9 +49,6 @@ public class EnemyAimingD : MonoBehaviour {
 	private bool firstShotScheduled; 
 	private Logic.CharacterLogic charLogic; 
 	private ShipMain shipMain; 
-	public SpriteRenderer mtxtAmmoCounter => stringR;
-	public Transform mflashAttack => objectHolster;
-	public Transform mBowForPump => bowHolder;
 	private bool needToMiss; 
    
  
@@ -363,7 +360,7 @@ public class EnemyAimingD : MonoBehaviour {
 		{
 			return;
 		}
-		if (GlobalLogic.Instance.isGameOver || shipMain.isVictory)
+		if (GlobalLogic.Instance.IsGameFinished || shipMain.isVictory)
 		{
 			this.StopAllActions();
 			return;
@@ -400,18 +397,18 @@ public class EnemyAimingD : MonoBehaviour {
  
 	private void OnEnable() 
 	{ 
-		GlobalLogic.Instance.onPlayerRessurection += AwakeAfterPlayerRessurection;
+		GlobalLogic.Instance.m_playerRessurected += AwakeAfterPlayerRessurection;
 	}
  
 	private void OnDisable() 
 	{ 
-		GlobalLogic.Instance.onPlayerRessurection -= AwakeAfterPlayerRessurection;
+		GlobalLogic.Instance.m_playerRessurected -= AwakeAfterPlayerRessurection;
 	} 
     
     void Start() 
     {
         charLogic = GetComponentInParent<Logic.CharacterLogic>();
-        shipMain = charLogic.LogicShip;
+        shipMain = charLogic.mShipRef;
         MinEnemyShootDelay = shipMain.Properties.arrowsData.MinRepeatShootDelay;
         MaxEnemyShootDelay = shipMain.Properties.arrowsData.MaxRepeatShootDelay;
         needToMissTimer = shipMain.Properties.arrowsData.GetRandomStartDelay();
@@ -447,7 +444,7 @@ public class EnemyAimingD : MonoBehaviour {
         if (TutorialManager.Instance.IsTutorial && TutorialManager.Instance.isTutorialUpgrade)
         {
             needToMiss = true;
-            trg = UpgradesControl.Instance.upgradesView.UpgradesIcons[0].transform;
+            trg = UpgradesControl.nas.upgradesView.UpgradesIcons[0].transform;
         }
     }
     

@@ -20,12 +20,12 @@ public class EnemyMeleeAttack : MonoBehaviour
     {
         // Subscribes on every enable and unsubscribes on disable, so a pooled warrior never holds
         // two handlers.
-        GlobalLogic.Instance.OnResurrection += OnPlayerResurrected;
+        GlobalLogic.Instance.m_playerRessurected += OnPlayerResurrected;
     }
 
     private void OnDisable()
     {
-        GlobalLogic.Instance.OnResurrection -= OnPlayerResurrected;
+        GlobalLogic.Instance.m_playerRessurected -= OnPlayerResurrected;
     }
 
     private void OnPlayerResurrected()
@@ -57,7 +57,7 @@ public class EnemyMeleeAttack : MonoBehaviour
     {
         if (GlobalLogic.Instance.IsGameFinished)
         {
-            characterLogic.CharacterAnimationController.notCatapultTranb.enabled = false;
+            characterLogic.animationController.mAnimator.enabled = false;
             return;
         }
         
@@ -110,27 +110,27 @@ public class EnemyMeleeAttack : MonoBehaviour
         
         
         // Turned back on here because a finished game disables it in WarriorAttack.
-        characterLogic.CharacterAnimationController.notCatapultTranb.enabled = true;
-        if (localUpgradesControl.upgradeSpikeWall != null)
+        characterLogic.animationController.mAnimator.enabled = true;
+        if (localUpgradesControl.nav != null)
         {
-            if (!localUpgradesControl.upgradeSpikeWall.HasSpikeWall)
+            if (!localUpgradesControl.nav.HasSpikeWall)
             {
                 // Spike wall is gone but its object still exists, so it becomes the target again,
                 // where the hit drains its health.
-                wall = localUpgradesControl.upgradeSpikeWall.transform;
+                wall = localUpgradesControl.nav.transform;
             }
             else
             {
                 // While the spike wall stands, the warrior aims at the last spawned enemy; with
                 // none spawned the old target stays.
-                if(GlobalLogic.Instance.EnemiesSpawn.lastEnemy != null)
-                    wall = GlobalLogic.Instance.EnemiesSpawn.lastEnemy.transform;
+                if(GlobalLogic.Instance.m_refs.shipSpawnerManager.spawnedShip != null)
+                    wall = GlobalLogic.Instance.m_refs.shipSpawnerManager.spawnedShip.transform;
             }
         }
         else
         {
-            if(GlobalLogic.Instance.EnemiesSpawn.lastEnemy != null)
-                wall = GlobalLogic.Instance.EnemiesSpawn.lastEnemy.transform;
+            if(GlobalLogic.Instance.m_refs.shipSpawnerManager.spawnedShip != null)
+                wall = GlobalLogic.Instance.m_refs.shipSpawnerManager.spawnedShip.transform;
         }
     }
 
@@ -139,9 +139,9 @@ public class EnemyMeleeAttack : MonoBehaviour
         if (InitController.Instance.IsInGodMode()) return;
         // The door takes damage only once the spike wall is destroyed and MoveOnDoor has already
         // run for this warrior.
-        if (characterLogic.CharacterAnimationController.IsSpikeWallDestroyed() && IsUpgradeSpikeActive)
+        if (characterLogic.animationController.IsSpikeWallDestroyed() && IsUpgradeSpikeActive)
         {
-            TowerLogic towerLogic = localUpgradesControl.towerLogic;
+            TowerLogic towerLogic = localUpgradesControl.naw;
             if (!towerLogic.towerDoorDestroyed)
                 towerLogic.DamageOnTowerDoor(1f);
         }
@@ -151,17 +151,17 @@ public class EnemyMeleeAttack : MonoBehaviour
     {
         if (isOnTower)
         {
-            TowerLogic towerLogic = localUpgradesControl.towerLogic;
-            towerLogic.towerAnimation.OnWarriorHitCatapultEnemies();
+            TowerLogic towerLogic = localUpgradesControl.naw;
+            towerLogic.passCatapult.OnWarriorHitCatapultEnemies();
             // The player catapult is struck only when the first left crew is dead and the second
             // is alive, 0.5 s after the hit, with a fresh death check at that time.
-            if (towerLogic.towerAnimation.countersLeft.Length > 1 &&
-                towerLogic.towerAnimation.countersLeft[0].isCatapultDead &&
-                !towerLogic.towerAnimation.countersLeft[1].isCatapultDead)
+            if (towerLogic.passCatapult.m_charOnCatapult.Length > 1 &&
+                towerLogic.passCatapult.m_charOnCatapult[0].isDead &&
+                !towerLogic.passCatapult.m_charOnCatapult[1].isDead)
                 this.RunDelayed(() =>
                 {
-                    if (!towerLogic.catapultPlayer.isCatapultDead)
-                        towerLogic.catapultPlayer.CharacterAnimationController.WorriorAttackCatapultPlayers();
+                    if (!towerLogic.characterInTower.isDead)
+                        towerLogic.characterInTower.animationController.WorriorAttackCatapultPlayers();
                 }, 0.5f);
         }
     }
@@ -171,7 +171,7 @@ public class EnemyMeleeAttack : MonoBehaviour
     {
         // Later methods rely on these fields, so they stay null if a swing fires before Start.
         characterLogic = GetComponent<CharacterLogic>();
-        localUpgradesControl = UpgradesControl.Instance;
+        localUpgradesControl = UpgradesControl.nas;
         heading = characterLogic.heading;
     }
     

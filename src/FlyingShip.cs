@@ -16,7 +16,7 @@ public class FlyingShip : ShipMain {
     bool destroyedOnce;
     [HideInInspector] public bool lSideDestr;
     [HideInInspector] public bool rSideDestr;
-    bool bEndGame;
+    public bool bEndGame;
     bool bAllSidesDestroyed;
     bool bBallIsDestroyed;
     bool bIsBalooonFalling;
@@ -63,16 +63,6 @@ public class FlyingShip : ShipMain {
     public event DestrShipSpawnManager DestrShipSpawnManagerEvent;
 
     #region CODE
-
-    public bool IsDestroyed => bEndGame;
-
-    /// <summary>
-    /// Death callback: the ship leaves its spawner, which counts the kill and pays its coins.
-    /// </summary>
-    void OnSpawnedRespawnPointsDeactivate()
-    {
-        RemoveShip();
-    }
 
     public void DestroyAllSides()
     {
@@ -136,7 +126,7 @@ public class FlyingShip : ShipMain {
     {
         SetShipCategory(ShipMain.ShipCategory.Flying);
 
-        this.spawnManager = Singleton<ReferencesHolder>.Instance.flyingShipSpawnerManager;
+        this.spawnManager = Singleton<ReferencesHolder>.instance.flyingShipSpawnerManager;
 
         this.sailSwap = base.GetComponentInChildren<SailSwapScr>();
         this.rbBalloon = base.gameObject.GetComponent<Rigidbody2D>();
@@ -152,7 +142,7 @@ public class FlyingShip : ShipMain {
         // These subscribers run together, once, when the ship dies. OnDisable removes the same
         // four.
         this.DestrShipSpawnManagerEvent += this.ActivateRagdolls;
-        this.DestrShipSpawnManagerEvent += this.OnSpawnedRespawnPointsDeactivate;
+        this.DestrShipSpawnManagerEvent += this.RemoveShip;
         this.DestrShipSpawnManagerEvent += this.DeactivateFlyingSpawnerPoint;
         this.DestrShipSpawnManagerEvent += this.DisableStaticArrowsFromBallon;
 
@@ -725,7 +715,7 @@ public class FlyingShip : ShipMain {
     private void OnDisable()
     {
         this.DestrShipSpawnManagerEvent -= this.ActivateRagdolls;
-        this.DestrShipSpawnManagerEvent -= this.OnSpawnedRespawnPointsDeactivate;
+        this.DestrShipSpawnManagerEvent -= this.RemoveShip;
         this.DestrShipSpawnManagerEvent -= this.DeactivateFlyingSpawnerPoint;
         this.DestrShipSpawnManagerEvent -= this.DisableStaticArrowsFromBallon;
     }

@@ -12,7 +12,6 @@ public class FlyingShipSpawnerManager : MonoBehaviour
 
     [Space(2)]
     public Transform parentTransform;
-    public Transform shipSpawnPool => parentTransform;
     public Transform posSpawnerObject;
 
     [Space(5)]
@@ -31,7 +30,6 @@ public class FlyingShipSpawnerManager : MonoBehaviour
     public bool activeSpawner;
     public int shipsOnScreen;
     public int shipsAllowedOnScreen = 5;
-    public int maxEnemies { get => shipsAllowedOnScreen; set => shipsAllowedOnScreen = value; }
 
     [HideInInspector]
     public FlyingSpawnerPoint FlyingSpawnPoint;
@@ -123,7 +121,7 @@ public class FlyingShipSpawnerManager : MonoBehaviour
     /// </summary>
     public void SearchForNewShip()
     {
-        if (CanWeSpawnMoreShips() && !Singleton<ReferencesHolder>.Instance.scenarioSpawner.canSpawn)
+        if (CanWeSpawnMoreShips() && !Singleton<ReferencesHolder>.instance.scenarioSpawner.canSpawn)
         {
             PointerSelected = false;
             activeSpawner = false;
@@ -186,7 +184,7 @@ public class FlyingShipSpawnerManager : MonoBehaviour
     {
         while (shipIsReady)
         {
-            if (Singleton<ReferencesHolder>.Instance.scenarioSpawner.ScenarioShipsOnScreen > 0 && !CanWeSpawnMoreShips())
+            if (Singleton<ReferencesHolder>.instance.scenarioSpawner.ScenarioShipsOnScreen > 0 && !CanWeSpawnMoreShips())
             {
                 ToggleSpawner(false);
                 yield break;
@@ -333,8 +331,8 @@ public class FlyingShipSpawnerManager : MonoBehaviour
             {
                 // An air boss uses the special box. Every other case on this branch uses the boss
                 // box.
-                bool isBoss = Singleton<ReferencesHolder>.Instance.scenarioSpawner.isBossWave;
-                ScenarioSpawner.BossTypes spec = Singleton<ReferencesHolder>.Instance.scenarioSpawner.SpawnBossShipsType;
+                bool isBoss = Singleton<ReferencesHolder>.instance.scenarioSpawner.isBossWave;
+                ScenarioSpawner.BossTypes spec = Singleton<ReferencesHolder>.instance.scenarioSpawner.SpawnBossShipsType;
 
                 if (isBoss && spec == ScenarioSpawner.BossTypes.AirBoss)
                     ChangeBox(AirBoundingBoxManager.lr.SpecialBox);
@@ -465,7 +463,7 @@ public class FlyingShipSpawnerManager : MonoBehaviour
         spawnWhile = 0;
 
         ShipsSpawned();
-        Singleton<ReferencesHolder>.Instance.scenarioSpawner.IncrementRandomShipOnScreen();
+        Singleton<ReferencesHolder>.instance.scenarioSpawner.IncrementRandomShipOnScreen();
 
         // This also refreshes shipIsOnScreenRight. The attempt methods check that flag before
         // doing anything.

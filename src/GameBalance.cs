@@ -3,7 +3,6 @@ using UnityEngine;
 public class GameBalance : MonoBehaviour
 {
     public static Data data;
-    public static Data Instance => data;
     public static bool isDebugMode;
     /// <summary>
     /// When set, an explosion hits each collider once (LightningExplosion keeps the ones it hit).

@@ -7,8 +7,6 @@ public class GridBlock : MonoBehaviour
     public ShipMovementController shipMovement;
     public ShipMovementController.ShipInfo shipType;
     public int blockPosition;
-    public int blockId => blockPosition;
-    public bool blockTaken => toggled;
     private Vector3 startPosition;
     private SpriteRenderer spriteRenderer;
     private Color originalColor;

@@ -23,9 +23,6 @@ public class GridBuilder : MonoBehaviour
 	public List<Transform> availableGridBlock = new List<Transform>();
 	public List<ShipMain> reservedElements = new List<ShipMain>();
 
-	public List<Transform> blocksList => spawnedPositions;
-	public int BlocksCount => spawnedPositions.Count;
-
 	private int numberOfBlocks = 13;
 	private int initialReservedPositions = 5;
 

@@ -18,7 +18,7 @@ public class Ground : MonoBehaviour
                 var character = other.gameObject.GetComponentInParent<CharacterLogic>();
                 if (character != null)
                 {
-                    character.FallOnGround();
+                    character.StickmanDeath();
                 }
             }
         }
@@ -43,7 +43,7 @@ public class Ground : MonoBehaviour
                 var character = other.gameObject.GetComponentInParent<CharacterLogic>();
                 if (character != null)
                 {
-                    character.FallOnGround();
+                    character.StickmanDeath();
                 }
             }
         }
@@ -58,7 +58,7 @@ public class Ground : MonoBehaviour
                 var character = other.gameObject.GetComponentInParent<CharacterLogic>();
                 if (character != null)
                 {
-                    character.FallOnGround();
+                    character.StickmanDeath();
                 }
             }
         }
@@ -78,7 +78,7 @@ public class Ground : MonoBehaviour
                 var character = other.gameObject.GetComponentInParent<CharacterLogic>();
                 if (character != null)
                 {
-                    character.FallOnGround();
+                    character.StickmanDeath();
                 }
             }
         }
@@ -93,7 +93,7 @@ public class Ground : MonoBehaviour
                 var character = other.gameObject.GetComponentInParent<CharacterLogic>();
                 if (character != null)
                 {
-                    character.FallOnGround();
+                    character.StickmanDeath();
                 }
             }
         }
@@ -108,7 +108,7 @@ public class Ground : MonoBehaviour
                 var character = other.gameObject.GetComponentInParent<CharacterLogic>();
                 if (character != null)
                 {
-                    character.FallOnGround();
+                    character.StickmanDeath();
                 }
             }
         }
@@ -123,7 +123,7 @@ public class Ground : MonoBehaviour
                 var character = other.gameObject.GetComponentInParent<CharacterLogic>();
                 if (character != null)
                 {
-                    character.FallOnGround();
+                    character.StickmanDeath();
                 }
             }
         }
@@ -138,7 +138,7 @@ public class Ground : MonoBehaviour
                 var character = other.gameObject.GetComponentInParent<CharacterLogic>();
                 if (character != null)
                 {
-                    character.FallOnGround();
+                    character.StickmanDeath();
                 }
             }
         }
@@ -161,7 +161,7 @@ public class Ground : MonoBehaviour
 
             if (enemyCatapault != null)
             {
-                if (!enemyCatapault.is_died)
+                if (!enemyCatapault.m_catapultDead)
                 {
                     var colliderPointEnemyWaterHit = other.contacts[0].point;
                     enemyCatapault.SetCatapultInIceState(0, colliderPointEnemyWaterHit, true);
@@ -187,7 +187,7 @@ public class Ground : MonoBehaviour
 
             if (enemyCatapault != null)
             {
-                if (!enemyCatapault.is_died)
+                if (!enemyCatapault.m_catapultDead)
                 {
                     var colliderPointEnemyWaterHit = other.contacts[0].point;
                     enemyCatapault.ExplodeCatapultAndDie(1, colliderPointEnemyWaterHit, false);
@@ -213,7 +213,7 @@ public class Ground : MonoBehaviour
 
             if (enemyCatapault != null)
             {
-                if (!enemyCatapault.is_died)
+                if (!enemyCatapault.m_catapultDead)
                 {
                     // Reads the second contact, which throws IndexOutOfRangeException when the
                     // collision reports only one point.
@@ -292,7 +292,7 @@ public class Ground : MonoBehaviour
 
             if (enemyCatapault != null)
             {
-                if (!enemyCatapault.is_died)
+                if (!enemyCatapault.m_catapultDead)
                 {
                     // contacts[0] exists for every reported collision, and its point is where the
                     // catapult explosion is placed.
@@ -362,7 +362,7 @@ public class Ground : MonoBehaviour
 
             if (enemyCatapault != null)
             {
-                if (!enemyCatapault.is_died)
+                if (!enemyCatapault.m_catapultDead)
                 {
                     var colliderPointEnemyWaterHit = other.contacts[1].point;
                     enemyCatapault.SetCatapultInIceState(1, colliderPointEnemyWaterHit, true);

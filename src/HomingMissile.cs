@@ -104,7 +104,7 @@ public class HomingMissile : MonoBehaviour
 
     private void MissileStop()
     {
-        deferredCannonSound.SetSortingLayerNoDelay(5);
+        deferredCannonSound.SetSortingLayer(5);
     }
 
     /// <summary>
@@ -177,7 +177,7 @@ public class HomingMissile : MonoBehaviour
 
     private bool CheckStateForInactiveMissile()
     {
-        return submarinePeriscope.shipMain.isRuinsShip;
+        return submarinePeriscope.shipMain.IsOnScrapAlready;
     }
 
     public void DestroyMissile()
@@ -314,7 +314,7 @@ public class HomingMissile : MonoBehaviour
     private Transform FindEnemyToDestroy()
     {
         TowerComponent tower;
-        var towerLogic = UpgradesControl.Instance.towerLogic;
+        var towerLogic = UpgradesControl.nas.naw;
         for (int i = 0; i < 10; i++)
         {
             tower = towerLogic.GetFirstLineTowerTarget(gameObject);
@@ -335,7 +335,7 @@ public class HomingMissile : MonoBehaviour
             }
         }
 
-        var catapultLogic = GlobalLogic.Instance.catapultLogic;
+        var catapultLogic = GlobalLogic.Instance.m_catapult;
         if (catapultLogic != null)
         {
             return catapultLogic.transform;
@@ -448,7 +448,7 @@ public class HomingMissile : MonoBehaviour
 
         Invoke(nameof(OffUp), 1f);
 
-        submarinePeriscope.submarineExplosionCansNum++;
+        submarinePeriscope.finishedProjectileCount++;
         GlobalLogic.Instance.AddLaunchedMissile(gameObject);
         submarinePeriscope.MoveSubmarineToDrownPosition();
     }

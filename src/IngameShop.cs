@@ -117,7 +117,7 @@ public class IngameShop : MonoBehaviour
     /// </summary>
     public void ChooseProjectile(int a)
     {
-        GlobalLogic.Instance.ChangeProjectile(ProjectileControl.instance.iiq[a]);
+        GlobalLogic.Instance.ChangeProjectile(ProjectileControl.iii.iiq[a]);
     }
 
     /// <summary>
@@ -126,7 +126,7 @@ public class IngameShop : MonoBehaviour
     public void UseResin()
     {
         if (resinControl != null && resinControl.ResinSlotClick())
-            UpgradesControl.Instance.towerLogic.EnableResin(InitController.InitData.GetResinPrefab(0));
+            UpgradesControl.nas.naw.EnableResin(InitController.InitData.GetResinPrefab(0));
     }
 
     public void DisableShield()
@@ -146,7 +146,7 @@ public class IngameShop : MonoBehaviour
     /// </summary>
     public GameObject BorrowProjectile(int a, bool b)
     {
-        GameObject go = ProjectileControl.instance.GetProjectile(a).gameObject;
+        GameObject go = ProjectileControl.iii.GetProjectile(a).gameObject;
         if (!b)
             go.transform.parent = null;
         return go;

@@ -34,7 +34,7 @@ public class KamikadzeShip : MonoBehaviour
 
     private void Start()
     {
-        spawnerManager = ReferencesHolder.Instance.shipSpawnerManager;
+        spawnerManager = ReferencesHolder.instance.shipSpawnerManager;
         _movementController = gameObject.GetComponentInChildren<ShipMovementController>();
         shipSortingGroup = GetComponent<UnityEngine.Rendering.SortingGroup>();
 
@@ -47,7 +47,7 @@ public class KamikadzeShip : MonoBehaviour
 
     private void InitForFlyKamikadze()
     {
-        spawnerManager = ReferencesHolder.Instance.shipSpawnerManager;
+        spawnerManager = ReferencesHolder.instance.shipSpawnerManager;
         _movementController = gameObject.GetComponentInChildren<ShipMovementController>();
         shipSortingGroup = GetComponent<UnityEngine.Rendering.SortingGroup>();
 
@@ -61,7 +61,7 @@ public class KamikadzeShip : MonoBehaviour
 
     private void InitForWater()
     {
-        spawnerManager = ReferencesHolder.Instance.shipSpawnerManager;
+        spawnerManager = ReferencesHolder.instance.shipSpawnerManager;
         _movementController = gameObject.GetComponentInChildren<ShipMovementController>();
         shipSortingGroup = GetComponent<UnityEngine.Rendering.SortingGroup>();
 
@@ -75,7 +75,7 @@ public class KamikadzeShip : MonoBehaviour
 
     private void InitForFlyKamikadzeOnSpawn()
     {
-        spawnerManager = ReferencesHolder.Instance.shipSpawnerManager;
+        spawnerManager = ReferencesHolder.instance.shipSpawnerManager;
         _movementController = gameObject.GetComponentInChildren<ShipMovementController>();
         shipSortingGroup = GetComponent<UnityEngine.Rendering.SortingGroup>();
 
@@ -89,7 +89,7 @@ public class KamikadzeShip : MonoBehaviour
 
     private void ReinitForWater()
     {
-        spawnerManager = ReferencesHolder.Instance.shipSpawnerManager;
+        spawnerManager = ReferencesHolder.instance.shipSpawnerManager;
         _movementController = gameObject.GetComponentInChildren<ShipMovementController>();
         shipSortingGroup = GetComponent<UnityEngine.Rendering.SortingGroup>();
 
@@ -103,7 +103,7 @@ public class KamikadzeShip : MonoBehaviour
 
     private void InitOnRespawn()
     {
-        spawnerManager = ReferencesHolder.Instance.shipSpawnerManager;
+        spawnerManager = ReferencesHolder.instance.shipSpawnerManager;
         _movementController = gameObject.GetComponentInChildren<ShipMovementController>();
         shipSortingGroup = GetComponent<UnityEngine.Rendering.SortingGroup>();
 
@@ -117,7 +117,7 @@ public class KamikadzeShip : MonoBehaviour
 
     private void InitOnReset()
     {
-        spawnerManager = ReferencesHolder.Instance.shipSpawnerManager;
+        spawnerManager = ReferencesHolder.instance.shipSpawnerManager;
         _movementController = gameObject.GetComponentInChildren<ShipMovementController>();
         shipSortingGroup = GetComponent<UnityEngine.Rendering.SortingGroup>();
 
@@ -131,7 +131,7 @@ public class KamikadzeShip : MonoBehaviour
 
     private void ReinitForFlyKamikadze()
     {
-        spawnerManager = ReferencesHolder.Instance.shipSpawnerManager;
+        spawnerManager = ReferencesHolder.instance.shipSpawnerManager;
         _movementController = gameObject.GetComponentInChildren<ShipMovementController>();
         shipSortingGroup = GetComponent<UnityEngine.Rendering.SortingGroup>();
 
@@ -263,11 +263,11 @@ public class KamikadzeShip : MonoBehaviour
         if (_target.isStickman)
             return;
 
-        if (_target._StickmanPositionConrtoller.isHiding)
+        if (_target.animationController.isHiding)
             return;
 
         ToggleEngineAnimatorFront(true);
-        _target._StickmanPositionConrtoller.GetDecision(true);
+        _target.animationController.GetDecision(true);
     }
 
     public void StickmanJump()
@@ -275,11 +275,11 @@ public class KamikadzeShip : MonoBehaviour
         if (_target.isStickman)
             return;
 
-        if (_target._StickmanPositionConrtoller.isHiding)
+        if (_target.animationController.isHiding)
             return;
 
         ToggleEngineAnimator(false);
-        _target._StickmanPositionConrtoller.GetDecision(false);
+        _target.animationController.GetDecision(false);
     }
 
     /// <summary>

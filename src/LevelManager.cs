@@ -32,11 +32,6 @@ public class LevelManager : MonoBehaviour
     [HideInInspector]
     public bool isLoadingLevel;
 
-    /// <summary>
-    /// True while the battle under way is a boss level.
-    /// </summary>
-    public bool isBossRoom => Logic.GlobalLogic.Instance.m_isBossLevel;
-
     private void Awake()
     {
         // The first instance survives scene loads. A later duplicate destroys its own game object.
@@ -186,7 +181,7 @@ public class LevelManager : MonoBehaviour
 
     public void Init()
     {
-        levelsParent = Singleton<ReferencesHolder>.Instance.GetLevelsParent();
+        levelsParent = Singleton<ReferencesHolder>.instance.GetLevelsParent();
         if (levelsParent != null)
         {
             levelsParent.SetActive(true);

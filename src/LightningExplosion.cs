@@ -121,7 +121,7 @@ public class LightningExplosion : MonoBehaviour
 		if (component != null)
 		{
 			float damageMultiplier = this.CalculateDamage(distance);
-			component.characterStatusBasic.UnitHit(damageMultiplier);
+			component.characterLogic.UnitHit(damageMultiplier);
 		}
 	}
 
@@ -130,7 +130,7 @@ public class LightningExplosion : MonoBehaviour
 		ShipScrap component = obj.gameObject.GetComponent<ShipScrap>();
 		if (component != null)
 		{
-			component.exploder.PartsDestruction(component, newForceMagnitude, null, 10f);
+			component.module.PartsDestruction(component, newForceMagnitude, null, 10f);
 		}
 	}
 

@@ -67,7 +67,7 @@ public class Map: MonoBehaviour
 
     void Start()
     {
-        cameraWater=ReferencesHolder.Instance.waterChanger.GetCurrentWater();
+        cameraWater=ReferencesHolder.instance.waterChanger.GetCurrentWater();
         InitCamerasEnds();
     }
 

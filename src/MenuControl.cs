@@ -46,19 +46,11 @@ public class MenuControl : MonoBehaviour
     public GameObject[] menuShields = new GameObject[0];
 
     /// <summary>
-    /// The shop's shield slots refresh the menu shield through this.
-    /// </summary>
-    public MenuControl lastShieldManager
-    {
-        get { return this; }
-    }
-
-    /// <summary>
     /// The menu shows the bought upgrades on its tower, and the tower the equipped catapult.
     /// </summary>
     private void Start()
     {
-        UpgradesControl.instance.SpawnUpgrades();
+        UpgradesControl.nas.SpawnUpgrades();
     }
 
     public ShopControl GetShopControl()
@@ -72,12 +64,12 @@ public class MenuControl : MonoBehaviour
     public void SpawnMenuCatapult()
     {
         int selectedCatapult = NewDataController.Instance.GetCurrentCatapultType();
-        Transform catapultParent = UpgradesControl.instance.towerLogic.m_catapultParent;
+        Transform catapultParent = UpgradesControl.nas.naw.towerTopPoint;
         lxx = Instantiate(catapultPrefabs[selectedCatapult], catapultParent.position, Quaternion.identity, catapultParent);
         // As GlobalLogic.SpawnPlayer does: the crew and parts know their catapult, and the tower knows it too.
         CatapultLogic catapult = lxx.GetComponentInChildren<CatapultLogic>();
         catapult.InitCatapultInPool();
-        UpgradesControl.instance.towerLogic.SetCatapult(catapult);
+        UpgradesControl.nas.naw.SetCatapult(catapult);
         RefreshShield();
     }
 

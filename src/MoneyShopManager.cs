@@ -11,8 +11,6 @@ public class MoneyShopManager : MonoBehaviour
 {
     public static MoneyShopManager instance;
 
-    public static MoneyShopManager Instance => instance;
-
     public void Buy_100000coins()
     {
         Unity_PurchaiseIAP.Instance.Buy_100000coins(NoAdsPurchase);

@@ -43,22 +43,22 @@ public class MoneyShopSlot : MonoBehaviour
 			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnFreeCoinsClicked));
 			return;
 		case EntryPoint.CoinPack4:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_5000coins));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.instance.Buy_5000coins));
 			return;
 		case EntryPoint.CoinPack5:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_15000coins));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.instance.Buy_15000coins));
 			return;
 		case EntryPoint.CoinPack6:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_35000coins));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.instance.Buy_35000coins));
 			return;
 		case EntryPoint.CoinPack9:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_60000coins));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.instance.Buy_60000coins));
 			return;
 		case EntryPoint.CoinPack10:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_100000coins));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.instance.Buy_100000coins));
 			return;
 		case EntryPoint.CoinPack11:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_250000coins));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.instance.Buy_250000coins));
 			return;
 		// A value with no case leaves the button with no listener, so clicking it does nothing.
 		default:
@@ -88,22 +88,22 @@ public class MoneyShopSlot : MonoBehaviour
 			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnRewardedVideoClicked));
 			return;
 		case EntryPoint.CoinPack6:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_5000coins));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.instance.Buy_5000coins));
 			return;
 		case EntryPoint.CoinPack9:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_15000coins));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.instance.Buy_15000coins));
 			return;
 		case EntryPoint.CoinPack10:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_35000coins));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.instance.Buy_35000coins));
 			return;
 		case EntryPoint.CoinPack11:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_60000coins));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.instance.Buy_60000coins));
 			return;
 		case EntryPoint.CoinPack12:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_100000coins));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.instance.Buy_100000coins));
 			return;
 		case EntryPoint.CoinPack13:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_250000coins));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.instance.Buy_250000coins));
 			return;
 		default:
 			return;
@@ -180,22 +180,22 @@ public class MoneyShopSlot : MonoBehaviour
 			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnFreeCoinsClicked));
 			return;
 		case EntryPoint.CoinPack4:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_5000coins));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.instance.Buy_5000coins));
 			return;
 		case EntryPoint.CoinPack5:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_15000coins));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.instance.Buy_15000coins));
 			return;
 		case EntryPoint.CoinPack6:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_35000coins));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.instance.Buy_35000coins));
 			return;
 		case EntryPoint.CoinPack9:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_60000coins));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.instance.Buy_60000coins));
 			return;
 		case EntryPoint.CoinPack10:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_100000coins));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.instance.Buy_100000coins));
 			return;
 		case EntryPoint.CoinPack11:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_250000coins));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.instance.Buy_250000coins));
 			return;
 		default:
 			return;
@@ -276,22 +276,22 @@ public class MoneyShopSlot : MonoBehaviour
 			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnRewardedVideoClicked));
 			return;
 		case EntryPoint.CoinPack1:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_5000coins));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.instance.Buy_5000coins));
 			return;
 		case EntryPoint.CoinPack2:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_15000coins));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.instance.Buy_15000coins));
 			return;
 		case EntryPoint.CoinPack3:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_35000coins));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.instance.Buy_35000coins));
 			return;
 		case EntryPoint.CoinPack4:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_60000coins));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.instance.Buy_60000coins));
 			return;
 		case EntryPoint.CoinPack5:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_100000coins));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.instance.Buy_100000coins));
 			return;
 		case EntryPoint.CoinPack6:
-			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.Instance.Buy_250000coins));
+			this.purchaseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(MoneyShopManager.instance.Buy_250000coins));
 			return;
 		default:
 			return;

@@ -5,38 +5,33 @@ using UnityEngine.Analytics;
 /// </summary>
 public class My_GoogleAnalytics : Singleton<My_GoogleAnalytics>
 {
-    private void SendEvent(string eventName)
-    {
-        Analytics.CustomEvent(eventName);
-    }
-
     public void BeginTutorial()
     {
-        SendEvent("BeginTutorial");
+        Analytics.CustomEvent("BeginTutorial");
     }
 
     public void TutorialStartDone()
     {
-        SendEvent("TutorialStartDone");
+        Analytics.CustomEvent("TutorialStartDone");
     }
 
     public void TutorialSkip()
     {
-        SendEvent("TutorialSkip");
+        Analytics.CustomEvent("TutorialSkip");
     }
 
     public void TutorialComplete()
     {
-        SendEvent("TutorialComplete");
+        Analytics.CustomEvent("TutorialComplete");
     }
 
     public void Return_CoinsOnCloud()
     {
-        SendEvent("Return_CoinsOnCloud");
+        Analytics.CustomEvent("Return_CoinsOnCloud");
     }
 
     public void Going_Back()
     {
-        SendEvent("Going_Back");
+        Analytics.CustomEvent("Going_Back");
     }
 }

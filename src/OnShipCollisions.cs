@@ -57,8 +57,6 @@ public class OnShipCollisions : MonoBehaviour
         }
     }
 
-    public void ruw(Rigidbody2D customRigidbody) => GetComponents(customRigidbody);
-
     void OneTimeBlock()
     {
         if (!SELNONO_ScenesLoader.instance.IsGameScene())
@@ -122,7 +120,7 @@ public class OnShipCollisions : MonoBehaviour
             if (projectile.GetRigidbody() == null) return;
             // Hits from AI-owned projectiles never push ships or damage parts through this
             // component.
-            if (projectile.OwnerType == OwnerIdIndex.AI) return;
+            if (projectile.hzs == OwnerIdIndex.AI) return;
             ApplayDownForceToShip(other);
         }
     }
@@ -148,7 +146,7 @@ public class OnShipCollisions : MonoBehaviour
         }
 
         if (projectile.GetRigidbody() == null) return;
-        if (projectile.OwnerType == OwnerIdIndex.AI) return;
+        if (projectile.hzs == OwnerIdIndex.AI) return;
         if(projectile.projectileType == ProjectileType.WaterMine) return;
 
         // Ship is kept from the last matching trigger, so a later force can apply to a ship hit
@@ -174,7 +172,7 @@ public class OnShipCollisions : MonoBehaviour
     {
         if (projectile.is_immortal) return;
         // The impact sound plays only above 12.5 units per second, so slow grazes stay silent.
-        if (projectile.rigidbody.velocity.magnitude > 12.5f)
+        if (projectile.GetRigidbody().velocity.magnitude > 12.5f)
         {
             if (part.shipPart != ShipPartType.Parus)
             {

@@ -32,15 +32,6 @@ public class PackItem : MonoBehaviour
     public int maxAmountToBuy;
     public bool isExpired;
 
-    /// <summary>
-    /// The panel's name for isExpired: the pack's offer time is used up.
-    /// </summary>
-    public bool isPackAvailable
-    {
-        get { return isExpired; }
-        set { isExpired = value; }
-    }
-
     public bool haveTimeRemaining => !isExpired;
 
     public bool isOfferActive => !isExpired;
@@ -66,12 +57,12 @@ public class PackItem : MonoBehaviour
     private void Awake()
     {
         m_PackPanel = GetComponentInParent<BuyPacksPanelUI>();
-        timeToWait = BuyPackManager.Instance.PackTimeLeft;
+        timeToWait = BuyPackManager.instance.PackTimeLeft;
         // Appending in Awake means a second Awake call on the same instance would append the type
         // twice and read different keys.
         _packId = _packId + packType.ToString();
 
-        if (SELNONO_ScenesLoader.Instance.IsGameScene())
+        if (SELNONO_ScenesLoader.instance.IsGameScene())
         {
             _updateMoneyUi = GameMenuControl.Instance.CoinsPanel_MainMenu.GetComponent<UpdateMoneyUI>();
             _updateMoneyUi1 = GameMenuControl.Instance.CoinsPanel_GameMenu.GetComponent<UpdateMoneyUI>();
@@ -202,8 +193,8 @@ public class PackItem : MonoBehaviour
         var prefname = _packId + "MultiCommand2 executed with params ";
         PlayerPrefs.DeleteKey(prefname);
         PlayerPrefs.DeleteKey(_packId);
-        BuyPackManager.Instance.DeleteBoughtPacks(packType);
-        BuyPackManager.Instance.DeleteAnyPackBought();
+        BuyPackManager.instance.DeleteBoughtPacks(packType);
+        BuyPackManager.instance.DeleteAnyPackBought();
     }
     private void UpdateUI()
     {
@@ -223,7 +214,7 @@ public class PackItem : MonoBehaviour
         if (isExpired) return;
 
         routine = CountDownPack();
-        BuyPackManager.Instance.StartTimer(routine);
+        BuyPackManager.instance.StartTimer(routine);
     }
 
     public void CheckIsPackBought()
@@ -241,10 +232,10 @@ public class PackItem : MonoBehaviour
     /// </summary>
     private void StopRoutinePackSignOut()
     {
-        if (BuyPackManager.Instance == null) return;
+        if (BuyPackManager.instance == null) return;
         if (DoNotReactivate) return;
         if (routine == null) return;
-        BuyPackManager.Instance.StopRoutine(routine);
+        BuyPackManager.instance.StopRoutine(routine);
         routine = null;
         FinalSignOutTimer();
     }
@@ -298,7 +289,7 @@ public class PackItem : MonoBehaviour
     public bool IsPackBought()
     {
         if (isBronzeStarterPack) return false;
-        return BuyPackManager.Instance.HasBoughtPack(packType);
+        return BuyPackManager.instance.HasBoughtPack(packType);
     }
 
     /// <summary>
@@ -337,8 +328,8 @@ public class PackItem : MonoBehaviour
         string PlayerPref = _packId + "_Is_Seen";
         PlayerPrefs.DeleteKey(PlayerPref);
         PlayerPrefs.DeleteKey(_packId);
-        BuyPackManager.Instance.DeleteBoughtPacks(packType);
-        BuyPackManager.Instance.DeleteAnyPackBought();
+        BuyPackManager.instance.DeleteBoughtPacks(packType);
+        BuyPackManager.instance.DeleteAnyPackBought();
     }
 
     private long LoadExpirePackTime()
@@ -370,10 +361,10 @@ public class PackItem : MonoBehaviour
     /// </summary>
     private void StopRoutinePack()
     {
-        if (BuyPackManager.Instance == null) return;
+        if (BuyPackManager.instance == null) return;
         if (DoNotReactivate) return;
         if (routine == null) return;
-        BuyPackManager.Instance.StopRoutine(routine);
+        BuyPackManager.instance.StopRoutine(routine);
         routine = null;
         ResetCountDownText();
     }
@@ -381,7 +372,7 @@ public class PackItem : MonoBehaviour
     private void ActiveButtonMessge()
     {
         SoundMgr.Instance.ButtonPress();
-        BuyPackManager.Instance.BuyElectronPack(this, packType, BuyPackSettings);
+        BuyPackManager.instance.BuyElectronPack(this, packType, BuyPackSettings);
     }
 
     private void UpdateUIMoney1()
@@ -465,7 +456,7 @@ public class PackItem : MonoBehaviour
     /// </summary>
     private void ChangeUiMoneySettings()
     {
-        if (SELNONO_ScenesLoader.Instance.IsGameScene())
+        if (SELNONO_ScenesLoader.instance.IsGameScene())
         {
             _updateMoneyUi.UpdateMoney();
             _updateMoneyUi1.enabled = true;
@@ -476,7 +467,7 @@ public class PackItem : MonoBehaviour
 
     private void ChangeUiMoneySettingsV2()
     {
-        if (SELNONO_ScenesLoader.Instance.IsGameScene())
+        if (SELNONO_ScenesLoader.instance.IsGameScene())
         {
             _updateMoneyUi.UpdateMoney();
             _updateMoneyUi1.enabled = false;
@@ -487,7 +478,7 @@ public class PackItem : MonoBehaviour
 
     private void ChangeMoneySettingsUi()
     {
-        if (SELNONO_ScenesLoader.Instance.IsMenuScene())
+        if (SELNONO_ScenesLoader.instance.IsMenuScene())
         {
             _updateMoneyUi.UpdateMoney();
             _updateMoneyUi1.enabled = false;
@@ -498,7 +489,7 @@ public class PackItem : MonoBehaviour
 
     private void CustomMoneyUi()
     {
-        if (SELNONO_ScenesLoader.Instance.IsGameScene())
+        if (SELNONO_ScenesLoader.instance.IsGameScene())
         {
             _updateMoneyUi.UpdateMoney();
             _updateMoneyUi1.enabled = false;

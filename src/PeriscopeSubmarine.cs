@@ -27,8 +27,6 @@ public class PeriscopeSubmarine : MonoBehaviour
 		this.projectileIndex++;
 	}
 
-	public int submarineExplosionCansNum { get => this.finishedProjectileCount; set => this.finishedProjectileCount = value; }
-
 	public void CreateRaisedPeriscope(Vector3 position)
 	{
 		this.periscope = UnityEngine.Object.Instantiate<GameObject>(this.periscopePrefab, position, Quaternion.identity).GetComponent<Periscope>();

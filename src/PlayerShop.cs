@@ -24,11 +24,6 @@ public class PlayerShop : MonoBehaviour
     public GameObject packsPage;
 
     /// <summary>
-    /// Level prices of skills, upgrades and catapults.
-    /// </summary>
-    public UpgradeShopData ShopData => InitController.InitData;
-
-    /// <summary>
     /// Re-reads every slot and fills the equipped widgets from the saved choices.
     /// </summary>
     public void PrepareShop()
@@ -47,7 +42,7 @@ public class PlayerShop : MonoBehaviour
 
         for (int i = 0; i < weaponSlots.Length; i++)
         {
-            int projectile = ProjectileControl.instance.iiq[weaponSlots[i].slotNum];
+            int projectile = ProjectileControl.iii.iiq[weaponSlots[i].slotNum];
             weaponSlots[i].SetSprite(projectile > 0 ? GetSprite(ProjectileSlots, projectile) : null);
         }
 
@@ -94,7 +89,7 @@ public class PlayerShop : MonoBehaviour
 
     public void EquipProjectile(int index)
     {
-        int slot = ProjectileControl.instance.EquipProjectile(index);
+        int slot = ProjectileControl.iii.EquipProjectile(index);
         if (slot < 0)
             return;
         for (int i = 0; i < weaponSlots.Length; i++)
@@ -171,16 +166,6 @@ public class PlayerShop : MonoBehaviour
         SkillsControl.jui.ClearSlot(slot);
         if (skill > -1 && skill < SkillsSlots.Length)
             SkillsSlots[skill].uht = false;
-    }
-
-    public void ClearWeaponSlot(int slot)
-    {
-        ProjectileControl.instance.ClearSlot(slot);
-    }
-
-    public void ResetWeaponSlot(int slot)
-    {
-        ClearWeaponSlot(slot);
     }
 
     void InitSlots(ShopSlot[] slots)

@@ -11,11 +11,6 @@ public class PopupMenuManager : MonoBehaviour
 {
 	public static PopupMenuManager uim;
 
-	// The same manager under the names the callers use.
-	public static PopupMenuManager Instance => uim;
-	public static PopupMenuManager instance => uim;
-	public static PopupMenuManager mbv => uim;
-
     public GameObject menuPrefabMenuNeutralBig;
     public GameObject menuPrefabMenuNeutralSmall;
     public GameObject menuPrefabDialogYesNoBig;
@@ -223,18 +218,18 @@ public class PopupMenuManager : MonoBehaviour
             {
                 if (shopControl.IsInShop())
                 {
-                    parent = shopControl.shopPanel.transform;
+                    parent = shopControl.mor.transform;
                 }
                 else
                 {
-                    parent = ReferencesHolder.Instance.mainCanvas.transform;
+                    parent = ReferencesHolder.instance.mainCanvas.transform;
                     scale = 0.7f;
                 }
             }
         }
         else
         {
-            parent = ReferencesHolder.Instance.mainCanvas.transform;
+            parent = ReferencesHolder.instance.mainCanvas.transform;
             scale = 0.8f;
         }
 
@@ -262,18 +257,18 @@ public class PopupMenuManager : MonoBehaviour
             {
                 if (shopControl.IsInShop())
                 {
-                    parent = shopControl.shopPanel.transform;
+                    parent = shopControl.mor.transform;
                 }
                 else
                 {
-                    parent = ReferencesHolder.Instance.mainCanvas.transform;
+                    parent = ReferencesHolder.instance.mainCanvas.transform;
                     scale = 638f;
                 }
             }
         }
         else
         {
-            parent = ReferencesHolder.Instance.mainCanvas.transform;
+            parent = ReferencesHolder.instance.mainCanvas.transform;
             scale = 408f;
         }
 
@@ -300,18 +295,18 @@ public class PopupMenuManager : MonoBehaviour
             {
                 if (shopControl.IsInShop())
                 {
-                    parent = shopControl.shopPanel.transform;
+                    parent = shopControl.mor.transform;
                 }
                 else
                 {
-                    parent = ReferencesHolder.Instance.mainCanvas.transform;
+                    parent = ReferencesHolder.instance.mainCanvas.transform;
                     scale = 1154f;
                 }
             }
         }
         else
         {
-            parent = ReferencesHolder.Instance.mainCanvas.transform;
+            parent = ReferencesHolder.instance.mainCanvas.transform;
             scale = 466f;
         }
 
@@ -403,7 +398,7 @@ public class PopupMenuManager : MonoBehaviour
     {
         CloseCurrentPopup();
 
-        InitController.Instance.RateUsLink();
+        Links.OpenRateUs_MarketLink();
         InitController.Instance.AppRated();
         
         SoundMgr.Instance.ButtonPress();
@@ -412,7 +407,7 @@ public class PopupMenuManager : MonoBehaviour
     void InitMenu()
     {
         GameObject prefab = menuPrefabDialogOkBig;
-        Transform parent = ReferencesHolder.Instance.mainCanvas.transform;
+        Transform parent = ReferencesHolder.instance.mainCanvas.transform;
 
         currentPopup = Instantiate(prefab, prefab.transform.position, prefab.transform.rotation, parent).GetComponent<PopupMenu> ();
         mainCanvasTransform = parent;
@@ -437,7 +432,7 @@ public class PopupMenuManager : MonoBehaviour
             }
             else
             {
-                parent = ReferencesHolder.Instance.mainCanvas.transform;
+                parent = ReferencesHolder.instance.mainCanvas.transform;
             }
         }
 
@@ -468,7 +463,7 @@ public class PopupMenuManager : MonoBehaviour
             }
             else
             {
-                parent = ReferencesHolder.Instance.mainCanvas.transform;
+                parent = ReferencesHolder.instance.mainCanvas.transform;
             }
         }
 

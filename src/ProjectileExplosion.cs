@@ -9,10 +9,6 @@ public class ProjectileExplosion : MonoBehaviour
     private readonly WaitForFixedUpdate waitForFixedUpdate = new WaitForFixedUpdate();
     public CircleCollider2D explosionCollider;
 
-    public CircleCollider2D thisCollider
-    {
-        get { return explosionCollider; }
-    }
     public PointEffector2D pointEffector;
     public AudioSource audioSource;
     public GameObject sailDetectorsPrefab;

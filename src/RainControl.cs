@@ -67,8 +67,6 @@ public class RainControl : MonoBehaviour {
         }
     }
 
-    public void ffl(bool toggle) => ToggleRain(toggle);
-
     private void ToggleRainEffects(ParticleSystem rainObj, bool toggle)
     {
         var emissionModule = rainObj.emission;
@@ -91,7 +89,7 @@ public class RainControl : MonoBehaviour {
     void FollowCamera()
     {
         // Moves the over-camera rain vertically to the water surface height and keeps its x and z.
-        water2D = ReferencesHolder.Instance.waterChanger.GetCurrentWater();
+        water2D = ReferencesHolder.instance.waterChanger.GetCurrentWater();
         Vector3 stickToCameraPos = overCameraRain.transform.position;
         stickToCameraPos.y = water2D.transform.position.y;
         overCameraRain.transform.position = stickToCameraPos;

@@ -47,19 +47,19 @@ public class RainOfProjectiles : SkillsMain
     {
         mode = 0;
         PreparePoints();       
-        BeginSkill();
+        jwt();
     }
 
     private void PreparePoints()
     {
         // Every iteration queues one throw, so projectilesToInstantiate throws are scheduled, each
         // at its own random delay between delayFrom and delayTo.
-        for (int i = 0; i < projectilesToInstantiate; i++)
+        for (int i = 0; i < uhv; i++)
         {        
             // The last argument is the count minus one, so with 5 projectiles the indices run 0 to
             // 4 across the area.
-            startPos.Add(arena.GetPointInArea(arena.ProjStartLeftAreaLeft, i, projectilesToInstantiate - 1));
-            endPos.Add(arena.GetPointInArea(arena.ProjStartLeftAreaRight, i, projectilesToInstantiate - 1));
+            startPos.Add(jwe.GetPointInArea(jwe.jqx, i, uhv - 1));
+            endPos.Add(jwe.GetPointInArea(jwe.jqw, i, uhv - 1));
 
             this.RunDelayed(new UnityAction(ThrowRandomProjectile), Random.Range(delayFrom, delayTo));
         }
@@ -69,11 +69,11 @@ public class RainOfProjectiles : SkillsMain
     {
         // Delays are random, so a throw may run before or after others; it takes whatever point
         // index GetNextPointIndex yields, and -1 means none is left.
-        int p = GetNextPointIndex();
+        int p = jwq();
         if(p == -1)
             return;
 
-        GameObject go = Instantiate(tossablePrefab, startPos[p], Quaternion.identity);
+        GameObject go = Instantiate(jwa, startPos[p], Quaternion.identity);
         go.transform.SetParent(transform);
 
         // Counted before InitProjectile, so the first arrow sees mode 1; only throws that find
@@ -89,13 +89,13 @@ public class RainOfProjectiles : SkillsMain
         Vector3 dirRotated = Quaternion.Euler(0f, 0f, upperPert) * dir;
 
         rb2D.AddForce(dirRotated * coof, force);
-        DeleteLastPointIndex(p);
+        jwr(p);
         
     }
 
     void InitProjectile(GameObject go)
     {
-        switch (skillType)
+        switch (jwb)
         {
             case ip.RainOfArrows:
                 TurnOnArrow(go);
@@ -157,12 +157,12 @@ public class RainOfProjectiles : SkillsMain
         TurnOnArrow(go);
         // Always true when reached through InitProjectile, since only the RainOfFireArrows case
         // calls this method.
-        if (skillType == ip.RainOfFireArrows)
+        if (jwb == ip.RainOfFireArrows)
         {
             FireDebris fireDebris = go.GetComponentInChildren<FireDebris>();
             if (fireDebris != null)
             {
-                float damagePerSecond = GameBalance.Instance.SCRAP_PART_ON_FIRE_DAMAGE;
+                float damagePerSecond = GameBalance.data.SCRAP_PART_ON_FIRE_DAMAGE;
                 fireDebris.SetDamagePerSecond(damagePerSecond);
             }
         }

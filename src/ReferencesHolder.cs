@@ -89,10 +89,6 @@ public class ReferencesHolder : Singleton<ReferencesHolder>
 	/// </summary>
 	public Transform m_backgroundPool;
 
-	public ShipSpawnerManager m_smallShipList => shipSpawnerManager;
-
-	public FlyingShipSpawnerManager m_bigShipList => flyingShipSpawnerManager;
-
 	public GameObject GetLevelsRoot()
 	{
 		if (levelsParent != null)
@@ -110,7 +106,7 @@ public class ReferencesHolder : Singleton<ReferencesHolder>
 	{
 		for (int i = 0; i < walls.Length; i++)
 		{
-			if (walls[i].side == position)
+			if (walls[i].ddp == position)
 			{
 				return walls[i];
 			}
@@ -149,7 +145,7 @@ public class ReferencesHolder : Singleton<ReferencesHolder>
 	{
 		for (int i = 0; i < walls.Length; i++)
 		{
-			if (walls[i].side == position)
+			if (walls[i].ddp == position)
 			{
 				return walls[i];
 			}
@@ -181,7 +177,7 @@ public class ReferencesHolder : Singleton<ReferencesHolder>
 	{
 		// Borders are moved only in the game scene, but the canvas lookup always runs and throws
 		// if no object is tagged MainCanvas.
-		if (SELNONO_ScenesLoader.Instance.IsGameScene())
+		if (SELNONO_ScenesLoader.instance.IsGameScene())
 		{
 			PlaceBorders();
 		}
@@ -207,7 +203,7 @@ public class ReferencesHolder : Singleton<ReferencesHolder>
 	{
 		for (int i = 1; i < walls.Length; i++)
 		{
-			if (walls[i].side == position)
+			if (walls[i].ddp == position)
 			{
 				return walls[i];
 			}

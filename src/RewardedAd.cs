@@ -88,12 +88,6 @@ public class RewardedAd : TimedAdBase
         WatchedTimes = Mathf.Max(0, GetWatchedTimes());
     }
 
-    //True while the wait after the last view is still running (also across restarts)
-    bool CheckIfNeedToWait()
-    {
-        return CanWatchTheAd();
-    }
-
     //Starts the wait after a view, or resumes the one still running, and calls onFinished when it is over
     void StartWaiting(Action onFinished)
     {
@@ -197,7 +191,7 @@ public class RewardedAd : TimedAdBase
 
         UpdateShopVideoAdRewardText();
 
-        if (CheckIfNeedToWait())
+        if (CanWatchTheAd())
         {
             StartWait();
         }

@@ -55,11 +55,6 @@ public class SELNONO_ScenesLoader : Singleton<SELNONO_ScenesLoader>
         }
     }
 
-    public void Forced_LoadScene(string sceneName)
-    {
-        SceneManager.LoadScene(sceneName);
-    }
-
     /// <summary>
     /// Makes the loaded scene the current one; after an additive load this moves the game into it.
     /// </summary>

@@ -271,7 +271,7 @@ public class SELNONO_iCloudSaved : MonoBehaviour
 
             }
 
-            My_GoogleAnalytics.Instance.Return_CoinsOnCloud();
+            My_GoogleAnalytics.instance.Return_CoinsOnCloud();
 
 
         }
@@ -292,7 +292,7 @@ public class SELNONO_iCloudSaved : MonoBehaviour
 
             }
 
-            My_GoogleAnalytics.Instance.Going_Back();
+            My_GoogleAnalytics.instance.Going_Back();
 
 
         }

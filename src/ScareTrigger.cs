@@ -25,12 +25,12 @@ public class ScareTrigger : MonoBehaviour
 		this.characterLogic = GetComponentInParent<CharacterLogic>();
 		if (this.characterLogic != null)
 		{
-			this.animationController = characterLogic.scaredController;
+			this.animationController = characterLogic.animationController;
 		}
 		triggerCollider = GetComponent<Collider2D>();
 		// Assumes a CharacterLogic parent was found, since animationController is only set in that
 		// case.
-		if (!animationController.characterData.canBeScared)
+		if (!animationController.mStMainLogic.characterData.canBeScared)
 		{
 			triggerCollider.enabled = false;
 		}

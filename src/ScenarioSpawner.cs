@@ -71,8 +71,8 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
 
     void Start()
     {
-        _shipSpawnerManager = Singleton<ReferencesHolder>.Instance.shipSpawnerManager;
-        _flyingShipSpawnerManager = Singleton<ReferencesHolder>.Instance.flyingShipSpawnerManager;
+        _shipSpawnerManager = Singleton<ReferencesHolder>.instance.shipSpawnerManager;
+        _flyingShipSpawnerManager = Singleton<ReferencesHolder>.instance.flyingShipSpawnerManager;
         currentLevelPrefs = LevelManager.Instance.GetCurrentLevelPrefs();
         SetLevelName(currentLevelPrefs);
         DeserializeScenarioData(scenariofileName);
@@ -615,7 +615,7 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
         if(GlobalLogic.Instance.IsBossKilled()) {
             bossKilled = true;
             ScenarioShipKilled();
-            GlobalLogic.Instance.rainController.RainStop();
+            GlobalLogic.Instance.m_rainControl.RainStop();
             if(Scenario.Ships.Contains(shipTag)) Scenario.Ships.Remove(shipTag);
             repeatAirShips = false;
             repeatWaterShips = false;
@@ -667,7 +667,7 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
         LevelManager.Instance.OnLevelPassedEvent();
         if(stopSpawn) ResetScenario();
         
-        GlobalLogic.Instance._gameStateSBehaviour.WinScenarioMode();
+        GlobalLogic.Instance.WinLevelMode();
     }
 
     private void ResetScenario()
@@ -918,8 +918,8 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
                 }
                 else
                 {
-                    GlobalLogic.Instance.IsBossOnScene = true;
-                    GlobalLogic.Instance.rainController.RainStart();
+                    GlobalLogic.Instance.m_isBossSpawned = true;
+                    GlobalLogic.Instance.m_rainControl.RainStart();
                     RemoveFromList(AirBosses, selectedTag);
                 }
                 IsTryingToSpawnAirShip = false;
@@ -1269,11 +1269,11 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
 
     private void SpawnWaterBoss(string bossTag)
     {
-        GlobalLogic.Instance.IsBossOnScene = true;
+        GlobalLogic.Instance.m_isBossSpawned = true;
         _shipSpawnerManager.AISpawn(true, bossTag);
         ScenarioShipsOnScreen++;
         TotalAlreadySpawnedScenarioShips++;
-        GlobalLogic.Instance.rainController.RainStart();
+        GlobalLogic.Instance.m_rainControl.RainStart();
         RemoveFromList(waterBosses, bossTag);
     }
 

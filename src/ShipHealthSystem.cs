@@ -6,10 +6,6 @@ public class ShipHealthSystem : MonoBehaviour
     public ShipModule[] modules;
     
     private ShipMain _ship;
-    public float GetPartHealth(ShipPartType dt)
-    {
-        return _ship.Properties.GetPartHealth(dt);
-    }
 
     public ShipModule GetModule(ShipModule.ModulePart type)
     {

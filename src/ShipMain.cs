@@ -168,16 +168,6 @@ public abstract class ShipMain : MonoBehaviour
     public bool isFriendlyShip => ThisShipCategory == ShipCategory.WaterKamikadze;
     public bool isInReserve => _movementController.spawnerManager.gridBuilder.reservedElements.Contains(this);
 
-    // Other names the files use for the members above.
-    public bool isRuinsShip => IsOnScrapAlready;
-    public bool IsVanillaShip => IsWaterSorterShip;
-    public bool IsWaterShip => IsWaterSorterShip;
-    public bool IsShipBeingDestroyed => IsOnScrapAlready;
-    public ShipKindOf mCurrentShipState => ShipKind;
-    public Camera mPipRef => MainCamera;
-    public ShipMovementController _properShipReference => _movementController;
-    public Collider2D pCollider => _shipBoundsObject;
-    
     public void OnShipStartMoving(bool shipDied)
     {
         if (OnShipStartMovingAction != null) OnShipStartMovingAction(shipDied);
@@ -479,7 +469,7 @@ public abstract class ShipMain : MonoBehaviour
             // state.
             if (enemiesOfShip[a].enemy != null &&
                 enemiesOfShip[a].enemy.GetComponent<StickmanAnimationController>() &&
-                enemiesOfShip[a].enemy.GetComponent<StickmanAnimationController>().WhatStickmanState == stickState)
+                enemiesOfShip[a].enemy.GetComponent<StickmanAnimationController>().mCurrentAnimation == stickState)
             {
                 enemies.Add(enemiesOfShip[a].enemy.GetComponent<StickmanAnimationController>());
             }

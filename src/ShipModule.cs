@@ -11,7 +11,6 @@ public class ShipModule : MonoBehaviour
 	public bool IsDestroyed;
 	private int partCount;
 	public List<ShipScrap> Parts = new List<ShipScrap>();
-	public ShipPropertiesTemplate Settings => Ship.Properties;
 
 	public enum ModulePart
 	{
@@ -325,7 +324,7 @@ public class ShipModule : MonoBehaviour
 		{
 			this.RunAtEndOfFrame(() =>
 			{
-				if (shipScrap.shipMain._flyingShip.IsDestroyed)
+				if (shipScrap.shipMain._flyingShip.bEndGame)
 				{
 					projectile.ProjectileKillShip(Ship);
 				}

@@ -91,12 +91,6 @@ public class ShipMovementController : MonoBehaviour
     [HideInInspector]
     public bool IsStickOnDeckPositionFlag;
 
-    // Other names the files use for members of this class.
-    public ShipMain myShip => mainController;
-    public ShipInfo shipType => type;
-    public int shipSize => blocksCountToSet;
-    // At anchor: stopped at its slot (FinishMove then lets the warriors decide) or sinking.
-    public bool mCurrentlyDraining => isStationary;
     public float mHealthBar => mainController.IsOnScrapAlready ? 0f : 1f;
     
     //последний плывущий корабль на момент установки позиции
@@ -578,7 +572,7 @@ public class ShipMovementController : MonoBehaviour
         #region Для скрама
         // This is the world position of the screen's top-right corner, used as the right-edge
         // limit for IsExceedShipPosition.
-        shipPositionExceed = GlobalLogic.Instance.mainCamera.ScreenToWorldPoint(
+        shipPositionExceed = GlobalLogic.Instance.m_camera.ScreenToWorldPoint(
             new Vector3(Screen.width, Screen.height, 0));
 
         destroyUpperBorder = Singleton<ReferencesHolder>.instance.

@@ -22,13 +22,7 @@ public class ShipScrap : MonoBehaviour
     [HideInInspector] public int Index;
     public bool IsChainPart;
     public bool IsCritical => shipPart == ShipPartType.Critical;
-    // Other names the files use for members of this class.
-    public ShipModule exploder => module;
-    public ShipModule Ship => module;
     public bool IsAttached => !died;
-    public bool affectedByWater => hitWater;
-    public Behaviour MonoToggle => waterSplashEffector;
-    public GameObject ParticleTrail => fireParticlePf;
     public float health;
     public float maxHealth;
     public int scrapScoreReward;
@@ -47,7 +41,7 @@ public class ShipScrap : MonoBehaviour
     
     [Space(5)] 
     public bool bigScrap;
-    private GameObject fireParticlePf;
+    public GameObject fireParticlePf;
     private float waterHitDuration = 3.5f;
 
     [HideInInspector] public bool hitWater;
@@ -199,7 +193,7 @@ public class ShipScrap : MonoBehaviour
         if (isFiring)
         {
             shipOnFire.DisableFire(true);
-            smokeOnShipDuration = GameBalance.Instance.SCRAP_PART_ON_FIRE_DURATION;
+            smokeOnShipDuration = GameBalance.data.SCRAP_PART_ON_FIRE_DURATION;
             isFiring = false;
         }
     }
@@ -404,7 +398,7 @@ public class ShipScrap : MonoBehaviour
     void ActivatingScrapPartColl()
     {
         int chance = UnityEngine.Random.Range(0, 100);
-        int scrapPartCollisionChance = GameBalance.Instance.SHIP_PARTS_COLLISION_CHANCE;
+        int scrapPartCollisionChance = GameBalance.data.SHIP_PARTS_COLLISION_CHANCE;
         if (shipMain.isEnemy)
         {
             gameObject.layer = 27;
@@ -674,7 +668,7 @@ public class ShipScrap : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        smokeOnShipDuration = GameBalance.Instance.SCRAP_PART_ON_FIRE_DURATION;
+        smokeOnShipDuration = GameBalance.data.SCRAP_PART_ON_FIRE_DURATION;
     }
     
     void DestroyScrapPart()

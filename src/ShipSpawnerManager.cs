@@ -29,8 +29,6 @@ public class ShipSpawnerManager : MonoBehaviour
     public Transform towerCenter1transform, towerCenter2transform;
     [Space(5f)]
     public GameObject spawnedShip;
-    public GameObject lastEnemy => spawnedShip;
-    public Transform shipSpawnPool => spawnPointMove;
     private GameObject spawnObject;
     public FreePositions nearestFreePos;
     public LastDestroyedShipData lastDestroyedShipData;
@@ -48,7 +46,6 @@ public class ShipSpawnerManager : MonoBehaviour
     private List<ShipPosition> aiSpawnedShips = new List<ShipPosition>();
 
     public int shipSpawnPeak;
-    public int maxEnemies { get => shipSpawnPeak; set => shipSpawnPeak = value; }
     public int shipsSpawned = 0;
     public ShipSpawnFilter shipSpawnFilter;
 
@@ -83,7 +80,7 @@ public class ShipSpawnerManager : MonoBehaviour
         // GetReservedPositionBlock sees them.
         gridBuilder.SetReservedSlots(5);
         var index = GetMaxReservedPositionIndex(shipSize);
-        if (shipController.myShip.IsBossShip)
+        if (shipController.mainController.IsBossShip)
         {
             // Ships on a reserved slot store the reserved start index as their submerged level.
             shipController.nextWaypointIdentity = index;
@@ -94,7 +91,7 @@ public class ShipSpawnerManager : MonoBehaviour
         startIndex = index;
         for (var i = startIndex; i < startIndex + shipSize; i++)
         {
-            SetShipPosition(shipPos, gridBuilder.blocksList, i, shipController);
+            SetShipPosition(shipPos, gridBuilder.spawnedPositions, i, shipController);
         }
     }
     
@@ -102,13 +99,13 @@ public class ShipSpawnerManager : MonoBehaviour
     {
         var gridBlock = blocks[i].GetComponent<GridBlock>();
         shipPos.blocks.Add(blocks[i]);
-        shipPos.name = ship.shipType.ToString();
+        shipPos.name = ship.type.ToString();
         shipPos.ship = ship;
-        shipPos.shipType = ship.shipType;
+        shipPos.shipType = ship.type;
         shipPos.canMoveToPosition = true;
         if (gridBlock.reserved)
         {
-            gridBuilder.SetShipOnReservedSlot(ship.myShip);
+            gridBuilder.SetShipOnReservedSlot(ship.mainController);
         }
         SetShipOnGridBlock(gridBlock, ship);
         gridBlock.ToggleBlock(true);
@@ -125,7 +122,7 @@ public class ShipSpawnerManager : MonoBehaviour
         leftShipPoint = new GameObject().transform;
         leftShipPoint.name = "SpawnerStartPoint";
         leftShipPoint.parent = transform;
-        var position = GlobalLogic.Instance.Camera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
+        var position = GlobalLogic.Instance.m_camera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
         // Screen top-right in world space, pushed 1.75 units right and mirrored in y. With a
         // top-right of (8, 5) this gives (9.75, -5).
         leftShipPoint.position = position + new Vector3(1.75f, -position.y * 2, 0);
@@ -170,9 +167,9 @@ public class ShipSpawnerManager : MonoBehaviour
             return;
         
         lastDestroyedShipData = new LastDestroyedShipData();
-        lastDestroyedShipData.shipType = shipController.shipType;
-        lastDestroyedShipData.shipSize = shipController.shipSize;
-        if (shipController.myShip.isFriendlyShip)
+        lastDestroyedShipData.shipType = shipController.type;
+        lastDestroyedShipData.shipSize = shipController.blocksCountToSet;
+        if (shipController.mainController.isFriendlyShip)
         {
             // shipStartIndex is never assigned in this method, so the end index receives the type
             // default of 0.
@@ -193,10 +190,10 @@ public class ShipSpawnerManager : MonoBehaviour
     
     public void GenerateFreeSlots()
     {
-        for (var i = 0; i < gridBuilder.BlocksCount; i++)
+        for (var i = 0; i < gridBuilder.spawnedPositions.Count; i++)
         {
-            var gridBlock = gridBuilder.blocksList[i].GetComponent<GridBlock>();
-            if (gridBlock.blockTaken)
+            var gridBlock = gridBuilder.spawnedPositions[i].GetComponent<GridBlock>();
+            if (gridBlock.toggled)
             {
                 continue;
             }
@@ -205,10 +202,10 @@ public class ShipSpawnerManager : MonoBehaviour
             // Collects the contiguous run of untaken blocks that starts at i and stops at the
             // first taken block. Every free index starts its own run, so a free stretch of blocks
             // 3..6 yields runs 3-6, 4-6, 5-6 and 6, which lets a ship start anywhere in it.
-            for (var j = i; j < gridBuilder.BlocksCount; j++)
+            for (var j = i; j < gridBuilder.spawnedPositions.Count; j++)
             {
-                var block = gridBuilder.blocksList[j].GetComponent<GridBlock>();
-                if (block.blockTaken)
+                var block = gridBuilder.spawnedPositions[j].GetComponent<GridBlock>();
+                if (block.toggled)
                 {
                     break;
                 }
@@ -219,8 +216,8 @@ public class ShipSpawnerManager : MonoBehaviour
     
     private ShipPosition SetShipToFreePositionOrIndex(ShipMovementController shipController)
     {
-        var freePositions = gridBuilder.blocksList;
-        var shipSize = shipController.shipSize;
+        var freePositions = gridBuilder.spawnedPositions;
+        var shipSize = shipController.blocksCountToSet;
         // The free runs are rebuilt from the current grid on each placement and cleared again
         // afterwards, so freePositions only holds data between these two calls.
         GenerateFreeSlots();
@@ -264,7 +261,7 @@ public class ShipSpawnerManager : MonoBehaviour
     {
         // Reserved-slot ships get a small offset, and the UseSkill tutorial ship a larger one.
         var offset = reserveSlotPos ? new Vector3(2f, -1f, 0f) : new Vector3(4.8f, 4.25f, 0f);
-        shipController.myShip.transform.position = position + offset;
+        shipController.mainController.transform.position = position + offset;
     }
 
     private void SpawnShipsCoroutineStart()
@@ -311,7 +308,7 @@ public class ShipSpawnerManager : MonoBehaviour
             ShipMovementController shipController = spawnObject.GetComponent<ShipMain>()._movementController;
             aiShips.Add(shipController);
             shipsSpawned++;
-            ReferencesHolder.Instance.scenarioSpawner.IncrementRandomShipOnScreen();
+            ReferencesHolder.instance.scenarioSpawner.IncrementRandomShipOnScreen();
             if (TutorialManager.Instance.IsTutorial)
             {
                 SpawnFirstAIShip(shipController);
@@ -330,7 +327,7 @@ public class ShipSpawnerManager : MonoBehaviour
             // hasSpecialPosition leaves it unchanged, so the previous ship's position would be
             // reused.
             shipController.SetPosition(shipPosition);
-            ReferencesHolder.Instance.waterChanger.GetCurrentWater().GetComponent<ZippyWaterExtentions>().AddShipInWater(shipController.myShip);
+            ReferencesHolder.instance.waterChanger.GetCurrentWater().GetComponent<ZippyWaterExtentions>().AddShipInWater(shipController.mainController);
         }
     }
 
@@ -352,7 +349,7 @@ public class ShipSpawnerManager : MonoBehaviour
         var shipController = ship.GetComponentInChildren<ShipMovementController>();
         if (battleShipType == ShipMain.ShipCategory.Submarine)
         {
-            switch (shipController.shipType)
+            switch (shipController.type)
             {
                 case ShipMovementController.ShipInfo.Submarine_1_Blocks:
                     return 2f;
@@ -398,20 +395,20 @@ public class ShipSpawnerManager : MonoBehaviour
 
     private ShipPosition SpawnAiShip(ShipMovementController shipController, bool playerHasLuckyShip)
     {
-        var shipSize = shipController.shipSize;
-        var blocks = gridBuilder.blocksList;
+        var shipSize = shipController.blocksCountToSet;
+        var blocks = gridBuilder.spawnedPositions;
         var startIndex = 0;
-        if (playerHasLuckyShip && shipController.myShip.IsBossShip)
+        if (playerHasLuckyShip && shipController.mainController.IsBossShip)
         {
             var shipPosition = new ShipPosition();
             SetReservedSlotPosition(startIndex, shipSize, shipController, shipPosition);
             aiSpawnedShips.Add(shipPosition);
             return shipPosition;
         }
-        else if (playerHasLuckyShip && !shipController.myShip.IsBossShip)
+        else if (playerHasLuckyShip && !shipController.mainController.IsBossShip)
         {
             var shipPosition = new ShipPosition();
-            startIndex = GetFreePositionByShipSize(shipController.shipSize);
+            startIndex = GetFreePositionByShipSize(shipController.blocksCountToSet);
             for (var i = startIndex; i < startIndex + shipSize; i++)
             {
                 SetShipPosition(shipPosition, blocks, i, shipController);
@@ -465,7 +462,7 @@ public class ShipSpawnerManager : MonoBehaviour
     {
         // Reads the size from spawnedShip, not from the spawnObject parameter; AISpawn assigns
         // spawnedShip first, so both are the same object there.
-        var shipSize = spawnedShip.GetComponentInChildren<ShipMovementController>().shipSize * 2;       
+        var shipSize = spawnedShip.GetComponentInChildren<ShipMovementController>().blocksCountToSet * 2;       
         var battleShipType = GetBShipType(spawnObject);
         if (battleShipType == ShipMain.ShipCategory.Flying || battleShipType == ShipMain.ShipCategory.WaterKamikadze)
         {
@@ -507,7 +504,7 @@ public class ShipSpawnerManager : MonoBehaviour
         /// <summary>
         /// Throws on an empty run; only call it on runs that hold at least one block.
         /// </summary>
-        public int GetPositionIndex => blocks[0].blockId;
+        public int GetPositionIndex => blocks[0].blockPosition;
 
         public void AddBlock(GridBlock block)
         {
@@ -597,10 +594,10 @@ public class ShipSpawnerManager : MonoBehaviour
             // The list lookup sits outside the try, so an index below zero raises
             // ArgumentOutOfRangeException from List directly and the catch below is never reached
             // for it.
-            var block = gridBuilder.blocksList[i].GetComponent<GridBlock>();
+            var block = gridBuilder.spawnedPositions[i].GetComponent<GridBlock>();
             try
             {
-                if (!block.blockTaken)
+                if (!block.toggled)
                 {
                     slotsInRow.Add(true);
                 }
@@ -621,14 +618,14 @@ public class ShipSpawnerManager : MonoBehaviour
     void SpawnFirstAIShip(ShipMovementController ship)
     {
         if (TutorialManager.Instance.GetTutorialSequence == TutorialManager.Sequence.Battle &&
-            ScenarioSpawner.Instance.ScenarioShipsOnScreen == 0)
+            ScenarioSpawner.instance.ScenarioShipsOnScreen == 0)
         {
             // In the tutorial battle with no challenges the ship is placed from block 5; once
             // there are challenges it is placed from block 9.
             shipPosition = SetLastBlocksToPosition(ship, 5);
             SetPositionShipInLocalPos(ship, shipPosition.blocks[0].position);
         }
-        else if (ScenarioSpawner.Instance.ScenarioShipsOnScreen > 0 &&
+        else if (ScenarioSpawner.instance.ScenarioShipsOnScreen > 0 &&
             TutorialManager.Instance.GetTutorialSequence == TutorialManager.Sequence.Battle)
         {
             shipPosition = SetLastBlocksToPosition(ship, 9);
@@ -646,7 +643,7 @@ public class ShipSpawnerManager : MonoBehaviour
                 // The indicator is a new empty object 8.2 units right of the ship's first block;
                 // CutoutManager keeps a reference to it.
                 kamikazeIndicator.transform.position = shipPosition.blocks[0].position + new Vector3(8.2f, 0f, 0f);
-                CutoutManager.Instance.kamikadzeIndicator = kamikazeIndicator.transform;
+                CutoutManager.ksp.kamikadzeIndicator = kamikazeIndicator.transform;
                 firstAISpawned = true;
             }
             else
@@ -664,7 +661,7 @@ public class ShipSpawnerManager : MonoBehaviour
     }
     private int GetMaxReservedPositionIndex(int size)
     {
-        var index = gridBuilder.GetReservedPositionBlock(size).blockId;
+        var index = gridBuilder.GetReservedPositionBlock(size).blockPosition;
         return index;
     }
 
@@ -690,7 +687,7 @@ public class ShipSpawnerManager : MonoBehaviour
     
     private void SetShipPos(ShipMovementController shipController, int size, int startIndex, ShipPosition shipPosition)
     {
-        var blocks = gridBuilder.blocksList;
+        var blocks = gridBuilder.spawnedPositions;
         for (var i = startIndex; i < startIndex + size; i++)
         {
             SetShipPosition(shipPosition, blocks, i, shipController);
@@ -711,10 +708,10 @@ public class ShipSpawnerManager : MonoBehaviour
     public void GetAllUntakenBlocks()
     {
         aiTakenBlocks.Clear();
-        for (var i = 0; i < gridBuilder.BlocksCount; i++)
+        for (var i = 0; i < gridBuilder.spawnedPositions.Count; i++)
         {
-            var gridBlock = gridBuilder.blocksList[i].GetComponent<GridBlock>();
-            if (!gridBlock.blockTaken)
+            var gridBlock = gridBuilder.spawnedPositions[i].GetComponent<GridBlock>();
+            if (!gridBlock.toggled)
             {
                 aiTakenBlocks.Add(gridBlock);
             }
@@ -749,8 +746,8 @@ public class ShipSpawnerManager : MonoBehaviour
 
     private void SetPositionOfFirstAIShipToLastGridPositions(ShipMovementController shipController)
     {
-        var playerHasLuckyShip = shipController.myShip.IsBossShip;
-        if (shipController.myShip.hasSpecialPosition)
+        var playerHasLuckyShip = shipController.mainController.IsBossShip;
+        if (shipController.mainController.hasSpecialPosition)
         {
             return;
         }
@@ -760,7 +757,7 @@ public class ShipSpawnerManager : MonoBehaviour
     ShipPosition SetLastBlocksToPosition(ShipMovementController shipController, int startIndex)
     {
         SetTutorialScareTriggers(shipController);
-        var shipSize = shipController.shipSize;
+        var shipSize = shipController.blocksCountToSet;
         var shipPosition = new ShipPosition();
         SetShipPos(shipController, shipSize, startIndex, shipPosition);
         aiSpawnedShips.Add(shipPosition);
@@ -769,7 +766,7 @@ public class ShipSpawnerManager : MonoBehaviour
 
     private void SetTutorialScareTriggers(ShipMovementController shipController)
     {
-        var ship = shipController.myShip;
+        var ship = shipController.mainController;
         var scareTriggers = ship.GetComponentsInChildren<ScareTrigger>();
         foreach (var scareTrigger in scareTriggers)
         {
@@ -810,13 +807,13 @@ public class ShipSpawnerManager : MonoBehaviour
         // GetShipIndexById returns the prefab's ShipNumber, and it is used here as the ship length in
         // blocks. An unknown name gives -1, so IsFreePosition checks no blocks and reports free.
         var index = GetShipIndexById(name);
-        for (var i = 0; i < gridBuilder.BlocksCount; i++)
+        for (var i = 0; i < gridBuilder.spawnedPositions.Count; i++)
         {
             if (IsFreePosition(i, index))
             {
                 // Only the first free start is tested; if that start runs past the grid end the
                 // method reports no space instead of trying later starts.
-                if (i + index > gridBuilder.BlocksCount)
+                if (i + index > gridBuilder.spawnedPositions.Count)
                 {
                     return false;
                 }
@@ -836,10 +833,10 @@ public class ShipSpawnerManager : MonoBehaviour
         // by the grid end still counts as free.
         for (var i = index; i < index + shipSize; i++)
         {
-            if (i < gridBuilder.blocksList.Count)
+            if (i < gridBuilder.spawnedPositions.Count)
             {
-                var block = gridBuilder.blocksList[i].GetComponent<GridBlock>();
-                if (!block.blockTaken)
+                var block = gridBuilder.spawnedPositions[i].GetComponent<GridBlock>();
+                if (!block.toggled)
                 {
                     slotsInRow.Add(true);
                 }
@@ -897,7 +894,7 @@ public class ShipSpawnerManager : MonoBehaviour
     {
         // Scans from the end of the grid so the ship takes the highest-numbered free stretch. A
         // stretch ending at i = 9 for size 3 gives start index 7.
-        for (var i = gridBuilder.BlocksCount - 1; i >= 0; i--)
+        for (var i = gridBuilder.spawnedPositions.Count - 1; i >= 0; i--)
         {
             if (IsUntakenBlock(i, shipSize))
             {
@@ -913,7 +910,7 @@ public class ShipSpawnerManager : MonoBehaviour
 
     Vector3 OffsetSpawn(ShipMovementController shipController)
     {
-        var shipSize = shipController.shipType;
+        var shipSize = shipController.type;
         if (shipSize == ShipMovementController.ShipInfo.Ship_5_Blocks)
         {
             return new Vector3(10f, 0f, 0f);
@@ -926,11 +923,11 @@ public class ShipSpawnerManager : MonoBehaviour
         {
             return new Vector3(0f, -1f, 0f);
         }
-        if (shipSize == ShipMovementController.ShipInfo.Ship_2_Blocks && shipController.myShip.ThisShipCategory != ShipMain.ShipCategory.WaterKamikadze)
+        if (shipSize == ShipMovementController.ShipInfo.Ship_2_Blocks && shipController.mainController.ThisShipCategory != ShipMain.ShipCategory.WaterKamikadze)
         {
             return new Vector3(0f, 0.5f, 0f);
         }
-        if (shipSize == ShipMovementController.ShipInfo.Ship_2_Blocks && shipController.myShip.ThisShipCategory == ShipMain.ShipCategory.WaterKamikadze)
+        if (shipSize == ShipMovementController.ShipInfo.Ship_2_Blocks && shipController.mainController.ThisShipCategory == ShipMain.ShipCategory.WaterKamikadze)
         {
             return new Vector3(0f, -5f, 0f);
         }

@@ -48,8 +48,6 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
         }
     } 
 
-    public static T Instance => instance;
-
     public void OnDestroy()
     {
         s_Destroyed = true;

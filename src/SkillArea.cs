@@ -23,9 +23,6 @@ public class SkillArea : MonoBehaviour
     private float extraWidth;
     private GameMenuControl menuControl;
 
-    public RectTransform ProjStartLeftAreaLeft => jqx;
-    public RectTransform ProjStartLeftAreaRight => jqw;
-
     public void jri(bool isActive)
     {
         gameObject.SetActive(isActive);

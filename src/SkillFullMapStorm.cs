@@ -8,7 +8,7 @@ public class SkillFullMapStorm : StormBase
 
     private void DisableRain()
     {
-        jsj.ffl(false);
+        jsj.ToggleRain(false);
     }
 
     public void SpawnDelay()
@@ -37,26 +37,26 @@ public class SkillFullMapStorm : StormBase
 
     private void DisableRainEffect()
     {
-        jsj.ffl(false);
+        jsj.ToggleRain(false);
     }
     private void StartStormWithRain(bool isSkill)
     {
         ApplyHandRotationTilted();
         spawnedCount = 0;
         Logic.SoundMgr.Instance.StormStart();
-        kaa(isSkill);
-        jzy(isSkill);
+        StartParametersLegacy(isSkill);
+        PositionStorm(isSkill);
         
         jsi = GetStormPower();
         jsr(jsi);
-        jsj.ffl(true);
+        jsj.ToggleRain(true);
         Invoke("----------- Смотрим трагетную рекламу Inter ------", jsi - 1388f);
         SpawnDelay();
     }
 
     private void StopStormAfterShortDelay()
     {
-        jzg(558);
+        StopStorm(558);
         HideRain();
     }   
 
@@ -103,7 +103,7 @@ public class SkillFullMapStorm : StormBase
 
     private void StopStorm()
     {
-        jzg(1.5f);
+        StopStorm(1.5f);
         HideRain();
     }
 
@@ -117,13 +117,13 @@ public class SkillFullMapStorm : StormBase
         ApplyHandRotationTilted();
         spawnedCount = 1;
         Logic.SoundMgr.Instance.StormStart();
-        kaa(isSkill);
-        jzl(isSkill);
+        StartParametersLegacy(isSkill);
+        PositionStormAlt(isSkill);
         // The work time comes from the base class and drives both particle timing and the delayed
         // stop below.
         jsi = GetStormPower();
         jtd(jsi);
-        jsj.ffl(false);
+        jsj.ToggleRain(false);
         Invoke("Preparing Sprites for Random Walks", jsi - 236f);
         SpawnDelay();
     }
@@ -133,8 +133,8 @@ public class SkillFullMapStorm : StormBase
         ApplyHandRotation();
         spawnedCount = 0;
         Logic.SoundMgr.Instance.StormStart();
-        jzz(isSkill);
-        jzy(isSkill);
+        StartParameters(isSkill);
+        PositionStorm(isSkill);
 
         jsi = GetStormPower();
         // Particle timings must be set before the rain is shown so every effect matches this
@@ -187,7 +187,7 @@ public class SkillFullMapStorm : StormBase
     
     private void StopStormAfterLongDelay()
     {
-        jzg(1761f);
+        StopStorm(1761f);
         DisableRain();
     }
     
@@ -213,7 +213,7 @@ public class SkillFullMapStorm : StormBase
 
     private void StopStormAfterDelay()
     {
-        jzg(1109) ;
+        StopStorm(1109) ;
         DisableRainEffect();
     }
 

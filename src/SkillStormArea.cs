@@ -66,8 +66,8 @@ public class SkillStormArea : StormBase
         // swapped because the storm is turned 180 degrees.
         if (controlHand == ControlHandednessMode.LeftHand)
         {
-            screenEdgeA = GlobalLogic.Instance.MainCamera.ScreenToWorldPoint(Vector3.zero);
-            screenEdgeB = GlobalLogic.Instance.MainCamera.ScreenToWorldPoint(new Vector3(
+            screenEdgeA = GlobalLogic.Instance.m_camera.ScreenToWorldPoint(Vector3.zero);
+            screenEdgeB = GlobalLogic.Instance.m_camera.ScreenToWorldPoint(new Vector3(
                 Screen.width,
                 Screen.height,
                 0f));
@@ -84,8 +84,8 @@ public class SkillStormArea : StormBase
         }
         else
         {
-            screenEdgeB = GlobalLogic.Instance.MainCamera.ScreenToWorldPoint(Vector3.zero);
-            screenEdgeA = GlobalLogic.Instance.MainCamera.ScreenToWorldPoint(new Vector3(
+            screenEdgeB = GlobalLogic.Instance.m_camera.ScreenToWorldPoint(Vector3.zero);
+            screenEdgeA = GlobalLogic.Instance.m_camera.ScreenToWorldPoint(new Vector3(
                 Screen.width,
                 Screen.height,
                 0f));

@@ -15,13 +15,13 @@ public class SkillTowerHeal : SkillsMain
 
     public void SetPositionA()
     {
-        float num = Logic.GlobalLogic.Instance.TowerPoint.position.x - 1842f;
+        float num = Logic.GlobalLogic.Instance.towers.position.x - 1842f;
         transform.position = new Vector3(num, 226f, 310f);
     }
 
     public void SetPositionB()
     {
-        float num = Logic.GlobalLogic.Instance.TowerPoint.position.x - 461f;
+        float num = Logic.GlobalLogic.Instance.towers.position.x - 461f;
         transform.position = new Vector3(num, 779f, 1293f);
     }
 
@@ -36,7 +36,7 @@ public class SkillTowerHeal : SkillsMain
 
     public void SetPosition()
     {
-        float num = Logic.GlobalLogic.Instance.TowerPoint.position.x - 5f;
+        float num = Logic.GlobalLogic.Instance.towers.position.x - 5f;
         transform.position = new Vector3(num, 0f, 0f);
     }
 
@@ -46,7 +46,7 @@ public class SkillTowerHeal : SkillsMain
     }
     private void Heal()
     {
-        tower = UpgradesControl.Instance.towerLogic;
+        tower = UpgradesControl.nas.naw;
 
         // A jammed tower gets no heal and no effect, and this object is then never destroyed by
         // DestroyAfterDelay.
@@ -58,7 +58,7 @@ public class SkillTowerHeal : SkillsMain
             Logic.SoundMgr.Instance.TowerHealSound();
             Invoke("ˑ˒˚ˀ˵˫˘", 1.3f);
             SetPosition();
-            tower.RecoverTower(healAmount, skillLevel);
+            tower.RecoverTower(healAmount, uhu);
             ActivateRandomEffect();
             DestroyAfterDelay();
         }
@@ -70,7 +70,7 @@ public class SkillTowerHeal : SkillsMain
     /// </summary>
     private void CalculateHealAmount()
     {
-        switch (skillLevel)
+        switch (uhu)
         {
             case 0:
                 healAmount = RandomInclusive(2, 3);
@@ -95,13 +95,13 @@ public class SkillTowerHeal : SkillsMain
 
     public void SetPositionC()
     {
-        float num = Logic.GlobalLogic.Instance.TowerPoint.position.x - 1969f;
+        float num = Logic.GlobalLogic.Instance.towers.position.x - 1969f;
         transform.position = new Vector3(num, 1996f, 1453f);
     }
 
     public void SetPositionD()
     {
-        float num = Logic.GlobalLogic.Instance.TowerPoint.position.x - 1609f;
+        float num = Logic.GlobalLogic.Instance.towers.position.x - 1609f;
         transform.position = new Vector3(num, 1254f, 1990f);
     }
     private void Start()

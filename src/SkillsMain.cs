@@ -35,13 +35,6 @@ public abstract class SkillsMain : MonoBehaviour
         set;
     }
 
-    protected int skillLevel => uhu;
-    protected int projectilesToInstantiate => uhv;
-    protected SkillArea arena => jwe;
-    protected SkillArea owner => jwe;
-    protected GameObject tossablePrefab => jwa;
-    protected ip skillType => jwb;
-
     /// <summary>
     /// Init must run before KillShip, because jwg is only created here. Only the rain skills get a
     /// pool of projectile indices.
@@ -222,10 +215,6 @@ public abstract class SkillsMain : MonoBehaviour
     {
         freeIndices.Remove(a);
     }
-
-    protected int GetNextPointIndex() => jwq();
-    protected void DeleteLastPointIndex(int a) => jwr(a);
-    protected void BeginSkill() => jwt();
 
     /// <summary>
     /// Single-player only. A ship counts once per skill by instance ID. The first kill pays

@@ -2,6 +2,7 @@ using System;
 using GoogleMobileAds.Api;
 using Opencoding.Console;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Singleton ad controller that survives scene loads. Every path that does not show an interstitial
@@ -228,7 +229,7 @@ public class Start_Admob : MonoBehaviour
 			loadingScreen.ActivateLoadingScreen();
 		}
 
-		SELNONO_ScenesLoader.instance.Forced_LoadScene(GlobalSettings.Instance.sceneToLoad);
+		SceneManager.LoadScene(GlobalSettings.Instance.sceneToLoad);
 	}
 
 	public void HandleRewardBasedVideoOpened(object a, EventArgs b)
@@ -269,7 +270,7 @@ public class Start_Admob : MonoBehaviour
 		}
 		else
 		{
-			PopupMenuManager.mbv.OpenErrorPopup("Error",
+			PopupMenuManager.uim.OpenErrorPopup("Error",
 				"The Ad is not loaded yet, or there is a network problem :)");
 		}
 	}

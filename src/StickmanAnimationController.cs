@@ -55,13 +55,6 @@ public class StickmanAnimationController : MonoBehaviour
     [HideInInspector]
     public bool isHiding;
 
-    public Animations stickmanType => mCurrentAnimation;
-    public Animations WhatStickmanState => mCurrentAnimation;
-    public Animator notCatapultTranb => mAnimator;
-    public bool DeathActived => IsStickmanDead();
-    public bool tku => IsStickmanDead();
-    public CharacterLogic.CharacterData characterData => mStMainLogic.characterData;
-
     /// <summary>
     /// A Cannoneer only marks the water as used here and returns, without a splash-driven swim or
     /// drown. Animations has just seven members, so the cast to 7 below never matches a defined
@@ -89,7 +82,7 @@ public class StickmanAnimationController : MonoBehaviour
         AttachCastleSortGroup();
 
         // Check if the ship was destroyed, then stickman drowns else it swims
-        if (mShipRef.IsShipBeingDestroyed)
+        if (mShipRef.IsOnScrapAlready)
         {
             if (IsAnimationCurrentStateMatch())
                 return;
@@ -101,7 +94,7 @@ public class StickmanAnimationController : MonoBehaviour
             if (mCurrentAnimation == (Animations)7)
             {
                 // Destroy after death time expire.
-                if (!mShipRef.IsShipBeingDestroyed)
+                if (!mShipRef.IsOnScrapAlready)
                     Destroy(transform.parent.gameObject, 1141f);
             }
             else
@@ -173,9 +166,9 @@ public class StickmanAnimationController : MonoBehaviour
     private void AttachWaterAnimation()
     {
         if (mCurrentAnimation == Animations.Warrior)
-            transform.parent.transform.SetParent(ReferencesHolder.Instance.m_backgroundPool);
+            transform.parent.transform.SetParent(ReferencesHolder.instance.m_backgroundPool);
         else
-            transform.SetParent(ReferencesHolder.Instance.m_backgroundPool);
+            transform.SetParent(ReferencesHolder.instance.m_backgroundPool);
 
         if (mCurrentAnimation == Animations.Cannoneer)
         {
@@ -197,10 +190,10 @@ public class StickmanAnimationController : MonoBehaviour
         if (!IsGroundRowerCanHandle())
             return;
 
-        if (mStMainLogic.IsGameOveringAnimationPlay)
+        if (mStMainLogic.isDead)
             return;
 
-        if (mShipRef.IsShipBeingDestroyed)
+        if (mShipRef.IsOnScrapAlready)
         {
             mShipRef.TriggerBallonToSky();
         }
@@ -232,15 +225,15 @@ public class StickmanAnimationController : MonoBehaviour
     /// </summary>
     private void HandleRowerCastleDefenceOnShipAnimation()
     {
-        if (mStMainLogic.IsGameOveringAnimationPlay)
+        if (mStMainLogic.isDead)
             return;
 
-        if (mShipRef.mCurrentShipState == ShipMain.ShipKindOf.Ship_1B_Water)
+        if (mShipRef.ShipKind == ShipMain.ShipKindOf.Ship_1B_Water)
         {
             if(!mShipRef.HasAscended)
             {
                 AttachWaterAnimation();
-                mShipRef._properShipReference.StopShipMoving();
+                mShipRef._movementController.StopShipMoving();
             }
         }
 
@@ -262,7 +255,7 @@ public class StickmanAnimationController : MonoBehaviour
         if (mCannonRef == null)
             return false;
 
-        if (mCannonRef.isArcherLogicRunning)
+        if (mCannonRef.canShootTheWeapon)
             return true;
 
         return false;
@@ -298,7 +291,7 @@ public class StickmanAnimationController : MonoBehaviour
 
         //Check if the ship was destroyed, then stickman drowns else it swims
 
-        if (mShipRef.IsShipBeingDestroyed)
+        if (mShipRef.IsOnScrapAlready)
         {
             if (IsStickmanDead())
                 return;
@@ -309,7 +302,7 @@ public class StickmanAnimationController : MonoBehaviour
 
             if (mCurrentAnimation == Animations.Rower)
             {
-                if (!mShipRef.IsShipBeingDestroyed)
+                if (!mShipRef.IsOnScrapAlready)
                     Destroy(transform.parent.gameObject, 1766f);
             }
             else
@@ -339,7 +332,7 @@ public class StickmanAnimationController : MonoBehaviour
     /// </summary>
     public bool IsStickmanDead()
     {
-        if (mStMainLogic != null && mStMainLogic.IsGameOveringAnimationPlay)
+        if (mStMainLogic != null && mStMainLogic.isDead)
             return true;
 
         return false;
@@ -354,7 +347,7 @@ public class StickmanAnimationController : MonoBehaviour
 
     private bool IsMakingSharkDestroyAnimantion()
     {
-        bool wasAnimationPlayed = GameExtensions.IsVisibleFrom(mStMainLogic.mRigidRef[0].GetComponent<SpriteRenderer>(), mShipRef.mPipRef);
+        bool wasAnimationPlayed = GameExtensions.IsVisibleFrom(mStMainLogic.mRigidRef[0].GetComponent<SpriteRenderer>(), mShipRef.MainCamera);
         if (wasAnimationPlayed)
             return true;
         return false;
@@ -447,7 +440,7 @@ public class StickmanAnimationController : MonoBehaviour
 
         // The parent is reset only while the ship is intact, the stickman has not been moved to
         // the water, and it is not a cannoneer.
-        if (!mShipRef.IsShipBeingDestroyed && !mSetParentAfterJump && mCurrentAnimation != Animations.Cannoneer)
+        if (!mShipRef.IsOnScrapAlready && !mSetParentAfterJump && mCurrentAnimation != Animations.Cannoneer)
             mStMainLogic.ResetParentAndSiblingIndex();
     }
 
@@ -508,7 +501,7 @@ public class StickmanAnimationController : MonoBehaviour
     /// </summary>
     public bool IsSpikeWallDestroyed()
     {
-        UpgradeSpikeWall spikeUpgrade = UpgradesControl.Instance.upgradeSpikeWall;
+        UpgradeSpikeWall spikeUpgrade = UpgradesControl.nas.nav;
         if (spikeUpgrade == null)
             return true;
 
@@ -540,7 +533,7 @@ public class StickmanAnimationController : MonoBehaviour
         if (IsStickmanDead())
             return;
 
-        if (mStMainLogic.IsGameOveringAnimationPlay)
+        if (mStMainLogic.isDead)
         {
             mAnimator.enabled = false;
             return;
@@ -561,7 +554,7 @@ public class StickmanAnimationController : MonoBehaviour
 
             this.RunDelayed(AttachCastleSortGroup, 0.5f);
 
-            if (mShipRef.IsShipBeingDestroyed)
+            if (mShipRef.IsOnScrapAlready)
             {
                 mShipRef.TriggerBallonToSky();
                 PlayJumpingAnimation(false);
@@ -571,7 +564,7 @@ public class StickmanAnimationController : MonoBehaviour
                 HideArcherWeapon();
                 PlayJumpingAnimation(true);
             }
-            mAimController.mtxtAmmoCounter.enabled = true;
+            mAimController.stringR.enabled = true;
             this.RunAtEndOfFrame(ShowFrontComponentParts);
             TurnOffArcherWeaponAnimation();
 
@@ -596,7 +589,7 @@ public class StickmanAnimationController : MonoBehaviour
 
     private void KamikadzeRowerAnimation()
     {
-        if (mStMainLogic.IsGameOveringAnimationPlay)
+        if (mStMainLogic.isDead)
             return;
 
         if (mStickmaAnimatorBehavior != null)
@@ -610,12 +603,12 @@ public class StickmanAnimationController : MonoBehaviour
 
     private void WarriorAnimation()
     {
-        if(mStMainLogic.IsGameOveringAnimationPlay)
+        if(mStMainLogic.isDead)
             return;
 
         // Warriors jump only once the ship is draining or its health has reached zero. The sorting
         // group is moved after mAnimationSpeedModifier seconds, which is 0.5 by default.
-        if (mShipRef._properShipReference.mCurrentlyDraining || mShipRef._properShipReference.mHealthBar <= 0f)
+        if (mShipRef._movementController.isStationary || mShipRef._movementController.mHealthBar <= 0f)
         {
             if (mAnimationTriggered)
                 return;
@@ -630,7 +623,7 @@ public class StickmanAnimationController : MonoBehaviour
 
     public bool IsTowerDoorDestroyed()
     {
-        TowerLogic castle = UpgradesControl.Instance.towerLogic;
+        TowerLogic castle = UpgradesControl.nas.naw;
         return castle.towerDoorDestroyed;
     }
 
@@ -650,7 +643,7 @@ public class StickmanAnimationController : MonoBehaviour
     {
         if (mCurrentAnimation == Animations.Static)
             return;
-        if (GlobalLogic.Instance.mIsGameOver)
+        if (GlobalLogic.Instance.IsGameFinished)
             return;
         if (OnAnimationDecision != null)
         {
@@ -672,8 +665,8 @@ public class StickmanAnimationController : MonoBehaviour
     {
         FlipStickman();
         EnableHideFrontComponentParts(false);
-        GameExtensions.SetChildSpritesVisible(mAimController.mflashAttack.transform, false);
-        mAimController.mBowForPump.GetComponent<SpriteRenderer>().enabled = false;
+        GameExtensions.SetChildSpritesVisible(mAimController.objectHolster.transform, false);
+        mAimController.bowHolder.GetComponent<SpriteRenderer>().enabled = false;
     }
 
     private int StickmanJumpTargetType()
@@ -697,7 +690,7 @@ public class StickmanAnimationController : MonoBehaviour
     // Called in animation utility to change move to castle
     private void OnMovedInsideTower()
     {
-        TowerLogic castle = UpgradesControl.Instance.towerLogic;
+        TowerLogic castle = UpgradesControl.nas.naw;
         mAnimator.SetBool(AnimationsNames.DoorsWereDestroyed, false);
         mAnimator.SetBool(AnimationsNames.DestroyedTowerBeforeWalk, false);
         mAnimator.SetBool(AnimationsNames.DoorsWereDestroyed, false);
@@ -710,7 +703,7 @@ public class StickmanAnimationController : MonoBehaviour
         GameExtensions.SetSortingLayer(mLayerSortingGroup, GameExtensions.Layers.Mid, 0);
         mStMainLogic.ToggleAllColliders(true);
 
-        transform.position = ReferencesHolder.Instance.mWeaponRef.position;
+        transform.position = ReferencesHolder.instance.mWeaponRef.position;
         castle.SetWorriorStickmanOnTower(mStMainLogic);
         castle.ClimbOnTower(1.5f, mEnemyMeleeAttack);
     }
@@ -789,8 +782,8 @@ public class StickmanAnimationController : MonoBehaviour
     {
         FlipStickman();
         EnableHideFrontComponentParts(false);
-        GameExtensions.SetChildSpritesVisible(mAimController.mflashAttack.transform, false);
-        mAimController.mBowForPump.GetComponent<SpriteRenderer>().enabled = true;
+        GameExtensions.SetChildSpritesVisible(mAimController.objectHolster.transform, false);
+        mAimController.bowHolder.GetComponent<SpriteRenderer>().enabled = true;
     }
 
     private void AddSortingGroup()
@@ -829,7 +822,7 @@ public class StickmanAnimationController : MonoBehaviour
 
         mShipRef = mStMainLogic.mShipRef;
         mLayerSortingGroup = GetComponent<SortingGroup>();
-        mScarePercentage = UnityEngine.Random.Range(GameBalance.Instance.STICKMAN_MIN_SCARE_PERCENT, GameBalance.Instance.STICKMAN_MAX_SCARE_PERCENT);
+        mScarePercentage = UnityEngine.Random.Range(GameBalance.data.STICKMAN_MIN_SCARE_PERCENT, GameBalance.data.STICKMAN_MAX_SCARE_PERCENT);
         // Start subscribes, and OnDisable unsubscribes. Re-enabling the object does not subscribe
         // again, so a disabled and then re-enabled stickman no longer receives decisions.
         OnAnimationDecision += PickDecisionAnimation;
@@ -909,7 +902,7 @@ public class StickmanAnimationController : MonoBehaviour
         AttachCastleSortGroup();
 
         // Check if the ship was destroyed, then stickman drowns else it swims
-        if (mShipRef.IsShipBeingDestroyed)
+        if (mShipRef.IsOnScrapAlready)
         {
             if (IsStickmanDead())
                 return;
@@ -919,7 +912,7 @@ public class StickmanAnimationController : MonoBehaviour
 
             if (mCurrentAnimation == Animations.Cannoneer)
             {
-                if (!mShipRef.IsShipBeingDestroyed)
+                if (!mShipRef.IsOnScrapAlready)
                     Destroy(transform.parent.gameObject, 5f);
             }
             else
@@ -970,7 +963,7 @@ public class StickmanAnimationController : MonoBehaviour
 
     public bool IsAnimationCurrentStateMatch()
     {
-        if (mStMainLogic != null && mStMainLogic.IsGameOveringAnimationPlay)
+        if (mStMainLogic != null && mStMainLogic.isDead)
             return true;
 
         return true;

@@ -36,12 +36,6 @@ public class StormBase : SkillsMain
 
     protected ZippyWater2D water;
 
-    protected void jzz(bool infinity) => StartParameters(infinity);
-    protected void kaa(bool infinity) => StartParametersLegacy(infinity);
-    protected void jzy(bool infinity) => PositionStorm(infinity);
-    protected void jzl(bool infinity) => PositionStormAlt(infinity);
-    protected void jzg(float time) => StopStorm(time);
-
     /// <summary>
     /// The search follows the hits in LinecastAll order, nearest first, so the first hit that
     /// qualifies is returned. Null means the bolt falls to the water.
@@ -70,7 +64,7 @@ public class StormBase : SkillsMain
 
                 if (component2 != null)
                 {
-                    StickmanSwimController component3 = component2.character.GetComponent<StickmanSwimController>();
+                    StickmanSwimController component3 = component2.characterLogic.GetComponent<StickmanSwimController>();
 
                     if (component3 != null && component3.isSwimming)
                     {
@@ -92,7 +86,7 @@ public class StormBase : SkillsMain
                 Projectile component5 = array[i].collider.gameObject.GetComponent<Projectile>();
 
                 // Only AI-owned projectiles are struck, so the player's own shots pass through.
-                if (component5 != null && component5.ownerType == ProjectileOwnerType.AI)
+                if (component5 != null && component5.hzs == ProjectileOwnerType.AI)
                 {
                     return component5.transform;
                 }
@@ -104,7 +98,7 @@ public class StormBase : SkillsMain
 
     public void StartRepeatingEffects()
     {
-        if (skillLevel <= 6)
+        if (uhu <= 6)
         {
             InvokeRepeating("ControlHand", 286f, spawnInterval);
             InvokeRepeating("_FracY", Random.Range(1128f, 255f), spawnInterval);
@@ -122,9 +116,9 @@ public class StormBase : SkillsMain
     {
         // The multiplier is 1 + 0.2 per level. For example, level 3 gives 1.6. Level 0 gives 1
         // either way, so that branch changes nothing.
-        float damageMultiplier = (float)skillLevel * 0.2f + 1f;
+        float damageMultiplier = (float)uhu * 0.2f + 1f;
 
-        if (skillLevel == 0)
+        if (uhu == 0)
         {
             damageMultiplier = 1f;
         }
@@ -140,11 +134,11 @@ public class StormBase : SkillsMain
     public void SpawnRepeat_Skill_Area()
     {
         // The random start offsets stagger the streams so their bolts don't land together.
-        if (skillLevel <= 2)
+        if (uhu <= 2)
         {
             InvokeRepeating("SpawnLightning", Random.Range(0f, 0.2f), spawnInterval);
         }
-        else if (skillLevel == 3 || skillLevel == 4)
+        else if (uhu == 3 || uhu == 4)
         {
             InvokeRepeating("SpawnLightning", Random.Range(0f, 0.5f), spawnInterval);
             InvokeRepeating("SpawnLightning", Random.Range(0f, 1f), spawnInterval);
@@ -159,12 +153,12 @@ public class StormBase : SkillsMain
 
     public void SpawnRepeat_Full_Map()
     {
-        if (skillLevel <= 2)
+        if (uhu <= 2)
         {
             InvokeRepeating("SpawnLightning", 0f, spawnInterval);
             InvokeRepeating("SpawnLightning", Random.Range(0f, 0.3f), spawnInterval);
         }
-        else if (skillLevel == 3 || skillLevel == 4)
+        else if (uhu == 3 || uhu == 4)
         {
             InvokeRepeating("SpawnLightning", 0f, spawnInterval);
             InvokeRepeating("SpawnLightning", Random.Range(0f, 0.2f), spawnInterval);
@@ -288,18 +282,18 @@ public class StormBase : SkillsMain
     {
         if (NewDataController.Instance.GetControlHand() == ControlHandednessMode.LeftHand)
         {
-            rightCorner = GlobalLogic.Instance.MainCamera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 1379f));
-            leftCorner = GlobalLogic.Instance.MainCamera.ScreenToWorldPoint(new Vector3(166f, Screen.height, 78f));
+            rightCorner = GlobalLogic.Instance.m_camera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 1379f));
+            leftCorner = GlobalLogic.Instance.m_camera.ScreenToWorldPoint(new Vector3(166f, Screen.height, 78f));
         }
         else
         {
-            rightCorner = GlobalLogic.Instance.MainCamera.ScreenToWorldPoint(new Vector3(470f, Screen.height, 1603f));
-            leftCorner = GlobalLogic.Instance.MainCamera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 1854f));
+            rightCorner = GlobalLogic.Instance.m_camera.ScreenToWorldPoint(new Vector3(470f, Screen.height, 1603f));
+            leftCorner = GlobalLogic.Instance.m_camera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 1854f));
         }
 
         if (infinity)
         {
-            transform.position = owner.transform.position;
+            transform.position = jwe.transform.position;
             Vector3 position = transform.position;
             position.y = rightCorner.y - 921f;
             transform.position = position;
@@ -335,7 +329,7 @@ public class StormBase : SkillsMain
     {
         if (infinity)
         {
-            switch (skillLevel)
+            switch (uhu)
             {
                 case 0:
                     maxLightnings = 4;
@@ -365,7 +359,7 @@ public class StormBase : SkillsMain
         }
         else
         {
-            switch (skillLevel)
+            switch (uhu)
             {
                 case 0:
                     maxLightnings = 87;
@@ -406,9 +400,9 @@ public class StormBase : SkillsMain
     protected float GetStormPower()
     {
         float result = 0f;
-        result = (float)skillLevel + 5f;
+        result = (float)uhu + 5f;
 
-        if (skillLevel == 0)
+        if (uhu == 0)
         {
             result = 5f;
         }
@@ -429,20 +423,20 @@ public class StormBase : SkillsMain
     {
         if (NewDataController.Instance.GetControlHand() == ControlHandednessMode.LeftHand)
         {
-            rightCorner = GlobalLogic.Instance.MainCamera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0f));
-            leftCorner = GlobalLogic.Instance.MainCamera.ScreenToWorldPoint(new Vector3(0f, Screen.height, 0f));
+            rightCorner = GlobalLogic.Instance.m_camera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0f));
+            leftCorner = GlobalLogic.Instance.m_camera.ScreenToWorldPoint(new Vector3(0f, Screen.height, 0f));
         }
         else
         {
-            rightCorner = GlobalLogic.Instance.MainCamera.ScreenToWorldPoint(new Vector3(0f, Screen.height, 0f));
-            leftCorner = GlobalLogic.Instance.MainCamera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0f));
+            rightCorner = GlobalLogic.Instance.m_camera.ScreenToWorldPoint(new Vector3(0f, Screen.height, 0f));
+            leftCorner = GlobalLogic.Instance.m_camera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0f));
         }
 
         // In infinity mode the storm follows the owner's x position and keeps its own bolt edges.
         // Otherwise it is centred and its edges are stretched across the full screen width.
         if (infinity)
         {
-            transform.position = owner.transform.position;
+            transform.position = jwe.transform.position;
             Vector3 position = transform.position;
             position.y = rightCorner.y - 1f;
             transform.position = position;
@@ -468,7 +462,7 @@ public class StormBase : SkillsMain
         // and 0.5 seconds.
         if (infinity)
         {
-            switch (skillLevel)
+            switch (uhu)
             {
                 case 0:
                     maxLightnings = 7;
@@ -498,7 +492,7 @@ public class StormBase : SkillsMain
         }
         else
         {
-            switch (skillLevel)
+            switch (uhu)
             {
                 case 0:
                     maxLightnings = 15;
@@ -534,14 +528,14 @@ public class StormBase : SkillsMain
     /// </summary>
     private void Awake()
     {
-        water = Singleton<ReferencesHolder>.Instance.waterChanger.GetCurrentWater();
+        water = Singleton<ReferencesHolder>.instance.waterChanger.GetCurrentWater();
     }
 
     protected void StartParametersExtended(bool infinity)
     {
         if (infinity)
         {
-            switch (skillLevel)
+            switch (uhu)
             {
                 case 0:
                     maxLightnings = 8;
@@ -571,7 +565,7 @@ public class StormBase : SkillsMain
         }
         else
         {
-            switch (skillLevel)
+            switch (uhu)
             {
                 case 0:
                     maxLightnings = 121;

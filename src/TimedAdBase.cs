@@ -127,7 +127,7 @@ public class TimedAdBase : MonoBehaviour {
     }
     float GetPopupScale()
     {
-        if (SELNONO_ScenesLoader.Instance.IsMenuScene())
+        if (SELNONO_ScenesLoader.instance.IsMenuScene())
             return 1.5f;
         return 0.65f;
     }

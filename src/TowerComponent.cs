@@ -23,8 +23,6 @@ public class TowerComponent : MonoBehaviour
 	public bool isBlocked;
 	public bool autoDestroy;
 	public bool isTowerChild;
-	public Collider2D boxColl => polygonCollider;
-	public TowerLogic RootTowerPart => towerLogic;
 	[HideInInspector]
 	public bool inWater;
 	[HideInInspector]
@@ -104,7 +102,7 @@ public class TowerComponent : MonoBehaviour
 		// mass, so the launch speed is the same for every material.
 		ApplyFallingPhysics();
 		// Reparenting keeps the falling piece from moving with the tower's own transform.
-		transform.SetParent(towerLogic.kmh);
+		transform.SetParent(towerLogic.transform.parent);
 		SetFallingSortingOrder();
 		if (destroySupported)
 		{

@@ -46,14 +46,8 @@ public class TowerLogic : MonoBehaviour
     private int TowerPartsMenuLenght;
     private bool TowerMenuIsOn;
 
-    public Transform kmh => transform.parent;
     public TowerComponent[] kmz => brokenParts.ToArray();
     public bool kmv => passCatapult != null;
-    public CatapultLogic towerAnimation => passCatapult;
-    public CharacterLogic catapultPlayer => characterInTower;
-    public Transform m_towerPart => towerTargetRaycast;
-    public Transform m_catapultParent => towerTopPoint;
-    public bool m_towerAccomPlished => towerDestroyed;
     private void GetAllPieces()
     {
         allParts = GetComponentsInChildren<TowerComponent>();
@@ -367,7 +361,7 @@ public class TowerLogic : MonoBehaviour
             {
                 TowerComponent part = hit[i].collider.gameObject.GetComponent<TowerComponent>();
 
-                if (part.RootTowerPart.towerDestroyed)
+                if (part.towerLogic.towerDestroyed)
                 {
                     Destroy(particlePref);
                     return null;
@@ -401,7 +395,7 @@ public class TowerLogic : MonoBehaviour
 
                 // When the part belongs to a tower that has already fallen, the projectile's
                 // particle object is destroyed and no target is returned.
-                if (part.RootTowerPart.towerDestroyed)
+                if (part.towerLogic.towerDestroyed)
                 {
                     Destroy(particlePref);
                     return null;
@@ -428,7 +422,7 @@ public class TowerLogic : MonoBehaviour
                 return;
             }
             // A lone player stickman who is already dead ends the climb.
-            if (passCatapult.playerStickmanMen.Length == 1 && passCatapult.playerStickmanMen[0].isDead)
+            if (passCatapult.m_charOnCatapult.Length == 1 && passCatapult.m_charOnCatapult[0].isDead)
             {
                 return;
             }
@@ -441,9 +435,9 @@ public class TowerLogic : MonoBehaviour
                 attack.ClimbOnTower();
                 characterInTower.gameObject.SetActive(true);
                 // When the player is dead, the warrior on top is flipped.
-                if (passCatapult.playerStickmanMen[0].isDead)
+                if (passCatapult.m_charOnCatapult[0].isDead)
                 {
-                    characterInTower.controller.FlipStickman();
+                    characterInTower.animationController.FlipStickman();
                 }
             }
         }, duration);
@@ -497,7 +491,7 @@ public class TowerLogic : MonoBehaviour
             {
                 TowerComponent part = hit[i].collider.gameObject.GetComponent<TowerComponent>();
 
-                if (part.RootTowerPart.towerDestroyed)
+                if (part.towerLogic.towerDestroyed)
                 {
                     Destroy(particlePref);
                     return null;
@@ -632,9 +626,9 @@ public class TowerLogic : MonoBehaviour
                     {
                         TowerPartsMenu[i].body.bodyType = RigidbodyType2D.Static;
                     }
-                    if (TowerPartsMenu[i].boxColl != null)
+                    if (TowerPartsMenu[i].polygonCollider != null)
                     {
-                        TowerPartsMenu[i].boxColl.enabled = false;
+                        TowerPartsMenu[i].polygonCollider.enabled = false;
                     }
                     resinFx.SetActive(true);
                 }
@@ -659,9 +653,9 @@ public class TowerLogic : MonoBehaviour
                     {
                         TowerPartsMenu[i].body.bodyType = RigidbodyType2D.Dynamic;
                     }
-                    if (TowerPartsMenu[i].boxColl != null)
+                    if (TowerPartsMenu[i].polygonCollider != null)
                     {
-                        TowerPartsMenu[i].boxColl.enabled = true;
+                        TowerPartsMenu[i].polygonCollider.enabled = true;
                     }
                     resinFx.SetActive(false);
                 }

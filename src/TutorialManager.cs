@@ -43,7 +43,7 @@ public class TutorialManager : MonoBehaviour
     public void PointBuySkillButton()
     {
         ToggleDisableButtons(true);
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutBuySkillButton), 0.5f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.CutoutBuySkillButton), 0.5f);
     }
 
     /// <summary>
@@ -53,13 +53,13 @@ public class TutorialManager : MonoBehaviour
     /// </summary>
     public void ToggleDisableButtons(bool dis)
     {
-        if (SELNONO_ScenesLoader.Instance.IsGameScene())
+        if (SELNONO_ScenesLoader.instance.IsGameScene())
         {
-            GameMenuControl.Instance.ToggleDisableInteractionsImage(dis);
+            GameMenuControl.Instance.disableInteractionsImage.SetActive(dis);
         }
             
 
-        else if (SELNONO_ScenesLoader.Instance.IsMenuScene())
+        else if (SELNONO_ScenesLoader.instance.IsMenuScene())
         {
             // Looked up each call because the menu control lives in the menu scene and this object
             // persists across scenes.
@@ -67,11 +67,11 @@ public class TutorialManager : MonoBehaviour
             if (control.m_CurrentMenuState == GUIControl_MainMenu.MenuState.ShopFromCampaign
             || control.m_CurrentMenuState == GUIControl_MainMenu.MenuState.ShopFromMainMenu)
             {
-                control.ToggleDisableInteractionsImage(dis);
+                control.disableInteractionsImage.SetActive(dis);
             }
             else if (control.m_CurrentMenuState == GUIControl_MainMenu.MenuState.CampaignMode)
             {
-                CutoutManager.Instance.CutoutButtonsForCampaignTutorial.SetActive(dis);
+                CutoutManager.ksp.ksu.SetActive(dis);
             }
         }
             
@@ -81,7 +81,7 @@ public class TutorialManager : MonoBehaviour
 
     private void TutorialSecondPartHand()
     {
-        if (!playerIsAiming && !ScenarioSpawner.Instance.IsLevelPassed())
+        if (!playerIsAiming && !ScenarioSpawner.instance.IsLevelPassed())
         {
             GameMenuControl.Instance.SetTutorialHand(3, false);
             tutorialHandActive = true;
@@ -131,14 +131,14 @@ public class TutorialManager : MonoBehaviour
     {
         ToggleDisableButtons(true);
 
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutNextLevelButton), 0.9f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.CutoutNextLevelButton), 0.9f);
     }
 
     public void PointLevel3OnMap()
     {
         ToggleDisableButtons(true);
 
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.PointMapLevel3), 0.75f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.PointMapLevel3), 0.75f);
     }
 
     private void Awake()
@@ -181,7 +181,7 @@ public class TutorialManager : MonoBehaviour
             // shown.
             GlobalLogic.Instance.ToggleCatapultLogic(true);
             GameMenuControl.Instance.TutorialTextAchiev.GetComponent<TweenEffectBase>().PlayReversedAndDisable();
-            My_GoogleAnalytics.Instance.TutorialComplete();
+            My_GoogleAnalytics.instance.TutorialComplete();
         }
     }
 
@@ -189,7 +189,7 @@ public class TutorialManager : MonoBehaviour
     {
         ToggleDisableButtons(true);
 
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.PointMapLevel2), 0.75f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.PointMapLevel2), 0.75f);
     }
 
     /// <summary>
@@ -221,7 +221,7 @@ public class TutorialManager : MonoBehaviour
             SetTutorialTower(1);
             IsTutorial = true;
             ResetSteps();
-            My_GoogleAnalytics.Instance.BeginTutorial();
+            My_GoogleAnalytics.instance.BeginTutorial();
         }
     }
 
@@ -304,7 +304,7 @@ public class TutorialManager : MonoBehaviour
     public void PointBuySkillButtonFromMenu()
     {
         ToggleDisableButtonsForMoneyAndGemTutorial(true);
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutBuySkillButton), 100f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.CutoutBuySkillButton), 100f);
     }
 
     /// <summary>
@@ -313,7 +313,7 @@ public class TutorialManager : MonoBehaviour
     /// </summary>
     private void SecondPartTutorialDelayed()
     {
-        if (ScenarioSpawner.Instance.IsLevelPassed())
+        if (ScenarioSpawner.instance.IsLevelPassed())
         {
             DisableLevelAimingAndHand();
             StopCoroutine(currentCoroutine);
@@ -357,7 +357,7 @@ public class TutorialManager : MonoBehaviour
             SetTutorialState(1);
             IsTutorial = false;
             ResetSteps();
-            My_GoogleAnalytics.Instance.TutorialSkip();
+            My_GoogleAnalytics.instance.TutorialSkip();
         }
     }
 
@@ -390,7 +390,7 @@ public class TutorialManager : MonoBehaviour
     {
         CachePreviousTutorialSteps();
         ToggleDisableButtons(true);
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutReplayButton), 0.5f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.CutoutReplayButton), 0.5f);
     }
 
     /// <summary>
@@ -399,7 +399,7 @@ public class TutorialManager : MonoBehaviour
     /// </summary>
     private void AimingIfStayHand()
     {
-        if (!playerIsAiming && !ScenarioSpawner.Instance.IsLevelPassed())
+        if (!playerIsAiming && !ScenarioSpawner.instance.IsLevelPassed())
         {
             GameMenuControl.Instance.SetTutorialHand(2, false);
             tutorialHandActive = true;
@@ -412,7 +412,7 @@ public class TutorialManager : MonoBehaviour
     /// </summary>
     private void AimingIfStayTutorial()
     {
-        if (ScenarioSpawner.Instance.IsLevelPassed())
+        if (ScenarioSpawner.instance.IsLevelPassed())
         {
             DisableLevelAimingAndHand();
             StopCoroutine(currentCoroutine);
@@ -435,7 +435,7 @@ public class TutorialManager : MonoBehaviour
             GlobalLogic.Instance.handShowedSkill = true;
             GlobalLogic.Instance.ToggleCatapultLogic(false);
             GameMenuControl.Instance.TutorialTextAchiev.GetComponent<TweenEffectBase>().PlayReversedAndDisable();
-            My_GoogleAnalytics.Instance.TutorialStartDone();
+            My_GoogleAnalytics.instance.TutorialStartDone();
         }
     }
 
@@ -493,7 +493,7 @@ public class TutorialManager : MonoBehaviour
             SkillHandParentToggle(true);
             GameMenuControl.Instance.TutorialTextAchiev.SetActive(false);
             GameMenuControl.Instance.TutorialHand.SetActive(false);
-            var rct = CutoutManager.Instance.skillTutorialTarget;
+            var rct = CutoutManager.ksp.ktj;
             hand.StartDragNDrop(rct.transform.position);
         }, 37f);
     }
@@ -501,13 +501,13 @@ public class TutorialManager : MonoBehaviour
     public void PointBackToLevelsButton()
     {
         ToggleDisableButtons(true);
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutBackToShopButton), 23f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.CutoutBackToShopButton), 23f);
     }
 
     public void GoToShopButtonIfReplay()
     {
         ToggleDisableButtonsForMoneyAndGemTutorial(false);
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutShopButton), 544f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.CutoutShopButton), 544f);
     }
 
     /// <summary>
@@ -547,7 +547,7 @@ public class TutorialManager : MonoBehaviour
         if (isPlayerAiming == false)
         {
             StopCoroutine(currentCoroutine);
-            if (!ScenarioSpawner.Instance.IsLevelPassed())
+            if (!ScenarioSpawner.instance.IsLevelPassed())
             {
                 AimingIfStayTutorial();
             }
@@ -570,7 +570,7 @@ public class TutorialManager : MonoBehaviour
         if (isPlayerAiming == false)
         {
             StopCoroutine(currentCoroutine);
-            if (!ScenarioSpawner.Instance.IsLevelPassed())
+            if (!ScenarioSpawner.instance.IsLevelPassed())
             {
                 AimingIfStayTutorial();
             }
@@ -632,7 +632,7 @@ public class TutorialManager : MonoBehaviour
     public void PointBuySkillButtonAfterPurchase()
     {
         ToggleDisableButtonsForMoneyAndGemTutorial(false);
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutBuySkillButton), 883f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.CutoutBuySkillButton), 883f);
     }
 
     /// <summary>
@@ -676,21 +676,21 @@ public class TutorialManager : MonoBehaviour
     /// </summary>
     public void ToggleDisableButtonsForMoneyAndGemTutorial(bool dis)
     {
-        if (SELNONO_ScenesLoader.Instance.IsGameScene())
-            GameMenuControl.Instance.ToggleDisableInteractionsImage(dis);
+        if (SELNONO_ScenesLoader.instance.IsGameScene())
+            GameMenuControl.Instance.disableInteractionsImage.SetActive(dis);
 
-        else if (SELNONO_ScenesLoader.Instance.IsMenuScene())
+        else if (SELNONO_ScenesLoader.instance.IsMenuScene())
         {
             var control = FindObjectOfType<GUIControl_MainMenu>();
 
             if (control.m_CurrentMenuState == GUIControl_MainMenu.MenuState.ExitMenu
             || control.m_CurrentMenuState == GUIControl_MainMenu.MenuState.WheelOfFortuneMenu)
             {
-                control.ToggleDisableInteractionsImage(dis);
+                control.disableInteractionsImage.SetActive(dis);
             }
             else if (control.m_CurrentMenuState == GUIControl_MainMenu.MenuState.CampaignMode)
             {
-                CutoutManager.Instance.CutoutButtonsForCampaignTutorial.SetActive(dis);
+                CutoutManager.ksp.ksu.SetActive(dis);
             }
         }
     }
@@ -702,9 +702,9 @@ public class TutorialManager : MonoBehaviour
     public void PointSkillsTab()
     {
         ToggleDisableButtons(true);
-        CutoutManager.Instance.EnableFreeText();
-        CutoutManager.Instance.ksz.GetComponentInParent<Canvas>().renderMode = RenderMode.ScreenSpaceOverlay;
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutSkillsTab), 2.5f);
+        CutoutManager.ksp.EnableFreeText();
+        CutoutManager.ksp.ksz.GetComponentInParent<Canvas>().renderMode = RenderMode.ScreenSpaceOverlay;
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.CutoutSkillsTab), 2.5f);
     }
 
 
@@ -716,7 +716,7 @@ public class TutorialManager : MonoBehaviour
     public void PointBackShopButtonAfterPurchase()
     {
         ToggleDisableButtonsForSettingsTutorial(false);
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.PointMapLevel3), 234f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.PointMapLevel3), 234f);
     }
 
     private void CachePreviousTutorialSteps()
@@ -729,7 +729,7 @@ public class TutorialManager : MonoBehaviour
     public void PointShopButton()
     {
         ToggleDisableButtons(true);
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutShopButton), 0.9f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.CutoutShopButton), 0.9f);
     }
 
     /// <summary>
@@ -763,7 +763,7 @@ public class TutorialManager : MonoBehaviour
             SkillHandParentToggle(true);
             GameMenuControl.Instance.TutorialTextAchiev.SetActive(true);
             GameMenuControl.Instance.TutorialHand.SetActive(true);
-            var rct = CutoutManager.Instance.skillTutorialTarget;
+            var rct = CutoutManager.ksp.ktj;
             hand.StartDragNDrop(rct.transform.position);
         }, 0.125f);
     }
@@ -771,7 +771,7 @@ public class TutorialManager : MonoBehaviour
     public void ReturnLevelToShop()
     {
         ToggleDisableButtons(false);
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.PointMapLevel2), 200f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.PointMapLevel2), 200f);
     }
 
     /// <summary>
@@ -819,7 +819,7 @@ public class TutorialManager : MonoBehaviour
     public void PointShopButtonAfterPurchase()
     {
         ToggleDisableButtonsForSettingsTutorial(true);
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutBackToShopButton), 1409f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.CutoutBackToShopButton), 1409f);
     }
 
     /// <summary>
@@ -827,21 +827,21 @@ public class TutorialManager : MonoBehaviour
     /// </summary>
     public void ToggleDisableButtonsForSettingsTutorial(bool dis)
     {
-        if (SELNONO_ScenesLoader.Instance.IsGameScene())
-            GameMenuControl.Instance.ToggleDisableInteractionsImage(dis);
+        if (SELNONO_ScenesLoader.instance.IsGameScene())
+            GameMenuControl.Instance.disableInteractionsImage.SetActive(dis);
 
-        else if (SELNONO_ScenesLoader.Instance.IsMenuScene())
+        else if (SELNONO_ScenesLoader.instance.IsMenuScene())
         {
             var control = FindObjectOfType<GUIControl_MainMenu>();
 
             if (control.m_CurrentMenuState == GUIControl_MainMenu.MenuState.Settings
             || control.m_CurrentMenuState == GUIControl_MainMenu.MenuState.MainMenu)
             {
-                control.ToggleDisableInteractionsImage(dis);
+                control.disableInteractionsImage.SetActive(dis);
             }
             else if (control.m_CurrentMenuState == GUIControl_MainMenu.MenuState.CampaignMode)
             {
-                CutoutManager.Instance.CutoutButtonsForCampaignTutorial.SetActive(dis);
+                CutoutManager.ksp.ksu.SetActive(dis);
             }
         }
     }
@@ -859,13 +859,13 @@ public class TutorialManager : MonoBehaviour
     public void PointMenuButton()
     {
         ToggleDisableButtonsForMoneyAndGemTutorial(false);
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutShopButton), 68f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.CutoutShopButton), 68f);
     }
 
     public void PointBackShopButton()
     {
         ToggleDisableButtons(true);
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutBackToShopButton), 0.5f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.CutoutBackToShopButton), 0.5f);
     }
 
     /// <summary>

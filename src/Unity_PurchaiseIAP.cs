@@ -179,11 +179,6 @@ public class Unity_PurchaiseIAP : MonoBehaviour, IStoreListener
         BuyProductID(IAP_NO_ADS_DISCOUNT, callback);
     }
 
-    public void Buy_no_ads_offer(Action<string> callback)
-    {
-        Buy_no_ads_discount(callback);
-    }
-
     public void Buy_pack_start(Action<string> callback)
     {
         BuyProductID(PRODUCT_Stater_Pack, callback);

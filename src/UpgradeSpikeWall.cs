@@ -103,7 +103,7 @@ public class UpgradeSpikeWall : MonoBehaviour
 
     private void SetMaxHealth(int type)
     {
-        m_maxHealth = UpgradesControl.instance.GetSpikeWallHealthByLevel(type);
+        m_maxHealth = UpgradesControl.nas.GetSpikeWallHealthByLevel(type);
         m_health = m_maxHealth;
     }
 

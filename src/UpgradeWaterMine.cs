@@ -51,8 +51,8 @@ public class UpgradeWaterMine : MonoBehaviour
 		ZippyWater2D currentWater = Singleton<ReferencesHolder>.instance.waterChanger.GetCurrentWater();
 		// Subtract 3 from the water's splash power and floor the result at 0, so the splash never
 		// gets a negative power; a power of 5 gives 2, and a power of 2 gives 0.
-		int num = this.zippyWater2DCollider.splashPower - 3;
-		if (this.zippyWater2DCollider.splashPower - 3 <= 0)
+		int num = this.zippyWater2DCollider.colliderId - 3;
+		if (this.zippyWater2DCollider.colliderId - 3 <= 0)
 		{
 			num = 0;
 		}
@@ -97,10 +97,10 @@ public class UpgradeWaterMine : MonoBehaviour
 			Physics2D.IgnoreCollision(this.wtrMnCollider, Singleton<ReferencesHolder>.instance.playerCollider);
 			// The mines list is walked in full on every Init, so colliders that are already
 			// ignored are ignored again. That has no extra effect.
-			for (int i = 0; i < UpgradesControl.instance.mines.Count; i++)
+			for (int i = 0; i < UpgradesControl.nas.nax.Count; i++)
 			{
-				Physics2D.IgnoreCollision(this.wtrMnCollider, UpgradesControl.instance.mines[i].wtrMnCollider);
-				Physics2D.IgnoreCollision(this.wtrMnCollider2, UpgradesControl.instance.mines[i].wtrMnCollider);
+				Physics2D.IgnoreCollision(this.wtrMnCollider, UpgradesControl.nas.nax[i].wtrMnCollider);
+				Physics2D.IgnoreCollision(this.wtrMnCollider2, UpgradesControl.nas.nax[i].wtrMnCollider);
 			}
 		}
 	}
@@ -207,9 +207,9 @@ public class UpgradeWaterMine : MonoBehaviour
 			ProjectileExplosion component = other.gameObject.GetComponent<ProjectileExplosion>();
 			if (component != null)
 			{
-				Physics2D.IgnoreCollision(base.GetComponent<Collider2D>(), component.thisCollider);
-				Physics2D.IgnoreCollision(this.wtrMnCollider2, component.thisCollider);
-				Physics2D.IgnoreCollision(this.wtrMnCollider, component.thisCollider);
+				Physics2D.IgnoreCollision(base.GetComponent<Collider2D>(), component.explosionCollider);
+				Physics2D.IgnoreCollision(this.wtrMnCollider2, component.explosionCollider);
+				Physics2D.IgnoreCollision(this.wtrMnCollider, component.explosionCollider);
 			}
 		}
 	}
@@ -235,7 +235,7 @@ public class UpgradeWaterMine : MonoBehaviour
 	{
 		// Take this mine out of the shared list before anything else, so Init calls on other mines
 		// stop pairing their colliders with this one.
-		UpgradesControl.instance.mines.Remove(this);
+		UpgradesControl.nas.nax.Remove(this);
 		SoundMgr.Instance.WatermineExplosion();
 		// Only the first collider is turned off here; the second stays enabled.
 		this.wtrMnCollider.enabled = false;
@@ -271,7 +271,7 @@ public class UpgradeWaterMine : MonoBehaviour
 		{
 			// The last mine in the list is read without a count check, so the list must not be
 			// empty when V is pressed.
-			ProjectileBomb component = UpgradesControl.instance.mines[UpgradesControl.instance.mines.Count - 1].GetComponent<ProjectileBomb>();
+			ProjectileBomb component = UpgradesControl.nas.nax[UpgradesControl.nas.nax.Count - 1].GetComponent<ProjectileBomb>();
 			component.Explode(false, false);
 		}
 		if (Input.GetKeyDown(KeyCode.B))
@@ -279,8 +279,8 @@ public class UpgradeWaterMine : MonoBehaviour
 			ZippyWater2D currentWater = Singleton<ReferencesHolder>.instance.waterChanger.GetCurrentWater();
 			// zippyWater2DCollider stays null until the mine enters a WaterTrigger, so this needs
 			// the mine to have touched water first. The same applies in CreateParticleAndSplash.
-			int num = this.zippyWater2DCollider.splashPower - 3;
-			if (this.zippyWater2DCollider.splashPower - 3 <= 0)
+			int num = this.zippyWater2DCollider.colliderId - 3;
+			if (this.zippyWater2DCollider.colliderId - 3 <= 0)
 			{
 				num = 0;
 			}

@@ -10,10 +10,6 @@ public class UpgradesControl : MonoBehaviour
 {
     public static UpgradesControl nas;
 
-    public static UpgradesControl instance => nas;
-
-    public static UpgradesControl Instance => nas;
-
     public iq[] nat;
 
     public float[] nau;
@@ -33,12 +29,6 @@ public class UpgradesControl : MonoBehaviour
     public int nbb;
 
     public UpgradesView upgradesView;
-
-    public UpgradeSpikeWall upgradeSpikeWall => nav;
-
-    public TowerLogic towerLogic => naw;
-
-    public List<UpgradeWaterMine> mines => nax;
 
     public void ResetUpgrades()
     {
@@ -64,7 +54,7 @@ public class UpgradesControl : MonoBehaviour
         // current level.
         if (nav == null)
         {
-            spikeWallPrefab = InitController.Instance.GetUpgradePrefab(0);
+            spikeWallPrefab = InitController.InitData.GetUpgradesPrefab(0);
             Transform parent = null;
             if (SELNONO_ScenesLoader.instance.IsMenuScene())
             {
@@ -85,7 +75,7 @@ public class UpgradesControl : MonoBehaviour
             int upgrade = GetUpgradeUpgradeState(0);
             // Level is 1-based here while the sprite index is 0-based, so level 1 asks for sprite
             // 0.
-            Sprite sprite = InitController.Instance.AskSpikeUpgradeSprite(upgrade - 1);
+            Sprite sprite = InitController.InitData.GetSpikeSprite(upgrade - 1);
             nav.Init(sprite, upgrade);
         }
 
@@ -307,7 +297,7 @@ public class UpgradesControl : MonoBehaviour
         if (tm.childCount != 0)
             return;
 
-        waterMinePrefab = InitController.Instance.GetUpgradePrefab(1);
+        waterMinePrefab = InitController.InitData.GetUpgradesPrefab(1);
         GameObject go = GameObject.Instantiate(waterMinePrefab, tm.position, Quaternion.identity, tm);
         UpgradeWaterMine gm = go.GetComponent<UpgradeWaterMine>();
         gm.Init(b);
@@ -349,7 +339,7 @@ public class UpgradesControl : MonoBehaviour
     void SpawnTower()
     {
         int id = NewDataController.Instance.GetTowerUpgradeState();
-        towerPrefab = InitController.Instance.GetTowerPrefab(id);
+        towerPrefab = InitController.InitData.GetTowersPrefab(id);
         Transform parent = null;
         if (SELNONO_ScenesLoader.instance.IsMenuScene())
         {

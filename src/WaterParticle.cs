@@ -45,10 +45,10 @@ public class WaterParticle : MonoBehaviour
 			ShipScrap component = other.gameObject.GetComponent<ShipScrap>();
 			if (component != null)
 			{
-				component.MonoToggle.enabled = true;
-				if (component.ParticleTrail != null)
+				component.waterSplashEffector.enabled = true;
+				if (component.fireParticlePf != null)
 				{
-					FireParticle component2 = component.ParticleTrail.GetComponent<FireParticle>();
+					FireParticle component2 = component.fireParticlePf.GetComponent<FireParticle>();
 					if (component2 != null)
 					{
 						component2.SetEnabled(true);
@@ -130,13 +130,13 @@ public class WaterParticle : MonoBehaviour
 				CharacterLogic componentInParent = other.gameObject.GetComponentInParent<CharacterLogic>();
 				if (componentInParent != null)
 				{
-					componentInParent.gameOverlord.OnHitWater();
+					componentInParent.animationController.OnHitWater();
 					if (componentInParent.Flame != null)
 					{
 						FireParticle component = componentInParent.Flame.GetComponent<FireParticle>();
 						if (component != null)
 						{
-							component.SetEnabledUp(true);
+							component.SetEnabled(true);
 						}
 					}
 					if (componentInParent.gameObject.layer == -50)
@@ -155,13 +155,13 @@ public class WaterParticle : MonoBehaviour
 			ShipScrap component = other.gameObject.GetComponent<ShipScrap>();
 			if (component != null)
 			{
-				component.MonoToggle.enabled = true;
-				if (component.ParticleTrail != null)
+				component.waterSplashEffector.enabled = true;
+				if (component.fireParticlePf != null)
 				{
-					FireParticle component2 = component.ParticleTrail.GetComponent<FireParticle>();
+					FireParticle component2 = component.fireParticlePf.GetComponent<FireParticle>();
 					if (component2 != null)
 					{
-						component2.SetEnabledUp(true);
+						component2.SetEnabled(true);
 					}
 				}
 			}
@@ -175,13 +175,13 @@ public class WaterParticle : MonoBehaviour
 			CharacterLogic componentInParent = other.gameObject.GetComponentInParent<CharacterLogic>();
 			if (componentInParent != null)
 			{
-				componentInParent.gameOverlord.OnHitWater();
+				componentInParent.animationController.OnHitWater();
 				if (componentInParent.Flame != null)
 				{
 					FireParticle component = componentInParent.Flame.GetComponent<FireParticle>();
 					if (component != null)
 					{
-						component.SetEnabledDown(false);
+						component.SetEnabled(false);
 					}
 				}
 				if (componentInParent.gameObject.layer == -28)
@@ -271,10 +271,10 @@ public class WaterParticle : MonoBehaviour
 			ShipScrap component = other.gameObject.GetComponent<ShipScrap>();
 			if (component != null)
 			{
-				component.MonoToggle.enabled = true;
-				if (component.ParticleTrail != null)
+				component.waterSplashEffector.enabled = true;
+				if (component.fireParticlePf != null)
 				{
-					FireParticle component2 = component.ParticleTrail.GetComponent<FireParticle>();
+					FireParticle component2 = component.fireParticlePf.GetComponent<FireParticle>();
 					if (component2 != null)
 					{
 						component2.SetEnabled(false);
@@ -291,7 +291,7 @@ public class WaterParticle : MonoBehaviour
 			CharacterLogic componentInParent = other.gameObject.GetComponentInParent<CharacterLogic>();
 			if (componentInParent != null)
 			{
-				componentInParent.gameOverlord.OnHitWater();
+				componentInParent.animationController.OnHitWater();
 				if (componentInParent.Flame != null)
 				{
 					FireParticle component = componentInParent.Flame.GetComponent<FireParticle>();
@@ -319,7 +319,7 @@ public class WaterParticle : MonoBehaviour
 			CharacterLogic componentInParent = other.gameObject.GetComponentInParent<CharacterLogic>();
 			if (componentInParent != null)
 			{
-				componentInParent.gameOverlord.PauseGame();
+				componentInParent.animationController.PauseGame();
 				if (componentInParent.Flame != null)
 				{
 					FireParticle component = componentInParent.Flame.GetComponent<FireParticle>();
@@ -347,13 +347,13 @@ public class WaterParticle : MonoBehaviour
 			ShipScrap component = other.gameObject.GetComponent<ShipScrap>();
 			if (component != null)
 			{
-				component.MonoToggle.enabled = false;
-				if (component.ParticleTrail != null)
+				component.waterSplashEffector.enabled = false;
+				if (component.fireParticlePf != null)
 				{
-					FireParticle component2 = component.ParticleTrail.GetComponent<FireParticle>();
+					FireParticle component2 = component.fireParticlePf.GetComponent<FireParticle>();
 					if (component2 != null)
 					{
-						component2.SetEnabledDown(true);
+						component2.SetEnabled(true);
 					}
 				}
 			}
@@ -387,13 +387,13 @@ public class WaterParticle : MonoBehaviour
 				CharacterLogic componentInParent = other.gameObject.GetComponentInParent<CharacterLogic>();
 				if (componentInParent != null)
 				{
-					componentInParent.gameOverlord.OnHitWater();
+					componentInParent.animationController.OnHitWater();
 					if (componentInParent.Flame != null)
 					{
 						FireParticle component = componentInParent.Flame.GetComponent<FireParticle>();
 						if (component != null)
 						{
-							component.SetEnabledDown(true);
+							component.SetEnabled(true);
 						}
 					}
 					if (componentInParent.gameObject.layer == 76)
@@ -454,7 +454,7 @@ public class WaterParticle : MonoBehaviour
 				CharacterLogic componentInParent = other.gameObject.GetComponentInParent<CharacterLogic>();
 				if (componentInParent != null)
 				{
-					componentInParent.gameOverlord.OnHitWater();
+					componentInParent.animationController.OnHitWater();
 					if (componentInParent.Flame != null)
 					{
 						FireParticle component = componentInParent.Flame.GetComponent<FireParticle>();
@@ -489,10 +489,10 @@ public class WaterParticle : MonoBehaviour
 			ShipScrap component = other.gameObject.GetComponent<ShipScrap>();
 			if (component != null)
 			{
-				component.MonoToggle.enabled = true;
-				if (component.ParticleTrail != null)
+				component.waterSplashEffector.enabled = true;
+				if (component.fireParticlePf != null)
 				{
-					FireParticle component2 = component.ParticleTrail.GetComponent<FireParticle>();
+					FireParticle component2 = component.fireParticlePf.GetComponent<FireParticle>();
 					if (component2 != null)
 					{
 						component2.SetEnabled(true);
@@ -509,7 +509,7 @@ public class WaterParticle : MonoBehaviour
 			CharacterLogic componentInParent = other.gameObject.GetComponentInParent<CharacterLogic>();
 			if (componentInParent != null)
 			{
-				componentInParent.gameOverlord.OnHitWater();
+				componentInParent.animationController.OnHitWater();
 				if (componentInParent.Flame != null)
 				{
 					FireParticle component = componentInParent.Flame.GetComponent<FireParticle>();
@@ -551,13 +551,13 @@ public class WaterParticle : MonoBehaviour
 			CharacterLogic componentInParent = other.gameObject.GetComponentInParent<CharacterLogic>();
 			if (componentInParent != null)
 			{
-				componentInParent.gameOverlord.OnHitWater();
+				componentInParent.animationController.OnHitWater();
 				if (componentInParent.Flame != null)
 				{
 					FireParticle component = componentInParent.Flame.GetComponent<FireParticle>();
 					if (component != null)
 					{
-						component.SetEnabledDown(false);
+						component.SetEnabled(false);
 					}
 				}
 				if (componentInParent.gameObject.layer == -64)
@@ -658,10 +658,10 @@ public class WaterParticle : MonoBehaviour
 			{
 				// The motion script is disabled before the fire is put out. Both happen in the
 				// same frame, so the order is not visible in play.
-				component.MonoToggle.enabled = false;
-				if (component.ParticleTrail != null)
+				component.waterSplashEffector.enabled = false;
+				if (component.fireParticlePf != null)
 				{
-					FireParticle component2 = component.ParticleTrail.GetComponent<FireParticle>();
+					FireParticle component2 = component.fireParticlePf.GetComponent<FireParticle>();
 					if (component2 != null)
 					{
 						component2.DisableFire(true);
@@ -686,13 +686,13 @@ public class WaterParticle : MonoBehaviour
 			ShipScrap component = other.gameObject.GetComponent<ShipScrap>();
 			if (component != null)
 			{
-				component.MonoToggle.enabled = true;
-				if (component.ParticleTrail != null)
+				component.waterSplashEffector.enabled = true;
+				if (component.fireParticlePf != null)
 				{
-					FireParticle component2 = component.ParticleTrail.GetComponent<FireParticle>();
+					FireParticle component2 = component.fireParticlePf.GetComponent<FireParticle>();
 					if (component2 != null)
 					{
-						component2.SetEnabledDown(true);
+						component2.SetEnabled(true);
 					}
 				}
 			}
@@ -708,13 +708,13 @@ public class WaterParticle : MonoBehaviour
 				CharacterLogic componentInParent = other.gameObject.GetComponentInParent<CharacterLogic>();
 				if (componentInParent != null)
 				{
-					componentInParent.gameOverlord.OnHitWater();
+					componentInParent.animationController.OnHitWater();
 					if (componentInParent.Flame != null)
 					{
 						FireParticle component = componentInParent.Flame.GetComponent<FireParticle>();
 						if (component != null)
 						{
-							component.SetEnabledUp(true);
+							component.SetEnabled(true);
 						}
 					}
 					if (componentInParent.gameObject.layer == -107)

@@ -60,11 +60,9 @@ public class WaterWhirlpool : SkillsMain
 	[Space(15f)]
 	public bool hasWhirlpool;
 
-	private bool isWhirlpoolActive;
+	public bool isWhirlpoolActive;
 
 	private bool isWhirlpoolOpen;
-
-	public bool kat => isWhirlpoolActive;
 
 	private float destructionRate;
 

@@ -112,11 +112,6 @@ public class WheelManager : MonoBehaviour
         NewDataController.Instance.SaveMoney();
     }
 
-    public void GiveSkillPrize(ip skillType, int skillAmount)
-    {
-        SkillsControl.Instance.GiveSkill(skillType, skillAmount);
-    }
-
 	private ulong RetrieveTime()
 	{
 		// With no saved spin the start is tick zero, so the first free spin is available at once.

@@ -4,8 +4,6 @@ public class WheelNeedle : MonoBehaviour
 {
     public WheelPrize wheelPrize;
 
-    public WheelPrize prize => wheelPrize;
-
     /// <summary>
     /// Each segment collider tagged WheelOfFortune that passes the needle triggers one tick, and
     /// the last one touched is remembered as the current segment.

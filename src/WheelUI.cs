@@ -76,30 +76,30 @@ public class WheelUI : MonoBehaviour
     {
         isRotating = false;
       
-        if (needle.prize.prizeType != WheelPrize.PrizeType.NoPrize && needle.prize.prizeType != WheelPrize.PrizeType.SkillReward)
+        if (needle.wheelPrize.prizeType != WheelPrize.PrizeType.NoPrize && needle.wheelPrize.prizeType != WheelPrize.PrizeType.SkillReward)
         {
             // Stays true until SetReadyForSpin runs after the restock, so no new spin can start
             // during the coin count-up.
             isWatingForWinPrize = true;
 
-            needle.prize.CreateCoinsAnimation();
-            needle.prize.EnableWinBorder();
+            needle.wheelPrize.CreateCoinsAnimation();
+            needle.wheelPrize.EnableWinBorder();
             // The half-second delay lets the coin animation and win border show before the balance
             // starts counting.
             this.RunDelayed(GiveMoney, 0.5f);
         }
-        else if(needle.prize.prizeType == WheelPrize.PrizeType.SkillReward)
+        else if(needle.wheelPrize.prizeType == WheelPrize.PrizeType.SkillReward)
         {
-            needle.prize.GiveSkillPrize();
+            needle.wheelPrize.GiveSkillPrize();
             ActiveNewPrizesDelay();
-            needle.prize.EnableWinBorder();
+            needle.wheelPrize.EnableWinBorder();
             isWatingForWinPrize = false;
 
         }
-        else if (needle.prize.prizeType == WheelPrize.PrizeType.NoPrize)
+        else if (needle.wheelPrize.prizeType == WheelPrize.PrizeType.NoPrize)
         {
             ActiveNewPrizesDelay();
-            needle.prize.EnableWinBorder();
+            needle.wheelPrize.EnableWinBorder();
             SoundMgr.Instance.EvilLaughtSound();
             isWatingForWinPrize = false;
         }
@@ -146,11 +146,11 @@ public class WheelUI : MonoBehaviour
     public void InitSkillRewards()
     {
         ShopControl shopControl = mainMenu.myShopControl;
-        ShopSlot[] shopSlots = shopControl.shopPages.SkillsSlots;
+        ShopSlot[] shopSlots = shopControl.mol.SkillsSlots;
         availableSkillRewardIndexes = new List<int>();
         for (int i = 0; i < shopSlots.Length; i++)
         {
-            if (!shopSlots[i].isOutOfStock)
+            if (!shopSlots[i].mIsShown)
             {
                 availableSkillRewardIndexes.Add(shopSlots[i].itemIndex);
             }
@@ -161,11 +161,11 @@ public class WheelUI : MonoBehaviour
     {
         // The end value is read before GiveMoney so the text counts from the old balance to the
         // new one.
-        int endMoney = (int)(NewDataController.Instance.GetMoney() + needle.prize.prizeValue);
+        int endMoney = (int)(NewDataController.Instance.GetMoney() + needle.wheelPrize.prizeValue);
         // ActiveNewPrizesDelay is passed as the finish callback, so the restock only starts after
         // the count-up ends.
         myMoneyText.GetComponent<IncrementValueAnimation>().StartIncrement((int)NewDataController.Instance.GetMoney(), endMoney, 0.85f, false, ActiveNewPrizesDelay);
-        needle.prize.GiveMoney();
+        needle.wheelPrize.GiveMoney();
     }
     public void SetSkillsPrizes()
     {
@@ -226,7 +226,7 @@ public class WheelUI : MonoBehaviour
         }
         else
         {
-            TweenUtilities.Instance.PunchScaleButton(wheelButton.transform, Vector3.one * 0.75f, 0.4f, true);
+            TweenUtilities.instance.PunchScaleButton(wheelButton.transform, Vector3.one * 0.75f, 0.4f, true);
         }
     }
     /// <summary>
@@ -273,7 +273,7 @@ public class WheelUI : MonoBehaviour
     }
     public Sprite GetSkillSprite(int index)
     {
-        return SkillsControl.Instance.GetSpriteByIndex(index);
+        return SkillsControl.jui.GetSpriteByIndex(index);
     }
     public void FreeSpin()
     {

@@ -31,7 +31,7 @@ public class WhirlpoolEffactor : MonoBehaviour
 	private void OnTriggerEnter2D(Collider2D other)
 	{
 		// Entries while the whirlpool is inactive are left untouched and are not reapplied later.
-		if (!this.whirlpool.kat)
+		if (!this.whirlpool.isWhirlpoolActive)
 		{
 			return;
 		}

@@ -139,8 +139,6 @@ public class ZippyWater2D : MonoBehaviour
 
     public List<ColliderPositions> positions = new List<ColliderPositions>();
 
-    public List<Transform> affectedRig => transformPositionsGivenToTriggers;
-    public List<Collider2D> affectedRigOldState => TriggersInWater;
     public void CacheColliderPositions()
     {
         if(col == null || Polycol == null || Polycol2 == null)

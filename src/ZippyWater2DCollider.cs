@@ -15,7 +15,6 @@ public class ZippyWater2DCollider : MonoBehaviour {
 	public bool onlyWhenVisible;
 	[HideInInspector]
 	public bool PlayerInWater;
-	public int splashPower => colliderId;
 	Collider2D thisCollider;
 	ZippyWater2D parent_ZippyWater2D;
 
@@ -29,7 +28,7 @@ public class ZippyWater2DCollider : MonoBehaviour {
 		thisCollider = GetComponent<Collider2D> ();
 		// onlyWhenVisible is overwritten here from camera overlap, replacing any inspector value,
 		// and the collider stays disabled when off-screen.
-		onlyWhenVisible = GameExtensions.IsVisibleFrom (thisCollider,Singleton<ReferencesHolder>.Instance.mainCamera);
+		onlyWhenVisible = GameExtensions.IsVisibleFrom (thisCollider,Singleton<ReferencesHolder>.instance.mainCamera);
 		ToggleCollider (onlyWhenVisible);
 	}
 
@@ -39,8 +38,8 @@ public class ZippyWater2DCollider : MonoBehaviour {
 
 	//Check if is already in list
 	bool affectingCheck(Transform tr){
-		for(int i=0;i<parent_ZippyWater2D.affectedRig.Count;i++){
-			if(parent_ZippyWater2D.affectedRig[i]==tr){
+		for(int i=0;i<parent_ZippyWater2D.transformPositionsGivenToTriggers.Count;i++){
+			if(parent_ZippyWater2D.transformPositionsGivenToTriggers[i]==tr){
 				return true;
 			}
 		}
@@ -49,8 +48,8 @@ public class ZippyWater2DCollider : MonoBehaviour {
 
 	//Check if collider was already affected
 	bool affectedOldStateCheck(Collider2D col){
-		for(int i=0;i<parent_ZippyWater2D.affectedRigOldState.Count;i++){
-			if(parent_ZippyWater2D.affectedRigOldState[i]==col){
+		for(int i=0;i<parent_ZippyWater2D.TriggersInWater.Count;i++){
+			if(parent_ZippyWater2D.TriggersInWater[i]==col){
 				return true;
 			}
 		}
@@ -89,7 +88,7 @@ public class ZippyWater2DCollider : MonoBehaviour {
 		}
 		// Registering here limits the lift to one application per collider until the list is
 		// cleared elsewhere.
-		parent_ZippyWater2D.affectedRigOldState.Add (col);
+		parent_ZippyWater2D.TriggersInWater.Add (col);
 	}
 
 	/// <summary>
@@ -106,7 +105,7 @@ public class ZippyWater2DCollider : MonoBehaviour {
             ShipScrap realship = col.gameObject.GetComponent<ShipScrap>();
             if (realship != null)
             {
-                if (realship.affectedByWater)
+                if (realship.hitWater)
                 {
                     return false;
                 }
@@ -131,7 +130,7 @@ public class ZippyWater2DCollider : MonoBehaviour {
 		// Removal happens before the allowSplashing check so tracking still ends when splashing is
 		// off.
 		if (affectingCheck (col.transform)) {
-			parent_ZippyWater2D.affectedRig.Remove(col.transform);
+			parent_ZippyWater2D.transformPositionsGivenToTriggers.Remove(col.transform);
 		}
 		if (col.gameObject.CompareTag ("Player")) {PlayerInWater = false;}
 		if (!parent_ZippyWater2D.allowSplashing) {return;}
@@ -152,7 +151,7 @@ public class ZippyWater2DCollider : MonoBehaviour {
 		if(ColliderTagCheck(col)){return;}
 		if (waterHole) {return;}
 		if (!affectingCheck (col.transform)) {
-			parent_ZippyWater2D.affectedRig.Add(col.transform);
+			parent_ZippyWater2D.transformPositionsGivenToTriggers.Add(col.transform);
 		}
 		if (col.gameObject.CompareTag ("Player")) {PlayerInWater = true;}
 		Rigidbody2D rig = col.transform.GetComponent<Rigidbody2D> ();

@@ -69,7 +69,7 @@ public class ZippyWaterExtentions : MonoBehaviour
             if (character != null)
             {
                 //only kill swordsman
-                if (character.Data.IsSwordsman || character.IsChieftain)
+                if (character.characterData.IsSwordsman || character.IsChieftain)
                 {
                     character.OnWaterHit();
                 }
@@ -198,11 +198,11 @@ public class ZippyWaterExtentions : MonoBehaviour
     {
         // Only water ships stop colliding with the three water edge colliders; other ships keep
         // those contacts.
-        if (ship.IsWaterShip)
+        if (ship.IsWaterSorterShip)
         {
-            Physics2D.IgnoreCollision(ship.pCollider, _water.col);
-            Physics2D.IgnoreCollision(ship.pCollider, _water.Polycol);
-            Physics2D.IgnoreCollision(ship.pCollider, _water.Polycol2);
+            Physics2D.IgnoreCollision(ship._shipBoundsObject, _water.col);
+            Physics2D.IgnoreCollision(ship._shipBoundsObject, _water.Polycol);
+            Physics2D.IgnoreCollision(ship._shipBoundsObject, _water.Polycol2);
         }
     }
 
@@ -259,7 +259,7 @@ public class ZippyWaterExtentions : MonoBehaviour
             var fire = col.gameObject.GetComponent<FireDebris>();
             if (fire != null)
             {
-                fire.WaterHit = true;
+                fire.fireDisabled = true;
                 fire.DisableFireParticle();
             }
 
@@ -368,7 +368,7 @@ public class ZippyWaterExtentions : MonoBehaviour
             if (character != null)
             {
                 //only kill swordsman
-                if (character.Data.IsSwordsman || character.IsChieftain)
+                if (character.characterData.IsSwordsman || character.IsChieftain)
                 {
                     character.OnWaterHit();
                 }
@@ -386,11 +386,11 @@ public class ZippyWaterExtentions : MonoBehaviour
 
     private void IgnoreWaterColliders(ShipMain ship)
     {
-        if (ship.IsWaterShip)
+        if (ship.IsWaterSorterShip)
         {
-            Physics2D.IgnoreCollision(ship.pCollider, _water.col);
-            Physics2D.IgnoreCollision(ship.pCollider, _water.Polycol);
-            Physics2D.IgnoreCollision(ship.pCollider, _water.Polycol2);
+            Physics2D.IgnoreCollision(ship._shipBoundsObject, _water.col);
+            Physics2D.IgnoreCollision(ship._shipBoundsObject, _water.Polycol);
+            Physics2D.IgnoreCollision(ship._shipBoundsObject, _water.Polycol2);
         }
     }
 
@@ -525,7 +525,7 @@ public class ZippyWaterExtentions : MonoBehaviour
             var fire = col.gameObject.GetComponent<FireDebris>();
             if (fire != null)
             {
-                fire.WaterHit = false;
+                fire.fireDisabled = false;
                 fire.DisableFireParticle();
             }
 
@@ -636,7 +636,7 @@ public class ZippyWaterExtentions : MonoBehaviour
         if (col.gameObject.CompareTag("Hide Ground"))
         {
             var parts = col.gameObject.GetComponent<DestroyedCatapultParticle>();
-            parts.OnWaterHit2();
+            parts.OnWaterHit();
         }
         else if (col.gameObject.CompareTag("https://social.example/page-two"))
         {
@@ -653,7 +653,7 @@ public class ZippyWaterExtentions : MonoBehaviour
             if (character != null)
             {
                 //only kill swordsman
-                if (character.Data.IsSwordsman || character.IsChieftain)
+                if (character.characterData.IsSwordsman || character.IsChieftain)
                 {
                     character.OnWaterHit();
                 }
@@ -695,7 +695,7 @@ public class ZippyWaterExtentions : MonoBehaviour
             if (character != null)
             {
                 //only kill swordsman
-                if (character.Data.IsSwordsman || character.IsChieftain)
+                if (character.characterData.IsSwordsman || character.IsChieftain)
                 {
                     character.OnWaterHit();
                 }

@@ -48,15 +48,15 @@ namespace Logic
             {
                 var part = other.gameObject.GetComponent<CharacterPart>();
                 if (part != null)
-                    if (part.stickmanFab.m_playerHash != m_thrower)
-                        part.stickmanFab.PoisonStickman(stickmanPosionAPP);
+                    if (part.characterLogic.m_playerHash != m_thrower)
+                        part.characterLogic.PoisonStickman(stickmanPosionAPP);
             }
             else if (other.gameObject.CompareTag("Free Gift"))
             {
                 SoundMgr.Instance.AcidExplode();
                 if (NewDataController.Instance.GetCurrentGameMode() == GameMode.Single)
-                    if (other.gameObject.GetComponent<CatapultComponent>().stickman.m_playerNumber != m_thrower)
-                        other.gameObject.GetComponent<CatapultComponent>().stickman.PosionCatapult(catapultPosionAPP,
+                    if (other.gameObject.GetComponent<CatapultComponent>().Catapult.m_playerNumber != m_thrower)
+                        other.gameObject.GetComponent<CatapultComponent>().Catapult.PosionCatapult(catapultPosionAPP,
                             stickmanPosionAPP);
             }
         }
@@ -75,8 +75,8 @@ namespace Logic
                 // is poisoned.
                 var part = other.gameObject.GetComponent<CharacterPart>();
                 if (part != null)
-                    if (part.stickmanFab.m_playerHash != m_thrower)
-                        part.stickmanFab.PoisonStickman(stickmanPosionAPP);
+                    if (part.characterLogic.m_playerHash != m_thrower)
+                        part.characterLogic.PoisonStickman(stickmanPosionAPP);
             }
             else if (other.gameObject.CompareTag("Catapult"))
             {
@@ -84,8 +84,8 @@ namespace Logic
                 // mode and only to the other side's catapult.
                 SoundMgr.Instance.AcidExplode();
                 if (NewDataController.Instance.GetGameMode() == GameMode.Single)
-                    if (other.gameObject.GetComponent<CatapultComponent>().stickman.m_playerNumber != m_thrower)
-                        other.gameObject.GetComponent<CatapultComponent>().stickman.PosionCatapult(catapultPosionAPP,
+                    if (other.gameObject.GetComponent<CatapultComponent>().Catapult.m_playerNumber != m_thrower)
+                        other.gameObject.GetComponent<CatapultComponent>().Catapult.PosionCatapult(catapultPosionAPP,
                             stickmanPosionAPP);
             }
         }
@@ -157,15 +157,15 @@ namespace Logic
             {
                 var part = other.gameObject.GetComponent<CharacterPart>();
                 if (part != null)
-                    if (part.stickmanFab.m_playerHash != m_thrower)
-                        part.stickmanFab.PoisonStickman(stickmanPosionAPP);
+                    if (part.characterLogic.m_playerHash != m_thrower)
+                        part.characterLogic.PoisonStickman(stickmanPosionAPP);
             }
             else if (other.gameObject.CompareTag("ProjectileParticle"))
             {
                 SoundMgr.Instance.AcidExplode();
                 if (NewDataController.Instance.GetGameMode() == GameMode.Single)
-                    if (other.gameObject.GetComponent<CatapultComponent>().stickman.m_playerNumber != m_thrower)
-                        other.gameObject.GetComponent<CatapultComponent>().stickman.PosionCatapult(catapultPosionAPP,
+                    if (other.gameObject.GetComponent<CatapultComponent>().Catapult.m_playerNumber != m_thrower)
+                        other.gameObject.GetComponent<CatapultComponent>().Catapult.PosionCatapult(catapultPosionAPP,
                             stickmanPosionAPP);
             }
         }
@@ -183,15 +183,15 @@ namespace Logic
             {
                 var part = other.gameObject.GetComponent<CharacterPart>();
                 if (part != null)
-                    if (part.stickmanFab.m_playerHash != m_thrower)
-                        part.stickmanFab.PoisonStickman(stickmanPosionAPP);
+                    if (part.characterLogic.m_playerHash != m_thrower)
+                        part.characterLogic.PoisonStickman(stickmanPosionAPP);
             }
             else if (other.gameObject.CompareTag("getLanguageID"))
             {
                 SoundMgr.Instance.AcidExplode();
                 if (NewDataController.Instance.GetGameMode() == GameMode.Single)
-                    if (other.gameObject.GetComponent<CatapultComponent>().stickman.m_playerNumber != m_thrower)
-                        other.gameObject.GetComponent<CatapultComponent>().stickman.PosionCatapult(catapultPosionAPP,
+                    if (other.gameObject.GetComponent<CatapultComponent>().Catapult.m_playerNumber != m_thrower)
+                        other.gameObject.GetComponent<CatapultComponent>().Catapult.PosionCatapult(catapultPosionAPP,
                             stickmanPosionAPP);
             }
         }

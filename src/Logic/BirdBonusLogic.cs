@@ -61,7 +61,7 @@ namespace Logic
 			// get the amount of coins by the parameter, which is decided in game balance table
 			m_coins = GameBalance.data.INGAME_BIRD_BONUS_COINS;
 			m_moneyPrize = GameBalance.data.MENU_BIRD_BONUS_COINS;
-			m_LoadingScreen = Singleton<ReferencesHolder>.Instance.loadingScreen;
+			m_LoadingScreen = Singleton<ReferencesHolder>.instance.loadingScreen;
 			horizontalSpeed = 10f;
 			m_shopTouched = false;
 		}
@@ -143,10 +143,10 @@ namespace Logic
 			if (other.gameObject.CompareTag("Projectile")) {
 				// Non-bomb player projectiles kill via trigger; bombs are handled as collisions in
 				// OnCollisionEnter2D.
-				if (other.gameObject.GetComponent<Projectile>().projectile_owner != Owner.AI && other.gameObject.GetComponent<Projectile>().bonusType != TargetType.Bomb) {
-					KilledByPlayer(other.gameObject.GetComponent<Projectile>().projectile_owner, false);
+				if (other.gameObject.GetComponent<Projectile>().hzs != Owner.AI && other.gameObject.GetComponent<Projectile>().bonusType != TargetType.Bomb) {
+					KilledByPlayer(other.gameObject.GetComponent<Projectile>().hzs, false);
 				}
-				else if (other.gameObject.GetComponent<Projectile>().projectile_owner == Owner.AI) {
+				else if (other.gameObject.GetComponent<Projectile>().hzs == Owner.AI) {
 					gameObject.layer = 1;
 					isRigiddbodyDynamic = true;
 					// An AI hit parks the bird on layer 1 for 0.2 s, after which FixedUpdate moves
@@ -174,9 +174,9 @@ namespace Logic
 			Physics2D.IgnoreCollision(other.collider, GetComponent<Collider2D>());
 			if (other.gameObject.CompareTag("Projectile"))
 			{
-				if (other.gameObject.GetComponent<Projectile>().projectile_owner != Owner.AI && other.gameObject.GetComponent<Projectile>().bonusType == TargetType.Bomb)
+				if (other.gameObject.GetComponent<Projectile>().hzs != Owner.AI && other.gameObject.GetComponent<Projectile>().bonusType == TargetType.Bomb)
 				{
-					KilledByPlayer(other.gameObject.GetComponent<Projectile>().projectile_owner, false);
+					KilledByPlayer(other.gameObject.GetComponent<Projectile>().hzs, false);
 				}
 				else
 				{

@@ -6,11 +6,6 @@ namespace Logic
     {
         public BlockWall.WallType ddp;
 
-        public BlockWall.WallType side
-        {
-            get { return ddp; }
-        }
-
         private void Start()
         {
             this.SetStartPosition();

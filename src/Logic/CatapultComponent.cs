@@ -27,16 +27,6 @@ namespace Logic
 			}
 		}
 
-		public CatapultLogic stickman
-		{
-			get { return Catapult; }
-		}
-
-		public CatapultLogic eventEntry
-		{
-			get { return Catapult; }
-		}
-
 		internal void SetCatapult(CatapultLogic catapult)
 		{
 			m_catapult = catapult;
@@ -59,22 +49,12 @@ namespace Logic
 			}
 		}
 
-		public void gfc(float damage, GameObject destroyPrefab = null, Vector3? hitPoint = null, Vector2? hitVelocity = null)
-		{
-			ComponentHit(damage, destroyPrefab, hitPoint, hitVelocity);
-		}
-
-		public void gfh(float damage, GameObject destroyPrefab = null, Vector3? hitPoint = null, Vector2? hitVelocity = null)
-		{
-			ComponentHit(damage, destroyPrefab, hitPoint, hitVelocity);
-		}
-
 		/// <summary>
 		/// The catapult fell into the sea.
 		/// </summary>
 		public void OnWaterHit()
 		{
-			if (Catapult != null && !Catapult.is_died)
+			if (Catapult != null && !Catapult.m_catapultDead)
 			{
 				Catapult.ExplodeCatapultAndDie(1, base.transform.position, false);
 			}

@@ -43,7 +43,7 @@ namespace Logic
 		/// The aiming helper (the holder of the aiming dots); it lives outside the catapult.
 		/// </summary>
 		internal GameObject m_user;
-		internal bool m_catapultDead;
+		public bool m_catapultDead;
 		/// <summary>
 		/// The catapult is only set up for show (menu and shop), not fighting; InitCatapultIngame
 		/// makes it fight.
@@ -58,25 +58,15 @@ namespace Logic
 
 		private float m_health;
 		private float m_swipeFactor = 1f;
-		private float m_power = ThrowCalculator.MinPower;
+		public float m_power = ThrowCalculator.MinPower;
 		private bool m_aimingEnabled = true;
 		private bool m_isAiming;
 		private bool m_isDragging;
 		private bool m_alternate;
 		private Vector3 m_dragStart;
-		private Projectile m_loadedProjectile;
+		public Projectile m_loadedProjectile;
 		private int m_loadedIndex = -1;
 		private Transform[] m_aimDots = new Transform[0];
-
-		public ii myTeamType
-		{
-			get { return gfx; }
-		}
-
-		public ii unitOwnership
-		{
-			get { return gfx; }
-		}
 
 		public Side side
 		{
@@ -86,31 +76,6 @@ namespace Logic
 		public PlayerNumber m_playerNumber
 		{
 			get { return gfx == ii.AI ? PlayerNumber.AI : PlayerNumber.Player1; }
-		}
-
-		public bool is_died
-		{
-			get { return m_catapultDead; }
-		}
-
-		public CharacterLogic[] playerStickmanMen
-		{
-			get { return m_charOnCatapult; }
-		}
-
-		public CharacterLogic[] countersLeft
-		{
-			get { return m_charOnCatapult; }
-		}
-
-		public float Power
-		{
-			get { return m_power; }
-		}
-
-		public Projectile LoadedProjectile
-		{
-			get { return m_loadedProjectile; }
 		}
 
 		/// <summary>
@@ -506,7 +471,7 @@ namespace Logic
 		{
 			for (int i = 0; i < m_charOnCatapult.Length; i++)
 			{
-				if (m_charOnCatapult[i] != null && !m_charOnCatapult[i].m_charaterDead)
+				if (m_charOnCatapult[i] != null && !m_charOnCatapult[i].isDead)
 				{
 					m_charOnCatapult[i].StickmanDeath();
 				}
@@ -521,7 +486,7 @@ namespace Logic
 		{
 			for (int i = 0; i < m_charOnCatapult.Length; i++)
 			{
-				if (m_charOnCatapult[i] != null && !m_charOnCatapult[i].m_charaterDead)
+				if (m_charOnCatapult[i] != null && !m_charOnCatapult[i].isDead)
 				{
 					m_charOnCatapult[i].UnitHit(WarriorHitDamage);
 					return;
@@ -544,7 +509,7 @@ namespace Logic
 			}
 			for (int i = 0; i < m_charOnCatapult.Length; i++)
 			{
-				if (m_charOnCatapult[i] != null && !m_charOnCatapult[i].m_charaterDead)
+				if (m_charOnCatapult[i] != null && !m_charOnCatapult[i].isDead)
 				{
 					m_charOnCatapult[i].PoisonStickman(stickmanEffect);
 				}

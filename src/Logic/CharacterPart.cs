@@ -35,16 +35,6 @@ namespace Logic
         /// </summary>
         public bool goq;
 
-        public CharacterLogic character => characterLogic;
-
-        public CharacterLogic stickmanFab => characterLogic;
-
-        public CharacterLogic unitMain => characterLogic;
-
-        public CharacterLogic characterStatusBasic => characterLogic;
-
-        public CharacterLogic ItsGlobalBodyPart => characterLogic;
-
         private void Awake()
         {
             if (characterLogic == null)

@@ -52,10 +52,5 @@ namespace Logic
 			}
 			Destroy(base.gameObject, 3f);
 		}
-
-		public void OnWaterHit2()
-		{
-			OnWaterHit();
-		}
 	}
 }

@@ -17,14 +17,6 @@ namespace Logic
 		public GameObject stickmanFirePrefab=null;
 		public bool fireDisabled = false;
 
-		/// <summary>
-		/// Set when the debris falls into water: it no longer lights anything.
-		/// </summary>
-		public bool WaterHit
-		{
-			get { return fireDisabled; }
-			set { fireDisabled = value; }
-		}
 		private ParticleSystem[] particleSystems;
 
 		/// <summary>
@@ -292,7 +284,7 @@ namespace Logic
 			{
 				if (h.gameObject.CompareTag("Key:"))
 				{
-					h.gameObject.GetComponent<CatapultComponent>().gfc(69f, destroyPrefab, null, null);
+					h.gameObject.GetComponent<CatapultComponent>().ComponentHit(69f, destroyPrefab, null, null);
 				}
 				else if (h.gameObject.CompareTag("LI") || h.gameObject.CompareTag("Kamikadze"))
 				{
@@ -574,7 +566,7 @@ namespace Logic
 			{
 				if (h.gameObject.CompareTag("android.os.Build$VERSION"))
 				{
-					h.gameObject.GetComponent<CatapultComponent>().gfh(1376f, destroyPrefab, null, null);
+					h.gameObject.GetComponent<CatapultComponent>().ComponentHit(1376f, destroyPrefab, null, null);
 				}
 				else if (h.gameObject.CompareTag("Skill_WaterWhirlpool") || h.gameObject.CompareTag("com.kokosoft.preciselocale.PreciseLocale"))
 				{

@@ -288,7 +288,7 @@ namespace Logic
             SoundMgr.Instance.ButtonPress();
             TutorialManager.Instance.ReturnToCachedTutorialSteps();
             LevelManager.Instance.LoadLevelFromInGame(LevelManager.Instance.currentLevel);
-            LoadScene("GameScene");
+            loadingScreen.LoadScene("GameScene");
         }
 
         /// <summary>
@@ -298,14 +298,14 @@ namespace Logic
         {
             SoundMgr.Instance.ButtonPress();
             LevelManager.Instance.SetMapMode(false);
-            LoadScene("MainScene");
+            loadingScreen.LoadScene("MainScene");
         }
 
         public void MenuButton_Click()
         {
             SoundMgr.Instance.ButtonPress();
             LevelManager.Instance.ToggleLevelMode(false);
-            LoadScene("MainScene");
+            loadingScreen.LoadScene("MainScene");
         }
 
         public void ShopButton_Click()
@@ -313,12 +313,7 @@ namespace Logic
             SoundMgr.Instance.ButtonPress();
             LevelManager.Instance.ToggleLevelMode(false);
             View.GUIControl_MainMenu.openShopOnStart = true;
-            LoadScene("MainScene");
-        }
-
-        private void LoadScene(string sceneName)
-        {
-            loadingScreen.LoadScene(sceneName);
+            loadingScreen.LoadScene("MainScene");
         }
 
         #endregion
@@ -341,11 +336,6 @@ namespace Logic
             {
                 tutorial.SetTutorialStep(TutorialManager.TutorialSteps.UseSkill);
             }
-        }
-
-        public void ToggleDisableInteractionsImage(bool disable)
-        {
-            disableInteractionsImage.SetActive(disable);
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace Logic
         public ReferencesHolder m_refs;
         public Leaderboard m_leader;
         public GameMenuControl m_gameMenu;
-        internal CatapultLogic m_catapult;
+        public CatapultLogic m_catapult;
 
         public Transform yakCatapult;
         public Transform y7catpult;
@@ -65,20 +65,6 @@ namespace Logic
 
         public bool WinLevelModeActive { get; set; }
 
-        // The names the other scripts reach this object and its members by.
-        public GlobalLogic _gameStateSBehaviour { get { return this; } }
-
-        public CatapultLogic catapultLogic { get { return m_catapult; } }
-
-        public Camera MainCamera { get { return m_camera; } }
-        public Camera mainCamera { get { return m_camera; } }
-        public Camera Camera { get { return m_camera; } }
-
-        public RainControl rainController { get { return m_rainControl; } }
-        public RainControl weatherController { get { return m_rainControl; } }
-
-        public Transform TowerPoint { get { return towers; } }
-
         /// <summary>
         /// Start of the line along which the enemies look for the tower part in front of the catapult.
         /// </summary>
@@ -89,8 +75,6 @@ namespace Logic
         /// </summary>
         public Transform grj;
         public Transform grk;
-
-        public ShipSpawnerManager EnemiesSpawn { get { return m_refs.shipSpawnerManager; } }
 
         /// <summary>
         /// The player's stickman on the catapult.
@@ -106,41 +90,15 @@ namespace Logic
         public bool ImbaCoinsOnDrown;
         public bool bossCanGoUp = true;
 
-        public bool IsBossOnScene
-        {
-            get { return m_isBossSpawned; }
-            set { m_isBossSpawned = value; }
-        }
-
-        public bool isBossActive
-        {
-            get { return m_isBossSpawned; }
-            set { m_isBossSpawned = value; }
-        }
-
         /// <summary>
         /// The round is over: the player died or the level was won.
         /// </summary>
         public bool IsGameFinished { get { return m_isTowerDestroyed || WinLevelModeActive; } }
-        public bool isGameOver { get { return IsGameFinished; } }
-        public bool mIsGameOver { get { return IsGameFinished; } }
 
         public bool IsGameRunning { get { return !IsGameFinished; } }
-        public bool running { get { return IsGameRunning; } }
         public bool isControllerOn { get { return IsGameRunning && shootingEnabled; } }
 
         public bool isGamePaused { get { return Time.timeScale <= 0f; } }
-        public bool interruptPause { get { return isGamePaused; } }
-
-        // The player's resurrection under the names its listeners use.
-        public event PlayerRessurected OnResurrection { add { m_playerRessurected += value; } remove { m_playerRessurected -= value; } }
-        public event PlayerRessurected onPlayerRessurection { add { m_playerRessurected += value; } remove { m_playerRessurected -= value; } }
-        public event PlayerRessurected AfterCheckpointLoad { add { m_playerRessurected += value; } remove { m_playerRessurected -= value; } }
-
-        public void WinScenarioMode()
-        {
-            WinLevelMode();
-        }
 
         public void SetSpawningEnabled(bool a)
         {
@@ -181,8 +139,8 @@ namespace Logic
         /// <param name="forceKill">убить принудительно</param>
         public void DestroyAllShips(bool forceKill = true)
         {
-            var shipsPool = m_refs.m_smallShipList.shipSpawnPool;
-            var bonusShipsPool = m_refs.m_bigShipList.shipSpawnPool;
+            var shipsPool = m_refs.shipSpawnerManager.spawnPointMove;
+            var bonusShipsPool = m_refs.flyingShipSpawnerManager.parentTransform;
 
             // Ships are scrapped with a 0.1 second delay rather than removed at once, so child
             // indices stay valid while the loop runs.
@@ -226,8 +184,8 @@ namespace Logic
         /// </summary>
         public void KillBossOnly()
         {
-            var shipsPool = m_refs.m_smallShipList.shipSpawnPool;
-            var bonusShipsPool = m_refs.m_bigShipList.shipSpawnPool;
+            var shipsPool = m_refs.shipSpawnerManager.spawnPointMove;
+            var bonusShipsPool = m_refs.flyingShipSpawnerManager.parentTransform;
 
             if (shipsPool.childCount > 0)
             {
@@ -392,7 +350,7 @@ namespace Logic
                 return null;
             }
 
-            return UpgradesControl.instance.towerLogic.m_towerPart;
+            return UpgradesControl.nas.naw.towerTargetRaycast;
         }
 
         /// <summary>
@@ -440,22 +398,22 @@ namespace Logic
 
             // If the single crew member is dead, or both members are dead, there is nothing to aim
             // at, so the result is null.
-            if (m_catapult.m_charOnCatapult.Length == 1 && m_catapult.m_charOnCatapult[0].m_charaterDead)
+            if (m_catapult.m_charOnCatapult.Length == 1 && m_catapult.m_charOnCatapult[0].isDead)
             {
                 return null;
             }
 
-            if (m_catapult.m_charOnCatapult.Length == 2 && m_catapult.m_charOnCatapult[0].m_charaterDead && m_catapult.m_charOnCatapult[1].m_charaterDead)
+            if (m_catapult.m_charOnCatapult.Length == 2 && m_catapult.m_charOnCatapult[0].isDead && m_catapult.m_charOnCatapult[1].isDead)
             {
                 return null;
             }
 
-            if (m_catapult.m_charOnCatapult.Length == 1 && !m_catapult.m_charOnCatapult[0].m_charaterDead)
+            if (m_catapult.m_charOnCatapult.Length == 1 && !m_catapult.m_charOnCatapult[0].isDead)
             {
                 return m_catapult.m_charOnCatapult[0].transform;
             }
 
-            if (m_catapult.m_charOnCatapult.Length == 2 && !m_catapult.m_charOnCatapult[1].m_charaterDead)
+            if (m_catapult.m_charOnCatapult.Length == 2 && !m_catapult.m_charOnCatapult[1].isDead)
             {
                 return m_catapult.m_charOnCatapult[1].transform;
             }
@@ -556,8 +514,8 @@ namespace Logic
 
             // Upgrades are rebuilt and the shield reset so the revived round starts from a fresh
             // tower setup.
-            UpgradesControl.instance.RemoveUpgrades();
-            UpgradesControl.instance.SpawnUpgrades();
+            UpgradesControl.nas.RemoveUpgrades();
+            UpgradesControl.nas.SpawnUpgrades();
             IngameShop.Instance.ReInitShield();
 
             DestroyAllWarriorsOnTower();
@@ -609,7 +567,7 @@ namespace Logic
         {
             SpawnLogic();
 
-            UpgradesControl.instance.SpawnUpgrades();
+            UpgradesControl.nas.SpawnUpgrades();
         }
 
         void Start()
@@ -840,7 +798,7 @@ namespace Logic
             }
 
             m_catapult = null;
-            UpgradesControl.instance.RemoveUpgrades();
+            UpgradesControl.nas.RemoveUpgrades();
         }
 
         /// <summary>
@@ -871,8 +829,8 @@ namespace Logic
             // must lie within the array.
             var catapultPrefab = newAddedCatapults[selectedCatapult];
 
-            var towerLogic = UpgradesControl.instance.towerLogic;
-            var catapultTransform = towerLogic.m_catapultParent;
+            var towerLogic = UpgradesControl.nas.naw;
+            var catapultTransform = towerLogic.towerTopPoint;
 
             var instantiatedCatapult = Instantiate(catapultPrefab, catapultTransform.position, Quaternion.identity);
             instantiatedCatapult.transform.SetParent(catapultTransform);
@@ -882,27 +840,27 @@ namespace Logic
             m_catapult.InitCatapultInPool();
             m_catapult.InitCatapultIngame();
 
-            UpgradesControl.instance.towerLogic.SetCatapult(m_catapult);
+            UpgradesControl.nas.naw.SetCatapult(m_catapult);
 
             // The position is set one frame later, after the new catapult and its crew have been
             // placed, so their positions can be read.
             this.RunAtEndOfFrame(() =>
             {
-                Singleton<ReferencesHolder>.Instance.m_towerHolder.position = GetTowerPositionAtCatapult(towerLogic);
+                Singleton<ReferencesHolder>.instance.m_towerHolder.position = GetTowerPositionAtCatapult(towerLogic);
             });
         }
 
         private Vector3 GetTowerPositionAtCatapult(TowerLogic towerLogic)
         {
             // An accomplished tower keeps the holder at the origin.
-            if (towerLogic.m_towerAccomPlished)
+            if (towerLogic.towerDestroyed)
             {
                 return Vector3.zero;
             }
 
             var player = m_catapult.m_charOnCatapult[0];
 
-            if (!player.m_charaterDead && !towerLogic.m_towerAccomPlished)
+            if (!player.isDead && !towerLogic.towerDestroyed)
             {
                 // The holder sits 1.75 to 2 units right of and 3 units below the first crew
                 // member. For a player at (4, 5) this gives x between 5.75 and 6 and y of 2.
@@ -928,7 +886,7 @@ namespace Logic
         public bool AreAllHumanPlayersDead()
         {
             // An empty crew array counts as all dead.
-            return m_catapult.m_charOnCatapult.All(a => a.m_charaterDead);
+            return m_catapult.m_charOnCatapult.All(a => a.isDead);
         }
 
         /// <summary>

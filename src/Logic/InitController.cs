@@ -83,41 +83,6 @@ namespace Logic
             PlayerPrefs.SetInt("AppRated", 1);
         }
 
-        public void RateUsLink()
-        {
-            Links.OpenRateUs_MarketLink();
-        }
-
-        public GameObject GetUpgradePrefab(int index)
-        {
-            return InitData.GetUpgradesPrefab(index);
-        }
-
-        public Sprite AskSpikeUpgradeSprite(int index)
-        {
-            return InitData.GetSpikeSprite(index);
-        }
-
-        public GameObject GetTowerPrefab(int index)
-        {
-            return InitData.GetTowersPrefab(index);
-        }
-
-        public int GetSkillMaxUpgradeLevel(int skillIndex)
-        {
-            return InitData.GetSkillUpgradeLength(skillIndex);
-        }
-
-        public int GetUpgradesMaxUpgradeLevel(int upgradeIndex)
-        {
-            return InitData.GetUpgradeLevelCount(upgradeIndex);
-        }
-
-        public int GetMaxLevel(int catapultIndex)
-        {
-            return InitData.GetCatapultUpgradeLength(catapultIndex);
-        }
-
         /// <summary>
         /// Price of the next level of the current catapult; the price table gives -1 past its last
         /// level, which marks the maximum.

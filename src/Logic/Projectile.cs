@@ -82,11 +82,6 @@ namespace Logic
 		/// </summary>
 		internal int poolIndex = -1;
 
-		public Rigidbody2D rigidbody
-		{
-			get { return GetRigidbody(); }
-		}
-
 		public bool colliderEnabled
 		{
 			get { return GetComponent<Collider2D>() != null && GetComponent<Collider2D>().enabled; }
@@ -97,31 +92,6 @@ namespace Logic
 					c.enabled = value;
 				}
 			}
-		}
-
-		public ii teamType
-		{
-			get { return hzs; }
-		}
-
-		public ii unit
-		{
-			get { return hzs; }
-		}
-
-		public ii projectile_owner
-		{
-			get { return hzs; }
-		}
-
-		public ii OwnerType
-		{
-			get { return hzs; }
-		}
-
-		public ii ownerType
-		{
-			get { return hzs; }
 		}
 
 		public TargetType targetType
@@ -528,11 +498,6 @@ namespace Logic
 			{
 				r.sortingOrder = order;
 			}
-		}
-
-		public void ibg(int order)
-		{
-			SetSortingLayer(order);
 		}
 
 		public void PoolOffScreen(int order)

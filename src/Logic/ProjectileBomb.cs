@@ -121,11 +121,6 @@ namespace Logic
 			}
 		}
 
-		public void SetSortingLayerNoDelay(int order)
-		{
-			SetSortingLayer(order);
-		}
-
 		public void DisableFireSoundAndParticle()
 		{
 			UnregisterBombSound();

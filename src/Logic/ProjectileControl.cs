@@ -26,11 +26,6 @@ namespace Logic
 		const string countKey = "projectileCount_";
 		const string slotKey = "projectileSlot_";
 
-		public static ProjectileControl instance
-		{
-			get { return iii; }
-		}
-
 		/// <summary>
 		/// One catalogue for the whole game: the saved data and the statistics read it from the first
 		/// scene on.

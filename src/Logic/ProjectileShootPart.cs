@@ -167,7 +167,7 @@ namespace Logic
 
             base.gameObject.GetComponent<PolygonCollider2D>().enabled = true;
 
-            ibg(7);
+            SetSortingLayer(7);
             ShowFirstChild(true);
 
             // The object is destroyed after some time
@@ -243,12 +243,12 @@ namespace Logic
             hzs = ii.Player1;
 
             // Refresh the collision detection on the shoot
-            this.shipCollisions.ruw(body);
+            this.shipCollisions.GetComponents(body);
             this.shipCollisions.enabled = false;
 
             base.gameObject.GetComponent<PolygonCollider2D>().enabled = true;
 
-            ibg(4);
+            SetSortingLayer(4);
             ProjectileGFX(false);
 
             // The object is destroyed after some time
@@ -437,7 +437,7 @@ namespace Logic
             hzs = ii.HitAll;
 
             // Refresh the collision detection on the shoot
-            this.shipCollisions.ruw(body);
+            this.shipCollisions.GetComponents(body);
             this.shipCollisions.enabled = false;
 
             base.gameObject.GetComponent<PolygonCollider2D>().enabled = false;
@@ -621,7 +621,7 @@ namespace Logic
             hzs = ii.HitAll;
 
             // Refresh the collision detection on the shoot
-            this.shipCollisions.ruw(body);
+            this.shipCollisions.GetComponents(body);
             this.shipCollisions.enabled = true;
 
             base.gameObject.GetComponent<PolygonCollider2D>().enabled = false;

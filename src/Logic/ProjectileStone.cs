@@ -43,7 +43,7 @@ namespace Logic
 			if (this.body != null && force != 0f)
 			{
 				int i = -1;
-				Vector2 v = ThrowCalculator.GetThrowForce(this.unit, force, flip, i);
+				Vector2 v = ThrowCalculator.GetThrowForce(this.hzs, force, flip, i);
 				this.body.AddForce(v, ForceMode2D.Impulse);
 				StatisticsManager.instance.SaveProjectileFired(this.projectileRank);
 			}
@@ -61,7 +61,7 @@ namespace Logic
 			{
 				return;
 			}
-			if (component.unitMain.Ownership == this.unit)
+			if (component.characterLogic.Ownership == this.hzs)
 			{
 				return;
 			}
@@ -86,8 +86,8 @@ namespace Logic
 			{
 				num *= 3f;
 			}
-			component.unitMain.UnitHit(num);
-			this.CenterHit(component.unitMain.UnitType);
+			component.characterLogic.UnitHit(num);
+			this.CenterHit(component.characterLogic.animationController.mCurrentAnimation);
 		}
 
 		public override void Update()
@@ -106,7 +106,7 @@ namespace Logic
 		private void CrystalHit(Collider2D other)
 		{
 			// AI-owned stones do nothing to crystal-tagged cannons.
-			if (this.unit == Ownership.AI)
+			if (this.hzs == Ownership.AI)
 			{
 				return;
 			}
@@ -223,7 +223,7 @@ namespace Logic
 			// no charge; anything else uses one of the pushes.
 			if (this.body.bodyType == RigidbodyType2D.Dynamic && this.forceCounter > 0f)
 			{
-				if (other.gameObject.CompareTag("Catapult") && NewDataController.Instance.GetGameMode() == GameMode.Single && other.GetComponent<CatapultComponent>().eventEntry.unitOwnership == this.unit)
+				if (other.gameObject.CompareTag("Catapult") && NewDataController.Instance.GetGameMode() == GameMode.Single && other.GetComponent<CatapultComponent>().Catapult.gfx == this.hzs)
 				{
 					this.forceCounter += 1f;
 				}
@@ -290,7 +290,7 @@ namespace Logic
 			if (NewDataController.Instance.GetGameMode() == GameMode.Tutorial || NewDataController.Instance.GetGameMode() == GameMode.Single)
 			{
 				CatapultComponent component = other.GetComponent<CatapultComponent>();
-				if (component != null && component.eventEntry != null && component.eventEntry.unitOwnership != this.unit)
+				if (component != null && component.Catapult != null && component.Catapult.gfx != this.hzs)
 				{
 					float num = 0f;
 					num = this.GetDamageByProjectileType();
@@ -313,7 +313,7 @@ namespace Logic
 			}
 			// Only dynamic projectiles from the other side count; same-side or non-dynamic ones
 			// are ignored.
-			if (component.unit != this.unit && component.GetComponent<Rigidbody2D>().bodyType == RigidbodyType2D.Dynamic)
+			if (component.hzs != this.hzs && component.GetComponent<Rigidbody2D>().bodyType == RigidbodyType2D.Dynamic)
 			{
 				this.SnitchAttack(component);
 				// Stone breaks against Stone, StoneThorns or Steel; StoneThorns breaks only
@@ -363,7 +363,7 @@ namespace Logic
 				}
 				// Collisions with the owner's own characters and catapults are turned off for
 				// good, so shots pass through them.
-				if (collision.gameObject.CompareTag("Player") && collision.gameObject.GetComponent<CharacterPart>().unitMain.Ownership == this.unit)
+				if (collision.gameObject.CompareTag("Player") && collision.gameObject.GetComponent<CharacterPart>().characterLogic.Ownership == this.hzs)
 				{
 					Physics2D.IgnoreCollision(collision.gameObject.GetComponent<Collider2D>(), base.GetComponent<Collider2D>());
 				}
@@ -371,7 +371,7 @@ namespace Logic
 				{
 					if (NewDataController.Instance.GetGameMode() == GameMode.Single || NewDataController.Instance.GetGameMode() == GameMode.Tutorial)
 					{
-						if (collision.gameObject.GetComponent<CatapultComponent>().eventEntry.unitOwnership == this.unit)
+						if (collision.gameObject.GetComponent<CatapultComponent>().Catapult.gfx == this.hzs)
 						{
 							Physics2D.IgnoreCollision(collision.gameObject.GetComponent<Collider2D>(), base.GetComponent<Collider2D>());
 						}
@@ -404,7 +404,7 @@ namespace Logic
 				TowerComponent component = other.gameObject.GetComponent<TowerComponent>();
 				// Only non-Player stones damage tower parts, and only once per flight through the
 				// collide flag.
-				if (this.unit != Ownership.Player)
+				if (this.hzs != Ownership.Player)
 				{
 					float num = this.body.velocity.magnitude;
 					if (num > 3f && !this.collide)

@@ -135,7 +135,7 @@ namespace Logic
 				return;
 			}
 			// Projectiles from the owner's own team pass through.
-			if (theInfo.gameObject.CompareTag("Projectile") && theInfo.gameObject.GetComponent<Projectile>().teamType != catapultLogic.myTeamType)
+			if (theInfo.gameObject.CompareTag("Projectile") && theInfo.gameObject.GetComponent<Projectile>().hzs != catapultLogic.gfx)
 			{
 				DestroyObject(theInfo.gameObject);
 				PlayHitSound();
@@ -144,7 +144,7 @@ namespace Logic
 			{
 				ArrowLogic arrowLogic = theInfo.gameObject.GetComponentInChildren<ArrowLogic>();
 				// Arrows whose applyDamage flag is already set are left alone.
-				if (arrowLogic.teamType != catapultLogic.myTeamType && !arrowLogic.applyDamage)
+				if (arrowLogic.owner_p != catapultLogic.gfx && !arrowLogic.ArrowHited)
 				{
 					DestroyObject(theInfo.gameObject);
 					PlayHitSound();
@@ -191,7 +191,7 @@ namespace Logic
 			Projectile projectileComponent = projectile.GetComponent<Projectile>();
 			if (projectileComponent != null)
 			{
-				projectileComponent.OnReflectProjectile(catapultLogic.myTeamType, vector);
+				projectileComponent.OnReflectProjectile(catapultLogic.gfx, vector);
 			}
 		}
 
@@ -241,7 +241,7 @@ namespace Logic
 					ArrowLogic component = circleObject.gameObject.GetComponent<ArrowLogic>();
 					if (component != null)
 					{
-						Destroy(component.arrowBullet);
+						Destroy(component.trailPart);
 					}
 				}
 			}

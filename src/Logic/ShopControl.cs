@@ -33,9 +33,6 @@ namespace Logic
         public Text mou;
         public Text mov;
         public Transform mow;
-        public PlayerShop shopPages { get { return mol; } }
-        public Canvas shopPanel { get { return mor; } }
-        public MenuControl mapThemes { get { return moi; } }
         TweenEffectBase[] tweenEffects;
         Tweener lastTween;
         Tweener adsButtonTween;
@@ -44,7 +41,7 @@ namespace Logic
         {
             // The popup is closed before the money is added and saved, so the reward is granted
             // only through the popup callback.
-            PopupMenuManager.mbv.CloseCurrentPopup();
+            PopupMenuManager.uim.CloseCurrentPopup();
             NewDataController.Instance.AddMoney(amount);
             NewDataController.Instance.SaveMoney();
         }
@@ -232,7 +229,7 @@ namespace Logic
         public void SetUpgradeCost()
         {
             mot.text = "LEVEL " + NewDataController.Instance.GetCurrentCatapultLevel() + "/" +
-                       InitController.Instance.GetMaxLevel(NewDataController.Instance.GetCurrentCatapultType());
+                       InitController.InitData.GetCatapultUpgradeLength(NewDataController.Instance.GetCurrentCatapultType());
             // A cost of -1 marks the maximum level, and the text then reads "Maximum" in place of
             // a number.
             if (InitController.Instance.GetCurrentCost() != -1f)
@@ -296,7 +293,7 @@ namespace Logic
             // The reward is read when the video finishes and captured, so the popup callback
             // grants that amount even if the value changes later.
             float reward = mop.GetShopVideoAdReward();
-            PopupMenuManager.mbv.OpenRewardPopup("Key:", "Wall", delegate
+            PopupMenuManager.uim.OpenRewardPopup("Key:", "Wall", delegate
             {
                 AddReward(reward);
             }, 1396f, mor.transform, true);
@@ -305,7 +302,7 @@ namespace Logic
         void OnAlternateVideoWatched()
         {
             float reward = mop.GetShopVideoAdReward();
-            PopupMenuManager.mbv.OpenRewardPopup("WaterTrigger", "CatapultParticle", delegate
+            PopupMenuManager.uim.OpenRewardPopup("WaterTrigger", "CatapultParticle", delegate
             {
                 AddReward(reward);
             }, 798f, mor.transform, false);
@@ -423,7 +420,7 @@ namespace Logic
         void OnRewardedVideoWatched()
         {
             float reward = mop.GetShopVideoAdReward();
-            PopupMenuManager.mbv.OpenRewardPopup("Reward",
+            PopupMenuManager.uim.OpenRewardPopup("Reward",
                 "You have successfully get your bonus!", delegate
                 {
                     AddReward(reward);

@@ -61,8 +61,6 @@ namespace Logic
 		public bool uht; // the skill sits in a battle slot
 		int itemCount;
 
-		public bool isOutOfStock => mIsShown;
-
 		void Start()
 		{
 			Init();
@@ -100,7 +98,7 @@ namespace Logic
 					catapultLock.Lock(buyButton, DescriptionText);
 			}
 			if (type == InventoryItemType.Weapon)
-				SetItemCount(ProjectileControl.instance.GetProjectileCount(itemIndex));
+				SetItemCount(ProjectileControl.iii.GetProjectileCount(itemIndex));
 			UpdateSkillsAndUpgradesUI();
 		}
 
@@ -109,14 +107,6 @@ namespace Logic
 			itemCount = a;
 			if (countText != null)
 				countText.text = a.ToString();
-		}
-
-		/// <summary>
-		/// The setter the pack-removal paths use; the count shown is the one passed in.
-		/// </summary>
-		public void SetItemCountMinus(int a)
-		{
-			SetItemCount(a);
 		}
 
 		public int GetItemCount()
@@ -181,7 +171,7 @@ namespace Logic
 				case InventoryItemType.Weapon:
 					if (!Pay(jfp))
 						return;
-					SetItemCount(ProjectileControl.instance.BuyProjectile(itemIndex, 1));
+					SetItemCount(ProjectileControl.iii.BuyProjectile(itemIndex, 1));
 					break;
 				case InventoryItemType.Skill:
 					if (!Pay(jfp))
@@ -210,9 +200,9 @@ namespace Logic
 				case InventoryItemType.Upgrade:
 					NewDataController data = NewDataController.Instance;
 					level = data.GetUpgradesState(itemIndex);
-					if (level >= InitController.Instance.GetUpgradesMaxUpgradeLevel(UpgradeIndex))
+					if (level >= InitController.InitData.GetUpgradeLevelCount(UpgradeIndex))
 						return;
-					cost = shop.ShopData.AskUpgradeCost(UpgradeIndex, level);
+					cost = InitController.InitData.AskUpgradeCost(UpgradeIndex, level);
 					if (cost < 0 || !Pay(cost))
 						return;
 					data.SetUpgradesState(itemIndex, level + 1);
@@ -221,9 +211,9 @@ namespace Logic
 					break;
 				case InventoryItemType.Skill:
 					level = SkillsControl.jui.GetSkillUpgradeState(itemIndex);
-					if (level >= InitController.Instance.GetSkillMaxUpgradeLevel(itemIndex))
+					if (level >= InitController.InitData.GetSkillUpgradeLength(itemIndex))
 						return;
-					cost = shop.ShopData.AskSkillCost(itemIndex, level);
+					cost = InitController.InitData.AskSkillCost(itemIndex, level);
 					if (cost < 0 || !Pay(cost))
 						return;
 					SkillsControl.jui.SetSkillUpgradeState(itemIndex, level + 1);
@@ -283,11 +273,11 @@ namespace Logic
 				case InventoryItemType.Skill:
 					jfq = SkillsControl.jui.GetSkillUpgradeState(itemIndex);
 					SetItemCount(SkillsControl.jui.jul[itemIndex]);
-					maxLevel = InitController.Instance.GetSkillMaxUpgradeLevel(itemIndex);
+					maxLevel = InitController.InitData.GetSkillUpgradeLength(itemIndex);
 					break;
 				case InventoryItemType.Upgrade:
 					jfq = NewDataController.Instance.GetUpgradesState(itemIndex);
-					maxLevel = InitController.Instance.GetUpgradesMaxUpgradeLevel(UpgradeIndex);
+					maxLevel = InitController.InitData.GetUpgradeLevelCount(UpgradeIndex);
 					break;
 				default:
 					return;

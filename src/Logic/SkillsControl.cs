@@ -13,7 +13,6 @@ namespace Logic
 	{
  
 		public static SkillsControl jui;
-		public static SkillsControl Instance { get { return jui; } }
 		string skillCountKey = "skill_";
 		string  skillSlotKey = "skillSlot_";
 		string  skillUpgradeKey = "skillUpgrade_";
@@ -285,7 +284,7 @@ namespace Logic
 		public void SetSkillUpgradeState(int spellIndex, int state)
 		{
 			// A level outside 0..max is ignored silently. The stored level stays unchanged.
-			if (state >= 0 && state <= InitController.Instance.GetSkillMaxUpgradeLevel(spellIndex))
+			if (state >= 0 && state <= InitController.InitData.GetSkillUpgradeLength(spellIndex))
 				jus[spellIndex] = state;
 		}
 

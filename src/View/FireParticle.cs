@@ -51,7 +51,7 @@ namespace View
                 {
                     // The damage is scaled by frame time, so the rate is per second: at 10 per
                     // second and 0.02 s per frame, each frame deals 0.2.
-                    scrap.Ship.PartsDestructionOverTime(scrap, fireDamagePerSecond * Time.deltaTime);
+                    scrap.module.PartsDestructionOverTime(scrap, fireDamagePerSecond * Time.deltaTime);
                 }
             }
         }
@@ -147,10 +147,6 @@ namespace View
             }
         }
 
-        public void SetEnabledUp(bool enabled) => SetEnabled(enabled);
-
-        public void SetEnabledDown(bool enabled) => SetEnabled(enabled);
-
         public void SetFireDamagePerSecond(float damagePerSecond)
         {
             fireDamagePerSecond = damagePerSecond;
@@ -175,7 +171,7 @@ namespace View
             }
 
             scrap = shipScrap;
-            ScheduleDelayedSetup(scrap.Ship.Settings.DelayFireEffects);
+            ScheduleDelayedSetup(scrap.module.Ship.Properties.DelayFireEffects);
         }
     }
 }

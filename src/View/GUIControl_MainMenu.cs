@@ -99,11 +99,6 @@ namespace View
             return !isCameraMoving && !IsInAnimation() && !disableUIInput && !LevelManager.Instance.isLoadingLevel;
         }
 
-        public void ToggleDisableInteractionsImage(bool disable)
-        {
-            disableInteractionsImage.SetActive(disable);
-        }
-
         #endregion
 
         #region Campaign
@@ -191,7 +186,7 @@ namespace View
             {
                 return;
             }
-            PopupMenuManager.Instance.OpenRateUsPopup();
+            PopupMenuManager.uim.OpenRateUsPopup();
         }
 
         #endregion
@@ -311,13 +306,13 @@ namespace View
         public void PlayServicesButton_Click()
         {
             SoundMgr.Instance.ButtonPress();
-            Unity_SavedGame.Instance.PlayService_SignIN(null);
+            Unity_SavedGame.instance.PlayService_SignIN(null);
         }
 
         public void SignOutButton_Click()
         {
             SoundMgr.Instance.ButtonPress();
-            Unity_SavedGame.Instance.PlayService_SignOut();
+            Unity_SavedGame.instance.PlayService_SignOut();
         }
 
         #endregion

@@ -212,7 +212,7 @@ namespace View
 			{
 				return true;
 			}
-			if (LevelManager.Instance.currentLevel < GameBalance.Instance.MINIMUM_LEVEL_FOR_WARRIORS_TO_APPEAR)
+			if (LevelManager.Instance.currentLevel < GameBalance.data.MINIMUM_LEVEL_FOR_WARRIORS_TO_APPEAR)
 			{
 				base.gameObject.SetActive(value: false);
 				return false;
@@ -226,7 +226,7 @@ namespace View
 			// stays active.
 			if (LevelManager.Instance.levelModeActive)
 			{
-				if (LevelManager.Instance.currentLevel < GameBalance.Instance.MINIMUM_LEVEL_FOR_WARRIORS_TO_APPEAR)
+				if (LevelManager.Instance.currentLevel < GameBalance.data.MINIMUM_LEVEL_FOR_WARRIORS_TO_APPEAR)
 				{
 					base.gameObject.SetActive(value: false);
 					return true;

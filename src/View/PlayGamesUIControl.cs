@@ -34,7 +34,7 @@ namespace View
 
         private void HandleOnLoginStatus()
         {
-            bool statusPlayService = Unity_SavedGame.Instance.GetStatus_PlayService();
+            bool statusPlayService = Unity_SavedGame.instance.GetStatus_PlayService();
             this.ToggleMainMenuLoginBttn(statusPlayService);
             this.ToggleSettingsSignInBttn(statusPlayService);
             // Re-enables the settings buttons on every update, whatever the status.

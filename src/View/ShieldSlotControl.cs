@@ -32,7 +32,7 @@ namespace View
 		{
 			SetSpriteFull(null);
 			shop.ClearShieldSlot();
-		    shop.mainControl.lastShieldManager.RefreshShield();
+		    shop.mainControl.RefreshShield();
 		}
 
 		public bool BoolShieldSlotNotEmpty()
@@ -98,7 +98,7 @@ namespace View
 		{
 			SetSpriteFullNoProtection(null);
 			shop.ClearShieldSlot();
-			shop.mainControl.lastShieldManager.DisableShield();
+			shop.mainControl.DisableShield();
 		}
 
 		/// <summary>
@@ -182,14 +182,14 @@ namespace View
 		{
 			SetSpriteStretch(null);
 			shop.ClearShieldSlot();
-			shop.mainControl.lastShieldManager.RefreshShield();
+			shop.mainControl.RefreshShield();
 		}
 
 		public void BtnClearItemCloneNoProtection()
 		{
 			SetSpritePreserveAspectNoProtection(null);
 			shop.ClearShieldSlot();
-			shop.mainControl.lastShieldManager.ResetShield();
+			shop.mainControl.ResetShield();
 		}
 
 		public void SetSpriteFull(Sprite sprite)
@@ -260,7 +260,7 @@ namespace View
 		{
 			SetSpriteStretchNoProtection(null);
 			shop.ClearShieldSlot();
-			shop.mainControl.lastShieldManager.RefreshShield();
+			shop.mainControl.RefreshShield();
 		}
 
 		/// <summary>
@@ -271,7 +271,7 @@ namespace View
 		{
 			SetSprite(null);
 			shop.ClearShieldSlot();
-			shop.mainControl.lastShieldManager.DisableShield();
+			shop.mainControl.DisableShield();
 		}
 
 		public void PlayClearSlotSFX ()
@@ -318,14 +318,14 @@ namespace View
 		{
 			SetSpriteStretchNoProtection(null);
 			shop.ClearShieldSlot();
-			shop.mainControl.lastShieldManager.ResetShield();
+			shop.mainControl.ResetShield();
 		}
 
 		public void ClearSlotBtn()
 		{
 			SetSprite(null);
 			shop.ClearShieldSlot();
-			shop.mainControl.lastShieldManager.RefreshShield();
+			shop.mainControl.RefreshShield();
 		}
 	}
 

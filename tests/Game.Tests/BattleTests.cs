@@ -15,8 +15,8 @@ public abstract class BattleTest : GameTest
         Engine.RunFrames(2);
     }
 
-    protected static CatapultLogic Catapult => GlobalLogic.Instance.catapultLogic;
-    protected static TowerLogic Tower => UpgradesControl.Instance.towerLogic;
+    protected static CatapultLogic Catapult => GlobalLogic.Instance.m_catapult;
+    protected static TowerLogic Tower => UpgradesControl.nas.naw;
     protected static GameMenuControl Menu => GameMenuControl.Instance;
     protected static float Money => NewDataController.Instance.GetMoney();
 
@@ -55,7 +55,7 @@ public abstract class BattleTest : GameTest
     {
         BirdBonusLogic bird = GlobalLogic.Instance.m_bonusBird;
         if (bird == null) return;
-        BlockWall left = System.Array.Find(ReferencesHolder.Instance.walls, w => w.side == BlockWall.WallType.Left);
+        BlockWall left = System.Array.Find(ReferencesHolder.instance.walls, w => w.ddp == BlockWall.WallType.Left);
         Touch(bird.GetComponent<Collider2D>(), left.GetComponent<Collider2D>());
         Engine.RunFrames(2);
     }
@@ -63,10 +63,10 @@ public abstract class BattleTest : GameTest
     // One of the catalogue's projectiles bought and equipped, taken from the first weapon slot and thrown.
     protected Projectile ThrowEquipped(int catalogueIndex)
     {
-        ProjectileControl.instance.BuyProjectile(catalogueIndex, 1);
-        ProjectileControl.instance.EquipProjectile(catalogueIndex);
+        ProjectileControl.iii.BuyProjectile(catalogueIndex, 1);
+        ProjectileControl.iii.EquipProjectile(catalogueIndex);
         Type("tap WeaponSlot1");
-        Projectile shot = Catapult.LoadedProjectile;
+        Projectile shot = Catapult.m_loadedProjectile;
         Type("tap CatapultLogic.Fire 6");
         return shot;
     }
@@ -77,7 +77,7 @@ public abstract class BattleTest : GameTest
     // The first ship of the level's wave.
     protected static ShipMain FirstShip()
     {
-        Transform pool = ReferencesHolder.Instance.shipSpawnerManager.shipSpawnPool;
+        Transform pool = ReferencesHolder.instance.shipSpawnerManager.spawnPointMove;
         for (int i = 0; i < 600 && pool.childCount == 0; i++) Engine.RunFrame();
         return pool.GetChild(0).GetComponent<ShipMain>();
     }
@@ -89,7 +89,7 @@ public class BattleTests : BattleTest
     public void CatapultThrowsTheLoadedShotAndLoadsTheNext()
     {
         StartLevel();
-        Projectile shot = Catapult.LoadedProjectile;
+        Projectile shot = Catapult.m_loadedProjectile;
 
         Type("tap CatapultLogic.Fire 8");
 
@@ -101,21 +101,21 @@ public class BattleTests : BattleTest
         Assert.Equal(20f * 17.74f / 10f, body.velocity.x, 3);
         Assert.Equal(12.8f * 17.74f / 10f, body.velocity.y, 3);
         Type("frames 5");
-        Assert.NotNull(Catapult.LoadedProjectile);
-        Assert.NotSame(shot, Catapult.LoadedProjectile);
+        Assert.NotNull(Catapult.m_loadedProjectile);
+        Assert.NotSame(shot, Catapult.m_loadedProjectile);
     }
 
     [Fact]
     public void DraggingThePointerAimsAndReleasingThrows()
     {
         StartLevel();
-        Projectile shot = Catapult.LoadedProjectile;
+        Projectile shot = Catapult.m_loadedProjectile;
 
         Input.SetMouse(new Vector3(900f, 500f, 0f), true);
         Engine.RunFrame();
         Input.SetMouse(new Vector3(600f, 300f, 0f), true);
         Engine.RunFrame();
-        Assert.True(Catapult.Power > 1f);
+        Assert.True(Catapult.m_power > 1f);
         Input.SetMouse(new Vector3(600f, 300f, 0f), false);
         Engine.RunFrame();
 
@@ -131,8 +131,8 @@ public class BattleTests : BattleTest
 
         Assert.IsType<ProjectileBomb>(bomb);
         Assert.True(bomb.isShot);
-        Assert.Equal(0, ProjectileControl.instance.GetProjectileCount(2));
-        Assert.IsType<ProjectileStone>(Catapult.LoadedProjectile);
+        Assert.Equal(0, ProjectileControl.iii.GetProjectileCount(2));
+        Assert.IsType<ProjectileStone>(Catapult.m_loadedProjectile);
     }
 
     [Fact]
@@ -159,7 +159,7 @@ public class BattleTests : BattleTest
         Projectile bomb = ThrowEquipped(2);
         float speed = bomb.GetRigidbody().velocity.magnitude;
 
-        Touch(bomb.GetComponent<Collider2D>(), ReferencesHolder.Instance.waterChanger.GetCurrentWater().col);
+        Touch(bomb.GetComponent<Collider2D>(), ReferencesHolder.instance.waterChanger.GetCurrentWater().col);
 
         Assert.True(bomb.isHarmless);
         Assert.Equal(speed * 0.25f, bomb.GetRigidbody().velocity.magnitude, 3);
@@ -281,8 +281,8 @@ public class BattleTests : BattleTest
         Type("tap RevivePanel.OnWatchAds_Click");
         Type("frames 30");
         Assert.False(Menu.revivePanel.gameObject.activeSelf);
-        Assert.False(Catapult.is_died);
-        Assert.NotNull(Catapult.LoadedProjectile);
+        Assert.False(Catapult.m_catapultDead);
+        Assert.NotNull(Catapult.m_loadedProjectile);
 
         Type("die");
         Type("frames 120");

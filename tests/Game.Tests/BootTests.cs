@@ -164,11 +164,11 @@ public class BootTests : BattleTest
     public void DebugSwitchesInBattle_HiddenDebugObjectsWaterKeysAndGodMode()
     {
         StartLevel();
-        var catapult = GlobalLogic.Instance.catapultLogic;
+        var catapult = GlobalLogic.Instance.m_catapult;
         // The balance data is a release one (IS_DEBUG_MODE 0).
         Assert.False(Object.FindObjectOfType<CheckDebugObject>(true).gameObject.activeSelf);
 
-        var water = ReferencesHolder.Instance.waterChanger;
+        var water = ReferencesHolder.instance.waterChanger;
         Type("key X");
         Assert.Equal(it.Poison, water.qd);
         Assert.Same(water.qe[(int)it.Poison].GetComponent<ZippyWater2D>(), water.GetCurrentWater());
@@ -179,12 +179,12 @@ public class BootTests : BattleTest
         Type("god");
         catapult.CatapultHit(100000f, catapult.transform.position);
         Type("frames 10");
-        Assert.False(catapult.is_died);
+        Assert.False(catapult.m_catapultDead);
         Type("kill_tower_critPart");
         Assert.False(Tower.towerDestroyed);
         Type("die");
         Type("frames 120");
-        Assert.True(catapult.is_died);
+        Assert.True(catapult.m_catapultDead);
         Assert.True(Menu.revivePanel.gameObject.activeSelf);
         Assert.True(InitController.Instance.IsInGodMode());
     }
@@ -193,7 +193,7 @@ public class BootTests : BattleTest
     public void BattleCheatsActOnTheGameScene()
     {
         StartLevel();
-        var refs = ReferencesHolder.Instance;
+        var refs = ReferencesHolder.instance;
         var water = refs.waterChanger.GetCurrentWater();
         var firstPanel = GameObject.FindGameObjectWithTag("MainCanvas").transform.GetChild(0).gameObject;
         Log.Clear();
@@ -203,9 +203,9 @@ public class BootTests : BattleTest
         Type("can_enemies_shoot");
         Assert.True(GlobalLogic.Instance.shootingEnabled);
         Type("toggle_catapult 0");
-        Assert.False(GlobalLogic.Instance.catapultLogic.enabled);
+        Assert.False(GlobalLogic.Instance.m_catapult.enabled);
         Type("toggle_catapult");
-        Assert.True(GlobalLogic.Instance.catapultLogic.enabled);
+        Assert.True(GlobalLogic.Instance.m_catapult.enabled);
         Type("canvas_toggle 0");
         Assert.False(firstPanel.activeSelf);
         Type("canvas_toggle 1");

@@ -8,7 +8,7 @@ using Xunit;
 // test moves the body to where its velocity takes it, or sends the contact message the engine would send.
 public class EnemyTests : BattleTest
 {
-    static ReferencesHolder Refs => ReferencesHolder.Instance;
+    static ReferencesHolder Refs => ReferencesHolder.instance;
     static Transform WaterPool => Refs.shipSpawnerManager.spawnPointMove;
     static Transform AirPool => Refs.flyingShipSpawnerManager.parentTransform;
 
@@ -55,7 +55,7 @@ public class EnemyTests : BattleTest
     // A stone from the catapult's catalogue, in flight, meeting the part (the trigger contact the engine reports).
     static void HitWithStone(ShipScrap part)
     {
-        var stone = ProjectileControl.instance.GetProjectile(0);
+        var stone = ProjectileControl.iii.GetProjectile(0);
         stone.Shoot();
         stone.GetComponent<Rigidbody2D>().velocity = new Vector2(15f, -5f);
         stone.gameObject.SendMessage("OnTriggerEnter2D", part.scrapCollider);
@@ -123,7 +123,7 @@ public class EnemyTests : BattleTest
         Assert.NotNull(boss);
         Assert.True(GlobalLogic.Instance.IsBossSpawned());
         // The five rightmost of the 13 grid blocks are reserved for bosses.
-        var blocks = boss._movementController.occupiedBlocks.Select(b => b.blockId).ToArray();
+        var blocks = boss._movementController.occupiedBlocks.Select(b => b.blockPosition).ToArray();
         Assert.Equal(4, blocks.Length);
         Assert.All(blocks, b => Assert.InRange(b, 8, 12));
         Assert.True(boss.isInReserve);
@@ -151,19 +151,19 @@ public class EnemyTests : BattleTest
         var a = SpawnWaterShip("Ship_3B_Water");
         var b = SpawnWaterShip("Ship_2B_Water");
         Engine.RunFrames(2);
-        var blocksA = a._movementController.occupiedBlocks.Select(x => x.blockId).ToArray();
-        var blocksB = b._movementController.occupiedBlocks.Select(x => x.blockId).ToArray();
+        var blocksA = a._movementController.occupiedBlocks.Select(x => x.blockPosition).ToArray();
+        var blocksB = b._movementController.occupiedBlocks.Select(x => x.blockPosition).ToArray();
         // A block's id is its place in the row; each ship holds a run as long as the ship, apart from the other.
         Assert.Equal(Enumerable.Range(blocksA[0], 3), blocksA);
         Assert.Equal(Enumerable.Range(blocksB[0], 2), blocksB);
         Assert.Empty(blocksA.Intersect(blocksB));
-        Assert.Equal(Refs.shipSpawnerManager.gridBuilder.blocksList[blocksA[0]], a._movementController.position);
+        Assert.Equal(Refs.shipSpawnerManager.gridBuilder.spawnedPositions[blocksA[0]], a._movementController.position);
 
         for (int i = 0; i < 5 && !a.IsOnScrapAlready; i++) HitWithStone(Hull(a));
         Engine.RunFrames(2);
         Assert.True(a.IsOnScrapAlready);
-        Assert.All(blocksA, id => Assert.False(Refs.shipSpawnerManager.gridBuilder.blocksList[id].GetComponent<GridBlock>().blockTaken));
-        Assert.All(blocksB, id => Assert.True(Refs.shipSpawnerManager.gridBuilder.blocksList[id].GetComponent<GridBlock>().blockTaken));
+        Assert.All(blocksA, id => Assert.False(Refs.shipSpawnerManager.gridBuilder.spawnedPositions[id].GetComponent<GridBlock>().toggled));
+        Assert.All(blocksB, id => Assert.True(Refs.shipSpawnerManager.gridBuilder.spawnedPositions[id].GetComponent<GridBlock>().toggled));
     }
 
     [Fact]
@@ -175,13 +175,13 @@ public class EnemyTests : BattleTest
         // Ordinary ships fill the row, reserved blocks included, until no five free blocks are left in a row.
         for (int i = 0; i < 10 && spawner.HasSpaceForShip("Ship_5B_Water_Boss3"); i++) SpawnWaterShip("Ship_1B_Water");
         Assert.False(spawner.HasSpaceForShip("Ship_5B_Water_Boss3"));
-        Assert.Contains(spawner.gridBuilder.blocksList, b => b.GetComponent<GridBlock>().reserved && b.GetComponent<GridBlock>().blockTaken);
+        Assert.Contains(spawner.gridBuilder.spawnedPositions, b => b.GetComponent<GridBlock>().reserved && b.GetComponent<GridBlock>().toggled);
 
         // The boss wave's spawn (ScenarioSpawner.SpawnWaterBoss): the boss goes onto the reserved slots all the same.
         spawner.AISpawn(true, "Ship_5B_Water_Boss3");
         var boss = spawner.spawnedShip.GetComponent<DrownShip>();
         Assert.Equal("Ship_5B_Water_Boss3", boss.shipId);
-        Assert.Equal(Enumerable.Range(8, 5), boss._movementController.occupiedBlocks.Select(b => b.blockId));
+        Assert.Equal(Enumerable.Range(8, 5), boss._movementController.occupiedBlocks.Select(b => b.blockPosition));
     }
 
     // ---- job 5: ships ----
@@ -256,7 +256,7 @@ public class EnemyTests : BattleTest
         HitWithStone(balloon);
         Engine.RunFrames(2);
         Assert.True(balloon.died);
-        Assert.True(ship.IsDestroyed);
+        Assert.True(ship.bEndGame);
         Engine.RunFrames(120);
         Assert.True(ship.IsOnScrapAlready);
         Assert.Equal(coins + ship.Properties.destroyShipPrize, Money);
@@ -288,7 +288,7 @@ public class EnemyTests : BattleTest
         Engine.RunFrames(600);
         var sub = SpawnWaterShip("Submarine_1B_Water");
         var move = sub._movementController;
-        var slot = Refs.shipSpawnerManager.gridBuilder.blocksList[move.occupiedBlocks[0].blockId];
+        var slot = Refs.shipSpawnerManager.gridBuilder.spawnedPositions[move.occupiedBlocks[0].blockPosition];
         // It comes up from the depth to a point 2.5 under its slot, and dives to a point 10 below that.
         Assert.Equal(-30f, sub.transform.position.y);
         Assert.Equal(slot, move.position);
@@ -327,12 +327,12 @@ public class EnemyTests : BattleTest
         Engine.RunFrames(5);
         ArriveAtSlot(ship);
         var archer = ship.GetComponentInChildren<EnemyAimingD>();
-        var crew = GlobalLogic.Instance.catapultLogic.m_charOnCatapult[0];
+        var crew = GlobalLogic.Instance.m_catapult.m_charOnCatapult[0];
         Engine.RunFrames(600);
         Assert.Empty(Object.FindObjectsOfType<ArrowLogic>());
 
         // It starts aiming once its body has come out past the right wall (the trigger exit the engine reports).
-        var wall = Refs.walls.First(w => w.side == BlockWall.WallType.Right);
+        var wall = Refs.walls.First(w => w.ddp == BlockWall.WallType.Right);
         wall.gameObject.SendMessage("OnTriggerExit2D", archer.GetComponent<CharacterLogic>().mComponentParts[1].GetComponent<Collider2D>());
         Engine.RunFrames(600);
         var arrow = Object.FindObjectsOfType<ArrowLogic>().FirstOrDefault();
@@ -395,7 +395,7 @@ public class EnemyTests : BattleTest
         Assert.True(warrior.mAnimator.GetBool(AnimationsNames.StepTwoCharFinished));
 
         // From here his animation clips drive him; their events reach him as the engine sends them.
-        var tower = UpgradesControl.Instance.towerLogic;
+        var tower = UpgradesControl.nas.naw;
         warrior.gameObject.SendMessage("MoveWarriorToSpikeOrDoor");
         Assert.True(warrior.mAnimator.GetBool(AnimationsNames.GoToDoor));
         float door = tower.currentDoorHealth;
@@ -418,10 +418,10 @@ public class EnemyTests : BattleTest
         StartLevel(2);
         var ship = WaitForShip<DrownShip>(WaterPool, "Ship_1B_Water");
         Engine.RunFrames(5);
-        var rower = ship.enemies.Select(e => e.characterLogic).First(c => c.animationController.stickmanType == StickmanAnimationController.Animations.Rower);
+        var rower = ship.enemies.Select(e => e.characterLogic).First(c => c.animationController.mCurrentAnimation == StickmanAnimationController.Animations.Rower);
         int crew = ship.NumberOfEnemiesOnShip;
 
-        var stone = ProjectileControl.instance.GetProjectile(0);
+        var stone = ProjectileControl.iii.GetProjectile(0);
         stone.Shoot();
         rower.animationController.mScareTriggerControl.gameObject.SendMessage("OnTriggerEnter2D", stone.GetComponent<Collider2D>());
         Assert.True(rower.animationController.mJumpStarted);

@@ -115,8 +115,8 @@ public class MenuTests : MenuTest
         Frames(5);
         var popup = Object.FindObjectOfType<PopupMenu>();
         Assert.Equal("Error", popup.Title.text);
-        Assert.Equal(ReferencesHolder.Instance.mainCanvas.transform, popup.transform.parent);
-        PopupMenuManager.Instance.OpenPopup("Second", "dropped", PopupMenuManager.Instance.CloseCurrentPopup);
+        Assert.Equal(ReferencesHolder.instance.mainCanvas.transform, popup.transform.parent);
+        PopupMenuManager.uim.OpenPopup("Second", "dropped", PopupMenuManager.uim.CloseCurrentPopup);
         Assert.Single(Object.FindObjectsOfType<PopupMenu>());
 
         Click("OkButton");
@@ -203,13 +203,13 @@ public class MenuTests : MenuTest
         ToMenu();
         Assert.True(Named<Button>("PlayServicesButton").gameObject.activeSelf);
         Type("tap GUIControl_MainMenu.PlayServicesButton_Click");
-        Assert.True(Unity_SavedGame.Instance.GetStatus_PlayService());
+        Assert.True(Unity_SavedGame.instance.GetStatus_PlayService());
         Assert.False(Named<Button>("PlayServicesButton").gameObject.activeSelf);
         Assert.True(Named<Button>("PlayServicesSignedIn").gameObject.activeSelf);
         Assert.Equal("Sign out", Named<Text>("Label").text);
 
         Click("SignInOutButton");
-        Assert.False(Unity_SavedGame.Instance.GetStatus_PlayService());
+        Assert.False(Unity_SavedGame.instance.GetStatus_PlayService());
         Assert.Equal("Sign in", Named<Text>("Label").text);
         Assert.True(Named<Button>("PlayServicesButton").gameObject.activeSelf);
     }
@@ -227,7 +227,7 @@ public class MenuTests : MenuTest
         Assert.Empty(Scores());
 
         // Signed in: the battle's coins (none yet) plus the campaign's progress (level 1).
-        Unity_SavedGame.Instance.PlayService_SignIN(null);
+        Unity_SavedGame.instance.PlayService_SignIN(null);
         GameMenuControl.Instance.EndGame(true);
         Assert.Single(Scores());
         Assert.Equal(1, Scores()[0].value);
@@ -272,7 +272,7 @@ public class MenuTests : MenuTest
         WaitForScene("MainScene");
         Seconds(2);
         Assert.Equal(TutorialManager.TutorialSteps.PointLevel2OnMap, TutorialManager.Instance.CurrentTutorialStep);
-        Assert.True(CutoutManager.Instance.CutoutButtonsForCampaignTutorial.activeSelf);
+        Assert.True(CutoutManager.ksp.ksu.activeSelf);
 
         Click("TutorialLevelButton");
         WaitForScene("GameScene");

@@ -113,7 +113,7 @@ public class RewardsTests : MenuTest
         Click("FreeSpin");
         Seconds(5);
         // The needle rests on the first segment, a small coin prize (100 to 300, rounded to tens).
-        int prize = wheel.needle.prize.prizeValue;
+        int prize = wheel.needle.wheelPrize.prizeValue;
         Assert.InRange(prize, 100, 300);
         Assert.Equal(prize, Data.GetMoney());
         Assert.False(WheelManager.Instance.CanMakeFreeSpin());
@@ -130,7 +130,7 @@ public class RewardsTests : MenuTest
         Click("PaidSpin");
         Assert.True(wheel.isRotating);
         Seconds(5);
-        Assert.Equal(before - 500 + wheel.needle.prize.prizeValue, Data.GetMoney());
+        Assert.Equal(before - 500 + wheel.needle.wheelPrize.prizeValue, Data.GetMoney());
     }
 
     [Fact]

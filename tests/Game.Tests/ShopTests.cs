@@ -44,7 +44,7 @@ public class ShopTests : MenuTest
         ToShop(3000);
         Assert.True(Slot("Tripple").mIsShown);
         Click("Buy_Tripple");
-        Assert.Equal(0, ProjectileControl.instance.GetProjectileCount(1));
+        Assert.Equal(0, ProjectileControl.iii.GetProjectileCount(1));
         Assert.Equal(3000, Data.GetMoney());
 
         // Unlock now: 500 coins, then the projectile sells (20 each) and goes to a battle slot.
@@ -53,8 +53,8 @@ public class ShopTests : MenuTest
         Click("Buy_Tripple");
         Click("Equip_Tripple");
         Assert.False(Slot("Tripple").mIsShown);
-        Assert.Equal(2, ProjectileControl.instance.GetProjectileCount(1));
-        Assert.Equal(1, ProjectileControl.instance.iiq[0]);
+        Assert.Equal(2, ProjectileControl.iii.GetProjectileCount(1));
+        Assert.Equal(1, ProjectileControl.iii.iiq[0]);
         Assert.Equal(3000 - 500 - 40, Data.GetMoney());
 
         // Playing level 3 opens the bomb (level need 3) without payment on the next visit.
@@ -70,8 +70,8 @@ public class ShopTests : MenuTest
         // What was bought and equipped is still there after a restart.
         Restart();
         WaitForScene("MainScene");
-        Assert.Equal(2, ProjectileControl.instance.GetProjectileCount(1));
-        Assert.Equal(1, ProjectileControl.instance.iiq[0]);
+        Assert.Equal(2, ProjectileControl.iii.GetProjectileCount(1));
+        Assert.Equal(1, ProjectileControl.iii.iiq[0]);
         Assert.Equal(2460, Data.GetMoney());
     }
 
@@ -123,21 +123,21 @@ public class ShopTests : MenuTest
     {
         ToShop(0);
         Type("tap PacksButton");
-        Assert.True(BuyPackManager.Instance.isPacksPanelOpen);
+        Assert.True(BuyPackManager.instance.isPacksPanelOpen);
         Click("Buy_StarterPack_Ads");
         Assert.Equal(0, Data.GetMoney());
-        Assert.False(BuyPackManager.Instance.HasBoughtPack(BuyPackManager.PackType.StarterPack_Ads));
+        Assert.False(BuyPackManager.instance.HasBoughtPack(BuyPackManager.PackType.StarterPack_Ads));
 
         StandInStore.MarkBoughtForTest(Unity_PurchaiseIAP.PRODUCT_Stater_Pack);
         Click("Buy_StarterPack_Ads");
         Frames(40);
         // Resources/Packs/StarterPack_Ads.json: 10000 coins, 10 tripple and 10 bombs, 3 rains of arrows.
         Assert.Equal(10000, Data.GetMoney());
-        Assert.Equal(10, ProjectileControl.instance.GetProjectileCount(1));
-        Assert.Equal(10, ProjectileControl.instance.GetProjectileCount(2));
+        Assert.Equal(10, ProjectileControl.iii.GetProjectileCount(1));
+        Assert.Equal(10, ProjectileControl.iii.GetProjectileCount(2));
         Assert.Equal(3, SkillsControl.jui.jul[0]);
         Assert.False(Slot("Tripple").mIsShown);
-        Assert.True(BuyPackManager.Instance.HasBoughtPack(BuyPackManager.PackType.StarterPack_Ads));
+        Assert.True(BuyPackManager.instance.HasBoughtPack(BuyPackManager.PackType.StarterPack_Ads));
         Assert.False(Named<PackTab>("Tab_StarterPack_Ads").Item.panelToggle.gameObject.activeSelf);
     }
 

@@ -81,7 +81,7 @@ public class TowerTests : BattleTest
         float before = Money;
         var bird = Object.Instantiate(GlobalLogic.Instance.m_birdBonus, new Vector3(0f, 10f, 0f), Quaternion.identity).GetComponent<BirdBonusLogic>();
         bird.Init(1);
-        var stone = (ProjectileStone)Catapult.LoadedProjectile;
+        var stone = (ProjectileStone)Catapult.m_loadedProjectile;
         Type("tap CatapultLogic.Fire 8");
         Type("frames 5");
 
@@ -97,15 +97,15 @@ public class TowerTests : BattleTest
     public void ShotsLeavingThePlayAreaGoBackToThePool()
     {
         StartLevel();
-        Projectile stone = Catapult.LoadedProjectile;
+        Projectile stone = Catapult.m_loadedProjectile;
         Type("tap CatapultLogic.Fire 8");
-        BlockWall right = System.Array.Find(ReferencesHolder.Instance.walls, w => w.side == BlockWall.WallType.Right);
+        BlockWall right = System.Array.Find(ReferencesHolder.instance.walls, w => w.ddp == BlockWall.WallType.Right);
 
         Touch(stone.GetComponent<Collider2D>(), right.GetComponent<Collider2D>());
         Type("frames 60");
 
         Assert.False(stone.gameObject.activeSelf);
-        Assert.Same(ProjectileControl.instance.transform, stone.transform.parent);
+        Assert.Same(ProjectileControl.iii.transform, stone.transform.parent);
     }
 
     [Fact]
@@ -113,9 +113,9 @@ public class TowerTests : BattleTest
     {
         StartLevel();
 
-        Touch(Catapult.catapult.GetComponent<Collider2D>(), ReferencesHolder.Instance.groundCollider, new Vector2(0f, -8f));
+        Touch(Catapult.catapult.GetComponent<Collider2D>(), ReferencesHolder.instance.groundCollider, new Vector2(0f, -8f));
 
-        Assert.True(Catapult.is_died);
+        Assert.True(Catapult.m_catapultDead);
         Type("frames 120");
         Assert.True(Menu.revivePanel.gameObject.activeSelf);
     }

@@ -21,10 +21,10 @@ public class UpgradeTests : BattleTest
     {
         StartWithUpgrades(2, 2, 1);
 
-        UpgradeSpikeWall wall = UpgradesControl.Instance.upgradeSpikeWall;
-        Assert.Equal(UpgradesControl.Instance.nau[1], wall.m_maxHealth);
+        UpgradeSpikeWall wall = UpgradesControl.nas.nav;
+        Assert.Equal(UpgradesControl.nas.nau[1], wall.m_maxHealth);
         Assert.Same(GlobalLogic.Instance.grj, wall.transform.parent);
-        Assert.Equal(2, UpgradesControl.Instance.mines.Count);
+        Assert.Equal(2, UpgradesControl.nas.nax.Count);
         Assert.Equal(1, GlobalLogic.Instance.grk.GetChild(1).childCount);
         Assert.Equal(0, GlobalLogic.Instance.grk.GetChild(2).childCount);
         Assert.Equal(GameMaterials.Stone, TowerPart("Base").protectionMaterial);
@@ -35,7 +35,7 @@ public class UpgradeTests : BattleTest
     public void OnlyAnEnemyBlastBreaksTheSpikeWall()
     {
         StartWithUpgrades(1, 0, 0);
-        UpgradeSpikeWall wall = UpgradesControl.Instance.upgradeSpikeWall;
+        UpgradeSpikeWall wall = UpgradesControl.nas.nav;
         Collider2D spikes = wall.m_spriteObject.GetComponent<Collider2D>();
         Projectile own = ThrowEquipped(2);
         own.transform.position = spikes.transform.position;
@@ -55,14 +55,14 @@ public class UpgradeTests : BattleTest
     {
         StartWithUpgrades(0, 1, 0);
         ShipMain ship = FirstShip();
-        UpgradeWaterMine mine = UpgradesControl.Instance.mines[0];
+        UpgradeWaterMine mine = UpgradesControl.nas.nax[0];
         Collider2D hull = Deck(ship);
         mine.transform.position = hull.transform.position + Vector3.down;
 
         Touch(mine.wtrMnCollider, hull, new Vector2(-2f, 1f));
 
         Assert.True(mine.GetComponent<ProjectileBomb>().isExploded);
-        Assert.Empty(UpgradesControl.Instance.mines);
+        Assert.Empty(UpgradesControl.nas.nax);
         Assert.All(ship.GetComponentsInChildren<CharacterLogic>(), man => Assert.True(man.health < man.maxHealth));
     }
 
