@@ -32,7 +32,7 @@ public class ArrowLogic : MonoBehaviour
 
     // The arrow's side as the catapult's side type (Neutral and Player2 count as Player1), and the
     // damage it brings.
-    public ii owner_p => arrowSide == Side.AI ? ii.AI : arrowSide == Side.HitAll ? ii.HitAll : ii.Player1;
+    public Side owner_p => arrowSide == Side.AI ? Side.AI : arrowSide == Side.HitAll ? Side.HitAll : Side.Player1;
     public float fullDamage => rb2d.velocity.magnitude * ArrowDamageFactor;
 
     private bool CheckReflectArrow(Collider2D col)
@@ -139,7 +139,7 @@ public class ArrowLogic : MonoBehaviour
             CatapultComponent catapultComp = col.GetComponent<CatapultComponent>();
             if (catapultComp != null && catapultComp.Catapult != null)
             {
-                if (catapultComp.Catapult.side != arrowSide)
+                if (catapultComp.Catapult.m_playerNumber != arrowSide)
                 {
                     float dmg = incomingDamage * ArrowDamageFactor;
                     catapultComp.ComponentHit(dmg, null, (Vector3)this.rb2d.position, this.rb2d.velocity);

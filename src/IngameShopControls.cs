@@ -17,12 +17,12 @@ public class IngameShopControls : MonoBehaviour
     public Text priceText;
     public Image rechargeImage;
 
-    ip skillType = ip.None;
+    PlayerSkillsType skillType = PlayerSkillsType.None;
     int count;
     int price;
     float rechargeTime;
 
-    public void InitializeSkill(ip type, Sprite icon, float recharge, int skillCount, int skillPrice)
+    public void InitializeSkill(PlayerSkillsType type, Sprite icon, float recharge, int skillCount, int skillPrice)
     {
         skillType = type;
         rechargeTime = recharge;
@@ -34,7 +34,7 @@ public class IngameShopControls : MonoBehaviour
         if (priceText != null)
             priceText.text = price.ToString();
         UpdateCount();
-        gameObject.SetActive(type != ip.None);
+        gameObject.SetActive(type != PlayerSkillsType.None);
     }
 
     /// <summary>
@@ -42,7 +42,7 @@ public class IngameShopControls : MonoBehaviour
     /// </summary>
     public void BuySkill()
     {
-        if (skillType == ip.None)
+        if (skillType == PlayerSkillsType.None)
             return;
         if (NewDataController.Instance.SpendMoney(price))
         {

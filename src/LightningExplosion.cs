@@ -12,7 +12,7 @@ public class LightningExplosion : MonoBehaviour
 
 	public Transform explosionTransform;
 
-	public ii whoPlaced;
+	public Side whoPlaced;
 
 	public float forceMagnitude;
 

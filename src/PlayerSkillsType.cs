@@ -1,5 +1,6 @@
 /// <summary>
-/// Skill kinds a pack can grant; BuyPackTemplate maps them to skill indexes in this order.
+/// Battle skills. The order is the skill index used by SkillsControl's arrays (GiveSkill casts it)
+/// and by BuyPackTemplate's skill mapping; None marks an empty slot.
 /// </summary>
 public enum PlayerSkillsType
 {
@@ -11,5 +12,6 @@ public enum PlayerSkillsType
     AreaStorm,
     FullMapStorm,
     MegaShield,
-    TowerHeal
+    TowerHeal,
+    None
 }

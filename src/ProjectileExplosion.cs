@@ -177,7 +177,7 @@ public class ProjectileExplosion : MonoBehaviour
 
                         // In single mode a stone of the same side is spared unless its uhq flag is
                         // set; any other stone in range is destroyed.
-                        if (NewDataController.Instance.GetGameMode() == ih.Single && !component2.uhq &&
+                        if (NewDataController.Instance.GetGameMode() == GameMode.Single && !component2.uhq &&
                             component2.hzs == projectile.hzs)
                         {
                             break;
@@ -226,7 +226,7 @@ public class ProjectileExplosion : MonoBehaviour
         {
             // Spike walls are only hit by AI projectiles, and then take 10000 damage, meant to
             // destroy the wall in one hit.
-            if (projectile.hzs != ii.AI)
+            if (projectile.hzs != Side.AI)
             {
                 return;
             }
@@ -256,7 +256,7 @@ public class ProjectileExplosion : MonoBehaviour
             TowerComponent component = collider2d.gameObject.GetComponent<TowerComponent>();
             // Towers only take damage from AI projectiles. containTower is set only here, so it
             // stays false for the player's bombs.
-            if ((bool)component && projectile.hzs == ii.AI)
+            if ((bool)component && projectile.hzs == Side.AI)
             {
                 DamageTower(component, _damage);
                 if (projectile.hzr != ig.BossProjectile)

@@ -97,16 +97,16 @@ public class RainOfProjectiles : SkillsMain
     {
         switch (jwb)
         {
-            case ip.RainOfArrows:
+            case PlayerSkillsType.RainOfArrows:
                 TurnOnArrow(go);
                 break;
-            case ip.RainOfStones:
+            case PlayerSkillsType.RainOfStones:
                 TurnOnStoneProjectile(go);
                 break;
-            case ip.RainOfBombs:
+            case PlayerSkillsType.RainOfBombs:
                 TurnOnBombProjectile(go);
                 break;
-            case ip.RainOfFireArrows:
+            case PlayerSkillsType.RainOfFireArrows:
                 TurnOnFireArrow(go);
                 break;
         }
@@ -157,7 +157,7 @@ public class RainOfProjectiles : SkillsMain
         TurnOnArrow(go);
         // Always true when reached through InitProjectile, since only the RainOfFireArrows case
         // calls this method.
-        if (jwb == ip.RainOfFireArrows)
+        if (jwb == PlayerSkillsType.RainOfFireArrows)
         {
             FireDebris fireDebris = go.GetComponentInChildren<FireDebris>();
             if (fireDebris != null)

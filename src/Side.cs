@@ -1,11 +1,12 @@
 /// <summary>
-/// Side an arrow or catapult belongs to (ArrowLogic.arrowSide, CatapultLogic.side).
+/// Side a unit belongs to: projectiles (Projectile.hzs), catapults (CatapultLogic.gfx), characters,
+/// arrows (ArrowLogic.arrowSide). HitAll hurts both sides. Player1 comes first, as unset fields take it.
 /// </summary>
 public enum Side
 {
-    Neutral,
     Player1,
-    Player2,
     AI,
-    HitAll
+    HitAll,
+    Neutral,
+    Player2
 }

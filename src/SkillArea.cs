@@ -86,32 +86,32 @@ public class SkillArea : MonoBehaviour
     /// </summary>
     /// <param name="idImprovements"></param>
     /// <param name="skillType"></param>
-    public void jrn(int idImprovements, ip skillType)
+    public void jrn(int idImprovements, PlayerSkillsType skillType)
     {
         // Stored in a field because the expand helpers read it instead of taking a parameter.
         improvementId = idImprovements;
         // The first matching branch returns, so the later RainOfStones check can never be reached
         // and ExpandAreaByStepWithHeight is not called from here.
-        if (skillType == ip.RainOfStones)
+        if (skillType == PlayerSkillsType.RainOfStones)
         {
             ExpandRainOfStonesArea();
             return;
         }
 
-        if (skillType == ip.RainOfFireArrows)
+        if (skillType == PlayerSkillsType.RainOfFireArrows)
         {
             ExpandAreaByStep();
             return;
         }
         
-        if(skillType == ip.RainOfStones)
+        if(skillType == PlayerSkillsType.RainOfStones)
         {
             ExpandAreaByStepWithHeight();
             return;
         }
         // MegaShield keeps its base width; other types grow only when an improvement is chosen, so
         // id 0 leaves the area unchanged.
-        if (improvementId > 0 && skillType != ip.MegaShield) //если id > 0 и меню не выбрана защита
+        if (improvementId > 0 && skillType != PlayerSkillsType.MegaShield) //если id > 0 и меню не выбрана защита
         {
             ExpandAreaByLevel();
         }
@@ -375,27 +375,27 @@ public class SkillArea : MonoBehaviour
         gameObject.SetActive(isActive);
     }
 
-    public void SetAreaWidth(int idImprovements, ip skillType)
+    public void SetAreaWidth(int idImprovements, PlayerSkillsType skillType)
     {
         improvementId = idImprovements;
-        if (skillType == ip.WaterWhirlpool)
+        if (skillType == PlayerSkillsType.WaterWhirlpool)
         {
             ExpandWhirlpoolArea();
             return;
         }
-        if (skillType == ip.AreaStorm)
+        if (skillType == PlayerSkillsType.AreaStorm)
         {
             ExpandAreaByStep();
             return;
         }
-        if (skillType == ip.FullMapStorm)
+        if (skillType == PlayerSkillsType.FullMapStorm)
         {
             ExpandAreaByStep();
             return;
         }
         // WaterWhirlpool already returned above, so this excludes nothing; any other type grows by
         // improvement id only when the id is positive.
-        if (improvementId > 0 && skillType != ip.WaterWhirlpool)
+        if (improvementId > 0 && skillType != PlayerSkillsType.WaterWhirlpool)
         {
             ExpandAreaByImprovement();
         }

@@ -11,7 +11,7 @@ public abstract class SkillsMain : MonoBehaviour
 
     public GameObject jwa;
     [HideInInspector]
-    public ip jwb;
+    public PlayerSkillsType jwb;
     protected SkillArea jwe;
     List<int> freeIndices = new List<int>();
     /// <summary>
@@ -39,7 +39,7 @@ public abstract class SkillsMain : MonoBehaviour
     /// Init must run before KillShip, because jwg is only created here. Only the rain skills get a
     /// pool of projectile indices.
     /// </summary>
-    public void Init(int a, ip b, SkillArea d)
+    public void Init(int a, PlayerSkillsType b, SkillArea d)
     {
 
         jwb = b;
@@ -58,11 +58,11 @@ public abstract class SkillsMain : MonoBehaviour
     /// uhu is the upgrade level. Any level outside 0..5, or any other skill type, gives 0
     /// projectiles.
     /// </summary>
-    int GetProjectileCount(ip sType)
+    int GetProjectileCount(PlayerSkillsType sType)
     {
         switch (sType)
         {
-            case ip.RainOfArrows:
+            case PlayerSkillsType.RainOfArrows:
                 if (uhu == 0)
                 {
                     return 5;
@@ -89,7 +89,7 @@ public abstract class SkillsMain : MonoBehaviour
                 }
                 break;
 
-            case ip.RainOfFireArrows:
+            case PlayerSkillsType.RainOfFireArrows:
                 if (uhu == 0)
                 {
                     return 3;
@@ -116,7 +116,7 @@ public abstract class SkillsMain : MonoBehaviour
                 }
                 break;
 
-            case ip.RainOfStones:
+            case PlayerSkillsType.RainOfStones:
                 if (uhu == 0)
                 {
                     return 3;
@@ -143,7 +143,7 @@ public abstract class SkillsMain : MonoBehaviour
                 }
                 break;
 
-            case ip.RainOfBombs:
+            case PlayerSkillsType.RainOfBombs:
                 if (uhu == 0)
                 {
                     return 3;
@@ -176,8 +176,8 @@ public abstract class SkillsMain : MonoBehaviour
 
     protected bool jwo()
     {
-        if (jwb == ip.RainOfArrows || jwb == ip.RainOfFireArrows || jwb == ip.RainOfStones ||
-            jwb == ip.RainOfBombs)
+        if (jwb == PlayerSkillsType.RainOfArrows || jwb == PlayerSkillsType.RainOfFireArrows || jwb == PlayerSkillsType.RainOfStones ||
+            jwb == PlayerSkillsType.RainOfBombs)
         {
             return true;
         }
@@ -224,7 +224,7 @@ public abstract class SkillsMain : MonoBehaviour
     public void KillShip(ShipMain a)
     {
 
-        if (Logic.NewDataController.Instance.GetGameMode() == ih.Single)
+        if (Logic.NewDataController.Instance.GetGameMode() == GameMode.Single)
         {
             int c = a.gameObject.GetInstanceID();
             if (!jwg.Contains(c))
@@ -266,7 +266,7 @@ public abstract class SkillsMain : MonoBehaviour
     /// </summary>
     protected void jwt()
     {
-        if (jwb != ip.WaterWhirlpool)
+        if (jwb != PlayerSkillsType.WaterWhirlpool)
         Destroy(this.gameObject, 10);
     }
 }

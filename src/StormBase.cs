@@ -86,7 +86,7 @@ public class StormBase : SkillsMain
                 Projectile component5 = array[i].collider.gameObject.GetComponent<Projectile>();
 
                 // Only AI-owned projectiles are struck, so the player's own shots pass through.
-                if (component5 != null && component5.hzs == ProjectileOwnerType.AI)
+                if (component5 != null && component5.hzs == Side.AI)
                 {
                     return component5.transform;
                 }

@@ -87,15 +87,15 @@ internal class ThrowCalculator
 	/// Returns a fixed direction per thrower, mode and catapult type, scaled by force; for example,
 	/// (20, 12.8) * 5 = (100, 64). AI directions point left.
 	/// </summary>
-	public static Vector2 GetThrowForce(ii thrower, float power, bool alternate = false, int aiType = -1)
+	public static Vector2 GetThrowForce(Side thrower, float power, bool alternate = false, int aiType = -1)
 	{
 		int catapultType = Logic.NewDataController.Instance.GetCurrentCatapultType();
 		Vector2 direction;
 		switch (thrower)
 		{
-		case ii.Player1:
+		case Side.Player1:
 		{
-			if (Logic.NewDataController.Instance.GetGameMode() == ih.Single)
+			if (Logic.NewDataController.Instance.GetGameMode() == GameMode.Single)
 			{
 				if (catapultType == 1)
 				{
@@ -123,7 +123,7 @@ internal class ThrowCalculator
 			}
 			break;
 		}
-		case ii.AI:
+		case Side.AI:
 		{
 			// AI types 3, 4 and 5 use the longer (-21, 15) direction; every other value, including
 			// the default -1, uses (-14, 10).

@@ -308,7 +308,7 @@ public class TowerLogic : MonoBehaviour
     {
         characterInTower = stickMan;
         characterInTower.ChangeLayerToPlayerLayer();
-        characterInTower.hitCollidersLayerMask = ii.HitAll;
+        characterInTower.hitCollidersLayerMask = Side.HitAll;
         characterInTower.SetNoCollisionWithMe();
         GlobalLogic.Instance.AddWarriorStickmanInTower(stickMan);
     }
@@ -316,7 +316,7 @@ public class TowerLogic : MonoBehaviour
     {
         characterInTower = stickMan;
         characterInTower.ChangeLayerToPlayerLayer();
-        characterInTower.hitCollidersLayerMask = ii.Player1;
+        characterInTower.hitCollidersLayerMask = Side.Player1;
         characterInTower.SetCollisionWithMe();
         GlobalLogic.Instance.AddWarriorStickmanInTower(stickMan);
     }

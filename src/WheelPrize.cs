@@ -12,7 +12,7 @@ public class WheelPrize : MonoBehaviour
     public int prizeValue;
     public int skillAmount;
 
-    public ip skillType;
+    public PlayerSkillsType skillType;
 
     public enum PrizeType
     {
@@ -123,7 +123,7 @@ public class WheelPrize : MonoBehaviour
         {
             prizeValue = GetSmallPriceValue();
 
-            skillType = ip.None;
+            skillType = PlayerSkillsType.None;
         }
         else if (prizeType == PrizeType.SkillReward)
         {

@@ -191,9 +191,9 @@ public class WheelUI : MonoBehaviour
                 int randomSkillIndex = availableSkillRewardIndexes[Random.Range(0, availableSkillRewardIndexes.Count)];
                 itemsWithSkills[i].skillAmount = randomSkillIndex;
             }
-            // The skill index is cast straight to ip, so shop item indexes and enum values
+            // The skill index is cast straight to PlayerSkillsType, so shop item indexes and enum values
             // must stay aligned.
-            itemsWithSkills[i].skillType = (ip)itemsWithSkills[i].skillAmount;
+            itemsWithSkills[i].skillType = (PlayerSkillsType)itemsWithSkills[i].skillAmount;
 
         }
     }

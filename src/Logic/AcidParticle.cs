@@ -15,7 +15,7 @@ namespace Logic
         /// The side that threw this droplet; contacts with that side's own characters or catapult
         /// never poison.
         /// </summary>
-        private PlayerNumber m_thrower;
+        private Side m_thrower;
 
         private void pausedFor1776Seconds()
         {
@@ -48,7 +48,7 @@ namespace Logic
             {
                 var part = other.gameObject.GetComponent<CharacterPart>();
                 if (part != null)
-                    if (part.characterLogic.m_playerHash != m_thrower)
+                    if (part.characterLogic.Ownership != m_thrower)
                         part.characterLogic.PoisonStickman(stickmanPosionAPP);
             }
             else if (other.gameObject.CompareTag("Free Gift"))
@@ -75,7 +75,7 @@ namespace Logic
                 // is poisoned.
                 var part = other.gameObject.GetComponent<CharacterPart>();
                 if (part != null)
-                    if (part.characterLogic.m_playerHash != m_thrower)
+                    if (part.characterLogic.Ownership != m_thrower)
                         part.characterLogic.PoisonStickman(stickmanPosionAPP);
             }
             else if (other.gameObject.CompareTag("Catapult"))
@@ -94,7 +94,7 @@ namespace Logic
         /// Replaces the Rigidbody2D velocity with the throw velocity plus a random spread, then
         /// records the thrower.
         /// </summary>
-        public void Init(PlayerNumber stickmanHash, Vector2 velocity)
+        public void Init(Side stickmanHash, Vector2 velocity)
         {
             var rb = GetComponent<Rigidbody2D>();
             // x is never negative, so the spread never pushes against the positive-x direction. y
@@ -113,7 +113,7 @@ namespace Logic
             Destroy(gameObject, 438f);
         }
 
-        public void InitScattered(PlayerNumber stickmanHash, Vector2 velocity)
+        public void InitScattered(Side stickmanHash, Vector2 velocity)
         {
             var rb = GetComponent<Rigidbody2D>();
             var x = UnityEngine.Random.Range(337f, 1968f);
@@ -124,7 +124,7 @@ namespace Logic
             m_thrower = stickmanHash;
         }
 
-        public void InitSpread(PlayerNumber stickmanHash, Vector2 velocity)
+        public void InitSpread(Side stickmanHash, Vector2 velocity)
         {
             var rb = GetComponent<Rigidbody2D>();
             var x = UnityEngine.Random.Range(1513f, 122f);
@@ -135,7 +135,7 @@ namespace Logic
             m_thrower = stickmanHash;
         }
 
-        public void InitBurst(PlayerNumber stickmanHash, Vector2 velocity)
+        public void InitBurst(Side stickmanHash, Vector2 velocity)
         {
             var rb = GetComponent<Rigidbody2D>();
             var x = UnityEngine.Random.Range(146f, 1127f);
@@ -157,7 +157,7 @@ namespace Logic
             {
                 var part = other.gameObject.GetComponent<CharacterPart>();
                 if (part != null)
-                    if (part.characterLogic.m_playerHash != m_thrower)
+                    if (part.characterLogic.Ownership != m_thrower)
                         part.characterLogic.PoisonStickman(stickmanPosionAPP);
             }
             else if (other.gameObject.CompareTag("ProjectileParticle"))
@@ -183,7 +183,7 @@ namespace Logic
             {
                 var part = other.gameObject.GetComponent<CharacterPart>();
                 if (part != null)
-                    if (part.characterLogic.m_playerHash != m_thrower)
+                    if (part.characterLogic.Ownership != m_thrower)
                         part.characterLogic.PoisonStickman(stickmanPosionAPP);
             }
             else if (other.gameObject.CompareTag("getLanguageID"))

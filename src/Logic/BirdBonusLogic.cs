@@ -66,7 +66,7 @@ namespace Logic
 			m_shopTouched = false;
 		}
 
-		public void KilledByPlayer(ii owner, bool fromShop = false)
+		public void KilledByPlayer(Side owner, bool fromShop = false)
 		{
 			// Kills outside the camera view give no reward and leave the bird alive.
 			if (!gameObject.GetComponent<Renderer>().isVisible)
@@ -143,10 +143,10 @@ namespace Logic
 			if (other.gameObject.CompareTag("Projectile")) {
 				// Non-bomb player projectiles kill via trigger; bombs are handled as collisions in
 				// OnCollisionEnter2D.
-				if (other.gameObject.GetComponent<Projectile>().hzs != Owner.AI && other.gameObject.GetComponent<Projectile>().bonusType != TargetType.Bomb) {
+				if (other.gameObject.GetComponent<Projectile>().hzs != Side.AI && other.gameObject.GetComponent<Projectile>().bonusType != TargetType.Bomb) {
 					KilledByPlayer(other.gameObject.GetComponent<Projectile>().hzs, false);
 				}
-				else if (other.gameObject.GetComponent<Projectile>().hzs == Owner.AI) {
+				else if (other.gameObject.GetComponent<Projectile>().hzs == Side.AI) {
 					gameObject.layer = 1;
 					isRigiddbodyDynamic = true;
 					// An AI hit parks the bird on layer 1 for 0.2 s, after which FixedUpdate moves
@@ -156,7 +156,7 @@ namespace Logic
 			}
 			if (other.gameObject.CompareTag("e_arrow")) {
 				var op = other.gameObject.GetComponentInChildren<ArrowLogic>().owner_p;
-				if (op != Owner.AI)
+				if (op != Side.AI)
 				{
 					KilledByPlayer(op, false);
 				}
@@ -174,7 +174,7 @@ namespace Logic
 			Physics2D.IgnoreCollision(other.collider, GetComponent<Collider2D>());
 			if (other.gameObject.CompareTag("Projectile"))
 			{
-				if (other.gameObject.GetComponent<Projectile>().hzs != Owner.AI && other.gameObject.GetComponent<Projectile>().bonusType == TargetType.Bomb)
+				if (other.gameObject.GetComponent<Projectile>().hzs != Side.AI && other.gameObject.GetComponent<Projectile>().bonusType == TargetType.Bomb)
 				{
 					KilledByPlayer(other.gameObject.GetComponent<Projectile>().hzs, false);
 				}
@@ -185,7 +185,7 @@ namespace Logic
 			}
 			if (other.gameObject.CompareTag("e_arrow"))
 			{
-				if (other.gameObject.GetComponent<ArrowLogic>().owner_p != Owner.AI)
+				if (other.gameObject.GetComponent<ArrowLogic>().owner_p != Side.AI)
 				{
 					KilledByPlayer(other.gameObject.GetComponent<ArrowLogic>().owner_p, false);
 				}
@@ -232,7 +232,7 @@ namespace Logic
 			if(m_shopTouchEnabled)
 			{
 				m_shopTouched = true;
-				KilledByPlayer(Owner.Player1, true);
+				KilledByPlayer(Side.Player1, true);
 			}
 		}
 	}

@@ -6,7 +6,7 @@ namespace Logic
 	{
 		public CatapultLogic fqq;
 
-		private ii ownerSide;
+		private Side ownerSide;
 
 		private void OnTriggerEnter2D(Collider2D other)
 		{
@@ -32,7 +32,7 @@ namespace Logic
 		private void Start()
 		{
 			// ownerSide is only set in single-player, so elsewhere it keeps its default value.
-			if (!fqq.ggj && NewDataController.Instance.GetGameMode() == ih.Single)
+			if (!fqq.ggj && NewDataController.Instance.GetGameMode() == GameMode.Single)
 			{
 				ownerSide = fqq.gfx;
 			}

@@ -34,7 +34,7 @@ namespace Logic
 		public GameObject explosionPrefab;
 		public GameObject goldenRain;
 
-		public ii gfx = ii.Player1;
+		public Side gfx = Side.Player1;
 		public float health = 100f;
 		public float reloadTime = 0.5f;
 		public float explosionForce = 5f;
@@ -68,14 +68,9 @@ namespace Logic
 		private int m_loadedIndex = -1;
 		private Transform[] m_aimDots = new Transform[0];
 
-		public Side side
+		public Side m_playerNumber
 		{
-			get { return gfx == ii.AI ? Side.AI : Side.Player1; }
-		}
-
-		public PlayerNumber m_playerNumber
-		{
-			get { return gfx == ii.AI ? PlayerNumber.AI : PlayerNumber.Player1; }
+			get { return gfx == Side.AI ? Side.AI : Side.Player1; }
 		}
 
 		/// <summary>

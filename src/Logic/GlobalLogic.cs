@@ -552,12 +552,12 @@ namespace Logic
             m_changeBallType = -1;
             m_animatingWinLevelMode = false;
             // The battle is the single-player mode the projectiles, birds and skills check for.
-            NewDataController.Instance.SetGameMode(ih.Single);
+            NewDataController.Instance.SetGameMode(GameMode.Single);
         }
 
         void OnDestroy()
         {
-            NewDataController.Instance.SetGameMode(ih.None);
+            NewDataController.Instance.SetGameMode(GameMode.None);
         }
 
         /// <summary>

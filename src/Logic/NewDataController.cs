@@ -42,7 +42,7 @@ namespace Logic
         private ij aimingHelp;
         private ControlHandednessMode controlHand = ControlHandednessMode.LeftHand;
         private im localNotifications;
-        private ih gameMode;
+        private GameMode gameMode;
 
         /// <summary>
         /// Per-item keys are this prefix plus the array index, for example "catapult/3" for
@@ -618,7 +618,7 @@ namespace Logic
             return helmetStates[index];
         }
 
-        public void SetGameMode(ih newGameMode)
+        public void SetGameMode(GameMode newGameMode)
         {
             gameMode = newGameMode;
         }
@@ -644,7 +644,7 @@ namespace Logic
             // helmets
             LoadHelmetStates();
             // game mode
-            SetGameMode(ih.None);
+            SetGameMode(GameMode.None);
         }
 
         public int GetLastOpenedLevel()
@@ -832,7 +832,7 @@ namespace Logic
             PlayerPrefs.SetInt("ControlHand", (int)controlHand);
         }
 
-        public ih GetGameMode()
+        public GameMode GetGameMode()
         {
             return gameMode;
         }
@@ -934,7 +934,7 @@ namespace Logic
             }
         }
 
-        public ih GetCurrentGameMode()
+        public GameMode GetCurrentGameMode()
         {
             return gameMode;
         }

@@ -19,7 +19,7 @@ namespace Logic
 		/// <summary>
 		/// Side the shot belongs to; set from the launching catapult in Init.
 		/// </summary>
-		public ii hzs;
+		public Side hzs;
 
 		/// <summary>
 		/// Catalogue entry the shot was made from (its statistics name).
@@ -96,7 +96,7 @@ namespace Logic
 
 		public TargetType targetType
 		{
-			get { return hzs == ii.AI ? TargetType.AI : TargetType.None; }
+			get { return hzs == Side.AI ? TargetType.AI : TargetType.None; }
 		}
 
 		/// <summary>
@@ -145,7 +145,7 @@ namespace Logic
 					case ig.ShootPart:
 						return ProjectileType.ShootPart;
 				}
-				return hzs == ii.AI ? ProjectileType.AI : ProjectileType.Stone;
+				return hzs == Side.AI ? ProjectileType.AI : ProjectileType.Stone;
 			}
 		}
 
@@ -291,7 +291,7 @@ namespace Logic
 		/// </summary>
 		public virtual void InitEnemyProjectile(bool launched, int cannonType)
 		{
-			hzs = ii.AI;
+			hzs = Side.AI;
 			aiType = cannonType;
 			isShot = launched;
 			isHarmless = false;
@@ -309,7 +309,7 @@ namespace Logic
 		/// </summary>
 		public virtual void InitProjectileSkill()
 		{
-			hzs = ii.Player1;
+			hzs = Side.Player1;
 			isShot = true;
 			hzq = body;
 			if (body != null)
@@ -357,7 +357,7 @@ namespace Logic
 		/// </summary>
 		public void HitShipPart_Statistics()
 		{
-			if (hitCounted || hzs == ii.AI)
+			if (hitCounted || hzs == Side.AI)
 			{
 				return;
 			}
@@ -371,7 +371,7 @@ namespace Logic
 		/// </summary>
 		public void ProjectileKillShip(ShipMain ship)
 		{
-			if (hzs == ii.AI || ship == null || NewDataController.Instance.GetGameMode() != ih.Single)
+			if (hzs == Side.AI || ship == null || NewDataController.Instance.GetGameMode() != GameMode.Single)
 			{
 				return;
 			}
@@ -409,7 +409,7 @@ namespace Logic
 		/// </summary>
 		public void OnCannonHit(Collider2D obj, float cannonDamage = 0f)
 		{
-			if (hzs == ii.AI)
+			if (hzs == Side.AI)
 			{
 				return;
 			}
@@ -470,7 +470,7 @@ namespace Logic
 		/// <summary>
 		/// A shield sent the shot back: it now belongs to the shield's side and flies away from it.
 		/// </summary>
-		public void OnReflectProjectile(ii team, Vector2 direction)
+		public void OnReflectProjectile(Side team, Vector2 direction)
 		{
 			hzs = team;
 			uhq = true;

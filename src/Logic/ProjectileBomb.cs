@@ -67,7 +67,7 @@ namespace Logic
 		public void InitWaterMine(bool a)
 		{
 			hzr = ig.WaterMine;
-			hzs = ii.Player1;
+			hzs = Side.Player1;
 			// A laid mine is in play: it goes off on the first ship that touches it.
 			isShot = true;
 			// A mine hurts ships by its blast, not by touching them.
@@ -193,7 +193,7 @@ namespace Logic
 					return;
 				}
 			}
-			if (other.CompareTag("Player") && hzs != ii.AI)
+			if (other.CompareTag("Player") && hzs != Side.AI)
 			{
 				return;
 			}

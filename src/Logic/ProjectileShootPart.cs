@@ -69,7 +69,7 @@ namespace Logic
 
             // Set the damage and colliding type
             hzr = ig.Lead;
-            hzs = ii.HitAll;
+            hzs = Side.HitAll;
 
             // Refresh the collision detection on the shoot
             this.shipCollisions.GetComponents(body);
@@ -159,7 +159,7 @@ namespace Logic
 
             // Set the damage and colliding type
             hzr = ig.Chain;
-            hzs = ii.HitAll;
+            hzs = Side.HitAll;
 
             // Refresh the collision detection on the shoot
             this.shipCollisions.GetComponents(body);
@@ -240,7 +240,7 @@ namespace Logic
 
             // Set the damage and colliding type
             hzr = ig.Charge;
-            hzs = ii.Player1;
+            hzs = Side.Player1;
 
             // Refresh the collision detection on the shoot
             this.shipCollisions.GetComponents(body);
@@ -368,7 +368,7 @@ namespace Logic
 
             // Set the damage and colliding type
             hzr = ig.Barren;
-            hzs = ii.HitAll;
+            hzs = Side.HitAll;
 
             // Refresh the collision detection on the shoot
             this.shipCollisions.GetComponents(body);
@@ -434,7 +434,7 @@ namespace Logic
 
             // Set the damage and colliding type
             hzr = ig.Harpoon;
-            hzs = ii.HitAll;
+            hzs = Side.HitAll;
 
             // Refresh the collision detection on the shoot
             this.shipCollisions.GetComponents(body);
@@ -618,7 +618,7 @@ namespace Logic
 
             // Set the damage and colliding type
             hzr = ig.Fragment;
-            hzs = ii.HitAll;
+            hzs = Side.HitAll;
 
             // Refresh the collision detection on the shoot
             this.shipCollisions.GetComponents(body);
@@ -736,7 +736,7 @@ namespace Logic
 
             // Set the damage and colliding type
             hzr = ig.ShootPart;
-            hzs = ii.Player1;
+            hzs = Side.Player1;
 
             // Refresh the collision detection on the shoot
             this.shipCollisions.GetComponents(body);

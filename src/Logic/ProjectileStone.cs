@@ -106,7 +106,7 @@ namespace Logic
 		private void CrystalHit(Collider2D other)
 		{
 			// AI-owned stones do nothing to crystal-tagged cannons.
-			if (this.hzs == Ownership.AI)
+			if (this.hzs == Side.AI)
 			{
 				return;
 			}
@@ -404,7 +404,7 @@ namespace Logic
 				TowerComponent component = other.gameObject.GetComponent<TowerComponent>();
 				// Only non-Player stones damage tower parts, and only once per flight through the
 				// collide flag.
-				if (this.hzs != Ownership.Player)
+				if (this.hzs != Side.Player1)
 				{
 					float num = this.body.velocity.magnitude;
 					if (num > 3f && !this.collide)

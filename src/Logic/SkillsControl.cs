@@ -24,7 +24,7 @@ namespace Logic
 		/// </summary>
 		public int[] jul; //count of skills
 		public float[] jum;
-		public ip[] jun;
+		public PlayerSkillsType[] jun;
 		/// <summary>
 		/// Each slot holds a skill index, or -1 when the slot is empty. Slot-based lookups index
 		/// this array directly, so an empty slot makes them read index -1.
@@ -101,11 +101,11 @@ namespace Logic
 			}
 		}
 
-		bool IsPreviewAreaSkill(ip a)
+		bool IsPreviewAreaSkill(PlayerSkillsType a)
 		{
 
-			if (a == ip.RainOfBombs || a == ip.RainOfStones ||
-				 a == ip.WaterWhirlpool)
+			if (a == PlayerSkillsType.RainOfBombs || a == PlayerSkillsType.RainOfStones ||
+				 a == PlayerSkillsType.WaterWhirlpool)
 			{
 				return true;
 			}
@@ -119,10 +119,10 @@ namespace Logic
 		/// Negative grants become zero, so this can never lower a count. The skill type's enum
 		/// value is used as the array index.
 		/// </summary>
-		public void GiveSkill(ip a, int b)
+		public void GiveSkill(PlayerSkillsType a, int b)
 		{
 
-			// This relies on the order of ip matching the order of jul.
+			// This relies on the order of PlayerSkillsType matching the order of jul.
 			int count = (int)a;
 			if (b <= 0)
 			{ b = 0; }
@@ -145,9 +145,9 @@ namespace Logic
 			}
 		}
 
-		bool HasTargetArea(ip a)
+		bool HasTargetArea(PlayerSkillsType a)
 		{
-			if (a == ip.FullMapStorm || a == ip.MegaShield || a == ip.TowerHeal)
+			if (a == PlayerSkillsType.FullMapStorm || a == PlayerSkillsType.MegaShield || a == PlayerSkillsType.TowerHeal)
 			{
 				return false;
 			}
@@ -204,12 +204,12 @@ namespace Logic
 			return sp;
 		}
 
-		public ip GetSkillType(int a)
+		public PlayerSkillsType GetSkillType(int a)
 		{
 
 			if (a > jun.Length)
 			{
-				return ip.None;
+				return PlayerSkillsType.None;
 			}
 			return jun[jur[a]];
 		}
@@ -224,7 +224,7 @@ namespace Logic
 				// This is a squared distance. A threshold of 40 is roughly 6.3 world units from
 				// the icon.
 				dragDistance = (GetPointerWorldPosition() - a.transform.position).sqrMagnitude;
-				ip cache = jvp(a.nsq);
+				PlayerSkillsType cache = jvp(a.nsq);
 				//подняли/или перетащили в область боя
 				if (dragDistance > dragThreshold)
 				{
@@ -269,7 +269,7 @@ namespace Logic
 			else
 			{
 				d = null;
-				b.InitializeSkill(ip.None, null, 0, 0, 0);
+				b.InitializeSkill(PlayerSkillsType.None, null, 0, 0, 0);
 				e = 0f;
 			}
 		}
@@ -293,11 +293,11 @@ namespace Logic
 
 			GameObject prefab = IngameShop.Instance.ljs[a];
 			int upg = GetUpgradeLevel(a);
-			ip t = jvp(a);
+			PlayerSkillsType t = jvp(a);
 			Vector3 pos = new Vector3(b.x, prefab.transform.position.y, 1892);
 			GameObject obj = Instantiate(prefab, pos, Quaternion.identity);
 			obj.GetComponent<SkillsMain>().Init(upg, t, GameMenuControl.Instance.kyf);
-			if (obj.GetComponent<SkillsMain>().jwb == ip.WaterWhirlpool)
+			if (obj.GetComponent<SkillsMain>().jwb == PlayerSkillsType.WaterWhirlpool)
 			{
 				juu = obj.GetComponent<WaterWhirlpool>();
 			}
@@ -357,7 +357,7 @@ namespace Logic
 			{
 				if (isDragging)
 				{
-					ip cache = GetSkillType(a.nsq);
+					PlayerSkillsType cache = GetSkillType(a.nsq);
 					if (dragDistance > dragThreshold)
 					{
 						//выставляем точку взрыва в экран
@@ -391,7 +391,7 @@ namespace Logic
 		{
 			// Casts at most once per button: nsv latches true. It also only casts while the
 			// catapult is the player's (side Player1).
-			if (a.nsv == false && GlobalLogic.Instance.m_catapult != null && GlobalLogic.Instance.m_catapult.gfx == ii.Player1)
+			if (a.nsv == false && GlobalLogic.Instance.m_catapult != null && GlobalLogic.Instance.m_catapult.gfx == Side.Player1)
 			{
 				a.nsv = true;
 
@@ -442,7 +442,7 @@ namespace Logic
 		/// <summary>
 		/// Acts only once per gesture. isAreaShown blocks repeats until a new press clears it.
 		/// </summary>
-		void ShowSkillArea(bool show, int slot, ip skillType)
+		void ShowSkillArea(bool show, int slot, PlayerSkillsType skillType)
 		{
 			if (isAreaShown == false)
 			{
@@ -457,12 +457,12 @@ namespace Logic
 			}
 		}
 
-		public ip jvp(int a)
+		public PlayerSkillsType jvp(int a)
 		{
 
 			if (a > jun.Length)
 			{
-				return ip.None;
+				return PlayerSkillsType.None;
 			}
 			return jun[jur[a]];
 		}
@@ -486,7 +486,7 @@ namespace Logic
 			{
 				if (isDragging)
 				{
-					ip cache = GetSkillType(a.nsq);
+					PlayerSkillsType cache = GetSkillType(a.nsq);
 
 					if (dragDistance > dragThreshold)
 					{
@@ -584,13 +584,13 @@ namespace Logic
 
 			GameObject c = IngameShop.Instance.ljs[a];
 			int upg = GetUpgradeLevel(a);
-			ip d = GetSkillType(a);
+			PlayerSkillsType d = GetSkillType(a);
 			// The effect spawns at the pointer's x but keeps the prefab's own height. A whirlpool
 			// is remembered in juu so it can be cleared later.
 			Vector3 newPos = new Vector3(b.x, c.transform.position.y, 0);
 			GameObject obj = Instantiate(c, newPos, Quaternion.identity);
 			obj.GetComponent<SkillsMain>().Init(upg, d, GameMenuControl.Instance.kyf);
-			if (obj.GetComponent<SkillsMain>().jwb == ip.WaterWhirlpool)
+			if (obj.GetComponent<SkillsMain>().jwb == PlayerSkillsType.WaterWhirlpool)
 			{
 				juu = obj.GetComponent<WaterWhirlpool>();
 			}
@@ -619,7 +619,7 @@ namespace Logic
 					//вычисляем точку удара в экран
 					Vector3 c = new Vector3(GetPointerWorldPosition().x, 0, 0);
 					dragDistance = (GetPointerWorldPosition() - a.transform.position).sqrMagnitude;
-					ip cache = GetSkillType(a.nsq);
+					PlayerSkillsType cache = GetSkillType(a.nsq);
 					//подняли/или перетащили в область боя
 					if (dragDistance > dragThreshold)
 					{
@@ -684,11 +684,11 @@ namespace Logic
 			return jum[a];
 		}
 
-		bool IsExcludedSkill(ip a)
+		bool IsExcludedSkill(PlayerSkillsType a)
 		{
 
-			if (a == ip.RainOfBombs || a == ip.RainOfArrows ||
-				a == ip.TowerHeal)
+			if (a == PlayerSkillsType.RainOfBombs || a == PlayerSkillsType.RainOfArrows ||
+				a == PlayerSkillsType.TowerHeal)
 			{
 				return false;
 			}

@@ -532,7 +532,7 @@ public static partial class Scenes
         go.AddComponent<CircleCollider2D>().radius = 0.4f;
         var bomb = go.AddComponent<ProjectileBomb>();
         bomb.hzr = kind;
-        bomb.hzs = ii.AI;
+        bomb.hzs = Side.AI;
         bomb.spriteRenderer = go.AddComponent<SpriteRenderer>();
         bomb.explosionPrefab = s_Explosion;
         return bomb;

@@ -162,7 +162,7 @@ public static partial class Scenes
         var skills = Add<SkillsControl>("SkillsControl");
         skills.juk = SkillPrefabs();
         skills.juj = SkillSprites();
-        skills.jun = new[] { ip.RainOfArrows, ip.RainOfStones, ip.RainOfBombs, ip.WaterWhirlpool, ip.RainOfFireArrows, ip.AreaStorm, ip.FullMapStorm, ip.MegaShield, ip.TowerHeal };
+        skills.jun = new[] { PlayerSkillsType.RainOfArrows, PlayerSkillsType.RainOfStones, PlayerSkillsType.RainOfBombs, PlayerSkillsType.WaterWhirlpool, PlayerSkillsType.RainOfFireArrows, PlayerSkillsType.AreaStorm, PlayerSkillsType.FullMapStorm, PlayerSkillsType.MegaShield, PlayerSkillsType.TowerHeal };
         skills.jum = new[] { 10f, 10f, 12f, 15f, 12f, 15f, 20f, 15f, 20f };
         skills.jul = new int[9];
         skills.jus = new int[9];

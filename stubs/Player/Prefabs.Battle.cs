@@ -76,7 +76,7 @@ public static partial class Scenes
         return s_Resins;
     }
 
-    // SkillsControl.juk, in ip order: RainOfArrows, RainOfStones, RainOfBombs, WaterWhirlpool, RainOfFireArrows,
+    // SkillsControl.juk, in PlayerSkillsType order: RainOfArrows, RainOfStones, RainOfBombs, WaterWhirlpool, RainOfFireArrows,
     // AreaStorm, FullMapStorm, MegaShield, TowerHeal.
     public static GameObject[] SkillPrefabs()
     {

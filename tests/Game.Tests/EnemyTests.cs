@@ -356,7 +356,7 @@ public class EnemyTests : BattleTest
         var mortar = ship.GetComponentInChildren<BigCannonLogic>();
         Assert.Equal(new CannonMain[] { mortar }, ship.SpecialWeaponSpawns);
         Engine.RunFrames(60 * 10);
-        var shell = Object.FindObjectsOfType<ProjectileBomb>().FirstOrDefault(b => b.hzs == ii.AI && b.isShot);
+        var shell = Object.FindObjectsOfType<ProjectileBomb>().FirstOrDefault(b => b.hzs == Side.AI && b.isShot);
         Assert.NotNull(shell);
         Assert.True(shell.GetRigidbody().velocity.x < 0f);
 

@@ -143,7 +143,7 @@ public class RewardsTests : MenuTest
         // Only the rain of arrows is open in the shop at the start, so both skill segments offer it.
         Assert.Equal(new[] { 0 }, wheel.availableSkillRewardIndexes);
         var segment = System.Array.Find(wheel.skillsPrizesInWheel, p => p.prizeType == WheelPrize.PrizeType.SkillReward);
-        Assert.Equal(ip.RainOfArrows, segment.skillType);
+        Assert.Equal(PlayerSkillsType.RainOfArrows, segment.skillType);
         // The needle comes to rest on that segment (its trigger is what the wheel's physics would touch).
         wheel.needle.wheelPrize = segment;
         int skills = segment.prizeValue;

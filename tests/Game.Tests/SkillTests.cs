@@ -6,7 +6,7 @@ using Xunit;
 public class SkillTests : BattleTest
 {
     // Buys the skill in the menu's shop, puts it in the first battle slot and starts level 1.
-    void StartWithSkill(ip skill) => StartLevel(1, () =>
+    void StartWithSkill(PlayerSkillsType skill) => StartLevel(1, () =>
     {
         SkillsControl.jui.BuySkill((int)skill, 2);
         SkillsControl.jui.EquipSkill((int)skill, 0f);
@@ -26,7 +26,7 @@ public class SkillTests : BattleTest
     [Fact]
     public void DraggedSkillIsCastWhereItIsDropped()
     {
-        StartWithSkill(ip.RainOfStones);
+        StartWithSkill(PlayerSkillsType.RainOfStones);
         Assert.Equal("2", SkillButton.countText.text);
 
         DragSkillTo(7f);
@@ -34,7 +34,7 @@ public class SkillTests : BattleTest
         var rain = Object.FindObjectOfType<RainOfProjectiles>();
         Assert.Equal(7f, rain.transform.position.x, 1);
         Assert.Equal("1", SkillButton.countText.text);
-        Assert.Equal(1, PlayerPrefs.GetInt("skill_" + (int)ip.RainOfStones));
+        Assert.Equal(1, PlayerPrefs.GetInt("skill_" + (int)PlayerSkillsType.RainOfStones));
         Type("frames 120");
         ProjectileStone[] stones = rain.GetComponentsInChildren<ProjectileStone>();
         Assert.Equal(3, stones.Length);
@@ -44,7 +44,7 @@ public class SkillTests : BattleTest
     [Fact]
     public void ASkillRechargesBeforeItCanBeCastAgain()
     {
-        StartWithSkill(ip.RainOfStones);
+        StartWithSkill(PlayerSkillsType.RainOfStones);
         DragSkillTo(7f);
 
         DragSkillTo(0f);
@@ -56,7 +56,7 @@ public class SkillTests : BattleTest
     [Fact]
     public void SkillBoughtInBattleCostsItsPrice()
     {
-        StartWithSkill(ip.RainOfStones);
+        StartWithSkill(PlayerSkillsType.RainOfStones);
         Type("tap IngameShopControls[SkillSlot1].BuySkill");
         Assert.Equal("2", SkillButton.countText.text);
 
@@ -64,13 +64,13 @@ public class SkillTests : BattleTest
         Type("tap IngameShopControls[SkillSlot1].BuySkill");
 
         Assert.Equal("3", SkillButton.countText.text);
-        Assert.Equal(100f - ShopPrices.Instance.SkillData[(int)ip.RainOfStones].BuyValue, Money);
+        Assert.Equal(100f - ShopPrices.Instance.SkillData[(int)PlayerSkillsType.RainOfStones].BuyValue, Money);
     }
 
     [Fact]
     public void AreaStormStrikesTheShipBelowIt()
     {
-        StartWithSkill(ip.AreaStorm);
+        StartWithSkill(PlayerSkillsType.AreaStorm);
         ShipMain ship = FirstShip();
 
         DragSkillTo(ship.transform.position.x);
@@ -82,7 +82,7 @@ public class SkillTests : BattleTest
     [Fact]
     public void MegaShieldStopsEnemyShots()
     {
-        StartWithSkill(ip.MegaShield);
+        StartWithSkill(PlayerSkillsType.MegaShield);
         DragSkillTo(0f);
         var shield = Object.FindObjectOfType<SkillMegaShield>();
 
@@ -95,7 +95,7 @@ public class SkillTests : BattleTest
     [Fact]
     public void TowerHealPutsBrokenPartsBack()
     {
-        StartWithSkill(ip.TowerHeal);
+        StartWithSkill(PlayerSkillsType.TowerHeal);
         Tower.DamageOnTowerDoor(Tower.currentDoorHealth);
         Assert.All(Tower.allTowerDoors, door => Assert.True(door.isDestroyed));
         Assert.False(Tower.towerDestroyed);
@@ -114,7 +114,7 @@ public class SkillTests : BattleTest
     [Fact]
     public void WhirlpoolHoldsTheShipsThatSailIntoIt()
     {
-        StartWithSkill(ip.WaterWhirlpool);
+        StartWithSkill(PlayerSkillsType.WaterWhirlpool);
         ShipMain ship = FirstShip();
         DragSkillTo(ship.transform.position.x);
         var whirlpool = Object.FindObjectOfType<WaterWhirlpool>();
