@@ -293,7 +293,7 @@ public class BuyPacksPanelUI : MonoBehaviour
             // check here and in the other toggle methods.
             var pack = topBarToggles[i].GetComponent<PackTab>();
 
-            if (!pack.Item.isOfferActive)
+            if (pack.Item.isExpired)
             {
                 topBarToggles[i].gameObject.SetActive(false);
             }
@@ -326,7 +326,7 @@ public class BuyPacksPanelUI : MonoBehaviour
         {
             var pack = topBarToggles[i].GetComponent<PackTab>();
 
-            if (!pack.Item.isOfferActive)
+            if (pack.Item.isExpired)
             {
                 topBarToggles[i].gameObject.SetActive(false);
             }
@@ -393,7 +393,7 @@ public class BuyPacksPanelUI : MonoBehaviour
         {
             // Only packs with time remaining restart, so expired packs in the group stay as they
             // are.
-            if (allPacksInPanel[i].groupID == id && allPacksInPanel[i].haveTimeRemaining)
+            if (allPacksInPanel[i].groupID == id && !allPacksInPanel[i].isExpired)
             {
                 allPacksInPanel[i].InitCyclePack();
             }
@@ -469,7 +469,7 @@ public class BuyPacksPanelUI : MonoBehaviour
         {
             var pack = topBarToggles[i].GetComponent<PackTab>();
 
-            if (!pack.Item.isOfferActive)
+            if (pack.Item.isExpired)
             {
                 topBarToggles[i].gameObject.SetActive(false);
             }

@@ -31,10 +31,6 @@ public class PackItem : MonoBehaviour
     public int groupID;
     public int maxAmountToBuy;
     public bool isExpired;
-
-    public bool haveTimeRemaining => !isExpired;
-
-    public bool isOfferActive => !isExpired;
     public Canvas Tab;
     public Toggle panelToggle;
     public Button ActiveButton;
