@@ -31,19 +31,6 @@ public class PackItem : MonoBehaviour
     public int groupID;
     public int maxAmountToBuy;
     public bool isExpired;
-
-    /// <summary>
-    /// The panel's name for isExpired: the pack's offer time is used up.
-    /// </summary>
-    public bool isPackAvailable
-    {
-        get { return isExpired; }
-        set { isExpired = value; }
-    }
-
-    public bool haveTimeRemaining => !isExpired;
-
-    public bool isOfferActive => !isExpired;
     public Canvas Tab;
     public Toggle panelToggle;
     public Button ActiveButton;
@@ -66,12 +53,12 @@ public class PackItem : MonoBehaviour
     private void Awake()
     {
         m_PackPanel = GetComponentInParent<BuyPacksPanelUI>();
-        timeToWait = BuyPackManager.Instance.PackTimeLeft;
+        timeToWait = BuyPackManager.instance.PackTimeLeft;
         // Appending in Awake means a second Awake call on the same instance would append the type
         // twice and read different keys.
         _packId = _packId + packType.ToString();
 
-        if (SELNONO_ScenesLoader.Instance.IsGameScene())
+        if (SELNONO_ScenesLoader.instance.IsGameScene())
         {
             _updateMoneyUi = GameMenuControl.Instance.CoinsPanel_MainMenu.GetComponent<UpdateMoneyUI>();
             _updateMoneyUi1 = GameMenuControl.Instance.CoinsPanel_GameMenu.GetComponent<UpdateMoneyUI>();
@@ -202,8 +189,8 @@ public class PackItem : MonoBehaviour
         var prefname = _packId + "MultiCommand2 executed with params ";
         PlayerPrefs.DeleteKey(prefname);
         PlayerPrefs.DeleteKey(_packId);
-        BuyPackManager.Instance.DeleteBoughtPacks(packType);
-        BuyPackManager.Instance.DeleteAnyPackBought();
+        BuyPackManager.instance.DeleteBoughtPacks(packType);
+        BuyPackManager.instance.DeleteAnyPackBought();
     }
     private void UpdateUI()
     {
@@ -223,7 +210,7 @@ public class PackItem : MonoBehaviour
         if (isExpired) return;
 
         routine = CountDownPack();
-        BuyPackManager.Instance.StartTimer(routine);
+        BuyPackManager.instance.StartTimer(routine);
     }
 
     public void CheckIsPackBought()
@@ -241,10 +228,10 @@ public class PackItem : MonoBehaviour
     /// </summary>
     private void StopRoutinePackSignOut()
     {
-        if (BuyPackManager.Instance == null) return;
+        if (BuyPackManager.instance == null) return;
         if (DoNotReactivate) return;
         if (routine == null) return;
-        BuyPackManager.Instance.StopRoutine(routine);
+        BuyPackManager.instance.StopRoutine(routine);
         routine = null;
         FinalSignOutTimer();
     }
@@ -298,7 +285,7 @@ public class PackItem : MonoBehaviour
     public bool IsPackBought()
     {
         if (isBronzeStarterPack) return false;
-        return BuyPackManager.Instance.HasBoughtPack(packType);
+        return BuyPackManager.instance.HasBoughtPack(packType);
     }
 
     /// <summary>
@@ -337,8 +324,8 @@ public class PackItem : MonoBehaviour
         string PlayerPref = _packId + "_Is_Seen";
         PlayerPrefs.DeleteKey(PlayerPref);
         PlayerPrefs.DeleteKey(_packId);
-        BuyPackManager.Instance.DeleteBoughtPacks(packType);
-        BuyPackManager.Instance.DeleteAnyPackBought();
+        BuyPackManager.instance.DeleteBoughtPacks(packType);
+        BuyPackManager.instance.DeleteAnyPackBought();
     }
 
     private long LoadExpirePackTime()
@@ -370,10 +357,10 @@ public class PackItem : MonoBehaviour
     /// </summary>
     private void StopRoutinePack()
     {
-        if (BuyPackManager.Instance == null) return;
+        if (BuyPackManager.instance == null) return;
         if (DoNotReactivate) return;
         if (routine == null) return;
-        BuyPackManager.Instance.StopRoutine(routine);
+        BuyPackManager.instance.StopRoutine(routine);
         routine = null;
         ResetCountDownText();
     }
@@ -381,7 +368,7 @@ public class PackItem : MonoBehaviour
     private void ActiveButtonMessge()
     {
         SoundMgr.Instance.ButtonPress();
-        BuyPackManager.Instance.BuyElectronPack(this, packType, BuyPackSettings);
+        BuyPackManager.instance.BuyElectronPack(this, packType, BuyPackSettings);
     }
 
     private void UpdateUIMoney1()
@@ -465,7 +452,7 @@ public class PackItem : MonoBehaviour
     /// </summary>
     private void ChangeUiMoneySettings()
     {
-        if (SELNONO_ScenesLoader.Instance.IsGameScene())
+        if (SELNONO_ScenesLoader.instance.IsGameScene())
         {
             _updateMoneyUi.UpdateMoney();
             _updateMoneyUi1.enabled = true;
@@ -476,7 +463,7 @@ public class PackItem : MonoBehaviour
 
     private void ChangeUiMoneySettingsV2()
     {
-        if (SELNONO_ScenesLoader.Instance.IsGameScene())
+        if (SELNONO_ScenesLoader.instance.IsGameScene())
         {
             _updateMoneyUi.UpdateMoney();
             _updateMoneyUi1.enabled = false;
@@ -487,7 +474,7 @@ public class PackItem : MonoBehaviour
 
     private void ChangeMoneySettingsUi()
     {
-        if (SELNONO_ScenesLoader.Instance.IsMenuScene())
+        if (SELNONO_ScenesLoader.instance.IsMenuScene())
         {
             _updateMoneyUi.UpdateMoney();
             _updateMoneyUi1.enabled = false;
@@ -498,7 +485,7 @@ public class PackItem : MonoBehaviour
 
     private void CustomMoneyUi()
     {
-        if (SELNONO_ScenesLoader.Instance.IsGameScene())
+        if (SELNONO_ScenesLoader.instance.IsGameScene())
         {
             _updateMoneyUi.UpdateMoney();
             _updateMoneyUi1.enabled = false;

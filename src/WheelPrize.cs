@@ -12,7 +12,7 @@ public class WheelPrize : MonoBehaviour
     public int prizeValue;
     public int skillAmount;
 
-    public ip skillType;
+    public PlayerSkillsType skillType;
 
     public enum PrizeType
     {
@@ -43,7 +43,7 @@ public class WheelPrize : MonoBehaviour
     {
         // Passes prizeValue as the amount, because GeneratePrize stores the random skill count
         // there.
-        WheelManager.Instance.GiveSkillPrize(skillType, prizeValue);
+        Logic.SkillsControl.jui.GiveSkill(skillType, prizeValue);
     }
 
     private int GetSmallPriceValue()
@@ -123,7 +123,7 @@ public class WheelPrize : MonoBehaviour
         {
             prizeValue = GetSmallPriceValue();
 
-            skillType = ip.None;
+            skillType = PlayerSkillsType.None;
         }
         else if (prizeType == PrizeType.SkillReward)
         {

@@ -34,7 +34,7 @@ namespace Logic
 		public GameObject explosionPrefab;
 		public GameObject goldenRain;
 
-		public ii gfx = ii.Player1;
+		public Side gfx = Side.Player1;
 		public float health = 100f;
 		public float reloadTime = 0.5f;
 		public float explosionForce = 5f;
@@ -43,7 +43,7 @@ namespace Logic
 		/// The aiming helper (the holder of the aiming dots); it lives outside the catapult.
 		/// </summary>
 		internal GameObject m_user;
-		internal bool m_catapultDead;
+		public bool m_catapultDead;
 		/// <summary>
 		/// The catapult is only set up for show (menu and shop), not fighting; InitCatapultIngame
 		/// makes it fight.
@@ -58,59 +58,19 @@ namespace Logic
 
 		private float m_health;
 		private float m_swipeFactor = 1f;
-		private float m_power = ThrowCalculator.MinPower;
+		public float m_power = ThrowCalculator.MinPower;
 		private bool m_aimingEnabled = true;
 		private bool m_isAiming;
 		private bool m_isDragging;
 		private bool m_alternate;
 		private Vector3 m_dragStart;
-		private Projectile m_loadedProjectile;
+		public Projectile m_loadedProjectile;
 		private int m_loadedIndex = -1;
 		private Transform[] m_aimDots = new Transform[0];
 
-		public ii myTeamType
+		public Side m_playerNumber
 		{
-			get { return gfx; }
-		}
-
-		public ii unitOwnership
-		{
-			get { return gfx; }
-		}
-
-		public Side side
-		{
-			get { return gfx == ii.AI ? Side.AI : Side.Player1; }
-		}
-
-		public PlayerNumber m_playerNumber
-		{
-			get { return gfx == ii.AI ? PlayerNumber.AI : PlayerNumber.Player1; }
-		}
-
-		public bool is_died
-		{
-			get { return m_catapultDead; }
-		}
-
-		public CharacterLogic[] playerStickmanMen
-		{
-			get { return m_charOnCatapult; }
-		}
-
-		public CharacterLogic[] countersLeft
-		{
-			get { return m_charOnCatapult; }
-		}
-
-		public float Power
-		{
-			get { return m_power; }
-		}
-
-		public Projectile LoadedProjectile
-		{
-			get { return m_loadedProjectile; }
+			get { return gfx == Side.AI ? Side.AI : Side.Player1; }
 		}
 
 		/// <summary>
@@ -506,7 +466,7 @@ namespace Logic
 		{
 			for (int i = 0; i < m_charOnCatapult.Length; i++)
 			{
-				if (m_charOnCatapult[i] != null && !m_charOnCatapult[i].m_charaterDead)
+				if (m_charOnCatapult[i] != null && !m_charOnCatapult[i].isDead)
 				{
 					m_charOnCatapult[i].StickmanDeath();
 				}
@@ -521,7 +481,7 @@ namespace Logic
 		{
 			for (int i = 0; i < m_charOnCatapult.Length; i++)
 			{
-				if (m_charOnCatapult[i] != null && !m_charOnCatapult[i].m_charaterDead)
+				if (m_charOnCatapult[i] != null && !m_charOnCatapult[i].isDead)
 				{
 					m_charOnCatapult[i].UnitHit(WarriorHitDamage);
 					return;
@@ -544,7 +504,7 @@ namespace Logic
 			}
 			for (int i = 0; i < m_charOnCatapult.Length; i++)
 			{
-				if (m_charOnCatapult[i] != null && !m_charOnCatapult[i].m_charaterDead)
+				if (m_charOnCatapult[i] != null && !m_charOnCatapult[i].isDead)
 				{
 					m_charOnCatapult[i].PoisonStickman(stickmanEffect);
 				}

@@ -69,7 +69,7 @@ namespace Logic
 
             // Set the damage and colliding type
             hzr = ig.Lead;
-            hzs = ii.HitAll;
+            hzs = Side.HitAll;
 
             // Refresh the collision detection on the shoot
             this.shipCollisions.GetComponents(body);
@@ -159,7 +159,7 @@ namespace Logic
 
             // Set the damage and colliding type
             hzr = ig.Chain;
-            hzs = ii.HitAll;
+            hzs = Side.HitAll;
 
             // Refresh the collision detection on the shoot
             this.shipCollisions.GetComponents(body);
@@ -167,7 +167,7 @@ namespace Logic
 
             base.gameObject.GetComponent<PolygonCollider2D>().enabled = true;
 
-            ibg(7);
+            SetSortingLayer(7);
             ShowFirstChild(true);
 
             // The object is destroyed after some time
@@ -240,15 +240,15 @@ namespace Logic
 
             // Set the damage and colliding type
             hzr = ig.Charge;
-            hzs = ii.Player1;
+            hzs = Side.Player1;
 
             // Refresh the collision detection on the shoot
-            this.shipCollisions.ruw(body);
+            this.shipCollisions.GetComponents(body);
             this.shipCollisions.enabled = false;
 
             base.gameObject.GetComponent<PolygonCollider2D>().enabled = true;
 
-            ibg(4);
+            SetSortingLayer(4);
             ProjectileGFX(false);
 
             // The object is destroyed after some time
@@ -368,7 +368,7 @@ namespace Logic
 
             // Set the damage and colliding type
             hzr = ig.Barren;
-            hzs = ii.HitAll;
+            hzs = Side.HitAll;
 
             // Refresh the collision detection on the shoot
             this.shipCollisions.GetComponents(body);
@@ -434,10 +434,10 @@ namespace Logic
 
             // Set the damage and colliding type
             hzr = ig.Harpoon;
-            hzs = ii.HitAll;
+            hzs = Side.HitAll;
 
             // Refresh the collision detection on the shoot
-            this.shipCollisions.ruw(body);
+            this.shipCollisions.GetComponents(body);
             this.shipCollisions.enabled = false;
 
             base.gameObject.GetComponent<PolygonCollider2D>().enabled = false;
@@ -618,10 +618,10 @@ namespace Logic
 
             // Set the damage and colliding type
             hzr = ig.Fragment;
-            hzs = ii.HitAll;
+            hzs = Side.HitAll;
 
             // Refresh the collision detection on the shoot
-            this.shipCollisions.ruw(body);
+            this.shipCollisions.GetComponents(body);
             this.shipCollisions.enabled = true;
 
             base.gameObject.GetComponent<PolygonCollider2D>().enabled = false;
@@ -736,7 +736,7 @@ namespace Logic
 
             // Set the damage and colliding type
             hzr = ig.ShootPart;
-            hzs = ii.Player1;
+            hzs = Side.Player1;
 
             // Refresh the collision detection on the shoot
             this.shipCollisions.GetComponents(body);

@@ -99,11 +99,6 @@ namespace View
             return !isCameraMoving && !IsInAnimation() && !disableUIInput && !LevelManager.Instance.isLoadingLevel;
         }
 
-        public void ToggleDisableInteractionsImage(bool disable)
-        {
-            disableInteractionsImage.SetActive(disable);
-        }
-
         #endregion
 
         #region Campaign
@@ -150,7 +145,7 @@ namespace View
         {
             if (LevelManager.GetMaxReachedLevel() < GameBalance.data.MINIMUM_LEVEL_TO_UNLOCK_ENDLESS_MODE)
             {
-                PopupMenuManager.Instance.OpenPopup(fx.EndlessModeLocked, "", PopupMenuManager.Instance.CloseCurrentPopup);
+                PopupMenuManager.uim.OpenPopup(fx.EndlessModeLocked, "", PopupMenuManager.uim.CloseCurrentPopup);
                 return;
             }
             LevelManager.Instance.ToggleLevelMode(false);
@@ -196,7 +191,7 @@ namespace View
             {
                 return;
             }
-            PopupMenuManager.Instance.OpenRateUsPopup();
+            PopupMenuManager.uim.OpenRateUsPopup();
         }
 
         #endregion
@@ -316,13 +311,13 @@ namespace View
         public void PlayServicesButton_Click()
         {
             SoundMgr.Instance.ButtonPress();
-            Unity_SavedGame.Instance.PlayService_SignIN(null);
+            Unity_SavedGame.instance.PlayService_SignIN(null);
         }
 
         public void SignOutButton_Click()
         {
             SoundMgr.Instance.ButtonPress();
-            Unity_SavedGame.Instance.PlayService_SignOut();
+            Unity_SavedGame.instance.PlayService_SignOut();
         }
 
         #endregion

@@ -801,7 +801,7 @@ public static partial class Scenes
         screenshot.whiteFlashScreen = Panel("WhiteFlash", canvas, false);
         screenshot.UI = saveUi;
         ButtonUnder(settings.transform, "SaveButton").onClick.AddListener(screenshot.TakeScreenshot);
-        ButtonUnder(settings.transform, "LoadButton").onClick.AddListener(() => Unity_SavedGame.Instance.Load_GameFromCloud());
+        ButtonUnder(settings.transform, "LoadButton").onClick.AddListener(() => Unity_SavedGame.instance.Load_GameFromCloud());
         return settings;
     }
 

@@ -115,8 +115,8 @@ public class MenuTests : MenuTest
         Frames(5);
         var popup = Object.FindObjectOfType<PopupMenu>();
         Assert.Equal("Error", popup.Title.text);
-        Assert.Equal(ReferencesHolder.Instance.mainCanvas.transform, popup.transform.parent);
-        PopupMenuManager.Instance.OpenPopup("Second", "dropped", PopupMenuManager.Instance.CloseCurrentPopup);
+        Assert.Equal(ReferencesHolder.instance.mainCanvas.transform, popup.transform.parent);
+        PopupMenuManager.uim.OpenPopup("Second", "dropped", PopupMenuManager.uim.CloseCurrentPopup);
         Assert.Single(Object.FindObjectsOfType<PopupMenu>());
 
         Click("OkButton");
@@ -203,13 +203,13 @@ public class MenuTests : MenuTest
         ToMenu();
         Assert.True(Named<Button>("PlayServicesButton").gameObject.activeSelf);
         Type("tap PlayServicesButton");
-        Assert.True(Unity_SavedGame.Instance.GetStatus_PlayService());
+        Assert.True(Unity_SavedGame.instance.GetStatus_PlayService());
         Assert.False(Named<Button>("PlayServicesButton").gameObject.activeSelf);
         Assert.True(Named<Button>("PlayServicesSignedIn").gameObject.activeSelf);
         Assert.Equal("Sign out", Named<Text>("Label").text);
 
         Click("SignInOutButton");
-        Assert.False(Unity_SavedGame.Instance.GetStatus_PlayService());
+        Assert.False(Unity_SavedGame.instance.GetStatus_PlayService());
         Assert.Equal("Sign in", Named<Text>("Label").text);
         Assert.True(Named<Button>("PlayServicesButton").gameObject.activeSelf);
     }
@@ -279,8 +279,8 @@ public class MenuTests : MenuTest
         WaitForScene("MainScene");
         Seconds(2);
         Assert.Equal(TutorialManager.TutorialSteps.PointLevel2OnMap, TutorialManager.Instance.CurrentTutorialStep);
-        Assert.True(CutoutManager.Instance.CutoutButtonsForCampaignTutorial.activeSelf);
-        Assert.True(CutoutManager.Instance.kst.gameObject.activeSelf);
+        Assert.True(CutoutManager.ksp.ksu.activeSelf);
+        Assert.True(CutoutManager.ksp.kst.gameObject.activeSelf);
 
         Type("tap TutorialLevelButton");
         WaitForScene("GameScene");
@@ -297,7 +297,7 @@ public class MenuTests : MenuTest
 
         Type("tap SkillsTab");
         Seconds(1);
-        Assert.True(CutoutManager.Instance.kss.gameObject.activeSelf);
+        Assert.True(CutoutManager.ksp.kss.gameObject.activeSelf);
         Type("tap Buy_RainOfArrows");
         Assert.Equal(TutorialManager.TutorialSteps.BackToLevels, TutorialManager.Instance.CurrentTutorialStep);
         Assert.Equal(money, Data.GetMoney());

@@ -84,7 +84,7 @@ public class RewardsTests : MenuTest
         Click("FreeSpin");
         Seconds(5);
         // The needle rests on the first segment, a small coin prize (100 to 300, rounded to tens).
-        int prize = wheel.needle.prize.prizeValue;
+        int prize = wheel.needle.wheelPrize.prizeValue;
         Assert.InRange(prize, 100, 300);
         Assert.Equal(prize, Data.GetMoney());
         Assert.False(WheelManager.Instance.CanMakeFreeSpin());
@@ -101,7 +101,7 @@ public class RewardsTests : MenuTest
         Click("PaidSpin");
         Assert.True(wheel.isRotating);
         Seconds(5);
-        Assert.Equal(before - 500 + wheel.needle.prize.prizeValue, Data.GetMoney());
+        Assert.Equal(before - 500 + wheel.needle.wheelPrize.prizeValue, Data.GetMoney());
     }
 
     [Fact]
@@ -114,7 +114,7 @@ public class RewardsTests : MenuTest
         // Only the rain of arrows is open in the shop at the start, so both skill segments offer it.
         Assert.Equal(new[] { 0 }, wheel.availableSkillRewardIndexes);
         var segment = System.Array.Find(wheel.skillsPrizesInWheel, p => p.prizeType == WheelPrize.PrizeType.SkillReward);
-        Assert.Equal(ip.RainOfArrows, segment.skillType);
+        Assert.Equal(PlayerSkillsType.RainOfArrows, segment.skillType);
         // The needle comes to rest on that segment (its trigger is what the wheel's physics would touch).
         wheel.needle.wheelPrize = segment;
         int skills = segment.prizeValue;
