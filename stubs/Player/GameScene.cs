@@ -4,6 +4,7 @@
 // the shield are made by the game itself from the prefabs InitScene's UpgradeShopData holds (Prefabs.Battle.cs).
 using Logic;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using View;
 
@@ -359,6 +360,15 @@ public static partial class Scenes
             panel.rechargeImage = Ui("Recharge", button.transform).gameObject.AddComponent<Image>();
             shop.panels[i] = panel;
         }
+        // A skill button is dragged out onto the battle.
+        for (int i = 3; i < shop.panels.Length; i++)
+        {
+            var panel = shop.panels[i];
+            var drag = panel.gameObject.AddComponent<EventTrigger>();
+            DragEntry(drag, EventTriggerType.BeginDrag, panel.BeginDrag);
+            DragEntry(drag, EventTriggerType.Drag, panel.Drag);
+            DragEntry(drag, EventTriggerType.EndDrag, panel.EndDrag);
+        }
         shop.panels[0].GetComponent<Button>().onClick.AddListener(() => logic.ChangeProjectile(0));
         shop.panels[1].GetComponent<Button>().onClick.AddListener(() => shop.ChooseProjectile(0));
         shop.panels[2].GetComponent<Button>().onClick.AddListener(() => shop.ChooseProjectile(1));
@@ -375,6 +385,13 @@ public static partial class Scenes
         shop.resinControl = resinButton.gameObject.AddComponent<IngameResinControl>();
         shop.resinControl.iconFill = Ui("Fill", resinButton.transform).gameObject.AddComponent<Image>();
         shop.resinControl.icon = resinButton.GetComponent<Image>();
+    }
+
+    static void DragEntry(EventTrigger trigger, EventTriggerType type, UnityEngine.Events.UnityAction call)
+    {
+        var entry = new EventTrigger.Entry { eventID = type };
+        entry.callback.AddListener(data => call());
+        trigger.triggers.Add(entry);
     }
 
     // The pieces a shattered stone leaves (IngameShop.fragmentPrefabs).

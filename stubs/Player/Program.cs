@@ -4,8 +4,8 @@ using System.Linq;
 using System.Reflection;
 using System.Globalization;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Opencoding.CommandHandlerSystem;
 
 public static class Program
@@ -59,27 +59,57 @@ public static class Program
         Engine.RunFrames(FramesPerLine);
     }
 
+    // A line that throws is told as an error and the frames run on.
     public static void Execute(string line)
     {
         if (line.Length == 0 || line.StartsWith("#")) return;
         string[] parts = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
         string verb = parts[0], rest = parts.Length > 1 ? parts[1].Trim() : "";
-        if (verb == "frames")
+        string[] args = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        try
         {
-            Engine.RunFrames(int.Parse(rest, CultureInfo.InvariantCulture));
-            return;
+            if (verb == "frames")
+            {
+                Engine.RunFrames(int.Parse(rest, CultureInfo.InvariantCulture));
+                return;
+            }
+            if (verb == "tap") Tap(rest);
+            else if (verb == "get") Get(rest);
+            else if (verb == "press") Input.Press(new Vector2(Number(args[0]), Number(args[1])));
+            else if (verb == "release") Input.Release();
+            else if (verb == "drag") Tell(EventSystem.Drag(Named(args[0]), new Vector2(Number(args[1]), Number(args[2]))));
+            else if (verb == "contact") Physics2D.Contact(Named(args[0]), Named(args[1]), args.Length > 2 && args[2] == "end");
+            else if (verb == "event")
+            {
+                // An animation event: the clip calls the method on the scripts of its Animator's object.
+                GameObject go = Named(args[0]);
+                if (go.GetComponent<Animator>() == null) throw new ArgumentException(args[0] + " holds no Animator");
+                go.SendMessage(args[1]);
+            }
+            else if (verb == "key")
+            {
+                // The key is down during the next frame, e.g. `key Escape`.
+                if (Enum.TryParse(rest, true, out KeyCode key)) Input.PressKey(key);
+                else Console.WriteLine("No key " + rest + " (" + string.Join(", ", Enum.GetNames(typeof(KeyCode))) + ")");
+            }
+            else CommandHandlers.Execute(line);
         }
-        if (verb == "tap") Tap(rest);
-        else if (verb == "get") Get(rest);
-        else if (verb == "key")
+        catch (Exception e)
         {
-            // The key is down during the next frame, e.g. `key Escape`.
-            if (Enum.TryParse(rest, true, out KeyCode key)) Input.PressKey(key);
-            else Console.WriteLine("No key " + rest + " (" + string.Join(", ", Enum.GetNames(typeof(KeyCode))) + ")");
+            Debug.LogError((e is TargetInvocationException && e.InnerException != null ? e.InnerException : e).Message);
         }
-        else CommandHandlers.Execute(line);
         Engine.RunFrames(FramesPerLine);
     }
+
+    static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
+
+    static void Tell(string problem)
+    {
+        if (problem != null) Console.WriteLine(problem);
+    }
+
+    // The active object of that name or path (`Parent/Child`).
+    static GameObject Named(string name) => GameObject.Find(name) ?? throw new ArgumentException("No active object " + name);
 
     // Finds the component named by "Component.member" or "Component[ObjectName].member" (the one on the object of that
     // name): an active one, else an inactive one (a button's persistent call reaches a closed panel too).
@@ -106,18 +136,14 @@ public static class Program
     }
 
     // "tap Component.Method [argument]" calls the method (parameters left out take their defaults);
-    // "tap ObjectName" clicks the Button on the active object of that name.
+    // "tap Name" (an object's name or path) taps what a finger on that object reaches.
     static void Tap(string rest)
     {
         string[] parts = rest.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
-        if (parts.Length == 0) { Console.WriteLine("tap Component.Method [argument] | tap ObjectName"); return; }
+        if (parts.Length == 0) { Console.WriteLine("tap Component.Method [argument] | tap Name"); return; }
         if (parts.Length == 1 && !parts[0].Contains('.'))
         {
-            GameObject go = GameObject.Find(parts[0]);
-            Button button = go == null ? null : go.GetComponent<Button>();
-            if (button == null) Console.WriteLine("No active button " + parts[0]);
-            else if (!button.interactable || !button.isActiveAndEnabled) Console.WriteLine("Button " + parts[0] + " is not interactable");
-            else button.onClick.Invoke();
+            Tell(EventSystem.Tap(Named(parts[0])));
             return;
         }
         Component target = Find(parts[0], out string name);
@@ -142,6 +168,8 @@ public static class Program
         FieldInfo field = type.GetField(name, flags);
         PropertyInfo property = field == null ? type.GetProperty(name, flags) : null;
         MethodInfo method = field == null && property == null ? type.GetMethod(name, flags, null, Type.EmptyTypes, null) : null;
+        // A method that returns nothing only does something: it is no value to read.
+        if (method != null && method.ReturnType == typeof(void)) method = null;
         if (field != null) value = field.GetValue(target);
         else if (property != null) value = property.GetValue(target);
         else if (method != null) value = method.Invoke(target, null);

@@ -1,14 +1,15 @@
 // Stand-in for the Unity engine: the player loop. Stand-in-only API (no Unity counterpart):
 //   Engine.RunFrame() / RunFrames(n)  advance the game by frames of a fixed 1/60 s of unscaled time (no wall clock).
 //   Engine.Reset()                    destroy every object (DontDestroyOnLoad and assets too), clear scenes and the
-//                                     SceneManager events, time, invokes, coroutines and the in-memory PlayerPrefs
+//                                     SceneManager events, time, input, invokes, coroutines and the in-memory PlayerPrefs
 //                                     (the next read reloads the file). Builder and BuildScenes stay.
 //   Engine.CreateAsset(name)          a prefab root: it and everything parented under it get no lifecycle calls, are
 //                                     not found by Find/FindObjectOfType and survive scene loads; Instantiate of it gives
 //                                     a live object. Parent children under it before adding their components.
-// A frame: fixed steps (FixedUpdate, WaitForFixedUpdate) as the fixed-time accumulator requires, Start of components
-// not started yet (and of those their Start makes), Update, coroutines (null, WaitForSeconds, ...), Invoke timers, LateUpdate,
-// OnPostRender of the scripts on enabled cameras, WaitForEndOfFrame coroutines, pending Destroys, pending scene loads.
+// A frame: fixed steps (FixedUpdate, the bodies moved by Physics2D, WaitForFixedUpdate) as the fixed-time accumulator
+// requires, Start of components not started yet (and of those their Start makes), Update, coroutines (null,
+// WaitForSeconds, ...), Invoke timers, LateUpdate, OnPostRender of the scripts on enabled cameras, WaitForEndOfFrame
+// coroutines, pending Destroys, pending scene loads and the Start of the loaded scene's components.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -51,26 +52,13 @@ namespace UnityEngine
                 {
                     foreach (var mb in s_Scripts.ToArray())
                         if (mb.m_OnEnabled && mb.m_Started && !mb.m_Destroyed) CallMessage(mb, Lifecycle.Info(mb.GetType()).FixedUpdate);
+                    Physics2D.Simulate(Time.fixedDeltaTime);
                     ResumeWaiting(typeof(WaitForFixedUpdate));
                 }
                 finally { Time.s_InFixedStep = false; }
             }
 
-            // Scripts made by another's Start are started in the same pass, before any Update (as in Unity).
-            for (bool started = true; started;)
-            {
-                started = false;
-                foreach (var mb in s_Scripts.ToArray())
-                {
-                    if (!mb.m_OnEnabled || mb.m_Started || mb.m_Destroyed) continue;
-                    mb.m_Started = true;
-                    started = true;
-                    var start = Lifecycle.Info(mb.GetType()).Start;
-                    if (start == null) continue;
-                    var ret = Lifecycle.Invoke(mb, start, Array.Empty<object>());
-                    if (ret is IEnumerator routine && !mb.m_Destroyed) StartCoroutine(mb, routine, null);
-                }
-            }
+            StartScripts();
 
             var scripts = s_Scripts.ToArray();
             foreach (var mb in scripts)
@@ -89,7 +77,26 @@ namespace UnityEngine
 
             ResumeWaiting(typeof(WaitForEndOfFrame));
             RunPendingDestroys();
-            SceneManager.ProcessPendingLoads();
+            if (SceneManager.ProcessPendingLoads()) StartScripts();
+        }
+
+        // Scripts made by another's Start are started in the same pass, before any Update (as in Unity).
+        static void StartScripts()
+        {
+            for (bool started = true; started;)
+            {
+                started = false;
+                foreach (var mb in s_Scripts.ToArray())
+                {
+                    if (!mb.m_OnEnabled || mb.m_Started || mb.m_Destroyed) continue;
+                    mb.m_Started = true;
+                    started = true;
+                    var start = Lifecycle.Info(mb.GetType()).Start;
+                    if (start == null) continue;
+                    var ret = Lifecycle.Invoke(mb, start, Array.Empty<object>());
+                    if (ret is IEnumerator routine && !mb.m_Destroyed) StartCoroutine(mb, routine, null);
+                }
+            }
         }
 
         static void CallMessage(MonoBehaviour mb, System.Reflection.MethodInfo m)
@@ -125,6 +132,7 @@ namespace UnityEngine
             s_Deferred.Clear();
             s_DeferDepth = 0;
             Time.ResetAll();
+            Input.ResetAll();
             SceneManager.ResetAll();
             PlayerPrefs.ClearCache();
         }

@@ -1,11 +1,13 @@
-// Stand-in for the Unity engine: UnityEngine.EventSystems (the event system, event data and EventTrigger entries; no pointer input is raycast).
+// Stand-in for the Unity engine: UnityEngine.EventSystems (the event system, event data and EventTrigger entries). No pointer
+// input is raycast: the host names the object a finger is on (EventSystem.Tap / Drag, stand-in-only API).
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
+using UnityEngine.UI;
 
 namespace UnityEngine.EventSystems
 {
-    public enum EventTriggerType { PointerEnter = 0, PointerExit = 1, PointerUp = 3, PointerClick = 4 }
+    public enum EventTriggerType { PointerEnter = 0, PointerExit = 1, PointerUp = 3, PointerClick = 4, Drag = 5, BeginDrag = 13, EndDrag = 14 }
 
     public class UIBehaviour : MonoBehaviour { }
 
@@ -21,6 +23,50 @@ namespace UnityEngine.EventSystems
 
         void OnEnable() { if (current == null) current = this; }
         void OnDisable() { if (current == this) current = null; }
+
+        // A finger taps the object: the click goes to the first object up from it with an enabled click handler (a
+        // Button, a Toggle, an EventTrigger); with none, a collider on it gets OnMouseDown, OnMouseUp and
+        // OnMouseUpAsButton. Null when something took the tap, else what stopped it.
+        public static string Tap(GameObject target)
+        {
+            for (var t = target.transform; t != null; t = t.parent)
+            {
+                var handlers = Array.FindAll(t.GetComponents<Behaviour>(), h => h.isActiveAndEnabled && (h is Selectable || h is EventTrigger));
+                if (handlers.Length == 0) continue;
+                foreach (var handler in handlers)
+                {
+                    if (handler is Selectable selectable && !selectable.interactable) return t.name + " is not interactable";
+                    if (handler is Button button) button.onClick.Invoke();
+                    else if (handler is Toggle toggle) toggle.isOn = !toggle.isOn;
+                    else if (handler is EventTrigger trigger) trigger.Raise(EventTriggerType.PointerClick);
+                }
+                return null;
+            }
+            var collider = target.GetComponent<Collider2D>();
+            if (collider == null || !collider.enabled) return "Nothing to tap on " + target.name;
+            foreach (var message in new[] { "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton" })
+                target.SendMessage(message, null, SendMessageOptions.DontRequireReceiver);
+            return null;
+        }
+
+        // A finger drags the object to the screen point: begin-drag, drag and end-drag go to the first object up from
+        // it with an enabled EventTrigger that has drag entries, while the finger is down at the point; it is lifted
+        // before the drag ends. Null when something was dragged, else what stopped it.
+        public static string Drag(GameObject target, Vector2 point)
+        {
+            for (var t = target.transform; t != null; t = t.parent)
+            {
+                var trigger = t.GetComponent<EventTrigger>();
+                if (trigger == null || !trigger.isActiveAndEnabled || !trigger.triggers.Exists(e => e.eventID == EventTriggerType.BeginDrag)) continue;
+                Input.Press(point);
+                trigger.Raise(EventTriggerType.BeginDrag);
+                trigger.Raise(EventTriggerType.Drag);
+                Input.Release();
+                trigger.Raise(EventTriggerType.EndDrag);
+                return null;
+            }
+            return "Nothing to drag on " + target.name;
+        }
     }
 
     public class EventTrigger : MonoBehaviour
@@ -35,5 +81,11 @@ namespace UnityEngine.EventSystems
         }
 
         public List<Entry> triggers = new List<Entry>();
+
+        internal void Raise(EventTriggerType type)
+        {
+            foreach (var entry in triggers.ToArray())
+                if (entry.eventID == type) entry.callback.Invoke(new BaseEventData());
+        }
     }
 }

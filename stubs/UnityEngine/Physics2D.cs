@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: 2D physics (bodies, colliders, joints, effectors, collisions and queries as plain value holders; nothing is simulated).
+// Stand-in for the Unity engine: 2D physics (bodies that move by gravity and their velocities; colliders, joints and
+// effectors as plain value holders; contacts raised only when the host reports one; queries on the colliders' bounds).
 using System;
 using System.Collections.Generic;
 
@@ -11,7 +12,7 @@ namespace UnityEngine
     public enum CapsuleDirection2D { }
 
     [Flags]
-    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezeAll = 7 }
+    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4, FreezeAll = 7 }
 
     public class Rigidbody2D : Component
     {
@@ -50,7 +51,7 @@ namespace UnityEngine
         public void MovePosition(Vector2 position) => this.position = position;
         public void MoveRotation(float angle) => rotation = angle;
 
-        // Forces change the velocity held here (Force over one fixed step); nothing integrates it.
+        // Forces change the velocity (Force over one fixed step); Physics2D.Simulate moves the body by it.
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
             if (bodyType != RigidbodyType2D.Dynamic) return;
@@ -64,6 +65,23 @@ namespace UnityEngine
         }
 
         public void WakeUp() { }
+
+        // One step of dt: a dynamic body is pulled by gravity and slowed by its drags; a body that is not static moves
+        // by its velocities, save along what its constraints freeze.
+        internal void Step(float dt)
+        {
+            if (bodyType == RigidbodyType2D.Static || !simulated) return;
+            if (bodyType == RigidbodyType2D.Dynamic)
+            {
+                velocity = (velocity + Physics2D.gravity * gravityScale * dt) * (1f / (1f + dt * drag));
+                angularVelocity *= 1f / (1f + dt * angularDrag);
+            }
+            if ((constraints & RigidbodyConstraints2D.FreezePositionX) != 0) velocity.x = 0f;
+            if ((constraints & RigidbodyConstraints2D.FreezePositionY) != 0) velocity.y = 0f;
+            if (freezeRotation || (constraints & RigidbodyConstraints2D.FreezeRotation) != 0) angularVelocity = 0f;
+            if (velocity != Vector2.zero) position += velocity * dt;
+            if (angularVelocity != 0f) rotation += angularVelocity * dt;
+        }
     }
 
     public class PhysicsMaterial2D : Object { }
@@ -73,6 +91,8 @@ namespace UnityEngine
         public bool isTrigger;
         public Vector2 offset;
         public PhysicsMaterial2D sharedMaterial;
+
+        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
 
         // The axis-aligned box around the shape (in local units at offset) as the transform places it.
         public virtual Bounds bounds => LocalBox(Vector2.zero);
@@ -198,12 +218,62 @@ namespace UnityEngine
 
     public class BuoyancyEffector2D : Effector2D { }
 
-    // Queries test the bounds of enabled colliders on active objects; nothing is simulated.
+    // Queries test the bounds of enabled colliders on active objects. Stand-in-only host API: Contact(a, b, end), the
+    // contact between two colliders as the engine reports one (no shapes are swept, so contacts come from the host).
     public static class Physics2D
     {
         public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
 
-        // No collisions are simulated, so there is none to ignore.
+        // Each fixed step (Engine.RunFrame), after FixedUpdate: the bodies on active objects move.
+        internal static void Simulate(float dt)
+        {
+            foreach (var body in Object.FindObjectsOfType<Rigidbody2D>()) body.Step(dt);
+        }
+
+        // The contact of the enabled colliders of a and b starts (or ends), each pair both ways: OnTriggerEnter2D (Exit)
+        // where either is a trigger, else OnCollisionEnter2D (Exit) with the relative velocity of their bodies and
+        // points on each next to the other. A moving a is first placed at b, where its flight would meet it.
+        public static void Contact(GameObject a, GameObject b, bool end = false)
+        {
+            Collider2D[] collidersA = Enabled(a), collidersB = Enabled(b);
+            if (collidersA.Length == 0 || collidersB.Length == 0) return;
+            Rigidbody2D bodyA = collidersA[0].attachedRigidbody, bodyB = collidersB[0].attachedRigidbody;
+            if (!end && bodyA != null && bodyA.velocity != Vector2.zero)
+                bodyA.transform.position += collidersB[0].bounds.ClosestPoint(collidersA[0].bounds.center) - collidersA[0].bounds.center;
+            Vector2 velocity = (bodyB != null ? bodyB.velocity : Vector2.zero) - (bodyA != null ? bodyA.velocity : Vector2.zero);
+            // Triggers first: a trigger around a solid shape is met before the shape.
+            foreach (bool triggers in new[] { true, false })
+                foreach (var ca in collidersA)
+                    foreach (var cb in collidersB)
+                    {
+                        if ((ca.isTrigger || cb.isTrigger) != triggers || !ca.isActiveAndEnabled || !cb.isActiveAndEnabled) continue;
+                        if (triggers)
+                        {
+                            Send(ca, end ? "OnTriggerExit2D" : "OnTriggerEnter2D", cb);
+                            Send(cb, end ? "OnTriggerExit2D" : "OnTriggerEnter2D", ca);
+                            continue;
+                        }
+                        var points = new[]
+                        {
+                            new ContactPoint2D { point = cb.bounds.ClosestPoint(ca.bounds.center) },
+                            new ContactPoint2D { point = ca.bounds.ClosestPoint(cb.bounds.center) },
+                        };
+                        Send(ca, end ? "OnCollisionExit2D" : "OnCollisionEnter2D", new Collision2D(cb, velocity, points));
+                        Send(cb, end ? "OnCollisionExit2D" : "OnCollisionEnter2D", new Collision2D(ca, -velocity, points));
+                    }
+        }
+
+        static Collider2D[] Enabled(GameObject go) => Array.FindAll(go.GetComponents<Collider2D>(), c => c.isActiveAndEnabled);
+
+        // To the collider's object and, if another, to its body's object.
+        static void Send(Collider2D to, string message, object value)
+        {
+            to.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
+            var body = to.attachedRigidbody;
+            if (body != null && body.gameObject != to.gameObject) body.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
+        }
+
+        // No shapes are swept, so there is no collision to ignore.
         public static void IgnoreCollision(Collider2D collider1, Collider2D collider2, bool ignore = true) { }
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { }
 

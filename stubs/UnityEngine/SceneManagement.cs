@@ -108,8 +108,10 @@ namespace UnityEngine.SceneManagement
             s_Pending.Add(new PendingLoad { Name = name, Index = index, Mode = mode, Op = op });
         }
 
-        internal static void ProcessPendingLoads()
+        // True when a scene was loaded.
+        internal static bool ProcessPendingLoads()
         {
+            bool loaded = false;
             foreach (var p in s_Pending.ToArray())
             {
                 if (p.Op != null)
@@ -120,7 +122,9 @@ namespace UnityEngine.SceneManagement
                 s_Pending.Remove(p);
                 Load(p.Name, p.Index, p.Mode);
                 p.Op?.Complete();
+                loaded = true;
             }
+            return loaded;
         }
 
         static void Load(string name, int index, LoadSceneMode mode)
