@@ -60,6 +60,14 @@ public abstract class BattleTest : GameTest
         Engine.RunFrames(2);
     }
 
+    // Aims and throws as a player does: a finger pressed, dragged power / 12 of half the screen's height away, lifted.
+    protected void Throw(int power)
+    {
+        Type("press 900 500");
+        Type("press " + (900 - power * 45) + " 500");
+        Type("release");
+    }
+
     // One of the catalogue's projectiles bought and equipped, taken from the first weapon slot and thrown.
     protected Projectile ThrowEquipped(int catalogueIndex)
     {
@@ -67,7 +75,7 @@ public abstract class BattleTest : GameTest
         ProjectileControl.instance.EquipProjectile(catalogueIndex);
         Type("tap WeaponSlot1");
         Projectile shot = Catapult.LoadedProjectile;
-        Type("tap CatapultLogic.Fire 6");
+        Throw(6);
         return shot;
     }
 
@@ -86,40 +94,32 @@ public abstract class BattleTest : GameTest
 public class BattleTests : BattleTest
 {
     [Fact]
-    public void CatapultThrowsTheLoadedShotAndLoadsTheNext()
+    public void DraggingThePointerAimsAndReleasingThrowsTheShotAlongItsFlight()
     {
         StartLevel();
         Projectile shot = Catapult.LoadedProjectile;
 
-        Type("tap CatapultLogic.Fire 8");
+        Type("press 900 500");
+        Type("press 540 500");
+        Assert.Equal(8f, Catapult.Power, 3);
+        Assert.False(shot.isShot);
+        Type("release");
 
         Assert.True(shot.isShot);
         Assert.Null(shot.transform.parent);
         Rigidbody2D body = shot.GetRigidbody();
         Assert.Equal(RigidbodyType2D.Dynamic, body.bodyType);
-        // Power 8 gives the player's direction (20, 12.8) times 5 + 7 * 1.82 for a body of mass 10.
+        // Power 8 gives the player's direction (20, 12.8) times 5 + 7 * 1.82 for a body of mass 10, less what gravity
+        // took from the upward speed in the whole fixed steps since.
         Assert.Equal(20f * 17.74f / 10f, body.velocity.x, 3);
-        Assert.Equal(12.8f * 17.74f / 10f, body.velocity.y, 3);
-        Type("frames 5");
+        float steps = (12.8f * 17.74f / 10f - body.velocity.y) / (9.81f * body.gravityScale * Time.fixedDeltaTime);
+        Assert.InRange(steps, 1f, 30f);
+        Assert.Equal(Mathf.Round(steps), steps, 2);
+        Vector2 from = shot.transform.position;
+        Type("frames 30");
+        Assert.Equal(from.x + 20f * 17.74f / 10f * 0.5f, shot.transform.position.x, 2);
         Assert.NotNull(Catapult.LoadedProjectile);
         Assert.NotSame(shot, Catapult.LoadedProjectile);
-    }
-
-    [Fact]
-    public void DraggingThePointerAimsAndReleasingThrows()
-    {
-        StartLevel();
-        Projectile shot = Catapult.LoadedProjectile;
-
-        Input.SetMouse(new Vector3(900f, 500f, 0f), true);
-        Engine.RunFrame();
-        Input.SetMouse(new Vector3(600f, 300f, 0f), true);
-        Engine.RunFrame();
-        Assert.True(Catapult.Power > 1f);
-        Input.SetMouse(new Vector3(600f, 300f, 0f), false);
-        Engine.RunFrame();
-
-        Assert.True(shot.isShot);
     }
 
     [Fact]
@@ -132,6 +132,7 @@ public class BattleTests : BattleTest
         Assert.IsType<ProjectileBomb>(bomb);
         Assert.True(bomb.isShot);
         Assert.Equal(0, ProjectileControl.instance.GetProjectileCount(2));
+        Type("frames 5");
         Assert.IsType<ProjectileStone>(Catapult.LoadedProjectile);
     }
 
@@ -176,9 +177,10 @@ public class BattleTests : BattleTest
         ProjectileShootPart[] parts = shot.parts;
         Assert.All(parts, part => Assert.False(part.gameObject.activeSelf));
 
-        // Gravity turns the flight downwards (no physics runs here, so the body's velocity is set as it would be).
-        shot.GetRigidbody().velocity = new Vector2(20f, -1f);
-        Engine.RunFrame();
+        float speed = shot.GetRigidbody().velocity.x;
+
+        // Past the top of the arc, as gravity turns the flight downwards.
+        for (int i = 0; i < 120 && shot != null; i++) Type("frames 1");
 
         Assert.All(parts, part =>
         {
@@ -186,7 +188,7 @@ public class BattleTests : BattleTest
             Assert.Null(part.transform.parent);
             Assert.Equal(ig.ShootPart, part.hzr);
             Assert.Equal(shot.damage / 3f, part.damage);
-            Assert.True(part.GetComponent<Rigidbody2D>().velocity.x > 20f);
+            Assert.True(part.GetComponent<Rigidbody2D>().velocity.x > speed);
         });
         Assert.True(shot == null);
     }
@@ -238,6 +240,8 @@ public class BattleTests : BattleTest
         StartLevel();
         Collider2D zone = Catapult.GetComponentInChildren<CatapultClearZone>().GetComponent<Collider2D>();
         Projectile shot = EnemyShot(3, zone.transform.position);
+        // Landed: the ground holds it up (the stand-in's contacts push nothing).
+        shot.GetRigidbody().gravityScale = 0f;
 
         Touch(shot.GetComponent<Collider2D>(), zone);
         Type("frames 150");

@@ -15,10 +15,8 @@ public class SkillTests : BattleTest
     // Drags the first skill button out and lets go over the battle at world x.
     void DragSkillTo(float worldX)
     {
-        Input.SetMouse(new Vector3((worldX / (20f * 16f / 9f) + 1f) * 960f, 540f, 0f), false);
-        Type("tap IngameShopControls[SkillSlot1].BeginDrag");
-        Type("tap IngameShopControls[SkillSlot1].Drag");
-        Type("tap IngameShopControls[SkillSlot1].EndDrag");
+        float x = (worldX / (20f * 16f / 9f) + 1f) * 960f;
+        Type("drag SkillSlot1 " + x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " 540");
     }
 
     static IngameShopControls SkillButton => IngameShop.Instance.panels[IngameShop.Instance.firstSkillPanel];

@@ -82,7 +82,7 @@ public class TowerTests : BattleTest
         var bird = Object.Instantiate(GlobalLogic.Instance.m_birdBonus, new Vector3(0f, 10f, 0f), Quaternion.identity).GetComponent<BirdBonusLogic>();
         bird.Init(1);
         var stone = (ProjectileStone)Catapult.LoadedProjectile;
-        Type("tap CatapultLogic.Fire 8");
+        Throw(8);
         Type("frames 5");
 
         Touch(stone.circleCollider, bird.GetComponent<Collider2D>());
@@ -98,7 +98,7 @@ public class TowerTests : BattleTest
     {
         StartLevel();
         Projectile stone = Catapult.LoadedProjectile;
-        Type("tap CatapultLogic.Fire 8");
+        Throw(8);
         BlockWall right = System.Array.Find(ReferencesHolder.Instance.walls, w => w.side == BlockWall.WallType.Right);
 
         Touch(stone.GetComponent<Collider2D>(), right.GetComponent<Collider2D>());
