@@ -134,6 +134,7 @@ public static partial class Scenes
             water.uf = whirlLeft.transform;
             water.ug = Obj("WhirlpoolRight", go.transform).transform;
             go.AddComponent<ZippyWaterExtentions>();
+            go.AddComponent<WaterParticle>(); // what enters the sea splashes; a stickman swims
             changer.qe[i] = go;
         }
         return changer;

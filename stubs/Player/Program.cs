@@ -96,7 +96,8 @@ public static class Program
         }
         catch (Exception e)
         {
-            Debug.LogError((e is TargetInvocationException && e.InnerException != null ? e.InnerException : e).Message);
+            if (e is IndexOutOfRangeException) Debug.LogError("Too few arguments: " + line);
+            else Debug.LogError((e is TargetInvocationException && e.InnerException != null ? e.InnerException : e).Message);
         }
         Engine.RunFrames(FramesPerLine);
     }

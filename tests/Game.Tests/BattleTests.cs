@@ -123,6 +123,28 @@ public class BattleTests : BattleTest
     }
 
     [Fact]
+    public void StonesMeetingAHullBreakItAndSinkTheShipForItsPrize()
+    {
+        StartLevel();
+        ShipMain ship = FirstShip();
+        ShipScrap hull = System.Array.Find(ship.GetComponentsInChildren<ShipScrap>(), part => part.name == "Hull");
+        float before = Money;
+
+        Throw(8);
+        Type("frames 30");
+        Type("contact Stone(Clone) " + ship.name + "/ModuleCenter/Hull");
+        Assert.True(hull.health < hull.maxHealth);
+        Assert.False(ship.IsOnScrapAlready);
+        Throw(8);
+        Type("frames 30");
+        Type("contact Stone(Clone) " + ship.name + "/ModuleCenter/Hull");
+
+        Assert.True(ship.IsOnScrapAlready);
+        Assert.True(Money > before);
+        Assert.Equal("+" + (Money - before), Menu.coinsPopupText.text);
+    }
+
+    [Fact]
     public void WeaponSlotThrowsTheEquippedProjectileWhileAnyAreLeft()
     {
         StartLevel();
