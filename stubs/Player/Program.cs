@@ -78,7 +78,7 @@ public static class Program
             else if (verb == "press") Input.Press(new Vector2(Number(args[0]), Number(args[1])));
             else if (verb == "release") Input.Release();
             else if (verb == "drag") Tell(EventSystem.Drag(Named(args[0]), new Vector2(Number(args[1]), Number(args[2]))));
-            else if (verb == "contact") Physics2D.Contact(Named(args[0]), Named(args[1]), args.Length > 2 && args[2] == "end");
+            else if (verb == "contact") Tell(Physics2D.Contact(Named(args[0]), Named(args[1]), args.Length > 2 && args[2] == "end"));
             else if (verb == "event")
             {
                 // An animation event: the clip calls the method on the scripts of its Animator's object.

@@ -232,11 +232,12 @@ namespace UnityEngine
 
         // The contact of the enabled colliders of a and b starts (or ends), each pair both ways: OnTriggerEnter2D (Exit)
         // where either is a trigger, else OnCollisionEnter2D (Exit) with the relative velocity of their bodies and
-        // points on each next to the other. A moving a is first placed at b, where its flight would meet it.
-        public static void Contact(GameObject a, GameObject b, bool end = false)
+        // points on each next to the other. A moving a is first placed at b, where its flight would meet it. Null when
+        // the contact was made, else what stopped it.
+        public static string Contact(GameObject a, GameObject b, bool end = false)
         {
             Collider2D[] collidersA = Enabled(a), collidersB = Enabled(b);
-            if (collidersA.Length == 0 || collidersB.Length == 0) return;
+            if (collidersA.Length == 0 || collidersB.Length == 0) return "No enabled 2D collider on " + (collidersA.Length == 0 ? a.name : b.name);
             Rigidbody2D bodyA = collidersA[0].attachedRigidbody, bodyB = collidersB[0].attachedRigidbody;
             if (!end && bodyA != null && bodyA.velocity != Vector2.zero)
                 bodyA.transform.position += collidersB[0].bounds.ClosestPoint(collidersA[0].bounds.center) - collidersA[0].bounds.center;
@@ -261,6 +262,7 @@ namespace UnityEngine
                         Send(ca, end ? "OnCollisionExit2D" : "OnCollisionEnter2D", new Collision2D(cb, velocity, points));
                         Send(cb, end ? "OnCollisionExit2D" : "OnCollisionEnter2D", new Collision2D(ca, -velocity, points));
                     }
+            return null;
         }
 
         static Collider2D[] Enabled(GameObject go) => Array.FindAll(go.GetComponents<Collider2D>(), c => c.isActiveAndEnabled);

@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 
 // Jobs 4 (level waves), 5 (ships), 6 (enemy weapons and boarders) and 9 (endless mode): the enemy side of the battle
-// as GameEnemies.cs builds it. No physics runs: where the engine's physics would move a body or report a contact, a
-// test moves the body to where its velocity takes it, or sends the contact message the engine would send.
+// as GameEnemies.cs builds it. Bodies move by their velocities, but the engine finds no contacts: a test sends the
+// contact message the engine would send, or, to save frames, moves a body to where its velocity takes it.
 public class EnemyTests : BattleTest
 {
     static ReferencesHolder Refs => ReferencesHolder.Instance;
