@@ -274,6 +274,28 @@ public class BattleTests : BattleTest
     }
 
     [Fact]
+    public void WinTypedOnTheLineAfterTheLevelStartsPassesIt()
+    {
+        ToMenu();
+        Type("tap LevelManager.LoadLevel 1");
+        Type("win");
+
+        Assert.True(LevelManager.Instance.GetLevelPassed(1));
+    }
+
+    [Fact]
+    public void ALineThatFailsIsToldAndTheCoinsBeforeItAreKept()
+    {
+        Boot();
+        Type("add_coins 500");
+        Type("contact Nowhere LeftWall");
+        Assert.Contains("Error: No active object Nowhere", Log);
+
+        Restart();
+        Assert.Equal(500f, Money);
+    }
+
+    [Fact]
     public void WinningPaysTheLevelsCoinsAndOpensTheNextLevel_BothKeptAfterAQuit()
     {
         StartLevel(1);
