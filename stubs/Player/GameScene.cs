@@ -4,6 +4,7 @@
 // the shield are made by the game itself from the prefabs InitScene's UpgradeShopData holds (Prefabs.Battle.cs).
 using Logic;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using View;
 
@@ -133,6 +134,7 @@ public static partial class Scenes
             water.uf = whirlLeft.transform;
             water.ug = Obj("WhirlpoolRight", go.transform).transform;
             go.AddComponent<ZippyWaterExtentions>();
+            go.AddComponent<WaterParticle>(); // what enters the sea splashes; a stickman swims
             changer.qe[i] = go;
         }
         return changer;
@@ -390,6 +392,15 @@ public static partial class Scenes
             shop.panels[i] = panel;
             if (i >= shop.firstSkillPanel) ButtonUnder(button.transform, "Buy" + s_ShopBarNames[i]).onClick.AddListener(panel.BuySkill);
         }
+        // A skill button is dragged out onto the battle.
+        for (int i = 3; i < shop.panels.Length; i++)
+        {
+            var panel = shop.panels[i];
+            var drag = panel.gameObject.AddComponent<EventTrigger>();
+            DragEntry(drag, EventTriggerType.BeginDrag, panel.BeginDrag);
+            DragEntry(drag, EventTriggerType.Drag, panel.Drag);
+            DragEntry(drag, EventTriggerType.EndDrag, panel.EndDrag);
+        }
         shop.panels[0].GetComponent<Button>().onClick.AddListener(() => logic.ChangeProjectile(0));
         shop.panels[1].GetComponent<Button>().onClick.AddListener(() => shop.ChooseProjectile(0));
         shop.panels[2].GetComponent<Button>().onClick.AddListener(() => shop.ChooseProjectile(1));
@@ -407,6 +418,13 @@ public static partial class Scenes
         shop.resinControl.iconFill = Ui("Fill", resinButton.transform).gameObject.AddComponent<Image>();
         shop.resinControl.icon = resinButton.GetComponent<Image>();
         return (RectTransform)shop.panels[shop.firstSkillPanel].transform;
+    }
+
+    static void DragEntry(EventTrigger trigger, EventTriggerType type, UnityEngine.Events.UnityAction call)
+    {
+        var entry = new EventTrigger.Entry { eventID = type };
+        entry.callback.AddListener(data => call());
+        trigger.triggers.Add(entry);
     }
 
     // The pieces a shattered stone leaves (IngameShop.fragmentPrefabs).

@@ -63,6 +63,14 @@ public abstract class BattleTest : GameTest
         Engine.RunFrames(2);
     }
 
+    // Aims and throws as a player does: a finger pressed, dragged power / 12 of half the screen's height away, lifted.
+    protected void Throw(int power)
+    {
+        Type("press 900 500");
+        Type("press " + (900 - power * 45) + " 500");
+        Type("release");
+    }
+
     // One of the catalogue's projectiles bought and equipped, taken from the first weapon slot and thrown.
     protected Projectile ThrowEquipped(int catalogueIndex)
     {
@@ -70,7 +78,7 @@ public abstract class BattleTest : GameTest
         ProjectileControl.iii.EquipProjectile(catalogueIndex);
         Type("tap WeaponSlot1");
         Projectile shot = Catapult.m_loadedProjectile;
-        Type("tap CatapultLogic.Fire 6");
+        Throw(6);
         return shot;
     }
 
@@ -89,40 +97,54 @@ public abstract class BattleTest : GameTest
 public class BattleTests : BattleTest
 {
     [Fact]
-    public void CatapultThrowsTheLoadedShotAndLoadsTheNext()
+    public void DraggingThePointerAimsAndReleasingThrowsTheShotAlongItsFlight()
     {
         StartLevel();
         Projectile shot = Catapult.m_loadedProjectile;
 
-        Type("tap CatapultLogic.Fire 8");
+        Type("press 900 500");
+        Type("press 540 500");
+        Assert.Equal(8f, Catapult.m_power, 3);
+        Assert.False(shot.isShot);
+        Type("release");
 
         Assert.True(shot.isShot);
         Assert.Null(shot.transform.parent);
         Rigidbody2D body = shot.GetRigidbody();
         Assert.Equal(RigidbodyType2D.Dynamic, body.bodyType);
-        // Power 8 gives the player's direction (20, 12.8) times 5 + 7 * 1.82 for a body of mass 10.
+        // Power 8 gives the player's direction (20, 12.8) times 5 + 7 * 1.82 for a body of mass 10, less what gravity
+        // took from the upward speed in the whole fixed steps since.
         Assert.Equal(20f * 17.74f / 10f, body.velocity.x, 3);
-        Assert.Equal(12.8f * 17.74f / 10f, body.velocity.y, 3);
-        Type("frames 5");
+        float steps = (12.8f * 17.74f / 10f - body.velocity.y) / (9.81f * body.gravityScale * Time.fixedDeltaTime);
+        Assert.InRange(steps, 1f, 30f);
+        Assert.Equal(Mathf.Round(steps), steps, 2);
+        Vector2 from = shot.transform.position;
+        Type("frames 30");
+        Assert.Equal(from.x + 20f * 17.74f / 10f * 0.5f, shot.transform.position.x, 2);
         Assert.NotNull(Catapult.m_loadedProjectile);
         Assert.NotSame(shot, Catapult.m_loadedProjectile);
     }
 
     [Fact]
-    public void DraggingThePointerAimsAndReleasingThrows()
+    public void StonesMeetingAHullBreakItAndSinkTheShipForItsPrize()
     {
         StartLevel();
-        Projectile shot = Catapult.m_loadedProjectile;
+        ShipMain ship = FirstShip();
+        ShipScrap hull = System.Array.Find(ship.GetComponentsInChildren<ShipScrap>(), part => part.name == "Hull");
+        float before = Money;
 
-        Input.SetMouse(new Vector3(900f, 500f, 0f), true);
-        Engine.RunFrame();
-        Input.SetMouse(new Vector3(600f, 300f, 0f), true);
-        Engine.RunFrame();
-        Assert.True(Catapult.m_power > 1f);
-        Input.SetMouse(new Vector3(600f, 300f, 0f), false);
-        Engine.RunFrame();
+        Throw(8);
+        Type("frames 30");
+        Type("contact Stone(Clone) " + ship.name + "/ModuleCenter/Hull");
+        Assert.True(hull.health < hull.maxHealth);
+        Assert.False(ship.IsOnScrapAlready);
+        Throw(8);
+        Type("frames 30");
+        Type("contact Stone(Clone) " + ship.name + "/ModuleCenter/Hull");
 
-        Assert.True(shot.isShot);
+        Assert.True(ship.IsOnScrapAlready);
+        Assert.True(Money > before);
+        Assert.Equal("+" + (Money - before), Menu.coinsPopupText.text);
     }
 
     [Fact]
@@ -135,6 +157,7 @@ public class BattleTests : BattleTest
         Assert.IsType<ProjectileBomb>(bomb);
         Assert.True(bomb.isShot);
         Assert.Equal(0, ProjectileControl.iii.GetProjectileCount(2));
+        Type("frames 5");
         Assert.IsType<ProjectileStone>(Catapult.m_loadedProjectile);
     }
 
@@ -179,9 +202,10 @@ public class BattleTests : BattleTest
         ProjectileShootPart[] parts = shot.parts;
         Assert.All(parts, part => Assert.False(part.gameObject.activeSelf));
 
-        // Gravity turns the flight downwards (no physics runs here, so the body's velocity is set as it would be).
-        shot.GetRigidbody().velocity = new Vector2(20f, -1f);
-        Engine.RunFrame();
+        float speed = shot.GetRigidbody().velocity.x;
+
+        // Past the top of the arc, as gravity turns the flight downwards.
+        for (int i = 0; i < 120 && shot != null; i++) Type("frames 1");
 
         Assert.All(parts, part =>
         {
@@ -189,7 +213,7 @@ public class BattleTests : BattleTest
             Assert.Null(part.transform.parent);
             Assert.Equal(ig.ShootPart, part.hzr);
             Assert.Equal(shot.damage / 3f, part.damage);
-            Assert.True(part.GetComponent<Rigidbody2D>().velocity.x > 20f);
+            Assert.True(part.GetComponent<Rigidbody2D>().velocity.x > speed);
         });
         Assert.True(shot == null);
     }
@@ -241,6 +265,8 @@ public class BattleTests : BattleTest
         StartLevel();
         Collider2D zone = Catapult.GetComponentInChildren<CatapultClearZone>().GetComponent<Collider2D>();
         Projectile shot = EnemyShot(3, zone.transform.position);
+        // Landed: the ground holds it up (the stand-in's contacts push nothing).
+        shot.GetRigidbody().gravityScale = 0f;
 
         Touch(shot.GetComponent<Collider2D>(), zone);
         Type("frames 150");
@@ -248,6 +274,28 @@ public class BattleTests : BattleTest
         Type("frames 90");
 
         Assert.False(shot.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void WinTypedOnTheLineAfterTheLevelStartsPassesIt()
+    {
+        ToMenu();
+        Type("tap LevelManager.LoadLevel 1");
+        Type("win");
+
+        Assert.True(LevelManager.Instance.GetLevelPassed(1));
+    }
+
+    [Fact]
+    public void ALineThatFailsIsToldAndTheCoinsBeforeItAreKept()
+    {
+        Boot();
+        Type("add_coins 500");
+        Type("contact Nowhere LeftWall");
+        Assert.Contains("Error: No active object Nowhere", Log);
+
+        Restart();
+        Assert.Equal(500f, Money);
     }
 
     [Fact]

@@ -231,10 +231,8 @@ public class BootTests : BattleTest
 
         // A drag of a sixth of half the screen's height aims at power 2; at swipe factor 2 it aims at 4.
         Type("catapult_SwapeFactor 2");
-        Input.SetMouse(new Vector3(900f, 500f, 0f), true);
-        Engine.RunFrame();
-        Input.SetMouse(new Vector3(900f, 410f, 0f), true);
-        Engine.RunFrame();
+        Type("press 900 500");
+        Type("press 900 410");
         Assert.Equal(4f, GlobalLogic.Instance.m_catapult.m_power, 3);
 
         // (toggle_enemies waits on the ship prefabs' child layout ZippyWaterExtentions reads: GetChild(1).GetChild(1).)
