@@ -9,6 +9,7 @@
 using System.Collections.Generic;
 using Logic;
 using UnityEngine;
+using UnityEditor.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using View;
@@ -491,8 +492,7 @@ public static partial class Scenes
     }
 
     // The ad removal offer (AdsPanel, closed) and the shop button that opens it, hidden by AdsChecker once bought.
-    // OpenAdsPanel clears the buy button's listeners (the scene's persistent call would stay), so that button is
-    // pressed as `tap AdsPanel.OnBuyAdsPress_Normal`.
+    // The buy button's call is the scene's own, which OpenAdsPanel's RemoveAllListeners leaves.
     static void AdRemoval(Transform content)
     {
         var root = Ui("AdsPanel", content);
@@ -508,6 +508,7 @@ public static partial class Scenes
         panel.giveMonetTx = coins;
         panel.noAdsButton = buy;
         panel.noAdsButtonDiscount = buyDiscount;
+        UnityEventTools.AddPersistentListener(buy.onClick, panel.OnBuyAdsPress_Normal);
         buyDiscount.onClick.AddListener(panel.OnBuyAdsPress_Discount);
         ButtonUnder(popup, "CloseAdsPanel").onClick.AddListener(panel.CloseAdsPanel);
         panel.discountObjects = new[] { coins.gameObject };

@@ -73,7 +73,7 @@ public static class Program
                 Engine.RunFrames(int.Parse(rest, CultureInfo.InvariantCulture));
                 return;
             }
-            if (verb == "tap") Tap(rest);
+            if (verb == "tap") Tell(EventSystem.Tap(Named(rest)));
             else if (verb == "get") Get(rest);
             else if (verb == "press") Input.Press(new Vector2(Number(args[0]), Number(args[1])));
             else if (verb == "release") Input.Release();
@@ -113,7 +113,7 @@ public static class Program
     static GameObject Named(string name) => GameObject.Find(name) ?? throw new ArgumentException("No active object " + name);
 
     // Finds the component named by "Component.member" or "Component[ObjectName].member" (the one on the object of that
-    // name): an active one, else an inactive one (a button's persistent call reaches a closed panel too).
+    // name): an active one, else an inactive one, as the inspector shows a closed panel too.
     static Component Find(string path, out string member)
     {
         int close = path.IndexOf(']');
@@ -134,29 +134,6 @@ public static class Program
                 .FirstOrDefault(c => objectName == null || c.gameObject.name == objectName);
         if (found == null) Console.WriteLine("No " + typeName + (objectName == null ? "" : " on " + objectName));
         return found;
-    }
-
-    // "tap Component.Method [argument]" calls the method (parameters left out take their defaults);
-    // "tap Name" (an object's name or path) taps what a finger on that object reaches.
-    static void Tap(string rest)
-    {
-        string[] parts = rest.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
-        if (parts.Length == 0) { Console.WriteLine("tap Component.Method [argument] | tap Name"); return; }
-        if (parts.Length == 1 && !parts[0].Contains('.'))
-        {
-            Tell(EventSystem.Tap(Named(parts[0])));
-            return;
-        }
-        Component target = Find(parts[0], out string name);
-        if (target == null) return;
-        int given = parts.Length - 1;
-        MethodInfo method = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-            .Where(m => m.Name == name && m.GetParameters().Length >= given && m.GetParameters().Skip(given).All(p => p.IsOptional))
-            .OrderBy(m => m.GetParameters().Length).FirstOrDefault();
-        if (method == null) { Console.WriteLine("No public method " + name + " on " + target.GetType().Name); return; }
-        object[] arguments = method.GetParameters()
-            .Select((p, i) => i < given ? Convert(parts[1], p.ParameterType) : p.HasDefaultValue ? p.DefaultValue : Type.Missing).ToArray();
-        method.Invoke(target, arguments);
     }
 
     static void Get(string rest)
@@ -182,12 +159,5 @@ public static class Program
     {
         if (value is Array array) return "[" + string.Join(", ", array.Cast<object>().Select(Show)) + "]";
         return value is IFormattable f ? f.ToString(null, CultureInfo.InvariantCulture) : value?.ToString() ?? "null";
-    }
-
-    static object Convert(string text, Type type)
-    {
-        if (type.IsEnum) return Enum.Parse(type, text, true);
-        if (type == typeof(bool) && (text == "0" || text == "1")) return text == "1";
-        return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }
 }

@@ -1,6 +1,8 @@
-// Stand-in for the Unity engine: UnityEngine.Events (UnityAction delegates and UnityEvent, which really calls its listeners).
+// Stand-in for the Unity engine: UnityEngine.Events (UnityAction delegates and UnityEvent, which really calls its listeners
+// and the persistent calls a scene holds) and the editor's UnityEventTools, which the Player's scenes use to hold them.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.Events
 {
@@ -20,7 +22,10 @@ namespace UnityEngine.Events
             int i = m_Calls.FindIndex(d => d.Equals(call));
             if (i >= 0) m_Calls.RemoveAt(i);
         }
-        protected Delegate[] Calls() => m_Calls.ToArray();
+        // Calls the scene holds (set in the editor): RemoveAllListeners leaves them, and they run first.
+        internal List<Delegate> m_PersistentCalls = new List<Delegate>();
+
+        protected Delegate[] Calls() => m_PersistentCalls.Concat(m_Calls).ToArray();
         public void RemoveAllListeners() => m_Calls.Clear();
         public override string ToString() => base.ToString() + " " + GetType().FullName;
     }
@@ -38,5 +43,15 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0> call) => AddCall(call);
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> c in Calls()) c(arg0); }
+    }
+}
+
+namespace UnityEditor.Events
+{
+    // The editor's tool that writes a persistent call into a scene's event.
+    public static class UnityEventTools
+    {
+        public static void AddPersistentListener(UnityEngine.Events.UnityEvent unityEvent, UnityEngine.Events.UnityAction call) =>
+            unityEvent.m_PersistentCalls.Add(call);
     }
 }

@@ -280,7 +280,8 @@ public class BattleTests : BattleTest
     public void WinTypedOnTheLineAfterTheLevelStartsPassesIt()
     {
         ToMenu();
-        Type("tap LevelManager.LoadLevel 1");
+        Type("tap CampaignButton");
+        Type("tap Level_1");
         Type("win");
 
         Assert.True(LevelManager.Instance.GetLevelPassed(1));

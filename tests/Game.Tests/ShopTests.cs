@@ -146,13 +146,12 @@ public class ShopTests : MenuTest
     {
         ToShop(0);
         Seconds(5);
-        var panel = Object.FindObjectOfType<AdsPanel>(true);
-        panel.OpenAdsPanel();
+        Click("NoAdsButton");
         Seconds(1);
-        panel.OnBuyAdsPress_Normal();
+        Click("BuyNoAds");
         Assert.False(Unity_PurchaiseIAP.Instance.IsPurchasedAdRemoval);
         StandInStore.MarkBoughtForTest(Unity_PurchaiseIAP.IAP_NO_ADS);
-        panel.OnBuyAdsPress_Normal();
+        Click("BuyNoAds");
         Seconds(1);
         Assert.True(Unity_PurchaiseIAP.Instance.IsPurchasedAdRemoval);
         Assert.False(Named<UnityEngine.UI.Button>("NoAdsButton").gameObject.activeSelf);
