@@ -317,6 +317,15 @@ public class MenuTests : MenuTest
         Assert.Equal(TutorialManager.TutorialSteps.UseSkill, TutorialManager.Instance.CurrentTutorialStep);
         Assert.Equal("5", IngameShop.Instance.panels[IngameShop.Instance.firstSkillPanel].countText.text);
         Assert.True(GameMenuControl.Instance.TutorialHand.activeSelf);
+
+        // The skill dragged onto the battle ends the tutorial, for good.
+        Type("drag SkillSlot1 1500 540");
+        Assert.Equal("4", IngameShop.Instance.panels[IngameShop.Instance.firstSkillPanel].countText.text);
+        Assert.False(TutorialManager.Instance.IsTutorial);
+        Assert.Equal(1, PlayerPrefs.GetInt("Tutorial_Main"));
         Assert.DoesNotContain(Log, line => line.StartsWith("Exception"));
+        Restart();
+        WaitForScene("MainScene");
+        Assert.False(TutorialManager.Instance.IsTutorial);
     }
 }

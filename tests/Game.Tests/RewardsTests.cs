@@ -115,11 +115,11 @@ public class RewardsTests : MenuTest
         Assert.Equal(new[] { 0 }, wheel.availableSkillRewardIndexes);
         var segment = System.Array.Find(wheel.skillsPrizesInWheel, p => p.prizeType == WheelPrize.PrizeType.SkillReward);
         Assert.Equal(PlayerSkillsType.RainOfArrows, segment.skillType);
-        // The needle comes to rest on that segment (its trigger is what the wheel's physics would touch).
-        wheel.needle.wheelPrize = segment;
         int skills = segment.prizeValue;
         Assert.InRange(skills, 1, 5);
-        Click("PaidSpin");
+        // The spinning wheel's segment passes the needle's collider last: that segment is the prize.
+        Type("tap PaidSpin");
+        Type("contact Needle " + segment.name);
         Seconds(5);
         Assert.Equal(skills, SkillsControl.jui.jul[0]);
         Assert.Equal(0, Data.GetMoney());

@@ -77,16 +77,18 @@ public class TowerTests : BattleTest
     [Fact]
     public void ShootingDownTheBirdPaysTheBattleBonus()
     {
-        StartLevel();
+        // Right-hand controls: there the game's bird flies across the battle (BirdBonusLogic.Init).
+        StartLevel(1, () => { Type("tap SettingsButton"); Type("tap ControlHandButton"); });
         float before = Money;
-        var bird = Object.Instantiate(GlobalLogic.Instance.m_birdBonus, new Vector3(0f, 10f, 0f), Quaternion.identity).GetComponent<BirdBonusLogic>();
-        bird.Init(1);
-        var stone = (ProjectileStone)Catapult.m_loadedProjectile;
-        Throw(8);
-        Type("frames 5");
-
-        Touch(stone.circleCollider, bird.GetComponent<Collider2D>());
-        Engine.RunFrame();
+        Type("press 900 500");
+        Type("press 540 500");
+        // The game sends the bird at a random time within the balance's raven interval; a second later it is in view.
+        for (int i = 0; i < 3700 && GlobalLogic.Instance.m_bonusBird == null; i++) Engine.RunFrame();
+        BirdBonusLogic bird = GlobalLogic.Instance.m_bonusBird;
+        Type("frames 60");
+        Type("release");
+        Type("frames 30");
+        Type("contact Stone(Clone) " + bird.name);
 
         Assert.True(bird == null);
         Assert.Equal(before + GameBalance.data.INGAME_BIRD_BONUS_COINS, Money);
