@@ -16,6 +16,7 @@ public static partial class Scenes
         camera.tag = "MainCamera";
         camera.orthographicSize = 20f;
         camera.transform.position = new Vector3(0f, 0f, -10f);
+        Add<EventSystem>("EventSystem");
 
         var refs = Add<ReferencesHolder>("ReferencesHolder");
         refs.mainCamera = camera;

@@ -29,6 +29,7 @@ public static partial class Scenes
         camera.tag = "MainCamera";
         camera.orthographicSize = 20f;
         camera.transform.position = new Vector3(0f, 0f, -10f);
+        Add<EventSystem>("EventSystem");
         var invisibleCamera = Add<Camera>("InvisibleCamera", camera.transform);
 
         var refs = Add<ReferencesHolder>("ReferencesHolder");

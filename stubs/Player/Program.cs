@@ -75,8 +75,9 @@ public static class Program
             }
             if (verb == "tap") Tell(EventSystem.Tap(Named(rest)));
             else if (verb == "get") Get(rest);
+            else if (verb == "press" && args.Length == 1) Tell(EventSystem.Press(Named(args[0])));
             else if (verb == "press") Input.Press(new Vector2(Number(args[0]), Number(args[1])));
-            else if (verb == "release") Input.Release();
+            else if (verb == "release") EventSystem.Release();
             else if (verb == "drag") Tell(EventSystem.Drag(Named(args[0]), new Vector2(Number(args[1]), Number(args[2]))));
             else if (verb == "contact") Tell(Physics2D.Contact(Named(args[0]), Named(args[1]), args.Length > 2 && args[2] == "end"));
             else if (verb == "event")

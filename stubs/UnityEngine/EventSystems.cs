@@ -17,9 +17,12 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current { get; set; }
         public int pixelDragThreshold = 10;
-        // Nothing is drawn or selected, so no pointer is ever over a UI object.
+        // Nothing is drawn or selected; a pointer is over a UI object only while a finger is held on one (Press).
         public GameObject currentSelectedGameObject => null;
-        public bool IsPointerOverGameObject(int pointerId) => false;
+        public bool IsPointerOverGameObject(int pointerId) => held != null;
+
+        // The UI object a finger is held on, which hears PointerUp when the finger is lifted.
+        static EventTrigger held;
 
         void OnEnable() { if (current == null) current = this; }
         void OnDisable() { if (current == this) current = null; }
@@ -38,7 +41,9 @@ namespace UnityEngine.EventSystems
                     if (handler is Selectable selectable && !selectable.interactable) return t.name + " is not interactable";
                     if (handler is Button button) button.onClick.Invoke();
                     else if (handler is Toggle toggle) toggle.isOn = !toggle.isOn;
-                    else if (handler is EventTrigger trigger) trigger.Raise(EventTriggerType.PointerClick);
+                    else if (handler is EventTrigger trigger)
+                        foreach (var type in new[] { EventTriggerType.PointerDown, EventTriggerType.PointerUp, EventTriggerType.PointerClick })
+                            trigger.Raise(type);
                 }
                 return null;
             }
@@ -47,6 +52,30 @@ namespace UnityEngine.EventSystems
             foreach (var message in new[] { "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton" })
                 target.SendMessage(message, null, SendMessageOptions.DontRequireReceiver);
             return null;
+        }
+
+        // A finger is held on the object: the first object up from it with an enabled EventTrigger that has a
+        // PointerDown entry hears it. Null when something was pressed, else what stopped it.
+        public static string Press(GameObject target)
+        {
+            for (var t = target.transform; t != null; t = t.parent)
+            {
+                var trigger = t.GetComponent<EventTrigger>();
+                if (trigger == null || !trigger.isActiveAndEnabled || !trigger.triggers.Exists(e => e.eventID == EventTriggerType.PointerDown)) continue;
+                held = trigger;
+                trigger.Raise(EventTriggerType.PointerDown);
+                return null;
+            }
+            return "Nothing to press on " + target.name;
+        }
+
+        // The finger is lifted: the object it was held on hears PointerUp.
+        public static void Release()
+        {
+            Input.Release();
+            EventTrigger trigger = held;
+            held = null;
+            if (trigger != null) trigger.Raise(EventTriggerType.PointerUp);
         }
 
         // A finger drags the object to the screen point: begin-drag, drag and end-drag go to the first object up from

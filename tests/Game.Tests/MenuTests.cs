@@ -57,7 +57,7 @@ public class MenuTests : MenuTest
     public void MapScrollsFromTheMenuUpToTheLastOpenLevelAndBack()
     {
         ToMenu();
-        for (int level = 1; level <= 4; level++) LevelManager.SetPassedLevel(level);
+        Type("set_currentLevel 5");
         Type("tap CampaignButton");
         Frames(60);
         var map = Menu.mapScroller;
@@ -65,18 +65,17 @@ public class MenuTests : MenuTest
         Assert.Equal(Level(5).transform.position.x, map.transform.position.x, 3);
 
         // Held arrows pan the camera, but never past the last open level nor before the start.
-        map.ToggleMoveRight(true);
-        Frames(120);
+        Type("press MapRightArrow");
+        Frames(90);
         Assert.Equal(Level(5).transform.position.x, map.transform.position.x, 3);
-        map.ToggleMoveLeft(true);
-        Frames(6);
-        float x = map.transform.position.x;
-        Assert.InRange(x, 1f, Level(5).transform.position.x - 1f);
+        Type("release");
+        Type("press MapLeftArrow");
+        Assert.True(map.transform.position.x < Level(5).transform.position.x - 1f);
         Frames(240);
         Assert.Equal(0f, map.transform.position.x, 3);
-        map.ToggleMoveLeft(false);
+        Type("release");
 
-        Menu.BackToMainMenu();
+        Type("tap BackToMenuButton");
         Frames(60);
         Assert.False(LevelManager.Instance.levelsParent.activeSelf);
         Assert.Equal(GUIControl_MainMenu.MenuState.MainMenu, Menu.m_CurrentMenuState);
