@@ -58,15 +58,11 @@ namespace UnityEngine.EventSystems
         // PointerDown entry hears it. Null when something was pressed, else what stopped it.
         public static string Press(GameObject target)
         {
-            for (var t = target.transform; t != null; t = t.parent)
-            {
-                var trigger = t.GetComponent<EventTrigger>();
-                if (trigger == null || !trigger.isActiveAndEnabled || !trigger.triggers.Exists(e => e.eventID == EventTriggerType.PointerDown)) continue;
-                held = trigger;
-                trigger.Raise(EventTriggerType.PointerDown);
-                return null;
-            }
-            return "Nothing to press on " + target.name;
+            EventTrigger trigger = TriggerFor(target, EventTriggerType.PointerDown);
+            if (trigger == null) return "Nothing to press on " + target.name;
+            held = trigger;
+            trigger.Raise(EventTriggerType.PointerDown);
+            return null;
         }
 
         // The finger is lifted: the object it was held on hears PointerUp.
@@ -83,18 +79,25 @@ namespace UnityEngine.EventSystems
         // before the drag ends. Null when something was dragged, else what stopped it.
         public static string Drag(GameObject target, Vector2 point)
         {
+            EventTrigger trigger = TriggerFor(target, EventTriggerType.BeginDrag);
+            if (trigger == null) return "Nothing to drag on " + target.name;
+            Input.Press(point);
+            trigger.Raise(EventTriggerType.BeginDrag);
+            trigger.Raise(EventTriggerType.Drag);
+            Input.Release();
+            trigger.Raise(EventTriggerType.EndDrag);
+            return null;
+        }
+
+        // The first enabled EventTrigger up from the object that has an entry of that type.
+        static EventTrigger TriggerFor(GameObject target, EventTriggerType type)
+        {
             for (var t = target.transform; t != null; t = t.parent)
             {
                 var trigger = t.GetComponent<EventTrigger>();
-                if (trigger == null || !trigger.isActiveAndEnabled || !trigger.triggers.Exists(e => e.eventID == EventTriggerType.BeginDrag)) continue;
-                Input.Press(point);
-                trigger.Raise(EventTriggerType.BeginDrag);
-                trigger.Raise(EventTriggerType.Drag);
-                Input.Release();
-                trigger.Raise(EventTriggerType.EndDrag);
-                return null;
+                if (trigger != null && trigger.isActiveAndEnabled && trigger.triggers.Exists(e => e.eventID == type)) return trigger;
             }
-            return "Nothing to drag on " + target.name;
+            return null;
         }
     }
 
