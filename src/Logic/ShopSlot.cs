@@ -125,7 +125,7 @@ namespace Logic
 
 		/// <summary>
 		/// Buy button. Catapults, helmets and shields are bought once and then equipped; projectiles
-		/// and skills add one to their count; upgrades go up one level. A slot under its lock overlay
+		/// and skills add one to their count, and a skill goes to a free battle slot; upgrades go up one level. A slot under its lock overlay
 		/// sells nothing.
 		/// </summary>
 		public void BuyItem()
@@ -177,6 +177,7 @@ namespace Logic
 					if (!Pay(jfp))
 						return;
 					SetItemCount(SkillsControl.jui.BuySkill(itemIndex));
+					EquipItem();
 					break;
 				case InventoryItemType.Upgrade:
 					UpgradeItem();
@@ -227,8 +228,8 @@ namespace Logic
 		}
 
 		/// <summary>
-		/// Equips an item the player owns: catapults become the current catapult, the others go to
-		/// their slot through the shop.
+		/// Equips an item the player owns (a skill once its lock is off): catapults become the current
+		/// catapult, the others go to their slot through the shop.
 		/// </summary>
 		public void EquipItem()
 		{
@@ -254,10 +255,12 @@ namespace Logic
 						shop.EquipUpgrade(itemIndex, false);
 					break;
 				case InventoryItemType.Weapon:
-					shop.EquipProjectile(itemIndex);
+					if (ProjectileControl.iii.GetProjectileCount(itemIndex) != 0)
+						shop.EquipProjectile(itemIndex);
 					break;
 				case InventoryItemType.Skill:
-					shop.EquipSkill(itemIndex);
+					if (!mIsShown)
+						shop.EquipSkill(itemIndex);
 					break;
 			}
 		}

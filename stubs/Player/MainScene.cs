@@ -399,8 +399,6 @@ public static partial class Scenes
         slot.jfd = prices.gameObject;
         slot.buyButton = buy;
         buy.onClick.AddListener(slot.BuyItem);
-        // A bought skill also goes to a free battle slot (so the tutorial's free skill reaches level 3's battle).
-        if (type == InventoryItemType.Skill) buy.onClick.AddListener(slot.EquipItem);
         if (type == InventoryItemType.Skill || type == InventoryItemType.Upgrade)
         {
             ButtonUnder(root, "Upgrade_" + id).onClick.AddListener(slot.UpgradeItem);

@@ -32,6 +32,7 @@ namespace UnityEngine.EventSystems
         // OnMouseUpAsButton. Null when something took the tap, else what stopped it.
         public static string Tap(GameObject target)
         {
+            if (!Shown(target)) return target.name + " is not shown";
             for (var t = target.transform; t != null; t = t.parent)
             {
                 var handlers = Array.FindAll(t.GetComponents<Behaviour>(), h => h.isActiveAndEnabled && (h is Selectable || h is EventTrigger));
@@ -89,15 +90,25 @@ namespace UnityEngine.EventSystems
             return null;
         }
 
-        // The first enabled EventTrigger up from the object that has an entry of that type.
+        // The first enabled EventTrigger up from the shown object that has an entry of that type.
         static EventTrigger TriggerFor(GameObject target, EventTriggerType type)
         {
+            if (!Shown(target)) return null;
             for (var t = target.transform; t != null; t = t.parent)
             {
                 var trigger = t.GetComponent<EventTrigger>();
                 if (trigger != null && trigger.isActiveAndEnabled && trigger.triggers.Exists(e => e.eventID == type)) return trigger;
             }
             return null;
+        }
+
+        // No Canvas or GraphicRaycaster up from the object is switched off: only then is it drawn and raycast.
+        static bool Shown(GameObject target)
+        {
+            for (var t = target.transform; t != null; t = t.parent)
+                foreach (var part in t.GetComponents<Behaviour>())
+                    if ((part is Canvas || part is GraphicRaycaster) && !part.enabled) return false;
+            return true;
         }
     }
 

@@ -39,6 +39,26 @@ public class ShopTests : MenuTest
     }
 
     [Fact]
+    public void ClosedShopTakesNoTapAndLockedOrUnboughtItemsAreNotEquipped()
+    {
+        ToMenu();
+        Type("add_coins 3000");
+        Type("tap Buy_RainOfArrows");
+        Assert.Equal(3000, Data.GetMoney());
+
+        Type("tap ShopButton");
+        Frames(60);
+        Assert.True(Slot("RainOfStones").mIsShown);
+        Type("tap Buy_RainOfStones");
+        Type("tap Equip_RainOfStones");
+        Type("tap Equip_Tripple");
+        Assert.Equal(0, SkillsControl.jui.jul[1]);
+        Assert.Equal(new[] { -1, -1, -1 }, SkillsControl.jui.jur);
+        Assert.Equal(new[] { 0, 0 }, ProjectileControl.iii.iiq);
+        Assert.Equal(3000, Data.GetMoney());
+    }
+
+    [Fact]
     public void LevelLockedItemsSellOnlyOnceUnlockedForCoinsOrByLevel()
     {
         ToShop(3000);
