@@ -98,7 +98,8 @@ public static partial class Scenes
         s_GridBlock = Engine.CreateAsset("GridBlock");
         s_GridBlock.AddComponent<SpriteRenderer>().sprite = BlankSprite(3f, 1f);
 
-        s_Explosion = ExplosionPrefab("EnemyExplosion", 3f, 60f);
+        // Wide enough that a shell meeting a tower part anywhere hurts it (the tower takes a seventh, and drops 5 or less).
+        s_Explosion = ExplosionPrefab("EnemyExplosion", 6f, 120f);
         s_Arrow = NewArrow();
         s_EnemyShell = ShellPrefab("CannonBall", ig.Bomb);
         s_BossShell = ShellPrefab("BossShell", ig.BossProjectile);
@@ -259,6 +260,9 @@ public static partial class Scenes
         {
             var gun = BigGun(guns, new Vector3(0f, 1.5f, 0f), CannonController.CannonTypes.SingleMortierCannon);
             gun.isWithoutCannonier = true;
+            // Its shot force (kept by UpdateShotParameters) gives the shell the arc's speed under its 2.5 gravity.
+            gun.tsr = 1800f;
+            gun.tss = 1850f;
             weapons.Add(gun);
         }
         if (bossGuns > 0)
@@ -528,7 +532,7 @@ public static partial class Scenes
 
     static ProjectileBomb Shell(GameObject go, ig kind)
     {
-        go.AddComponent<Rigidbody2D>();
+        go.AddComponent<Rigidbody2D>().mass = 25f;
         go.AddComponent<CircleCollider2D>().radius = 0.4f;
         var bomb = go.AddComponent<ProjectileBomb>();
         bomb.hzr = kind;

@@ -37,6 +37,8 @@ public static partial class Scenes
         var world = Obj("World").transform;
         // Before the map: Map.Start takes the water WaterChanger.Start has chosen.
         refs.waterChanger = Water(world);
+        refs.oldWater = Obj("OldWater", world, "Water");
+        refs.oldWater.SetActive(false);
 
         var canvas = Ui("Canvas");
         canvas.gameObject.tag = "MainCanvas";
@@ -56,6 +58,7 @@ public static partial class Scenes
         menu.loadingScreen = refs.loadingScreen;
         levels.mainMenu = menu;
         menu.nle = Ui("MenuButtons", canvas).gameObject;
+        menu.nle.transform.SetSiblingIndex(0); // the canvas's first child, which canvas_toggle shows or hides
         var menuItems = menu.nle.AddComponent<ScaleTweenEffect>();
         menuItems.duration = 0.3f;
         menuItems.targetScale = Vector3.one;

@@ -22,6 +22,26 @@ public class TowerTests : BattleTest
     }
 
     [Fact]
+    public void AnEnemyShellFliesTowardTheTowerAndHurtsTheCriticalPartItMeets()
+    {
+        StartLevel(13);
+        TowerComponent basePart = TowerPart("Base");
+        GameObject shell = null;
+        for (int i = 0; i < 900 && shell == null; i++)
+        {
+            Engine.RunFrame();
+            shell = GameObject.Find("CannonBall(Clone)");
+        }
+        Vector2 velocity = shell.GetComponent<Rigidbody2D>().velocity;
+        Assert.InRange(velocity.x, -40f, 0f);
+        Assert.InRange(velocity.y, 0f, 40f);
+
+        Type("contact CannonBall(Clone) Base");
+
+        Assert.True(basePart.health < basePart.maxHealth);
+    }
+
+    [Fact]
     public void OnlyEnemyBombsHurtTheTower()
     {
         StartLevel();
