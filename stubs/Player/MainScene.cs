@@ -171,7 +171,8 @@ public static partial class Scenes
     }
 
     // The campaign map: a marker per level along the sea, 15 units apart, each with its label, lock and ship. The
-    // parent stays hidden until LevelManager.Init shows it.
+    // parent stays hidden until LevelManager.Init shows it. The bodies that the game makes Dynamic on screen hang on
+    // their joints or float on the water: no gravity pulls them.
     static GameObject MapLevels(Transform world, Map map)
     {
         var parent = Obj("Levels", world);
@@ -184,12 +185,12 @@ public static partial class Scenes
             text.text = n.ToString();
             var lockIcon = Obj("Lock", go.transform).AddComponent<SpriteRenderer>();
             var shipBody = Obj("Ship", go.transform);
-            shipBody.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
+            shipBody.AddComponent<Rigidbody2D>().gravityScale = 0f;
             shipBody.AddComponent<SpriteRenderer>();
             var ship = Obj("Hull", shipBody.transform);
             ship.AddComponent<SpriteRenderer>();
             go.AddComponent<SpriteRenderer>();
-            go.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
+            go.AddComponent<Rigidbody2D>().gravityScale = 0f;
             var level = go.AddComponent<MapLevel>();
             level.levelNumber = n;
             level.map = map;
@@ -211,7 +212,8 @@ public static partial class Scenes
         {
             var floating = Obj("FloatingObject" + i, parent.transform);
             floating.transform.position = new Vector3(40f * i + 7f, -17f, 0f);
-            floating.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
+            floating.AddComponent<Rigidbody2D>().gravityScale = 0f;
+            floating.AddComponent<SpriteRenderer>();
             floating.AddComponent<MapFloatingObject>();
         }
         return parent;

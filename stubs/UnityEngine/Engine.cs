@@ -8,8 +8,9 @@
 //                                     a live object. Parent children under it before adding their components.
 // A frame: fixed steps (FixedUpdate, the bodies moved by Physics2D, WaitForFixedUpdate) as the fixed-time accumulator
 // requires, Start of components not started yet (and of those their Start makes), Update, coroutines (null,
-// WaitForSeconds, ...), Invoke timers, LateUpdate, OnPostRender of the scripts on enabled cameras, WaitForEndOfFrame
-// coroutines, pending Destroys, pending scene loads and the Start of the loaded scene's components.
+// WaitForSeconds, ...), Invoke timers, LateUpdate, OnBecameVisible / OnBecameInvisible of the renderers whose isVisible
+// changed, OnPostRender of the scripts on enabled cameras, WaitForEndOfFrame coroutines, pending Destroys, pending scene
+// loads and the Start of the loaded scene's components.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -25,6 +26,7 @@ namespace UnityEngine
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
         static readonly List<KeyValuePair<Object, double>> s_PendingDestroys = new List<KeyValuePair<Object, double>>();
+        static HashSet<Renderer> s_Visible = new HashSet<Renderer>();
 
         sealed class InvokeEntry
         {
@@ -70,8 +72,26 @@ namespace UnityEngine
             foreach (var mb in scripts)
                 if (mb.m_OnEnabled && mb.m_Started && !mb.m_Destroyed) CallMessage(mb, Lifecycle.Info(mb.GetType()).LateUpdate);
 
-            // Rendering (nothing is drawn): each enabled camera's enabled scripts get OnPostRender.
-            foreach (var cam in Camera.AllEnabled())
+            // Rendering (nothing is drawn): a renderer that came into the view of an enabled camera tells its object
+            // OnBecameVisible, one that left it OnBecameInvisible (only the renderers of scripts that hear either are
+            // looked at); each enabled camera's enabled scripts get OnPostRender.
+            var cameras = Camera.AllEnabled();
+            var views = cameras.ConvertAll(GeometryUtility.CalculateFrustumPlanes);
+            var visible = new HashSet<Renderer>();
+            foreach (var script in s_Scripts.ToArray())
+            {
+                if (!script.m_Awoken || script.m_Destroyed) continue;
+                var type = script.GetType();
+                if (Lifecycle.Find(type, "OnBecameVisible") == null && Lifecycle.Find(type, "OnBecameInvisible") == null) continue;
+                var r = script.GetComponent<Renderer>();
+                if (r != null && r.IsSeenBy(views)) visible.Add(r);
+            }
+            foreach (var r in visible)
+                if (!s_Visible.Contains(r)) r.SendMessage("OnBecameVisible", null, SendMessageOptions.DontRequireReceiver);
+            foreach (var r in s_Visible)
+                if (!visible.Contains(r) && !r.m_Destroyed) r.SendMessage("OnBecameInvisible", null, SendMessageOptions.DontRequireReceiver);
+            s_Visible = visible;
+            foreach (var cam in cameras)
                 foreach (var c in cam.gameObject.m_Components.ToArray())
                     if (c is MonoBehaviour mb && mb.m_OnEnabled && mb.m_Started && !mb.m_Destroyed) CallMessage(mb, Lifecycle.Find(mb.GetType(), "OnPostRender"));
 

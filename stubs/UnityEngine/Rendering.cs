@@ -1,5 +1,12 @@
-// Stand-in for the Unity engine: renderers, sprites, textures, materials, meshes, lights and gradients (plain value holders; nothing is drawn).
+// Stand-in for the Unity engine: renderers, sprites, textures, materials, meshes, lights and gradients (plain value holders; nothing is drawn; a texture encodes as a blank PNG).
 using System;
+using System.Buffers.Binary;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.IO.Hashing;
+using System.Linq;
+using System.Text;
 
 namespace UnityEngine
 {
@@ -18,15 +25,15 @@ namespace UnityEngine
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 
         // Visible when enabled, active and inside the view of an enabled camera.
-        public bool isVisible
+        public bool isVisible => IsSeenBy(Camera.AllEnabled().ConvertAll(GeometryUtility.CalculateFrustumPlanes));
+
+        // Seen through one of the cameras' view planes.
+        internal bool IsSeenBy(List<Plane[]> views)
         {
-            get
-            {
-                if (!enabled || !gameObject.activeInHierarchy) return false;
-                foreach (var cam in Camera.AllEnabled())
-                    if (GeometryUtility.TestPlanesAABB(GeometryUtility.CalculateFrustumPlanes(cam), bounds)) return true;
-                return false;
-            }
+            if (!enabled || !gameObject.activeInHierarchy) return false;
+            foreach (var planes in views)
+                if (GeometryUtility.TestPlanesAABB(planes, bounds)) return true;
+            return false;
         }
     }
 
@@ -109,8 +116,34 @@ namespace UnityEngine
 
     public static class ImageConversion
     {
-        // Nothing is drawn, so the image encodes as the PNG signature alone.
-        public static byte[] EncodeToPNG(this Texture2D tex) => new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 };
+        // An 8-bit RGB PNG of the texture's size; nothing is drawn, so its pixels are blank (black).
+        public static byte[] EncodeToPNG(this Texture2D tex)
+        {
+            var rows = new byte[(1 + 3 * tex.width) * tex.height]; // each row: filter 0, then its pixels
+            var idat = new MemoryStream();
+            using (var zlib = new ZLibStream(idat, CompressionLevel.Fastest)) zlib.Write(rows, 0, rows.Length);
+            var header = new byte[13];
+            BinaryPrimitives.WriteInt32BigEndian(header, tex.width);
+            BinaryPrimitives.WriteInt32BigEndian(header.AsSpan(4), tex.height);
+            header[8] = 8; // bits a channel
+            header[9] = 2; // colour type: RGB
+            var png = new MemoryStream();
+            var writer = new BinaryWriter(png);
+            writer.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
+            Chunk(writer, "IHDR", header);
+            Chunk(writer, "IDAT", idat.ToArray());
+            Chunk(writer, "IEND", new byte[0]);
+            return png.ToArray();
+        }
+
+        // Length, type, data and the CRC-32 of type and data (numbers big-endian).
+        static void Chunk(BinaryWriter png, string type, byte[] data)
+        {
+            var body = Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
+            png.Write(BinaryPrimitives.ReverseEndianness(data.Length));
+            png.Write(body);
+            png.Write(BinaryPrimitives.ReverseEndianness(Crc32.HashToUInt32(body)));
+        }
     }
 
     public class Shader : Object { }

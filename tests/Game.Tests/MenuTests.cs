@@ -54,7 +54,7 @@ public class MenuTests : MenuTest
     }
 
     [Fact]
-    public void MapScrollsFromTheMenuUpToTheLastOpenLevelAndBack()
+    public void MapScrollsFromTheMenuUpToTheLastOpenLevelAndBackWakingTheShipsInView()
     {
         ToMenu();
         Type("set_currentLevel 5");
@@ -63,6 +63,11 @@ public class MenuTests : MenuTest
         var map = Menu.mapScroller;
         Assert.Equal(Level(5), LevelManager.Instance.lastOpenLevel);
         Assert.Equal(Level(5).transform.position.x, map.transform.position.x, 3);
+        // A ship coming into the camera's view hears OnBecameVisible (its explosion shows), one leaving it
+        // OnBecameInvisible; the levels' bodies, woken in view, stay where the map holds them.
+        Assert.True(Level(5).mapShip.isVisible);
+        Assert.True(Level(5).mapShip.explosionObject.activeSelf);
+        Assert.False(Level(1).mapShip.isVisible);
 
         // Held arrows pan the camera, but never past the last open level nor before the start.
         Type("press MapRightArrow");
@@ -74,6 +79,10 @@ public class MenuTests : MenuTest
         Frames(240);
         Assert.Equal(0f, map.transform.position.x, 3);
         Type("release");
+        Assert.True(Level(1).mapShip.isVisible);
+        Assert.False(Level(5).mapShip.isVisible);
+        Assert.False(Level(5).mapShip.explosionObject.activeSelf);
+        Assert.Equal(new Vector3(15f, -10f, 0f), Level(2).transform.position);
 
         Type("tap BackToMenuButton");
         Frames(60);
