@@ -532,7 +532,8 @@ public static partial class Scenes
 
     static ProjectileBomb Shell(GameObject go, ig kind)
     {
-        go.AddComponent<Rigidbody2D>().mass = 25f;
+        // A cannon's shot force over one step of this mass gives about the speed of the arc it aims.
+        go.AddComponent<Rigidbody2D>().mass = 23f;
         go.AddComponent<CircleCollider2D>().radius = 0.4f;
         var bomb = go.AddComponent<ProjectileBomb>();
         bomb.hzr = kind;
