@@ -125,8 +125,8 @@ namespace Logic
 
 		/// <summary>
 		/// Buy button. Catapults, helmets and shields are bought once and then equipped; projectiles
-		/// and skills add one to their count, and a skill goes to a free battle slot; upgrades go up one level. A slot under its lock overlay
-		/// sells nothing.
+		/// and skills add one to their count, and a skill goes to a free battle slot; upgrades go up
+		/// one level. A slot under its lock overlay sells nothing.
 		/// </summary>
 		public void BuyItem()
 		{
@@ -255,7 +255,7 @@ namespace Logic
 						shop.EquipUpgrade(itemIndex, false);
 					break;
 				case InventoryItemType.Weapon:
-					if (ProjectileControl.iii.GetProjectileCount(itemIndex) != 0)
+					if (ProjectileControl.iii.HasProjectile(itemIndex))
 						shop.EquipProjectile(itemIndex);
 					break;
 				case InventoryItemType.Skill:
