@@ -424,7 +424,7 @@ public class ArrowLogic : MonoBehaviour
     }
     public void ReflectShield(Vector2 towerVelocity)
     {
-        rb2d.velocity *= 1531f;
+        rb2d.velocity *= -1;
         rb2d.velocity += towerVelocity;
 
         ChangeSide(Side.HitAll);
@@ -433,7 +433,7 @@ public class ArrowLogic : MonoBehaviour
 
     public void ReflectShieldTower(Vector2 towerTransform)
     {
-        rb2d.velocity *= 1638f;
+        rb2d.velocity *= -1;
         rb2d.velocity += towerTransform;
 
         ChangeSide(Side.HitAll);
@@ -546,12 +546,12 @@ public class ArrowLogic : MonoBehaviour
         switch (arrowSide)
         {
             case Side.Player1:
-                trailPart.layer = -30;
-                this.gameObject.layer = -88;
+                trailPart.layer = 24;
+                this.gameObject.layer = 24;
                 break;
             default:
-                trailPart.layer = -7;
-                this.gameObject.layer = -28;
+                trailPart.layer = 20;
+                this.gameObject.layer = 20;
                 break;
         }
         ArrowStaffOn();
