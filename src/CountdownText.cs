@@ -19,6 +19,8 @@ public class CountdownText : MonoBehaviour
 
 	private int real_fontSize = 1;
 
+	private float real_alpha = 1f;
+
 	private bool isCountdown;
 
 	private float curtime;
@@ -54,11 +56,13 @@ public class CountdownText : MonoBehaviour
 		curtime = 1f;
 		text.fontSize = real_fontSize;
 		beginCountdown = fromValue;
+		text.text = beginCountdown.ToString();
 	}
 
 	private void RestartCountdown()
 	{
 		ResetCountdown();
+		text.color = new Color(text.color.r, text.color.g, text.color.b, real_alpha);
 		SetActiveState(false);
 	}
 
@@ -90,6 +94,7 @@ public class CountdownText : MonoBehaviour
 		text.fontSize = real_fontSize;
 		// The starting value is kept so a reset can restore the count.
 		fromValue = beginCountdown;
+		real_alpha = text.color.a;
 		curtime = 1f;
 	}
 
