@@ -184,20 +184,23 @@ public class CutoutManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Each call adds a listener that stays on the button, so repeating a step stacks callbacks.
+    /// Each call adds a listener that removes itself after its first click.
     /// </summary>
     private void AddHideOnClick(GameObject target, Action onClick = null)
     {
         Button button = target.GetComponent<Button>();
-        button.onClick.AddListener(delegate
+        UnityEngine.Events.UnityAction handler = null;
+        handler = delegate
         {
+            button.onClick.RemoveListener(handler);
             if (onClick != null)
             {
                 onClick();
             }
             // The step callback runs before the cutout hides.
             this.HideCutout(button);
-        });
+        };
+        button.onClick.AddListener(handler);
     }
 
     private static void EnableButtons()
@@ -207,7 +210,7 @@ public class CutoutManager : MonoBehaviour
 
     /// <summary>
     /// Moves the shared cutout button onto the level and forwards its click to that level;
-    /// listeners from earlier calls remain.
+    /// listeners added by earlier calls are cleared first.
     /// </summary>
     public void CutoutLevelOnMap(Transform level, Transform cutoutButton, Transform handTarget)
     {
@@ -215,6 +218,7 @@ public class CutoutManager : MonoBehaviour
         MapLevel component = level.GetComponent<MapLevel>();
         cutoutButton.transform.position = level.transform.position;
         cutoutButton.gameObject.GetComponent<Button>().interactable = true;
+        cutoutButton.gameObject.GetComponent<Button>().onClick.RemoveAllListeners();
         cutoutButton.gameObject.GetComponent<Button>().onClick.AddListener(new UnityEngine.Events.UnityAction(component.ClickOnLevel));
         this.ksr.Show(cutoutButton.transform, false, UICutoutImage.CutoutType.Circular, this.buttonOffset, this.cutoutSize, 1f);
         this.ShowMapHand(handTarget.position);
