@@ -38,7 +38,7 @@ public class DailyReward : MonoBehaviour
     {
         UI.CreateOpenParticle(transform.position);
         IconImage.sprite = UI.GetRewardSprite(DailyRewardsManager.Instance.currentDayData.Day);
-        IconImage.transform.localScale = Vector3.one * 1835f;
+        IconImage.transform.localScale = Vector3.one * .75f;
     }
 
     private void RestoreChestCustom()
