@@ -85,7 +85,7 @@ public class DailyRewardsManager : MonoBehaviour
     /// </summary>
     private DailyRewardsData GetDayDataFromSecond(int day2)
     {
-        if(day2 < 0) return null;
+        if(day2 < 1) return null;
         if(day2 > maxDays) return null;
 
         int num = day2 - 1;
@@ -143,8 +143,8 @@ public class DailyRewardsManager : MonoBehaviour
             Logic.NewDataController.Instance.AddMoney(newDayIndex);
             Logic.NewDataController.Instance.SaveMoney();
 
-            // Refreshes the pool for the current day after the claim; this appends another
-            // shuffled set to the same list.
+            // Refreshes the pool for the current day after the claim; this replaces the list with
+            // a fresh shuffled set.
             currentDayData = GetDayData(currentDay);
     }
 
@@ -178,7 +178,7 @@ public class DailyRewardsManager : MonoBehaviour
         // Deserialization only runs when rewardsData is already non-null, so the serialized field
         // must be initialized for the JSON to load.
         DeserializeJsonData();
-        // Day 0 maps to index -1 in GetDayData and throws, so a saved day of 0 fails here.
+        // Day 0 gives null from GetDayData, so a saved day of 0 leaves currentDayData null.
         currentDayData = GetDayData(currentDay);
         lastOpenedTicks = LoadLastOpenedTicks();
     }
@@ -451,19 +451,17 @@ public class DailyRewardsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Days are 1-based: day N reads rewardsData[N - 1]. Values below 0 or above maxDays give null;
-    /// day 0 passes the check but indexes -1.
+    /// Days are 1-based: day N reads rewardsData[N - 1]. Values below 1 or above maxDays give null.
     /// </summary>
     private DailyRewardsData GetDayData(int day2)
     {
-        if(day2 < 0) return null;
+        if(day2 < 1) return null;
         if(day2 > maxDays) return null;
 
         int num = day2 - 1;
 
         var res = rewardsData[num];
-        // Fills and shuffles the day's pool every call; the list is never cleared, so repeated
-        // calls append duplicates.
+        // Refills and shuffles the day's pool every call; earlier entries are cleared first.
         res.PrepareUniqueRewards();
 
         return res;
@@ -519,7 +517,8 @@ public class DailyRewardsManager : MonoBehaviour
         public int[] DailyReward;
 
         /// <summary>
-        /// Working pool drawn from by the Take methods; fills append to it without clearing.
+        /// Working pool drawn from by the Take methods; fills other than PrepareUniqueRewards append
+        /// to it without clearing.
         /// </summary>
         private List<int> uniqueRewards = new List<int>();
 
@@ -586,6 +585,8 @@ public class DailyRewardsManager : MonoBehaviour
         /// </summary>
         public void PrepareUniqueRewards()
         {
+            uniqueRewards.Clear();
+
             for(int i = 0; i < DailyReward.Length - 1; i++)
             {
                 uniqueRewards.Add(DailyReward[i]);
