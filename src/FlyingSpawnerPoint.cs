@@ -32,7 +32,7 @@ public class FlyingSpawnerPoint : MonoBehaviour
         // resized to this ship first.
         UpdateColider(ship);
         // Angle 0 means the capsule is tested unrotated, whatever the point's own rotation is.
-        Collider2D[] colliders = Physics2D.OverlapCapsuleAll(transform.position, _collider.size, _collider.direction, 0);
+        Collider2D[] colliders = Physics2D.OverlapCapsuleAll(transform.TransformPoint(_collider.offset), _collider.size, _collider.direction, 0);
 
         List<Collider2D> conflictedShips = new List<Collider2D>();
 
