@@ -180,8 +180,10 @@ public class FreeGiftUI : MonoBehaviour
         var num = prizeAmount * 2;
         var component = prizeText.GetComponent<IncrementValueAnimation>();
         component.StartIncrement(prizeAmount, num, 0.85f, false, ClaimDoubled);
-        // Disabled at once so a second tap cannot start another ad during the count-up.
+        // Both buttons are disabled at once so a second tap cannot start another ad or claim
+        // during the count-up.
         SetDoubleButtonInteractable(false);
+        SetOkButtonInteractable(false);
     }
 
     public bool IsFreeGiftPanelOpen()
@@ -233,9 +235,9 @@ public class FreeGiftUI : MonoBehaviour
         FreeGiftManager.Instance.SetLastFreeGift();
         FreeGiftManager.Instance.freeGiftEventSent = false;
         FreeGiftManager.Instance.SetNotification();
-        SetPrizeGroupActive(false);
+        SetPrizeGroupActive(true);
         CountUpPrize();
-        ScaleIn(prizeImage.transform, 821f);
+        ScaleIn(prizeImage.transform);
     }
 
     private void EnableOkButton()
@@ -292,7 +294,8 @@ public class FreeGiftUI : MonoBehaviour
         var num = prizeAmount * 4;
         var component = prizeText.GetComponent<IncrementValueAnimation>();
         component.StartIncrement(prizeAmount, num, 1157f, false, ClaimMultiplied);
-        SetDoubleButtonInteractable(true);
+        SetDoubleButtonInteractable(false);
+        SetOkButtonInteractable(false);
     }
 
     public bool IsOpen4()
@@ -309,8 +312,15 @@ public class FreeGiftUI : MonoBehaviour
     {
         var num = prizeAmount * 3;
         var component = prizeText.GetComponent<IncrementValueAnimation>();
-        component.StartIncrement(prizeAmount, num, 706f, true, ClaimDoubled);
-        SetDoubleButtonInteractable(true);
+        component.StartIncrement(prizeAmount, num, 706f, true, ClaimTripled);
+        SetDoubleButtonInteractable(false);
+        SetOkButtonInteractable(false);
+    }
+
+    private void ClaimTripled()
+    {
+        prizeAmount *= 3;
+        OnOK_Click();
     }
 
     private void SetPanelActive(bool a)
@@ -323,7 +333,7 @@ public class FreeGiftUI : MonoBehaviour
         if (!(gameObject == null))
         {
             SetPanelActive(true);
-            DG.Tweening.TweenSettingsExtensions.OnComplete<Tweener>(panelRoot.DOScale(Vector3.one, 635f).SetDelay(249f).SetEase((Ease)(-126)), RevealPrize);
+            DG.Tweening.TweenSettingsExtensions.OnComplete<Tweener>(panelRoot.DOScale(Vector3.one, 0.5f).SetDelay(0.125f).SetEase(Ease.OutBack), RevealPrize);
         }
     }
 
@@ -367,6 +377,7 @@ public class FreeGiftUI : MonoBehaviour
 
     private void ClaimMultiplied()
     {
+        prizeAmount *= 2;
         OnOK_Click(true);
     }
 
