@@ -35,8 +35,8 @@ public class GameBalance : MonoBehaviour
     {
         string pathRelease = string.Format("GameBalance/{0}", FILE_NAME);
         TextAsset releaseFile = Resources.Load<TextAsset>(pathRelease);
-        // Resources.Load gives null when the asset is absent, so releaseFile.text then throws.
-        if (string.IsNullOrEmpty(releaseFile.text))
+        // Resources.Load gives null when the asset is absent; that case is treated like empty text.
+        if (releaseFile == null || string.IsNullOrEmpty(releaseFile.text))
             return null;
         return JsonUtility.FromJson<Data>(releaseFile.text);
     }
@@ -44,8 +44,8 @@ public class GameBalance : MonoBehaviour
     public static void LoadBalance()
     {
         data = new Data();
-        // This replaces the empty Data; if LoadRelease returns null, the next line throws.
-        data = LoadRelease();
+        // This replaces the empty Data only when LoadRelease returns a value.
+        data = LoadRelease() ?? data;
         isDebugMode = data.IS_DEBUG_MODE == 1;
     }
 }
