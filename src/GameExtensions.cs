@@ -233,8 +233,8 @@ public static class GameExtensions {
     }
 
     /// <summary>
-    /// The sprites are faded one after another, each over its own time. A null entry ends the whole
-    /// sequence at once.
+    /// The sprites are faded one after another, each over its own time, and act runs once the last
+    /// has faded. A null entry ends the whole sequence at once.
     /// </summary>
     public static IEnumerator FadeOutSequence(SpriteRenderer[] childSprites, float time, UnityAction act = null) {
         int childIndex;
@@ -251,16 +251,16 @@ public static class GameExtensions {
                 yield return new WaitForEndOfFrame();
 
                 if (childSprite.color.a <= 0.01f) {
-                    if (act != null) {
-                        act();
-                    }
-
                     var faded = childSprite.color;
                     faded.a = 0f;
                     childSprite.color = faded;
-                    yield break;
+                    break;
                 }
             }
+        }
+
+        if (act != null) {
+            act();
         }
     }
 
