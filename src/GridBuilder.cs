@@ -125,10 +125,10 @@ public class GridBuilder : MonoBehaviour
 
 	public void ReleaseLeftReservedPositions(int leftUsedSlots)
 	{
-		// Indexes spawnedPositions with bounds taken from availableGridBlock.Count.
+		// Indexes availableGridBlock with bounds taken from availableGridBlock.Count.
 		for (int i = availableGridBlock.Count - 1; i >= leftUsedSlots; i--)
 		{
-			GridBlock subBlock = spawnedPositions[i].GetComponent<GridBlock>();
+			GridBlock subBlock = availableGridBlock[i].GetComponent<GridBlock>();
 			subBlock.SetReservedSlot(false);
 		}
 	}
