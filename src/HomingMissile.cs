@@ -347,7 +347,10 @@ public class HomingMissile : MonoBehaviour
     {
         currTask = 0;
         targetPlayer = FindEnemyToDestroy();
-        targetPos = targetPlayer.position;
+        if (targetPlayer != null)
+        {
+            targetPos = targetPlayer.position;
+        }
         isDrowned = true;
     }
 
