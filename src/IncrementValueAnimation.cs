@@ -34,6 +34,7 @@ public class IncrementValueAnimation : MonoBehaviour
     {
         animationEnded = false;
         StopAllCoroutines();
+        DOTween.Kill(this);
     }
 
     public bool IsIncrementing()
@@ -63,7 +64,7 @@ public class IncrementValueAnimation : MonoBehaviour
         // The interpolated float is truncated to int, so 0 to 10 over 4 seconds shows "2" at 1
         // second (value 2.5). True SetUpdate runs on unscaled time, so the count keeps going while
         // timeScale is 0.
-        DOTween.To(val => { newValue = (int)val; }, lowNumber, highNumber, duration)
+        DOTween.To(val => { newValue = (int)val; }, lowNumber, highNumber, duration).SetTarget(this)
             .SetUpdate(useUnscale).OnUpdate(() => { Text.text = newValue.ToString(); animationEnded = true; })
         .OnComplete(() =>
         {
@@ -120,6 +121,7 @@ public class IncrementValueAnimation : MonoBehaviour
     {
         animationEnded = true;
         StopAllCoroutines();
+        DOTween.Kill(this);
     }
 
     public void HaltIncrement1()
@@ -148,7 +150,7 @@ public class IncrementValueAnimation : MonoBehaviour
 
     private void IncrementValueDoT1(bool useUnscale = false, System.Action completionCallback = null)
     {
-        DOTween.To(val => { newValue = (int)val; }, lowNumber, highNumber, duration)
+        DOTween.To(val => { newValue = (int)val; }, lowNumber, highNumber, duration).SetTarget(this)
             .SetUpdate(useUnscale).OnUpdate(() => { Text.text = newValue.ToString(); animationEnded = true; })
             .OnComplete(() =>
             {

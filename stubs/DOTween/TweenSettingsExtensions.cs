@@ -26,6 +26,13 @@ namespace DG.Tweening
             return t;
         }
 
+        // The target is what DOTween.Kill(target) finds the tween by.
+        public static T SetTarget<T>(this T t, object target) where T : Tween
+        {
+            if (t != null) t.target = target;
+            return t;
+        }
+
         public static T SetRelative<T>(this T t) where T : Tween
         {
             if (t != null) t.isRelative = true;
