@@ -231,8 +231,8 @@ public class KamikadzeShip : MonoBehaviour
 
         _movementController.SetPositionToMove(_targetCenterPos);
         shipSortingGroup.sortingOrder = 4;
-        // Goes through TryExplodeBomb, which leaves _isBombDrooped false, so a later explode call
-        // on this ship still reaches _bomb.Explode a second time.
+        // Goes through TryExplodeBomb, which sets _isBombDrooped, so a later explode call on this
+        // ship does not reach _bomb.Explode a second time.
         this.RunDelayed(() => TryExplodeBomb(true, true), delayForExplode);
     }
 
@@ -471,9 +471,8 @@ public class KamikadzeShip : MonoBehaviour
             return;
 
         _bomb.Explode(isBodyCollision, center);
-        // Leaves the flag false, so this method never blocks a later explode call on the same
-        // ship.
-        _isBombDrooped = false;
+        // Sets the flag, so a later explode call on the same ship does nothing.
+        _isBombDrooped = true;
 
         if (is_waterkamikadze)
         {
