@@ -233,7 +233,7 @@ public class Leaderboard : MonoBehaviour
             });
             return;
         }
-        ShowLeaderbord2();
+        ShowLeaderboard_Player();
     }
 
     private void ShowLeaderboard_Player()
