@@ -344,8 +344,8 @@ public class LevelManager : MonoBehaviour
         }
         SetCurrentLevel(level);
         mainMenu.StartCampaignGame();
-        SetReplayMode(false);
-        isLoadingLevel = false;
+        SetReplayMode(true);
+        isLoadingLevel = true;
     }
 
     public void GoToCurrentLevel()
