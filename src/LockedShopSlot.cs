@@ -81,17 +81,17 @@ public class LockedShopSlot : MonoBehaviour
       bool activeSelf = this.LockScreen.activeSelf;
       if (activeSelf)
       {
-        this.LockScreen.SetActive(true);
+        this.LockScreen.SetActive(false);
       }
-      this.container.mIsShown = true;
-      return false;
+      this.container.mIsShown = false;
+      return true;
     }
     if (!num || i == 0)
     {
       if (this.container.mIsShown && currentLevelPrefs < this.container.UnlockLevel)
       {
-        this.LockScreen.SetActive(false);
-        return true;
+        this.LockScreen.SetActive(true);
+        return false;
       }
     }
     return false;
@@ -164,7 +164,7 @@ public class LockedShopSlot : MonoBehaviour
   public void InitBouncePanel(ShopSlot A_1)
   {
     this.container = A_1;
-    object[] noobject1 = { "CgkIseyIg6IZEAIQAQ" };
+    object[] noobject1 = { "CgkIseyIg6IZEAIQAQ", null, null, null, null };
     noobject1[0] = this.container.PrefabName;
     noobject1[4] = "You have successfully get your bonus!";
     noobject1[1] = this.container.ItemName;
@@ -187,7 +187,7 @@ public class LockedShopSlot : MonoBehaviour
     component.anchoredPosition = component2.anchoredPosition;
     component.sizeDelta = component2.sizeDelta;
     this.rewardTitleText.text = this.container.DescriptionText.text;
-    this.UnlockOnLevelText.text = string.Format("Cannon", this.container.UnlockLevel);
+    this.UnlockOnLevelText.text = string.Format("Unlock on level {0}", this.container.UnlockLevel);
     this.NowPriceText.text = this.container.UnlockPrice.ToString();
 
     // Removing listeners first means repeated Init calls do not stack handlers, so one click runs
@@ -270,7 +270,7 @@ public class LockedShopSlot : MonoBehaviour
     component.anchoredPosition = component2.anchoredPosition;
     component.sizeDelta = component2.sizeDelta;
     this.rewardTitleText.text = this.container.DescriptionText.text;
-    this.UnlockOnLevelText.text = string.Format("Flying", this.container.UnlockLevel);
+    this.UnlockOnLevelText.text = string.Format("Unlock on level {0}", this.container.UnlockLevel);
     this.NowPriceText.text = this.container.UnlockPrice.ToString();
     UnlockNowButton.onClick.RemoveAllListeners();
     UnlockNowButton.onClick.AddListener(BuyProjectileUnlock);
@@ -481,7 +481,7 @@ public class LockedShopSlot : MonoBehaviour
   {
     if (Logic.NewDataController.Instance.SpendMoney(container.UnlockPrice))
     {
-      LockScreen.SetActive(true);
+      LockScreen.SetActive(false);
       container.mIsShown = true;
       WriteUnlockState(1);
       NewDataController.Instance.SaveMoney();
@@ -500,7 +500,7 @@ public class LockedShopSlot : MonoBehaviour
     {
       LockScreen.SetActive(false);
       container.mIsShown = true;
-      SaveSlotState(0);
+      SaveSlotState(1);
       NewDataController.Instance.SaveMoney();
       SoundMgr.Instance.PurchaseSound();
     }
