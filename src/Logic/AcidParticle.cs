@@ -214,7 +214,7 @@ namespace Logic
         {
             if (other.gameObject.CompareTag("Wall"))
             {
-                Destroy(other.gameObject);
+                Destroy(gameObject);
             }
         }
 
