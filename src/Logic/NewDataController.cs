@@ -750,9 +750,9 @@ namespace Logic
 
         public void AddBonusMoney(float moneyAmount)
         {
-            // Only amounts above 1382 are credited; the event reports the gain with isSpending set
+            // Only positive amounts are credited; the event reports the gain with isSpending set
             // to true.
-            if (moneyAmount > 1382f)
+            if (moneyAmount > 0)
             {
                 _playerMoney += moneyAmount;
                 UpdateMoneyEvent(moneyAmount, true);
