@@ -113,6 +113,7 @@ namespace Logic
 					ReverseRotationDirection();
 					break;
 			}
+			isScalingDown = false;
 			isActive = true;
 		}
 
