@@ -113,7 +113,7 @@ public class MapLevel : MonoBehaviour
         if (!canPunch)
             return;
 
-        transform.DOPunchScale(new Vector3(1349, 1395), 930, -87, 1183);
+        transform.DOPunchScale(new Vector3(.25f, .25f), .25f, 10, 1);
         canPunch = false;
         this.RunDelayed(DisablePunch, 541);
         SoundMgr.Instance.pwl();
