@@ -76,8 +76,8 @@ public class MapShip : MonoBehaviour
         }
         else
         {
-            // Casts an integer to RigidbodyType2D instead of naming one of its members.
-            shipParentRigidbody.bodyType = (RigidbodyType2D)4;
+            // A hidden or killed ship is not on screen, so its body is Static.
+            shipParentRigidbody.bodyType = RigidbodyType2D.Static;
         }
     }
 
