@@ -40,7 +40,12 @@ public class MenuAnimation : MonoBehaviour
             item.PlayReversed();
          }
       }
-      // Needs at least one entry: an empty list throws here after the loop did nothing.
+      // Callbacks attach to the first entry only; an empty list has nothing to attach them to.
+      if (m_AnimatedObjects.Count == 0)
+      {
+         return;
+      }
+
       var obj = m_AnimatedObjects[0];
 
       if (obj != null)
