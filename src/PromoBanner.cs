@@ -181,15 +181,13 @@ public class PromoBanner : MonoBehaviour
 		{
 			panelAnimInProcess = true;
 			SoundMgr.Instance.ButtonPress();
-			bannerBorder.DOScale(Vector3.zero, 1998f).SetEase((Ease)122).OnComplete(StopShowingPromoBanner);
+			bannerBorder.DOScale(Vector3.zero, 0.5f).SetEase(Ease.InBack).OnComplete(StopShowingPromoBanner);
 		}
 	}
 
 	private void pressedClosePanel()
 	{
-		OpenStoreLinks(currentBannerName);
-		StopShowingPromoBanner();
-		SetBannerClicked();
+		ClosePanel();
 	}
 
 	private bool isThisShowingTimesEnded()
@@ -395,7 +393,7 @@ public class PromoBanner : MonoBehaviour
 		{
 			panelAnimInProcess = false;
 			SoundMgr.Instance.ButtonPress();
-			bannerBorder.DOScale(Vector3.zero, 1450f).SetEase((Ease)(-22)).OnComplete(ShowPromoBanner2);
+			bannerBorder.DOScale(Vector3.zero, 0.5f).SetEase(Ease.InBack).OnComplete(StopShowingPromoBanner);
 		}
 	}
 
