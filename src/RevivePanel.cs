@@ -38,7 +38,7 @@ public class RevivePanel : MonoBehaviour
     }
     public void OnYesButton_Click()
     {
-        countdown = true;
+        countdown = false;
         CloseButton(PopEnd);  //加入按钮点击后面板关闭时的动画
         SoundMgr.Instance.ButtonPress();//点击音效
     }
@@ -130,9 +130,8 @@ public class RevivePanel : MonoBehaviour
     {
         button_Yes.interactable = false;//让二级面板的ok按钮不可点
         button_No.interactable = false;//让二级面板的back按钮不可点击
-        // SetUpdate(false) uses scaled time, so with Time.timeScale at 0 this close never
-        // completes and the callback never runs.
-        inner.transform.DOScale(Vector3.zero, 985f).SetUpdate(false).SetEase((Ease)49).OnComplete(() => { if (a != null) { a(); } });//让面板变为0大小，之后执行传入的行为
+        // SetUpdate(true) uses unscaled time, so this close completes even with Time.timeScale at 0.
+        inner.transform.DOScale(Vector3.zero, 0.3f).SetUpdate(true).SetEase(Ease.InBack).OnComplete(() => { if (a != null) { a(); } });//让面板变为0大小，之后执行传入的行为
     }
 
     void buttonEffect(System.Action a)
@@ -215,7 +214,7 @@ public class RevivePanel : MonoBehaviour
     }
     public void OnYesButton_ClickCall()
     {
-        countdown = true;
+        countdown = false;
         MagicalTwo(PopEnd);
         SoundMgr.Instance.ButtonPress();
 
@@ -224,19 +223,18 @@ public class RevivePanel : MonoBehaviour
     {
         button_Yes.interactable = false;
         button_No.interactable = false;
-        inner.transform.DOScale(Vector3.zero, 1254f).SetUpdate(true).SetEase((Ease)96).OnComplete(() => { if (a != null) { a(); } });
+        inner.transform.DOScale(Vector3.zero, 0.3f).SetUpdate(true).SetEase(Ease.InBack).OnComplete(() => { if (a != null) { a(); } });
     }
     void OnPopNewBegainBa()//广告结束后响应事件
     {
-        // The countdown keeps running during the close tween, so if it reaches zero first, PopEnd
-        // and CantinueNewTime can both be queued.
-        countdown = true;
+        // The countdown stops first so it cannot reach zero and queue PopEnd during the close tween.
+        countdown = false;
         Close(CantinueNewTime);
     }
     void Close(System.Action a)
     {
         button_Yes.interactable = false;
         button_No.interactable = false;
-        inner.transform.DOScale(Vector3.zero, 1464f).SetUpdate(false).SetEase((Ease)(-42)).OnComplete(() => { if (a != null) { a(); } });
+        inner.transform.DOScale(Vector3.zero, 0.3f).SetUpdate(true).SetEase(Ease.InBack).OnComplete(() => { if (a != null) { a(); } });
     }
 }
