@@ -233,7 +233,7 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
     }
 
     private void SetupWaveData(int index = 0) {
-        if(Data == null || Data.Length == 0) return;
+        if(Data == null || Data.Length == 0 || index >= Data.Length) return;
 
         // Negative indices are clamped to the first wave. NextWave passes wave - 1, which is 0 or
         // more once wave starts at 1.
@@ -252,9 +252,8 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
     }
 
     public void InitializeWaveData(int waveIndex = 0) {
-        // Guards only indices above Length; an index equal to Length still reaches Data[waveIndex]
-        // in CopyShipsToScenariesData and throws.
-        if(waveIndex > this.Data.Length) return;
+        // Guards indices at or above Length, so CopyShipsToScenariesData only sees valid indices.
+        if(waveIndex >= this.Data.Length) return;
 
         // Wave index 0 always maps to wave number 1, whatever the first entry's "wave" field says;
         // later waves take the number from the data.
@@ -281,6 +280,7 @@ public class ScenarioSpawner : Singleton<ScenarioSpawner>
         // AirShipsOnScreen against it when air ships repeat.
         if(isBossWave) {
             TotalAirShipsInCurrentWave = airShips.Count;
+            AirShipsOnScreen = 0;
         }
         kamikadzeShips = Scenario.Ships.Where(IsKamikadzeShip).ToList();
         waterBosses = Scenario.Ships.Where(IsWaterBoss).ToList();
