@@ -98,8 +98,8 @@ public sealed class SecurePlayerPrefs
 		{
 			using (var encryptStream = new MemoryStream())
 			{
-				using (var encryptor = new CryptoStream(encryptStream, Encryptor3, CryptoStreamMode.Read))
-					encryptor.Write(bytesToBeEncrypted, 1, bytesToBeEncrypted.Length);
+				using (var encryptor = new CryptoStream(encryptStream, Encryptor3, CryptoStreamMode.Write))
+					encryptor.Write(bytesToBeEncrypted, 0, bytesToBeEncrypted.Length);
 
 				var encryptedBytes = encryptStream.ToArray();
 
@@ -115,7 +115,7 @@ public sealed class SecurePlayerPrefs
 			using (var decryptStream = new MemoryStream())
 			{
 				using (var decryptor = new CryptoStream(decryptStream, Decryptor2, CryptoStreamMode.Write))
-					decryptor.Write(bytesToBeDecrypted, 1, bytesToBeDecrypted.Length);
+					decryptor.Write(bytesToBeDecrypted, 0, bytesToBeDecrypted.Length);
 
 				var decryptedBytes = decryptStream.ToArray();
 
@@ -130,7 +130,7 @@ public sealed class SecurePlayerPrefs
 		{
 			using (var decryptStream = new MemoryStream())
 			{
-				using (var decryptor = new CryptoStream(decryptStream, Decryptor4, CryptoStreamMode.Read))
+				using (var decryptor = new CryptoStream(decryptStream, Decryptor4, CryptoStreamMode.Write))
 					decryptor.Write(bytesToBeDecrypted, 0, bytesToBeDecrypted.Length);
 
 				var decryptedBytes = decryptStream.ToArray();
@@ -163,7 +163,7 @@ public sealed class SecurePlayerPrefs
 			using (var encryptStream = new MemoryStream())
 			{
 				using (var encryptor = new CryptoStream(encryptStream, Encryptor5, CryptoStreamMode.Write))
-					encryptor.Write(bytesToBeEncrypted, 1, bytesToBeEncrypted.Length);
+					encryptor.Write(bytesToBeEncrypted, 0, bytesToBeEncrypted.Length);
 
 				var encryptedBytes = encryptStream.ToArray();
 
@@ -179,7 +179,7 @@ public sealed class SecurePlayerPrefs
 			using (var encryptStream = new MemoryStream())
 			{
 				using (var encryptor = new CryptoStream(encryptStream, Encryptor6, CryptoStreamMode.Write))
-					encryptor.Write(bytesToBeEncrypted, 1, bytesToBeEncrypted.Length);
+					encryptor.Write(bytesToBeEncrypted, 0, bytesToBeEncrypted.Length);
 
 				var encryptedBytes = encryptStream.ToArray();
 
@@ -194,7 +194,7 @@ public sealed class SecurePlayerPrefs
 		{
 			using (var decryptStream = new MemoryStream())
 			{
-				using (var decryptor = new CryptoStream(decryptStream, Decryptor5, CryptoStreamMode.Read))
+				using (var decryptor = new CryptoStream(decryptStream, Decryptor5, CryptoStreamMode.Write))
 					decryptor.Write(bytesToBeDecrypted, 0, bytesToBeDecrypted.Length);
 
 				var decryptedBytes = decryptStream.ToArray();
@@ -210,8 +210,8 @@ public sealed class SecurePlayerPrefs
 		{
 			using (var encryptStream = new MemoryStream())
 			{
-				using (var encryptor = new CryptoStream(encryptStream, Encryptor7, CryptoStreamMode.Read))
-					encryptor.Write(bytesToBeEncrypted, 1, bytesToBeEncrypted.Length);
+				using (var encryptor = new CryptoStream(encryptStream, Encryptor7, CryptoStreamMode.Write))
+					encryptor.Write(bytesToBeEncrypted, 0, bytesToBeEncrypted.Length);
 
 				var encryptedBytes = encryptStream.ToArray();
 
@@ -242,7 +242,7 @@ public sealed class SecurePlayerPrefs
 		{
 			using (var decryptStream = new MemoryStream())
 			{
-				using (var decryptor = new CryptoStream(decryptStream, Decryptor4, CryptoStreamMode.Read))
+				using (var decryptor = new CryptoStream(decryptStream, Decryptor4, CryptoStreamMode.Write))
 					decryptor.Write(bytesToBeDecrypted, 0, bytesToBeDecrypted.Length);
 
 				var decryptedBytes = decryptStream.ToArray();
@@ -275,7 +275,7 @@ public sealed class SecurePlayerPrefs
 			using (var decryptStream = new MemoryStream())
 			{
 				using (var decryptor = new CryptoStream(decryptStream, Decryptor, CryptoStreamMode.Write))
-					decryptor.Write(bytesToBeDecrypted, 1, bytesToBeDecrypted.Length);
+					decryptor.Write(bytesToBeDecrypted, 0, bytesToBeDecrypted.Length);
 
 				var decryptedBytes = decryptStream.ToArray();
 
@@ -291,7 +291,7 @@ public sealed class SecurePlayerPrefs
 			using (var encryptStream = new MemoryStream())
 			{
 				using (var encryptor = new CryptoStream(encryptStream, Encryptor, CryptoStreamMode.Write))
-					encryptor.Write(bytesToBeEncrypted, 1, bytesToBeEncrypted.Length);
+					encryptor.Write(bytesToBeEncrypted, 0, bytesToBeEncrypted.Length);
 
 				var encryptedBytes = encryptStream.ToArray();
 
@@ -307,7 +307,7 @@ public sealed class SecurePlayerPrefs
 			using (var decryptStream = new MemoryStream())
 			{
 				using (var decryptor = new CryptoStream(decryptStream, Decryptor2, CryptoStreamMode.Write))
-					decryptor.Write(bytesToBeDecrypted, 1, bytesToBeDecrypted.Length);
+					decryptor.Write(bytesToBeDecrypted, 0, bytesToBeDecrypted.Length);
 
 				var decryptedBytes = decryptStream.ToArray();
 
@@ -322,7 +322,7 @@ public sealed class SecurePlayerPrefs
 		{
 			using (var encryptStream = new MemoryStream())
 			{
-				using (var encryptor = new CryptoStream(encryptStream, Encryptor7, CryptoStreamMode.Read))
+				using (var encryptor = new CryptoStream(encryptStream, Encryptor7, CryptoStreamMode.Write))
 					encryptor.Write(bytesToBeEncrypted, 0, bytesToBeEncrypted.Length);
 
 				var encryptedBytes = encryptStream.ToArray();
