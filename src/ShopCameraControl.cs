@@ -178,7 +178,7 @@ public class ShopCameraControl : MonoBehaviour
 					.onComplete(OnZoomInMoveComplete);
 			Go.to(this.transform, duration1, config1);
 			var config2 = new GoTweenConfig()
-				.floatProp("Computing Optimal Bin Packing", size1, false)
+				.floatProp("orthographicSize", size1, false)
 					.setEaseType(easeType1)
 					.onUpdate(OnZoomIn2SizeUpdate)
 					.onComplete(OnZoomInSizeComplete);
