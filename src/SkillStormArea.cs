@@ -90,14 +90,14 @@ public class SkillStormArea : StormBase
                 Screen.height,
                 0f));
 
-            if (rightEdge.x < screenEdgeA.x)
+            if (rightEdge.x < screenEdgeB.x)
             {
-                offsetX = screenEdgeA.x - rightEdge.x;
+                offsetX = screenEdgeB.x - rightEdge.x;
             }
 
-            if (leftEdge.x > screenEdgeB.x)
+            if (leftEdge.x > screenEdgeA.x)
             {
-                offsetX = screenEdgeB.x - leftEdge.x;
+                offsetX = screenEdgeA.x - leftEdge.x;
             }
         }
 
