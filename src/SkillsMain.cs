@@ -248,13 +248,14 @@ public abstract class SkillsMain : MonoBehaviour
     {
 
         float heightOffset = a.y;      // store y offset
+        a.y = 0;
         float distance = a.magnitude;      // get distance between the origin and the target
 
         float radians = angle * Mathf.Deg2Rad;    // degrees to radians
 
         a.y = distance * Mathf.Tan(radians);    // initialize the firing speed (vy)
 
-        distance -= heightOffset / Mathf.Tan(radians);    // initialize the firing speed (vx)
+        distance += heightOffset / Mathf.Tan(radians);    // initialize the firing speed (vx)
 
 
         float speed = Mathf.Sqrt(distance * Physics2D.gravity.magnitude / Mathf.Sin(2 * radians)); // initialize final speed
