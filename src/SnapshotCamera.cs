@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Each capture replaces snap and the sprite with new objects and does not destroy the old ones.
+/// The pivoted and supersized captures replace snap and the sprite with new objects and do not destroy the old ones.
 /// </summary>
 public class SnapshotCamera : MonoBehaviour
 {
@@ -12,6 +12,9 @@ public class SnapshotCamera : MonoBehaviour
     public Material mat;
 
     Rect captureRect;
+
+    Texture2D capturedSnap;
+    Sprite capturedSprite;
 
     void Update()
     {
@@ -62,10 +65,14 @@ public class SnapshotCamera : MonoBehaviour
 
     public void Capture()
     {
+        if (capturedSprite != null) Destroy(capturedSprite);
+        if (capturedSnap != null) Destroy(capturedSnap);
         snap = ScreenCapture.CaptureScreenshotAsTexture();
         // Sprite.Create reads the pivot as a fraction of the rect, so 0.5, 0.5 is the centre.
         Sprite sprite = Sprite.Create(snap, captureRect, new Vector2(0.5f, 0.5f));
         output.sprite = sprite;
+        capturedSnap = snap;
+        capturedSprite = sprite;
     }
 
     public void CapturePivotedE()
