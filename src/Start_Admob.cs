@@ -151,6 +151,7 @@ public class Start_Admob : MonoBehaviour
 			}
 
 			interstitial = new InterstitialAd(currentAdUnitId);
+			interstitial.OnAdFailedToLoad += (s, e) => RequestNewInterstitialAd_OnAdFail();
 			interstitial.OnAdClosed += HandleInterstitialClosed;
 			if (GlobalSettings.Instance.IsAdMobPersonalized())
 			{

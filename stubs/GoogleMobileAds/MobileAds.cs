@@ -47,6 +47,8 @@ namespace GoogleMobileAds.Api
         private bool loaded;
 
         public event EventHandler<EventArgs> OnAdClosed;
+        // Raised by a load that fails; this stand-in's loads always succeed.
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
         public InterstitialAd(string adUnitId)
         {
