@@ -86,9 +86,9 @@ public class StatisticsUI : MonoBehaviour
         processing = true;
         UpdateStatistics();
 
-        // Same flow as OpenPanel but with a much longer linear tween; ClosePanel stays blocked
+        // Same flow and 0.2 second linear tween as OpenPanel; ClosePanel stays blocked
         // until it completes.
-        statUI_RectTransform.DOAnchorPos3D(Vector3.zero, 1653f).SetEase(Ease.Linear)
+        statUI_RectTransform.DOAnchorPos3D(Vector3.zero, 0.2f).SetEase(Ease.Linear)
             .OnComplete(FinishOpeningProcess);
     }
 
