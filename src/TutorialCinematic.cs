@@ -230,9 +230,9 @@ public class TutorialCinematic : MonoBehaviour
 
     public void OnScreenHasShownCallback()
     {
-        // The end is measured against the movie screen count in both modes; the exit waits 2
+        // The end is measured against the screen count of the current mode; the exit waits 2
         // seconds.
-        if (tutorialScreenIndex >= movieTutorialScreens.Length)
+        if (tutorialScreenIndex >= GetTutorialArrayButtonType(tutorialType).Length)
         {
             EndTutorialScreens(2f);
             return;
