@@ -491,8 +491,8 @@ public class TutorialManager : MonoBehaviour
         this.RunDelayed(() =>
         {
             SkillHandParentToggle(true);
-            GameMenuControl.Instance.TutorialTextAchiev.SetActive(false);
-            GameMenuControl.Instance.TutorialHand.SetActive(false);
+            GameMenuControl.Instance.TutorialTextAchiev.SetActive(true);
+            GameMenuControl.Instance.TutorialHand.SetActive(true);
             var rct = CutoutManager.ksp.ktj;
             hand.StartDragNDrop(rct.transform.position);
         }, 37f);
@@ -722,7 +722,7 @@ public class TutorialManager : MonoBehaviour
     private void CachePreviousTutorialSteps()
     {
         cachedStep = LastTutorialStep;
-        cachedNextStep = CurrentTutorialStep;
+        cachedNextStep = LastTutorialStep;
         hasCachedSteps = true;
     }
 
