@@ -24,8 +24,8 @@ public class TweenUtilities : Singleton<TweenUtilities>
         float value = 0;
         float elapsed = 0;
 
-        // When time is zero or negative the loop never runs, so valueUpdateFunction is never
-        // called and onComplete fires at once.
+        // When time is zero or negative the loop never runs, so only the end value is sent
+        // and onComplete fires at once.
         while ( elapsed < time )
         {
             value = Mathf.Lerp( startValue, endValue, elapsed / time );
@@ -35,6 +35,8 @@ public class TweenUtilities : Singleton<TweenUtilities>
 
             yield return new WaitForEndOfFrame();
         }
+
+        valueUpdateFunction( endValue );
 
 
         if ( onComplete != null )
