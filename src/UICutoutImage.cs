@@ -156,6 +156,7 @@ public class UICutoutImage : MonoBehaviour
                 {
                     screenPos = uiCam.WorldToScreenPoint(center);
                 }
+                scale = canvas.scaleFactor;
 
                 break;
             case RenderMode.ScreenSpaceCamera:
@@ -211,7 +212,13 @@ public class UICutoutImage : MonoBehaviour
     {
         // Stops the overlay from catching clicks while it fades, then Hide deactivates it.
         image.raycastTarget = false;
-        image.DOFade(0, 0.5f).OnComplete(Hide);
+        float alpha = image.color.a;
+        image.DOFade(0, 0.5f).OnComplete(() =>
+        {
+            Hide(null);
+            image.raycastTarget = true;
+            image.color = new Color(image.color.r, image.color.g, image.color.b, alpha);
+        });
     }
 
     #endregion
