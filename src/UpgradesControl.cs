@@ -140,9 +140,8 @@ public class UpgradesControl : MonoBehaviour
         {
             if (nax[i] != null)
             {
-                // Destroys the component, not its GameObject, so the mine objects remain in the
-                // scene.
-                GameObject.Destroy(nax[i]);
+                // Destroys the mine's GameObject so it leaves its slot and the scene.
+                GameObject.Destroy(nax[i].gameObject);
             }
         }
         nax.Clear();
@@ -181,9 +180,8 @@ public class UpgradesControl : MonoBehaviour
 
     public void nbm()
     {
-        // Starts at 1, so the first mine's tweens are left running though it is still cleared from
-        // the list.
-        for (int i = 1; i < nax.Count; i++)
+        // Stops the tweens of every mine before the list is cleared.
+        for (int i = 0; i < nax.Count; i++)
         {
             if (nax[i] != null)
             {
@@ -227,8 +225,8 @@ public class UpgradesControl : MonoBehaviour
             case 1:
                 SpawnWaterMines(b);
                 break;
-            // This dispatcher maps the tower to case 3, while SetUpgradeInGame uses case 2.
-            case 3:
+            // This dispatcher maps the tower to case 2, as SetUpgradeInGame does.
+            case 2:
                 SpawnTower();
                 break;
         }
@@ -428,7 +426,7 @@ public class UpgradesControl : MonoBehaviour
 
     void SpawnWaterMineAt( int a )
     {
-        SpawnWaterMine(a, true);
+        SpawnWaterMine(a);
     }
 
     public void RemoveUpgrades()
