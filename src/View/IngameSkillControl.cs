@@ -120,15 +120,19 @@ namespace View
 			{
 				// Removes only this component on CharacterPart objects, so they never
 				// self-destruct.
+				keepObject = true;
 				Destroy(this);
 			}
 		}
 
 		private float lifetime = 2;
 
+		private bool keepObject;
+
 		private void OnDisable()
 		{
-			Destroy(gameObject);
+			if (!keepObject)
+				Destroy(gameObject);
 		}
 	}
 }
