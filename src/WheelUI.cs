@@ -122,9 +122,9 @@ public class WheelUI : MonoBehaviour
         seconds = Random.Range(spinDurationMin, spinDurationMax);
         float currentRotation = needleRigidbody.rotation;
         CalculateDirection();
-        // The current angle is folded in with the chosen sign. With a -1 direction and a start at
-        // 90 degrees, a 900-degree roll ends at 810.
-        round += currentRotation * directionMultiplier;
+        // The roll takes the chosen sign and is added to the current angle. With a -1 direction and
+        // a start at 90 degrees, a 900-degree roll ends at -810.
+        round = currentRotation + round * directionMultiplier;
         needleRigidbody.DORotate(round, seconds).SetEase(easeType).OnComplete(OnWheelStop_PrizeWin_BonusSpin);
     }
     void SetPaySpinInfo(int paySpinNeeds)
@@ -170,6 +170,7 @@ public class WheelUI : MonoBehaviour
     public void SetSkillsPrizes()
     {
         PoulateQueueWitSkillRewards();
+        if (availableSkillRewardIndexes.Count == 0) return;
 
         bool hasSkills = false;
 
