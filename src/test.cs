@@ -327,7 +327,7 @@ public class test : MonoBehaviour
         var cos = Mathf.Cos(angle * 0.017453292f);
         var sin = Mathf.Sin(angle * 0.017453292f);
         // The sign of velocity follows distanceX. It is negative when the target lies left of this
-        // object, and the two branches scale the x part with opposite signs.
+        // object, and both branches scale the x part by velocity so it points toward the target.
         if (velocity < 0)
         {
             // These ifs are not exclusive. Later matches overwrite earlier ones, so the order
@@ -346,11 +346,11 @@ public class test : MonoBehaviour
         else
         {
             if (speedRatio < -2.5f)
-                force = new(cos * 200 * -velocity, sin * 200 * velocity);
+                force = new(cos * 200 * velocity, sin * 200 * velocity);
             if (speedRatio > -2.5f)
-                force = new(cos * 400 * -velocity, Mathf.Abs(sin * 400 * velocity));
+                force = new(cos * 400 * velocity, Mathf.Abs(sin * 400 * velocity));
             if (speedRatio > -1.5f)
-                force = new(cos * 500 * -velocity, Mathf.Abs(sin * 500 * velocity));
+                force = new(cos * 500 * velocity, Mathf.Abs(sin * 500 * velocity));
         }
 
         // body is already the Rigidbody2D, so the extra GetComponent returns the same component.
