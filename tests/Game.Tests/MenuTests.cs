@@ -195,6 +195,21 @@ public class MenuTests : MenuTest
     }
 
     [Fact]
+    public void PromoBannersCloseOnlyClosesIt()
+    {
+        ToMenu();
+        SkipTutorial();
+        Restart();
+        WaitForScene("MainScene");
+        Seconds(1);
+
+        Click("PromoClose");
+        Seconds(1);
+        Assert.False(Menu.promoBanner.gameObject.activeSelf);
+        Assert.DoesNotContain(Log, line => line.Contains("OpenURL"));
+    }
+
+    [Fact]
     public void PromoSignOpensItsGamesStoreAndShowsTheNextGame()
     {
         ToMenu();
@@ -267,6 +282,26 @@ public class MenuTests : MenuTest
         Assert.Equal("800", stats.moneyEarned_text.resultText.text);
         Assert.Equal("300", stats.moneySpent_Text.resultText.text);
         Assert.Equal("0%", stats.accuracyText.resultText.text);
+    }
+
+    [Fact]
+    public void TutorialGoesOnAfterItsFirstLevelIsLostAndReplayed()
+    {
+        ToMenu();
+        Type("tap CampaignButton");
+        Type("tap Level_1");
+        WaitForScene("GameScene");
+        Seconds(1);
+        Type("die");
+        Seconds(14);
+        Assert.Equal(TutorialManager.TutorialSteps.IfWeDie, TutorialManager.Instance.CurrentTutorialStep);
+
+        Type("tap ReplayButton");
+        WaitForScene("GameScene");
+        Seconds(1);
+        Type("win");
+        Seconds(3);
+        Assert.Equal(TutorialManager.TutorialSteps.GoToNextLevel2, TutorialManager.Instance.CurrentTutorialStep);
     }
 
     [Fact]

@@ -85,6 +85,22 @@ public class SkillTests : BattleTest
     }
 
     [Fact]
+    public void AreaStormStaysWhereItIsDroppedWithRightHandControls()
+    {
+        StartLevel(1, () =>
+        {
+            Type("tap SettingsButton");
+            Type("tap ControlHandButton");
+            SkillsControl.jui.BuySkill((int)PlayerSkillsType.AreaStorm, 2);
+            SkillsControl.jui.EquipSkill((int)PlayerSkillsType.AreaStorm, 0f);
+        });
+        DragSkillTo(5f);
+
+        // The storm is turned about for that hand, and kept within the screen's edges.
+        Assert.Equal(5f, Object.FindObjectOfType<SkillStormArea>().transform.position.x, 1);
+    }
+
+    [Fact]
     public void MegaShieldStopsEnemyShots()
     {
         StartWithSkill(PlayerSkillsType.MegaShield);
