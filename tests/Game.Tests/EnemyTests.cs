@@ -85,7 +85,7 @@ public class EnemyTests : BattleTest
         ship._shipModules.GetModule(side).Parts.First(p => p.shipPart == ShipPartType.Critical);
 
 
-    // ---- job 4: level scenario waves ----
+    // ---- level scenario waves ----
 
     [Fact]
     public void ALevelsFirstWaveSailsInFromItsData()
@@ -204,7 +204,7 @@ public class EnemyTests : BattleTest
         Assert.Equal(Enumerable.Range(8, 5), boss._movementController.occupiedBlocks.Select(b => b.blockPosition));
     }
 
-    // ---- job 5: ships ----
+    // ---- ships ----
 
     [Fact]
     public void StonesBreakAShipPartByPartUntilItSinksForItsPrize()
@@ -337,7 +337,7 @@ public class EnemyTests : BattleTest
         Assert.Equal(1, Refs.scenarioSpawner.KilledScenarioShips);
     }
 
-    // ---- job 6: enemy weapons and boarders ----
+    // ---- enemy weapons and boarders ----
 
     [Fact]
     public void AnArcherInSightShootsTheCatapultsCrew()
@@ -454,7 +454,7 @@ public class EnemyTests : BattleTest
         Assert.True(rower.isDead);
     }
 
-    // ---- job 9: endless mode ----
+    // ---- endless mode ----
 
     [Fact]
     public void EndlessModeDrawsEachScenarioFromTheScoresSegment_ABossSegmentPlaysItsBossWave()

@@ -2,7 +2,7 @@ using Logic;
 using UnityEngine;
 using Xunit;
 
-// Job 10: battle skills bought and equipped in the shop, dragged from the battle's shop bar onto the battle.
+// Battle skills bought and equipped in the shop, dragged from the battle's shop bar onto the battle.
 public class SkillTests : BattleTest
 {
     // Buys the skill in the menu's shop, puts it in the first battle slot and starts level 1.

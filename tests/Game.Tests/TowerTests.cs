@@ -2,7 +2,7 @@ using Logic;
 using UnityEngine;
 using Xunit;
 
-// Job 7: the tower and its defences take damage, heal and fall.
+// The tower and its defences take damage, heal and fall.
 public class TowerTests : BattleTest
 {
     [Fact]

@@ -2,7 +2,7 @@ using Logic;
 using UnityEngine;
 using Xunit;
 
-// Job 11: the battle upgrades bought in the shop: spike wall, water mines, a stronger tower; and the tower's resin.
+// The battle upgrades bought in the shop: spike wall, water mines, a stronger tower; and the tower's resin.
 public class UpgradeTests : BattleTest
 {
     // Buys the upgrades at the given levels in the menu (spike wall, water mines, tower) and starts level n.
