@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class AirBoundingBox : MonoBehaviour
 {
-    public AirBoundingBoxManager.lr boxType;
+    public AirBoundingBoxManager.BoxType boxType;
     public Transform left;
     public Transform up;
     public Transform right;
@@ -29,7 +29,7 @@ public class AirBoundingBox : MonoBehaviour
     /// itself, on and off. Defaults are captured here, so this must run after the manager has
     /// positioned the box.
     /// </summary>
-    public void SetOptions(AirBoundingBoxManager.lr box)
+    public void SetOptions(AirBoundingBoxManager.BoxType box)
     {
         boxParent = body.parent;
         left.gameObject.SetActive(false);
@@ -78,7 +78,7 @@ public class AirBoundingBox : MonoBehaviour
 
         // For SpecialBox the width comes from the caller's values, for example 25 - 15 = 10 with
         // the default offsets; the other types take |left.x| + |right.x|.
-        if (boxType == AirBoundingBoxManager.lr.SpecialBox)
+        if (boxType == AirBoundingBoxManager.BoxType.SpecialBox)
         {
             boxWidth = value1 - value2;
         }
@@ -109,7 +109,7 @@ public class AirBoundingBox : MonoBehaviour
         boxParent.gameObject.SetActive(b);
     }
 
-    public void SetBoxType(AirBoundingBoxManager.lr box)
+    public void SetBoxType(AirBoundingBoxManager.BoxType box)
     {
         this.boxType = box;
     }

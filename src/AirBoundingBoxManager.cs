@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class AirBoundingBoxManager : MonoBehaviour
 {
-    public enum lr{ 
+    public enum BoxType{ 
         BigBox, SpecialBox, BossBox, 
     }
 
@@ -25,7 +25,7 @@ public class AirBoundingBoxManager : MonoBehaviour
     public float SpecialBoxOffset = 25f;
     public float BossBoxOffset = 15f;
 
-    public Dictionary<lr,AirBoundingBox> boxDictionary = new Dictionary<lr, AirBoundingBox>();
+    public Dictionary<BoxType,AirBoundingBox> boxDictionary = new Dictionary<BoxType, AirBoundingBox>();
 
     void Awake()
     {
@@ -48,22 +48,22 @@ public class AirBoundingBoxManager : MonoBehaviour
     private void InitializeSpecialBox()
     {
         SetBoxPosition(SpecialBox);
-        SpecialBox.SetOptions(lr.SpecialBox);
-        AddBoxToDictionary( lr.SpecialBox, SpecialBox);
+        SpecialBox.SetOptions(BoxType.SpecialBox);
+        AddBoxToDictionary( BoxType.SpecialBox, SpecialBox);
     }
 
     private void InitializeBossBox()
     {
         SetBoxPosition(BossBox);
-        BossBox.SetOptions(lr.BossBox);
-        AddBoxToDictionary( lr.BossBox, BossBox);
+        BossBox.SetOptions(BoxType.BossBox);
+        AddBoxToDictionary( BoxType.BossBox, BossBox);
     }
 
     private void InitializeBigBox()
     {
         SetBoxPosition(BigBox);
-        BigBox.SetOptions(lr.BigBox);
-        AddBoxToDictionary( lr.BigBox, BigBox);
+        BigBox.SetOptions(BoxType.BigBox);
+        AddBoxToDictionary( BoxType.BigBox, BigBox);
     }
 
     private void SetBoxPosition(AirBoundingBox box)
@@ -78,7 +78,7 @@ public class AirBoundingBoxManager : MonoBehaviour
         // BossBox starts at 10 - 15 = -5.
         float offset = GetMaxOffset(box.boxType);
         Vector3 boxPosition;
-        if (box.boxType == lr.BigBox)
+        if (box.boxType == BoxType.BigBox)
             boxPosition = new Vector2(screenBL.x + offset, pos.y);
         else
             boxPosition = new Vector2(pos.x - offset, pos.y);
@@ -148,7 +148,7 @@ public class AirBoundingBoxManager : MonoBehaviour
         }
     }
     
-    private void AddBoxToDictionary(AirBoundingBoxManager.lr key, AirBoundingBox box)
+    private void AddBoxToDictionary(AirBoundingBoxManager.BoxType key, AirBoundingBox box)
     {
         // Keeps the first box registered for a key; later registrations are ignored rather than
         // throwing.
@@ -156,7 +156,7 @@ public class AirBoundingBoxManager : MonoBehaviour
             boxDictionary.Add(key, box);
     }
 
-    public AirBoundingBox GetBox(AirBoundingBoxManager.lr type)
+    public AirBoundingBox GetBox(AirBoundingBoxManager.BoxType type)
     {
         if (boxDictionary.ContainsKey(type))
             return boxDictionary[type];else
@@ -166,13 +166,13 @@ public class AirBoundingBoxManager : MonoBehaviour
         }
     }
 
-    private float GetMaxOffset(lr box)
+    private float GetMaxOffset(BoxType box)
     {
-        if (box == AirBoundingBoxManager.lr.BigBox)
+        if (box == AirBoundingBoxManager.BoxType.BigBox)
             return BigBoxOffset;
-        else if (box == AirBoundingBoxManager.lr.SpecialBox)
+        else if (box == AirBoundingBoxManager.BoxType.SpecialBox)
             return SpecialBoxOffset;
-        else if (box == AirBoundingBoxManager.lr.BossBox)
+        else if (box == AirBoundingBoxManager.BoxType.BossBox)
             return BossBoxOffset;else
         {
             Debug.LogError("Error");
@@ -184,9 +184,9 @@ public class AirBoundingBoxManager : MonoBehaviour
     /// Order matters: all boxes are hidden first so that only the new current box ends up visible.
     /// The spawner receives the box even when it is null.
     /// </summary>
-    public void ChangeBox(AirBoundingBoxManager.lr lr, FlyingShipSpawnerManager flySpawnerManager)
+    public void ChangeBox(AirBoundingBoxManager.BoxType boxType, FlyingShipSpawnerManager flySpawnerManager)
     {
-        currentBox = GetBox(lr);
+        currentBox = GetBox(boxType);
         flySpawnerManager.localFlyingShipBox = currentBox;
         ToggleBoundingBoxes();
         ShowCurrentBox();

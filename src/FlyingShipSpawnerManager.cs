@@ -320,7 +320,7 @@ public class FlyingShipSpawnerManager : MonoBehaviour
             // point scaled from the box size.
             if (GameExtensions.GameSettings.IsBoss(selectShip) && !GameExtensions.GameSettings.IsFlyingBigGun(selectShip))
             {
-                ChangeBox(AirBoundingBoxManager.lr.BossBox);
+                ChangeBox(AirBoundingBoxManager.BoxType.BossBox);
                 Vector2 originCoord = new Vector2(UnityEngine.Random.Range(-5f, -2f),
                 UnityEngine.Random.Range(-3.5f, 3f));
 
@@ -335,9 +335,9 @@ public class FlyingShipSpawnerManager : MonoBehaviour
                 ScenarioSpawner.BossTypes spec = Singleton<ReferencesHolder>.instance.scenarioSpawner.SpawnBossShipsType;
 
                 if (isBoss && spec == ScenarioSpawner.BossTypes.AirBoss)
-                    ChangeBox(AirBoundingBoxManager.lr.SpecialBox);
+                    ChangeBox(AirBoundingBoxManager.BoxType.SpecialBox);
                 else
-                    ChangeBox(AirBoundingBoxManager.lr.BossBox);
+                    ChangeBox(AirBoundingBoxManager.BoxType.BossBox);
 
                 Vector2 finalPos = RandomPosInBox(new Vector2(localFlyingShipBox.boxWidth, localFlyingShipBox.boxHeight),
                 new Vector2(0.5f, 0.65f));
@@ -348,7 +348,7 @@ public class FlyingShipSpawnerManager : MonoBehaviour
             {
                 // Ordinary ships use the big box, scaled to 90% of its width and 55% of its
                 // height.
-                ChangeBox(AirBoundingBoxManager.lr.BigBox);
+                ChangeBox(AirBoundingBoxManager.BoxType.BigBox);
                 Vector2 finalPos = RandomPosInBox(new Vector2(localFlyingShipBox.boxWidth, localFlyingShipBox.boxHeight),
                 new Vector2(0.9f, 0.55f));
 
@@ -532,7 +532,7 @@ public class FlyingShipSpawnerManager : MonoBehaviour
         return selectNow;
     }
 
-    public void ChangeBox(AirBoundingBoxManager.lr boxType)
+    public void ChangeBox(AirBoundingBoxManager.BoxType boxType)
     {
         flyingShipsBox.ChangeBox(boxType, this);
     }

@@ -83,22 +83,22 @@ public class ProjectileExplosion : MonoBehaviour
     {
         // The whole blast only runs for a kamikaze bomb or when projectile.ign is enabled;
         // otherwise no sound, sail detectors, damage or push happen.
-        if (projectile.hzr == ig.KamikadzeBomb || projectile.ign.enabled)
+        if (projectile.hzr == ProjectileKind.KamikadzeBomb || projectile.ign.enabled)
         {
-            if (projectile.hzr == ig.WaterMine)
+            if (projectile.hzr == ProjectileKind.WaterMine)
             {
                 projectile.igp.OnExlpode();
             }
 
-            if (projectile.hzr == ig.Bomb || projectile.hzr == ig.KamikadzeBomb)
+            if (projectile.hzr == ProjectileKind.Bomb || projectile.hzr == ProjectileKind.KamikadzeBomb)
             {
                 SoundMgr.Instance.BombExplosion();
             }
-            else if (projectile.hzr == ig.BombThorns)
+            else if (projectile.hzr == ProjectileKind.BombThorns)
             {
                 SoundMgr.Instance.BigBombExplosion();
             }
-            else if (projectile.hzr == ig.BossProjectile)
+            else if (projectile.hzr == ProjectileKind.BossProjectile)
             {
                 SoundMgr.Instance.BossExplosion();
             }
@@ -170,7 +170,7 @@ public class ProjectileExplosion : MonoBehaviour
                     case "Projectile":
                     {
                         Projectile component2 = collider2D.GetComponent<Projectile>();
-                        if (component2.hzr != ig.Stone)
+                        if (component2.hzr != ProjectileKind.Stone)
                         {
                             break;
                         }
@@ -259,7 +259,7 @@ public class ProjectileExplosion : MonoBehaviour
             if ((bool)component && projectile.hzs == Side.AI)
             {
                 DamageTower(component, _damage);
-                if (projectile.hzr != ig.BossProjectile)
+                if (projectile.hzr != ProjectileKind.BossProjectile)
                 {
                     component.HitByExplosion();
                 }
@@ -297,7 +297,7 @@ public class ProjectileExplosion : MonoBehaviour
     private void SinkScrapShip(Collider2D collider2d)
     {
         // Only a kamikaze bomb turns hit scrap into a sinking ship; other bombs just break parts.
-        if (projectile.hzr != ig.KamikadzeBomb)
+        if (projectile.hzr != ProjectileKind.KamikadzeBomb)
         {
             return;
         }
@@ -335,7 +335,7 @@ public class ProjectileExplosion : MonoBehaviour
         return value;
     }
 
-    private void SpawnSailDetectors(ig bombType)
+    private void SpawnSailDetectors(ProjectileKind bombType)
     {
         Vector3 position = new Vector3(base.transform.position.x, base.transform.position.y, 0f);
         GameObject obj = Instantiate(sailDetectorsPrefab, position, Quaternion.identity);

@@ -29,7 +29,7 @@ public class SailDetector : MonoBehaviour
         }
     }
     
-    public void InitBombDetector(ig bombType)
+    public void InitBombDetector(ProjectileKind bombType)
     {
         // Marks the detector as a bomb so it starts drifting and can remove itself; the parent
         // object is destroyed after 3 seconds.

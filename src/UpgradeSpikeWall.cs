@@ -38,7 +38,7 @@ public class UpgradeSpikeWall : MonoBehaviour
 
     public float m_torqueMin;
 
-    public iq ncw;
+    public UpgradeObjectType ncw;
 
     public bool HasSpikeWall => !m_isDestroyed;
 

@@ -317,7 +317,7 @@ public class UpgradeWaterMine : MonoBehaviour
 
 	public bool wasObtained;
 
-	public iq nfw;
+	public UpgradeObjectType nfw;
 
 	[HideInInspector]
 	public UnityEngine.Rigidbody2D masterOfSolitude;

@@ -10,7 +10,7 @@ public class UpgradesControl : MonoBehaviour
 {
     public static UpgradesControl nas;
 
-    public iq[] nat;
+    public UpgradeObjectType[] nat;
 
     public float[] nau;
 
@@ -68,7 +68,7 @@ public class UpgradesControl : MonoBehaviour
             GameObject go = GameObject.Instantiate(spikeWallPrefab, parent.position, Quaternion.identity, parent);
             UpgradeSpikeWall gm = go.GetComponent<UpgradeSpikeWall>();
             nav = gm;
-            nav.ncw = iq.SpikeWall;
+            nav.ncw = UpgradeObjectType.SpikeWall;
         }
         if (nav != null)
         {
@@ -299,7 +299,7 @@ public class UpgradesControl : MonoBehaviour
         GameObject go = GameObject.Instantiate(waterMinePrefab, tm.position, Quaternion.identity, tm);
         UpgradeWaterMine gm = go.GetComponent<UpgradeWaterMine>();
         gm.Init(b);
-        gm.nfw = iq.WaterMine;
+        gm.nfw = UpgradeObjectType.WaterMine;
         AddMineToList(gm);
         nbb++;
     }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class WaterChanger : MonoBehaviour
 {
-    public it qd;
+    public WaterType qd;
 
     /// <summary>
     /// Indexed by the integer value of it, so the order here must match the enum values.
@@ -17,7 +17,7 @@ public class WaterChanger : MonoBehaviour
 
     public void qi()
     {
-        qy(it.Wavy);
+        qy(WaterType.Wavy);
     }
 
     public void qj(bool state)
@@ -35,7 +35,7 @@ public class WaterChanger : MonoBehaviour
 
     public void qk()
     {
-        qo(it.Wavy);
+        qo(WaterType.Wavy);
     }
 
     private void Update()
@@ -43,36 +43,36 @@ public class WaterChanger : MonoBehaviour
         // Keys are checked in order, so if several are pressed in one frame, C wins.
         if (Input.GetKeyDown(KeyCode.Z))
         {
-            ChangeWaterType(it.Wavy);
+            ChangeWaterType(WaterType.Wavy);
         }
 
         if (Input.GetKeyDown(KeyCode.X))
         {
-            ChangeWaterType(it.Poison);
+            ChangeWaterType(WaterType.Poison);
         }
 
         if (Input.GetKeyDown(KeyCode.C))
         {
-            ChangeWaterType(it.Lava);
+            ChangeWaterType(WaterType.Lava);
         }
     }
 
-    public void qm(it type)
+    public void qm(WaterType type)
     {
         qd = type;
         if (type == 0)
         {
-            qd = it.Poison;
+            qd = WaterType.Poison;
         }
         else
         {
             switch (type)
             {
-                case it.Wavy:
-                    qd = it.Poison;
+                case WaterType.Wavy:
+                    qd = WaterType.Poison;
                     break;
-                case it.Poison:
-                    qd = (it)4;
+                case WaterType.Poison:
+                    qd = (WaterType)4;
                     break;
             }
         }
@@ -92,22 +92,22 @@ public class WaterChanger : MonoBehaviour
         return qf;
     }
 
-    public void qo(it type)
+    public void qo(WaterType type)
     {
         qd = type;
         if (type == 0)
         {
-            qd = it.Wavy;
+            qd = WaterType.Wavy;
         }
         else
         {
             switch (type)
             {
-                case it.Wavy:
-                    qd = it.Wavy;
+                case WaterType.Wavy:
+                    qd = WaterType.Wavy;
                     break;
-                case (it)8:
-                    qd = it.Poison;
+                case (WaterType)8:
+                    qd = WaterType.Poison;
                     break;
             }
         }
@@ -128,19 +128,19 @@ public class WaterChanger : MonoBehaviour
         qg.SetActive(false);
     }
 
-    public void ChangeWaterType(it type)
+    public void ChangeWaterType(WaterType type)
     {
         qd = type;
         switch (type)
         {
-            case it.Wavy:
-                qd = it.Wavy;
+            case WaterType.Wavy:
+                qd = WaterType.Wavy;
                 break;
-            case it.Poison:
-                qd = it.Poison;
+            case WaterType.Poison:
+                qd = WaterType.Poison;
                 break;
-            case it.Lava:
-                qd = it.Lava;
+            case WaterType.Lava:
+                qd = WaterType.Lava;
                 break;
         }
 
@@ -149,7 +149,7 @@ public class WaterChanger : MonoBehaviour
 
     public void qv()
     {
-        qy(it.Wavy);
+        qy(WaterType.Wavy);
     }
 
     /// <summary>
@@ -168,7 +168,7 @@ public class WaterChanger : MonoBehaviour
         qg.SetActive(false);
     }
 
-    private void ActivateWater(it type)
+    private void ActivateWater(WaterType type)
     {
         foreach (var obj in qe)
         {
@@ -194,22 +194,22 @@ public class WaterChanger : MonoBehaviour
         qg.SetActive(false);
     }
 
-    public void qy(it type)
+    public void qy(WaterType type)
     {
         qd = type;
         if (type == 0)
         {
-            qd = it.Poison;
+            qd = WaterType.Poison;
         }
         else
         {
             switch (type)
             {
-                case it.Wavy:
-                    qd = it.Poison;
+                case WaterType.Wavy:
+                    qd = WaterType.Poison;
                     break;
-                case (it)8:
-                    qd = (it)6;
+                case (WaterType)8:
+                    qd = (WaterType)6;
                     break;
             }
         }
@@ -219,7 +219,7 @@ public class WaterChanger : MonoBehaviour
 
     public void qz()
     {
-        qy(it.Poison);
+        qy(WaterType.Poison);
     }
 
     public ZippyWater2D GetCurrentWater()
@@ -233,7 +233,7 @@ public class WaterChanger : MonoBehaviour
         return qf;
     }
 
-    private void DeactivateWaterSkippingFirst(it type)
+    private void DeactivateWaterSkippingFirst(WaterType type)
     {
         // Starts at 1, so entry 0 keeps its state unless it is the type given.
         for (var i = 1; i < qe.Length; i++)
@@ -257,7 +257,7 @@ public class WaterChanger : MonoBehaviour
         return qf;
     }
 
-    private void ActivateWaterSkippingFirst(it type)
+    private void ActivateWaterSkippingFirst(WaterType type)
     {
         // Starts at 1, so entry 0 stays on unless it is the type chosen.
         for (var i = 1; i < qe.Length; i++)
@@ -272,7 +272,7 @@ public class WaterChanger : MonoBehaviour
     public void Start()
     {
         // Sets qf at startup; until then the getters log an error and return null.
-        ChangeWaterType(it.Wavy);
+        ChangeWaterType(WaterType.Wavy);
     }
 
     public void re(bool state)

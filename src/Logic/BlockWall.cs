@@ -23,7 +23,7 @@ namespace Logic
                 // Only bombs, thorn bombs and water mines go back to the pool on a solid hit.
                 // Other projectile kinds are left to their own logic unless they carry a
                 // HomingMissile.
-                if (proj.hzr == ig.Bomb || proj.hzr == ig.BombThorns || proj.hzr == ig.WaterMine)
+                if (proj.hzr == ProjectileKind.Bomb || proj.hzr == ProjectileKind.BombThorns || proj.hzr == ProjectileKind.WaterMine)
                 {
                     proj.ReturnToPoolDeleayed();
                 }
@@ -144,7 +144,7 @@ namespace Logic
                 Projectile component = a.gameObject.GetComponent<Projectile>();
                 // Kamikaze bombs keep their colliders and normal return. Every other projectile
                 // loses its colliders and is marked to return to the pool after a delay.
-                if (component.hzr != ig.KamikadzeBomb)
+                if (component.hzr != ProjectileKind.KamikadzeBomb)
                 {
                     GameExtensions.SetCollidersEnabled(a.gameObject, false);
                     component.ToggleReturnDelayed(true);
@@ -153,13 +153,13 @@ namespace Logic
                 {
                     component.ToggleSpriteRenderer(false);
                 }
-                if (component.hzr == ig.Bomb || component.hzr == ig.BombThorns)
+                if (component.hzr == ProjectileKind.Bomb || component.hzr == ProjectileKind.BombThorns)
                 {
                     // Bombs and fire stones keep their sound and particles unless these are
                     // stopped here, since only the colliders were switched off.
                     a.gameObject.GetComponent<ProjectileBomb>().DisableFireSoundAndParticle();
                 }
-                if (component.hzr == ig.StoneFire)
+                if (component.hzr == ProjectileKind.StoneFire)
                 {
                     a.gameObject.GetComponent<ProjectileFire>().DisableFireSoundAndParticle();
                 }

@@ -39,9 +39,9 @@ namespace Logic
         /// </summary>
         private int currentShield; // -1 - no shield (by default); 0 - first shield
 
-        private ij aimingHelp;
+        private AimingHelpType aimingHelp;
         private ControlHandednessMode controlHand = ControlHandednessMode.LeftHand;
-        private im localNotifications;
+        private NotificationsState localNotifications;
         private GameMode gameMode;
 
         /// <summary>
@@ -97,7 +97,7 @@ namespace Logic
             return PlayerPrefs.GetInt("Tutorial_Intro");
         }
 
-        public void SetNotificationsState(im state)
+        public void SetNotificationsState(NotificationsState state)
         {
             localNotifications = state;
             SaveLocalNotifications();
@@ -301,11 +301,11 @@ namespace Logic
             if (!PlayerPrefs.HasKey("AimingHelp"))
             {
                 // SetAimingHelp saves the value itself, so no separate write is needed.
-                SetAimingHelp(ij.None);
+                SetAimingHelp(AimingHelpType.None);
             }
             else
             {
-                SetAimingHelp((ij)PlayerPrefs.GetInt("AimingHelp"));
+                SetAimingHelp((AimingHelpType)PlayerPrefs.GetInt("AimingHelp"));
             }
 
             // CONTROL HAND
@@ -323,13 +323,13 @@ namespace Logic
             // NOTIFICATION
             if (!PlayerPrefs.HasKey("LocalNotifications"))
             {
-                SetLocalNotifications(im.On);
+                SetLocalNotifications(NotificationsState.On);
                 // 1 is the stored form of im.On.
                 PlayerPrefs.SetInt("LocalNotifications", 1);
             }
             else
             {
-                SetLocalNotifications((im)PlayerPrefs.GetInt("LocalNotifications"));
+                SetLocalNotifications((NotificationsState)PlayerPrefs.GetInt("LocalNotifications"));
             }
         }
 
@@ -379,7 +379,7 @@ namespace Logic
             SaveCatapultState(catapultIndex);
         }
 
-        public ij GetAimingHelp()
+        public AimingHelpType GetAimingHelp()
         {
             return aimingHelp;
         }
@@ -405,14 +405,14 @@ namespace Logic
 
         public void SetNotifications()
         {
-            im notifications = GetLocalNotifications();
-            if (notifications == im.Off)
+            NotificationsState notifications = GetLocalNotifications();
+            if (notifications == NotificationsState.Off)
             {
                 // Only Off and On are handled; any other value leaves the notification manager
                 // untouched.
                 Logic.Global.GameNotificationManager.instance.StopNotification();
             }
-            else if (notifications == im.On)
+            else if (notifications == NotificationsState.On)
             {
                 Logic.Global.GameNotificationManager.instance.StartNotification();
             }
@@ -476,7 +476,7 @@ namespace Logic
             }
         }
 
-        public void SetAimingHelp(ij aimingHelpType)
+        public void SetAimingHelp(AimingHelpType aimingHelpType)
         {
             aimingHelp = aimingHelpType;
             SaveAimingType();
@@ -693,10 +693,10 @@ namespace Logic
         {
             SetMoney(playerMoney);
             SaveMoney();
-            SetAimingHelp((ij)aimingHelp);
+            SetAimingHelp((AimingHelpType)aimingHelp);
             SetControlHand((ControlHandednessMode)controlHand);
             LevelManager.OverrideLevel(lastLevel);
-            SetLocalNotifications((im)soundState);
+            SetLocalNotifications((NotificationsState)soundState);
         }
 
         private void CreateSavedData()
@@ -822,7 +822,7 @@ namespace Logic
             return currentShield;
         }
 
-        public im GetLocalNotifications()
+        public NotificationsState GetLocalNotifications()
         {
             return localNotifications;
         }
@@ -899,7 +899,7 @@ namespace Logic
             skillsData.SetSelectedSkills(SkillsControl.jui.jur);
         }
 
-        public void SetLocalNotifications(im notificationsState)
+        public void SetLocalNotifications(NotificationsState notificationsState)
         {
             localNotifications = notificationsState;
             SaveLocalNotifications();

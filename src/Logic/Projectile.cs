@@ -14,7 +14,7 @@ namespace Logic
 		/// <summary>
 		/// Kind of the shot.
 		/// </summary>
-		public ig hzr;
+		public ProjectileKind hzr;
 
 		/// <summary>
 		/// Side the shot belongs to; set from the launching catapult in Init.
@@ -104,7 +104,7 @@ namespace Logic
 		/// </summary>
 		public TargetType bonusType
 		{
-			get { return particleType != ProjectileParticleType.None || hzr == ig.WaterMine ? TargetType.Bomb : TargetType.None; }
+			get { return particleType != ProjectileParticleType.None || hzr == ProjectileKind.WaterMine ? TargetType.Bomb : TargetType.None; }
 		}
 
 		public ProjectileParticleType particleType
@@ -113,11 +113,11 @@ namespace Logic
 			{
 				switch (hzr)
 				{
-					case ig.Bomb:
-					case ig.BombThorns:
-					case ig.BossProjectile:
+					case ProjectileKind.Bomb:
+					case ProjectileKind.BombThorns:
+					case ProjectileKind.BossProjectile:
 						return ProjectileParticleType.Bomb;
-					case ig.KamikadzeBomb:
+					case ProjectileKind.KamikadzeBomb:
 						return ProjectileParticleType.KamikadzeBomb;
 				}
 				return ProjectileParticleType.None;
@@ -134,15 +134,15 @@ namespace Logic
 			{
 				switch (hzr)
 				{
-					case ig.Stone:
+					case ProjectileKind.Stone:
 						return ProjectileType.Stone;
-					case ig.Steel:
+					case ProjectileKind.Steel:
 						return ProjectileType.Steel;
-					case ig.StoneThorns:
+					case ProjectileKind.StoneThorns:
 						return ProjectileType.StoneThorns;
-					case ig.WaterMine:
+					case ProjectileKind.WaterMine:
 						return ProjectileType.WaterMine;
-					case ig.ShootPart:
+					case ProjectileKind.ShootPart:
 						return ProjectileType.ShootPart;
 				}
 				return hzs == Side.AI ? ProjectileType.AI : ProjectileType.Stone;
@@ -344,9 +344,9 @@ namespace Logic
 		{
 			switch (hzr)
 			{
-				case ig.StoneThorns:
+				case ProjectileKind.StoneThorns:
 					return damage * 2f;
-				case ig.Steel:
+				case ProjectileKind.Steel:
 					return damage * 4f;
 			}
 			return damage;

@@ -66,7 +66,7 @@ namespace Logic
 
 		public void InitWaterMine(bool a)
 		{
-			hzr = ig.WaterMine;
+			hzr = ProjectileKind.WaterMine;
 			hzs = Side.Player1;
 			// A laid mine is in play: it goes off on the first ship that touches it.
 			isShot = true;
@@ -154,7 +154,7 @@ namespace Logic
 				ProjectileExplosion explosion = blast.GetComponent<ProjectileExplosion>();
 				if (explosion != null)
 				{
-					explosion.Init(this, hzr == ig.KamikadzeBomb);
+					explosion.Init(this, hzr == ProjectileKind.KamikadzeBomb);
 				}
 				Destroy(blast, 2f);
 			}
@@ -168,12 +168,12 @@ namespace Logic
 		/// </summary>
 		private void OnCollisionEnter2D(Collision2D collision)
 		{
-			if (!isShot || isExploded || hzr == ig.KamikadzeBomb)
+			if (!isShot || isExploded || hzr == ProjectileKind.KamikadzeBomb)
 			{
 				return;
 			}
 			GameObject other = collision.gameObject;
-			if (hzr == ig.WaterMine)
+			if (hzr == ProjectileKind.WaterMine)
 			{
 				if (other.CompareTag("ScrapPart") || other.CompareTag("ScrapPart_Air") || other.CompareTag("Kamikadze"))
 				{

@@ -68,7 +68,7 @@ namespace Logic
             base.transform.parent = null;
 
             // Set the damage and colliding type
-            hzr = ig.Lead;
+            hzr = ProjectileKind.Lead;
             hzs = Side.HitAll;
 
             // Refresh the collision detection on the shoot
@@ -158,7 +158,7 @@ namespace Logic
             base.transform.parent = null;
 
             // Set the damage and colliding type
-            hzr = ig.Chain;
+            hzr = ProjectileKind.Chain;
             hzs = Side.HitAll;
 
             // Refresh the collision detection on the shoot
@@ -239,7 +239,7 @@ namespace Logic
             base.transform.parent = null;
 
             // Set the damage and colliding type
-            hzr = ig.Charge;
+            hzr = ProjectileKind.Charge;
             hzs = Side.Player1;
 
             // Refresh the collision detection on the shoot
@@ -367,7 +367,7 @@ namespace Logic
             base.transform.parent = null;
 
             // Set the damage and colliding type
-            hzr = ig.Barren;
+            hzr = ProjectileKind.Barren;
             hzs = Side.HitAll;
 
             // Refresh the collision detection on the shoot
@@ -433,7 +433,7 @@ namespace Logic
             base.transform.parent = null;
 
             // Set the damage and colliding type
-            hzr = ig.Harpoon;
+            hzr = ProjectileKind.Harpoon;
             hzs = Side.HitAll;
 
             // Refresh the collision detection on the shoot
@@ -480,7 +480,7 @@ namespace Logic
                     // shoot parts (ShootPart sets its own kind to ig.ShootPart and its tag to
                     // "Projectile") never stick to each other. canHit is cleared first so only the
                     // first qualifying projectile counts.
-                    if (other.gameObject.GetComponent<Projectile>().hzr != ig.Steel && other.gameObject.GetComponent<Projectile>().hzr != ig.StoneShoot && other.gameObject.GetComponent<Projectile>().hzr != ig.ShootPart && canHit && this.hzq != null)
+                    if (other.gameObject.GetComponent<Projectile>().hzr != ProjectileKind.Steel && other.gameObject.GetComponent<Projectile>().hzr != ProjectileKind.StoneShoot && other.gameObject.GetComponent<Projectile>().hzr != ProjectileKind.ShootPart && canHit && this.hzq != null)
                     {
                         canHit = false;
                         StickTo(other, false);
@@ -617,7 +617,7 @@ namespace Logic
             base.transform.parent = null;
 
             // Set the damage and colliding type
-            hzr = ig.Fragment;
+            hzr = ProjectileKind.Fragment;
             hzs = Side.HitAll;
 
             // Refresh the collision detection on the shoot
@@ -735,7 +735,7 @@ namespace Logic
             base.transform.parent = null;
 
             // Set the damage and colliding type
-            hzr = ig.ShootPart;
+            hzr = ProjectileKind.ShootPart;
             hzs = Side.Player1;
 
             // Refresh the collision detection on the shoot

@@ -145,7 +145,7 @@ namespace View
         {
             if (LevelManager.GetMaxReachedLevel() < GameBalance.data.MINIMUM_LEVEL_TO_UNLOCK_ENDLESS_MODE)
             {
-                PopupMenuManager.uim.OpenPopup(fx.EndlessModeLocked, "", PopupMenuManager.uim.CloseCurrentPopup);
+                PopupMenuManager.uim.OpenPopup(UITexts.EndlessModeLocked, "", PopupMenuManager.uim.CloseCurrentPopup);
                 return;
             }
             LevelManager.Instance.ToggleLevelMode(false);
@@ -297,7 +297,7 @@ namespace View
         {
             SoundMgr.Instance.ButtonPress();
             NewDataController dataController = NewDataController.Instance;
-            dataController.SetNotificationsState(dataController.GetLocalNotifications() == im.On ? im.Off : im.On);
+            dataController.SetNotificationsState(dataController.GetLocalNotifications() == NotificationsState.On ? NotificationsState.Off : NotificationsState.On);
             dataController.SetNotifications();
         }
 

@@ -22,9 +22,9 @@ public static partial class Scenes
         // The big box starts left of x = 0 on this 71-unit-wide screen, as AirBoundingBox.ChangeBoxDimensions'
         // width (|left.x| + |right.x|) takes it to.
         boxes.BigBoxOffset = 30f;
-        boxes.BigBox = AirBox(boxes.transform, AirBoundingBoxManager.lr.BigBox);
-        boxes.SpecialBox = AirBox(boxes.transform, AirBoundingBoxManager.lr.SpecialBox);
-        boxes.BossBox = AirBox(boxes.transform, AirBoundingBoxManager.lr.BossBox);
+        boxes.BigBox = AirBox(boxes.transform, AirBoundingBoxManager.BoxType.BigBox);
+        boxes.SpecialBox = AirBox(boxes.transform, AirBoundingBoxManager.BoxType.SpecialBox);
+        boxes.BossBox = AirBox(boxes.transform, AirBoundingBoxManager.BoxType.BossBox);
         var flying = Add<FlyingShipSpawnerManager>("FlyingShipSpawnerManager", side);
         flying.prefabsShips = s_AirShips;
         flying.parentTransform = Obj("AirShips", side).transform;
@@ -68,7 +68,7 @@ public static partial class Scenes
     }
 
     // A box frame: four edge colliders and the body, under one holder that is shown for the current box.
-    static AirBoundingBox AirBox(Transform parent, AirBoundingBoxManager.lr type)
+    static AirBoundingBox AirBox(Transform parent, AirBoundingBoxManager.BoxType type)
     {
         var box = Add<AirBoundingBox>(type.ToString(), parent);
         box.boxType = type;
@@ -101,8 +101,8 @@ public static partial class Scenes
         // Wide enough that a shell meeting a tower part anywhere hurts it (the tower takes a seventh, and drops 5 or less).
         s_Explosion = ExplosionPrefab("EnemyExplosion", 6f, 120f);
         s_Arrow = NewArrow();
-        s_EnemyShell = ShellPrefab("CannonBall", ig.Bomb);
-        s_BossShell = ShellPrefab("BossShell", ig.BossProjectile);
+        s_EnemyShell = ShellPrefab("CannonBall", ProjectileKind.Bomb);
+        s_BossShell = ShellPrefab("BossShell", ProjectileKind.BossProjectile);
 
         var small = Cannon(CannonController.CannonTypes.SmallCannon, 20f, 3f, 5f, 4f, 7f);
         var single = Cannon(CannonController.CannonTypes.SingleSmallCannon, 20f, 3f, 5f, 4f, 7f);
@@ -289,7 +289,7 @@ public static partial class Scenes
             boat._engineSpriteObject = engine;
             var bomb = Obj("KamikadzeBomb", go.transform, "Projectile");
             bomb.transform.localPosition = new Vector3(0f, 1f, 0f);
-            boat._bomb = Shell(bomb, ig.KamikadzeBomb);
+            boat._bomb = Shell(bomb, ProjectileKind.KamikadzeBomb);
             bomb.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
         }
         return go;
@@ -522,7 +522,7 @@ public static partial class Scenes
         return go;
     }
 
-    static GameObject ShellPrefab(string name, ig kind)
+    static GameObject ShellPrefab(string name, ProjectileKind kind)
     {
         var go = Engine.CreateAsset(name);
         go.tag = "Projectile";
@@ -530,7 +530,7 @@ public static partial class Scenes
         return go;
     }
 
-    static ProjectileBomb Shell(GameObject go, ig kind)
+    static ProjectileBomb Shell(GameObject go, ProjectileKind kind)
     {
         // A cannon's shot force over one step of this mass gives about the speed of the arc it aims.
         go.AddComponent<Rigidbody2D>().mass = 23f;

@@ -113,7 +113,7 @@ public static partial class Scenes
         changer.qe = new GameObject[3];
         for (int i = 0; i < changer.qe.Length; i++)
         {
-            var go = Obj(((it)i).ToString() + "Water", changer.transform, "Water");
+            var go = Obj(((WaterType)i).ToString() + "Water", changer.transform, "Water");
             go.transform.position = new Vector3(-40f, -17f, 0f);
             go.SetActive(i == 0);
             var water = go.AddComponent<ZippyWater2D>();

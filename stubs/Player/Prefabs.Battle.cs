@@ -271,7 +271,7 @@ public static partial class Scenes
         outerCollider.isTrigger = true;
         root.AddComponent<SpriteRenderer>();
         var bomb = root.AddComponent<ProjectileBomb>();
-        bomb.hzr = ig.WaterMine;
+        bomb.hzr = ProjectileKind.WaterMine;
         bomb.explosionPrefab = ExplosionPrefab("WaterMineExplosion", 3f, 100f);
         root.AddComponent<OnShipCollisions>();
         var mine = root.AddComponent<UpgradeWaterMine>();

@@ -14,23 +14,23 @@ public static partial class Scenes
         if (s_Projectiles != null && s_Projectiles[0] != null) return s_Projectiles;
         s_Projectiles = new[]
         {
-            StonePrefab("Stone", ig.Stone),
+            StonePrefab("Stone", ProjectileKind.Stone),
             ShootPrefab("Tripple", 3),
-            BombPrefab("Bomb", ig.Bomb, 2f, 60f),
-            StonePrefab("StoneThorns", ig.StoneThorns),
-            StonePrefab("Steel", ig.Steel),
+            BombPrefab("Bomb", ProjectileKind.Bomb, 2f, 60f),
+            StonePrefab("StoneThorns", ProjectileKind.StoneThorns),
+            StonePrefab("Steel", ProjectileKind.Steel),
             ShootPrefab("StoneShoot", 5),
-            BombPrefab("BombThorns", ig.BombThorns, 3f, 90f),
-            FirePrefab("Barrel", ig.Barren, DebrisPrefab("BarrelFire", false), 5),
-            FirePrefab("BarrelAcid", ig.Barren, DebrisPrefab("BarrelAcid", true), 5),
-            FirePrefab("StoneFire", ig.StoneFire, DebrisPrefab("StoneFireDebris", false), 3),
+            BombPrefab("BombThorns", ProjectileKind.BombThorns, 3f, 90f),
+            FirePrefab("Barrel", ProjectileKind.Barren, DebrisPrefab("BarrelFire", false), 5),
+            FirePrefab("BarrelAcid", ProjectileKind.Barren, DebrisPrefab("BarrelAcid", true), 5),
+            FirePrefab("StoneFire", ProjectileKind.StoneFire, DebrisPrefab("StoneFireDebris", false), 3),
         };
         return s_Projectiles;
     }
 
     // A thrown body: tag Projectile, a body, a round collider and a sprite; the Projectile goes on before OnShipCollisions
     // (which reads it when it wakes).
-    static T ProjectileAsset<T>(string name, ig kind) where T : Projectile
+    static T ProjectileAsset<T>(string name, ProjectileKind kind) where T : Projectile
     {
         var go = Engine.CreateAsset(name);
         go.tag = "Projectile";
@@ -43,7 +43,7 @@ public static partial class Scenes
         return projectile;
     }
 
-    static GameObject StonePrefab(string name, ig kind)
+    static GameObject StonePrefab(string name, ProjectileKind kind)
     {
         var stone = ProjectileAsset<ProjectileStone>(name, kind);
         // A ship part only breaks under more than 10 (ShipModule.PartsDestruction); thorns hit twice, steel four times this.
@@ -57,7 +57,7 @@ public static partial class Scenes
         return stone.gameObject;
     }
 
-    static GameObject BombPrefab(string name, ig kind, float radius, float damage)
+    static GameObject BombPrefab(string name, ProjectileKind kind, float radius, float damage)
     {
         var bomb = ProjectileAsset<ProjectileBomb>(name, kind);
         bomb.fireParticle = Obj("Fuse", bomb.transform);
@@ -85,7 +85,7 @@ public static partial class Scenes
     // A shot that splits into count parts (each: body, polygon collider, trail, OnShipCollisions and a graphic child).
     static GameObject ShootPrefab(string name, int count)
     {
-        var shoot = ProjectileAsset<ProjectileShoot>(name, ig.StoneShoot);
+        var shoot = ProjectileAsset<ProjectileShoot>(name, ProjectileKind.StoneShoot);
         shoot.damage = 45f;
         shoot.parts = new ProjectileShootPart[count];
         for (int i = 0; i < count; i++)
@@ -102,7 +102,7 @@ public static partial class Scenes
         return shoot.gameObject;
     }
 
-    static GameObject FirePrefab(string name, ig kind, GameObject debris, int debrisCount)
+    static GameObject FirePrefab(string name, ProjectileKind kind, GameObject debris, int debrisCount)
     {
         var fire = ProjectileAsset<ProjectileFire>(name, kind);
         fire.fireParticle = Obj("Flame", fire.transform);

@@ -211,7 +211,7 @@ public class BattleTests : BattleTest
         {
             Assert.True(part.gameObject.activeSelf);
             Assert.Null(part.transform.parent);
-            Assert.Equal(ig.ShootPart, part.hzr);
+            Assert.Equal(ProjectileKind.ShootPart, part.hzr);
             Assert.Equal(shot.damage / 3f, part.damage);
             Assert.True(part.GetComponent<Rigidbody2D>().velocity.x > speed);
         });

@@ -170,10 +170,10 @@ public class BootTests : BattleTest
 
         var water = ReferencesHolder.instance.waterChanger;
         Type("key X");
-        Assert.Equal(it.Poison, water.qd);
-        Assert.Same(water.qe[(int)it.Poison].GetComponent<ZippyWater2D>(), water.GetCurrentWater());
+        Assert.Equal(WaterType.Poison, water.qd);
+        Assert.Same(water.qe[(int)WaterType.Poison].GetComponent<ZippyWater2D>(), water.GetCurrentWater());
         Type("key Z");
-        Assert.Equal(it.Wavy, water.qd);
+        Assert.Equal(WaterType.Wavy, water.qd);
 
         // God mode keeps the catapult and the tower standing, but `die` still loses.
         Type("god");

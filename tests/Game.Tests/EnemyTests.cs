@@ -32,7 +32,7 @@ public class EnemyTests : BattleTest
         int level = GameBalance.data.MINIMUM_LEVEL_TO_UNLOCK_ENDLESS_MODE;
         Type("set_currentLevel " + (level - 1));
         Type("tap EndlessButton");
-        Assert.Equal(fx.EndlessModeLocked, Object.FindObjectOfType<PopupMenu>().Title.text);
+        Assert.Equal(UITexts.EndlessModeLocked, Object.FindObjectOfType<PopupMenu>().Title.text);
         Assert.Equal("MainScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Type("tap OkButton");
 

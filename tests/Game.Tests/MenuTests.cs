@@ -101,7 +101,7 @@ public class MenuTests : MenuTest
         Type("tap NotificationsButton");
         Type("tap ControlHandButton");
         Assert.False(SoundMgr.Instance.IsSoundOn());
-        Assert.Equal(im.Off, Data.GetLocalNotifications());
+        Assert.Equal(NotificationsState.Off, Data.GetLocalNotifications());
         Type("tap CloseSettings");
         Assert.False(Menu.settingsPanel.activeSelf);
 
@@ -110,7 +110,7 @@ public class MenuTests : MenuTest
         Assert.False(SoundMgr.Instance.IsSoundOn());
         Assert.Equal(ControlHandednessMode.RightHand, Data.GetControlHand());
         // Notifications still off: the free gift no longer schedules its notice.
-        Assert.Equal(im.Off, Data.GetLocalNotifications());
+        Assert.Equal(NotificationsState.Off, Data.GetLocalNotifications());
         FreeGiftManager.Instance.SetNotification();
         Assert.Empty(UnityEngine.iOS.NotificationServices.scheduledLocalNotifications);
     }

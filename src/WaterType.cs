@@ -1,7 +1,7 @@
 /// <summary>
 /// Kind of water in the level; WaterChanger.qe holds one water object per value, in this order.
 /// </summary>
-public enum it
+public enum WaterType
 {
     Wavy = 0,
     Poison = 1,

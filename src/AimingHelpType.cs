@@ -1,7 +1,7 @@
 /// <summary>
 /// Aiming help setting, saved as its number under "AimingHelp".
 /// </summary>
-public enum ij
+public enum AimingHelpType
 {
     None = 0
 }

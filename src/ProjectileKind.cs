@@ -1,7 +1,7 @@
 /// <summary>
 /// Kind of a projectile (Projectile.hzr): what it is made of and how it hits.
 /// </summary>
-public enum ig
+public enum ProjectileKind
 {
     Stone,
     StoneThorns,

@@ -1,7 +1,7 @@
 /// <summary>
 /// Kind of a battle upgrade placed by UpgradesControl.
 /// </summary>
-public enum iq
+public enum UpgradeObjectType
 {
     SpikeWall,
     WaterMine

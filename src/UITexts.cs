@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class fx
+public class UITexts
 {
 	/// <summary>
 	/// Const values are copied into callers when built, so changing one needs those callers rebuilt

@@ -1,7 +1,7 @@
 /// <summary>
 /// Local notifications setting, saved as its number under "LocalNotifications".
 /// </summary>
-public enum im
+public enum NotificationsState
 {
     Off = 0,
     On = 1
