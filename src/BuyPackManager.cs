@@ -199,7 +199,7 @@ public class BuyPackManager : MonoBehaviour
     {
         if (shopControl != null && shopControl.IsInShop())
         {
-            shopControl.mol.PrepareShop();
+            shopControl.shopCatalogue.PrepareShop();
         }
     }
 
@@ -250,7 +250,7 @@ public class BuyPackManager : MonoBehaviour
     /// </summary>
     public void SetHelmet(int index)
     {
-        ShopSlot[] property = shopControl.mol.HelmetSlots;
+        ShopSlot[] property = shopControl.shopCatalogue.HelmetSlots;
         int helmetCount = NewDataController.Instance.helmetStates.Length;
 
 
@@ -272,7 +272,7 @@ public class BuyPackManager : MonoBehaviour
 
         NewDataController.Instance.SaveHelmetState(index);
 
-        shopControl.mol.EquipHelmet(index);
+        shopControl.shopCatalogue.EquipHelmet(index);
     }
 
 
@@ -284,7 +284,7 @@ public class BuyPackManager : MonoBehaviour
     {
         if (index < 0) return;
 
-        ShopSlot[] property = shopControl.mol.SkillsSlots;
+        ShopSlot[] property = shopControl.shopCatalogue.SkillsSlots;
         int skillCount = SkillsControl.jui.jul.Length;
         int skillMax = InitController.InitData.GetSkillUpgradeLength(index);
 
@@ -333,7 +333,7 @@ public class BuyPackManager : MonoBehaviour
     {
         if (slotIndex < 0) return;
 
-        ShopSlot[] property = shopControl.mol.UpgradeSlots;
+        ShopSlot[] property = shopControl.shopCatalogue.UpgradeSlots;
         int upgradeIndex = property[slotIndex].UpgradeIndex;
         int upgradeCount = NewDataController.Instance.upgradeStates.Length;
         int upgradeMax = InitController.InitData.GetUpgradeLevelCount(upgradeIndex);
@@ -366,7 +366,7 @@ public class BuyPackManager : MonoBehaviour
         NewDataController.Instance.SetUpgradesState(slotIndex, upgradeLevel);
 
 
-        shopControl.mol.EquipUpgrade(slotIndex, false);
+        shopControl.shopCatalogue.EquipUpgrade(slotIndex, false);
 
 
         property[slotIndex].UpdateSkillsAndUpgradesUI();
@@ -375,7 +375,7 @@ public class BuyPackManager : MonoBehaviour
     {
         if (slotIndex < 0) return;
 
-        ShopSlot[] property = shopControl.mol.UpgradeSlots;
+        ShopSlot[] property = shopControl.shopCatalogue.UpgradeSlots;
         int upgradeIndex = property[slotIndex].UpgradeIndex;
         int upgradeCount = NewDataController.Instance.upgradeStates.Length;
         int upgradeMax = InitController.InitData.GetUpgradeLevelCount(upgradeIndex);
@@ -408,7 +408,7 @@ public class BuyPackManager : MonoBehaviour
         NewDataController.Instance.SetUpgradesState(slotIndex, upgradeLevel);
 
 
-        shopControl.mol.EquipUpgrade(slotIndex, false);
+        shopControl.shopCatalogue.EquipUpgrade(slotIndex, false);
 
 
         property[slotIndex].UpdateSkillsAndUpgradesUI();
@@ -760,7 +760,7 @@ public class BuyPackManager : MonoBehaviour
     {
         if (index < 0) return;
 
-        ShopSlot[] property = shopControl.mol.SkillsSlots;
+        ShopSlot[] property = shopControl.shopCatalogue.SkillsSlots;
         int skillCount = SkillsControl.jui.jul.Length;
         int skillMax = InitController.InitData.GetSkillUpgradeLength(index);
 
@@ -823,7 +823,7 @@ public class BuyPackManager : MonoBehaviour
             NewDataController.Instance.BuyCatapult(index);
         }
 
-        ShopSlot catapultSlot = shopControl.mol.CatapultSlots[index];
+        ShopSlot catapultSlot = shopControl.shopCatalogue.CatapultSlots[index];
 
         catapultSlot.isUnlocked = true;
 
@@ -868,7 +868,7 @@ public class BuyPackManager : MonoBehaviour
             NewDataController.Instance.BuyCatapult(index);
         }
 
-        ShopSlot slot = shopControl.mol.CatapultSlots[index];
+        ShopSlot slot = shopControl.shopCatalogue.CatapultSlots[index];
 
         slot.isUnlocked = true;
 
@@ -927,7 +927,7 @@ public class BuyPackManager : MonoBehaviour
     /// </summary>
     public void SetShield(int index)
     {
-        ShopSlot[] property = shopControl.mol.ShieldSlots;
+        ShopSlot[] property = shopControl.shopCatalogue.ShieldSlots;
         int shieldCount = NewDataController.Instance.GetShieldCount();
 
 
@@ -940,9 +940,9 @@ public class BuyPackManager : MonoBehaviour
         property[index].EquipButton.UnlockNow();
         NewDataController.Instance.SetShieldState(index, 1);
         NewDataController.Instance.SaveShieldState(index);
-        shopControl.mol.EquipShield(index);
+        shopControl.shopCatalogue.EquipShield(index);
 
-        shopControl.moi.ActivateMenuShield(true);
+        shopControl.menuScenery.ActivateMenuShield(true);
     }
 
 
@@ -957,7 +957,7 @@ public class BuyPackManager : MonoBehaviour
             return;
         }
 
-        ShopSlot[] property = shopControl.mol.ProjectileSlots;
+        ShopSlot[] property = shopControl.shopCatalogue.ProjectileSlots;
         int projectiles = ProjectileControl.iii.GetProjectilesLenght();
 
 

@@ -106,7 +106,7 @@ public class CutoutManager : MonoBehaviour
 
     public void EnableFreeText()
     {
-        Text[] componentsInChildren = this.ksy.jfd.GetComponentsInChildren<Text>();
+        Text[] componentsInChildren = this.ksy.priceLabels.GetComponentsInChildren<Text>();
         for (int i = 0; i < componentsInChildren.Length; i++)
         {
             componentsInChildren[i].gameObject.SetActive(false);
@@ -119,8 +119,8 @@ public class CutoutManager : MonoBehaviour
         this.ksq.Show(this.ksw.transform, false, UICutoutImage.CutoutType.Circular, Vector2.zero, this.cutoutSize, 0.5f);
         // Order matters: the real price must be saved before it is zeroed, or the later restore
         // writes back zero.
-        this.savedSkillPrice = this.ksy.jfp;
-        this.ksy.jfp = 0f;
+        this.savedSkillPrice = this.ksy.buyPrice;
+        this.ksy.buyPrice = 0f;
         SkillsControl.jui.jul[this.ksy.itemIndex] = 4;
         // Clicking the buy button moves the tutorial to BackToLevels before the cutout hides.
         this.AddHideOnClick(this.ksw.gameObject, new Action(this.SetBackToLevelsStep));
@@ -137,7 +137,7 @@ public class CutoutManager : MonoBehaviour
         this.ksq.Show(this.ksx.transform, false, UICutoutImage.CutoutType.Circular, this.slotOffset, this.cutoutSize, 1f);
         // Restores the price zeroed in CutoutBuySkillButton; if that step never ran, this writes
         // the default zero.
-        this.ksy.jfp = this.savedSkillPrice;
+        this.ksy.buyPrice = this.savedSkillPrice;
         GameObject shopButton = this.ksx.gameObject;
         this.AddHideOnClick(shopButton, new Action(CutoutManager.EnableButtons));
         this.ShowHand(this.kth.position);

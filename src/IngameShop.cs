@@ -24,7 +24,7 @@ public class IngameShop : MonoBehaviour
     /// <summary>
     /// Skill prefab of each battle skill slot, filled from SkillsControl; null for an empty slot.
     /// </summary>
-    public GameObject[] ljs;
+    public GameObject[] slotSkillPrefabs;
     public IngameSkillControl shieldControl;
     public IngameResinControl resinControl;
     /// <summary>
@@ -51,15 +51,15 @@ public class IngameShop : MonoBehaviour
     void InitSkills()
     {
         SkillsControl skills = SkillsControl.jui;
-        ljs = new GameObject[skills.jur.Length];
-        for (int i = 0; i < ljs.Length; i++)
+        slotSkillPrefabs = new GameObject[skills.jur.Length];
+        for (int i = 0; i < slotSkillPrefabs.Length; i++)
         {
             int panel = firstSkillPanel + i;
             if (panel >= panels.Length || panels[panel] == null)
                 continue;
-            panels[panel].nsq = i;
+            panels[panel].battleSlot = i;
             float recharge;
-            skills.SetIngameSkill(i, panels[panel], out ljs[i], out recharge);
+            skills.SetIngameSkill(i, panels[panel], out slotSkillPrefabs[i], out recharge);
         }
     }
 

@@ -4,15 +4,15 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// One skill button of the battle's shop bar. It shows the skill of its battle slot (nsq) and its
+/// One skill button of the battle's shop bar. It shows the skill of its battle slot (battleSlot) and its
 /// count, buys one more for coins, and hands drags to SkillsControl, which casts the skill where
 /// the drag is released. A button with no skill hides itself.
 /// </summary>
 public class IngameShopControls : MonoBehaviour
 {
-    public Image nsm; // icon copied to follow the pointer while dragging
-    public int nsq; // battle skill slot of this button
-    public bool nsv; // set when the skill is cast, cleared when the recharge ends
+    public Image skillIcon; // icon copied to follow the pointer while dragging
+    public int battleSlot; // battle skill slot of this button
+    public bool skillCast; // set when the skill is cast, cleared when the recharge ends
     public Text countText;
     public Text priceText;
     public Image rechargeImage;
@@ -28,9 +28,9 @@ public class IngameShopControls : MonoBehaviour
         rechargeTime = recharge;
         count = skillCount;
         price = skillPrice;
-        nsv = false;
-        if (nsm != null)
-            nsm.sprite = icon;
+        skillCast = false;
+        if (skillIcon != null)
+            skillIcon.sprite = icon;
         if (priceText != null)
             priceText.text = price.ToString();
         UpdateCount();
@@ -47,7 +47,7 @@ public class IngameShopControls : MonoBehaviour
         if (NewDataController.Instance.SpendMoney(price))
         {
             NewDataController.Instance.SaveMoney();
-            count = SkillsControl.jui.BuySkillIngame(nsq);
+            count = SkillsControl.jui.BuySkillIngame(battleSlot);
             UpdateCount();
         }
         else
@@ -61,7 +61,7 @@ public class IngameShopControls : MonoBehaviour
     /// </summary>
     public void BeginDrag()
     {
-        if (count > 0 && !nsv)
+        if (count > 0 && !skillCast)
             SkillsControl.jui.OnStartDrag(this);
     }
 
@@ -92,7 +92,7 @@ public class IngameShopControls : MonoBehaviour
 
     void EndRecharge()
     {
-        nsv = false;
+        skillCast = false;
         if (rechargeImage != null)
             rechargeImage.fillAmount = 1f;
     }

@@ -36,7 +36,7 @@ public class PlayerShop : MonoBehaviour
         InitSlots(SkillsSlots);
 
         for (int i = 0; i < SkillsSlots.Length; i++)
-            SkillsSlots[i].uht = false;
+            SkillsSlots[i].isEquipped = false;
         if (skillSlots.Length >= 3)
             SkillsControl.jui.SetLoadedSkills(SkillsSlots, skillSlots[0], skillSlots[1], skillSlots[2]);
 
@@ -108,7 +108,7 @@ public class PlayerShop : MonoBehaviour
         int slot = SkillsControl.jui.EquipSkill(index, 0);
         if (slot < 0)
             return;
-        SkillsSlots[index].uht = true;
+        SkillsSlots[index].isEquipped = true;
         for (int i = 0; i < skillSlots.Length; i++)
         {
             if (skillSlots[i].slotNum == slot)
@@ -165,7 +165,7 @@ public class PlayerShop : MonoBehaviour
         int skill = SkillsControl.jui.jur[slot];
         SkillsControl.jui.ClearSlot(slot);
         if (skill > -1 && skill < SkillsSlots.Length)
-            SkillsSlots[skill].uht = false;
+            SkillsSlots[skill].isEquipped = false;
     }
 
     void InitSlots(ShopSlot[] slots)

@@ -218,7 +218,7 @@ public class PopupMenuManager : MonoBehaviour
             {
                 if (shopControl.IsInShop())
                 {
-                    parent = shopControl.mor.transform;
+                    parent = shopControl.shopScreenCanvas.transform;
                 }
                 else
                 {
@@ -257,7 +257,7 @@ public class PopupMenuManager : MonoBehaviour
             {
                 if (shopControl.IsInShop())
                 {
-                    parent = shopControl.mor.transform;
+                    parent = shopControl.shopScreenCanvas.transform;
                 }
                 else
                 {
@@ -295,7 +295,7 @@ public class PopupMenuManager : MonoBehaviour
             {
                 if (shopControl.IsInShop())
                 {
-                    parent = shopControl.mor.transform;
+                    parent = shopControl.shopScreenCanvas.transform;
                 }
                 else
                 {

@@ -12,7 +12,7 @@ public class UpdateMoneyUI : MonoBehaviour
     IncrementValueAnimation incrementAnimation;
     float currentMoney;
 
-    public void mzh()
+    public void UpdateMoneyWithLimit()
     {
         Text text = GetComponent<Text>();
 

@@ -146,7 +146,7 @@ public class WheelUI : MonoBehaviour
     public void InitSkillRewards()
     {
         ShopControl shopControl = mainMenu.myShopControl;
-        ShopSlot[] shopSlots = shopControl.mol.SkillsSlots;
+        ShopSlot[] shopSlots = shopControl.shopCatalogue.SkillsSlots;
         availableSkillRewardIndexes = new List<int>();
         for (int i = 0; i < shopSlots.Length; i++)
         {

@@ -185,7 +185,7 @@ namespace Logic
             {
                 string upgradePrefabId = playerShop.UpgradeSlots[i].ItemName;
                 int upgradeShopIndex = upgradeStates[i];
-                int upgradePurchaseProgression = playerShop.UpgradeSlots[i].jfq;
+                int upgradePurchaseProgression = playerShop.UpgradeSlots[i].purchaseProgression;
                 bool isUpgradeLocked = playerShop.UpgradeSlots[i].mIsShown;
 
                 upgradesData.SetUpgradeData(i, upgradePrefabId, upgradeShopIndex, upgradePurchaseProgression, isUpgradeLocked);
@@ -197,7 +197,7 @@ namespace Logic
             {
                 string skillPrefabId = playerShop.SkillsSlots[i].ItemName;
                 int skillUpgradeLevel = (int)playerShop.SkillsSlots[i].GetItemCount();
-                int skillPurchaseProgression = playerShop.SkillsSlots[i].jfq;
+                int skillPurchaseProgression = playerShop.SkillsSlots[i].purchaseProgression;
                 bool isSkillPurchased = playerShop.SkillsSlots[i].mIsShown;
 
                 skillsData.SetSkillData(i, skillPrefabId, skillUpgradeLevel, skillPurchaseProgression, isSkillPurchased);
@@ -1101,7 +1101,7 @@ namespace Logic
             {
                 string upgradePrefabId = playerShop.UpgradeSlots[i].ItemName;
                 int upgradeShopIndex = upgradeStates[i];
-                int upgradePurchaseProgression = playerShop.UpgradeSlots[i].jfq;
+                int upgradePurchaseProgression = playerShop.UpgradeSlots[i].purchaseProgression;
                 bool isUpgradeLocked = playerShop.UpgradeSlots[i].mIsShown;
 
                 upgradesData.SetUpgradeData(i, upgradePrefabId, upgradeShopIndex, upgradePurchaseProgression, isUpgradeLocked);
@@ -1112,7 +1112,7 @@ namespace Logic
             {
                 string skillPrefabId = playerShop.SkillsSlots[i].ItemName;
                 int skillUpgradeLevel = (int)playerShop.SkillsSlots[i].GetItemCount();
-                int skillPurchaseProgression = playerShop.SkillsSlots[i].jfq;
+                int skillPurchaseProgression = playerShop.SkillsSlots[i].purchaseProgression;
                 bool isSkillPurchased = playerShop.SkillsSlots[i].mIsShown;
 
                 skillsData.SetSkillData(i, skillPrefabId, skillUpgradeLevel, skillPurchaseProgression, isSkillPurchased);

@@ -11,28 +11,28 @@ namespace Logic
     /// </summary>
     public class ShopControl : MonoBehaviour
     {
-        public ShopCameraControl moh;
-        public MenuControl moi;
+        public ShopCameraControl shopCameraControl;
+        public MenuControl menuScenery;
         public GameObject moj;
         public GameObject mok;
-        public PlayerShop mol;
-        public RectTransform mom;
-        public RectTransform mon;
-        public RectTransform moo;
-        public RewardedAd mop;
+        public PlayerShop shopCatalogue;
+        public RectTransform moreCoinsButton;
+        public RectTransform packButton;
+        public RectTransform adsButton;
+        public RewardedAd shopRewardedAd;
         /// <summary>
         /// The button currently on screen. Only entrance tweens set it, when they start, and never
-        /// to the ads button moo.
+        /// to the ads button adsButton.
         /// </summary>
         RectTransform currentButton;
-        public Canvas mor;
+        public Canvas shopScreenCanvas;
         public Button mos;
 
-        public Text mot;
+        public Text catapultLevelText;
 
-        public Text mou;
-        public Text mov;
-        public Transform mow;
+        public Text upgradeCostText;
+        public Text moneyText;
+        public Transform contentRoot;
         TweenEffectBase[] tweenEffects;
         Tweener lastTween;
         Tweener adsButtonTween;
@@ -57,16 +57,16 @@ namespace Logic
         {
             // Every video entry point checks this flag first, so a tap while it is false does
             // nothing, not even the button sound.
-            if (mop.ˢːˌʾˍˌˎ)
+            if (shopRewardedAd.ˢːˌʾˍˌˎ)
             {
                 SoundMgr.Instance.ButtonPress();
-                mop.WatchAd(OnRewardedVideoWatched);
+                shopRewardedAd.WatchAd(OnRewardedVideoWatched);
             }
         }
 
         public void mpc(Action onComplete = null)
         {
-            mpk(currentButton, 1159f, onComplete);
+            ExitAnimationScaledTime(currentButton, 1159f, onComplete);
         }
 
         void Start()
@@ -81,7 +81,7 @@ namespace Logic
         {
             // The more-coins button is already showing, so sliding it out and back in would only
             // flicker.
-            if (currentButton == mom)
+            if (currentButton == moreCoinsButton)
             {
                 return;
             }
@@ -91,17 +91,17 @@ namespace Logic
 
         public void EquipHelmet()
         {
-            // GetComponentInChildren runs on every pass. This throws if moi.lxx is null, because
+            // GetComponentInChildren runs on every pass. This throws if menuScenery.lxx is null, because
             // unlike EnterShop there is no null check here.
-            for (int i = 0; i < moi.lxx.GetComponentInChildren<CatapultLogic>().m_charOnCatapult.Length; i++)
+            for (int i = 0; i < menuScenery.lxx.GetComponentInChildren<CatapultLogic>().m_charOnCatapult.Length; i++)
             {
-                moi.lxx.GetComponentInChildren<CatapultLogic>().m_charOnCatapult[i].EquipHelmet();
+                menuScenery.lxx.GetComponentInChildren<CatapultLogic>().m_charOnCatapult[i].EquipHelmet();
             }
         }
 
         public void mpe()
         {
-            if (currentButton == mom)
+            if (currentButton == moreCoinsButton)
             {
                 return;
             }
@@ -113,26 +113,26 @@ namespace Logic
         {
             // This flag on the camera control blocks entering while it is set, probably during a
             // zoom, so input during the zoom is ignored.
-            if (moh.isMoving)
+            if (shopCameraControl.isMoving)
             {
                 return;
             }
 
             PlayTweenEffects();
             RefreshMoney();
-            mol.PrepareShop();
-            moi.lxk.nle.SetActive(false);
+            shopCatalogue.PrepareShop();
+            menuScenery.lxk.nle.SetActive(false);
             // The canvas and its raycaster are switched together, so a hidden shop cannot catch
             // clicks.
             SetShopCanvasEnabled(true);
 
-            if (moi.lxx != null)
+            if (menuScenery.lxx != null)
             {
-                moi.ToggleCatapultLogic(false);
-                moi.lxx.GetComponentInChildren<CatapultLogic>().FreeCatapult();
+                menuScenery.ToggleCatapultLogic(false);
+                menuScenery.lxx.GetComponentInChildren<CatapultLogic>().FreeCatapult();
             }
 
-            mol.EnterShop(showPacks);
+            shopCatalogue.EnterShop(showPacks);
 
             // Only one of the more-coins button and the packs button slides in. Both start stacked
             // at the same hidden spot.
@@ -146,15 +146,15 @@ namespace Logic
             }
 
             ShowAdsButton();
-            moh.ZoomIn();
+            shopCameraControl.ZoomIn();
         }
 
         void ResetButtonPositions()
         {
-            mom.anchoredPosition = new Vector2(-845f, -307f);
+            moreCoinsButton.anchoredPosition = new Vector2(-845f, -307f);
             // The packs button shares the more-coins start position, so either can take the same
             // slot.
-            mon.anchoredPosition = mom.anchoredPosition;
+            packButton.anchoredPosition = moreCoinsButton.anchoredPosition;
             ResetAdsButtonPosition();
         }
 
@@ -162,7 +162,7 @@ namespace Logic
         {
             // Slides more-coins back to its hidden X (-845) and brings packs in only after that
             // finishes.
-            ExitAnimation(mom, -845f, ShowPacks);
+            ExitAnimation(moreCoinsButton, -845f, ShowPacks);
         }
 
         void OnApplicationFocus(bool hasFocus)
@@ -181,8 +181,8 @@ namespace Logic
 
         void SetShopCanvasEnabled(bool enabled)
         {
-            mor.enabled = enabled;
-            GraphicRaycaster raycaster = mor.GetComponent<GraphicRaycaster>();
+            shopScreenCanvas.enabled = enabled;
+            GraphicRaycaster raycaster = shopScreenCanvas.GetComponent<GraphicRaycaster>();
             raycaster.enabled = enabled;
         }
 
@@ -190,7 +190,7 @@ namespace Logic
         {
             ResetAdsButtonPosition();
             float delay = GetRandomDelay();
-            EntranceAnimation(moo, -1180f, true, delay);
+            EntranceAnimation(adsButton, -1180f, true, delay);
             // Takes the tween EntranceAnimation just stored, so ExitShop can kill it. This relies
             // on EntranceAnimation setting lastTween synchronously.
             adsButtonTween = lastTween;
@@ -211,10 +211,10 @@ namespace Logic
         public bool IsInShop()
         {
             // The canvas enabled state is the only record of being in the shop.
-            return mor.enabled;
+            return shopScreenCanvas.enabled;
         }
 
-        public void mpk(RectTransform target, float position, Action onComplete = null)
+        public void ExitAnimationScaledTime(RectTransform target, float position, Action onComplete = null)
         {
             lastTween = target.DOAnchorPosX(position, 1278f, true).SetUpdate(false)
                 .SetEase(Ease.InSine).OnComplete(delegate
@@ -228,31 +228,31 @@ namespace Logic
 
         public void SetUpgradeCost()
         {
-            mot.text = "LEVEL " + NewDataController.Instance.GetCurrentCatapultLevel() + "/" +
+            catapultLevelText.text = "LEVEL " + NewDataController.Instance.GetCurrentCatapultLevel() + "/" +
                        InitController.InitData.GetCatapultUpgradeLength(NewDataController.Instance.GetCurrentCatapultType());
             // A cost of -1 marks the maximum level, and the text then reads "Maximum" in place of
             // a number.
             if (InitController.Instance.GetCurrentCost() != -1f)
             {
-                mou.text = InitController.Instance.GetCurrentCost().ToString();
+                upgradeCostText.text = InitController.Instance.GetCurrentCost().ToString();
             }
             else
             {
-                mou.text = "Maximum";
+                upgradeCostText.text = "Maximum";
             }
         }
 
         public void RefreshMoney()
         {
-            mov.text = NewDataController.Instance.GetMoney().ToString();
+            moneyText.text = NewDataController.Instance.GetMoney().ToString();
         }
 
-        public void mpl()
+        public void ShowAlternateRewardedVideo()
         {
-            if (mop.ˢːˌʾˍˌˎ)
+            if (shopRewardedAd.ˢːˌʾˍˌˎ)
             {
                 SoundMgr.Instance.ButtonPress();
-                mop.WatchAd(OnAlternateVideoWatched);
+                shopRewardedAd.WatchAd(OnAlternateVideoWatched);
             }
         }
 
@@ -260,7 +260,7 @@ namespace Logic
         {
             // Collected once, including inactive children. Entries destroyed later become null and
             // are skipped in PlayTweenEffects.
-            tweenEffects = mor.GetComponentsInChildren<TweenEffectBase>();
+            tweenEffects = shopScreenCanvas.GetComponentsInChildren<TweenEffectBase>();
             // Buttons start off-screen before Start or any entrance tween can read their
             // positions.
             ResetButtonPositions();
@@ -270,64 +270,64 @@ namespace Logic
         {
             ResetAdsButtonPosition();
             float delay = GetRandomDelay();
-            EntranceAnimation(moo, 1099f, false, delay);
+            EntranceAnimation(adsButton, 1099f, false, delay);
             adsButtonTween = lastTween;
         }
 
-        public void mpp()
+        public void ShowShopRewardedVideo()
         {
-            if (mop.ˢːˌʾˍˌˎ)
+            if (shopRewardedAd.ˢːˌʾˍˌˎ)
             {
                 SoundMgr.Instance.ButtonPress();
-                mop.WatchAd(OnShopVideoWatched);
+                shopRewardedAd.WatchAd(OnShopVideoWatched);
             }
         }
 
         void ResetAdsButtonPosition()
         {
-            moo.anchoredPosition = new Vector2(-800f, -515f);
+            adsButton.anchoredPosition = new Vector2(-800f, -515f);
         }
 
         void OnShopVideoWatched()
         {
             // The reward is read when the video finishes and captured, so the popup callback
             // grants that amount even if the value changes later.
-            float reward = mop.GetShopVideoAdReward();
+            float reward = shopRewardedAd.GetShopVideoAdReward();
             PopupMenuManager.uim.OpenRewardPopup("Key:", "Wall", delegate
             {
                 AddReward(reward);
-            }, 1396f, mor.transform, true);
+            }, 1396f, shopScreenCanvas.transform, true);
         }
 
         void OnAlternateVideoWatched()
         {
-            float reward = mop.GetShopVideoAdReward();
+            float reward = shopRewardedAd.GetShopVideoAdReward();
             PopupMenuManager.uim.OpenRewardPopup("WaterTrigger", "CatapultParticle", delegate
             {
                 AddReward(reward);
-            }, 798f, mor.transform, false);
+            }, 798f, shopScreenCanvas.transform, false);
         }
 
         public void mpu(bool showPacks = false)
         {
-            if (moh.isMoving)
+            if (shopCameraControl.isMoving)
             {
                 return;
             }
 
             PlayTweenEffects();
             RefreshMoney();
-            mol.PrepareShop();
-            moi.lxk.nle.SetActive(false);
+            shopCatalogue.PrepareShop();
+            menuScenery.lxk.nle.SetActive(false);
             SetShopCanvasEnabled(false);
 
-            if (moi.lxx != null)
+            if (menuScenery.lxx != null)
             {
-                moi.ToggleCatapultLogic(true);
-                moi.lxx.GetComponentInChildren<CatapultLogic>().ghy();
+                menuScenery.ToggleCatapultLogic(true);
+                menuScenery.lxx.GetComponentInChildren<CatapultLogic>().ghy();
             }
 
-            mol.EnterShop(showPacks);
+            shopCatalogue.EnterShop(showPacks);
 
             if (!showPacks)
             {
@@ -339,7 +339,7 @@ namespace Logic
             }
 
             ShowAdsButton();
-            moh.ZoomIn();
+            shopCameraControl.ZoomIn();
         }
 
         float GetRandomDelay()
@@ -356,7 +356,7 @@ namespace Logic
         void SetContentScale(float scale)
         {
             Vector3 localScale = Vector3.one * scale;
-            mow.localScale = localScale;
+            contentRoot.localScale = localScale;
         }
 
         void OnExitShopAnimated()
@@ -364,12 +364,12 @@ namespace Logic
             SetShopCanvasEnabled(false);
             // Runs only after the menu items finish animating, so the shop stays visible and
             // clickable until then.
-            moi.lxk.SetMenuFromExitShopScreen();
+            menuScenery.lxk.SetMenuFromExitShopScreen();
         }
 
         public void ShowMoreCoinsButton(bool show, float delay = 0.3f)
         {
-            EntranceAnimation(mom, -1180f, show, delay);
+            EntranceAnimation(moreCoinsButton, -1180f, show, delay);
         }
 
         public void EntranceAnimation(RectTransform target, float position, bool show, float delay = 0.3f)
@@ -383,7 +383,7 @@ namespace Logic
             // and the tween starts, so a hide during the delay still targets the previous button.
             lastTween = target.DOAnchorPosX(position, 0.3f, false).SetUpdate(true).SetDelay(delay).SetEase(Ease.OutCirc).OnStart(delegate
             {
-                if (target != moo)
+                if (target != adsButton)
                 {
                     currentButton = target;
                 }
@@ -397,7 +397,7 @@ namespace Logic
 
         public void HideCurrentShowMoreCoins()
         {
-            if (currentButton == mom)
+            if (currentButton == moreCoinsButton)
             {
                 return;
             }
@@ -419,28 +419,28 @@ namespace Logic
 
         void OnRewardedVideoWatched()
         {
-            float reward = mop.GetShopVideoAdReward();
+            float reward = shopRewardedAd.GetShopVideoAdReward();
             PopupMenuManager.uim.OpenRewardPopup("Reward",
                 "You have successfully get your bonus!", delegate
                 {
                     AddReward(reward);
-                }, 1.5f, mor.transform, false);
+                }, 1.5f, shopScreenCanvas.transform, false);
         }
 
         public void ExitShop()
         {
-            if (moh.isMoving)
+            if (shopCameraControl.isMoving)
             {
                 return;
             }
 
             SoundMgr.Instance.ButtonPress();
-            moh.ZoomOut();
+            shopCameraControl.ZoomOut();
             // Slides whichever button is current back to -845 with no callback, so nothing
             // replaces it.
             HideCurrentButton();
             KillAdsButtonTween();
-            moi.lxk.nml.AnimateMenuItems(null, OnExitShopAnimated);
+            menuScenery.lxk.nml.AnimateMenuItems(null, OnExitShopAnimated);
         }
 
         public void HideCurrentButton(Action onComplete = null)
@@ -452,10 +452,10 @@ namespace Logic
 
         void ShowPacks()
         {
-            EntranceAnimation(mon, -1180f, true, 0f);
+            EntranceAnimation(packButton, -1180f, true, 0f);
         }
 
-        public void mqh(RectTransform target, float position, bool show, float delay = 0.3f)
+        public void EntranceAnimationScaledTime(RectTransform target, float position, bool show, float delay = 0.3f)
         {
             if (!show)
             {
@@ -464,7 +464,7 @@ namespace Logic
 
             lastTween = target.DOAnchorPosX(position, 1261f, true).SetUpdate(false).SetDelay(delay).SetEase(Ease.InOutQuint).OnStart(delegate
             {
-                if (target != moo)
+                if (target != adsButton)
                 {
                     currentButton = target;
                 }
@@ -484,18 +484,18 @@ namespace Logic
 
         public void mqj(Action onComplete = null)
         {
-            mpk(currentButton, 1016f, onComplete);
+            ExitAnimationScaledTime(currentButton, 1016f, onComplete);
         }
 
         public void SpawnCatapult()
         {
-            if (moi.lxx != null)
+            if (menuScenery.lxx != null)
             {
-                Destroy(moi.lxx);
-                moi.lxx = null;
+                Destroy(menuScenery.lxx);
+                menuScenery.lxx = null;
             }
-            moi.SpawnMenuCatapult();
-            moi.ToggleCatapultLogic(false);
+            menuScenery.SpawnMenuCatapult();
+            menuScenery.ToggleCatapultLogic(false);
         }
     }
 }

@@ -47,18 +47,18 @@ namespace Logic
 		public LockedShopSlot EquipButton;
 		public CatapultLockShopSlot catapultLock;
 		public ShopUpgradeIndicator upgradeIndicator;
-		public GameObject jfd; // price labels of the buy button
+		public GameObject priceLabels; // price labels of the buy button
 
 		public int UnlockLevel;
 		public int UnlockPrice;
-		public float jfp; // price of one purchase
-		public int jfq; // upgrade level of a skill or upgrade
+		public float buyPrice; // price of one purchase
+		public int purchaseProgression; // upgrade level of a skill or upgrade
 		/// <summary>
 		/// True while the lock overlay is shown.
 		/// </summary>
 		public bool mIsShown;
 		public bool isUnlocked;
-		public bool uht; // the skill sits in a battle slot
+		public bool isEquipped; // the skill sits in a battle slot
 		int itemCount;
 
 		void Start()
@@ -78,13 +78,13 @@ namespace Logic
 			ShopPrices.ShopData data = ShopPrices.Instance.GetDataBySlot(this);
 			if (data != null)
 			{
-				jfp = data.BuyValue;
+				buyPrice = data.BuyValue;
 				UnlockLevel = data.LevelNeed;
 				UnlockPrice = data.UnlockNowPrice;
 				mIsShown = data.IsLockedByLevel && EquipButton != null;
 			}
 			if (priceText != null)
-				priceText.text = jfp.ToString();
+				priceText.text = buyPrice.ToString();
 
 			if (EquipButton != null)
 				EquipButton.InitUnlockNowPanel(this);
@@ -139,7 +139,7 @@ namespace Logic
 				case InventoryItemType.Catapult:
 					if (data.GetCatapultState(itemIndex) == 0)
 					{
-						if (!Pay(jfp))
+						if (!Pay(buyPrice))
 							return;
 						data.BuyCatapult(itemIndex);
 						isUnlocked = true;
@@ -151,7 +151,7 @@ namespace Logic
 				case InventoryItemType.Helmet:
 					if (data.GetHelmetState(itemIndex) == 0)
 					{
-						if (!Pay(jfp))
+						if (!Pay(buyPrice))
 							return;
 						data.SetHelmetState(itemIndex, 1);
 						data.SaveHelmetState(itemIndex);
@@ -161,7 +161,7 @@ namespace Logic
 				case InventoryItemType.Shield:
 					if (data.GetShieldState(itemIndex) == 0)
 					{
-						if (!Pay(jfp))
+						if (!Pay(buyPrice))
 							return;
 						data.SetShieldState(itemIndex, 1);
 						data.SaveShieldState(itemIndex);
@@ -169,12 +169,12 @@ namespace Logic
 					EquipItem();
 					break;
 				case InventoryItemType.Weapon:
-					if (!Pay(jfp))
+					if (!Pay(buyPrice))
 						return;
 					SetItemCount(ProjectileControl.iii.BuyProjectile(itemIndex, 1));
 					break;
 				case InventoryItemType.Skill:
-					if (!Pay(jfp))
+					if (!Pay(buyPrice))
 						return;
 					SetItemCount(SkillsControl.jui.BuySkill(itemIndex));
 					EquipItem();
@@ -266,7 +266,7 @@ namespace Logic
 		}
 
 		/// <summary>
-		/// Level and count labels of skill and upgrade slots; jfq keeps the level for the saved data.
+		/// Level and count labels of skill and upgrade slots; purchaseProgression keeps the level for the saved data.
 		/// </summary>
 		public void UpdateSkillsAndUpgradesUI()
 		{
@@ -274,23 +274,23 @@ namespace Logic
 			switch (type)
 			{
 				case InventoryItemType.Skill:
-					jfq = SkillsControl.jui.GetSkillUpgradeState(itemIndex);
+					purchaseProgression = SkillsControl.jui.GetSkillUpgradeState(itemIndex);
 					SetItemCount(SkillsControl.jui.jul[itemIndex]);
 					maxLevel = InitController.InitData.GetSkillUpgradeLength(itemIndex);
 					break;
 				case InventoryItemType.Upgrade:
-					jfq = NewDataController.Instance.GetUpgradesState(itemIndex);
+					purchaseProgression = NewDataController.Instance.GetUpgradesState(itemIndex);
 					maxLevel = InitController.InitData.GetUpgradeLevelCount(UpgradeIndex);
 					break;
 				default:
 					return;
 			}
 			if (levelText != null)
-				levelText.text = jfq + "/" + maxLevel;
+				levelText.text = purchaseProgression + "/" + maxLevel;
 			if (upgradeIndicator != null)
 			{
 				upgradeIndicator.Init(maxLevel);
-				upgradeIndicator.ActivateIndicator(jfq);
+				upgradeIndicator.ActivateIndicator(purchaseProgression);
 			}
 		}
 

@@ -224,13 +224,13 @@ namespace Logic
 				// This is a squared distance. A threshold of 40 is roughly 6.3 world units from
 				// the icon.
 				dragDistance = (GetPointerWorldPosition() - a.transform.position).sqrMagnitude;
-				PlayerSkillsType cache = jvp(a.nsq);
+				PlayerSkillsType cache = jvp(a.battleSlot);
 				//подняли/или перетащили в область боя
 				if (dragDistance > dragThreshold)
 				{
 					if (IsPreviewAreaSkill(cache))
 					{
-						ShowSkillArea(true, a.nsq, cache);
+						ShowSkillArea(true, a.battleSlot, cache);
 					}
 
 					//Falling area needed
@@ -277,7 +277,7 @@ namespace Logic
 		void CreateLargeDragIcon(IngameShopControls a)
 		{
 			canvas = GameMenuControl.Instance.kxu;
-			dragIcon = Instantiate(a.nsm, GetPointerWorldPosition(), a.nsm.transform.rotation, canvas.transform);
+			dragIcon = Instantiate(a.skillIcon, GetPointerWorldPosition(), a.skillIcon.transform.rotation, canvas.transform);
 			dragIcon.transform.localScale = new Vector3(1458, 305, 1867);
 		}
 
@@ -291,7 +291,7 @@ namespace Logic
 		void SpawnSkillInBackground(int a, Vector3 b)
 		{
 
-			GameObject prefab = IngameShop.Instance.ljs[a];
+			GameObject prefab = IngameShop.Instance.slotSkillPrefabs[a];
 			int upg = GetUpgradeLevel(a);
 			PlayerSkillsType t = jvp(a);
 			Vector3 pos = new Vector3(b.x, prefab.transform.position.y, 1892);
@@ -357,7 +357,7 @@ namespace Logic
 			{
 				if (isDragging)
 				{
-					PlayerSkillsType cache = GetSkillType(a.nsq);
+					PlayerSkillsType cache = GetSkillType(a.battleSlot);
 					if (dragDistance > dragThreshold)
 					{
 						//выставляем точку взрыва в экран
@@ -369,7 +369,7 @@ namespace Logic
 
 						if (HasTargetArea(cache))
 						{
-							ShowSkillArea(false, a.nsq, cache);
+							ShowSkillArea(false, a.battleSlot, cache);
 						}
 
 						isDragging = false;
@@ -389,16 +389,16 @@ namespace Logic
 
 		void TryCastSkill(IngameShopControls a)
 		{
-			// Casts at most once per button: nsv latches true. It also only casts while the
+			// Casts at most once per button: skillCast latches true. It also only casts while the
 			// catapult is the player's (side Player1).
-			if (a.nsv == false && GlobalLogic.Instance.m_catapult != null && GlobalLogic.Instance.m_catapult.gfx == Side.Player1)
+			if (a.skillCast == false && GlobalLogic.Instance.m_catapult != null && GlobalLogic.Instance.m_catapult.gfx == Side.Player1)
 			{
-				a.nsv = true;
+				a.skillCast = true;
 
-				IngameShop.Instance.StartSkillRecharge(a.nsq);
+				IngameShop.Instance.StartSkillRecharge(a.battleSlot);
 
 				// juy is the cast position, the strike point set while the skill is dragged.
-				SpawnSkill(a.nsq, juy);
+				SpawnSkill(a.battleSlot, juy);
 				TutorialManager.Instance.EndTutorial();
 			}
 		}
@@ -470,7 +470,7 @@ namespace Logic
 		void CreateDragIcon(IngameShopControls a)
 		{
 			canvas = GameMenuControl.Instance.kxu;
-			dragIcon = Instantiate(a.nsm, GetPointerWorldPosition(), a.nsm.transform.rotation, canvas.transform);
+			dragIcon = Instantiate(a.skillIcon, GetPointerWorldPosition(), a.skillIcon.transform.rotation, canvas.transform);
 			dragIcon.transform.localScale = new Vector3(2, 2, 2);
 		}
 
@@ -486,7 +486,7 @@ namespace Logic
 			{
 				if (isDragging)
 				{
-					PlayerSkillsType cache = GetSkillType(a.nsq);
+					PlayerSkillsType cache = GetSkillType(a.battleSlot);
 
 					if (dragDistance > dragThreshold)
 					{
@@ -498,7 +498,7 @@ namespace Logic
 
 						if (IsPreviewAreaSkill(cache))
 						{
-							ShowSkillArea(false, a.nsq, cache);
+							ShowSkillArea(false, a.battleSlot, cache);
 						}
 
 						isDragging = false;
@@ -519,7 +519,7 @@ namespace Logic
 			{
 				firstSlot.SetSprite(GetSpriteByIndex(jur[1]));
 
-				infoButtons[jur[0]].uht = false;
+				infoButtons[jur[0]].isEquipped = false;
 				empty = false;
 			}
 			if (!empty)
@@ -531,7 +531,7 @@ namespace Logic
 			if (jur[0] > -1)
 			{
 				secondSlot.SetSprite(GetSpriteByIndex(jur[1]));
-                infoButtons[jur[0]].uht = true;
+                infoButtons[jur[0]].isEquipped = true;
 				empty = false;
 
 			}
@@ -546,7 +546,7 @@ namespace Logic
 			if (jur[6] > -1)
 			{
 				thirdSlot.SetSprite(GetSpriteByIndex(jur[4]));
-                infoButtons[jur[3]].uht = true;
+                infoButtons[jur[3]].isEquipped = true;
                 empty = false;
 
 			}
@@ -582,7 +582,7 @@ namespace Logic
 		void SpawnSkill(int a, Vector3 b)
 		{
 
-			GameObject c = IngameShop.Instance.ljs[a];
+			GameObject c = IngameShop.Instance.slotSkillPrefabs[a];
 			int upg = GetUpgradeLevel(a);
 			PlayerSkillsType d = GetSkillType(a);
 			// The effect spawns at the pointer's x but keeps the prefab's own height. A whirlpool
@@ -619,12 +619,12 @@ namespace Logic
 					//вычисляем точку удара в экран
 					Vector3 c = new Vector3(GetPointerWorldPosition().x, 0, 0);
 					dragDistance = (GetPointerWorldPosition() - a.transform.position).sqrMagnitude;
-					PlayerSkillsType cache = GetSkillType(a.nsq);
+					PlayerSkillsType cache = GetSkillType(a.battleSlot);
 					//подняли/или перетащили в область боя
 					if (dragDistance > dragThreshold)
 					{
 						if (HasTargetArea(cache) == true)
-							ShowSkillArea(true, a.nsq, cache);
+							ShowSkillArea(true, a.battleSlot, cache);
 						//Falling area needed
 						GameMenuControl.Instance.kyf.SetPosition(c);
 						juy = c;
@@ -721,7 +721,7 @@ namespace Logic
 			{
 				firstSlot.SetSprite(GetSpriteByIndex(jur[0]));
 
-                infoButtons[jur[0]].uht = true;
+                infoButtons[jur[0]].isEquipped = true;
 				empty = true;
 			}
 			if (!empty)
@@ -734,7 +734,7 @@ namespace Logic
 			{
 				secondSlot.SetSprite(GetSpriteByIndex(jur[1]));
 
-                infoButtons[jur[1]].uht = true;
+                infoButtons[jur[1]].isEquipped = true;
 				empty = true;
 			}
 
@@ -749,7 +749,7 @@ namespace Logic
 			{
 				thirdSlot.SetSprite(GetSpriteByIndex(jur[2]));
 
-                infoButtons[jur[2]].uht = true;
+                infoButtons[jur[2]].isEquipped = true;
 				empty = true;
 			}
 

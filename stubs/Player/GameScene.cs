@@ -386,7 +386,7 @@ public static partial class Scenes
         {
             var button = ButtonUnder(bar.transform, s_ShopBarNames[i]);
             var panel = button.gameObject.AddComponent<IngameShopControls>();
-            panel.nsm = button.GetComponent<Image>();
+            panel.skillIcon = button.GetComponent<Image>();
             panel.countText = Label(button.transform, "Count");
             panel.priceText = Label(button.transform, "Price");
             panel.rechargeImage = Ui("Recharge", button.transform).gameObject.AddComponent<Image>();

@@ -107,9 +107,9 @@ public static partial class Scenes
         packs.starterPack_Ads = PackTemplate(BuyPackManager.PackType.StarterPack_Ads);
         packs.expertPack_Ads = PackTemplate(BuyPackManager.PackType.ExpertPack_Ads);
         packs.treasureChest = PackTemplate(BuyPackManager.PackType.TreasureChest);
-        var packsButton = shop.mon.gameObject;
+        var packsButton = shop.packButton.gameObject;
         packsButton.AddComponent<Image>();
-        packsButton.AddComponent<Button>().onClick.AddListener(PacksPanel(shop.mor.transform).OpenPanel);
+        packsButton.AddComponent<Button>().onClick.AddListener(PacksPanel(shop.shopScreenCanvas.transform).OpenPanel);
 
         menu.dailyRewardsUI = DailyRewards(canvas);
         menu.freeGiftUI = FreeGift(canvas);
@@ -285,16 +285,16 @@ public static partial class Scenes
         root.gameObject.AddComponent<GraphicRaycaster>().enabled = false;
         var content = Ui("Content", root);
         var control = root.gameObject.AddComponent<ShopControl>();
-        control.moh = shopCamera;
-        control.moi = scenery;
-        control.mor = shopCanvas;
-        control.mow = content;
-        control.mom = Ui("MoreCoinsButton", root);
-        control.mon = Ui("PacksButton", root);
-        control.moo = Ui("AdsButton", root);
-        control.mot = Label(content, "CatapultLevel");
-        control.mou = Label(content, "UpgradeCost");
-        control.mov = Label(content, "Money");
+        control.shopCameraControl = shopCamera;
+        control.menuScenery = scenery;
+        control.shopScreenCanvas = shopCanvas;
+        control.contentRoot = content;
+        control.moreCoinsButton = Ui("MoreCoinsButton", root);
+        control.packButton = Ui("PacksButton", root);
+        control.adsButton = Ui("AdsButton", root);
+        control.catapultLevelText = Label(content, "CatapultLevel");
+        control.upgradeCostText = Label(content, "UpgradeCost");
+        control.moneyText = Label(content, "Money");
         Label(content, "Balance").gameObject.AddComponent<UpdateMoneyUI>();
         var appear = content.gameObject.AddComponent<ScaleTweenEffect>();
         appear.duration = 0.2f;
@@ -304,7 +304,7 @@ public static partial class Scenes
 
         var player = content.gameObject.AddComponent<PlayerShop>();
         ButtonUnder(content, "UpgradeCatapultButton").onClick.AddListener(player.UpgradeCatapult);
-        control.mol = player;
+        control.shopCatalogue = player;
         player.mainControl = scenery;
         player.shopControl = control;
         var page = Ui("Catapults", content);
@@ -365,8 +365,8 @@ public static partial class Scenes
         shield.buttonClear.onClick.AddListener(shield.ClearShieldSlotBtn);
         player.shieldSlot = shield;
 
-        control.mop = VideoAd(control.moo, "ShopRewardedAd");
-        control.mop.ShopToWatchVideoButton.onClick.AddListener(control.ShowRewardedVideo);
+        control.shopRewardedAd = VideoAd(control.adsButton, "ShopRewardedAd");
+        control.shopRewardedAd.ShopToWatchVideoButton.onClick.AddListener(control.ShowRewardedVideo);
         CoinShop(content);
         AdRemoval(content);
         return control;
@@ -401,7 +401,7 @@ public static partial class Scenes
         slot.priceText = price;
         slot.countText = Label(root, "Count");
         slot.levelText = Label(root, "Level");
-        slot.jfd = prices.gameObject;
+        slot.priceLabels = prices.gameObject;
         slot.buyButton = buy;
         buy.onClick.AddListener(slot.BuyItem);
         if (type == InventoryItemType.Skill || type == InventoryItemType.Upgrade)
@@ -862,8 +862,8 @@ public static partial class Scenes
         manager.kss = Hand(root, "Hand", TutorialHandMove.HandMoveType.Click);
         manager.kst = Hand(root, "MapHand", TutorialHandMove.HandMoveType.Click);
         manager.ksu = campaignBlock;
-        var content = shop.mow;
-        manager.ksy = shop.mol.SkillsSlots[0];
+        var content = shop.contentRoot;
+        manager.ksy = shop.shopCatalogue.SkillsSlots[0];
         manager.ksv = content.Find("SkillsTab");
         manager.ksw = manager.ksy.buyButton.transform;
         manager.ksx = content.Find("BackButton");

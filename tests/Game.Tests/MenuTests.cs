@@ -345,7 +345,7 @@ public class MenuTests : MenuTest
         Assert.Equal(TutorialManager.TutorialSteps.BackToLevels, TutorialManager.Instance.CurrentTutorialStep);
         Assert.Equal(money, Data.GetMoney());
         Seconds(1);
-        Assert.Equal(50f, Named<ShopSlot>("RainOfArrows").jfp);
+        Assert.Equal(50f, Named<ShopSlot>("RainOfArrows").buyPrice);
 
         Type("tap BackButton");
         Seconds(1);

@@ -103,7 +103,7 @@ public class ShopTests : MenuTest
         Assert.Equal(11, Data.GetCurrentCatapultLevel());
         // 300 + 500 + 800 + 1200 + 1700 + 2300 + 3000 + 3800 + 4700 + 5700: level 1 to 11, the twelfth refused.
         Assert.Equal(40000 - 24000, Data.GetMoney());
-        Assert.Equal("Maximum", Object.FindObjectOfType<ShopControl>().mou.text);
+        Assert.Equal("Maximum", Object.FindObjectOfType<ShopControl>().upgradeCostText.text);
     }
 
     [Fact]
@@ -120,7 +120,7 @@ public class ShopTests : MenuTest
         Assert.Equal(new[] { 0, -1, -1 }, SkillsControl.jui.jur);
         Click("ClearSkillSlot0");
         Assert.Equal(new[] { -1, -1, -1 }, SkillsControl.jui.jur);
-        Assert.False(Slot("RainOfArrows").uht);
+        Assert.False(Slot("RainOfArrows").isEquipped);
     }
 
     [Fact]
