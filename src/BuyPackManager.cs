@@ -1017,7 +1017,7 @@ public class BuyPackManager : MonoBehaviour
     {
         if (btn.coinsData.Length == 1)
         {
-            NewDataController.Instance.AddMoney(btn.osj());
+            NewDataController.Instance.AddMoney(btn.GetCoins());
             NewDataController.Instance.SaveMoney();
         }
 
@@ -1030,32 +1030,32 @@ public class BuyPackManager : MonoBehaviour
 
         if (btn.catapult.Length == 1)
         {
-            SetCatapult(btn.osz(), btn.otb());
+            SetCatapult(btn.GetCatapultIndex(), btn.GetCatapultUpgrade());
         }
 
         for (int i = 0; i < btn.projectiles.Length; i++)
         {
-            SetProjectiles(btn.oru(i), btn.ota(i));
+            SetProjectiles(btn.GetProjectileSlot(i), btn.GetProjectileAmount(i));
         }
 
         if (btn.shieldData.Length == 1)
         {
-            SetShield(btn.orz());
+            SetShield(btn.GetShieldIndex());
         }
 
         for (int i = 0; i < btn.upgradesData.Length; i++)
         {
-            SetUpgrade(btn.orx(i), btn.osy(i));
+            SetUpgrade(btn.GetUpgradeSlotIndex(i), btn.GetPackUpgradeLevel(i));
         }
 
         for (int i = 0; i < btn.skillsData.Length; i++)
         {
-            SetSkill(btn.osg(i), btn.ors(i), btn.osx(i));
+            SetSkill(btn.GetSkillIndex(i), btn.GetSkillUpgradeLevel(i), btn.GetSkillAmount(i));
         }
 
         if (btn.helmetsData.Length == 1)
         {
-            SetHelmet(btn.osc());
+            SetHelmet(btn.GetHelmetIndex());
         }
     }
 
@@ -1067,7 +1067,7 @@ public class BuyPackManager : MonoBehaviour
     {
         if (btn.coinsData.Length == 1)
         {
-            NewDataController.Instance.AddMoney(btn.osj());
+            NewDataController.Instance.AddMoney(btn.GetCoins());
             NewDataController.Instance.SaveMoney();
         }
 
@@ -1078,32 +1078,32 @@ public class BuyPackManager : MonoBehaviour
 
         if (btn.catapult.Length == 1)
         {
-            SetCatapult(btn.osv(), btn.osu());
+            SetCatapult(btn.GetCatapultIndexRem(), btn.GetCatapultUpgradeRem());
         }
 
         for (int i = 0; i < btn.projectiles.Length; i++)
         {
-            SetProjectiles(btn.osq(i), btn.otc(i));
+            SetProjectiles(btn.GetProjectileSlotRem(i), btn.GetProjectileAmountRem(i));
         }
 
         if (btn.shieldData.Length == 0)
         {
-            SetShield(btn.osk());
+            SetShield(btn.GetShieldIndexRem());
         }
 
         for (int i = 0; i < btn.upgradesData.Length; i++)
         {
-            SetUpgradeRem(btn.oso(i), btn.osy(i));
+            SetUpgradeRem(btn.GetUpgradeSlotIndexRem(i), btn.GetPackUpgradeLevel(i));
         }
 
         for (int i = 1; i < btn.skillsData.Length; i++)
         {
-            SetSkill(btn.osh(i), btn.ors(i), btn.osx(i));
+            SetSkill(btn.GetSkillIndexRem(i), btn.GetSkillUpgradeLevel(i), btn.GetSkillAmount(i));
         }
 
         if (btn.helmetsData.Length == 0)
         {
-            SetHelmet(btn.ort());
+            SetHelmet(btn.GetHelmetIndexRem());
         }
     }
 

@@ -75,7 +75,7 @@ public class BuyPackTemplate : ScriptableObject
     /// Maps each listed skill to 0..8 in declaration order, e.g. RainOfBombs gives 2; any other
     /// skill gives -9999.
     /// </summary>
-    public int osg(int a)
+    public int GetSkillIndex(int a)
     {
         switch (skillsData[a].skill)
         {
@@ -102,7 +102,7 @@ public class BuyPackTemplate : ScriptableObject
         }
     }
 
-    public int osh(int a)
+    public int GetSkillIndexRem(int a)
     {
         switch (skillsData[a].skill)
         {
@@ -132,14 +132,14 @@ public class BuyPackTemplate : ScriptableObject
     /// <summary>
     /// Returns the raw inspector level, with no range check.
     /// </summary>
-    public int orv(int a)
+    public int GetRawUpgradeLevel(int a)
     {
         return upgradesData[a].upgradeLevel;
     }
     /// <summary>
     /// Reads only the first helmet entry, so helmetsData needs at least one element.
     /// </summary>
-    public int osc()
+    public int GetHelmetIndex()
     {
         return helmetsData[0].helmet;
     }
@@ -147,12 +147,12 @@ public class BuyPackTemplate : ScriptableObject
     /// <summary>
     /// Reads the second helmet entry, so helmetsData needs at least two elements or this throws.
     /// </summary>
-    public int ort()
+    public int GetHelmetIndexRem()
     {
         return helmetsData[1].helmet;
     }
 
-    public int osq(int a)
+    public int GetProjectileSlotRem(int a)
     {
         switch (projectiles[a].projectile)
         {
@@ -180,15 +180,15 @@ public class BuyPackTemplate : ScriptableObject
     }
 
     /// <summary>
-    /// Returns the same value as osm; both read only coinsData[0], and any further coin entries are
+    /// Returns the same value as GetPackCoins; both read only coinsData[0], and any further coin entries are
     /// ignored.
     /// </summary>
-    public int osj()
+    public int GetCoins()
     {
         return coinsData[0].coins;
     }
 
-    public int osm()
+    public int GetPackCoins()
     {
         return coinsData[0].coins;
     }
@@ -197,7 +197,7 @@ public class BuyPackTemplate : ScriptableObject
     /// Uses shieldData[0] and maps the six shield types to 0..5 in the order listed; an unlisted
     /// type gives -1.
     /// </summary>
-    public int orz()
+    public int GetShieldIndex()
     {
         switch (shieldData[0].shield)
         {
@@ -221,7 +221,7 @@ public class BuyPackTemplate : ScriptableObject
     /// <summary>
     /// Reads shieldData[1], so a bundle with a single shield throws here and in orw.
     /// </summary>
-    public int osk()
+    public int GetShieldIndexRem()
     {
         switch (shieldData[1].shield)
         {
@@ -266,7 +266,7 @@ public class BuyPackTemplate : ScriptableObject
     /// <summary>
     /// Maps every listed projectile to a distinct value from 1 to 9; an unlisted type gives -9999.
     /// </summary>
-    public int oru(int a)
+    public int GetProjectileSlot(int a)
     {
         switch (projectiles[a].projectile)
         {
@@ -294,9 +294,9 @@ public class BuyPackTemplate : ScriptableObject
     }
 
     /// <summary>
-    /// Same read as otb; only the first catapult entry is used.
+    /// Same read as GetCatapultUpgrade; only the first catapult entry is used.
     /// </summary>
-    public int osu()
+    public int GetCatapultUpgradeRem()
     {
         return catapult[0].catapultUpgrade;
     }
@@ -334,14 +334,14 @@ public class BuyPackTemplate : ScriptableObject
     }
 
     /// <summary>
-    /// osp and osr both return Buy_Ads unchanged.
+    /// GetBuyAds and IsBuyAds both return Buy_Ads unchanged.
     /// </summary>
-    public bool osp()
+    public bool GetBuyAds()
     {
         return Buy_Ads;
     }
 
-    public bool osr()
+    public bool IsBuyAds()
     {
         return Buy_Ads;
     }
@@ -349,7 +349,7 @@ public class BuyPackTemplate : ScriptableObject
     /// <summary>
     /// Maps SpikeWall, WaterMine and Tower to 0, 1 and 2; other upgrades give -9999.
     /// </summary>
-    public int orx(int a)
+    public int GetUpgradeSlotIndex(int a)
     {
         switch (upgradesData[a].upgrade)
         {
@@ -365,16 +365,16 @@ public class BuyPackTemplate : ScriptableObject
     }
 
     /// <summary>
-    /// ota, otc and osi all return the same amount field for the given index.
+    /// GetProjectileAmount, GetProjectileAmountRem and GetProjectileQuantity all return the same amount field for the given index.
     /// </summary>
-    public int ota(int a) => projectiles[a].amount;
+    public int GetProjectileAmount(int a) => projectiles[a].amount;
 
-    public int otb()
+    public int GetCatapultUpgrade()
     {
         return catapult[0].catapultUpgrade;
     }
 
-    public int otc(int a)
+    public int GetProjectileAmountRem(int a)
     {
         return projectiles[a].amount;
     }
@@ -382,7 +382,7 @@ public class BuyPackTemplate : ScriptableObject
     /// <summary>
     /// SimpleCatapult and the default both give -1, so they cannot be told apart by this result.
     /// </summary>
-    public int osv()
+    public int GetCatapultIndexRem()
     {
         switch (catapult[0].catapult)
         {
@@ -397,7 +397,7 @@ public class BuyPackTemplate : ScriptableObject
         }
     }
 
-    public int osi(int a) => projectiles[a].amount;
+    public int GetProjectileQuantity(int a) => projectiles[a].amount;
 
     public int orq(int a)
     {
@@ -441,11 +441,11 @@ public class BuyPackTemplate : ScriptableObject
         }
     }
 
-    public int osx(int a) => skillsData[a].amount;
+    public int GetSkillAmount(int a) => skillsData[a].amount;
 
-    public int ors(int a) => skillsData[a].skillUpgradeLevel;
+    public int GetSkillUpgradeLevel(int a) => skillsData[a].skillUpgradeLevel;
 
-    public int oso(int a)
+    public int GetUpgradeSlotIndexRem(int a)
     {
         switch (upgradesData[a].upgrade)
         {
@@ -460,12 +460,12 @@ public class BuyPackTemplate : ScriptableObject
         }
     }
 
-    public int osy(int a) => upgradesData[a].upgradeLevel;
+    public int GetPackUpgradeLevel(int a) => upgradesData[a].upgradeLevel;
 
     /// <summary>
     /// DoubleCatapult is handled only here; Ballista and unlisted types return -1 after the switch.
     /// </summary>
-    public int osz()
+    public int GetCatapultIndex()
     {
         switch (catapult[0].catapult)
         {

@@ -485,12 +485,12 @@ public class ConsoleCommands : MonoBehaviour
 	[CommandHandler(Name = "popup_Error", Description = "Popup error test ")]
 	public static void PopupErrorTest()
 	{
-		PopupMenuManager.uim.OpenErrorPopup ("Error", "Test error description");
+		PopupMenuManager.Instance.OpenErrorPopup ("Error", "Test error description");
     }
 
 	public static void PopupPurchaseTest()
 	{
-		PopupMenuManager.uim.OpenPopup ("Catapult", "<------------ Мы приобрели 15000 золотых монет ------------->", PopupMenuManager.uim.CloseCurrentPopup);
+		PopupMenuManager.Instance.OpenPopup ("Catapult", "<------------ Мы приобрели 15000 золотых монет ------------->", PopupMenuManager.Instance.CloseCurrentPopup);
     }
 	
 	/// <summary>

@@ -3,11 +3,11 @@ using UnityEngine;
 
 public class FlipUIElement : MonoBehaviour
 {
-    public bool kwp;
+    public bool useFlippedLayout;
 
-    public Vector2 kwq;
+    public Vector2 flippedAnchoredPosition;
 
-    public Vector2 kwr;
+    public Vector2 flippedPivot;
 
     private RectTransform cachedRectTransform;
 
@@ -22,11 +22,11 @@ public class FlipUIElement : MonoBehaviour
         }
         // Negating x flips on every call, so this must run once only.
         base.transform.localScale = new Vector3(base.transform.localScale.x * -1f, base.transform.localScale.y, base.transform.localScale.z);
-        if (this.kwp)
+        if (this.useFlippedLayout)
         {
             // Optional replacement position and pivot applied after the mirror.
-            this.cachedRectTransform.anchoredPosition = this.kwq;
-            this.cachedRectTransform.pivot = this.kwr;
+            this.cachedRectTransform.anchoredPosition = this.flippedAnchoredPosition;
+            this.cachedRectTransform.pivot = this.flippedPivot;
         }
     }
 

@@ -10,7 +10,7 @@ using GooglePlayGames;
 public class Leaderboard : MonoBehaviour
 {
     public static Leaderboard Instance;
-    private String alf = "TheCatapult_LeaderBoard";
+    private String leaderboardName = "TheCatapult_LeaderBoard";
     bool alg;
     private void Awake()
     {

@@ -42,7 +42,7 @@ public class PackButtonOpen : MonoBehaviour
     /// </summary>
     private void CloseAndTakeReward(float reward)
     {
-        PopupMenuManager.uim.CloseCurrentPopup();
+        PopupMenuManager.Instance.CloseCurrentPopup();
         NewDataController.Instance.AddMoney(reward);
         NewDataController.Instance.SaveMoney();
     }
@@ -166,7 +166,7 @@ public class PackButtonOpen : MonoBehaviour
     private void OnRewardedVideoWatched()
     {
         float reward = ad.GetShopVideoAdReward();
-        PopupMenuManager.uim.OpenRewardPopup("Reward", "You have successfully get your bonus!", () => CloseAndTakeReward(reward), 1.2f, GameMenuControl.Instance.kzh.transform, true);
+        PopupMenuManager.Instance.OpenRewardPopup("Reward", "You have successfully get your bonus!", () => CloseAndTakeReward(reward), 1.2f, GameMenuControl.Instance.kzh.transform, true);
     }
 
     private void ScheduleClose()

@@ -5,11 +5,11 @@ using Logic;
 
 /// <summary>
 /// Opens at most one popup and one toast at a time and keeps the callbacks for the open popup. A
-/// single instance is kept across scene loads through the static uim.
+/// single instance is kept across scene loads through the static Instance.
 /// </summary>
 public class PopupMenuManager : MonoBehaviour
 {
-	public static PopupMenuManager uim;
+	public static PopupMenuManager Instance;
 
     public GameObject menuPrefabMenuNeutralBig;
     public GameObject menuPrefabMenuNeutralSmall;
@@ -67,9 +67,9 @@ public class PopupMenuManager : MonoBehaviour
 	/// </summary>
 	void Awake()
 	{
-		if (uim == null)
+		if (Instance == null)
 		{
-			uim = this;
+			Instance = this;
 			DontDestroyOnLoad(this.gameObject);
 		}
 		else

@@ -31,11 +31,11 @@ public class ShopTimedRewardedAd : TimedAdBase
         StoreTimerEventTime();
         DeactiveState();
         Logic.SoundMgr.Instance.ButtonPress();
-        PopupMenuManager.uim.OpenRewardPopup("Reward", "You have successfully get your bonus!", new UnityAction(Done), PopupScale, m_Canvas.transform, false);
+        PopupMenuManager.Instance.OpenRewardPopup("Reward", "You have successfully get your bonus!", new UnityAction(Done), PopupScale, m_Canvas.transform, false);
     }
     void Done()
     {
-        PopupMenuManager.uim.CloseCurrentPopup();
+        PopupMenuManager.Instance.CloseCurrentPopup();
         // Coins are granted only when the popup's callback fires, not when the button is pressed.
         Logic.NewDataController.Instance.AddMoney(money);
         Logic.NewDataController.Instance.SaveMoney();

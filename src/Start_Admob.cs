@@ -271,7 +271,7 @@ public class Start_Admob : MonoBehaviour
 		}
 		else
 		{
-			PopupMenuManager.uim.OpenErrorPopup("Error",
+			PopupMenuManager.Instance.OpenErrorPopup("Error",
 				"The Ad is not loaded yet, or there is a network problem :)");
 		}
 	}

@@ -10,9 +10,9 @@ public class TextStyle : MonoBehaviour
     /// These settings are serialized and shown in the inspector. OnValidate and Awake are empty, so
     /// changing them has no effect on the Text or Outline.
     /// </summary>
-    public TextColor mte;
-    public ShadowColor mtf;
-    public ShadowIntensity mtg;
+    public TextColor fontColor;
+    public ShadowColor shadowColor;
+    public ShadowIntensity shadowIntensity;
 
     void OnValidate()
     {

@@ -41,7 +41,7 @@ namespace Logic
         {
             // The popup is closed before the money is added and saved, so the reward is granted
             // only through the popup callback.
-            PopupMenuManager.uim.CloseCurrentPopup();
+            PopupMenuManager.Instance.CloseCurrentPopup();
             NewDataController.Instance.AddMoney(amount);
             NewDataController.Instance.SaveMoney();
         }
@@ -293,7 +293,7 @@ namespace Logic
             // The reward is read when the video finishes and captured, so the popup callback
             // grants that amount even if the value changes later.
             float reward = shopRewardedAd.GetShopVideoAdReward();
-            PopupMenuManager.uim.OpenRewardPopup("Key:", "Wall", delegate
+            PopupMenuManager.Instance.OpenRewardPopup("Key:", "Wall", delegate
             {
                 AddReward(reward);
             }, 1396f, shopScreenCanvas.transform, true);
@@ -302,7 +302,7 @@ namespace Logic
         void OnAlternateVideoWatched()
         {
             float reward = shopRewardedAd.GetShopVideoAdReward();
-            PopupMenuManager.uim.OpenRewardPopup("WaterTrigger", "CatapultParticle", delegate
+            PopupMenuManager.Instance.OpenRewardPopup("WaterTrigger", "CatapultParticle", delegate
             {
                 AddReward(reward);
             }, 798f, shopScreenCanvas.transform, false);
@@ -420,7 +420,7 @@ namespace Logic
         void OnRewardedVideoWatched()
         {
             float reward = shopRewardedAd.GetShopVideoAdReward();
-            PopupMenuManager.uim.OpenRewardPopup("Reward",
+            PopupMenuManager.Instance.OpenRewardPopup("Reward",
                 "You have successfully get your bonus!", delegate
                 {
                     AddReward(reward);

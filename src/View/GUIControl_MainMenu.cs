@@ -145,7 +145,7 @@ namespace View
         {
             if (LevelManager.GetMaxReachedLevel() < GameBalance.data.MINIMUM_LEVEL_TO_UNLOCK_ENDLESS_MODE)
             {
-                PopupMenuManager.uim.OpenPopup(UITexts.EndlessModeLocked, "", PopupMenuManager.uim.CloseCurrentPopup);
+                PopupMenuManager.Instance.OpenPopup(UITexts.EndlessModeLocked, "", PopupMenuManager.Instance.CloseCurrentPopup);
                 return;
             }
             LevelManager.Instance.ToggleLevelMode(false);
@@ -191,7 +191,7 @@ namespace View
             {
                 return;
             }
-            PopupMenuManager.uim.OpenRateUsPopup();
+            PopupMenuManager.Instance.OpenRateUsPopup();
         }
 
         #endregion

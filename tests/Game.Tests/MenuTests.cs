@@ -124,7 +124,7 @@ public class MenuTests : MenuTest
         var popup = Object.FindObjectOfType<PopupMenu>();
         Assert.Equal("Error", popup.Title.text);
         Assert.Equal(ReferencesHolder.instance.mainCanvas.transform, popup.transform.parent);
-        PopupMenuManager.uim.OpenPopup("Second", "dropped", PopupMenuManager.uim.CloseCurrentPopup);
+        PopupMenuManager.Instance.OpenPopup("Second", "dropped", PopupMenuManager.Instance.CloseCurrentPopup);
         Assert.Single(Object.FindObjectsOfType<PopupMenu>());
 
         Click("OkButton");
