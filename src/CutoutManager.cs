@@ -12,51 +12,51 @@ public class CutoutManager : MonoBehaviour
     /// <summary>
     /// Set in Awake, so other scripts can reach it only after this object has awoken.
     /// </summary>
-    public static CutoutManager ksp;
+    public static CutoutManager Instance;
 
-    public UICutoutImage ksq;
+    public UICutoutImage buttonCutoutImage;
 
-    public UICutoutImage ksr;
+    public UICutoutImage mapCutoutImage;
 
-    public TutorialHandMove kss;
+    public TutorialHandMove buttonHand;
 
-    public TutorialHandMove kst;
+    public TutorialHandMove mapHand;
 
-    public GameObject ksu;
+    public GameObject campaignBlocker;
 
-    public Transform ksv;
+    public Transform skillsTab;
 
-    public Transform ksw;
+    public Transform buySkillButton;
 
-    public Transform ksx;
+    public Transform shopBackButton;
 
-    public ShopSlot ksy;
+    public ShopSlot tutorialSkillSlot;
 
-    public GameObject ksz;
+    public GameObject freeSkillText;
 
-    public Transform kta;
+    public Transform mapLevel2;
 
-    public Transform ktb;
+    public Transform mapLevel3;
 
-    public Transform ktc;
+    public Transform mapCutoutButton;
 
-    public Transform ʾʿˏʿˮˊˠ;
+    public Transform nextLevelHandPoint;
 
-    public Transform ktd;
+    public Transform shopHandPoint;
 
-    public Transform kte;
+    public Transform replayHandPoint;
 
-    public Transform ktf;
+    public Transform skillsTabHandPoint;
 
-    public Transform ktg;
+    public Transform buySkillHandPoint;
 
-    public Transform kth;
+    public Transform shopBackHandPoint;
 
-    public Transform kti;
+    public Transform mapLevelHandPoint;
 
-    public RectTransform ktj;
+    public RectTransform ingameShopBar;
 
-    public Transform ktk;
+    public Transform skillDropPoint;
 
     /// <summary>
     /// Marks the first kamikaze of the skill tutorial; set by the ship spawner.
@@ -77,20 +77,20 @@ public class CutoutManager : MonoBehaviour
 
     public void CutoutShopButton()
     {
-        this.ksq.Show(GameMenuControl.Instance.kyo.transform, true, UICutoutImage.CutoutType.Circular, this.buttonOffset, this.cutoutSize, 1f);
-        this.AddHideOnClick(GameMenuControl.Instance.kyo, null);
-        this.ShowHand(this.ktd.position);
+        this.buttonCutoutImage.Show(GameMenuControl.Instance.endPanelShopButton.transform, true, UICutoutImage.CutoutType.Circular, this.buttonOffset, this.cutoutSize, 1f);
+        this.AddHideOnClick(GameMenuControl.Instance.endPanelShopButton, null);
+        this.ShowHand(this.shopHandPoint.position);
     }
 
     public void PointMapLevel3()
     {
-        this.CutoutLevelOnMap(this.ktb, this.ktc, this.kti);
+        this.CutoutLevelOnMap(this.mapLevel3, this.mapCutoutButton, this.mapLevelHandPoint);
     }
 
     private void ShowMapHand(Vector3 position)
     {
-        this.kst.transform.SetAsLastSibling();
-        this.kst.HandClick(position);
+        this.mapHand.transform.SetAsLastSibling();
+        this.mapHand.HandClick(position);
     }
 
     private void SetBackToLevelsStep()
@@ -100,31 +100,31 @@ public class CutoutManager : MonoBehaviour
 
     private void ShowHand(Vector3 position)
     {
-        this.kss.transform.SetAsLastSibling();
-        this.kss.HandClick(position);
+        this.buttonHand.transform.SetAsLastSibling();
+        this.buttonHand.HandClick(position);
     }
 
     public void EnableFreeText()
     {
-        Text[] componentsInChildren = this.ksy.priceLabels.GetComponentsInChildren<Text>();
+        Text[] componentsInChildren = this.tutorialSkillSlot.priceLabels.GetComponentsInChildren<Text>();
         for (int i = 0; i < componentsInChildren.Length; i++)
         {
             componentsInChildren[i].gameObject.SetActive(false);
         }
-        this.ksz.gameObject.SetActive(true);
+        this.freeSkillText.gameObject.SetActive(true);
     }
 
     public void CutoutBuySkillButton()
     {
-        this.ksq.Show(this.ksw.transform, false, UICutoutImage.CutoutType.Circular, Vector2.zero, this.cutoutSize, 0.5f);
+        this.buttonCutoutImage.Show(this.buySkillButton.transform, false, UICutoutImage.CutoutType.Circular, Vector2.zero, this.cutoutSize, 0.5f);
         // Order matters: the real price must be saved before it is zeroed, or the later restore
         // writes back zero.
-        this.savedSkillPrice = this.ksy.buyPrice;
-        this.ksy.buyPrice = 0f;
-        SkillsControl.jui.jul[this.ksy.itemIndex] = 4;
+        this.savedSkillPrice = this.tutorialSkillSlot.buyPrice;
+        this.tutorialSkillSlot.buyPrice = 0f;
+        SkillsControl.jui.jul[this.tutorialSkillSlot.itemIndex] = 4;
         // Clicking the buy button moves the tutorial to BackToLevels before the cutout hides.
-        this.AddHideOnClick(this.ksw.gameObject, new Action(this.SetBackToLevelsStep));
-        this.ShowHand(this.ktg.position);
+        this.AddHideOnClick(this.buySkillButton.gameObject, new Action(this.SetBackToLevelsStep));
+        this.ShowHand(this.buySkillHandPoint.position);
     }
 
     private void Start()
@@ -134,20 +134,20 @@ public class CutoutManager : MonoBehaviour
 
     public void CutoutBackToShopButton()
     {
-        this.ksq.Show(this.ksx.transform, false, UICutoutImage.CutoutType.Circular, this.slotOffset, this.cutoutSize, 1f);
+        this.buttonCutoutImage.Show(this.shopBackButton.transform, false, UICutoutImage.CutoutType.Circular, this.slotOffset, this.cutoutSize, 1f);
         // Restores the price zeroed in CutoutBuySkillButton; if that step never ran, this writes
         // the default zero.
-        this.ksy.buyPrice = this.savedSkillPrice;
-        GameObject shopButton = this.ksx.gameObject;
+        this.tutorialSkillSlot.buyPrice = this.savedSkillPrice;
+        GameObject shopButton = this.shopBackButton.gameObject;
         this.AddHideOnClick(shopButton, new Action(CutoutManager.EnableButtons));
-        this.ShowHand(this.kth.position);
+        this.ShowHand(this.shopBackHandPoint.position);
     }
 
     public void CutoutSkillsTab()
     {
-        this.ksq.Show(this.ksv.transform, false, UICutoutImage.CutoutType.Circular, Vector2.zero, this.cutoutSize, 0.6f);
-        this.AddHideOnClick(this.ksv.gameObject, new Action(this.SetBuySkillStep));
-        this.ShowHand(this.ktf.position);
+        this.buttonCutoutImage.Show(this.skillsTab.transform, false, UICutoutImage.CutoutType.Circular, Vector2.zero, this.cutoutSize, 0.6f);
+        this.AddHideOnClick(this.skillsTab.gameObject, new Action(this.SetBuySkillStep));
+        this.ShowHand(this.skillsTabHandPoint.position);
     }
 
     private void AssignGameHand()
@@ -155,13 +155,13 @@ public class CutoutManager : MonoBehaviour
         // Only game scenes swap in the menu's own hand; other scenes keep the assigned one.
         if (SELNONO_ScenesLoader.instance.IsGameScene())
         {
-            this.kss = GameMenuControl.Instance.lal;
+            this.buttonHand = GameMenuControl.Instance.cutoutHand;
         }
     }
 
     private void Awake()
     {
-        CutoutManager.ksp = this;
+        CutoutManager.Instance = this;
         // With the tutorial off, Start never runs, so the game hand is not assigned.
         if (!TutorialManager.Instance.IsTutorial)
         {
@@ -171,16 +171,16 @@ public class CutoutManager : MonoBehaviour
 
     public void CutoutReplayButton()
     {
-        this.ksq.Show(GameMenuControl.Instance.kyp.transform, true, UICutoutImage.CutoutType.Circular, this.buttonOffset, this.cutoutSize, 1f);
-        this.AddHideOnClick(GameMenuControl.Instance.kyp, null);
-        this.ShowHand(this.kte.position);
+        this.buttonCutoutImage.Show(GameMenuControl.Instance.replayButton.transform, true, UICutoutImage.CutoutType.Circular, this.buttonOffset, this.cutoutSize, 1f);
+        this.AddHideOnClick(GameMenuControl.Instance.replayButton, null);
+        this.ShowHand(this.replayHandPoint.position);
     }
 
     public void CutoutNextLevelButton()
     {
-        this.ksq.Show(GameMenuControl.Instance.kzr.transform, false, UICutoutImage.CutoutType.Circular, this.buttonOffset, this.cutoutSize, 1f);
-        this.AddHideOnClick(GameMenuControl.Instance.kzr, null);
-        this.ShowHand(this.ʾʿˏʿˮˊˠ.position);
+        this.buttonCutoutImage.Show(GameMenuControl.Instance.nextLevelButton.transform, false, UICutoutImage.CutoutType.Circular, this.buttonOffset, this.cutoutSize, 1f);
+        this.AddHideOnClick(GameMenuControl.Instance.nextLevelButton, null);
+        this.ShowHand(this.nextLevelHandPoint.position);
     }
 
     /// <summary>
@@ -220,7 +220,7 @@ public class CutoutManager : MonoBehaviour
         cutoutButton.gameObject.GetComponent<Button>().interactable = true;
         cutoutButton.gameObject.GetComponent<Button>().onClick.RemoveAllListeners();
         cutoutButton.gameObject.GetComponent<Button>().onClick.AddListener(new UnityEngine.Events.UnityAction(component.ClickOnLevel));
-        this.ksr.Show(cutoutButton.transform, false, UICutoutImage.CutoutType.Circular, this.buttonOffset, this.cutoutSize, 1f);
+        this.mapCutoutImage.Show(cutoutButton.transform, false, UICutoutImage.CutoutType.Circular, this.buttonOffset, this.cutoutSize, 1f);
         this.ShowMapHand(handTarget.position);
     }
 
@@ -231,16 +231,16 @@ public class CutoutManager : MonoBehaviour
 
     public void PointMapLevel2()
     {
-        this.CutoutLevelOnMap(this.kta, this.ktc, this.kti);
+        this.CutoutLevelOnMap(this.mapLevel2, this.mapCutoutButton, this.mapLevelHandPoint);
     }
 
     private void HideCutout(Button button)
     {
         // Hides only the game hand; the map hand stays visible.
-        if (this.kss.gameObject.activeSelf)
+        if (this.buttonHand.gameObject.activeSelf)
         {
-            this.kss.gameObject.SetActive(false);
+            this.buttonHand.gameObject.SetActive(false);
         }
-        this.ksq.Hide(button);
+        this.buttonCutoutImage.Hide(button);
     }
 }

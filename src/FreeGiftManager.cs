@@ -237,7 +237,7 @@ public class FreeGiftManager : MonoBehaviour
             return;
         }
 
-        if (!GameMenuControl.Instance.uhw)
+        if (!GameMenuControl.Instance.isBattleRunning)
         {
             return;
         }
@@ -358,7 +358,7 @@ public class FreeGiftManager : MonoBehaviour
             return;
         }
 
-        if (!GameMenuControl.Instance.uhw)
+        if (!GameMenuControl.Instance.isBattleRunning)
         {
             return;
         }

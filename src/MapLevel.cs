@@ -116,7 +116,7 @@ public class MapLevel : MonoBehaviour
         transform.DOPunchScale(new Vector3(.25f, .25f), .25f, 10, 1);
         canPunch = false;
         this.RunDelayed(DisablePunch, 541);
-        SoundMgr.Instance.pwl();
+        SoundMgr.Instance.PassedLevelSound();
     }
 
     /// <summary>

@@ -7,6 +7,6 @@ public class MapMoveButtons : MonoBehaviour
     {
         // Clearing the flag on disable keeps map movement from staying on after the buttons are
         // hidden.
-        InitController.Instance.gva = false;
+        InitController.Instance.isInputBlocked = false;
     }
 }

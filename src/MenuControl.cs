@@ -11,27 +11,27 @@ public class MenuControl : MonoBehaviour
     /// <summary>
     /// The main menu this scenery belongs to.
     /// </summary>
-    public GUIControl_MainMenu lxk;
+    public GUIControl_MainMenu mainMenuControl;
 
     /// <summary>
     /// The catapult spawned on the menu tower; replaced when another catapult is equipped.
     /// </summary>
-    public GameObject lxx;
+    public GameObject menuCatapult;
 
     /// <summary>
     /// Parent of the menu tower.
     /// </summary>
-    public Transform lxz;
+    public Transform menuTowerParent;
 
     /// <summary>
     /// Parent of the spike wall upgrade.
     /// </summary>
-    public Transform lya;
+    public Transform menuSpikeWallParent;
 
     /// <summary>
     /// Holds one child slot per water mine.
     /// </summary>
-    public Transform lyb;
+    public Transform menuWaterMineSlots;
 
     public ShopControl shopControl;
 
@@ -65,9 +65,9 @@ public class MenuControl : MonoBehaviour
     {
         int selectedCatapult = NewDataController.Instance.GetCurrentCatapultType();
         Transform catapultParent = UpgradesControl.nas.naw.towerTopPoint;
-        lxx = Instantiate(catapultPrefabs[selectedCatapult], catapultParent.position, Quaternion.identity, catapultParent);
+        menuCatapult = Instantiate(catapultPrefabs[selectedCatapult], catapultParent.position, Quaternion.identity, catapultParent);
         // As GlobalLogic.SpawnPlayer does: the crew and parts know their catapult, and the tower knows it too.
-        CatapultLogic catapult = lxx.GetComponentInChildren<CatapultLogic>();
+        CatapultLogic catapult = menuCatapult.GetComponentInChildren<CatapultLogic>();
         catapult.InitCatapultInPool();
         UpgradesControl.nas.naw.SetCatapult(catapult);
         RefreshShield();
@@ -75,7 +75,7 @@ public class MenuControl : MonoBehaviour
 
     public void ToggleCatapultLogic(bool active)
     {
-        lxx.GetComponentInChildren<CatapultLogic>().enabled = active;
+        menuCatapult.GetComponentInChildren<CatapultLogic>().enabled = active;
     }
 
     /// <summary>

@@ -166,7 +166,7 @@ public class PackButtonOpen : MonoBehaviour
     private void OnRewardedVideoWatched()
     {
         float reward = ad.GetShopVideoAdReward();
-        PopupMenuManager.Instance.OpenRewardPopup("Reward", "You have successfully get your bonus!", () => CloseAndTakeReward(reward), 1.2f, GameMenuControl.Instance.kzh.transform, true);
+        PopupMenuManager.Instance.OpenRewardPopup("Reward", "You have successfully get your bonus!", () => CloseAndTakeReward(reward), 1.2f, GameMenuControl.Instance.packRewardParent.transform, true);
     }
 
     private void ScheduleClose()

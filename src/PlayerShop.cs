@@ -61,7 +61,7 @@ public class PlayerShop : MonoBehaviour
         NewDataController.Instance.SetCurrentHelmet(index);
         NewDataController.Instance.SaveCurrentHelmet();
         // The menu catapult shows the helmet only when it exists.
-        if (shopControl != null && mainControl != null && mainControl.lxx != null)
+        if (shopControl != null && mainControl != null && mainControl.menuCatapult != null)
             shopControl.EquipHelmet();
     }
 

@@ -643,7 +643,7 @@ public class ShipSpawnerManager : MonoBehaviour
                 // The indicator is a new empty object 8.2 units right of the ship's first block;
                 // CutoutManager keeps a reference to it.
                 kamikazeIndicator.transform.position = shipPosition.blocks[0].position + new Vector3(8.2f, 0f, 0f);
-                CutoutManager.ksp.kamikadzeIndicator = kamikazeIndicator.transform;
+                CutoutManager.Instance.kamikadzeIndicator = kamikazeIndicator.transform;
                 firstAISpawned = true;
             }
             else

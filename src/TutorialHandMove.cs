@@ -216,7 +216,7 @@ public class TutorialHandMove : MonoBehaviour
         handMoveType = HandMoveType.DragNDrop;
         fingerImage.sprite = defaulSprite;
         transform.position = CurrentPlace.transform.position;
-        knifeHolderParent = CutoutManager.ksp.ktk;
+        knifeHolderParent = CutoutManager.Instance.skillDropPoint;
         movedPosition = handPosition;
         // Starts fully transparent so the 1 s fade-in below runs from 0 to 1.
         fingerImage.color = new Color(fingerImage.color.r, fingerImage.color.g, fingerImage.color.b, 0f);

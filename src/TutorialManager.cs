@@ -43,7 +43,7 @@ public class TutorialManager : MonoBehaviour
     public void PointBuySkillButton()
     {
         ToggleDisableButtons(true);
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.CutoutBuySkillButton), 0.5f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutBuySkillButton), 0.5f);
     }
 
     /// <summary>
@@ -71,7 +71,7 @@ public class TutorialManager : MonoBehaviour
             }
             else if (control.m_CurrentMenuState == GUIControl_MainMenu.MenuState.CampaignMode)
             {
-                CutoutManager.ksp.ksu.SetActive(dis);
+                CutoutManager.Instance.campaignBlocker.SetActive(dis);
             }
         }
             
@@ -131,14 +131,14 @@ public class TutorialManager : MonoBehaviour
     {
         ToggleDisableButtons(true);
 
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.CutoutNextLevelButton), 0.9f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutNextLevelButton), 0.9f);
     }
 
     public void PointLevel3OnMap()
     {
         ToggleDisableButtons(true);
 
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.PointMapLevel3), 0.75f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.PointMapLevel3), 0.75f);
     }
 
     private void Awake()
@@ -189,7 +189,7 @@ public class TutorialManager : MonoBehaviour
     {
         ToggleDisableButtons(true);
 
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.PointMapLevel2), 0.75f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.PointMapLevel2), 0.75f);
     }
 
     /// <summary>
@@ -304,7 +304,7 @@ public class TutorialManager : MonoBehaviour
     public void PointBuySkillButtonFromMenu()
     {
         ToggleDisableButtonsForMoneyAndGemTutorial(true);
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.CutoutBuySkillButton), 100f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutBuySkillButton), 100f);
     }
 
     /// <summary>
@@ -390,7 +390,7 @@ public class TutorialManager : MonoBehaviour
     {
         CachePreviousTutorialSteps();
         ToggleDisableButtons(true);
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.CutoutReplayButton), 0.5f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutReplayButton), 0.5f);
     }
 
     /// <summary>
@@ -493,7 +493,7 @@ public class TutorialManager : MonoBehaviour
             SkillHandParentToggle(true);
             GameMenuControl.Instance.TutorialTextAchiev.SetActive(true);
             GameMenuControl.Instance.TutorialHand.SetActive(true);
-            var rct = CutoutManager.ksp.ktj;
+            var rct = CutoutManager.Instance.ingameShopBar;
             hand.StartDragNDrop(rct.transform.position);
         }, 37f);
     }
@@ -501,13 +501,13 @@ public class TutorialManager : MonoBehaviour
     public void PointBackToLevelsButton()
     {
         ToggleDisableButtons(true);
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.CutoutBackToShopButton), 23f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutBackToShopButton), 23f);
     }
 
     public void GoToShopButtonIfReplay()
     {
         ToggleDisableButtonsForMoneyAndGemTutorial(false);
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.CutoutShopButton), 544f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutShopButton), 544f);
     }
 
     /// <summary>
@@ -632,7 +632,7 @@ public class TutorialManager : MonoBehaviour
     public void PointBuySkillButtonAfterPurchase()
     {
         ToggleDisableButtonsForMoneyAndGemTutorial(false);
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.CutoutBuySkillButton), 883f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutBuySkillButton), 883f);
     }
 
     /// <summary>
@@ -690,7 +690,7 @@ public class TutorialManager : MonoBehaviour
             }
             else if (control.m_CurrentMenuState == GUIControl_MainMenu.MenuState.CampaignMode)
             {
-                CutoutManager.ksp.ksu.SetActive(dis);
+                CutoutManager.Instance.campaignBlocker.SetActive(dis);
             }
         }
     }
@@ -702,9 +702,9 @@ public class TutorialManager : MonoBehaviour
     public void PointSkillsTab()
     {
         ToggleDisableButtons(true);
-        CutoutManager.ksp.EnableFreeText();
-        CutoutManager.ksp.ksz.GetComponentInParent<Canvas>().renderMode = RenderMode.ScreenSpaceOverlay;
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.CutoutSkillsTab), 2.5f);
+        CutoutManager.Instance.EnableFreeText();
+        CutoutManager.Instance.freeSkillText.GetComponentInParent<Canvas>().renderMode = RenderMode.ScreenSpaceOverlay;
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutSkillsTab), 2.5f);
     }
 
 
@@ -716,7 +716,7 @@ public class TutorialManager : MonoBehaviour
     public void PointBackShopButtonAfterPurchase()
     {
         ToggleDisableButtonsForSettingsTutorial(false);
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.PointMapLevel3), 234f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.PointMapLevel3), 234f);
     }
 
     private void CachePreviousTutorialSteps()
@@ -729,7 +729,7 @@ public class TutorialManager : MonoBehaviour
     public void PointShopButton()
     {
         ToggleDisableButtons(true);
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.CutoutShopButton), 0.9f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutShopButton), 0.9f);
     }
 
     /// <summary>
@@ -763,7 +763,7 @@ public class TutorialManager : MonoBehaviour
             SkillHandParentToggle(true);
             GameMenuControl.Instance.TutorialTextAchiev.SetActive(true);
             GameMenuControl.Instance.TutorialHand.SetActive(true);
-            var rct = CutoutManager.ksp.ktj;
+            var rct = CutoutManager.Instance.ingameShopBar;
             hand.StartDragNDrop(rct.transform.position);
         }, 0.125f);
     }
@@ -771,7 +771,7 @@ public class TutorialManager : MonoBehaviour
     public void ReturnLevelToShop()
     {
         ToggleDisableButtons(false);
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.PointMapLevel2), 200f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.PointMapLevel2), 200f);
     }
 
     /// <summary>
@@ -819,7 +819,7 @@ public class TutorialManager : MonoBehaviour
     public void PointShopButtonAfterPurchase()
     {
         ToggleDisableButtonsForSettingsTutorial(true);
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.CutoutBackToShopButton), 1409f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutBackToShopButton), 1409f);
     }
 
     /// <summary>
@@ -841,7 +841,7 @@ public class TutorialManager : MonoBehaviour
             }
             else if (control.m_CurrentMenuState == GUIControl_MainMenu.MenuState.CampaignMode)
             {
-                CutoutManager.ksp.ksu.SetActive(dis);
+                CutoutManager.Instance.campaignBlocker.SetActive(dis);
             }
         }
     }
@@ -859,13 +859,13 @@ public class TutorialManager : MonoBehaviour
     public void PointMenuButton()
     {
         ToggleDisableButtonsForMoneyAndGemTutorial(false);
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.CutoutShopButton), 68f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutShopButton), 68f);
     }
 
     public void PointBackShopButton()
     {
         ToggleDisableButtons(true);
-        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.ksp.CutoutBackToShopButton), 0.5f);
+        this.RunDelayed(new UnityEngine.Events.UnityAction(CutoutManager.Instance.CutoutBackToShopButton), 0.5f);
     }
 
     /// <summary>

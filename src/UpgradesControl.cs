@@ -58,11 +58,11 @@ public class UpgradesControl : MonoBehaviour
             Transform parent = null;
             if (SELNONO_ScenesLoader.instance.IsMenuScene())
             {
-                parent = GameObject.FindObjectOfType<MenuControl>().lya;
+                parent = GameObject.FindObjectOfType<MenuControl>().menuSpikeWallParent;
             }
             else if (SELNONO_ScenesLoader.instance.IsGameScene())
             {
-                parent = GlobalLogic.Instance.grj;
+                parent = GlobalLogic.Instance.spikeWallParent;
             }
             // parent stays null outside menu and game scenes, and parent.position then throws.
             GameObject go = GameObject.Instantiate(spikeWallPrefab, parent.position, Quaternion.identity, parent);
@@ -309,12 +309,12 @@ public class UpgradesControl : MonoBehaviour
         Transform tm;
         if (SELNONO_ScenesLoader.instance.IsMenuScene())
         {
-            tm = GameObject.FindObjectOfType<MenuControl>().lyb;
+            tm = GameObject.FindObjectOfType<MenuControl>().menuWaterMineSlots;
             return tm.GetChild(a);
         }
         else if (SELNONO_ScenesLoader.instance.IsGameScene())
         {
-            tm = GlobalLogic.Instance.grk;
+            tm = GlobalLogic.Instance.waterMineSlots;
             return tm.GetChild(a);
         }
         // Returns null outside menu and game scenes; the caller then throws on childCount.
@@ -341,7 +341,7 @@ public class UpgradesControl : MonoBehaviour
         Transform parent = null;
         if (SELNONO_ScenesLoader.instance.IsMenuScene())
         {
-            parent = GameObject.FindObjectOfType<MenuControl>().lxz;
+            parent = GameObject.FindObjectOfType<MenuControl>().menuTowerParent;
         }
         else if (SELNONO_ScenesLoader.instance.IsGameScene())
         {

@@ -162,7 +162,7 @@ public class WheelManager : MonoBehaviour
         // As the free gift does: a due free spin is told once in the running battle; the next free
         // spin (WheelUI.FreeSpin) lets it be told again.
         if (secondsLeftToFreeSpins < 0 && !isFreeSpinCanceled && SELNONO_ScenesLoader.instance.IsGameScene()
-            && GameMenuControl.Instance.uhw && !GlobalLogic.Instance.IsInLevelTutorial())
+            && GameMenuControl.Instance.isBattleRunning && !GlobalLogic.Instance.IsInLevelTutorial())
         {
             isFreeSpinCanceled = true;
             EventManager.WheelFreeSpinEvent();

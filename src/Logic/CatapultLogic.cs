@@ -118,7 +118,7 @@ namespace Logic
 				return;
 			}
 			// A finger held on a battle button is not an aim.
-			if (InitController.Instance.gva)
+			if (InitController.Instance.isInputBlocked)
 			{
 				return;
 			}

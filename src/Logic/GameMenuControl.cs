@@ -23,7 +23,7 @@ namespace Logic
         /// <summary>
         /// True while the battle is being played, false once a revive or end panel is shown.
         /// </summary>
-        public bool uhw;
+        public bool isBattleRunning;
 
         [Header("HUD")]
         public Text scoreText;
@@ -35,8 +35,8 @@ namespace Logic
         /// <summary>
         /// Canvas the dragged skill icons are placed on.
         /// </summary>
-        public Canvas kxu;
-        public SkillArea kyf;
+        public Canvas dragIconCanvas;
+        public SkillArea skillActionArea;
         /// <summary>
         /// Parent of the popups opened in the game scene.
         /// </summary>
@@ -45,7 +45,7 @@ namespace Logic
         /// <summary>
         /// Parent of the reward popup of a pack button.
         /// </summary>
-        public GameObject kzh;
+        public GameObject packRewardParent;
 
         [Header("Panels")]
         public RevivePanel revivePanel;
@@ -55,15 +55,15 @@ namespace Logic
         /// <summary>
         /// Shop button of the end panels.
         /// </summary>
-        public GameObject kyo;
+        public GameObject endPanelShopButton;
         /// <summary>
         /// Replay button of the end panels.
         /// </summary>
-        public GameObject kyp;
+        public GameObject replayButton;
         /// <summary>
         /// Next level button of the level complete panel.
         /// </summary>
-        public GameObject kzr;
+        public GameObject nextLevelButton;
         public View.LoadingScreen loadingScreen;
 
         [Header("Tutorial")]
@@ -77,7 +77,7 @@ namespace Logic
         /// <summary>
         /// The hand CutoutManager points with in the game scene.
         /// </summary>
-        public TutorialHandMove lal;
+        public TutorialHandMove cutoutHand;
         public GameObject disableInteractionsImage;
 
         /// <summary>
@@ -98,7 +98,7 @@ namespace Logic
 
         private void Start()
         {
-            uhw = true;
+            isBattleRunning = true;
             m_ressurectionsCount = 0;
             LevelManager.Instance.levelPassedEvent += OnLevelPassed;
             // Once every Start has run, so the catapult the tutorial toggles exists.
@@ -209,7 +209,7 @@ namespace Logic
         /// </summary>
         public void SetRevivePanelOrEndLevelPanel()
         {
-            uhw = false;
+            isBattleRunning = false;
             if (m_ressurectionsCount < maxRessurections)
             {
                 revivePanel.gameObject.SetActive(true);
@@ -227,7 +227,7 @@ namespace Logic
         public void ContinueNew()
         {
             m_ressurectionsCount++;
-            uhw = true;
+            isBattleRunning = true;
             GlobalLogic.Instance.ContinueGameAfterDeath();
         }
 
@@ -237,7 +237,7 @@ namespace Logic
         /// </summary>
         public void EndGame(bool lost)
         {
-            uhw = false;
+            isBattleRunning = false;
             revivePanel.gameObject.SetActive(false);
             levelFailedPanel.SetActive(lost);
             levelCompletePanel.SetActive(!lost);

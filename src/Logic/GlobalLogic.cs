@@ -73,8 +73,8 @@ namespace Logic
         /// <summary>
         /// Parents of the spike wall and of the water mine slots in the battle.
         /// </summary>
-        public Transform grj;
-        public Transform grk;
+        public Transform spikeWallParent;
+        public Transform waterMineSlots;
 
         /// <summary>
         /// The player's stickman on the catapult.
@@ -547,8 +547,8 @@ namespace Logic
             Instance = this;
             m_isTowerDestroyed = false;
             InitController.Instance.isSeatBossSuccess = false;
-            // The loading curtain that brought the battle in blocked input (gva) and is gone now.
-            InitController.Instance.gva = false;
+            // The loading curtain that brought the battle in blocked input (isInputBlocked) and is gone now.
+            InitController.Instance.isInputBlocked = false;
             m_changeBallType = -1;
             m_animatingWinLevelMode = false;
             // The battle is the single-player mode the projectiles, birds and skills check for.

@@ -25,8 +25,8 @@ namespace Logic
         public bool FPS_ENABLED;
 
         // Set while a finger holds a UI control, so gameplay input can ignore that touch.
-        public bool gva;
-        public int gvb = -1;
+        public bool isInputBlocked;
+        public int uiFingerId = -1;
         public int fingerId = -1;
         public bool isTouching;
         public int ButtonPressed = -1;

@@ -91,11 +91,11 @@ namespace Logic
 
         public void EquipHelmet()
         {
-            // GetComponentInChildren runs on every pass. This throws if menuScenery.lxx is null, because
+            // GetComponentInChildren runs on every pass. This throws if menuScenery.menuCatapult is null, because
             // unlike EnterShop there is no null check here.
-            for (int i = 0; i < menuScenery.lxx.GetComponentInChildren<CatapultLogic>().m_charOnCatapult.Length; i++)
+            for (int i = 0; i < menuScenery.menuCatapult.GetComponentInChildren<CatapultLogic>().m_charOnCatapult.Length; i++)
             {
-                menuScenery.lxx.GetComponentInChildren<CatapultLogic>().m_charOnCatapult[i].EquipHelmet();
+                menuScenery.menuCatapult.GetComponentInChildren<CatapultLogic>().m_charOnCatapult[i].EquipHelmet();
             }
         }
 
@@ -121,15 +121,15 @@ namespace Logic
             PlayTweenEffects();
             RefreshMoney();
             shopCatalogue.PrepareShop();
-            menuScenery.lxk.nle.SetActive(false);
+            menuScenery.mainMenuControl.menuButtons.SetActive(false);
             // The canvas and its raycaster are switched together, so a hidden shop cannot catch
             // clicks.
             SetShopCanvasEnabled(true);
 
-            if (menuScenery.lxx != null)
+            if (menuScenery.menuCatapult != null)
             {
                 menuScenery.ToggleCatapultLogic(false);
-                menuScenery.lxx.GetComponentInChildren<CatapultLogic>().FreeCatapult();
+                menuScenery.menuCatapult.GetComponentInChildren<CatapultLogic>().FreeCatapult();
             }
 
             shopCatalogue.EnterShop(showPacks);
@@ -318,13 +318,13 @@ namespace Logic
             PlayTweenEffects();
             RefreshMoney();
             shopCatalogue.PrepareShop();
-            menuScenery.lxk.nle.SetActive(false);
+            menuScenery.mainMenuControl.menuButtons.SetActive(false);
             SetShopCanvasEnabled(false);
 
-            if (menuScenery.lxx != null)
+            if (menuScenery.menuCatapult != null)
             {
                 menuScenery.ToggleCatapultLogic(true);
-                menuScenery.lxx.GetComponentInChildren<CatapultLogic>().ghy();
+                menuScenery.menuCatapult.GetComponentInChildren<CatapultLogic>().ghy();
             }
 
             shopCatalogue.EnterShop(showPacks);
@@ -364,7 +364,7 @@ namespace Logic
             SetShopCanvasEnabled(false);
             // Runs only after the menu items finish animating, so the shop stays visible and
             // clickable until then.
-            menuScenery.lxk.SetMenuFromExitShopScreen();
+            menuScenery.mainMenuControl.SetMenuFromExitShopScreen();
         }
 
         public void ShowMoreCoinsButton(bool show, float delay = 0.3f)
@@ -440,7 +440,7 @@ namespace Logic
             // replaces it.
             HideCurrentButton();
             KillAdsButtonTween();
-            menuScenery.lxk.nml.AnimateMenuItems(null, OnExitShopAnimated);
+            menuScenery.mainMenuControl.menuAnimation.AnimateMenuItems(null, OnExitShopAnimated);
         }
 
         public void HideCurrentButton(Action onComplete = null)
@@ -489,10 +489,10 @@ namespace Logic
 
         public void SpawnCatapult()
         {
-            if (menuScenery.lxx != null)
+            if (menuScenery.menuCatapult != null)
             {
-                Destroy(menuScenery.lxx);
-                menuScenery.lxx = null;
+                Destroy(menuScenery.menuCatapult);
+                menuScenery.menuCatapult = null;
             }
             menuScenery.SpawnMenuCatapult();
             menuScenery.ToggleCatapultLogic(false);

@@ -70,7 +70,7 @@ namespace Logic
 			isSkillPressed = true;
 			isAreaShown = false;
 			isDragging = false;
-			GameMenuControl.Instance.kyf.jrv(Vector3.zero);
+			GameMenuControl.Instance.skillActionArea.jrv(Vector3.zero);
 			CreateDragIcon(a);
 			SoundMgr.Instance.ButtonPress();
 		}
@@ -234,7 +234,7 @@ namespace Logic
 					}
 
 					//Falling area needed
-					GameMenuControl.Instance.kyf.jrk(c);
+					GameMenuControl.Instance.skillActionArea.jrk(c);
 				}
 
 				UpdateDragIconPosition();
@@ -276,7 +276,7 @@ namespace Logic
 
 		void CreateLargeDragIcon(IngameShopControls a)
 		{
-			canvas = GameMenuControl.Instance.kxu;
+			canvas = GameMenuControl.Instance.dragIconCanvas;
 			dragIcon = Instantiate(a.skillIcon, GetPointerWorldPosition(), a.skillIcon.transform.rotation, canvas.transform);
 			dragIcon.transform.localScale = new Vector3(1458, 305, 1867);
 		}
@@ -296,7 +296,7 @@ namespace Logic
 			PlayerSkillsType t = jvp(a);
 			Vector3 pos = new Vector3(b.x, prefab.transform.position.y, 1892);
 			GameObject obj = Instantiate(prefab, pos, Quaternion.identity);
-			obj.GetComponent<SkillsMain>().Init(upg, t, GameMenuControl.Instance.kyf);
+			obj.GetComponent<SkillsMain>().Init(upg, t, GameMenuControl.Instance.skillActionArea);
 			if (obj.GetComponent<SkillsMain>().jwb == PlayerSkillsType.WaterWhirlpool)
 			{
 				juu = obj.GetComponent<WaterWhirlpool>();
@@ -365,7 +365,7 @@ namespace Logic
 						isAreaShown = false;
 						// The area size is reset at the end of the frame rather than directly.
 						// ShowSkillArea runs afterwards and only acts when isAreaShown is false.
-						this.RunAtEndOfFrame(GameMenuControl.Instance.kyf.ResetAreaSize);
+						this.RunAtEndOfFrame(GameMenuControl.Instance.skillActionArea.ResetAreaSize);
 
 						if (HasTargetArea(cache))
 						{
@@ -434,7 +434,7 @@ namespace Logic
 			isSkillPressed = true;
 			isAreaShown = false;
 			isDragging = true;
-			GameMenuControl.Instance.kyf.SetPosition(Vector3.zero);
+			GameMenuControl.Instance.skillActionArea.SetPosition(Vector3.zero);
 			CreateDragIcon(a);
 			SoundMgr.Instance.ButtonPress();
 		}
@@ -446,13 +446,13 @@ namespace Logic
 		{
 			if (isAreaShown == false)
 			{
-				GameMenuControl.Instance.kyf.ToggleArea(show);
+				GameMenuControl.Instance.skillActionArea.ToggleArea(show);
 				isAreaShown = true;
 				if (show)
 				{
 					// The area width follows the upgrade level of the skill in this slot.
 					int cache = jus[jur[slot]];
-					GameMenuControl.Instance.kyf.SetAreaWidth(cache, skillType);
+					GameMenuControl.Instance.skillActionArea.SetAreaWidth(cache, skillType);
 				}
 			}
 		}
@@ -469,7 +469,7 @@ namespace Logic
 
 		void CreateDragIcon(IngameShopControls a)
 		{
-			canvas = GameMenuControl.Instance.kxu;
+			canvas = GameMenuControl.Instance.dragIconCanvas;
 			dragIcon = Instantiate(a.skillIcon, GetPointerWorldPosition(), a.skillIcon.transform.rotation, canvas.transform);
 			dragIcon.transform.localScale = new Vector3(2, 2, 2);
 		}
@@ -494,7 +494,7 @@ namespace Logic
 						TryCastSkill(a);
 
 						isAreaShown = true;
-						this.RunAtEndOfFrame(GameMenuControl.Instance.kyf.ResetAreaSize);
+						this.RunAtEndOfFrame(GameMenuControl.Instance.skillActionArea.ResetAreaSize);
 
 						if (IsPreviewAreaSkill(cache))
 						{
@@ -589,7 +589,7 @@ namespace Logic
 			// is remembered in juu so it can be cleared later.
 			Vector3 newPos = new Vector3(b.x, c.transform.position.y, 0);
 			GameObject obj = Instantiate(c, newPos, Quaternion.identity);
-			obj.GetComponent<SkillsMain>().Init(upg, d, GameMenuControl.Instance.kyf);
+			obj.GetComponent<SkillsMain>().Init(upg, d, GameMenuControl.Instance.skillActionArea);
 			if (obj.GetComponent<SkillsMain>().jwb == PlayerSkillsType.WaterWhirlpool)
 			{
 				juu = obj.GetComponent<WaterWhirlpool>();
@@ -626,7 +626,7 @@ namespace Logic
 						if (HasTargetArea(cache) == true)
 							ShowSkillArea(true, a.battleSlot, cache);
 						//Falling area needed
-						GameMenuControl.Instance.kyf.SetPosition(c);
+						GameMenuControl.Instance.skillActionArea.SetPosition(c);
 						juy = c;
 					}
 					UpdateDragIconPosition();
@@ -769,7 +769,7 @@ namespace Logic
 			isSkillPressed = true;
 			isAreaShown = false;
 			isDragging = false;
-			GameMenuControl.Instance.kyf.SetPosition(Vector3.zero);
+			GameMenuControl.Instance.skillActionArea.SetPosition(Vector3.zero);
 			CreateLargeDragIcon(a);
 			SoundMgr.Instance.ButtonPress();
 		}

@@ -134,7 +134,7 @@ namespace Logic
         /// <summary>
         /// The punch of an already passed level on the map.
         /// </summary>
-        public void pwl() { Play(audioCollection.woop); }
+        public void PassedLevelSound() { Play(audioCollection.woop); }
 
         public void RecieveCoins() { Play(audioCollection.recieveCoins); }
 

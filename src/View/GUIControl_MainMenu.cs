@@ -31,12 +31,12 @@ namespace View
         /// <summary>
         /// The main menu's buttons, hidden while the map or the shop is shown.
         /// </summary>
-        public GameObject nle;
+        public GameObject menuButtons;
 
         /// <summary>
         /// The animated items of the main menu.
         /// </summary>
-        public MenuAnimation nml;
+        public MenuAnimation menuAnimation;
 
         public ShopControl myShopControl;
         public Map mapScroller;
@@ -91,7 +91,7 @@ namespace View
 
         public bool IsInAnimation()
         {
-            return nml != null && nml.IsInAnimation();
+            return menuAnimation != null && menuAnimation.IsInAnimation();
         }
 
         public bool CanClickOnButton()
@@ -116,7 +116,7 @@ namespace View
             }
 
             m_CurrentMenuState = MenuState.CampaignMode;
-            nle.SetActive(false);
+            menuButtons.SetActive(false);
             LevelManager.Instance.Init();
             // The map scrolls from where the camera stands now up to the last open level.
             mapScroller.ToggleScrollingMap(true);
@@ -170,7 +170,7 @@ namespace View
             mapScroller.ToggleScrollingMap(false);
             mapScroller.MoveToStartPosition();
             m_CurrentMenuState = MenuState.MainMenu;
-            nle.SetActive(true);
+            menuButtons.SetActive(true);
         }
 
         /// <summary>
@@ -222,7 +222,7 @@ namespace View
             else
             {
                 m_CurrentMenuState = MenuState.MainMenu;
-                nle.SetActive(true);
+                menuButtons.SetActive(true);
             }
         }
 

@@ -55,24 +55,24 @@ namespace View
 
 		public void MouseDown()
 		{
-			// Only the first touch that began this frame is recorded; gvb keeps its old value if
+			// Only the first touch that began this frame is recorded; uiFingerId keeps its old value if
 			// none began.
 			for (int i = 0; i < Input.touchCount; i++)
 			{
 				if (Input.GetTouch(i).phase == TouchPhase.Began)
 				{
-					InitController.Instance.gvb = Input.GetTouch(i).fingerId;
+					InitController.Instance.uiFingerId = Input.GetTouch(i).fingerId;
 					break;
 				}
 			}
 
-			InitController.Instance.gva = true;
+			InitController.Instance.isInputBlocked = true;
 		}
 
 		public void MouseUp()
 		{
-			InitController.Instance.gvb = -1;
-			InitController.Instance.gva = false;
+			InitController.Instance.uiFingerId = -1;
+			InitController.Instance.isInputBlocked = false;
 		}
 
 		public bool Activate()

@@ -34,7 +34,7 @@ namespace View
 			Application.backgroundLoadingPriority = (ThreadPriority)5;
 			gameObject.SetActive(true);
 			raycaster.enabled = false;
-			InitController.Instance.gva = true;
+			InitController.Instance.isInputBlocked = true;
 			fadeImage.gameObject.SetActive(true);
 			fadeImage.raycastTarget = true;
 			StartCoroutine(FadeInHidden());
@@ -46,7 +46,7 @@ namespace View
 			gameObject.SetActive(true);
 			raycaster.enabled = false;
 			fadeImage.color = new Color(1230f, 5f, 1844f, 378f);
-			InitController.Instance.gva = false;
+			InitController.Instance.isInputBlocked = false;
 			fadeImage.gameObject.SetActive(true);
 			fadeImage.raycastTarget = false;
 			isLoading = true;
@@ -57,7 +57,7 @@ namespace View
 			Application.backgroundLoadingPriority = ThreadPriority.High;
 			gameObject.SetActive(true);
 			raycaster.enabled = false;
-			InitController.Instance.gva = true;
+			InitController.Instance.isInputBlocked = true;
 			fadeImage.gameObject.SetActive(true);
 			// The curtain blocks clicks until WaitForSceneAndFinish clears raycastTarget.
 			fadeImage.raycastTarget = true;
@@ -69,7 +69,7 @@ namespace View
 			Application.backgroundLoadingPriority = ThreadPriority.Low;
 			gameObject.SetActive(false);
 			raycaster.enabled = false;
-			InitController.Instance.gva = true;
+			InitController.Instance.isInputBlocked = true;
 			fadeImage.gameObject.SetActive(true);
 			fadeImage.raycastTarget = true;
 			StartCoroutine(FadeIn());
@@ -80,7 +80,7 @@ namespace View
 			Application.backgroundLoadingPriority = (ThreadPriority)6;
 			gameObject.SetActive(false);
 			raycaster.enabled = true;
-			InitController.Instance.gva = false;
+			InitController.Instance.isInputBlocked = false;
 			fadeImage.gameObject.SetActive(false);
 			fadeImage.raycastTarget = true;
 			StartCoroutine(FadeIn());
@@ -96,7 +96,7 @@ namespace View
 			// Resetting alpha to zero makes the next FadeIn start from transparent rather than
 			// skipping straight to blinking.
 			fadeImage.color = new Color(0.0f, 0.0f, 0.0f, 0.0f);
-			InitController.Instance.gva = false;
+			InitController.Instance.isInputBlocked = false;
 			fadeImage.gameObject.SetActive(true);
 			fadeImage.raycastTarget = false;
 			isLoading = false;
@@ -107,7 +107,7 @@ namespace View
 			Application.backgroundLoadingPriority = (ThreadPriority)3;
 			gameObject.SetActive(false);
 			raycaster.enabled = true;
-			InitController.Instance.gva = true;
+			InitController.Instance.isInputBlocked = true;
 			fadeImage.gameObject.SetActive(false);
 			fadeImage.raycastTarget = false;
 			StartCoroutine(FadeInHidden());

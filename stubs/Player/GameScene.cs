@@ -66,10 +66,10 @@ public static partial class Scenes
         logic.m_refs = refs;
         logic.newAddedCatapults = CatapultPrefabs();
         logic.towers = Point(world, "TowerPoint", -25f, -17f);
-        logic.grj = Point(world, "SpikeWallPoint", -17f, -17f);
+        logic.spikeWallParent = Point(world, "SpikeWallPoint", -17f, -17f);
         var mineSlots = Point(world, "WaterMineSlots", 0f, -17f);
         for (int i = 0; i < 3; i++) Point(mineSlots, "Slot" + i, -14f + 3f * i, -17f);
-        logic.grk = mineSlots;
+        logic.waterMineSlots = mineSlots;
         logic.catapultSlotDirectionLeft = Point(world, "TowerAimStart", -10f, -10f);
         logic.m_birdBonus = BirdPrefab();
         logic.m_rainControl = RainControlUnder(world);
@@ -224,7 +224,7 @@ public static partial class Scenes
     {
         var menu = canvas.gameObject.AddComponent<GameMenuControl>();
         menu.loadingScreen = loading;
-        menu.kxu = canvas.GetComponent<Canvas>();
+        menu.dragIconCanvas = canvas.GetComponent<Canvas>();
         menu.scoreText = Label(hud, "Score");
         menu.coinsPopupText = Label(hud, "CoinsPopup");
         menu.coinsPopupText.gameObject.SetActive(false);
@@ -233,7 +233,7 @@ public static partial class Scenes
         menu.CoinsPanel_GameMenu = Ui("CoinsPanel", hud).gameObject;
         menu.tfBody = Ui("Popups", hud);
         menu.ToastsHolder = Ui("Toasts", hud).gameObject;
-        menu.kzh = Ui("PackReward", hud).gameObject;
+        menu.packRewardParent = Ui("PackReward", hud).gameObject;
 
         var bar = Ui("ProgressBar", hud).gameObject.AddComponent<ProgressBar>();
         bar.slider = Ui("Slider", bar.transform).gameObject.AddComponent<Slider>();
@@ -267,32 +267,32 @@ public static partial class Scenes
             menu.levelTutorialHands[i].SetActive(false);
         }
         menu.TutorialTextAchiev.SetActive(false);
-        menu.lal = Hand(hud, "CutoutHand", TutorialHandMove.HandMoveType.Click);
+        menu.cutoutHand = Hand(hud, "CutoutHand", TutorialHandMove.HandMoveType.Click);
         menu.disableInteractionsImage = Ui("DisableInteractions", hud).gameObject;
         menu.disableInteractionsImage.SetActive(false);
 
-        // The tutorial's cutouts over the end panel buttons (the hand is lal, taken in CutoutManager.Start).
+        // The tutorial's cutouts over the end panel buttons (the hand is cutoutHand, taken in CutoutManager.Start).
         var cutout = Ui("Cutout", hud).gameObject.AddComponent<CutoutManager>();
         var cutoutImage = Ui("CutoutImage", cutout.transform).gameObject;
         cutoutImage.SetActive(false);
         cutoutImage.AddComponent<Image>();
-        cutout.ksq = cutoutImage.AddComponent<UICutoutImage>();
-        cutout.ksq.canvas = menu.kxu;
-        cutout.ktd = Ui("ShopHandPoint", cutout.transform);
-        cutout.kte = Ui("ReplayHandPoint", cutout.transform);
-        cutout.ʾʿˏʿˮˊˠ = Ui("NextLevelHandPoint", cutout.transform);
+        cutout.buttonCutoutImage = cutoutImage.AddComponent<UICutoutImage>();
+        cutout.buttonCutoutImage.canvas = menu.dragIconCanvas;
+        cutout.shopHandPoint = Ui("ShopHandPoint", cutout.transform);
+        cutout.replayHandPoint = Ui("ReplayHandPoint", cutout.transform);
+        cutout.nextLevelHandPoint = Ui("NextLevelHandPoint", cutout.transform);
         cutout.kamikadzeIndicator = Ui("KamikadzeIndicator", cutout.transform);
 
-        menu.kyf = SkillAreaUnder(hud);
+        menu.skillActionArea = SkillAreaUnder(hud);
         // Level 3's skill step: the hand drags from its place (CurrentPlace) to the first skill button (the skill
         // target) and on to the battle above the sea (the knife holder).
         var skillHand = Hand(hud, "TutorialHand", TutorialHandMove.HandMoveType.DragNDrop);
         menu.TutorialHand = skillHand.gameObject;
         skillHand.CurrentPlace = Ui("TutorialHandPlace", hud);
         skillHand.CurrentPlace.position = new Vector3(0f, -10f, 0f);
-        cutout.ktj = ShopBar(hud, logic);
-        cutout.ktk = Ui("SkillDropPoint", cutout.transform);
-        cutout.ktk.position = new Vector3(7f, 0f, 0f);
+        cutout.ingameShopBar = ShopBar(hud, logic);
+        cutout.skillDropPoint = Ui("SkillDropPoint", cutout.transform);
+        cutout.skillDropPoint.position = new Vector3(7f, 0f, 0f);
         VideoOffer(hud);
         return menu;
     }
@@ -318,8 +318,8 @@ public static partial class Scenes
         offer.ad.ShopToWatchVideoButton.onClick.AddListener(offer.ShowRewardedVideo);
     }
 
-    // An end-of-level panel: after a win the next level (kzr) and shop (kyo) buttons, after a loss the replay button
-    // (kyp); both go back to the menu.
+    // An end-of-level panel: after a win the next level (nextLevelButton) and shop (endPanelShopButton) buttons, after a loss the replay button
+    // (replayButton); both go back to the menu.
     static GameObject EndPanel(Transform parent, string name, GameMenuControl menu, bool won)
     {
         var panel = Ui(name, parent).gameObject;
@@ -327,16 +327,16 @@ public static partial class Scenes
         {
             var next = ButtonUnder(panel.transform, "NextLevelButton");
             next.onClick.AddListener(menu.NextLevelButton_Click);
-            menu.kzr = next.gameObject;
+            menu.nextLevelButton = next.gameObject;
             var shop = ButtonUnder(panel.transform, "ShopButton");
             shop.onClick.AddListener(menu.ShopButton_Click);
-            menu.kyo = shop.gameObject;
+            menu.endPanelShopButton = shop.gameObject;
         }
         else
         {
             var replay = ButtonUnder(panel.transform, "ReplayButton");
             replay.onClick.AddListener(menu.ReplayButton_Click);
-            menu.kyp = replay.gameObject;
+            menu.replayButton = replay.gameObject;
         }
         ButtonUnder(panel.transform, "MenuButton").onClick.AddListener(menu.MenuButton_Click);
         panel.SetActive(false);

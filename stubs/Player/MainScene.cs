@@ -57,17 +57,17 @@ public static partial class Scenes
         var menu = Add<GUIControl_MainMenu>("MainMenu", canvas);
         menu.loadingScreen = refs.loadingScreen;
         levels.mainMenu = menu;
-        menu.nle = Ui("MenuButtons", canvas).gameObject;
-        menu.nle.transform.SetSiblingIndex(0); // the canvas's first child, which canvas_toggle shows or hides
-        var menuItems = menu.nle.AddComponent<ScaleTweenEffect>();
+        menu.menuButtons = Ui("MenuButtons", canvas).gameObject;
+        menu.menuButtons.transform.SetSiblingIndex(0); // the canvas's first child, which canvas_toggle shows or hides
+        var menuItems = menu.menuButtons.AddComponent<ScaleTweenEffect>();
         menuItems.duration = 0.3f;
         menuItems.targetScale = Vector3.one;
-        menu.nml = menu.gameObject.AddComponent<MenuAnimation>();
-        menu.nml.m_AnimatedObjects = new List<TweenEffectBase> { menuItems };
+        menu.menuAnimation = menu.gameObject.AddComponent<MenuAnimation>();
+        menu.menuAnimation.m_AnimatedObjects = new List<TweenEffectBase> { menuItems };
         menu.disableInteractionsImage = Panel("DisableInteractions", canvas, false);
-        ButtonUnder(menu.nle.transform, "CampaignButton").onClick.AddListener(() => menu.StartCampaign());
-        ButtonUnder(menu.nle.transform, "EndlessButton").onClick.AddListener(menu.StartEndlessGame);
-        ButtonUnder(menu.nle.transform, "ShopButton").onClick.AddListener(menu.OpenShop);
+        ButtonUnder(menu.menuButtons.transform, "CampaignButton").onClick.AddListener(() => menu.StartCampaign());
+        ButtonUnder(menu.menuButtons.transform, "EndlessButton").onClick.AddListener(menu.StartEndlessGame);
+        ButtonUnder(menu.menuButtons.transform, "ShopButton").onClick.AddListener(menu.OpenShop);
 
         var map = camera.gameObject.AddComponent<Map>();
         map.mainMenu = menu;
@@ -84,14 +84,14 @@ public static partial class Scenes
         levels.floatingObjects = refs.levelsParent.GetComponentsInChildren<MapFloatingObject>(true);
 
         var scenery = Add<MenuControl>("MenuScenery", world);
-        scenery.lxk = menu;
-        scenery.lxz = Point(world, "TowerPoint", -25f, -17f);
-        scenery.lya = Point(world, "SpikeWallPoint", -17f, -17f);
-        scenery.lyb = Point(world, "WaterMineSlots", 0f, -17f);
-        for (int i = 0; i < 3; i++) Point(scenery.lyb, "Slot" + i, -14f + 3f * i, -17f);
+        scenery.mainMenuControl = menu;
+        scenery.menuTowerParent = Point(world, "TowerPoint", -25f, -17f);
+        scenery.menuSpikeWallParent = Point(world, "SpikeWallPoint", -17f, -17f);
+        scenery.menuWaterMineSlots = Point(world, "WaterMineSlots", 0f, -17f);
+        for (int i = 0; i < 3; i++) Point(scenery.menuWaterMineSlots, "Slot" + i, -14f + 3f * i, -17f);
         scenery.catapultPrefabs = CatapultPrefabs();
         scenery.menuShields = new GameObject[s_ShieldIds.Length];
-        for (int i = 0; i < s_ShieldIds.Length; i++) scenery.menuShields[i] = Panel("MenuShield_" + s_ShieldIds[i], scenery.lxz, false);
+        for (int i = 0; i < s_ShieldIds.Length; i++) scenery.menuShields[i] = Panel("MenuShield_" + s_ShieldIds[i], scenery.menuTowerParent, false);
 
         var shopCamera = camera.gameObject.AddComponent<ShopCameraControl>();
         shopCamera.camera = camera;
@@ -120,7 +120,7 @@ public static partial class Scenes
         Cutouts(canvas, shop, refs.levelsParent.transform);
 
         // The menu's other buttons (and the map's way back), calling the menu as their persistent calls would.
-        var buttons = menu.nle.transform;
+        var buttons = menu.menuButtons.transform;
         ButtonUnder(buttons, "DailyRewardsButton").onClick.AddListener(menu.OpenDailyRewardsDialog);
         ButtonUnder(buttons, "FreeGiftButton").onClick.AddListener(menu.OpenFreeGift);
         ButtonUnder(buttons, "WheelButton").onClick.AddListener(menu.OpenWheelOfFortune);
@@ -765,9 +765,9 @@ public static partial class Scenes
     static GameObject Settings(Transform canvas, GUIControl_MainMenu menu, Camera mainCamera)
     {
         var settings = Panel("Settings", canvas, false);
-        var signIn = ButtonUnder(menu.nle.transform, "PlayServicesButton");
+        var signIn = ButtonUnder(menu.menuButtons.transform, "PlayServicesButton");
         signIn.onClick.AddListener(menu.PlayServicesButton_Click);
-        var signedIn = ButtonUnder(menu.nle.transform, "PlayServicesSignedIn");
+        var signedIn = ButtonUnder(menu.menuButtons.transform, "PlayServicesSignedIn");
         // The sign-in controls stay active: PlayGamesUIControl follows the sign-in event only while enabled and
         // reads the button's label with GetComponentInChildren (active objects only).
         var account = Ui("Account", canvas);
@@ -855,25 +855,25 @@ public static partial class Scenes
         mapCutout.gameObject.SetActive(false);
 
         var manager = root.gameObject.AddComponent<CutoutManager>();
-        manager.ksq = cutout.gameObject.AddComponent<UICutoutImage>();
-        manager.ksq.canvas = canvas.GetComponent<Canvas>();
-        manager.ksr = mapCutout.gameObject.AddComponent<UICutoutImage>();
-        manager.ksr.canvas = manager.ksq.canvas;
-        manager.kss = Hand(root, "Hand", TutorialHandMove.HandMoveType.Click);
-        manager.kst = Hand(root, "MapHand", TutorialHandMove.HandMoveType.Click);
-        manager.ksu = campaignBlock;
+        manager.buttonCutoutImage = cutout.gameObject.AddComponent<UICutoutImage>();
+        manager.buttonCutoutImage.canvas = canvas.GetComponent<Canvas>();
+        manager.mapCutoutImage = mapCutout.gameObject.AddComponent<UICutoutImage>();
+        manager.mapCutoutImage.canvas = manager.buttonCutoutImage.canvas;
+        manager.buttonHand = Hand(root, "Hand", TutorialHandMove.HandMoveType.Click);
+        manager.mapHand = Hand(root, "MapHand", TutorialHandMove.HandMoveType.Click);
+        manager.campaignBlocker = campaignBlock;
         var content = shop.contentRoot;
-        manager.ksy = shop.shopCatalogue.SkillsSlots[0];
-        manager.ksv = content.Find("SkillsTab");
-        manager.ksw = manager.ksy.buyButton.transform;
-        manager.ksx = content.Find("BackButton");
-        manager.ksz = freeText;
-        manager.kta = levels.Find("Level_2");
-        manager.ktb = levels.Find("Level_3");
-        manager.ktc = levelButton.transform;
-        manager.ktf = manager.ksv;
-        manager.ktg = manager.ksw;
-        manager.kth = manager.ksx;
-        manager.kti = levelButton.transform;
+        manager.tutorialSkillSlot = shop.shopCatalogue.SkillsSlots[0];
+        manager.skillsTab = content.Find("SkillsTab");
+        manager.buySkillButton = manager.tutorialSkillSlot.buyButton.transform;
+        manager.shopBackButton = content.Find("BackButton");
+        manager.freeSkillText = freeText;
+        manager.mapLevel2 = levels.Find("Level_2");
+        manager.mapLevel3 = levels.Find("Level_3");
+        manager.mapCutoutButton = levelButton.transform;
+        manager.skillsTabHandPoint = manager.skillsTab;
+        manager.buySkillHandPoint = manager.buySkillButton;
+        manager.shopBackHandPoint = manager.shopBackButton;
+        manager.mapLevelHandPoint = levelButton.transform;
     }
 }

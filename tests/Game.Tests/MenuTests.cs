@@ -88,7 +88,7 @@ public class MenuTests : MenuTest
         Frames(60);
         Assert.False(LevelManager.Instance.levelsParent.activeSelf);
         Assert.Equal(GUIControl_MainMenu.MenuState.MainMenu, Menu.m_CurrentMenuState);
-        Assert.True(Menu.nle.activeSelf);
+        Assert.True(Menu.menuButtons.activeSelf);
     }
 
     [Fact]
@@ -317,13 +317,13 @@ public class MenuTests : MenuTest
         Type("win");
         Seconds(3);
         Assert.Equal(TutorialManager.TutorialSteps.GoToNextLevel2, TutorialManager.Instance.CurrentTutorialStep);
-        Assert.True(GameMenuControl.Instance.lal.gameObject.activeSelf);
+        Assert.True(GameMenuControl.Instance.cutoutHand.gameObject.activeSelf);
         Type("tap NextLevelButton");
         WaitForScene("MainScene");
         Seconds(2);
         Assert.Equal(TutorialManager.TutorialSteps.PointLevel2OnMap, TutorialManager.Instance.CurrentTutorialStep);
-        Assert.True(CutoutManager.ksp.ksu.activeSelf);
-        Assert.True(CutoutManager.ksp.kst.gameObject.activeSelf);
+        Assert.True(CutoutManager.Instance.campaignBlocker.activeSelf);
+        Assert.True(CutoutManager.Instance.mapHand.gameObject.activeSelf);
 
         Type("tap TutorialLevelButton");
         WaitForScene("GameScene");
@@ -340,7 +340,7 @@ public class MenuTests : MenuTest
 
         Type("tap SkillsTab");
         Seconds(1);
-        Assert.True(CutoutManager.ksp.kss.gameObject.activeSelf);
+        Assert.True(CutoutManager.Instance.buttonHand.gameObject.activeSelf);
         Type("tap Buy_RainOfArrows");
         Assert.Equal(TutorialManager.TutorialSteps.BackToLevels, TutorialManager.Instance.CurrentTutorialStep);
         Assert.Equal(money, Data.GetMoney());

@@ -28,7 +28,7 @@ public class ShopTests : MenuTest
 
         Type("tap Buy_Trebuchet");
         Assert.Equal(1, Data.GetCurrentCatapultType());
-        Assert.Equal("Trebuchet(Clone)", Object.FindObjectOfType<MenuControl>().lxx.name);
+        Assert.Equal("Trebuchet(Clone)", Object.FindObjectOfType<MenuControl>().menuCatapult.name);
         Assert.Equal(7000 - 50 - 5000, Data.GetMoney());
 
         // 1950 coins left: the double catapult (15000) is refused and nothing is taken.
@@ -207,7 +207,7 @@ public class ShopTests : MenuTest
     {
         ToShop(5000);
         Click("Buy_Helmet1");
-        var crew = Object.FindObjectOfType<MenuControl>().lxx.GetComponentInChildren<CatapultLogic>().m_charOnCatapult;
+        var crew = Object.FindObjectOfType<MenuControl>().menuCatapult.GetComponentInChildren<CatapultLogic>().m_charOnCatapult;
         Assert.True(crew[0].helmets[0].activeSelf);
         Assert.False(crew[0].helmets[1].activeSelf);
 

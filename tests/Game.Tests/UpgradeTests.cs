@@ -23,10 +23,10 @@ public class UpgradeTests : BattleTest
 
         UpgradeSpikeWall wall = UpgradesControl.nas.nav;
         Assert.Equal(UpgradesControl.nas.nau[1], wall.m_maxHealth);
-        Assert.Same(GlobalLogic.Instance.grj, wall.transform.parent);
+        Assert.Same(GlobalLogic.Instance.spikeWallParent, wall.transform.parent);
         Assert.Equal(2, UpgradesControl.nas.nax.Count);
-        Assert.Equal(1, GlobalLogic.Instance.grk.GetChild(1).childCount);
-        Assert.Equal(0, GlobalLogic.Instance.grk.GetChild(2).childCount);
+        Assert.Equal(1, GlobalLogic.Instance.waterMineSlots.GetChild(1).childCount);
+        Assert.Equal(0, GlobalLogic.Instance.waterMineSlots.GetChild(2).childCount);
         Assert.Equal(GameMaterials.Stone, TowerPart("Base").protectionMaterial);
         Assert.Same(Tower, Catapult.GetComponentInParent<TowerLogic>());
 
