@@ -285,7 +285,7 @@ public class BuyPackManager : MonoBehaviour
         if (index < 0) return;
 
         ShopSlot[] property = shopControl.shopCatalogue.SkillsSlots;
-        int skillCount = SkillsControl.jui.jul.Length;
+        int skillCount = SkillsControl.Instance.skillCounts.Length;
         int skillMax = InitController.InitData.GetSkillUpgradeLength(index);
 
         if (index > skillCount)
@@ -303,15 +303,15 @@ public class BuyPackManager : MonoBehaviour
 
 
        
-        int value = SkillsControl.jui.BuySkill(index, priceMode);
+        int value = SkillsControl.Instance.BuySkill(index, priceMode);
         property[index].SetItemCount(value);
       
 
 
 
-        SkillsControl.jui.SetSkillUpgradeState(index, skillLevel);
+        SkillsControl.Instance.SetSkillUpgradeState(index, skillLevel);
 
-        SkillsControl.jui.SaveSkillUpgradeState(index);
+        SkillsControl.Instance.SaveSkillUpgradeState(index);
 
 
         property[index].UpdateSkillsAndUpgradesUI();
@@ -344,7 +344,7 @@ public class BuyPackManager : MonoBehaviour
         }
 
 
-        int currentUpgradeLevel = UpgradesControl.nas.GetUpgradeUpgradeState(slotIndex);
+        int currentUpgradeLevel = UpgradesControl.Instance.GetUpgradeUpgradeState(slotIndex);
         if (currentUpgradeLevel > upgradeLevel)
         {
             return;
@@ -386,7 +386,7 @@ public class BuyPackManager : MonoBehaviour
         }
 
 
-        int currentUpgradeLevel = UpgradesControl.nas.GetUpgradeUpgradeState(slotIndex);
+        int currentUpgradeLevel = UpgradesControl.Instance.GetUpgradeUpgradeState(slotIndex);
         if (currentUpgradeLevel > upgradeLevel)
         {
             return;
@@ -761,7 +761,7 @@ public class BuyPackManager : MonoBehaviour
         if (index < 0) return;
 
         ShopSlot[] property = shopControl.shopCatalogue.SkillsSlots;
-        int skillCount = SkillsControl.jui.jul.Length;
+        int skillCount = SkillsControl.Instance.skillCounts.Length;
         int skillMax = InitController.InitData.GetSkillUpgradeLength(index);
 
         if (index > skillCount)
@@ -779,15 +779,15 @@ public class BuyPackManager : MonoBehaviour
 
 
      
-        int value = SkillsControl.jui.BuySkill(index, priceMode);
+        int value = SkillsControl.Instance.BuySkill(index, priceMode);
         property[index].SetItemCount(value);
       
 
 
 
-        SkillsControl.jui.SetSkillUpgradeState(index, skillLevel);
+        SkillsControl.Instance.SetSkillUpgradeState(index, skillLevel);
 
-        SkillsControl.jui.SaveSkillUpgradeState(index);
+        SkillsControl.Instance.SaveSkillUpgradeState(index);
 
 
         property[index].UpdateSkillsAndUpgradesUI();

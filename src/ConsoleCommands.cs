@@ -265,7 +265,7 @@ public class ConsoleCommands : MonoBehaviour
 			return;
 		}
 		
-		UpgradeSpikeWall spikeWall = UpgradesControl.nas.nav;
+		UpgradeSpikeWall spikeWall = UpgradesControl.Instance.currentSpikeWall;
 		
 		if (spikeWall != null) {
 			// A destroyed wall is left alone. Otherwise the 100000 damage is meant to remove all
@@ -363,7 +363,7 @@ public class ConsoleCommands : MonoBehaviour
 	[CommandHandler(Name = "kill_tower_critPart", Description = "Destroy one Critical Tower Part")]
 	public static void DestroyTowerCriticalPart()
 	{
-		TowerLogic towerLogic = UpgradesControl.nas.naw;
+		TowerLogic towerLogic = UpgradesControl.Instance.currentTower;
 		towerLogic.DestroyCriticalPartCheat ();
     }
 	

@@ -121,7 +121,7 @@ public class CutoutManager : MonoBehaviour
         // writes back zero.
         this.savedSkillPrice = this.tutorialSkillSlot.buyPrice;
         this.tutorialSkillSlot.buyPrice = 0f;
-        SkillsControl.jui.jul[this.tutorialSkillSlot.itemIndex] = 4;
+        SkillsControl.Instance.skillCounts[this.tutorialSkillSlot.itemIndex] = 4;
         // Clicking the buy button moves the tutorial to BackToLevels before the cutout hides.
         this.AddHideOnClick(this.buySkillButton.gameObject, new Action(this.SetBackToLevelsStep));
         this.ShowHand(this.buySkillHandPoint.position);

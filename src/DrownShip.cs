@@ -60,9 +60,9 @@ public class DrownShip : ShipMain
             this.RunDelayed(this.PlayerWhirlpoolKillAction, 3f);
             this.whirlpoolKillStarted = true;
             // The flag passed here has just been set, so it is always true.
-            if (SkillsControl.jui.juu != null)
+            if (SkillsControl.Instance.currentWhirlpool != null)
             {
-                SkillsControl.jui.juu.AddMultiKillGoldForSmallerShips(this.whirlpoolKillStarted, this);
+                SkillsControl.Instance.currentWhirlpool.AddMultiKillGoldForSmallerShips(this.whirlpoolKillStarted, this);
             }
         }
     }

@@ -444,7 +444,7 @@ public class EnemyAimingD : MonoBehaviour {
         if (TutorialManager.Instance.IsTutorial && TutorialManager.Instance.isTutorialUpgrade)
         {
             needToMiss = true;
-            trg = UpgradesControl.nas.upgradesView.UpgradesIcons[0].transform;
+            trg = UpgradesControl.Instance.upgradesView.UpgradesIcons[0].transform;
         }
     }
     

@@ -111,13 +111,13 @@ public class EnemyMeleeAttack : MonoBehaviour
         
         // Turned back on here because a finished game disables it in WarriorAttack.
         characterLogic.animationController.mAnimator.enabled = true;
-        if (localUpgradesControl.nav != null)
+        if (localUpgradesControl.currentSpikeWall != null)
         {
-            if (!localUpgradesControl.nav.HasSpikeWall)
+            if (!localUpgradesControl.currentSpikeWall.HasSpikeWall)
             {
                 // Spike wall is gone but its object still exists, so it becomes the target again,
                 // where the hit drains its health.
-                wall = localUpgradesControl.nav.transform;
+                wall = localUpgradesControl.currentSpikeWall.transform;
             }
             else
             {
@@ -141,7 +141,7 @@ public class EnemyMeleeAttack : MonoBehaviour
         // run for this warrior.
         if (characterLogic.animationController.IsSpikeWallDestroyed() && IsUpgradeSpikeActive)
         {
-            TowerLogic towerLogic = localUpgradesControl.naw;
+            TowerLogic towerLogic = localUpgradesControl.currentTower;
             if (!towerLogic.towerDoorDestroyed)
                 towerLogic.DamageOnTowerDoor(1f);
         }
@@ -151,7 +151,7 @@ public class EnemyMeleeAttack : MonoBehaviour
     {
         if (isOnTower)
         {
-            TowerLogic towerLogic = localUpgradesControl.naw;
+            TowerLogic towerLogic = localUpgradesControl.currentTower;
             towerLogic.passCatapult.OnWarriorHitCatapultEnemies();
             // The player catapult is struck only when the first left crew is dead and the second
             // is alive, 0.5 s after the hit, with a fresh death check at that time.
@@ -171,7 +171,7 @@ public class EnemyMeleeAttack : MonoBehaviour
     {
         // Later methods rely on these fields, so they stay null if a swing fires before Start.
         characterLogic = GetComponent<CharacterLogic>();
-        localUpgradesControl = UpgradesControl.nas;
+        localUpgradesControl = UpgradesControl.Instance;
         heading = characterLogic.heading;
     }
     

@@ -314,7 +314,7 @@ public class HomingMissile : MonoBehaviour
     private Transform FindEnemyToDestroy()
     {
         TowerComponent tower;
-        var towerLogic = UpgradesControl.nas.naw;
+        var towerLogic = UpgradesControl.Instance.currentTower;
         for (int i = 0; i < 10; i++)
         {
             tower = towerLogic.GetFirstLineTowerTarget(gameObject);

@@ -50,8 +50,8 @@ public class IngameShop : MonoBehaviour
 
     void InitSkills()
     {
-        SkillsControl skills = SkillsControl.jui;
-        slotSkillPrefabs = new GameObject[skills.jur.Length];
+        SkillsControl skills = SkillsControl.Instance;
+        slotSkillPrefabs = new GameObject[skills.slotSkills.Length];
         for (int i = 0; i < slotSkillPrefabs.Length; i++)
         {
             int panel = firstSkillPanel + i;
@@ -68,10 +68,10 @@ public class IngameShop : MonoBehaviour
     /// </summary>
     public void StartSkillRecharge(int a)
     {
-        SkillsControl.jui.UseSkill(a);
+        SkillsControl.Instance.UseSkill(a);
         int panel = firstSkillPanel + a;
         if (panel < panels.Length && panels[panel] != null)
-            panels[panel].StartRecharge(SkillsControl.jui.GetSkillCount(a));
+            panels[panel].StartRecharge(SkillsControl.Instance.GetSkillCount(a));
     }
 
     /// <summary>
@@ -126,7 +126,7 @@ public class IngameShop : MonoBehaviour
     public void UseResin()
     {
         if (resinControl != null && resinControl.ResinSlotClick())
-            UpgradesControl.nas.naw.EnableResin(InitController.InitData.GetResinPrefab(0));
+            UpgradesControl.Instance.currentTower.EnableResin(InitController.InitData.GetResinPrefab(0));
     }
 
     public void DisableShield()

@@ -47,7 +47,7 @@ public class IngameShopControls : MonoBehaviour
         if (NewDataController.Instance.SpendMoney(price))
         {
             NewDataController.Instance.SaveMoney();
-            count = SkillsControl.jui.BuySkillIngame(battleSlot);
+            count = SkillsControl.Instance.BuySkillIngame(battleSlot);
             UpdateCount();
         }
         else
@@ -62,17 +62,17 @@ public class IngameShopControls : MonoBehaviour
     public void BeginDrag()
     {
         if (count > 0 && !skillCast)
-            SkillsControl.jui.OnStartDrag(this);
+            SkillsControl.Instance.OnStartDrag(this);
     }
 
     public void Drag()
     {
-        SkillsControl.jui.OnDragging(this);
+        SkillsControl.Instance.OnDragging(this);
     }
 
     public void EndDrag()
     {
-        SkillsControl.jui.OnEndDrag(this);
+        SkillsControl.Instance.OnEndDrag(this);
     }
 
     /// <summary>

@@ -50,7 +50,7 @@ public class MenuControl : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        UpgradesControl.nas.SpawnUpgrades();
+        UpgradesControl.Instance.SpawnUpgrades();
     }
 
     public ShopControl GetShopControl()
@@ -64,12 +64,12 @@ public class MenuControl : MonoBehaviour
     public void SpawnMenuCatapult()
     {
         int selectedCatapult = NewDataController.Instance.GetCurrentCatapultType();
-        Transform catapultParent = UpgradesControl.nas.naw.towerTopPoint;
+        Transform catapultParent = UpgradesControl.Instance.currentTower.towerTopPoint;
         menuCatapult = Instantiate(catapultPrefabs[selectedCatapult], catapultParent.position, Quaternion.identity, catapultParent);
         // As GlobalLogic.SpawnPlayer does: the crew and parts know their catapult, and the tower knows it too.
         CatapultLogic catapult = menuCatapult.GetComponentInChildren<CatapultLogic>();
         catapult.InitCatapultInPool();
-        UpgradesControl.nas.naw.SetCatapult(catapult);
+        UpgradesControl.Instance.currentTower.SetCatapult(catapult);
         RefreshShield();
     }
 

@@ -38,7 +38,7 @@ public class PlayerShop : MonoBehaviour
         for (int i = 0; i < SkillsSlots.Length; i++)
             SkillsSlots[i].isEquipped = false;
         if (skillSlots.Length >= 3)
-            SkillsControl.jui.SetLoadedSkills(SkillsSlots, skillSlots[0], skillSlots[1], skillSlots[2]);
+            SkillsControl.Instance.SetLoadedSkills(SkillsSlots, skillSlots[0], skillSlots[1], skillSlots[2]);
 
         for (int i = 0; i < weaponSlots.Length; i++)
         {
@@ -80,8 +80,8 @@ public class PlayerShop : MonoBehaviour
     /// </summary>
     public void EquipUpgrade(int index, bool newestOnly)
     {
-        UpgradesControl upgrades = UpgradesControl.nas;
-        if (index == 2 && upgrades.naw != null)
+        UpgradesControl upgrades = UpgradesControl.Instance;
+        if (index == 2 && upgrades.currentTower != null)
             upgrades.DeleteCurrentTower();
         upgrades.SetUpgradeInGame(index, newestOnly);
         UpgradeSlots[index].UpdateSkillsAndUpgradesUI();
@@ -105,14 +105,14 @@ public class PlayerShop : MonoBehaviour
     /// </summary>
     public void EquipSkill(int index)
     {
-        int slot = SkillsControl.jui.EquipSkill(index, 0);
+        int slot = SkillsControl.Instance.EquipSkill(index, 0);
         if (slot < 0)
             return;
         SkillsSlots[index].isEquipped = true;
         for (int i = 0; i < skillSlots.Length; i++)
         {
             if (skillSlots[i].slotNum == slot)
-                skillSlots[i].SetSprite(SkillsControl.jui.GetSpriteByIndex(index));
+                skillSlots[i].SetSprite(SkillsControl.Instance.GetSpriteByIndex(index));
         }
     }
 
@@ -162,8 +162,8 @@ public class PlayerShop : MonoBehaviour
 
     public void ClearSkillSlot(int slot)
     {
-        int skill = SkillsControl.jui.jur[slot];
-        SkillsControl.jui.ClearSlot(slot);
+        int skill = SkillsControl.Instance.slotSkills[slot];
+        SkillsControl.Instance.ClearSlot(slot);
         if (skill > -1 && skill < SkillsSlots.Length)
             SkillsSlots[skill].isEquipped = false;
     }

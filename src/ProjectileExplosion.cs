@@ -109,7 +109,7 @@ public class ProjectileExplosion : MonoBehaviour
             SpawnSailDetectors(projectile.hzr);
             if ((bool)projectile.igp)
             {
-                UpgradesControl.nas.RemoveMineToList(projectile.igp);
+                UpgradesControl.Instance.RemoveMineToList(projectile.igp);
             }
 
             Collider2D[] array = Physics2D.OverlapCircleAll(base.transform.position, explosionCollider.radius);
@@ -313,7 +313,7 @@ public class ProjectileExplosion : MonoBehaviour
     {
         if (containTower && _isKamikadze)
         {
-            TowerLogic towerLogic = UpgradesControl.nas.naw;
+            TowerLogic towerLogic = UpgradesControl.Instance.currentTower;
             if ((bool)towerLogic)
             {
                 towerLogic.DestroyTowerByExplosion(kamikadzePower);

@@ -35,7 +35,7 @@ public class SavegameData
 		this.projectileData = new ProjectileSavedData(Logic.ProjectileControl.iii.projectiles.Length);
 		this.shieldsData = new ShieldsSavedData(Logic.NewDataController.Instance.shieldStates.Length);
 		this.upgradesData = new UpgradesSavedData(Logic.NewDataController.Instance.upgradeStates.Length);
-		this.skillsData = new SkillsSavedData(Logic.SkillsControl.jui.jul.Length);
+		this.skillsData = new SkillsSavedData(Logic.SkillsControl.Instance.skillCounts.Length);
 		this.helmetsData = new HelmetsSavedData(Logic.NewDataController.Instance.helmetStates.Length);
 		this.statistics = new StatisticsManager.SavedStatistics();
 	}

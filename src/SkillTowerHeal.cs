@@ -46,7 +46,7 @@ public class SkillTowerHeal : SkillsMain
     }
     private void Heal()
     {
-        tower = UpgradesControl.nas.naw;
+        tower = UpgradesControl.Instance.currentTower;
 
         // A jammed tower gets no heal and no effect, and this object is then never destroyed by
         // DestroyAfterDelay.

@@ -501,7 +501,7 @@ public class StickmanAnimationController : MonoBehaviour
     /// </summary>
     public bool IsSpikeWallDestroyed()
     {
-        UpgradeSpikeWall spikeUpgrade = UpgradesControl.nas.nav;
+        UpgradeSpikeWall spikeUpgrade = UpgradesControl.Instance.currentSpikeWall;
         if (spikeUpgrade == null)
             return true;
 
@@ -623,7 +623,7 @@ public class StickmanAnimationController : MonoBehaviour
 
     public bool IsTowerDoorDestroyed()
     {
-        TowerLogic castle = UpgradesControl.nas.naw;
+        TowerLogic castle = UpgradesControl.Instance.currentTower;
         return castle.towerDoorDestroyed;
     }
 
@@ -690,7 +690,7 @@ public class StickmanAnimationController : MonoBehaviour
     // Called in animation utility to change move to castle
     private void OnMovedInsideTower()
     {
-        TowerLogic castle = UpgradesControl.nas.naw;
+        TowerLogic castle = UpgradesControl.Instance.currentTower;
         mAnimator.SetBool(AnimationsNames.DoorsWereDestroyed, false);
         mAnimator.SetBool(AnimationsNames.DestroyedTowerBeforeWalk, false);
         mAnimator.SetBool(AnimationsNames.DoorsWereDestroyed, false);

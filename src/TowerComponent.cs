@@ -230,9 +230,9 @@ public class TowerComponent : MonoBehaviour
 	{
 		if (isDestroyed && health <= 0)
 		{
-			for (int i = 0; i < towerLogic.kmz.Length; i++)
+			for (int i = 0; i < towerLogic.BrokenParts.Length; i++)
 			{
-				Physics2D.IgnoreCollision(towerLogic.kmz[i].polygonCollider, polygonCollider);
+				Physics2D.IgnoreCollision(towerLogic.BrokenParts[i].polygonCollider, polygonCollider);
 			}
 		}
 	}
@@ -270,7 +270,7 @@ public class TowerComponent : MonoBehaviour
 	}
 	void OnCriticalDestroyed()
 	{
-		if (towerLogic.kmv)
+		if (towerLogic.HasCatapult)
 			towerLogic.passCatapult.IgnoreCollisionWithTower();
 	}
 	public void RestoreHealth()

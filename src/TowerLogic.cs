@@ -46,8 +46,8 @@ public class TowerLogic : MonoBehaviour
     private int TowerPartsMenuLenght;
     private bool TowerMenuIsOn;
 
-    public TowerComponent[] kmz => brokenParts.ToArray();
-    public bool kmv => passCatapult != null;
+    public TowerComponent[] BrokenParts => brokenParts.ToArray();
+    public bool HasCatapult => passCatapult != null;
     private void GetAllPieces()
     {
         allParts = GetComponentsInChildren<TowerComponent>();

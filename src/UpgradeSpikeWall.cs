@@ -38,7 +38,7 @@ public class UpgradeSpikeWall : MonoBehaviour
 
     public float m_torqueMin;
 
-    public UpgradeObjectType ncw;
+    public UpgradeObjectType wallUpgradeType;
 
     public bool HasSpikeWall => !m_isDestroyed;
 
@@ -103,7 +103,7 @@ public class UpgradeSpikeWall : MonoBehaviour
 
     private void SetMaxHealth(int type)
     {
-        m_maxHealth = UpgradesControl.nas.GetSpikeWallHealthByLevel(type);
+        m_maxHealth = UpgradesControl.Instance.GetSpikeWallHealthByLevel(type);
         m_health = m_maxHealth;
     }
 

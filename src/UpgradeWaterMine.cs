@@ -97,10 +97,10 @@ public class UpgradeWaterMine : MonoBehaviour
 			Physics2D.IgnoreCollision(this.wtrMnCollider, Singleton<ReferencesHolder>.instance.playerCollider);
 			// The mines list is walked in full on every Init, so colliders that are already
 			// ignored are ignored again. That has no extra effect.
-			for (int i = 0; i < UpgradesControl.nas.nax.Count; i++)
+			for (int i = 0; i < UpgradesControl.Instance.spawnedWaterMines.Count; i++)
 			{
-				Physics2D.IgnoreCollision(this.wtrMnCollider, UpgradesControl.nas.nax[i].wtrMnCollider);
-				Physics2D.IgnoreCollision(this.wtrMnCollider2, UpgradesControl.nas.nax[i].wtrMnCollider);
+				Physics2D.IgnoreCollision(this.wtrMnCollider, UpgradesControl.Instance.spawnedWaterMines[i].wtrMnCollider);
+				Physics2D.IgnoreCollision(this.wtrMnCollider2, UpgradesControl.Instance.spawnedWaterMines[i].wtrMnCollider);
 			}
 		}
 	}
@@ -235,7 +235,7 @@ public class UpgradeWaterMine : MonoBehaviour
 	{
 		// Take this mine out of the shared list before anything else, so Init calls on other mines
 		// stop pairing their colliders with this one.
-		UpgradesControl.nas.nax.Remove(this);
+		UpgradesControl.Instance.spawnedWaterMines.Remove(this);
 		SoundMgr.Instance.WatermineExplosion();
 		// Only the first collider is turned off here; the second stays enabled.
 		this.wtrMnCollider.enabled = false;
@@ -271,7 +271,7 @@ public class UpgradeWaterMine : MonoBehaviour
 		{
 			// The last mine in the list is read without a count check, so the list must not be
 			// empty when V is pressed.
-			ProjectileBomb component = UpgradesControl.nas.nax[UpgradesControl.nas.nax.Count - 1].GetComponent<ProjectileBomb>();
+			ProjectileBomb component = UpgradesControl.Instance.spawnedWaterMines[UpgradesControl.Instance.spawnedWaterMines.Count - 1].GetComponent<ProjectileBomb>();
 			component.Explode(false, false);
 		}
 		if (Input.GetKeyDown(KeyCode.B))
@@ -317,7 +317,7 @@ public class UpgradeWaterMine : MonoBehaviour
 
 	public bool wasObtained;
 
-	public UpgradeObjectType nfw;
+	public UpgradeObjectType mineUpgradeType;
 
 	[HideInInspector]
 	public UnityEngine.Rigidbody2D masterOfSolitude;

@@ -3,22 +3,22 @@ using UnityEngine;
 using Logic;
 
 /// <summary>
-/// Places bought upgrades under menu or level anchors and tracks the spawned water mines in nax;
-/// nas holds the instance set in Start.
+/// Places bought upgrades under menu or level anchors and tracks the spawned water mines in spawnedWaterMines;
+/// Instance holds the instance set in Start.
 /// </summary>
 public class UpgradesControl : MonoBehaviour
 {
-    public static UpgradesControl nas;
+    public static UpgradesControl Instance;
 
-    public UpgradeObjectType[] nat;
+    public UpgradeObjectType[] upgradeTypes;
 
-    public float[] nau;
+    public float[] spikeWallHealths;
 
-    public UpgradeSpikeWall nav;
+    public UpgradeSpikeWall currentSpikeWall;
 
-    public TowerLogic naw;
+    public TowerLogic currentTower;
 
-    public List<UpgradeWaterMine> nax = new List<UpgradeWaterMine>();
+    public List<UpgradeWaterMine> spawnedWaterMines = new List<UpgradeWaterMine>();
 
     GameObject spikeWallPrefab, waterMinePrefab, towerPrefab;
 
@@ -26,33 +26,33 @@ public class UpgradesControl : MonoBehaviour
     /// Count of water mines spawned since the last reset; compared with the bought level to decide
     /// whether to spawn more.
     /// </summary>
-    public int nbb;
+    public int spawnedWaterMineCount;
 
     public UpgradesView upgradesView;
 
     public void ResetUpgrades()
     {
-        for (int i = 0; i < nax.Count; i++)
+        for (int i = 0; i < spawnedWaterMines.Count; i++)
         {
-            if (nax[i] != null)
-                Go.killAllTweensWithTarget(nax[i].transform);
+            if (spawnedWaterMines[i] != null)
+                Go.killAllTweensWithTarget(spawnedWaterMines[i].transform);
         }
-        nax.Clear();
-        nbb = 0;
+        spawnedWaterMines.Clear();
+        spawnedWaterMineCount = 0;
     }
 
 
-    public void nbd( UpgradeWaterMine a )
+    public void AddWaterMine( UpgradeWaterMine a )
     {
-        if (!nax.Contains(a))
-            nax.Add(a);
+        if (!spawnedWaterMines.Contains(a))
+            spawnedWaterMines.Add(a);
     }
 
     void SpawnSpikeWall()
     {
         // Creates the wall only once; later calls only re-initialise it with the sprite for the
         // current level.
-        if (nav == null)
+        if (currentSpikeWall == null)
         {
             spikeWallPrefab = InitController.InitData.GetUpgradesPrefab(0);
             Transform parent = null;
@@ -67,48 +67,48 @@ public class UpgradesControl : MonoBehaviour
             // parent stays null outside menu and game scenes, and parent.position then throws.
             GameObject go = GameObject.Instantiate(spikeWallPrefab, parent.position, Quaternion.identity, parent);
             UpgradeSpikeWall gm = go.GetComponent<UpgradeSpikeWall>();
-            nav = gm;
-            nav.ncw = UpgradeObjectType.SpikeWall;
+            currentSpikeWall = gm;
+            currentSpikeWall.wallUpgradeType = UpgradeObjectType.SpikeWall;
         }
-        if (nav != null)
+        if (currentSpikeWall != null)
         {
             int upgrade = GetUpgradeUpgradeState(0);
             // Level is 1-based here while the sprite index is 0-based, so level 1 asks for sprite
             // 0.
             Sprite sprite = InitController.InitData.GetSpikeSprite(upgrade - 1);
-            nav.Init(sprite, upgrade);
+            currentSpikeWall.Init(sprite, upgrade);
         }
 
     }
 
     public void EnableWaterMines( float a )
     {
-        for (int i = 0; i < nax.Count; i++)
+        for (int i = 0; i < spawnedWaterMines.Count; i++)
         {
-            if (nax[i] != null)
+            if (spawnedWaterMines[i] != null)
             {
-                nax[i].EnableMineAfterWhirlpool(a);
+                spawnedWaterMines[i].EnableMineAfterWhirlpool(a);
             }
         }
     }
 
-    public void nbg()
+    public void RemoveSpikeWall()
     {
-        if (nav != null)
+        if (currentSpikeWall != null)
         {
-            Destroy(nav.gameObject);
-            nav = null;
+            Destroy(currentSpikeWall.gameObject);
+            currentSpikeWall = null;
         }
     }
 
-    public void nbi( float a )
+    public void ApplyWaterMinesDrag( float a )
     {
-        for (int i = 0; i < nax.Count; i++)
+        for (int i = 0; i < spawnedWaterMines.Count; i++)
         {
-            if (nax[i] != null)
+            if (spawnedWaterMines[i] != null)
             {
-                if (!nax[i].GetComponent<ProjectileBomb>().isStuckInWhirlpool)
-                    nax[i].masterOfSolitude.drag = a;
+                if (!spawnedWaterMines[i].GetComponent<ProjectileBomb>().isStuckInWhirlpool)
+                    spawnedWaterMines[i].masterOfSolitude.drag = a;
             }
         }
     }
@@ -116,13 +116,13 @@ public class UpgradesControl : MonoBehaviour
     public void DeleteCurrentTower()
     {
         // Destroys the tower's parent object because the prefab root holds TowerLogic in a child.
-        GameObject.Destroy(naw.transform.parent.gameObject);
+        GameObject.Destroy(currentTower.transform.parent.gameObject);
     }
 
     public void AddMineToList( UpgradeWaterMine a )
     {
-        if (!nax.Contains(a))
-            nax.Add(a);
+        if (!spawnedWaterMines.Contains(a))
+            spawnedWaterMines.Add(a);
     }
 
     public void SetWaterMinesDrag( float a, float b )
@@ -136,33 +136,33 @@ public class UpgradesControl : MonoBehaviour
 
     public void RemoveAllWaterMines()
     {
-        for (int i = 0; i < nax.Count; i++)
+        for (int i = 0; i < spawnedWaterMines.Count; i++)
         {
-            if (nax[i] != null)
+            if (spawnedWaterMines[i] != null)
             {
                 // Destroys the mine's GameObject so it leaves its slot and the scene.
-                GameObject.Destroy(nax[i].gameObject);
+                GameObject.Destroy(spawnedWaterMines[i].gameObject);
             }
         }
-        nax.Clear();
+        spawnedWaterMines.Clear();
     }
 
-    public void nbk()
+    public void DestroySpikeWall()
     {
-        if (nav != null)
+        if (currentSpikeWall != null)
         {
-            Destroy(nav.gameObject);
-            nav = null;
+            Destroy(currentSpikeWall.gameObject);
+            currentSpikeWall = null;
         }
     }
 
     void SpawnWaterMines( bool a )
     {
         int state = GetUpgradeUpgradeState(1);
-        // Nothing spawns once nbb reaches the bought level. a set spawns only the newest slot
+        // Nothing spawns once spawnedWaterMineCount reaches the bought level. a set spawns only the newest slot
         // (state - 1); otherwise every slot up to state is tried, and occupied slots are skipped
         // in SpawnWaterMine.
-        if (nbb < state)
+        if (spawnedWaterMineCount < state)
         {
             if (a)
             {
@@ -178,31 +178,31 @@ public class UpgradesControl : MonoBehaviour
         }
     }
 
-    public void nbm()
+    public void StopAndClearWaterMines()
     {
         // Stops the tweens of every mine before the list is cleared.
-        for (int i = 0; i < nax.Count; i++)
+        for (int i = 0; i < spawnedWaterMines.Count; i++)
         {
-            if (nax[i] != null)
+            if (spawnedWaterMines[i] != null)
             {
-                Go.killAllTweensWithTarget(nax[i].transform);
+                Go.killAllTweensWithTarget(spawnedWaterMines[i].transform);
             }
         }
-        nax.Clear();
+        spawnedWaterMines.Clear();
         // Resets the count to 1 rather than 0, so one mine is assumed already placed.
-        nbb = 1;
+        spawnedWaterMineCount = 1;
     }
 
-    public void nbn( UpgradeWaterMine a )
+    public void RemoveWaterMine( UpgradeWaterMine a )
     {
-        if (nax.Contains(a))
-            nax.Remove(a);
+        if (spawnedWaterMines.Contains(a))
+            spawnedWaterMines.Remove(a);
     }
 
-    public void nbo( UpgradeWaterMine a )
+    public void UnregisterWaterMine( UpgradeWaterMine a )
     {
-        if (nax.Contains(a))
-            nax.Remove(a);
+        if (spawnedWaterMines.Contains(a))
+            spawnedWaterMines.Remove(a);
     }
 
     public bool HasBoughtUpgradeOfType( int a )
@@ -215,7 +215,7 @@ public class UpgradesControl : MonoBehaviour
         return false;
     }
 
-    public void nbq( int a, bool b )
+    public void SpawnUpgradeOfType( int a, bool b )
     {
         switch (a)
         {
@@ -232,15 +232,15 @@ public class UpgradesControl : MonoBehaviour
         }
     }
 
-    public void nbr()
+    public void DestroyCurrentTower()
     {
-        GameObject.Destroy(naw.transform.parent.gameObject);
+        GameObject.Destroy(currentTower.transform.parent.gameObject);
     }
 
     public void RemoveMineToList( UpgradeWaterMine a )
     {
-        if (nax.Contains(a))
-            nax.Remove(a);
+        if (spawnedWaterMines.Contains(a))
+            spawnedWaterMines.Remove(a);
     }
 
     public void SetUpgradeInGame( int a, bool b )
@@ -261,20 +261,20 @@ public class UpgradesControl : MonoBehaviour
 
     void Start()
     {
-        nas = this;
-        nbb = 0;
+        Instance = this;
+        spawnedWaterMineCount = 0;
     }
 
-    public void nbs()
+    public void DestroyWaterMineComponents()
     {
-        for (int i = 0; i < nax.Count; i++)
+        for (int i = 0; i < spawnedWaterMines.Count; i++)
         {
-            if (nax[i] != null)
+            if (spawnedWaterMines[i] != null)
             {
-                GameObject.Destroy(nax[i]);
+                GameObject.Destroy(spawnedWaterMines[i]);
             }
         }
-        nax.Clear();
+        spawnedWaterMines.Clear();
     }
 
     void SpawnBaseTowerIfNeeded()
@@ -291,7 +291,7 @@ public class UpgradesControl : MonoBehaviour
     {
         Transform tm = GetWaterMineSlot(a);
         // A slot with any child is treated as filled, which keeps repeated calls from stacking
-        // mines and from raising nbb.
+        // mines and from raising spawnedWaterMineCount.
         if (tm.childCount != 0)
             return;
 
@@ -299,9 +299,9 @@ public class UpgradesControl : MonoBehaviour
         GameObject go = GameObject.Instantiate(waterMinePrefab, tm.position, Quaternion.identity, tm);
         UpgradeWaterMine gm = go.GetComponent<UpgradeWaterMine>();
         gm.Init(b);
-        gm.nfw = UpgradeObjectType.WaterMine;
+        gm.mineUpgradeType = UpgradeObjectType.WaterMine;
         AddMineToList(gm);
-        nbb++;
+        spawnedWaterMineCount++;
     }
 
     Transform GetWaterMineSlot( int a )
@@ -321,17 +321,17 @@ public class UpgradesControl : MonoBehaviour
         return null;
     }
 
-    public void nbx()
+    public void ResetWaterMinesToOne()
     {
-        for (int i = 0; i < nax.Count; i++)
+        for (int i = 0; i < spawnedWaterMines.Count; i++)
         {
-            if (nax[i] != null)
+            if (spawnedWaterMines[i] != null)
             {
-                Go.killAllTweensWithTarget(nax[i].transform);
+                Go.killAllTweensWithTarget(spawnedWaterMines[i].transform);
             }
         }
-        nax.Clear();
-        nbb = 1;
+        spawnedWaterMines.Clear();
+        spawnedWaterMineCount = 1;
     }
 
     void SpawnTower()
@@ -349,7 +349,7 @@ public class UpgradesControl : MonoBehaviour
         }
         GameObject go = GameObject.Instantiate(towerPrefab, parent.position, Quaternion.identity, parent);
         TowerLogic tl = go.GetComponentInChildren<TowerLogic>();
-        naw = tl;
+        currentTower = tl;
 
         if (SELNONO_ScenesLoader.instance.IsMenuScene())
         {
@@ -385,12 +385,12 @@ public class UpgradesControl : MonoBehaviour
 
     public float GetSpikeWallHealthByLevel( int a )
     {
-        // Returns -1 only for an empty table; level a is 1-based, so level 1 reads nau[0], and a
+        // Returns -1 only for an empty table; level a is 1-based, so level 1 reads spikeWallHealths[0], and a
         // of 0 or past the end throws.
-        if (nau.Length <= 0)
+        if (spikeWallHealths.Length <= 0)
             return -1f;
 
-        return nau[a - 1];
+        return spikeWallHealths[a - 1];
     }
 
     public int GetUpgradeUpgradeState( int a )
@@ -399,7 +399,7 @@ public class UpgradesControl : MonoBehaviour
         return (a >= 0) ? NewDataController.Instance.upgradeStates[a] : -1;
     }
 
-    public bool nbz( int a )
+    public bool IsUpgradeBought( int a )
     {
         if (NewDataController.Instance.upgradeStates[a] > 0)
             return true;
@@ -407,21 +407,21 @@ public class UpgradesControl : MonoBehaviour
         return false;
     }
 
-    public void nca()
+    public void RemoveCurrentTower()
     {
-        GameObject.Destroy(naw.transform.parent.gameObject);
+        GameObject.Destroy(currentTower.transform.parent.gameObject);
     }
 
-    public void ncb( UpgradeWaterMine a )
+    public void RemoveMineFromList( UpgradeWaterMine a )
     {
-        if (nax.Contains(a))
-            nax.Remove(a);
+        if (spawnedWaterMines.Contains(a))
+            spawnedWaterMines.Remove(a);
     }
 
-    public void ncc( UpgradeWaterMine a )
+    public void ForgetWaterMine( UpgradeWaterMine a )
     {
-        if (nax.Contains(a))
-            nax.Remove(a);
+        if (spawnedWaterMines.Contains(a))
+            spawnedWaterMines.Remove(a);
     }
 
     void SpawnWaterMineAt( int a )
@@ -431,10 +431,10 @@ public class UpgradesControl : MonoBehaviour
 
     public void RemoveUpgrades()
     {
-        if (nav != null)
+        if (currentSpikeWall != null)
         {
-            Destroy(nav.gameObject);
-            nav = null;
+            Destroy(currentSpikeWall.gameObject);
+            currentSpikeWall = null;
         }
     }
 
@@ -446,13 +446,13 @@ public class UpgradesControl : MonoBehaviour
 
     public void SetWaterMinesDrag( float a )
     {
-        for (int i = 0; i < nax.Count; i++)
+        for (int i = 0; i < spawnedWaterMines.Count; i++)
         {
-            if (nax[i] != null)
+            if (spawnedWaterMines[i] != null)
             {
                 // Mines whose ProjectileBomb has igo set keep their current drag.
-                if (!nax[i].GetComponent<ProjectileBomb>().isStuckInWhirlpool)
-                    nax[i].masterOfSolitude.drag = a;
+                if (!spawnedWaterMines[i].GetComponent<ProjectileBomb>().isStuckInWhirlpool)
+                    spawnedWaterMines[i].masterOfSolitude.drag = a;
             }
         }
     }

@@ -360,8 +360,8 @@ public class WaterWhirlpool : SkillsMain
 	private void CloseWhirlpool()
 	{
 		RestoreWaterColliders();
-		UpgradesControl.nas.SetWaterMinesDrag(3f);
-		UpgradesControl.nas.EnableWaterMines(effectTiming + 0.1f);
+		UpgradesControl.Instance.SetWaterMinesDrag(3f);
+		UpgradesControl.Instance.EnableWaterMines(effectTiming + 0.1f);
 		RestoreShipsSpeed();
 		Logic.SoundMgr.Instance.StopWhirlpoolMain();
 		Logic.SoundMgr.Instance.WhirlpoolClose();
@@ -380,7 +380,7 @@ public class WaterWhirlpool : SkillsMain
 		{
 			currentWaterBody.Polycol.enabled = false;
 			currentWaterBody.Polycol2.enabled = false;
-			UpgradesControl.nas.SetWaterMinesDrag(0.4f, 1f);
+			UpgradesControl.Instance.SetWaterMinesDrag(0.4f, 1f);
 		});
 		Vector2[] points = currentWaterBody.Polycol.points;
 		Singleton<TweenUtilities>.instance.LerpValue(this, delegate(float value)
@@ -419,7 +419,7 @@ public class WaterWhirlpool : SkillsMain
 		// The object is destroyed before the controller clears its current whirlpool. Destroy
 		// takes effect at the end of the frame, so the clear call still runs.
 		Object.Destroy(base.gameObject);
-		Logic.SkillsControl.jui.ClearCurrentWhirlpool();
+		Logic.SkillsControl.Instance.ClearCurrentWhirlpool();
 	}
 
 	/// <summary>

@@ -43,7 +43,7 @@ public class WheelPrize : MonoBehaviour
     {
         // Passes prizeValue as the amount, because GeneratePrize stores the random skill count
         // there.
-        Logic.SkillsControl.jui.GiveSkill(skillType, prizeValue);
+        Logic.SkillsControl.Instance.GiveSkill(skillType, prizeValue);
     }
 
     private int GetSmallPriceValue()

@@ -274,7 +274,7 @@ public class WheelUI : MonoBehaviour
     }
     public Sprite GetSkillSprite(int index)
     {
-        return SkillsControl.jui.GetSpriteByIndex(index);
+        return SkillsControl.Instance.GetSpriteByIndex(index);
     }
     public void FreeSpin()
     {

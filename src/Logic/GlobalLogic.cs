@@ -350,7 +350,7 @@ namespace Logic
                 return null;
             }
 
-            return UpgradesControl.nas.naw.towerTargetRaycast;
+            return UpgradesControl.Instance.currentTower.towerTargetRaycast;
         }
 
         /// <summary>
@@ -514,8 +514,8 @@ namespace Logic
 
             // Upgrades are rebuilt and the shield reset so the revived round starts from a fresh
             // tower setup.
-            UpgradesControl.nas.RemoveUpgrades();
-            UpgradesControl.nas.SpawnUpgrades();
+            UpgradesControl.Instance.RemoveUpgrades();
+            UpgradesControl.Instance.SpawnUpgrades();
             IngameShop.Instance.ReInitShield();
 
             DestroyAllWarriorsOnTower();
@@ -567,7 +567,7 @@ namespace Logic
         {
             SpawnLogic();
 
-            UpgradesControl.nas.SpawnUpgrades();
+            UpgradesControl.Instance.SpawnUpgrades();
         }
 
         void Start()
@@ -798,7 +798,7 @@ namespace Logic
             }
 
             m_catapult = null;
-            UpgradesControl.nas.RemoveUpgrades();
+            UpgradesControl.Instance.RemoveUpgrades();
         }
 
         /// <summary>
@@ -829,7 +829,7 @@ namespace Logic
             // must lie within the array.
             var catapultPrefab = newAddedCatapults[selectedCatapult];
 
-            var towerLogic = UpgradesControl.nas.naw;
+            var towerLogic = UpgradesControl.Instance.currentTower;
             var catapultTransform = towerLogic.towerTopPoint;
 
             var instantiatedCatapult = Instantiate(catapultPrefab, catapultTransform.position, Quaternion.identity);
@@ -840,7 +840,7 @@ namespace Logic
             m_catapult.InitCatapultInPool();
             m_catapult.InitCatapultIngame();
 
-            UpgradesControl.nas.naw.SetCatapult(m_catapult);
+            UpgradesControl.Instance.currentTower.SetCatapult(m_catapult);
 
             // The position is set one frame later, after the new catapult and its crew have been
             // placed, so their positions can be read.

@@ -191,8 +191,8 @@ namespace Logic
                 upgradesData.SetUpgradeData(i, upgradePrefabId, upgradeShopIndex, upgradePurchaseProgression, isUpgradeLocked);
             }
 
-            // Needs SkillsControl.jui to exist; it is used without a null check here.
-            skillsData.SetSelectedSkills(SkillsControl.jui.jur);
+            // Needs SkillsControl.Instance to exist; it is used without a null check here.
+            skillsData.SetSelectedSkills(SkillsControl.Instance.slotSkills);
             for (int i = 0; i < playerShop.SkillsSlots.Length; i++)
             {
                 string skillPrefabId = playerShop.SkillsSlots[i].ItemName;
@@ -461,9 +461,9 @@ namespace Logic
             skillsData.SetSkillData(id, prefabId, skillLevel, progression, isLocked);
 
             // The record is updated even when no SkillsControl exists.
-            if (SkillsControl.jui != null)
+            if (SkillsControl.Instance != null)
             {
-                SkillsControl.jui.OverwriteSkillsData(id, skillsData);
+                SkillsControl.Instance.OverwriteSkillsData(id, skillsData);
             }
         }
 
@@ -895,8 +895,8 @@ namespace Logic
 
         public void OverrideCurrentUsedSkillSlots(SkillsSavedData skillSlotsData)
         {
-            SkillsControl.jui.SetCurrentSlots(skillSlotsData);
-            skillsData.SetSelectedSkills(SkillsControl.jui.jur);
+            SkillsControl.Instance.SetCurrentSlots(skillSlotsData);
+            skillsData.SetSelectedSkills(SkillsControl.Instance.slotSkills);
         }
 
         public void SetLocalNotifications(NotificationsState notificationsState)
@@ -1107,7 +1107,7 @@ namespace Logic
                 upgradesData.SetUpgradeData(i, upgradePrefabId, upgradeShopIndex, upgradePurchaseProgression, isUpgradeLocked);
             }
 
-            skillsData.SetSelectedSkills(SkillsControl.jui.jur);
+            skillsData.SetSelectedSkills(SkillsControl.Instance.slotSkills);
             for (int i = 0; i < playerShop.SkillsSlots.Length; i++)
             {
                 string skillPrefabId = playerShop.SkillsSlots[i].ItemName;

@@ -176,7 +176,7 @@ namespace Logic
 				case InventoryItemType.Skill:
 					if (!Pay(buyPrice))
 						return;
-					SetItemCount(SkillsControl.jui.BuySkill(itemIndex));
+					SetItemCount(SkillsControl.Instance.BuySkill(itemIndex));
 					EquipItem();
 					break;
 				case InventoryItemType.Upgrade:
@@ -211,14 +211,14 @@ namespace Logic
 					shop.EquipUpgrade(itemIndex, true);
 					break;
 				case InventoryItemType.Skill:
-					level = SkillsControl.jui.GetSkillUpgradeState(itemIndex);
+					level = SkillsControl.Instance.GetSkillUpgradeState(itemIndex);
 					if (level >= InitController.InitData.GetSkillUpgradeLength(itemIndex))
 						return;
 					cost = InitController.InitData.AskSkillCost(itemIndex, level);
 					if (cost < 0 || !Pay(cost))
 						return;
-					SkillsControl.jui.SetSkillUpgradeState(itemIndex, level + 1);
-					SkillsControl.jui.SaveSkillUpgradeState(itemIndex);
+					SkillsControl.Instance.SetSkillUpgradeState(itemIndex, level + 1);
+					SkillsControl.Instance.SaveSkillUpgradeState(itemIndex);
 					break;
 				case InventoryItemType.Catapult:
 					shop.UpgradeCatapult();
@@ -274,8 +274,8 @@ namespace Logic
 			switch (type)
 			{
 				case InventoryItemType.Skill:
-					purchaseProgression = SkillsControl.jui.GetSkillUpgradeState(itemIndex);
-					SetItemCount(SkillsControl.jui.jul[itemIndex]);
+					purchaseProgression = SkillsControl.Instance.GetSkillUpgradeState(itemIndex);
+					SetItemCount(SkillsControl.Instance.skillCounts[itemIndex]);
 					maxLevel = InitController.InitData.GetSkillUpgradeLength(itemIndex);
 					break;
 				case InventoryItemType.Upgrade:

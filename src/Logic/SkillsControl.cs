@@ -12,32 +12,32 @@ namespace Logic
 	public class SkillsControl : MonoBehaviour
 	{
  
-		public static SkillsControl jui;
+		public static SkillsControl Instance;
 		string skillCountKey = "skill_";
 		string  skillSlotKey = "skillSlot_";
 		string  skillUpgradeKey = "skillUpgrade_";
 
-		public Sprite[] juj;
-		public GameObject[] juk;
+		public Sprite[] skillIcons;
+		public GameObject[] skillPrefabs;
 		/// <summary>
-		/// Indexed by skill index, not by slot. Slot-based methods go through jur first.
+		/// Indexed by skill index, not by slot. Slot-based methods go through slotSkills first.
 		/// </summary>
-		public int[] jul; //count of skills
-		public float[] jum;
-		public PlayerSkillsType[] jun;
+		public int[] skillCounts; //count of skills
+		public float[] skillRechargeTimes;
+		public PlayerSkillsType[] skillTypes;
 		/// <summary>
 		/// Each slot holds a skill index, or -1 when the slot is empty. Slot-based lookups index
 		/// this array directly, so an empty slot makes them read index -1.
 		/// </summary>
-		public int[] jur; //индекс активноо скилла в слоте
-		public int[] jus; //улучшение скиллов
-		internal int jut;
-		public WaterWhirlpool juu;
+		public int[] slotSkills; //индекс активноо скилла в слоте
+		public int[] skillUpgradeStates; //улучшение скиллов
+		internal int activeSlot;
+		public WaterWhirlpool currentWhirlpool;
 		bool isSkillPressed;
 		bool isDragging;
 		bool isAreaShown;
 		[HideInInspector]
-		public Vector3 juy;
+		public Vector3 castPosition;
 		Canvas canvas;
 		float dragThreshold = 40;
 		float dragDistance;
@@ -49,9 +49,9 @@ namespace Logic
 		public int BuySkill(int a, int b = 1)
 		{
 
-			jul[a] +=b;
-			PlayerPrefs.SetInt(skillCountKey + a, jul[a]);
-			return jul[a];
+			skillCounts[a] +=b;
+			PlayerPrefs.SetInt(skillCountKey + a, skillCounts[a]);
+			return skillCounts[a];
 		}
 		/// <summary>
 		/// Takes a slot, not a skill index. The count can go below zero because nothing here checks
@@ -60,11 +60,11 @@ namespace Logic
 		public void UseSkill(int a)
 		{
 
-			jul[jur[a]]--;
-			PlayerPrefs.SetInt(skillCountKey + jur[a], jul[jur[a]]);
+			skillCounts[slotSkills[a]]--;
+			PlayerPrefs.SetInt(skillCountKey + slotSkills[a], skillCounts[slotSkills[a]]);
 		}
 
-		public void jvd(IngameShopControls a)
+		public void OnSkillTap(IngameShopControls a)
 		{
 
 			isSkillPressed = true;
@@ -78,15 +78,15 @@ namespace Logic
 		public int BuySkillIngame(int a)
 		{
 
-			jul[jur[a]]++;
-			PlayerPrefs.SetInt(skillCountKey + jur[a], jul[jur[a]]);
+			skillCounts[slotSkills[a]]++;
+			PlayerPrefs.SetInt(skillCountKey + slotSkills[a], skillCounts[slotSkills[a]]);
 
-			return jul[jur[a]];
+			return skillCounts[slotSkills[a]];
 		}
 
 		void LoadSkillUpgradeStates()
 		{
-			for (int i = 0; i < jus.Length; i++)
+			for (int i = 0; i < skillUpgradeStates.Length; i++)
 			{
 				if (!PlayerPrefs.HasKey(skillUpgradeKey + i))
 				{
@@ -122,19 +122,19 @@ namespace Logic
 		public void GiveSkill(PlayerSkillsType a, int b)
 		{
 
-			// This relies on the order of PlayerSkillsType matching the order of jul.
+			// This relies on the order of PlayerSkillsType matching the order of skillCounts.
 			int count = (int)a;
 			if (b <= 0)
 			{ b = 0; }
-			jul[count] += b;
-			PlayerPrefs.SetInt(skillCountKey + count, jul[count]);
+			skillCounts[count] += b;
+			PlayerPrefs.SetInt(skillCountKey + count, skillCounts[count]);
 		}
 
 		void Awake()
 		{
 
-			jui = this;
-			jut = -1;
+			Instance = this;
+			activeSlot = -1;
 		}
 
 		public void DisableFullScreenSpellIcon()
@@ -161,33 +161,33 @@ namespace Logic
 		/// </summary>
 		public void CheckSkillsPurchases()
 		{
-			// Loops over the sprite array's length, so juj and jul must be the same length.
-			for (int i = 0; i < juj.Length; i++)
+			// Loops over the sprite array's length, so skillIcons and skillCounts must be the same length.
+			for (int i = 0; i < skillIcons.Length; i++)
 			{
 				if (!PlayerPrefs.HasKey(skillCountKey + i))
 				{
 					PlayerPrefs.SetInt(skillCountKey + i, 0);
-					jul[i] = 0;
+					skillCounts[i] = 0;
 
 				}
 				else
 				{
 					int count = PlayerPrefs.GetInt(skillCountKey + i);
-					jul[i] = count;
+					skillCounts[i] = count;
 				}
 			}
-			for (int i = 0; i < jur.Length; i++)
+			for (int i = 0; i < slotSkills.Length; i++)
 			{
 				if (!PlayerPrefs.HasKey(skillSlotKey + i))
 				{
 					PlayerPrefs.SetInt(skillSlotKey + i, -1);
-					jur[i] = -1;
+					slotSkills[i] = -1;
 				}
 				else
 				{
 
 					int index = PlayerPrefs.GetInt(skillSlotKey + i);
-					jur[i] = index;
+					slotSkills[i] = index;
 
 				}
 			}
@@ -200,21 +200,21 @@ namespace Logic
 
 			Sprite sp = null;
 			if (a >= 0)
-			{ sp = juj[a]; }
+			{ sp = skillIcons[a]; }
 			return sp;
 		}
 
 		public PlayerSkillsType GetSkillType(int a)
 		{
 
-			if (a > jun.Length)
+			if (a > skillTypes.Length)
 			{
 				return PlayerSkillsType.None;
 			}
-			return jun[jur[a]];
+			return skillTypes[slotSkills[a]];
 		}
 
-		public void jvh(IngameShopControls a)
+		public void OnDraggingPreview(IngameShopControls a)
 		{
 
 			if (isSkillPressed && isDragging)
@@ -224,7 +224,7 @@ namespace Logic
 				// This is a squared distance. A threshold of 40 is roughly 6.3 world units from
 				// the icon.
 				dragDistance = (GetPointerWorldPosition() - a.transform.position).sqrMagnitude;
-				PlayerSkillsType cache = jvp(a.battleSlot);
+				PlayerSkillsType cache = GetSlotSkillType(a.battleSlot);
 				//подняли/или перетащили в область боя
 				if (dragDistance > dragThreshold)
 				{
@@ -241,14 +241,14 @@ namespace Logic
 			}
 		}
 
-		public  int jvi(int a)
+		public  int GetSlotUpgradeLevel(int a)
 		{
 
-			if (a > jus.Length)
+			if (a > skillUpgradeStates.Length)
 			{
 				return -1;
 			}
-			return jus[jur[a]];
+			return skillUpgradeStates[slotSkills[a]];
 		}
 
 		/// <summary>
@@ -258,13 +258,13 @@ namespace Logic
 		public void SetIngameSkill(int a, IngameShopControls b, out GameObject d, out float e)
 		{
 
-			int slotContent = jur[a];
+			int slotContent = slotSkills[a];
 			if (slotContent > -1)
 			{
-				d = juk[slotContent];
-				b.InitializeSkill(jun[slotContent], juj[slotContent], jum[slotContent], jul[slotContent],
+				d = skillPrefabs[slotContent];
+				b.InitializeSkill(skillTypes[slotContent], skillIcons[slotContent], skillRechargeTimes[slotContent], skillCounts[slotContent],
 					ShopPrices.Instance.SkillData[slotContent].BuyValue);
-				e = jum[slotContent];
+				e = skillRechargeTimes[slotContent];
 			}
 			else
 			{
@@ -285,7 +285,7 @@ namespace Logic
 		{
 			// A level outside 0..max is ignored silently. The stored level stays unchanged.
 			if (state >= 0 && state <= InitController.InitData.GetSkillUpgradeLength(spellIndex))
-				jus[spellIndex] = state;
+				skillUpgradeStates[spellIndex] = state;
 		}
 
 		void SpawnSkillInBackground(int a, Vector3 b)
@@ -293,19 +293,19 @@ namespace Logic
 
 			GameObject prefab = IngameShop.Instance.slotSkillPrefabs[a];
 			int upg = GetUpgradeLevel(a);
-			PlayerSkillsType t = jvp(a);
+			PlayerSkillsType t = GetSlotSkillType(a);
 			Vector3 pos = new Vector3(b.x, prefab.transform.position.y, 1892);
 			GameObject obj = Instantiate(prefab, pos, Quaternion.identity);
 			obj.GetComponent<SkillsMain>().Init(upg, t, GameMenuControl.Instance.skillActionArea);
 			if (obj.GetComponent<SkillsMain>().jwb == PlayerSkillsType.WaterWhirlpool)
 			{
-				juu = obj.GetComponent<WaterWhirlpool>();
+				currentWhirlpool = obj.GetComponent<WaterWhirlpool>();
 			}
 		}
 
 		public void ClearCurrentWhirlpool()
 		{
-			juu = null;
+			currentWhirlpool = null;
 		}
 
 		/// <summary>
@@ -316,20 +316,20 @@ namespace Logic
 		{
 
 			int slot = -1;
-			for (int i = 0; i < jur.Length; i++)
+			for (int i = 0; i < slotSkills.Length; i++)
 			{
-				if (jur[i] == index)
+				if (slotSkills[i] == index)
 				{
 					// slot is still -1 at this point, so a skill that is already equipped reports
 					// -1, the same as when no slot is free.
 					return slot;
 				}
 			}
-			for (int i = 0; i < jur.Length; i++)
+			for (int i = 0; i < slotSkills.Length; i++)
 			{
-				if (jur[i] == -1)
+				if (slotSkills[i] == -1)
 				{
-					jur[i] = index;
+					slotSkills[i] = index;
 					PlayerPrefs.SetInt(skillSlotKey + i, index);
 					slot = i;
 					break;
@@ -340,11 +340,11 @@ namespace Logic
 
 		public int GetUpgradeLevel(int slot)
 		{
-			if (slot > jus.Length)
+			if (slot > skillUpgradeStates.Length)
 			{
 				return -1;
 			}
-			return jus[jur[slot]];
+			return skillUpgradeStates[slotSkills[slot]];
 		}
 
 		/// <summary>
@@ -384,7 +384,7 @@ namespace Logic
 
 		public int GetSkillUpgradeState(int a)
 		{
-			return jus[a];
+			return skillUpgradeStates[a];
 		}
 
 		void TryCastSkill(IngameShopControls a)
@@ -397,8 +397,8 @@ namespace Logic
 
 				IngameShop.Instance.StartSkillRecharge(a.battleSlot);
 
-				// juy is the cast position, the strike point set while the skill is dragged.
-				SpawnSkill(a.battleSlot, juy);
+				// castPosition is the cast position, the strike point set while the skill is dragged.
+				SpawnSkill(a.battleSlot, castPosition);
 				TutorialManager.Instance.EndTutorial();
 			}
 		}
@@ -414,15 +414,15 @@ namespace Logic
 
 		public int GetSkillCount(int i)
 		{
-			return jul[jur[i]];
+			return skillCounts[slotSkills[i]];
 		}
 
-		public int jvn(int i)
+		public int SaveSlotSkillCount(int i)
 		{
-			jul[jur[i]] += 0;
-			PlayerPrefs.SetInt(skillCountKey + jur[i], jul[jur[i]]);
+			skillCounts[slotSkills[i]] += 0;
+			PlayerPrefs.SetInt(skillCountKey + slotSkills[i], skillCounts[slotSkills[i]]);
 
-			return jul[jur[i]];
+			return skillCounts[slotSkills[i]];
 		}
 
 		/// <summary>
@@ -451,20 +451,20 @@ namespace Logic
 				if (show)
 				{
 					// The area width follows the upgrade level of the skill in this slot.
-					int cache = jus[jur[slot]];
+					int cache = skillUpgradeStates[slotSkills[slot]];
 					GameMenuControl.Instance.skillActionArea.SetAreaWidth(cache, skillType);
 				}
 			}
 		}
 
-		public PlayerSkillsType jvp(int a)
+		public PlayerSkillsType GetSlotSkillType(int a)
 		{
 
-			if (a > jun.Length)
+			if (a > skillTypes.Length)
 			{
 				return PlayerSkillsType.None;
 			}
-			return jun[jur[a]];
+			return skillTypes[slotSkills[a]];
 		}
 
 		void CreateDragIcon(IngameShopControls a)
@@ -477,10 +477,10 @@ namespace Logic
 		public GameObject GetSkillPrefab(int a)
 		{
 
-			return juk[a];
+			return skillPrefabs[a];
 		}
 
-		public void jvr(IngameShopControls a)
+		public void OnEndDragPreview(IngameShopControls a)
 		{
 			if (isSkillPressed)
 			{
@@ -508,18 +508,18 @@ namespace Logic
 				}
 			}
 		}
-		public void jvs(ShopSlot[] infoButtons, View.SkillSlotControl firstSlot, View.SkillSlotControl secondSlot, View.SkillSlotControl thirdSlot)
+		public void ShowLoadedSkills(ShopSlot[] infoButtons, View.SkillSlotControl firstSlot, View.SkillSlotControl secondSlot, View.SkillSlotControl thirdSlot)
         {
 			for (int i = 0; i < infoButtons.Length; i++)            
             {
-				infoButtons[i].SetItemCount(jul[i]);			
+				infoButtons[i].SetItemCount(skillCounts[i]);			
 			}
 			bool empty = true;
-			if (jur[0] > -1)
+			if (slotSkills[0] > -1)
 			{
-				firstSlot.SetSprite(GetSpriteByIndex(jur[1]));
+				firstSlot.SetSprite(GetSpriteByIndex(slotSkills[1]));
 
-				infoButtons[jur[0]].isEquipped = false;
+				infoButtons[slotSkills[0]].isEquipped = false;
 				empty = false;
 			}
 			if (!empty)
@@ -528,10 +528,10 @@ namespace Logic
 			}
 			empty = false;
 
-			if (jur[0] > -1)
+			if (slotSkills[0] > -1)
 			{
-				secondSlot.SetSprite(GetSpriteByIndex(jur[1]));
-                infoButtons[jur[0]].isEquipped = true;
+				secondSlot.SetSprite(GetSpriteByIndex(slotSkills[1]));
+                infoButtons[slotSkills[0]].isEquipped = true;
 				empty = false;
 
 			}
@@ -543,10 +543,10 @@ namespace Logic
 			}
 			empty = true;
 
-			if (jur[6] > -1)
+			if (slotSkills[6] > -1)
 			{
-				thirdSlot.SetSprite(GetSpriteByIndex(jur[4]));
-                infoButtons[jur[3]].isEquipped = true;
+				thirdSlot.SetSprite(GetSpriteByIndex(slotSkills[4]));
+                infoButtons[slotSkills[3]].isEquipped = true;
                 empty = false;
 
 			}
@@ -557,12 +557,12 @@ namespace Logic
 			}
 		}
 
-		public void jvt(int i,SkillsSavedData pData)
+		public void OverwriteSkillsParticleData(int i,SkillsSavedData pData)
 		{
 
-			jul[i] = pData.skillsData[i].skillCount;
-			jus[i] = pData.skillsData[i].skillUpgrade;
-			PlayerPrefs.SetInt(skillCountKey + i, jul[i]);
+			skillCounts[i] = pData.skillsData[i].skillCount;
+			skillUpgradeStates[i] = pData.skillsData[i].skillUpgrade;
+			PlayerPrefs.SetInt(skillCountKey + i, skillCounts[i]);
 			SaveSkillUpgradeState(i);
 
 			string pKey = "ProjectileParticle" + pData.skillsData[i].skillId;
@@ -572,7 +572,7 @@ namespace Logic
 
 		public  bool HasBoughtProjectilsOfType(int type)
 		{
-			if (jul[type] > 0)
+			if (skillCounts[type] > 0)
 			{
 				return true;
 			}
@@ -586,26 +586,26 @@ namespace Logic
 			int upg = GetUpgradeLevel(a);
 			PlayerSkillsType d = GetSkillType(a);
 			// The effect spawns at the pointer's x but keeps the prefab's own height. A whirlpool
-			// is remembered in juu so it can be cleared later.
+			// is remembered in currentWhirlpool so it can be cleared later.
 			Vector3 newPos = new Vector3(b.x, c.transform.position.y, 0);
 			GameObject obj = Instantiate(c, newPos, Quaternion.identity);
 			obj.GetComponent<SkillsMain>().Init(upg, d, GameMenuControl.Instance.skillActionArea);
 			if (obj.GetComponent<SkillsMain>().jwb == PlayerSkillsType.WaterWhirlpool)
 			{
-				juu = obj.GetComponent<WaterWhirlpool>();
+				currentWhirlpool = obj.GetComponent<WaterWhirlpool>();
 			}
 		}
 
 		/// <summary>
-		/// Frees the slot in memory and in PlayerPrefs. It also drops jut if that slot was the one
+		/// Frees the slot in memory and in PlayerPrefs. It also drops activeSlot if that slot was the one
 		/// stored there.
 		/// </summary>
 		public void ClearSlot(int a)
 		{
-			jur[a] = -1;
-			if (jut == a)
+			slotSkills[a] = -1;
+			if (activeSlot == a)
 			{
-				jut = -1;
+				activeSlot = -1;
 			}
 			PlayerPrefs.SetInt(skillSlotKey + a, -1);
 		}
@@ -627,19 +627,19 @@ namespace Logic
 							ShowSkillArea(true, a.battleSlot, cache);
 						//Falling area needed
 						GameMenuControl.Instance.skillActionArea.SetPosition(c);
-						juy = c;
+						castPosition = c;
 					}
 					UpdateDragIconPosition();
 				}
 			}
 		}
 
-		public void ʿʸʿʺʾˎˡ(int i)
+		public void FreeSkillSlot(int i)
 		{
-			jur[i] = -1;
-			if (jut == i)
+			slotSkills[i] = -1;
+			if (activeSlot == i)
 			{
-				jut = -1;
+				activeSlot = -1;
 			}
 			PlayerPrefs.SetInt(skillSlotKey + i, -1);
 		}
@@ -650,9 +650,9 @@ namespace Logic
 		public  void OverwriteSkillsData(int i, SkillsSavedData pData)
 		{
 
-			jul[i] = pData.skillsData[i].skillCount;
-			jus[i] = pData.skillsData[i].skillUpgrade;
-			PlayerPrefs.SetInt(skillCountKey + i, jul[i]);
+			skillCounts[i] = pData.skillsData[i].skillCount;
+			skillUpgradeStates[i] = pData.skillsData[i].skillUpgrade;
+			PlayerPrefs.SetInt(skillCountKey + i, skillCounts[i]);
 			SaveSkillUpgradeState(i);
 
 			string pKey = "unlockedShopSlot_Skill_" + pData.skillsData[i].skillId;
@@ -673,15 +673,15 @@ namespace Logic
 		/// </summary>
 		public void SetCurrentSlots(SkillsSavedData data)
         {
-			for (int i = 0; i < jur.Length; i++)
+			for (int i = 0; i < slotSkills.Length; i++)
 			{
-				jur[i] = data.selectedSkills[i];
+				slotSkills[i] = data.selectedSkills[i];
 			}
 		}
 
 		public  float GetSkillRecharge(int a)
 		{
-			return jum[a];
+			return skillRechargeTimes[a];
 		}
 
 		bool IsExcludedSkill(PlayerSkillsType a)
@@ -698,7 +698,7 @@ namespace Logic
 			}
 		}
 
-		public void jvx()
+		public void DestroyDragIcon()
 		{
 			if (dragIcon != null)
 			{
@@ -714,14 +714,14 @@ namespace Logic
 		{
 			for (int i = 0; i < infoButtons.Length; i++)
 			{
-				infoButtons[i].SetItemCount(jul[i]);
+				infoButtons[i].SetItemCount(skillCounts[i]);
 			}
 			bool empty = false;
-			if (jur[0] > -1)
+			if (slotSkills[0] > -1)
 			{
-				firstSlot.SetSprite(GetSpriteByIndex(jur[0]));
+				firstSlot.SetSprite(GetSpriteByIndex(slotSkills[0]));
 
-                infoButtons[jur[0]].isEquipped = true;
+                infoButtons[slotSkills[0]].isEquipped = true;
 				empty = true;
 			}
 			if (!empty)
@@ -730,11 +730,11 @@ namespace Logic
 			}
 			empty = false;
 
-			if (jur[1] > -1)
+			if (slotSkills[1] > -1)
 			{
-				secondSlot.SetSprite(GetSpriteByIndex(jur[1]));
+				secondSlot.SetSprite(GetSpriteByIndex(slotSkills[1]));
 
-                infoButtons[jur[1]].isEquipped = true;
+                infoButtons[slotSkills[1]].isEquipped = true;
 				empty = true;
 			}
 
@@ -745,11 +745,11 @@ namespace Logic
 			}
 			empty = false;
 
-			if (jur[2] > -1)
+			if (slotSkills[2] > -1)
 			{
-				thirdSlot.SetSprite(GetSpriteByIndex(jur[2]));
+				thirdSlot.SetSprite(GetSpriteByIndex(slotSkills[2]));
 
-                infoButtons[jur[2]].isEquipped = true;
+                infoButtons[slotSkills[2]].isEquipped = true;
 				empty = true;
 			}
 
@@ -764,7 +764,7 @@ namespace Logic
 			CheckSkillsPurchases();
 		}
 
-		public void jvy(IngameShopControls a)
+		public void OnSkillTapLarge(IngameShopControls a)
 		{
 			isSkillPressed = true;
 			isAreaShown = false;
@@ -776,13 +776,13 @@ namespace Logic
 
 		private void RegisterInstance()
 		{
-			jui = this;
-			jut = -1;
+			Instance = this;
+			activeSlot = -1;
 		}
 
 		public void SaveSkillUpgradeState(int i)
 		{
-			PlayerPrefs.SetInt(skillUpgradeKey + i, jus[i]);
+			PlayerPrefs.SetInt(skillUpgradeKey + i, skillUpgradeStates[i]);
 		}
 	}
 }

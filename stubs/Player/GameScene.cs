@@ -161,15 +161,15 @@ public static partial class Scenes
         particles.cannonMuzzleFlashMedium = ParticlePrefab("MuzzleFlashMedium");
         particles.cannonMuzzleFlashLarge = ParticlePrefab("MuzzleFlashLarge");
         var upgrades = Add<UpgradesControl>("UpgradesControl");
-        upgrades.nau = new[] { 10f, 20f, 30f };
+        upgrades.spikeWallHealths = new[] { 10f, 20f, 30f };
         var skills = Add<SkillsControl>("SkillsControl");
-        skills.juk = SkillPrefabs();
-        skills.juj = SkillSprites();
-        skills.jun = new[] { PlayerSkillsType.RainOfArrows, PlayerSkillsType.RainOfStones, PlayerSkillsType.RainOfBombs, PlayerSkillsType.WaterWhirlpool, PlayerSkillsType.RainOfFireArrows, PlayerSkillsType.AreaStorm, PlayerSkillsType.FullMapStorm, PlayerSkillsType.MegaShield, PlayerSkillsType.TowerHeal };
-        skills.jum = new[] { 10f, 10f, 12f, 15f, 12f, 15f, 20f, 15f, 20f };
-        skills.jul = new int[9];
-        skills.jus = new int[9];
-        skills.jur = new[] { -1, -1, -1 };
+        skills.skillPrefabs = SkillPrefabs();
+        skills.skillIcons = SkillSprites();
+        skills.skillTypes = new[] { PlayerSkillsType.RainOfArrows, PlayerSkillsType.RainOfStones, PlayerSkillsType.RainOfBombs, PlayerSkillsType.WaterWhirlpool, PlayerSkillsType.RainOfFireArrows, PlayerSkillsType.AreaStorm, PlayerSkillsType.FullMapStorm, PlayerSkillsType.MegaShield, PlayerSkillsType.TowerHeal };
+        skills.skillRechargeTimes = new[] { 10f, 10f, 12f, 15f, 12f, 15f, 20f, 15f, 20f };
+        skills.skillCounts = new int[9];
+        skills.skillUpgradeStates = new int[9];
+        skills.slotSkills = new[] { -1, -1, -1 };
         return upgrades;
     }
 

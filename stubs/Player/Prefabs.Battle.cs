@@ -76,7 +76,7 @@ public static partial class Scenes
         return s_Resins;
     }
 
-    // SkillsControl.juk, in PlayerSkillsType order: RainOfArrows, RainOfStones, RainOfBombs, WaterWhirlpool, RainOfFireArrows,
+    // SkillsControl.skillPrefabs, in PlayerSkillsType order: RainOfArrows, RainOfStones, RainOfBombs, WaterWhirlpool, RainOfFireArrows,
     // AreaStorm, FullMapStorm, MegaShield, TowerHeal.
     public static GameObject[] SkillPrefabs()
     {
@@ -97,7 +97,7 @@ public static partial class Scenes
         return s_Skills;
     }
 
-    // SkillsControl.juj: a blank icon per skill.
+    // SkillsControl.skillIcons: a blank icon per skill.
     public static Sprite[] SkillSprites()
     {
         if (s_SkillSprites == null) s_SkillSprites = new Sprite[9];

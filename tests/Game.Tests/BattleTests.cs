@@ -19,7 +19,7 @@ public abstract class BattleTest : GameTest
     }
 
     protected static CatapultLogic Catapult => GlobalLogic.Instance.m_catapult;
-    protected static TowerLogic Tower => UpgradesControl.nas.naw;
+    protected static TowerLogic Tower => UpgradesControl.Instance.currentTower;
     protected static GameMenuControl Menu => GameMenuControl.Instance;
     protected static float Money => NewDataController.Instance.GetMoney();
 

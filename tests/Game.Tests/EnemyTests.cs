@@ -415,7 +415,7 @@ public class EnemyTests : BattleTest
         Assert.True(warrior.mAnimator.GetBool(AnimationsNames.StepTwoCharFinished));
 
         // From here his animation clips drive him; their events reach him as the engine sends them.
-        var tower = UpgradesControl.nas.naw;
+        var tower = UpgradesControl.Instance.currentTower;
         warrior.gameObject.SendMessage("MoveWarriorToSpikeOrDoor");
         Assert.True(warrior.mAnimator.GetBool(AnimationsNames.GoToDoor));
         float door = tower.currentDoorHealth;

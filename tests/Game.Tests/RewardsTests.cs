@@ -121,7 +121,7 @@ public class RewardsTests : MenuTest
         Type("tap PaidSpin");
         Type("contact Needle " + segment.name);
         Seconds(5);
-        Assert.Equal(skills, SkillsControl.jui.jul[0]);
+        Assert.Equal(skills, SkillsControl.Instance.skillCounts[0]);
         Assert.Equal(0, Data.GetMoney());
     }
 }

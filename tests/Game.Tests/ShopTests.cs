@@ -23,8 +23,8 @@ public class ShopTests : MenuTest
 
         Type("tap Buy_RainOfArrows");
         Type("tap Equip_RainOfArrows");
-        Assert.Equal(1, SkillsControl.jui.jul[0]);
-        Assert.Equal(0, SkillsControl.jui.jur[0]);
+        Assert.Equal(1, SkillsControl.Instance.skillCounts[0]);
+        Assert.Equal(0, SkillsControl.Instance.slotSkills[0]);
 
         Type("tap Buy_Trebuchet");
         Assert.Equal(1, Data.GetCurrentCatapultType());
@@ -52,8 +52,8 @@ public class ShopTests : MenuTest
         Type("tap Buy_RainOfStones");
         Type("tap Equip_RainOfStones");
         Type("tap Equip_Tripple");
-        Assert.Equal(0, SkillsControl.jui.jul[1]);
-        Assert.Equal(new[] { -1, -1, -1 }, SkillsControl.jui.jur);
+        Assert.Equal(0, SkillsControl.Instance.skillCounts[1]);
+        Assert.Equal(new[] { -1, -1, -1 }, SkillsControl.Instance.slotSkills);
         Assert.Equal(new[] { 0, 0 }, ProjectileControl.iii.iiq);
         Assert.Equal(3000, Data.GetMoney());
     }
@@ -111,15 +111,15 @@ public class ShopTests : MenuTest
     {
         ToShop(5000);
         for (int i = 0; i < 4; i++) Click("Upgrade_RainOfArrows");
-        Assert.Equal(3, SkillsControl.jui.GetSkillUpgradeState(0));
+        Assert.Equal(3, SkillsControl.Instance.GetSkillUpgradeState(0));
         Assert.Equal(5000 - 300 - 700 - 1200, Data.GetMoney());
         Assert.Equal("3/3", Slot("RainOfArrows").levelText.text);
 
         Click("Equip_RainOfArrows");
         Click("Equip_RainOfArrows");
-        Assert.Equal(new[] { 0, -1, -1 }, SkillsControl.jui.jur);
+        Assert.Equal(new[] { 0, -1, -1 }, SkillsControl.Instance.slotSkills);
         Click("ClearSkillSlot0");
-        Assert.Equal(new[] { -1, -1, -1 }, SkillsControl.jui.jur);
+        Assert.Equal(new[] { -1, -1, -1 }, SkillsControl.Instance.slotSkills);
         Assert.False(Slot("RainOfArrows").isEquipped);
     }
 
@@ -155,7 +155,7 @@ public class ShopTests : MenuTest
         Assert.Equal(10000, Data.GetMoney());
         Assert.Equal(10, ProjectileControl.iii.GetProjectileCount(1));
         Assert.Equal(10, ProjectileControl.iii.GetProjectileCount(2));
-        Assert.Equal(3, SkillsControl.jui.jul[0]);
+        Assert.Equal(3, SkillsControl.Instance.skillCounts[0]);
         Assert.False(Slot("Tripple").mIsShown);
         Assert.True(BuyPackManager.instance.HasBoughtPack(BuyPackManager.PackType.StarterPack_Ads));
         Assert.False(Named<PackTab>("Tab_StarterPack_Ads").Item.panelToggle.gameObject.activeSelf);

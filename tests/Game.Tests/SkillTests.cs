@@ -8,8 +8,8 @@ public class SkillTests : BattleTest
     // Buys the skill in the menu's shop, puts it in the first battle slot and starts level 1.
     void StartWithSkill(PlayerSkillsType skill) => StartLevel(1, () =>
     {
-        SkillsControl.jui.BuySkill((int)skill, 2);
-        SkillsControl.jui.EquipSkill((int)skill, 0f);
+        SkillsControl.Instance.BuySkill((int)skill, 2);
+        SkillsControl.Instance.EquipSkill((int)skill, 0f);
     });
 
     // Drags the first skill button out and lets go over the battle at world x.
@@ -91,8 +91,8 @@ public class SkillTests : BattleTest
         {
             Type("tap SettingsButton");
             Type("tap ControlHandButton");
-            SkillsControl.jui.BuySkill((int)PlayerSkillsType.AreaStorm, 2);
-            SkillsControl.jui.EquipSkill((int)PlayerSkillsType.AreaStorm, 0f);
+            SkillsControl.Instance.BuySkill((int)PlayerSkillsType.AreaStorm, 2);
+            SkillsControl.Instance.EquipSkill((int)PlayerSkillsType.AreaStorm, 0f);
         });
         DragSkillTo(5f);
 

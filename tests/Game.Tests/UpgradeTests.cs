@@ -21,10 +21,10 @@ public class UpgradeTests : BattleTest
     {
         StartWithUpgrades(2, 2, 1);
 
-        UpgradeSpikeWall wall = UpgradesControl.nas.nav;
-        Assert.Equal(UpgradesControl.nas.nau[1], wall.m_maxHealth);
+        UpgradeSpikeWall wall = UpgradesControl.Instance.currentSpikeWall;
+        Assert.Equal(UpgradesControl.Instance.spikeWallHealths[1], wall.m_maxHealth);
         Assert.Same(GlobalLogic.Instance.spikeWallParent, wall.transform.parent);
-        Assert.Equal(2, UpgradesControl.nas.nax.Count);
+        Assert.Equal(2, UpgradesControl.Instance.spawnedWaterMines.Count);
         Assert.Equal(1, GlobalLogic.Instance.waterMineSlots.GetChild(1).childCount);
         Assert.Equal(0, GlobalLogic.Instance.waterMineSlots.GetChild(2).childCount);
         Assert.Equal(GameMaterials.Stone, TowerPart("Base").protectionMaterial);
@@ -38,7 +38,7 @@ public class UpgradeTests : BattleTest
     public void OnlyAnEnemyBlastBreaksTheSpikeWall()
     {
         StartWithUpgrades(1, 0, 0);
-        UpgradeSpikeWall wall = UpgradesControl.nas.nav;
+        UpgradeSpikeWall wall = UpgradesControl.Instance.currentSpikeWall;
         Collider2D spikes = wall.m_spriteObject.GetComponent<Collider2D>();
         Projectile own = ThrowEquipped(2);
         own.transform.position = spikes.transform.position;
@@ -58,14 +58,14 @@ public class UpgradeTests : BattleTest
     {
         StartWithUpgrades(0, 1, 0);
         ShipMain ship = FirstShip();
-        UpgradeWaterMine mine = UpgradesControl.nas.nax[0];
+        UpgradeWaterMine mine = UpgradesControl.Instance.spawnedWaterMines[0];
         Collider2D hull = Deck(ship);
         mine.transform.position = hull.transform.position + Vector3.down;
 
         Touch(mine.wtrMnCollider, hull, new Vector2(-2f, 1f));
 
         Assert.True(mine.GetComponent<ProjectileBomb>().isExploded);
-        Assert.Empty(UpgradesControl.nas.nax);
+        Assert.Empty(UpgradesControl.Instance.spawnedWaterMines);
         Assert.All(ship.GetComponentsInChildren<CharacterLogic>(), man => Assert.True(man.health < man.maxHealth));
     }
 
