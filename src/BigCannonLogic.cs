@@ -9,33 +9,33 @@ using Random = UnityEngine.Random;
 
 public class BigCannonLogic : CannonMain
 {
-	public Transform tsn;
+	public Transform barrelTransform;
 
-	public SpriteRenderer tso;
+	public SpriteRenderer cannonSprite;
 
-	public Transform tsp;
+	public Transform muzzlePoint;
 
-	public GameObject tsq;
+	public GameObject cannonShellPrefab;
 
-	public float tsr = 800f;
+	public float minShotForce = 800f;
 
-	public float tss = 900f;
+	public float maxShotForce = 900f;
 
-	public float tst = 45f;
+	public float barrelAngle = 45f;
 
-	public float tsu = 1f;
+	public float barrelRotationDuration = 1f;
 
-	public float tsv = -35f;
+	public float angleOffsetMin = -35f;
 
-	public float tsw = -60f;
+	public float angleOffsetMax = -60f;
 
-	public bool tsx = true;
+	public bool useRecoil = true;
 
-	public float tsy = 0.25f;
+	public float recoilDistance = 0.25f;
 
-	public float tsz = 0.15f;
+	public float recoilKickTime = 0.15f;
 
-	public float tta = 0.25f;
+	public float recoilReturnTime = 0.25f;
 
 	private Ease rotationEase = Ease.OutSine;
 
@@ -58,7 +58,7 @@ public class BigCannonLogic : CannonMain
 		}
 		// Counts down the initial delay only while the cannon sprite is on screen, then starts the
 		// firing loop once and clears the flag so it never restarts from here.
-		if (isWaitingForAwake && tso.isVisible)
+		if (isWaitingForAwake && cannonSprite.isVisible)
 		{
 			firstShootDelay -= Time.deltaTime;
 			if (firstShootDelay <= 0f)
@@ -147,7 +147,7 @@ public class BigCannonLogic : CannonMain
 	private void Start()
 	{
 		spriteRenderers = CollectSpriteRenderers();
-		barrelBody = tsn.GetComponent<Rigidbody2D>();
+		barrelBody = barrelTransform.GetComponent<Rigidbody2D>();
 		Init(false);
 		InitCannonier();
 	}
@@ -156,7 +156,7 @@ public class BigCannonLogic : CannonMain
 	{
 		if (!hadHitOnWater)
 		{
-			OnWaterHit(barrelBody, tsn.GetComponent<Collider2D>());
+			OnWaterHit(barrelBody, barrelTransform.GetComponent<Collider2D>());
 			StopShooting();
 		}
 	}
@@ -167,7 +167,7 @@ public class BigCannonLogic : CannonMain
 		{
 			return;
 		}
-		OnWaterHit(barrelBody, tsn.GetComponent<Collider2D>());
+		OnWaterHit(barrelBody, barrelTransform.GetComponent<Collider2D>());
 		StopShooting();
 	}
 
@@ -180,13 +180,13 @@ public class BigCannonLogic : CannonMain
 
 	private float GetRandomAngleSpread()
 	{
-		float result = Random.Range(tsv, tsw);
+		float result = Random.Range(angleOffsetMin, angleOffsetMax);
 		return result;
 	}
 
 	private float GetRandomShotForce()
 	{
-		float result = Random.Range(tsr, tss);
+		float result = Random.Range(minShotForce, maxShotForce);
 		return result;
 	}
 
@@ -195,9 +195,9 @@ public class BigCannonLogic : CannonMain
 		Logic.GlobalLogic.Instance.AwakeEnemiesAfterRessurection(ResumeAfterResurrection);
 	}
 
-	public void ttp()
+	public void SnapRecoil()
 	{
-		if (!tsx)
+		if (!useRecoil)
 		{
 			return;
 		}
@@ -205,7 +205,7 @@ public class BigCannonLogic : CannonMain
 		{
 			return;
 		}
-		tsn.DOLocalMove(tsn.transform.right * tsy, tsz, true).SetEase((Ease)(-54)).OnComplete(ReturnBarrel);
+		barrelTransform.DOLocalMove(barrelTransform.transform.right * recoilDistance, recoilKickTime, true).SetEase((Ease)(-54)).OnComplete(ReturnBarrel);
 	}
 
 	private void UpdateShotParameters()
@@ -220,40 +220,40 @@ public class BigCannonLogic : CannonMain
 			{
 				// Against txg the spread and force depend on horizontal distance: targets closer
 				// than 30 units to the left of the muzzle get a wider, flatter range.
-				if ((enemyTarget.position - tsp.position).x > -30f)
+				if ((enemyTarget.position - muzzlePoint.position).x > -30f)
 				{
-					tsv = -1f;
-					tsw = -25f;
+					angleOffsetMin = -1f;
+					angleOffsetMax = -25f;
 				}
 				else
 				{
-					tsv = -15f;
-					tsw = -24f;
+					angleOffsetMin = -15f;
+					angleOffsetMax = -24f;
 				}
-				tsr = 1850f;
-				tss = 1900f;
+				minShotForce = 1850f;
+				maxShotForce = 1900f;
 			}
 			else if (enemyTarget == catapultTarget)
 			{
-				tsv = -15f;
-				tsw = -25f;
-				tsr = 1400f;
-				tss = 1450f;
+				angleOffsetMin = -15f;
+				angleOffsetMax = -25f;
+				minShotForce = 1400f;
+				maxShotForce = 1450f;
 			}
 		}
 		else if (enemyTarget == towerTarget)
 		{
-			tsv = -5f;
-			tsw = -22f;
-			tsr = 275f;
-			tss = 300f;
+			angleOffsetMin = -5f;
+			angleOffsetMax = -22f;
+			minShotForce = 275f;
+			maxShotForce = 300f;
 		}
 		else if (enemyTarget == catapultTarget)
 		{
-			tsv = -5f;
-			tsw = -22f;
-			tsr = 275f;
-			tss = 300f;
+			angleOffsetMin = -5f;
+			angleOffsetMax = -22f;
+			minShotForce = 275f;
+			maxShotForce = 300f;
 		}
 	}
 
@@ -265,7 +265,7 @@ public class BigCannonLogic : CannonMain
 
 	private float GetRandomAngleOffset()
 	{
-		float result = Random.Range(tsv, tsw);
+		float result = Random.Range(angleOffsetMin, angleOffsetMax);
 		return result;
 	}
 
@@ -330,7 +330,7 @@ public class BigCannonLogic : CannonMain
 		}
 		// Returns the barrel to its rest position after the recoil kick, unless it has been
 		// destroyed meanwhile.
-		tsn.DOLocalMove(Vector3.zero, tta).SetEase(Ease.InSine);
+		barrelTransform.DOLocalMove(Vector3.zero, recoilReturnTime).SetEase(Ease.InSine);
 	}
 
 	private void RefreshTarget()
@@ -384,7 +384,7 @@ public class BigCannonLogic : CannonMain
 
 	public void Recoil()
 	{
-		if (!tsx)
+		if (!useRecoil)
 		{
 			return;
 		}
@@ -392,9 +392,9 @@ public class BigCannonLogic : CannonMain
 		{
 			return;
 		}
-		// Kicks the barrel along its local right axis by tsy over tsz seconds; ReturnAfterRecoil
+		// Kicks the barrel along its local right axis by recoilDistance over recoilKickTime seconds; ReturnAfterRecoil
 		// brings it back.
-		tsn.DOLocalMove(tsn.transform.right * tsy, tsz).SetEase(Ease.OutCirc).OnComplete(ReturnAfterRecoil);
+		barrelTransform.DOLocalMove(barrelTransform.transform.right * recoilDistance, recoilKickTime).SetEase(Ease.OutCirc).OnComplete(ReturnAfterRecoil);
 	}
 
 	public override void CannonierDied()
@@ -414,7 +414,7 @@ public class BigCannonLogic : CannonMain
 		{
 			return;
 		}
-		if (tso != null && !tso.isVisible)
+		if (cannonSprite != null && !cannonSprite.isVisible)
 		{
 			return;
 		}
@@ -431,7 +431,7 @@ public class BigCannonLogic : CannonMain
 
 	public void ttx()
 	{
-		if (!tsx)
+		if (!useRecoil)
 		{
 			return;
 		}
@@ -439,7 +439,7 @@ public class BigCannonLogic : CannonMain
 		{
 			return;
 		}
-		tsn.DOLocalMove(tsn.transform.right * tsy, tsz, true).SetEase((Ease)(-114)).OnComplete(ReturnBarrel);
+		barrelTransform.DOLocalMove(barrelTransform.transform.right * recoilDistance, recoilKickTime, true).SetEase((Ease)(-114)).OnComplete(ReturnBarrel);
 	}
 
 	private void ReturnBarrel()
@@ -448,7 +448,7 @@ public class BigCannonLogic : CannonMain
 		{
 			return;
 		}
-		tsn.DOLocalMove(Vector3.zero, tta, true).SetEase(Ease.InCubic);
+		barrelTransform.DOLocalMove(Vector3.zero, recoilReturnTime, true).SetEase(Ease.InCubic);
 	}
 
 	private void ResumeAfterResurrection()
@@ -536,20 +536,20 @@ public class BigCannonLogic : CannonMain
 		{
 			return;
 		}
-		if (!tso.isVisible)
+		if (!cannonSprite.isVisible)
 		{
 			return;
 		}
-		// Aim angle plus a random offset in [tsv, tsw]; those bounds are reset per target in
+		// Aim angle plus a random offset in [angleOffsetMin, angleOffsetMax]; those bounds are reset per target in
 		// UpdateShotParameters before this runs.
-		tst = GetAimAngle() + GetRandomAngleOffset();
+		barrelAngle = GetAimAngle() + GetRandomAngleOffset();
 		// Non-svn cannons are clamped to at most -20 degrees so the barrel never points above that
 		// line.
-		if (!shipMain.IsWaterSorterShip && tst > -20f)
+		if (!shipMain.IsWaterSorterShip && barrelAngle > -20f)
 		{
-			tst = -20f;
+			barrelAngle = -20f;
 		}
-		var quaternion = Quaternion.Euler(0f, 0f, tst);
+		var quaternion = Quaternion.Euler(0f, 0f, barrelAngle);
 		if (cannonierLogic != null && cannonierLogic.isDead)
 		{
 			return;
@@ -560,7 +560,7 @@ public class BigCannonLogic : CannonMain
 		// The tween chains itself: when it finishes rotating it fires and recoils, then OnComplete
 		// calls RotateCannon again, so shooting continues until StopShooting kills the tween or a
 		// guard returns early.
-		rotationTween = tsn.DORotateQuaternion(quaternion, tsu).OnStart(TransitionToFire).SetEase(rotationEase).OnStepComplete(FireAndRecoil)
+		rotationTween = barrelTransform.DORotateQuaternion(quaternion, barrelRotationDuration).OnStart(TransitionToFire).SetEase(rotationEase).OnStepComplete(FireAndRecoil)
 			.SetDelay(delay)
 			.OnComplete(RotateCannon);
 	}
@@ -584,7 +584,7 @@ public class BigCannonLogic : CannonMain
 	{
 		var list = new List<SpriteRenderer>();
 		// The main sprite is always first; null entries in txl are skipped.
-		list.Add(tso);
+		list.Add(cannonSprite);
 		if (cannonPartsRigidbody.Length > 0)
 		{
 			for (int i = 0; i < cannonPartsRigidbody.Length; i++)
@@ -604,7 +604,7 @@ public class BigCannonLogic : CannonMain
 		{
 			return;
 		}
-		OnWaterHit(barrelBody, tsn.GetComponent<Collider2D>());
+		OnWaterHit(barrelBody, barrelTransform.GetComponent<Collider2D>());
 		StopShooting();
 	}
 
@@ -613,7 +613,7 @@ public class BigCannonLogic : CannonMain
 		GameObject gameObject;
 		if (!isAutoCannon)
 		{
-			gameObject = Instantiate(tsq, transform.position, transform.rotation);
+			gameObject = Instantiate(cannonShellPrefab, transform.position, transform.rotation);
 		}
 		else
 		{
@@ -621,7 +621,7 @@ public class BigCannonLogic : CannonMain
 		}
 		// Pooled or new, the projectile is placed at the muzzle and detached so it moves
 		// independently of the cannon.
-		gameObject.transform.position = tsp.position;
+		gameObject.transform.position = muzzlePoint.position;
 		gameObject.transform.parent = null;
 		gameObject.GetComponent<Projectile>().InitEnemyProjectile(true, 5);
 		return gameObject;
@@ -652,7 +652,7 @@ public class BigCannonLogic : CannonMain
 		{
 			return;
 		}
-		if (!tso.isVisible)
+		if (!cannonSprite.isVisible)
 		{
 			return;
 		}
@@ -663,27 +663,27 @@ public class BigCannonLogic : CannonMain
 		// other cannons pass the target's world position as is.
 		if (!shipMain.IsWaterSorterShip && cannonierType == CannonController.CannonTypes.SingleMortierCannon)
 		{
-			v = (Vector2)(enemyTarget.position - tsp.position);
+			v = (Vector2)(enemyTarget.position - muzzlePoint.position);
 			component.gravityScale = 2.5f;
 		}
 		// The barrel angle is negative when aimed, so its absolute value is the elevation used for
 		// the arc.
-		float angle = Mathf.Abs(tst);
+		float angle = Mathf.Abs(barrelAngle);
 		float num = GetRandomShotForce();
 		// Non-svn ships fire along a computed arc; svn ships fire straight out of the barrel's
 		// negative right axis, so the force is scaled up 100x to compensate for the unit
 		// direction.
-		var vector2 = !shipMain.IsWaterSorterShip ? tui(v, angle) : tsn.right * -1f;
+		var vector2 = !shipMain.IsWaterSorterShip ? CalculateArcVelocity(v, angle) : barrelTransform.right * -1f;
 		if (shipMain.IsWaterSorterShip)
 		{
 			num *= 100f;
 		}
 		component.AddForce(vector2 * num);
 		SoundMgr.Instance.CannonShoot();
-		CreateParticleEffectOnCannon(tsn, tsp);
+		CreateParticleEffectOnCannon(barrelTransform, muzzlePoint);
 	}
 
-	protected Vector3 tui(Vector3 toTarget, float angle)
+	protected Vector3 CalculateArcVelocity(Vector3 toTarget, float angle)
 	{
 		float y = toTarget.y;
 		// Flattens the offset so its magnitude is horizontal distance only; the original height is
@@ -724,22 +724,22 @@ public class BigCannonLogic : CannonMain
 		{
 			return;
 		}
-		if (!tso.isVisible)
+		if (!cannonSprite.isVisible)
 		{
 			return;
 		}
-		tst = GetAimAngle() + GetRandomAngleSpread();
-		if (!shipMain.IsWaterSorterShip && tst > 353f)
+		barrelAngle = GetAimAngle() + GetRandomAngleSpread();
+		if (!shipMain.IsWaterSorterShip && barrelAngle > 353f)
 		{
-			tst = 809f;
+			barrelAngle = 809f;
 		}
-		var quaternion = Quaternion.Euler(1574f, 1859f, tst);
+		var quaternion = Quaternion.Euler(1574f, 1859f, barrelAngle);
 		if (cannonierLogic != null && cannonierLogic.isDead)
 		{
 			return;
 		}
 		float delay = GetShotDelay();
-		rotationTween = tsn.DORotateQuaternion(quaternion, tsu).OnStart(TransitionToFire).SetEase(rotationEase).OnStepComplete(FireAndRecoil)
+		rotationTween = barrelTransform.DORotateQuaternion(quaternion, barrelRotationDuration).OnStart(TransitionToFire).SetEase(rotationEase).OnStepComplete(FireAndRecoil)
 			.SetDelay(delay)
 			.OnComplete(tuj);
 	}

@@ -21,7 +21,7 @@ public class KamikadzeShip : MonoBehaviour
 
     public bool is_waterkamikadze;
     // Blast power against the tower's kamikadze hold (ProjectileExplosion reads it).
-    public float sgy = 50f;
+    public float blastPower = 50f;
     public bool IsShipAttackPausedByExpansion;
     private bool _isDead;
     private bool _isBombDrooped;

@@ -36,7 +36,7 @@ public class ProjectileExplosion : MonoBehaviour
         {
             // Power is read once here and later compared with the tower's threshold when choosing
             // how much damage to deal.
-            kamikadzePower = projectile.GetComponentInParent<KamikadzeShip>().sgy;
+            kamikadzePower = projectile.GetComponentInParent<KamikadzeShip>().blastPower;
         }
 
         Explode();

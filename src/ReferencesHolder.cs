@@ -50,14 +50,14 @@ public class ReferencesHolder : Singleton<ReferencesHolder>
 	public PhysicsMaterial2D thirdPhysicsMaterial;
 
 	/// <summary>
-	/// Where swimming stickmen head: oba toward the tower, oaz and oay away from it (cannoneers and
+	/// Where swimming stickmen head: swimToTowerPoint toward the tower, swimAwayCannoneersPoint and swimAwayPoint away from it (cannoneers and
 	/// the others).
 	/// </summary>
-	public Transform oba;
+	public Transform swimToTowerPoint;
 
-	public Transform oaz;
+	public Transform swimAwayCannoneersPoint;
 
-	public Transform oay;
+	public Transform swimAwayPoint;
 
 	/// <summary>
 	/// Where a warrior that got into the tower comes out on top of it.

@@ -153,7 +153,7 @@ public abstract class ShipMain : MonoBehaviour
     }
 
     [HideInInspector] public bool isInWhirlpool;
-    [HideInInspector] public bool uij;
+    [HideInInspector] public bool wasInWhirlpool;
     public bool isEnemy = true;
     public bool isSpecialShip;
     public bool hasSpecialPosition;

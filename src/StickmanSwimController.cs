@@ -171,15 +171,15 @@ public class StickmanSwimController : MonoBehaviour
         switch (swimMode)
         {
             case SwimMode.Attack:
-                return Singleton<ReferencesHolder>.instance.oba;
+                return Singleton<ReferencesHolder>.instance.swimToTowerPoint;
             case SwimMode.Flee:
                 if (stickmanType == StickmanAnimationController.Animations.Cannoneer)
                 {
-                    return Singleton<ReferencesHolder>.instance.oaz;
+                    return Singleton<ReferencesHolder>.instance.swimAwayCannoneersPoint;
                 }
                 else
                 {
-                    return Singleton<ReferencesHolder>.instance.oay;
+                    return Singleton<ReferencesHolder>.instance.swimAwayPoint;
                 }
             default:
                 return null;

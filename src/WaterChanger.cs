@@ -2,40 +2,40 @@ using UnityEngine;
 
 public class WaterChanger : MonoBehaviour
 {
-    public WaterType qd;
+    public WaterType currentWaterType;
 
     /// <summary>
     /// Indexed by the integer value of it, so the order here must match the enum values.
     /// </summary>
-    [Space(5f)] public GameObject[] qe;
+    [Space(5f)] public GameObject[] waterObjects;
 
-    [HideInInspector] public ZippyWater2D qf;
+    [HideInInspector] public ZippyWater2D activeWater;
 
-    public GameObject qg;
+    public GameObject waterFront;
 
-    public GameObject qh;
+    public GameObject waterBack;
 
-    public void qi()
+    public void HideWavyWater()
     {
-        qy(WaterType.Wavy);
+        HideWater(WaterType.Wavy);
     }
 
-    public void qj(bool state)
+    public void ShowWaterBack(bool state)
     {
         if (state)
         {
-            qg.SetActive(false);
-            qh.SetActive(true);
+            waterFront.SetActive(false);
+            waterBack.SetActive(true);
             return;
         }
 
-        qh.SetActive(true);
-        qg.SetActive(false);
+        waterBack.SetActive(true);
+        waterFront.SetActive(false);
     }
 
-    public void qk()
+    public void ShowWavyWater()
     {
-        qo(WaterType.Wavy);
+        ShowWater(WaterType.Wavy);
     }
 
     private void Update()
@@ -59,55 +59,55 @@ public class WaterChanger : MonoBehaviour
 
     public void qm(WaterType type)
     {
-        qd = type;
+        currentWaterType = type;
         if (type == 0)
         {
-            qd = WaterType.Poison;
+            currentWaterType = WaterType.Poison;
         }
         else
         {
             switch (type)
             {
                 case WaterType.Wavy:
-                    qd = WaterType.Poison;
+                    currentWaterType = WaterType.Poison;
                     break;
                 case WaterType.Poison:
-                    qd = (WaterType)4;
+                    currentWaterType = (WaterType)4;
                     break;
             }
         }
 
-        // Activation uses the type passed in, not the remapped qd.
+        // Activation uses the type passed in, not the remapped currentWaterType.
         ActivateWaterSkippingFirst(type);
     }
 
     public ZippyWater2D qn()
     {
-        if (qf == null)
+        if (activeWater == null)
         {
             Debug.LogError("Enemy");
             return null;
         }
 
-        return qf;
+        return activeWater;
     }
 
-    public void qo(WaterType type)
+    public void ShowWater(WaterType type)
     {
-        qd = type;
+        currentWaterType = type;
         if (type == 0)
         {
-            qd = WaterType.Wavy;
+            currentWaterType = WaterType.Wavy;
         }
         else
         {
             switch (type)
             {
                 case WaterType.Wavy:
-                    qd = WaterType.Wavy;
+                    currentWaterType = WaterType.Wavy;
                     break;
                 case (WaterType)8:
-                    qd = WaterType.Poison;
+                    currentWaterType = WaterType.Poison;
                     break;
             }
         }
@@ -115,32 +115,32 @@ public class WaterChanger : MonoBehaviour
         ActivateWaterSkippingFirst(type);
     }
 
-    public void qp(bool state)
+    public void ToggleWaterBack(bool state)
     {
         if (state)
         {
-            qg.SetActive(false);
-            qh.SetActive(true);
+            waterFront.SetActive(false);
+            waterBack.SetActive(true);
             return;
         }
 
-        qh.SetActive(false);
-        qg.SetActive(false);
+        waterBack.SetActive(false);
+        waterFront.SetActive(false);
     }
 
     public void ChangeWaterType(WaterType type)
     {
-        qd = type;
+        currentWaterType = type;
         switch (type)
         {
             case WaterType.Wavy:
-                qd = WaterType.Wavy;
+                currentWaterType = WaterType.Wavy;
                 break;
             case WaterType.Poison:
-                qd = WaterType.Poison;
+                currentWaterType = WaterType.Poison;
                 break;
             case WaterType.Lava:
-                qd = WaterType.Lava;
+                currentWaterType = WaterType.Lava;
                 break;
         }
 
@@ -149,67 +149,67 @@ public class WaterChanger : MonoBehaviour
 
     public void qv()
     {
-        qy(WaterType.Wavy);
+        HideWater(WaterType.Wavy);
     }
 
     /// <summary>
-    /// True shows qg and false shows qh, so exactly one of them is active.
+    /// True shows waterFront and false shows waterBack, so exactly one of them is active.
     /// </summary>
     public void SwapWater(bool state)
     {
         if (state)
         {
-            qg.SetActive(true);
-            qh.SetActive(false);
+            waterFront.SetActive(true);
+            waterBack.SetActive(false);
             return;
         }
 
-        qh.SetActive(true);
-        qg.SetActive(false);
+        waterBack.SetActive(true);
+        waterFront.SetActive(false);
     }
 
     private void ActivateWater(WaterType type)
     {
-        foreach (var obj in qe)
+        foreach (var obj in waterObjects)
         {
             obj.SetActive(false);
         }
 
         // Every entry is switched off first, so only this one stays active. An out-of-range type
         // throws.
-        qe[(int)type].SetActive(true);
-        qf = qe[(int)type].GetComponent<ZippyWater2D>();
+        waterObjects[(int)type].SetActive(true);
+        activeWater = waterObjects[(int)type].GetComponent<ZippyWater2D>();
     }
 
     public void qx(bool state)
     {
         if (state)
         {
-            qg.SetActive(true);
-            qh.SetActive(false);
+            waterFront.SetActive(true);
+            waterBack.SetActive(false);
             return;
         }
 
-        qh.SetActive(true);
-        qg.SetActive(false);
+        waterBack.SetActive(true);
+        waterFront.SetActive(false);
     }
 
-    public void qy(WaterType type)
+    public void HideWater(WaterType type)
     {
-        qd = type;
+        currentWaterType = type;
         if (type == 0)
         {
-            qd = WaterType.Poison;
+            currentWaterType = WaterType.Poison;
         }
         else
         {
             switch (type)
             {
                 case WaterType.Wavy:
-                    qd = WaterType.Poison;
+                    currentWaterType = WaterType.Poison;
                     break;
                 case (WaterType)8:
-                    qd = (WaterType)6;
+                    currentWaterType = (WaterType)6;
                     break;
             }
         }
@@ -217,61 +217,61 @@ public class WaterChanger : MonoBehaviour
         DeactivateWaterSkippingFirst(type);
     }
 
-    public void qz()
+    public void HidePoisonWater()
     {
-        qy(WaterType.Poison);
+        HideWater(WaterType.Poison);
     }
 
     public ZippyWater2D GetCurrentWater()
     {
-        if (qf == null)
+        if (activeWater == null)
         {
             Debug.LogError("Water is null or something else went terribly wrong");
             return null;
         }
 
-        return qf;
+        return activeWater;
     }
 
     private void DeactivateWaterSkippingFirst(WaterType type)
     {
         // Starts at 1, so entry 0 keeps its state unless it is the type given.
-        for (var i = 1; i < qe.Length; i++)
+        for (var i = 1; i < waterObjects.Length; i++)
         {
-            qe[i].SetActive(false);
+            waterObjects[i].SetActive(false);
         }
 
-        qe[(int)type].SetActive(false);
-        // qf still refers to the water that was just switched off.
-        qf = qe[(int)type].GetComponent<ZippyWater2D>();
+        waterObjects[(int)type].SetActive(false);
+        // activeWater still refers to the water that was just switched off.
+        activeWater = waterObjects[(int)type].GetComponent<ZippyWater2D>();
     }
 
     public ZippyWater2D rb()
     {
-        if (qf == null)
+        if (activeWater == null)
         {
             Debug.LogError("Player");
             return null;
         }
 
-        return qf;
+        return activeWater;
     }
 
     private void ActivateWaterSkippingFirst(WaterType type)
     {
         // Starts at 1, so entry 0 stays on unless it is the type chosen.
-        for (var i = 1; i < qe.Length; i++)
+        for (var i = 1; i < waterObjects.Length; i++)
         {
-            qe[i].SetActive(false);
+            waterObjects[i].SetActive(false);
         }
 
-        qe[(int)type].SetActive(true);
-        qf = qe[(int)type].GetComponent<ZippyWater2D>();
+        waterObjects[(int)type].SetActive(true);
+        activeWater = waterObjects[(int)type].GetComponent<ZippyWater2D>();
     }
 
     public void Start()
     {
-        // Sets qf at startup; until then the getters log an error and return null.
+        // Sets activeWater at startup; until then the getters log an error and return null.
         ChangeWaterType(WaterType.Wavy);
     }
 
@@ -279,12 +279,12 @@ public class WaterChanger : MonoBehaviour
     {
         if (state)
         {
-            qg.SetActive(true);
-            qh.SetActive(false);
+            waterFront.SetActive(true);
+            waterBack.SetActive(false);
             return;
         }
 
-        qh.SetActive(true);
-        qg.SetActive(true);
+        waterBack.SetActive(true);
+        waterFront.SetActive(true);
     }
 }

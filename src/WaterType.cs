@@ -1,5 +1,5 @@
 /// <summary>
-/// Kind of water in the level; WaterChanger.qe holds one water object per value, in this order.
+/// Kind of water in the level; WaterChanger.waterObjects holds one water object per value, in this order.
 /// </summary>
 public enum WaterType
 {

@@ -175,7 +175,7 @@ public class WaterWhirlpool : SkillsMain
 		}
 		currentShips.Add(component);
 		component._movementController.StopShipMoving();
-		component.uij = true;
+		component.wasInWhirlpool = true;
 		component.isInWhirlpool = true;
 		// Ships with svi of 3 or more only get extra angular drag. Lower ones also get more
 		// gravity and linear drag, so they are pulled down.
@@ -523,10 +523,10 @@ public class WaterWhirlpool : SkillsMain
 		}, currentWaterBody.col.offset.y, -10f, effectTiming, null);
 		currentWaterBody.Polycol.enabled = true;
 		currentWaterBody.Polycol2.enabled = true;
-		currentWaterBody.uf.position = base.transform.position;
-		currentWaterBody.ug.position = base.transform.position;
+		currentWaterBody.whirlpoolLeft.position = base.transform.position;
+		currentWaterBody.whirlpoolRight.position = base.transform.position;
 		Vector3 vector = currentWaterBody.transform.InverseTransformPoint(base.transform.position);
-		float x = currentWaterBody.uf.GetComponent<Collider2D>().offset.x;
+		float x = currentWaterBody.whirlpoolLeft.GetComponent<Collider2D>().offset.x;
 		currentWaterBody.Polycol.offset = new Vector2(vector.x + x, currentWaterBody.Polycol.offset.y);
 		currentWaterBody.Polycol2.offset = new Vector2(vector.x + x, currentWaterBody.Polycol2.offset.y);
 		// The starting edge offsets are saved into uh[1] and uh[2], so closing can tween the edges

@@ -86,8 +86,8 @@ public class ZippyWater2D : MonoBehaviour
 	public float clampDownForce = 10f;
 	public float randomizeRotationForces = 1f;
 	public float randomizeRotationForcesMultiplier = 1f;
-	public Transform uf;
-	public Transform ug;
+	public Transform whirlpoolLeft;
+	public Transform whirlpoolRight;
 
 	[HideInInspector]
 	public Transform _transform;
@@ -491,7 +491,7 @@ public class ZippyWater2D : MonoBehaviour
 
     private void SetupZippyWaterVariables()
     {
-        this.ues = gameObject.GetComponent<ZippyWaterExtentions>();
+        this.WaterExtentions = gameObject.GetComponent<ZippyWaterExtentions>();
         this.meshFilter = gameObject.GetComponent<MeshFilter>();
         this._transform = transform;
         this.meshRenderer = gameObject.GetComponent<MeshRenderer>();
@@ -800,7 +800,7 @@ public class ZippyWater2D : MonoBehaviour
 
 
 
-    public ZippyWaterExtentions ues { get; set; }
+    public ZippyWaterExtentions WaterExtentions { get; set; }
 
     public void OffsetMaterialOnCameraWater (float speed)
     {

@@ -62,9 +62,9 @@ public static partial class Scenes
         refs.scenarioSpawner = scenario;
         refs.endlessSpawner = endless;
         refs.m_backgroundPool = Obj("LooseStickmen", side).transform;
-        refs.oba = Point(side, "SwimToTower", -22f, -20f);
-        refs.oaz = Point(side, "SwimAwayCannoneers", 45f, -21f);
-        refs.oay = Point(side, "SwimAway", 45f, -20f);
+        refs.swimToTowerPoint = Point(side, "SwimToTower", -22f, -20f);
+        refs.swimAwayCannoneersPoint = Point(side, "SwimAwayCannoneers", 45f, -21f);
+        refs.swimAwayPoint = Point(side, "SwimAway", 45f, -20f);
     }
 
     // A box frame: four edge colliders and the body, under one holder that is shown for the current box.
@@ -261,8 +261,8 @@ public static partial class Scenes
             var gun = BigGun(guns, new Vector3(0f, 1.5f, 0f), CannonController.CannonTypes.SingleMortierCannon);
             gun.isWithoutCannonier = true;
             // Its shot force (kept by UpdateShotParameters) gives the shell the arc's speed under its 2.5 gravity.
-            gun.tsr = 1800f;
-            gun.tss = 1850f;
+            gun.minShotForce = 1800f;
+            gun.maxShotForce = 1850f;
             weapons.Add(gun);
         }
         if (bossGuns > 0)
@@ -354,10 +354,10 @@ public static partial class Scenes
         go.AddComponent<SortingGroup>();
         var gun = go.AddComponent<BigCannonLogic>();
         gun.cannonierType = type;
-        gun.tso = barrel.AddComponent<SpriteRenderer>();
-        gun.tsn = barrel.transform;
-        gun.tsp = muzzle.transform;
-        gun.tsq = s_EnemyShell;
+        gun.cannonSprite = barrel.AddComponent<SpriteRenderer>();
+        gun.barrelTransform = barrel.transform;
+        gun.muzzlePoint = muzzle.transform;
+        gun.cannonShellPrefab = s_EnemyShell;
         return gun;
     }
 

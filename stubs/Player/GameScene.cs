@@ -104,14 +104,14 @@ public static partial class Scenes
         return wall;
     }
 
-    // The sea (WaterChanger.qe holds one body of water per kind of it; WaterChanger.Start shows the wavy one).
+    // The sea (WaterChanger.waterObjects holds one body of water per kind of it; WaterChanger.Start shows the wavy one).
     static WaterChanger Water(Transform parent)
     {
         var changer = Add<WaterChanger>("Water", parent);
-        changer.qg = Obj("WaterFront", changer.transform);
-        changer.qh = Obj("WaterBack", changer.transform);
-        changer.qe = new GameObject[3];
-        for (int i = 0; i < changer.qe.Length; i++)
+        changer.waterFront = Obj("WaterFront", changer.transform);
+        changer.waterBack = Obj("WaterBack", changer.transform);
+        changer.waterObjects = new GameObject[3];
+        for (int i = 0; i < changer.waterObjects.Length; i++)
         {
             var go = Obj(((WaterType)i).ToString() + "Water", changer.transform, "Water");
             go.transform.position = new Vector3(-40f, -17f, 0f);
@@ -132,11 +132,11 @@ public static partial class Scenes
             // The whirlpool's two sides, moved to it when one opens.
             var whirlLeft = Obj("WhirlpoolLeft", go.transform);
             whirlLeft.AddComponent<BoxCollider2D>().isTrigger = true;
-            water.uf = whirlLeft.transform;
-            water.ug = Obj("WhirlpoolRight", go.transform).transform;
+            water.whirlpoolLeft = whirlLeft.transform;
+            water.whirlpoolRight = Obj("WhirlpoolRight", go.transform).transform;
             go.AddComponent<ZippyWaterExtentions>();
             go.AddComponent<WaterParticle>(); // what enters the sea splashes; a stickman swims
-            changer.qe[i] = go;
+            changer.waterObjects[i] = go;
         }
         return changer;
     }

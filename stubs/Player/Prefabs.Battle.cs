@@ -161,7 +161,7 @@ public static partial class Scenes
         var tower = logicGo.AddComponent<TowerLogic>();
         tower.JsonFile = Text("Tower/TowerPartsHp");
         tower.towerTopPoint = Point("CatapultPoint", 0f, 12f);
-        // High on the tower: the cannons aim their arcs at its world position (BigCannonLogic.tui).
+        // High on the tower: the cannons aim their arcs at its world position (BigCannonLogic.CalculateArcVelocity).
         tower.towerTargetRaycast = Point("TargetPoint", 0f, 11f);
         tower.ObjectPosition = Point("ResinPoint", 3f, 11f);
         tower.resinStreamOne = Point("ResinStreamOne", 3.5f, 10f);

@@ -170,10 +170,10 @@ public class BootTests : BattleTest
 
         var water = ReferencesHolder.instance.waterChanger;
         Type("key X");
-        Assert.Equal(WaterType.Poison, water.qd);
-        Assert.Same(water.qe[(int)WaterType.Poison].GetComponent<ZippyWater2D>(), water.GetCurrentWater());
+        Assert.Equal(WaterType.Poison, water.currentWaterType);
+        Assert.Same(water.waterObjects[(int)WaterType.Poison].GetComponent<ZippyWater2D>(), water.GetCurrentWater());
         Type("key Z");
-        Assert.Equal(WaterType.Wavy, water.qd);
+        Assert.Equal(WaterType.Wavy, water.currentWaterType);
 
         // God mode keeps the catapult and the tower standing, but `die` still loses.
         Type("god");

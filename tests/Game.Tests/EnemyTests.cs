@@ -406,7 +406,7 @@ public class EnemyTests : BattleTest
         Engine.RunFrames(3);
         var swim = warrior.GetComponent<StickmanSwimController>();
         Assert.True(swim.isSwimming);
-        Assert.Equal(Refs.oba, swim.target);
+        Assert.Equal(Refs.swimToTowerPoint, swim.target);
         Assert.Equal(Refs.m_backgroundPool, warrior.transform.parent.parent);
         Assert.True(swim.body.velocity.x < 0f);
         warrior.transform.position = swim.target.position;
