@@ -572,10 +572,10 @@ public class BigCannonLogic : CannonMain
 		if (cannonierLogic != null && !shipMain.IsWaterSorterShip && !cannonierLogic.animationController.IsStickmanDead())
 		{
 			cannonierLogic.transform.SetParent(transform.parent);
-			if (cannonierLogic.glt != null && sortingGroup != null)
+			if (cannonierLogic.CharacterSortingGroup != null && sortingGroup != null)
 			{
-				cannonierLogic.glt.sortingOrder = sortingGroup.sortingOrder;
-				cannonierLogic.glt.sortingLayerName = sortingGroup.sortingLayerName;
+				cannonierLogic.CharacterSortingGroup.sortingOrder = sortingGroup.sortingOrder;
+				cannonierLogic.CharacterSortingGroup.sortingLayerName = sortingGroup.sortingLayerName;
 			}
 		}
 	}

@@ -958,7 +958,7 @@ public class BuyPackManager : MonoBehaviour
         }
 
         ShopSlot[] property = shopControl.shopCatalogue.ProjectileSlots;
-        int projectiles = ProjectileControl.iii.GetProjectilesLenght();
+        int projectiles = ProjectileControl.Instance.GetProjectilesLenght();
 
 
         if (index > projectiles)
@@ -968,7 +968,7 @@ public class BuyPackManager : MonoBehaviour
 
 
         property[index].EquipButton.UnlockNow();
-        int value = ProjectileControl.iii.BuyProjectile(index, purchaisedProjectiles);
+        int value = ProjectileControl.Instance.BuyProjectile(index, purchaisedProjectiles);
         property[index].SetItemCount(value);
     }
 

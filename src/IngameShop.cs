@@ -117,7 +117,7 @@ public class IngameShop : MonoBehaviour
     /// </summary>
     public void ChooseProjectile(int a)
     {
-        GlobalLogic.Instance.ChangeProjectile(ProjectileControl.iii.iiq[a]);
+        GlobalLogic.Instance.ChangeProjectile(ProjectileControl.Instance.equippedProjectiles[a]);
     }
 
     /// <summary>
@@ -146,7 +146,7 @@ public class IngameShop : MonoBehaviour
     /// </summary>
     public GameObject BorrowProjectile(int a, bool b)
     {
-        GameObject go = ProjectileControl.iii.GetProjectile(a).gameObject;
+        GameObject go = ProjectileControl.Instance.GetProjectile(a).gameObject;
         if (!b)
             go.transform.parent = null;
         return go;

@@ -120,7 +120,7 @@ public class OnShipCollisions : MonoBehaviour
             if (projectile.GetRigidbody() == null) return;
             // Hits from AI-owned projectiles never push ships or damage parts through this
             // component.
-            if (projectile.hzs == Side.AI) return;
+            if (projectile.projectileSide == Side.AI) return;
             ApplayDownForceToShip(other);
         }
     }
@@ -146,7 +146,7 @@ public class OnShipCollisions : MonoBehaviour
         }
 
         if (projectile.GetRigidbody() == null) return;
-        if (projectile.hzs == Side.AI) return;
+        if (projectile.projectileSide == Side.AI) return;
         if(projectile.projectileType == ProjectileType.WaterMine) return;
 
         // Ship is kept from the last matching trigger, so a later force can apply to a ship hit

@@ -42,7 +42,7 @@ public class PlayerShop : MonoBehaviour
 
         for (int i = 0; i < weaponSlots.Length; i++)
         {
-            int projectile = ProjectileControl.iii.iiq[weaponSlots[i].slotNum];
+            int projectile = ProjectileControl.Instance.equippedProjectiles[weaponSlots[i].slotNum];
             weaponSlots[i].SetSprite(projectile > 0 ? GetSprite(ProjectileSlots, projectile) : null);
         }
 
@@ -89,7 +89,7 @@ public class PlayerShop : MonoBehaviour
 
     public void EquipProjectile(int index)
     {
-        int slot = ProjectileControl.iii.EquipProjectile(index);
+        int slot = ProjectileControl.Instance.EquipProjectile(index);
         if (slot < 0)
             return;
         for (int i = 0; i < weaponSlots.Length; i++)

@@ -83,22 +83,22 @@ public class ProjectileExplosion : MonoBehaviour
     {
         // The whole blast only runs for a kamikaze bomb or when projectile.ign is enabled;
         // otherwise no sound, sail detectors, damage or push happen.
-        if (projectile.hzr == ProjectileKind.KamikadzeBomb || projectile.ign.enabled)
+        if (projectile.projectileKind == ProjectileKind.KamikadzeBomb || projectile.ign.enabled)
         {
-            if (projectile.hzr == ProjectileKind.WaterMine)
+            if (projectile.projectileKind == ProjectileKind.WaterMine)
             {
-                projectile.igp.OnExlpode();
+                projectile.waterMineUpgrade.OnExlpode();
             }
 
-            if (projectile.hzr == ProjectileKind.Bomb || projectile.hzr == ProjectileKind.KamikadzeBomb)
+            if (projectile.projectileKind == ProjectileKind.Bomb || projectile.projectileKind == ProjectileKind.KamikadzeBomb)
             {
                 SoundMgr.Instance.BombExplosion();
             }
-            else if (projectile.hzr == ProjectileKind.BombThorns)
+            else if (projectile.projectileKind == ProjectileKind.BombThorns)
             {
                 SoundMgr.Instance.BigBombExplosion();
             }
-            else if (projectile.hzr == ProjectileKind.BossProjectile)
+            else if (projectile.projectileKind == ProjectileKind.BossProjectile)
             {
                 SoundMgr.Instance.BossExplosion();
             }
@@ -106,10 +106,10 @@ public class ProjectileExplosion : MonoBehaviour
             // Old cloth entries are cleared before new sail detectors are spawned, so sails are
             // counted only for this blast.
             ClearCloths();
-            SpawnSailDetectors(projectile.hzr);
-            if ((bool)projectile.igp)
+            SpawnSailDetectors(projectile.projectileKind);
+            if ((bool)projectile.waterMineUpgrade)
             {
-                UpgradesControl.Instance.RemoveMineToList(projectile.igp);
+                UpgradesControl.Instance.RemoveMineToList(projectile.waterMineUpgrade);
             }
 
             Collider2D[] array = Physics2D.OverlapCircleAll(base.transform.position, explosionCollider.radius);
@@ -156,9 +156,9 @@ public class ProjectileExplosion : MonoBehaviour
                     }
                     case "Catapult":
                     {
-                        // A catapult belonging to the same side as the projectile (matching hzs)
+                        // A catapult belonging to the same side as the projectile (matching projectileSide)
                         // takes no damage.
-                        if (collider2D.GetComponent<CatapultComponent>().Catapult.gfx == projectile.hzs)
+                        if (collider2D.GetComponent<CatapultComponent>().Catapult.gfx == projectile.projectileSide)
                         {
                             break;
                         }
@@ -170,15 +170,15 @@ public class ProjectileExplosion : MonoBehaviour
                     case "Projectile":
                     {
                         Projectile component2 = collider2D.GetComponent<Projectile>();
-                        if (component2.hzr != ProjectileKind.Stone)
+                        if (component2.projectileKind != ProjectileKind.Stone)
                         {
                             break;
                         }
 
-                        // In single mode a stone of the same side is spared unless its uhq flag is
+                        // In single mode a stone of the same side is spared unless its isReflected flag is
                         // set; any other stone in range is destroyed.
-                        if (NewDataController.Instance.GetGameMode() == GameMode.Single && !component2.uhq &&
-                            component2.hzs == projectile.hzs)
+                        if (NewDataController.Instance.GetGameMode() == GameMode.Single && !component2.isReflected &&
+                            component2.projectileSide == projectile.projectileSide)
                         {
                             break;
                         }
@@ -188,7 +188,7 @@ public class ProjectileExplosion : MonoBehaviour
                     }
                     case "BirdBonus":
                     {
-                        collider2D.GetComponent<BirdBonusLogic>().KilledByPlayer(projectile.hzs, false);
+                        collider2D.GetComponent<BirdBonusLogic>().KilledByPlayer(projectile.projectileSide, false);
                         break;
                     }
                     case "TowerPart":
@@ -226,7 +226,7 @@ public class ProjectileExplosion : MonoBehaviour
         {
             // Spike walls are only hit by AI projectiles, and then take 10000 damage, meant to
             // destroy the wall in one hit.
-            if (projectile.hzs != Side.AI)
+            if (projectile.projectileSide != Side.AI)
             {
                 return;
             }
@@ -256,10 +256,10 @@ public class ProjectileExplosion : MonoBehaviour
             TowerComponent component = collider2d.gameObject.GetComponent<TowerComponent>();
             // Towers only take damage from AI projectiles. containTower is set only here, so it
             // stays false for the player's bombs.
-            if ((bool)component && projectile.hzs == Side.AI)
+            if ((bool)component && projectile.projectileSide == Side.AI)
             {
                 DamageTower(component, _damage);
-                if (projectile.hzr != ProjectileKind.BossProjectile)
+                if (projectile.projectileKind != ProjectileKind.BossProjectile)
                 {
                     component.HitByExplosion();
                 }
@@ -297,7 +297,7 @@ public class ProjectileExplosion : MonoBehaviour
     private void SinkScrapShip(Collider2D collider2d)
     {
         // Only a kamikaze bomb turns hit scrap into a sinking ship; other bombs just break parts.
-        if (projectile.hzr != ProjectileKind.KamikadzeBomb)
+        if (projectile.projectileKind != ProjectileKind.KamikadzeBomb)
         {
             return;
         }

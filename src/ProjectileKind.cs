@@ -1,5 +1,5 @@
 /// <summary>
-/// Kind of a projectile (Projectile.hzr): what it is made of and how it hits.
+/// Kind of a projectile (Projectile.projectileKind): what it is made of and how it hits.
 /// </summary>
 public enum ProjectileKind
 {

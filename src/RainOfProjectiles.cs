@@ -47,7 +47,7 @@ public class RainOfProjectiles : SkillsMain
     {
         mode = 0;
         PreparePoints();       
-        jwt();
+        ScheduleSelfDestroy();
     }
 
     private void PreparePoints()
@@ -58,8 +58,8 @@ public class RainOfProjectiles : SkillsMain
         {        
             // The last argument is the count minus one, so with 5 projectiles the indices run 0 to
             // 4 across the area.
-            startPos.Add(jwe.GetPointInArea(jwe.jqx, i, uhv - 1));
-            endPos.Add(jwe.GetPointInArea(jwe.jqw, i, uhv - 1));
+            startPos.Add(effectArea.GetPointInArea(effectArea.leftHitArea, i, uhv - 1));
+            endPos.Add(effectArea.GetPointInArea(effectArea.rightHitArea, i, uhv - 1));
 
             this.RunDelayed(new UnityAction(ThrowRandomProjectile), Random.Range(delayFrom, delayTo));
         }
@@ -69,11 +69,11 @@ public class RainOfProjectiles : SkillsMain
     {
         // Delays are random, so a throw may run before or after others; it takes whatever point
         // index GetNextPointIndex yields, and -1 means none is left.
-        int p = jwq();
+        int p = GetRandomFreeIndex();
         if(p == -1)
             return;
 
-        GameObject go = Instantiate(jwa, startPos[p], Quaternion.identity);
+        GameObject go = Instantiate(skillProjectilePrefab, startPos[p], Quaternion.identity);
         go.transform.SetParent(transform);
 
         // Counted before InitProjectile, so the first arrow sees mode 1; only throws that find
@@ -89,13 +89,13 @@ public class RainOfProjectiles : SkillsMain
         Vector3 dirRotated = Quaternion.Euler(0f, 0f, upperPert) * dir;
 
         rb2D.AddForce(dirRotated * coof, force);
-        jwr(p);
+        RemoveFreeIndex(p);
         
     }
 
     void InitProjectile(GameObject go)
     {
-        switch (jwb)
+        switch (playerSkillType)
         {
             case PlayerSkillsType.RainOfArrows:
                 TurnOnArrow(go);
@@ -157,7 +157,7 @@ public class RainOfProjectiles : SkillsMain
         TurnOnArrow(go);
         // Always true when reached through InitProjectile, since only the RainOfFireArrows case
         // calls this method.
-        if (jwb == PlayerSkillsType.RainOfFireArrows)
+        if (playerSkillType == PlayerSkillsType.RainOfFireArrows)
         {
             FireDebris fireDebris = go.GetComponentInChildren<FireDebris>();
             if (fireDebris != null)

@@ -106,7 +106,7 @@ public class ReferencesHolder : Singleton<ReferencesHolder>
 	{
 		for (int i = 0; i < walls.Length; i++)
 		{
-			if (walls[i].ddp == position)
+			if (walls[i].wallType == position)
 			{
 				return walls[i];
 			}
@@ -145,7 +145,7 @@ public class ReferencesHolder : Singleton<ReferencesHolder>
 	{
 		for (int i = 0; i < walls.Length; i++)
 		{
-			if (walls[i].ddp == position)
+			if (walls[i].wallType == position)
 			{
 				return walls[i];
 			}
@@ -203,7 +203,7 @@ public class ReferencesHolder : Singleton<ReferencesHolder>
 	{
 		for (int i = 1; i < walls.Length; i++)
 		{
-			if (walls[i].ddp == position)
+			if (walls[i].wallType == position)
 			{
 				return walls[i];
 			}

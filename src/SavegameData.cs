@@ -32,7 +32,7 @@ public class SavegameData
 		this.mainData = new MainSavedData();
 		this.tutorialData = new TutorialSavedData();
 		this.catapultData = new CatapultSavedData(Logic.NewDataController.Instance.catapultStates.Length);
-		this.projectileData = new ProjectileSavedData(Logic.ProjectileControl.iii.projectiles.Length);
+		this.projectileData = new ProjectileSavedData(Logic.ProjectileControl.Instance.projectiles.Length);
 		this.shieldsData = new ShieldsSavedData(Logic.NewDataController.Instance.shieldStates.Length);
 		this.upgradesData = new UpgradesSavedData(Logic.NewDataController.Instance.upgradeStates.Length);
 		this.skillsData = new SkillsSavedData(Logic.SkillsControl.Instance.skillCounts.Length);

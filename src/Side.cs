@@ -1,5 +1,5 @@
 /// <summary>
-/// Side a unit belongs to: projectiles (Projectile.hzs), catapults (CatapultLogic.gfx), characters,
+/// Side a unit belongs to: projectiles (Projectile.projectileSide), catapults (CatapultLogic.gfx), characters,
 /// arrows (ArrowLogic.arrowSide). HitAll hurts both sides. Player1 comes first, as unset fields take it.
 /// </summary>
 public enum Side

@@ -6,11 +6,11 @@ using Logic;
 /// </summary>
 public class SkillArea : MonoBehaviour
 {
-    public RectTransform jqt;
-    public Transform jqu;
-    public Transform jqv;
-    public RectTransform jqw;
-    public RectTransform jqx;
+    public RectTransform areaRect;
+    public Transform maxLeftPoint;
+    public Transform maxRightPoint;
+    public RectTransform rightHitArea;
+    public RectTransform leftHitArea;
     private float rightHitAreaPosX = -590f;
     private int improvementId;
 
@@ -30,18 +30,18 @@ public class SkillArea : MonoBehaviour
 
     public Vector3 jrj()
     {
-        if (jqu != null)
+        if (maxLeftPoint != null)
         {
-            return GlobalLogic.Instance.m_camera.transform.TransformPoint(jqu.transform.position);
+            return GlobalLogic.Instance.m_camera.transform.TransformPoint(maxLeftPoint.transform.position);
         }
         return Vector3.zero;
     }
 
     public Vector3 jrl()
     {
-        if (jqv != null)
+        if (maxRightPoint != null)
         {
-            return GlobalLogic.Instance.m_camera.transform.TransformPoint(jqv.transform.position);
+            return GlobalLogic.Instance.m_camera.transform.TransformPoint(maxRightPoint.transform.position);
         }
         return Vector3.zero;
     }
@@ -59,12 +59,12 @@ public class SkillArea : MonoBehaviour
         {
             return;
         }
-        // Restores all four captured values, so repeated jrn or SetAreaWidth calls do not stack on
+        // Restores all four captured values, so repeated ExpandAreaForSkill or SetAreaWidth calls do not stack on
         // each other once this runs between them.
-        jqt.sizeDelta = startAreaSize;
-        jqw.sizeDelta = startRightHitAreaSize;
-        jqx.sizeDelta = startLeftHitAreaSize;
-        jqx.anchoredPosition = startLeftHitAreaPosition;
+        areaRect.sizeDelta = startAreaSize;
+        rightHitArea.sizeDelta = startRightHitAreaSize;
+        leftHitArea.sizeDelta = startLeftHitAreaSize;
+        leftHitArea.anchoredPosition = startLeftHitAreaPosition;
     }
 
     public void ToggleArea(bool isActive)
@@ -86,7 +86,7 @@ public class SkillArea : MonoBehaviour
     /// </summary>
     /// <param name="idImprovements"></param>
     /// <param name="skillType"></param>
-    public void jrn(int idImprovements, PlayerSkillsType skillType)
+    public void ExpandAreaForSkill(int idImprovements, PlayerSkillsType skillType)
     {
         // Stored in a field because the expand helpers read it instead of taking a parameter.
         improvementId = idImprovements;
@@ -124,68 +124,68 @@ public class SkillArea : MonoBehaviour
 
     private void ExpandAreaByStep()
     {
-        var areaSize = jqt.sizeDelta;
+        var areaSize = areaRect.sizeDelta;
         // Each call adds widthStep again; without ResetAreaSize between calls the width keeps
         // growing, e.g. two calls add 200.
-        jqt.sizeDelta = areaSize + new Vector2(widthStep, 0);
+        areaRect.sizeDelta = areaSize + new Vector2(widthStep, 0);
 
-        var maxLeftHitAreaSize = jqx.sizeDelta;
-        jqx.sizeDelta = maxLeftHitAreaSize + new Vector2(widthStep, 0);
+        var maxLeftHitAreaSize = leftHitArea.sizeDelta;
+        leftHitArea.sizeDelta = maxLeftHitAreaSize + new Vector2(widthStep, 0);
         // The left rect grows by widthStep and moves right by half of it, so with a centred pivot
         // its left edge stays put and only the right edge extends: +100 width gives +50 x.
-        jqx.anchoredPosition = new Vector2(jqx.anchoredPosition.x + widthStep/2, jqx.anchoredPosition.y);
+        leftHitArea.anchoredPosition = new Vector2(leftHitArea.anchoredPosition.x + widthStep/2, leftHitArea.anchoredPosition.y);
 
-        var maxRightHitAreaSize = jqw.sizeDelta;
+        var maxRightHitAreaSize = rightHitArea.sizeDelta;
         // The right hit area grows with the improvement id rather than widthStep, e.g. id 3 adds
         // 30 units of width.
-        jqw.sizeDelta = maxRightHitAreaSize + new Vector2(improvementId * 10, 0);
+        rightHitArea.sizeDelta = maxRightHitAreaSize + new Vector2(improvementId * 10, 0);
     }
 
     private void ExpandRainOfStonesArea()
     {
-        var areaSize = jqt.sizeDelta;
-        jqt.sizeDelta = areaSize + new Vector2(1746, 485);
+        var areaSize = areaRect.sizeDelta;
+        areaRect.sizeDelta = areaSize + new Vector2(1746, 485);
 
-        var maxLeftHitAreaSize = jqx.sizeDelta;
-        jqx.sizeDelta = maxLeftHitAreaSize + new Vector2(97, 1969);
-        jqx.anchoredPosition = new Vector2(jqx.anchoredPosition.x, jqx.anchoredPosition.y);
+        var maxLeftHitAreaSize = leftHitArea.sizeDelta;
+        leftHitArea.sizeDelta = maxLeftHitAreaSize + new Vector2(97, 1969);
+        leftHitArea.anchoredPosition = new Vector2(leftHitArea.anchoredPosition.x, leftHitArea.anchoredPosition.y);
 
-        var maxRightHitAreaSize = jqw.sizeDelta;
-        jqw.sizeDelta = maxRightHitAreaSize + new Vector2(improvementId * 951, 1227);
+        var maxRightHitAreaSize = rightHitArea.sizeDelta;
+        rightHitArea.sizeDelta = maxRightHitAreaSize + new Vector2(improvementId * 951, 1227);
     }
 
     private void ExpandAreaByLevel()
     {
-        var areaSize = jqt.sizeDelta;
-        jqt.sizeDelta = areaSize + new Vector2(improvementId * 646, 1903);
+        var areaSize = areaRect.sizeDelta;
+        areaRect.sizeDelta = areaSize + new Vector2(improvementId * 646, 1903);
 
-        var maxLeftHitAreaSize = jqx.sizeDelta;
-        jqx.sizeDelta = maxLeftHitAreaSize + new Vector2(improvementId * 701, 472);
-        jqx.anchoredPosition = new Vector2(jqx.anchoredPosition.x + improvementId * 645, jqx.anchoredPosition.y);
+        var maxLeftHitAreaSize = leftHitArea.sizeDelta;
+        leftHitArea.sizeDelta = maxLeftHitAreaSize + new Vector2(improvementId * 701, 472);
+        leftHitArea.anchoredPosition = new Vector2(leftHitArea.anchoredPosition.x + improvementId * 645, leftHitArea.anchoredPosition.y);
 
-        var maxRightHitAreaSize = jqw.sizeDelta;
-        jqw.sizeDelta = maxRightHitAreaSize + new Vector2(improvementId * 686, 181);
+        var maxRightHitAreaSize = rightHitArea.sizeDelta;
+        rightHitArea.sizeDelta = maxRightHitAreaSize + new Vector2(improvementId * 686, 181);
     }
 
     private void AdjustRightHitAreaForLargeValue()
     {
         if (menuControl.laf < 1168f)
         {
-            jqw.anchoredPosition = new Vector2(rightHitAreaPosX, jqw.anchoredPosition.y);
+            rightHitArea.anchoredPosition = new Vector2(rightHitAreaPosX, rightHitArea.anchoredPosition.y);
         }
     }
 
     private void ExpandAreaFixed()
     {
-        var areaSize = jqt.sizeDelta;
-        jqt.sizeDelta = areaSize + new Vector2(326, 106);
+        var areaSize = areaRect.sizeDelta;
+        areaRect.sizeDelta = areaSize + new Vector2(326, 106);
 
-        var maxLeftHitAreaSize = jqx.sizeDelta;
-        jqx.sizeDelta = maxLeftHitAreaSize + new Vector2(1706, 1035);
-        jqx.anchoredPosition = new Vector2(jqx.anchoredPosition.x, jqx.anchoredPosition.y);
+        var maxLeftHitAreaSize = leftHitArea.sizeDelta;
+        leftHitArea.sizeDelta = maxLeftHitAreaSize + new Vector2(1706, 1035);
+        leftHitArea.anchoredPosition = new Vector2(leftHitArea.anchoredPosition.x, leftHitArea.anchoredPosition.y);
 
-        var maxRightHitAreaSize = jqw.sizeDelta;
-        jqw.sizeDelta = maxRightHitAreaSize + new Vector2(improvementId * 63, 1524);
+        var maxRightHitAreaSize = rightHitArea.sizeDelta;
+        rightHitArea.sizeDelta = maxRightHitAreaSize + new Vector2(improvementId * 63, 1524);
     }
     /// <summary>
     /// Получение размеров области действия способности, сохранение значений размеров
@@ -193,26 +193,26 @@ public class SkillArea : MonoBehaviour
     private void GetAreaSize()
     {
         // Originals are saved before any change so ResetAreaSize can restore them later.
-        startAreaSize = jqt.sizeDelta;
-        startRightHitAreaSize = jqw.sizeDelta;
-        startLeftHitAreaSize = jqx.sizeDelta;
+        startAreaSize = areaRect.sizeDelta;
+        startRightHitAreaSize = rightHitArea.sizeDelta;
+        startLeftHitAreaSize = leftHitArea.sizeDelta;
         // Only the right area's anchored x may change here, and that position is not saved, so
         // ResetAreaSize never undoes it.
         AdjustRightHitAreaForScreenRatio();
         // The left area is first placed on the water's world position, then its x is replaced by
         // half its own width so it starts at the anchor edge; its y keeps the value the water
         // placement gave.
-        jqx.position = water.transform.position;
-        jqx.anchoredPosition = new Vector2(jqx.rect.width/2, jqx.anchoredPosition.y);
+        leftHitArea.position = water.transform.position;
+        leftHitArea.anchoredPosition = new Vector2(leftHitArea.rect.width/2, leftHitArea.anchoredPosition.y);
         // Saved after the reposition so a reset returns to the water-aligned spot, not the prefab
         // position.
-        startLeftHitAreaPosition = jqx.anchoredPosition;
+        startLeftHitAreaPosition = leftHitArea.anchoredPosition;
     }
     private void AdjustRightHitAreaForMediumValue()
     {
         if (menuControl.laf < 470f)
         {
-            jqw.anchoredPosition = new Vector2(rightHitAreaPosX, jqw.anchoredPosition.y);
+            rightHitArea.anchoredPosition = new Vector2(rightHitAreaPosX, rightHitArea.anchoredPosition.y);
         }
     }
 
@@ -227,7 +227,7 @@ public class SkillArea : MonoBehaviour
     /// Установка позиции способности
     /// </summary>
     /// <param name="pos"></param>
-    public void jrv(Vector3 pos)
+    public void SetSkillPosition(Vector3 pos)
     {
         Vector3 newPos = new Vector3(pos.x, pos.y, 481f);
         transform.position = newPos;
@@ -235,17 +235,17 @@ public class SkillArea : MonoBehaviour
 
     private void ExpandAreaByImprovement()
     {
-        var areaSize = jqt.sizeDelta;
-        jqt.sizeDelta = areaSize + new Vector2(improvementId * 20, 0);
+        var areaSize = areaRect.sizeDelta;
+        areaRect.sizeDelta = areaSize + new Vector2(improvementId * 20, 0);
 
-        var maxLeftHitAreaSize = jqx.sizeDelta;
-        jqx.sizeDelta = maxLeftHitAreaSize + new Vector2(improvementId * 20, 0);
+        var maxLeftHitAreaSize = leftHitArea.sizeDelta;
+        leftHitArea.sizeDelta = maxLeftHitAreaSize + new Vector2(improvementId * 20, 0);
         // Moves by half the added width, so with a centred pivot the left edge stays fixed: id 2
         // adds 40 width and shifts x by 20.
-        jqx.anchoredPosition = new Vector2(jqx.anchoredPosition.x + improvementId * 10, jqx.anchoredPosition.y);
+        leftHitArea.anchoredPosition = new Vector2(leftHitArea.anchoredPosition.x + improvementId * 10, leftHitArea.anchoredPosition.y);
 
-        var maxRightHitAreaSize = jqw.sizeDelta;
-        jqw.sizeDelta = maxRightHitAreaSize + new Vector2(improvementId * 20, 0);
+        var maxRightHitAreaSize = rightHitArea.sizeDelta;
+        rightHitArea.sizeDelta = maxRightHitAreaSize + new Vector2(improvementId * 20, 0);
     }
     /// <summary>
     /// Получение позиции по X для указанной точки
@@ -258,7 +258,7 @@ public class SkillArea : MonoBehaviour
     {
         // Returns zero when either hit area is unassigned, even though only areaRectTransform's
         // child is read below.
-        if (jqx == null || jqw == null)
+        if (leftHitArea == null || rightHitArea == null)
         {
             return Vector3.zero;
         }
@@ -283,15 +283,15 @@ public class SkillArea : MonoBehaviour
         return vector;
     }
 
-    public void jrk(Vector3 pos)
+    public void MoveToStrikePoint(Vector3 pos)
     {
         Vector3 newPos = new Vector3(pos.x, pos.y, 586f);
         transform.position = newPos;
     }
 
-    public Vector3 jrx(RectTransform areaRectTransform, int pointIndex, int countPoints)
+    public Vector3 GetPointInSecondStrip(RectTransform areaRectTransform, int pointIndex, int countPoints)
     {
-        if (jqx == null || jqw == null)
+        if (leftHitArea == null || rightHitArea == null)
         {
             return Vector3.zero;
         }
@@ -317,9 +317,9 @@ public class SkillArea : MonoBehaviour
 
     public Vector3 jrz()
     {
-        if (jqv != null)
+        if (maxRightPoint != null)
         {
-            return GlobalLogic.Instance.m_camera.transform.TransformPoint(jqv.transform.position);
+            return GlobalLogic.Instance.m_camera.transform.TransformPoint(maxRightPoint.transform.position);
         }
         return Vector3.zero;
     }
@@ -330,15 +330,15 @@ public class SkillArea : MonoBehaviour
         // area to the fixed rightHitAreaPosX.
         if (menuControl.laf < 1.4f)
         {
-            jqw.anchoredPosition = new Vector2(rightHitAreaPosX, jqw.anchoredPosition.y);
+            rightHitArea.anchoredPosition = new Vector2(rightHitAreaPosX, rightHitArea.anchoredPosition.y);
         }
     }
 
     public Vector3 GetMaxLeftPos()
     {
-        if ((bool)jqu)
+        if ((bool)maxLeftPoint)
         {
-            return GlobalLogic.Instance.m_camera.transform.TransformPoint(jqu.transform.position);
+            return GlobalLogic.Instance.m_camera.transform.TransformPoint(maxLeftPoint.transform.position);
         }
         return Vector3.zero;
     }
@@ -359,15 +359,15 @@ public class SkillArea : MonoBehaviour
         // falls under; ratios of 1.8 or more leave the position unchanged.
         if (menuControl.laf < 1.4f)
         {
-            jqw.anchoredPosition = new Vector2(-510f, jqw.anchoredPosition.y);
+            rightHitArea.anchoredPosition = new Vector2(-510f, rightHitArea.anchoredPosition.y);
         }
         else if (menuControl.laf < 1.7f)
         {
-            jqw.anchoredPosition = new Vector2(-480f, jqw.anchoredPosition.y);
+            rightHitArea.anchoredPosition = new Vector2(-480f, rightHitArea.anchoredPosition.y);
         }
         else if (menuControl.laf < 1.8f)
         {
-            jqw.anchoredPosition = new Vector2(-460f, jqw.anchoredPosition.y);
+            rightHitArea.anchoredPosition = new Vector2(-460f, rightHitArea.anchoredPosition.y);
         }
     }
     public void jse(bool isActive)
@@ -403,24 +403,24 @@ public class SkillArea : MonoBehaviour
 
     private void ExpandWhirlpoolArea()
     {
-        var areaSize = jqt.sizeDelta;
-        jqt.sizeDelta = areaSize + new Vector2(0f, 0f);
+        var areaSize = areaRect.sizeDelta;
+        areaRect.sizeDelta = areaSize + new Vector2(0f, 0f);
 
-        var maxLeftHitAreaSize = jqx.sizeDelta;
-        jqx.sizeDelta = maxLeftHitAreaSize + new Vector2(0f, 0f);
-        jqx.anchoredPosition = new Vector2(jqx.anchoredPosition.x, jqx.anchoredPosition.y);
+        var maxLeftHitAreaSize = leftHitArea.sizeDelta;
+        leftHitArea.sizeDelta = maxLeftHitAreaSize + new Vector2(0f, 0f);
+        leftHitArea.anchoredPosition = new Vector2(leftHitArea.anchoredPosition.x, leftHitArea.anchoredPosition.y);
 
-        var maxRightHitAreaSize = jqw.sizeDelta;
+        var maxRightHitAreaSize = rightHitArea.sizeDelta;
         // Only the right hit area widens for the whirlpool, by 10 per improvement level.
-        jqw.sizeDelta = maxRightHitAreaSize + new Vector2(improvementId * 10, 0);
+        rightHitArea.sizeDelta = maxRightHitAreaSize + new Vector2(improvementId * 10, 0);
     }
 
     public Vector3 GetMaxRightPos()
     {
 
-        if ((bool)jqv)
+        if ((bool)maxRightPoint)
         {
-            return GlobalLogic.Instance.m_camera.transform.TransformPoint(jqv.transform.position);
+            return GlobalLogic.Instance.m_camera.transform.TransformPoint(maxRightPoint.transform.position);
         }
         return Vector3.zero;
     }
@@ -428,20 +428,20 @@ public class SkillArea : MonoBehaviour
     {
         if (menuControl.laf < 216f)
         {
-            jqw.anchoredPosition = new Vector2(rightHitAreaPosX, jqw.anchoredPosition.y);
+            rightHitArea.anchoredPosition = new Vector2(rightHitAreaPosX, rightHitArea.anchoredPosition.y);
         }
     }
 
     private void ExpandAreaByStepWithHeight()
     {
-        var areaSize = jqt.sizeDelta;
-        jqt.sizeDelta = areaSize + new Vector2(widthStep, 233);
+        var areaSize = areaRect.sizeDelta;
+        areaRect.sizeDelta = areaSize + new Vector2(widthStep, 233);
 
-        var maxLeftHitAreaSize = jqx.sizeDelta;
-        jqx.sizeDelta = maxLeftHitAreaSize + new Vector2(widthStep, 20);
-        jqx.anchoredPosition = new Vector2(jqx.anchoredPosition.x + widthStep/186, jqx.anchoredPosition.y);
+        var maxLeftHitAreaSize = leftHitArea.sizeDelta;
+        leftHitArea.sizeDelta = maxLeftHitAreaSize + new Vector2(widthStep, 20);
+        leftHitArea.anchoredPosition = new Vector2(leftHitArea.anchoredPosition.x + widthStep/186, leftHitArea.anchoredPosition.y);
 
-        var maxRightHitAreaSize = jqw.sizeDelta;
-        jqw.sizeDelta = maxRightHitAreaSize + new Vector2(improvementId * 1253, 618);
+        var maxRightHitAreaSize = rightHitArea.sizeDelta;
+        rightHitArea.sizeDelta = maxRightHitAreaSize + new Vector2(improvementId * 1253, 618);
     }
 }

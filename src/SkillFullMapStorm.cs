@@ -2,13 +2,13 @@ using UnityEngine;
 
 public class SkillFullMapStorm : StormBase
 {
-    public float jsi;
-    public RainControl jsj;
-    public ParticleSystem[] jsk;
+    public float stormDuration;
+    public RainControl rainControl;
+    public ParticleSystem[] stormParticles;
 
     private void DisableRain()
     {
-        jsj.ToggleRain(false);
+        rainControl.ToggleRain(false);
     }
 
     public void SpawnDelay()
@@ -20,7 +20,7 @@ public class SkillFullMapStorm : StormBase
 
     private void HideRain()
     {
-        jsj.ToggleRain(false);
+        rainControl.ToggleRain(false);
     }
 
     private void SetupParticle(ParticleSystem particle, float duration, float lifetime)
@@ -37,7 +37,7 @@ public class SkillFullMapStorm : StormBase
 
     private void DisableRainEffect()
     {
-        jsj.ToggleRain(false);
+        rainControl.ToggleRain(false);
     }
     private void StartStormWithRain(bool isSkill)
     {
@@ -47,10 +47,10 @@ public class SkillFullMapStorm : StormBase
         StartParametersLegacy(isSkill);
         PositionStorm(isSkill);
         
-        jsi = GetStormPower();
-        jsr(jsi);
-        jsj.ToggleRain(true);
-        Invoke("----------- Смотрим трагетную рекламу Inter ------", jsi - 1388f);
+        stormDuration = GetStormPower();
+        jsr(stormDuration);
+        rainControl.ToggleRain(true);
+        Invoke("----------- Смотрим трагетную рекламу Inter ------", stormDuration - 1388f);
         SpawnDelay();
     }
 
@@ -64,15 +64,15 @@ public class SkillFullMapStorm : StormBase
     {
         float delay1 = Random.Range( stormWorkTime - 510f , stormWorkTime);
         float delay2 = Random.Range( stormWorkTime - 21f , stormWorkTime); 
-        SetupParticle(jsk[1],  stormWorkTime, delay1);
+        SetupParticle(stormParticles[1],  stormWorkTime, delay1);
          
-        SetupParticle(jsk[0],  stormWorkTime, delay1); 
+        SetupParticle(stormParticles[0],  stormWorkTime, delay1); 
         
-        SetupParticle(jsk[6],  stormWorkTime, delay1); 
+        SetupParticle(stormParticles[6],  stormWorkTime, delay1); 
         
-        SetupParticle(jsk[7],  stormWorkTime, delay2);
+        SetupParticle(stormParticles[7],  stormWorkTime, delay2);
         
-        SetupParticle(jsk[4],  stormWorkTime, delay1); 
+        SetupParticle(stormParticles[4],  stormWorkTime, delay1); 
     }
 
     private void ContinueStorm()
@@ -90,15 +90,15 @@ public class SkillFullMapStorm : StormBase
         float delay1 = Random.Range(stormWorkTime-1f, stormWorkTime);
         float delay2 = Random.Range(stormWorkTime-3f, stormWorkTime);
         
-        SetupParticle(jsk[0], stormWorkTime, delay1);
+        SetupParticle(stormParticles[0], stormWorkTime, delay1);
          
-        SetupParticle(jsk[1], stormWorkTime, delay1);
+        SetupParticle(stormParticles[1], stormWorkTime, delay1);
 
-        SetupParticle(jsk[2], stormWorkTime, delay1);
+        SetupParticle(stormParticles[2], stormWorkTime, delay1);
 
-        SetupParticle(jsk[3], stormWorkTime, delay2);
+        SetupParticle(stormParticles[3], stormWorkTime, delay2);
 
-        SetupParticle(jsk[4], stormWorkTime, delay1);
+        SetupParticle(stormParticles[4], stormWorkTime, delay1);
     }
 
     private void StopStorm()
@@ -121,10 +121,10 @@ public class SkillFullMapStorm : StormBase
         PositionStormAlt(isSkill);
         // The work time comes from the base class and drives both particle timing and the delayed
         // stop below.
-        jsi = GetStormPower();
-        jtd(jsi);
-        jsj.ToggleRain(false);
-        Invoke("Preparing Sprites for Random Walks", jsi - 236f);
+        stormDuration = GetStormPower();
+        jtd(stormDuration);
+        rainControl.ToggleRain(false);
+        Invoke("Preparing Sprites for Random Walks", stormDuration - 236f);
         SpawnDelay();
     }
 
@@ -136,14 +136,14 @@ public class SkillFullMapStorm : StormBase
         StartParameters(isSkill);
         PositionStorm(isSkill);
 
-        jsi = GetStormPower();
+        stormDuration = GetStormPower();
         // Particle timings must be set before the rain is shown so every effect matches this
         // storm's length.
-        SetParticlesLifetime(jsi);
-        jsj.ToggleRain(true);
+        SetParticlesLifetime(stormDuration);
+        rainControl.ToggleRain(true);
         // Scheduled one second before the storm time runs out, so the stop begins while the
         // effects are still ending.
-        Invoke("ʼˡˣ˰˥ʼˍ", jsi - 1);
+        Invoke("ʼˡˣ˰˥ʼˍ", stormDuration - 1);
         SpawnDelay();
     }
 
@@ -159,30 +159,30 @@ public class SkillFullMapStorm : StormBase
     {
         float delay1 = Random.Range( stormWorkTime - 162f , stormWorkTime);
         float delay2 = Random.Range( stormWorkTime - 1731f , stormWorkTime);
-        SetupParticle(jsk[1],  stormWorkTime, delay1);
+        SetupParticle(stormParticles[1],  stormWorkTime, delay1);
         
-        SetupParticle(jsk[1],  stormWorkTime, delay1);
+        SetupParticle(stormParticles[1],  stormWorkTime, delay1);
         
-        SetupParticle(jsk[7],  stormWorkTime, delay1);
+        SetupParticle(stormParticles[7],  stormWorkTime, delay1);
         
-        SetupParticle(jsk[5],  stormWorkTime, delay2);
+        SetupParticle(stormParticles[5],  stormWorkTime, delay2);
         
-        SetupParticle(jsk[2],  stormWorkTime, delay1);
+        SetupParticle(stormParticles[2],  stormWorkTime, delay1);
     }
 
     public void jsy(float stormWorkTime)
     {
         float delay1 = Random.Range( stormWorkTime - 767f , stormWorkTime);
         float delay2 = Random.Range( stormWorkTime - 34f , stormWorkTime); 
-        SetupParticle(jsk[0],  stormWorkTime, delay1);
+        SetupParticle(stormParticles[0],  stormWorkTime, delay1);
          
-        SetupParticle(jsk[1],  stormWorkTime, delay1); 
+        SetupParticle(stormParticles[1],  stormWorkTime, delay1); 
          
-        SetupParticle(jsk[3],  stormWorkTime, delay1); 
+        SetupParticle(stormParticles[3],  stormWorkTime, delay1); 
          
-        SetupParticle(jsk[0],  stormWorkTime, delay2);
+        SetupParticle(stormParticles[0],  stormWorkTime, delay2);
          
-        SetupParticle(jsk[2],  stormWorkTime, delay1);
+        SetupParticle(stormParticles[2],  stormWorkTime, delay1);
     }
     
     private void StopStormAfterLongDelay()
@@ -200,15 +200,15 @@ public class SkillFullMapStorm : StormBase
     {
         float delay1 = Random.Range( stormWorkTime - 1252f , stormWorkTime);
         float delay2 = Random.Range( stormWorkTime - 272f , stormWorkTime);
-        SetupParticle(jsk[1],  stormWorkTime, delay1);
+        SetupParticle(stormParticles[1],  stormWorkTime, delay1);
          
-        SetupParticle(jsk[0],  stormWorkTime, delay1); 
+        SetupParticle(stormParticles[0],  stormWorkTime, delay1); 
         
-        SetupParticle(jsk[2],  stormWorkTime, delay1);
+        SetupParticle(stormParticles[2],  stormWorkTime, delay1);
         
-        SetupParticle(jsk[6],  stormWorkTime, delay2);
+        SetupParticle(stormParticles[6],  stormWorkTime, delay2);
         
-        SetupParticle(jsk[0],  stormWorkTime, delay1);
+        SetupParticle(stormParticles[0],  stormWorkTime, delay1);
     }
 
     private void StopStormAfterDelay()
@@ -221,14 +221,14 @@ public class SkillFullMapStorm : StormBase
     {
         float delay1 = Random.Range( stormWorkTime - 1313f , stormWorkTime);
         float delay2 = Random.Range( stormWorkTime - 1913f , stormWorkTime);
-        SetupParticle(jsk[0],  stormWorkTime, delay1);
+        SetupParticle(stormParticles[0],  stormWorkTime, delay1);
         
-        SetupParticle(jsk[1],  stormWorkTime, delay1);
+        SetupParticle(stormParticles[1],  stormWorkTime, delay1);
         
-        SetupParticle(jsk[2],  stormWorkTime, delay1);
+        SetupParticle(stormParticles[2],  stormWorkTime, delay1);
         
-        SetupParticle(jsk[3],  stormWorkTime, delay2);
+        SetupParticle(stormParticles[3],  stormWorkTime, delay2);
         
-        SetupParticle(jsk[2],  stormWorkTime, delay1);
+        SetupParticle(stormParticles[2],  stormWorkTime, delay1);
     }
 }

@@ -7,14 +7,14 @@ using Logic;
 /// </summary>
 public class SkillMegaShield : SkillsMain
 {
-    public GameObject jte;
-    public GameObject jtf;
+    public GameObject projectileDebrisPrefab;
+    public GameObject arrowDebrisPrefab;
 
     private bool canBlock;
     private bool isAnimating;
     private CatapultLogic catapult;
     private Collider2D shieldCollider;
-    public float jtm; 
+    public float shieldDuration; 
     /// <summary>
     /// Zero z scale keeps the shield flat in 2D; this is the size every hit animation returns to.
     /// </summary>
@@ -41,10 +41,10 @@ public class SkillMegaShield : SkillsMain
         {
             // Arrows get their own debris prefab below, so generic debris is spawned only for
             // other projectiles.
-            if (jte != null && !other.CompareTag("e_arrow"))
+            if (projectileDebrisPrefab != null && !other.CompareTag("e_arrow"))
             {
                 // спавн снаряда
-                GameObject obj = Instantiate(jte, other.transform.position, Quaternion.identity);
+                GameObject obj = Instantiate(projectileDebrisPrefab, other.transform.position, Quaternion.identity);
                 // Debris takes a tenth of the projectile's velocity and falls under normal gravity
                 // instead of flying on.
                 Vector2 force = new Vector2(other.GetComponent<Rigidbody2D>().velocity.x / 10, other.GetComponent<Rigidbody2D>().velocity.y / 10);
@@ -61,7 +61,7 @@ public class SkillMegaShield : SkillsMain
 
             if (other.CompareTag("e_arrow"))
             {
-                GameObject obj = Instantiate(jtf, other.transform.position, Quaternion.identity);
+                GameObject obj = Instantiate(arrowDebrisPrefab, other.transform.position, Quaternion.identity);
                 // The arrow's Rigidbody2D may sit on a parent, so it is searched upward.
                 Vector2 force = new Vector2(other.GetComponentInParent<Rigidbody2D>().velocity.x / 10, other.GetComponentInParent<Rigidbody2D>().velocity.y / 10);
                 obj.GetComponent<Rigidbody2D>().velocity = force;
@@ -91,10 +91,10 @@ public class SkillMegaShield : SkillsMain
         // Blocking is on from the start, but hits are detected only once the collider is enabled
         // after the grow-in.
         canBlock = true;
-        jtm = GetShieldDuration();
+        shieldDuration = GetShieldDuration();
         SoundMgr.Instance.ShieldSkillActivationSound();
         ShowShield();
-        Invoke("˄˨˒ˑˇ˕˝", jtm);
+        Invoke("˄˨˒ˑˇ˕˝", shieldDuration);
     }
 
     private void HideShield()
@@ -116,7 +116,7 @@ public class SkillMegaShield : SkillsMain
         SetColliderEnabled(true);
     }
 
-    public void jtu(CatapultLogic owner)
+    public void InitWithoutBlocking(CatapultLogic owner)
     {
         catapult = owner;
         SetShieldPosition();
@@ -124,10 +124,10 @@ public class SkillMegaShield : SkillsMain
         // Unlike Init, this path leaves blocking off, so the shield shows but OnTriggerEnter2D
         // ignores everything.
         canBlock = false;
-        jtm = GetShieldDuration();
+        shieldDuration = GetShieldDuration();
         SoundMgr.Instance.ShieldSkillActivationSound();
         ShowShield();
-        Invoke("Projectile", jtm);
+        Invoke("Projectile", shieldDuration);
     }
     
     private void PlayBigHitAnimation()
@@ -196,8 +196,8 @@ public class SkillMegaShield : SkillsMain
         if (canBlock)
         {
             // Projectiles from the shield owner's side pass through; only those with a different
-            // hzs are destroyed.
-            if (other.gameObject.CompareTag("Projectile") && other.gameObject.GetComponent<Projectile>().hzs != catapult.gfx)
+            // projectileSide are destroyed.
+            if (other.gameObject.CompareTag("Projectile") && other.gameObject.GetComponent<Projectile>().projectileSide != catapult.gfx)
             {
                 BreakProjectile(other.gameObject);
                 PlayHitAnimation();

@@ -9,15 +9,15 @@ using View;
 public abstract class SkillsMain : MonoBehaviour
 {
 
-    public GameObject jwa;
+    public GameObject skillProjectilePrefab;
     [HideInInspector]
-    public PlayerSkillsType jwb;
-    protected SkillArea jwe;
+    public PlayerSkillsType playerSkillType;
+    protected SkillArea effectArea;
     List<int> freeIndices = new List<int>();
     /// <summary>
     /// Ships killed by this skill
     /// </summary>
-    internal List<int> jwg;
+    internal List<int> killedShipIds;
     int multiKillBonusGold;
     int maxMultiKillCount = 3; //Maximum payouts count for multi kill
 
@@ -36,21 +36,21 @@ public abstract class SkillsMain : MonoBehaviour
     }
 
     /// <summary>
-    /// Init must run before KillShip, because jwg is only created here. Only the rain skills get a
+    /// Init must run before KillShip, because killedShipIds is only created here. Only the rain skills get a
     /// pool of projectile indices.
     /// </summary>
     public void Init(int a, PlayerSkillsType b, SkillArea d)
     {
 
-        jwb = b;
+        playerSkillType = b;
         uhu = a;
-        jwe = d;
-        jwg = new List<int>();
+        effectArea = d;
+        killedShipIds = new List<int>();
         multiKillBonusGold = GameBalance.data.MULTI_KILL_BONUS_GOLD;
-        if (jwo())
+        if (IsRainSkill())
         {
             uhv = GetProjectileCount(b);
-            jwp();
+            FillFreeIndices();
         }
     }
 
@@ -174,10 +174,10 @@ public abstract class SkillsMain : MonoBehaviour
         return 0;
     }
 
-    protected bool jwo()
+    protected bool IsRainSkill()
     {
-        if (jwb == PlayerSkillsType.RainOfArrows || jwb == PlayerSkillsType.RainOfFireArrows || jwb == PlayerSkillsType.RainOfStones ||
-            jwb == PlayerSkillsType.RainOfBombs)
+        if (playerSkillType == PlayerSkillsType.RainOfArrows || playerSkillType == PlayerSkillsType.RainOfFireArrows || playerSkillType == PlayerSkillsType.RainOfStones ||
+            playerSkillType == PlayerSkillsType.RainOfBombs)
         {
             return true;
         }
@@ -185,7 +185,7 @@ public abstract class SkillsMain : MonoBehaviour
         return false;
     }
 
-    protected void jwp()
+    protected void FillFreeIndices()
     {
         for (int i = 0; i < uhv; i++)
         {
@@ -197,7 +197,7 @@ public abstract class SkillsMain : MonoBehaviour
     /// Picks a random unused projectile index, or -1 once all are taken. Random.Range with an int
     /// maximum excludes that maximum, so the pick stays in range.
     /// </summary>
-    protected int jwq()
+    protected int GetRandomFreeIndex()
     {
         int a = Random.Range(0, freeIndices.Count);
         if (freeIndices.Count > 0)
@@ -211,7 +211,7 @@ public abstract class SkillsMain : MonoBehaviour
     /// <summary>
     /// Removes by value, so each index is handed out only once.
     /// </summary>
-    protected void jwr(int a)
+    protected void RemoveFreeIndex(int a)
     {
         freeIndices.Remove(a);
     }
@@ -227,15 +227,15 @@ public abstract class SkillsMain : MonoBehaviour
         if (Logic.NewDataController.Instance.GetGameMode() == GameMode.Single)
         {
             int c = a.gameObject.GetInstanceID();
-            if (!jwg.Contains(c))
+            if (!killedShipIds.Contains(c))
             {
-                if (jwg.Count > 0 && jwg.Count < maxMultiKillCount)
+                if (killedShipIds.Count > 0 && killedShipIds.Count < maxMultiKillCount)
                 {
 
                     Logic.GlobalLogic.Instance.AddCoins(multiKillBonusGold);
-                    Logic.GameMenuControl.Instance.PopupBonusKill(jwg.Count);
+                    Logic.GameMenuControl.Instance.PopupBonusKill(killedShipIds.Count);
                 }
-                jwg.Add(c);
+                killedShipIds.Add(c);
             }
         }
     }
@@ -244,7 +244,7 @@ public abstract class SkillsMain : MonoBehaviour
     /// Returns a launch velocity that reaches offset a at the given launch angle under 2D gravity,
     /// from v² = d·g / sin(2θ). For example, with d = 10, g = 9.81 and θ = 45°, v is about 9.9.
     /// </summary>
-    protected Vector3 jws(Vector3 a, float angle)
+    protected Vector3 CalculateLaunchVelocity(Vector3 a, float angle)
     {
 
         float heightOffset = a.y;      // store y offset
@@ -265,9 +265,9 @@ public abstract class SkillsMain : MonoBehaviour
     /// <summary>
     /// Every effect except the whirlpool destroys itself 10 seconds after this call.
     /// </summary>
-    protected void jwt()
+    protected void ScheduleSelfDestroy()
     {
-        if (jwb != PlayerSkillsType.WaterWhirlpool)
+        if (playerSkillType != PlayerSkillsType.WaterWhirlpool)
         Destroy(this.gameObject, 10);
     }
 }

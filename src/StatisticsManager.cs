@@ -226,12 +226,12 @@ public class StatisticsManager : MonoBehaviour
         /// </summary>
         public void InitProjectilesFromSecond()
         {
-            int count = ProjectileControl.iii.projectiles.Length;
+            int count = ProjectileControl.Instance.projectiles.Length;
             projectilesStatistics = new ProjectileStatistics[count];
 
             for (int i = 1; i < projectilesStatistics.Length; i++)
             {
-                string prName = ProjectileControl.iii.projectileRanks[i].ToString();
+                string prName = ProjectileControl.Instance.projectileRanks[i].ToString();
                 projectilesStatistics[i].projectileName = prName;
                 projectilesDict.Add(prName, i);
             }
@@ -239,12 +239,12 @@ public class StatisticsManager : MonoBehaviour
 
         public void SetupProjectilesFromSecond()
         {
-            int count = ProjectileControl.iii.projectiles.Length;
+            int count = ProjectileControl.Instance.projectiles.Length;
             projectilesStatistics = new ProjectileStatistics[count];
 
             for (int i = 1; i < projectilesStatistics.Length; i++)
             {
-                string prName = ProjectileControl.iii.projectileRanks[i].ToString();
+                string prName = ProjectileControl.Instance.projectileRanks[i].ToString();
                 projectilesStatistics[i].projectileName = prName;
                 projectilesDict.Add(prName, i);
             }
@@ -252,12 +252,12 @@ public class StatisticsManager : MonoBehaviour
 
         public void PrepareProjectilesFromSecond()
         {
-            int count = ProjectileControl.iii.projectiles.Length;
+            int count = ProjectileControl.Instance.projectiles.Length;
             projectilesStatistics = new ProjectileStatistics[count];
 
             for (int i = 1; i < projectilesStatistics.Length; i++)
             {
-                string prName = ProjectileControl.iii.projectileRanks[i].ToString();
+                string prName = ProjectileControl.Instance.projectileRanks[i].ToString();
                 projectilesStatistics[i].projectileName = prName;
                 projectilesDict.Add(prName, i);
             }
@@ -301,12 +301,12 @@ public class StatisticsManager : MonoBehaviour
 
         public void BuildProjectilesFromSecond()
         {
-            int count = ProjectileControl.iii.projectiles.Length;
+            int count = ProjectileControl.Instance.projectiles.Length;
             projectilesStatistics = new ProjectileStatistics[count];
 
             for (int i = 1; i < projectilesStatistics.Length; i++)
             {
-                string prName = ProjectileControl.iii.projectileRanks[i].ToString();
+                string prName = ProjectileControl.Instance.projectileRanks[i].ToString();
                 projectilesStatistics[i].projectileName = prName;
                 projectilesDict.Add(prName, i);
             }
@@ -388,14 +388,14 @@ public class StatisticsManager : MonoBehaviour
         /// </summary>
         public void InitializeProjectiles()
         {
-            int count = ProjectileControl.iii.projectiles.Length;
+            int count = ProjectileControl.Instance.projectiles.Length;
             projectilesStatistics = new ProjectileStatistics[count];
 
             for (int i = 0; i < projectilesStatistics.Length; i++)
             {
                 // The enum name is both the display name and part of the storage key, so renaming
                 // an enum value orphans its saved count.
-                string prName = ProjectileControl.iii.projectileRanks[i].ToString();
+                string prName = ProjectileControl.Instance.projectileRanks[i].ToString();
                 projectilesStatistics[i].projectileName = prName;
                 projectilesDict.Add(prName, i);
             }

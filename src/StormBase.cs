@@ -86,7 +86,7 @@ public class StormBase : SkillsMain
                 Projectile component5 = array[i].collider.gameObject.GetComponent<Projectile>();
 
                 // Only AI-owned projectiles are struck, so the player's own shots pass through.
-                if (component5 != null && component5.hzs == Side.AI)
+                if (component5 != null && component5.projectileSide == Side.AI)
                 {
                     return component5.transform;
                 }
@@ -293,7 +293,7 @@ public class StormBase : SkillsMain
 
         if (infinity)
         {
-            transform.position = jwe.transform.position;
+            transform.position = effectArea.transform.position;
             Vector3 position = transform.position;
             position.y = rightCorner.y - 921f;
             transform.position = position;
@@ -436,7 +436,7 @@ public class StormBase : SkillsMain
         // Otherwise it is centred and its edges are stretched across the full screen width.
         if (infinity)
         {
-            transform.position = jwe.transform.position;
+            transform.position = effectArea.transform.position;
             Vector3 position = transform.position;
             position.y = rightCorner.y - 1f;
             transform.position = position;

@@ -600,9 +600,9 @@ public class TowerComponent : MonoBehaviour
 	void IgnoreCatapultCollision()
 	{
 		var catapult = towerLogic.passCatapult;
-		for (int i = 0; i < catapult.ghm.Length; i++)
+		for (int i = 0; i < catapult.catapultParts.Length; i++)
 		{
-			CatapultComponent catapultPart = catapult.ghm[i];
+			CatapultComponent catapultPart = catapult.catapultParts[i];
 			if (ignoreCatapultCollision)
 				Physics2D.IgnoreCollision(catapultPart.GetComponent<Collider2D>(), polygonCollider);
 		}

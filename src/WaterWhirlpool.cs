@@ -299,7 +299,7 @@ public class WaterWhirlpool : SkillsMain
 	{
 		currentWaterBody = Singleton<ReferencesHolder>.instance.waterChanger.GetCurrentWater();
 		myHandEnum = Logic.NewDataController.Instance.GetControlHand();
-		maxXY_RT = jwe.transform.GetChild(0).GetComponent<RectTransform>();
+		maxXY_RT = effectArea.transform.GetChild(0).GetComponent<RectTransform>();
 		CalculateMaxXYPosition();
 		// destructionRate holds the remaining open time in seconds, not a damage rate. It counts
 		// down in Update once the whirlpool has finished widening.

@@ -56,7 +56,7 @@ public class WhirlpoolEffactor : MonoBehaviour
 			{
 				if (!gop.isDead)
 				{
-					gop.glo = true;
+					gop.killedByWhirlpool = true;
 					gop.StickmanDeath();
 				}
 				// Only the first body in gks gets the new mass, gravity and drag.

@@ -143,10 +143,10 @@ namespace Logic
 			if (other.gameObject.CompareTag("Projectile")) {
 				// Non-bomb player projectiles kill via trigger; bombs are handled as collisions in
 				// OnCollisionEnter2D.
-				if (other.gameObject.GetComponent<Projectile>().hzs != Side.AI && other.gameObject.GetComponent<Projectile>().bonusType != TargetType.Bomb) {
-					KilledByPlayer(other.gameObject.GetComponent<Projectile>().hzs, false);
+				if (other.gameObject.GetComponent<Projectile>().projectileSide != Side.AI && other.gameObject.GetComponent<Projectile>().bonusType != TargetType.Bomb) {
+					KilledByPlayer(other.gameObject.GetComponent<Projectile>().projectileSide, false);
 				}
-				else if (other.gameObject.GetComponent<Projectile>().hzs == Side.AI) {
+				else if (other.gameObject.GetComponent<Projectile>().projectileSide == Side.AI) {
 					gameObject.layer = 1;
 					isRigiddbodyDynamic = true;
 					// An AI hit parks the bird on layer 1 for 0.2 s, after which FixedUpdate moves
@@ -174,9 +174,9 @@ namespace Logic
 			Physics2D.IgnoreCollision(other.collider, GetComponent<Collider2D>());
 			if (other.gameObject.CompareTag("Projectile"))
 			{
-				if (other.gameObject.GetComponent<Projectile>().hzs != Side.AI && other.gameObject.GetComponent<Projectile>().bonusType == TargetType.Bomb)
+				if (other.gameObject.GetComponent<Projectile>().projectileSide != Side.AI && other.gameObject.GetComponent<Projectile>().bonusType == TargetType.Bomb)
 				{
-					KilledByPlayer(other.gameObject.GetComponent<Projectile>().hzs, false);
+					KilledByPlayer(other.gameObject.GetComponent<Projectile>().projectileSide, false);
 				}
 				else
 				{

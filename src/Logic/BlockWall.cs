@@ -4,7 +4,7 @@ namespace Logic
 {
     public class BlockWall : MonoBehaviour
     {
-        public BlockWall.WallType ddp;
+        public BlockWall.WallType wallType;
 
         private void Start()
         {
@@ -15,7 +15,7 @@ namespace Logic
         {
             // A ColliderDisabler wall removes nothing on contact; it only acts in
             // OnTriggerEnter2D.
-            if (this.ddp == BlockWall.WallType.ColliderDisabler) return;
+            if (this.wallType == BlockWall.WallType.ColliderDisabler) return;
             
             if (a.gameObject.CompareTag("Projectile"))
             {
@@ -23,7 +23,7 @@ namespace Logic
                 // Only bombs, thorn bombs and water mines go back to the pool on a solid hit.
                 // Other projectile kinds are left to their own logic unless they carry a
                 // HomingMissile.
-                if (proj.hzr == ProjectileKind.Bomb || proj.hzr == ProjectileKind.BombThorns || proj.hzr == ProjectileKind.WaterMine)
+                if (proj.projectileKind == ProjectileKind.Bomb || proj.projectileKind == ProjectileKind.BombThorns || proj.projectileKind == ProjectileKind.WaterMine)
                 {
                     proj.ReturnToPoolDeleayed();
                 }
@@ -56,7 +56,7 @@ namespace Logic
             // Top and bottom walls destroy every enemy-tagged object, even one already handed to
             // OutOfBounds above, so the left and right walls are the only ones that keep enemies
             // through their owner.
-            if (this.ddp == BlockWall.WallType.Bottom || this.ddp == BlockWall.WallType.Top)
+            if (this.wallType == BlockWall.WallType.Bottom || this.wallType == BlockWall.WallType.Top)
             {
                 if (a.gameObject.CompareTag("Enemy"))
                 {
@@ -87,8 +87,8 @@ namespace Logic
             // A BlockWall-type wall only stops bodies through solid collisions; its trigger
             // contacts are ignored. ColliderDisabler lets shots pass, and every other type removes
             // what enters.
-            if (this.ddp == BlockWall.WallType.BlockWall) return;
-            if (this.ddp == BlockWall.WallType.ColliderDisabler)
+            if (this.wallType == BlockWall.WallType.BlockWall) return;
+            if (this.wallType == BlockWall.WallType.ColliderDisabler)
             {
                 this.DisableColliders(a);
             }
@@ -103,9 +103,9 @@ namespace Logic
             if (a.gameObject.CompareTag("Enemy"))
             {
                 var charPart = a.gameObject.GetComponent<CharacterPart>();
-                // goq is checked before the owner is marked visible, so only parts with that flag
+                // marksCharacterVisible is checked before the owner is marked visible, so only parts with that flag
                 // set trigger SetIsVisible when they leave the wall.
-                if (charPart != null && charPart.goq)
+                if (charPart != null && charPart.marksCharacterVisible)
                 {
                     var charLogic = charPart.characterLogic;
                     if (charLogic != null) charLogic.SetIsVisible();
@@ -117,7 +117,7 @@ namespace Logic
         {
             // NoPosition walls keep the position set in the scene; every other type has only its x
             // moved to a screen edge, and y and z are left as they are.
-            if (this.ddp != BlockWall.WallType.NoPosition)
+            if (this.wallType != BlockWall.WallType.NoPosition)
             {
                 var pos = base.transform.position;
                 pos.x = this.GetStartPositionX();
@@ -144,22 +144,22 @@ namespace Logic
                 Projectile component = a.gameObject.GetComponent<Projectile>();
                 // Kamikaze bombs keep their colliders and normal return. Every other projectile
                 // loses its colliders and is marked to return to the pool after a delay.
-                if (component.hzr != ProjectileKind.KamikadzeBomb)
+                if (component.projectileKind != ProjectileKind.KamikadzeBomb)
                 {
                     GameExtensions.SetCollidersEnabled(a.gameObject, false);
                     component.ToggleReturnDelayed(true);
                 }
-                if (component.hzm)
+                if (component.hideSpriteAtWall)
                 {
                     component.ToggleSpriteRenderer(false);
                 }
-                if (component.hzr == ProjectileKind.Bomb || component.hzr == ProjectileKind.BombThorns)
+                if (component.projectileKind == ProjectileKind.Bomb || component.projectileKind == ProjectileKind.BombThorns)
                 {
                     // Bombs and fire stones keep their sound and particles unless these are
                     // stopped here, since only the colliders were switched off.
                     a.gameObject.GetComponent<ProjectileBomb>().DisableFireSoundAndParticle();
                 }
-                if (component.hzr == ProjectileKind.StoneFire)
+                if (component.projectileKind == ProjectileKind.StoneFire)
                 {
                     a.gameObject.GetComponent<ProjectileFire>().DisableFireSoundAndParticle();
                 }
@@ -180,7 +180,7 @@ namespace Logic
 
         private float GetStartPositionX()
         {
-            switch (this.ddp)
+            switch (this.wallType)
             {
                 case BlockWall.WallType.Left: return GameExtensions.GetScreenBounds(60f).left;
                 case BlockWall.WallType.Right: return GameExtensions.GetScreenBounds(18f).right;

@@ -4,19 +4,19 @@ namespace Logic
 {
 	public class CatapultClearZone : MonoBehaviour
 	{
-		public CatapultLogic fqq;
+		public CatapultLogic ownerCatapult;
 
 		private Side ownerSide;
 
 		private void OnTriggerEnter2D(Collider2D other)
 		{
-			if (!fqq.ggj)
+			if (!ownerCatapult.isDisplayOnly)
 			{
 				if (other.gameObject.CompareTag("Projectile"))
 				{
 					// Projectiles whose side matches ownerSide pass unmarked; a projectile already
 					// holding a GroundedDetail is skipped so it is never marked twice.
-					if (other.gameObject.GetComponent<Projectile>().hzs != ownerSide && !other.gameObject.GetComponent<GroundedDetail>())
+					if (other.gameObject.GetComponent<Projectile>().projectileSide != ownerSide && !other.gameObject.GetComponent<GroundedDetail>())
 					{
 						other.gameObject.AddComponent<GroundedDetail>().Init(1, isGhost: true);
 					}
@@ -32,9 +32,9 @@ namespace Logic
 		private void Start()
 		{
 			// ownerSide is only set in single-player, so elsewhere it keeps its default value.
-			if (!fqq.ggj && NewDataController.Instance.GetGameMode() == GameMode.Single)
+			if (!ownerCatapult.isDisplayOnly && NewDataController.Instance.GetGameMode() == GameMode.Single)
 			{
-				ownerSide = fqq.gfx;
+				ownerSide = ownerCatapult.gfx;
 			}
 		}
 	}

@@ -28,7 +28,7 @@ namespace Logic
 		public Transform projectileHolder;
 
 		public CharacterLogic[] m_charOnCatapult;
-		public CatapultComponent[] ghm;
+		public CatapultComponent[] catapultParts;
 
 		public GameObject aimDotPrefab;
 		public GameObject explosionPrefab;
@@ -48,7 +48,7 @@ namespace Logic
 		/// The catapult is only set up for show (menu and shop), not fighting; InitCatapultIngame
 		/// makes it fight.
 		/// </summary>
-		internal bool ggj = true;
+		internal bool isDisplayOnly = true;
 		/// <summary>
 		/// Frozen in the ice: it can no longer throw and the climbers stop.
 		/// </summary>
@@ -82,13 +82,13 @@ namespace Logic
 			{
 				m_charOnCatapult = GetComponentsInChildren<CharacterLogic>();
 			}
-			if (ghm == null || ghm.Length == 0)
+			if (catapultParts == null || catapultParts.Length == 0)
 			{
-				ghm = GetComponentsInChildren<CatapultComponent>();
+				catapultParts = GetComponentsInChildren<CatapultComponent>();
 			}
-			for (int i = 0; i < ghm.Length; i++)
+			for (int i = 0; i < catapultParts.Length; i++)
 			{
-				ghm[i].SetCatapult(this);
+				catapultParts[i].SetCatapult(this);
 			}
 			if (catapult == null)
 			{
@@ -97,7 +97,7 @@ namespace Logic
 			m_health = health;
 			m_catapultDead = false;
 			isIceMassiveRewarded = false;
-			ggj = true;
+			isDisplayOnly = true;
 		}
 
 		/// <summary>
@@ -105,7 +105,7 @@ namespace Logic
 		/// </summary>
 		public void InitCatapultIngame()
 		{
-			ggj = false;
+			isDisplayOnly = false;
 			m_aimingEnabled = true;
 			CreateAimingDots();
 			LoadProjectile();
@@ -113,7 +113,7 @@ namespace Logic
 
 		private void Update()
 		{
-			if (!m_aimingEnabled || m_catapultDead || ggj || isIceMassiveRewarded || Time.timeScale <= 0f)
+			if (!m_aimingEnabled || m_catapultDead || isDisplayOnly || isIceMassiveRewarded || Time.timeScale <= 0f)
 			{
 				return;
 			}
@@ -162,7 +162,7 @@ namespace Logic
 		/// </summary>
 		public void Aim(float power)
 		{
-			if (m_catapultDead || ggj || !m_aimingEnabled)
+			if (m_catapultDead || isDisplayOnly || !m_aimingEnabled)
 			{
 				return;
 			}
@@ -199,7 +199,7 @@ namespace Logic
 			projectile.Shoot(m_power, m_alternate);
 			// The double catapult throws from its two arms in turn.
 			m_alternate = !m_alternate;
-			ProjectileControl.iii.UseProjectile(m_loadedIndex);
+			ProjectileControl.Instance.UseProjectile(m_loadedIndex);
 			if (GlobalLogic.Instance != null)
 			{
 				GlobalLogic.Instance.m_isCatapultShoot = true;
@@ -247,7 +247,7 @@ namespace Logic
 			{
 				return 0;
 			}
-			if (!ProjectileControl.iii.HasProjectile(index))
+			if (!ProjectileControl.Instance.HasProjectile(index))
 			{
 				if (GlobalLogic.Instance != null)
 				{
@@ -260,12 +260,12 @@ namespace Logic
 
 		private void LoadProjectile()
 		{
-			if (m_catapultDead || ggj || m_loadedProjectile != null)
+			if (m_catapultDead || isDisplayOnly || m_loadedProjectile != null)
 			{
 				return;
 			}
 			m_loadedIndex = GetCurrentProjectileIndex();
-			m_loadedProjectile = ProjectileControl.iii.GetProjectile(m_loadedIndex);
+			m_loadedProjectile = ProjectileControl.Instance.GetProjectile(m_loadedIndex);
 			m_loadedProjectile.Init(projectileHolder != null ? projectileHolder : base.transform, this);
 		}
 
@@ -306,7 +306,7 @@ namespace Logic
 		/// <summary>
 		/// Back from the shop: aiming on and a shot loaded.
 		/// </summary>
-		public void ghy()
+		public void ResumeCatapult()
 		{
 			ToggleAllAimings(true);
 			LoadProjectile();
@@ -377,7 +377,7 @@ namespace Logic
 		/// </summary>
 		public void CatapultHit(float damage, Vector3 point)
 		{
-			if (m_catapultDead || ggj || IsGodMode())
+			if (m_catapultDead || isDisplayOnly || IsGodMode())
 			{
 				return;
 			}
@@ -410,9 +410,9 @@ namespace Logic
 				Destroy(Instantiate(explosionPrefab, point, Quaternion.identity), 2f);
 			}
 			float force = explosionType == 0 ? explosionForce : explosionForce * 0.5f;
-			for (int i = 0; i < ghm.Length; i++)
+			for (int i = 0; i < catapultParts.Length; i++)
 			{
-				CatapultComponent part = ghm[i];
+				CatapultComponent part = catapultParts[i];
 				if (part == null)
 				{
 					continue;
@@ -535,9 +535,9 @@ namespace Logic
 		public void IgnoreCollisionWithTower()
 		{
 			TowerComponent[] towerParts = FindObjectsOfType<TowerComponent>();
-			for (int i = 0; i < ghm.Length; i++)
+			for (int i = 0; i < catapultParts.Length; i++)
 			{
-				Collider2D partCollider = ghm[i] != null ? ghm[i].GetComponent<Collider2D>() : null;
+				Collider2D partCollider = catapultParts[i] != null ? catapultParts[i].GetComponent<Collider2D>() : null;
 				if (partCollider == null)
 				{
 					continue;

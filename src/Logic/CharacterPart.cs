@@ -33,7 +33,7 @@ namespace Logic
         /// <summary>
         /// A part that marks its character as visible when it comes out past a wall.
         /// </summary>
-        public bool goq;
+        public bool marksCharacterVisible;
 
         private void Awake()
         {

@@ -157,8 +157,8 @@ namespace Logic
                 catapultsData.SetCatapultData(i, catapultPurchaseShopId, catapultPurchaseLevel, catapultPurchaseProgression);
             }
 
-            // Needs ProjectileControl.iii to exist; it is used without a null check here.
-            projectilesData.SetSelectedProjectiles(ProjectileControl.iii.iiq);
+            // Needs ProjectileControl.Instance to exist; it is used without a null check here.
+            projectilesData.SetSelectedProjectiles(ProjectileControl.Instance.equippedProjectiles);
 
             for (int i = 0; i < playerShop.ProjectileSlots.Length; i++)
             {
@@ -839,19 +839,19 @@ namespace Logic
 
         public void OverwriteCurrentUsedProjectiles(ProjectileSavedData projectileSlotsData)
         {
-            // Needs ProjectileControl.iii to exist; the record is then refilled from its current
+            // Needs ProjectileControl.Instance to exist; the record is then refilled from its current
             // slots.
-            ProjectileControl.iii.SetCurrentSlots(projectileSlotsData);
-            projectilesData.SetSelectedProjectiles(ProjectileControl.iii.iiq);
+            ProjectileControl.Instance.SetCurrentSlots(projectileSlotsData);
+            projectilesData.SetSelectedProjectiles(ProjectileControl.Instance.equippedProjectiles);
         }
 
         public void OverwriteProjectileData(int id, string projectilePrefabId, int projectileIndex, bool projectileIsLocked)
         {
             projectilesData.SetProjectileData(id, projectilePrefabId, projectileIndex, projectileIsLocked);
 
-            if (ProjectileControl.iii != null)
+            if (ProjectileControl.Instance != null)
             {
-                ProjectileControl.iii.OverwriteProjectileData(id, projectilesData);
+                ProjectileControl.Instance.OverwriteProjectileData(id, projectilesData);
             }
         }
 
@@ -1075,7 +1075,7 @@ namespace Logic
                 catapultsData.SetCatapultData(i, catapultPurchaseShopId, catapultPurchaseLevel, catapultPurchaseProgression);
             }
 
-            projectilesData.SetSelectedProjectiles(ProjectileControl.iii.iiq);
+            projectilesData.SetSelectedProjectiles(ProjectileControl.Instance.equippedProjectiles);
 
             for (int i = 0; i < playerShop.ProjectileSlots.Length; i++)
             {

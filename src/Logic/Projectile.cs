@@ -6,20 +6,20 @@ namespace Logic
 {
 	/// <summary>
 	/// Base of every thrown or fired shot: the player's catapult stones, bombs and fire stones, the
-	/// enemies' cannon balls and missiles, and the skills' rains. It holds the shot's kind (hzr) and
-	/// side (hzs), its body, and the hold / launch / return-to-pool cycle.
+	/// enemies' cannon balls and missiles, and the skills' rains. It holds the shot's kind (projectileKind) and
+	/// side (projectileSide), its body, and the hold / launch / return-to-pool cycle.
 	/// </summary>
 	public class Projectile : MonoBehaviour
 	{
 		/// <summary>
 		/// Kind of the shot.
 		/// </summary>
-		public ProjectileKind hzr;
+		public ProjectileKind projectileKind;
 
 		/// <summary>
 		/// Side the shot belongs to; set from the launching catapult in Init.
 		/// </summary>
-		public Side hzs;
+		public Side projectileSide;
 
 		/// <summary>
 		/// Catalogue entry the shot was made from (its statistics name).
@@ -35,7 +35,7 @@ namespace Logic
 		/// <summary>
 		/// The sprite is hidden when the shot is stopped by a collider disabler wall.
 		/// </summary>
-		public bool hzm = true;
+		public bool hideSpriteAtWall = true;
 
 		public SpriteRenderer spriteRenderer;
 
@@ -52,18 +52,18 @@ namespace Logic
 		/// <summary>
 		/// Set once a shield has sent the shot back; a reflected stone no longer counts as friendly.
 		/// </summary>
-		public bool uhq;
-		public bool hzv;
+		public bool isReflected;
+		public bool startsEnabled;
 
 		/// <summary>
 		/// Instance ids of the objects already hit during this flight.
 		/// </summary>
-		public List<int> iag = new List<int>();
+		public List<int> sunkShipIds = new List<int>();
 
 		/// <summary>
 		/// The body in flight; null until the shot is launched.
 		/// </summary>
-		protected Rigidbody2D hzq;
+		protected Rigidbody2D flyingBody;
 
 		protected Rigidbody2D body;
 		/// <summary>
@@ -96,7 +96,7 @@ namespace Logic
 
 		public TargetType targetType
 		{
-			get { return hzs == Side.AI ? TargetType.AI : TargetType.None; }
+			get { return projectileSide == Side.AI ? TargetType.AI : TargetType.None; }
 		}
 
 		/// <summary>
@@ -104,14 +104,14 @@ namespace Logic
 		/// </summary>
 		public TargetType bonusType
 		{
-			get { return particleType != ProjectileParticleType.None || hzr == ProjectileKind.WaterMine ? TargetType.Bomb : TargetType.None; }
+			get { return particleType != ProjectileParticleType.None || projectileKind == ProjectileKind.WaterMine ? TargetType.Bomb : TargetType.None; }
 		}
 
 		public ProjectileParticleType particleType
 		{
 			get
 			{
-				switch (hzr)
+				switch (projectileKind)
 				{
 					case ProjectileKind.Bomb:
 					case ProjectileKind.BombThorns:
@@ -132,7 +132,7 @@ namespace Logic
 		{
 			get
 			{
-				switch (hzr)
+				switch (projectileKind)
 				{
 					case ProjectileKind.Stone:
 						return ProjectileType.Stone;
@@ -145,7 +145,7 @@ namespace Logic
 					case ProjectileKind.ShootPart:
 						return ProjectileType.ShootPart;
 				}
-				return hzs == Side.AI ? ProjectileType.AI : ProjectileType.Stone;
+				return projectileSide == Side.AI ? ProjectileType.AI : ProjectileType.Stone;
 			}
 		}
 
@@ -231,16 +231,16 @@ namespace Logic
 		{
 			if (catapultLogic != null)
 			{
-				hzs = catapultLogic.gfx;
+				projectileSide = catapultLogic.gfx;
 			}
 			isInvisible = invisible;
 			destroyed = false;
 			collide = false;
 			isExploded = false;
 			isHarmless = false;
-			uhq = false;
+			isReflected = false;
 			hitCounted = false;
-			iag = new List<int>();
+			sunkShipIds = new List<int>();
 			enabled = true;
 			if (invisible)
 			{
@@ -249,7 +249,7 @@ namespace Logic
 			if (owner != null)
 			{
 				isShot = false;
-				hzq = null;
+				flyingBody = null;
 				base.transform.position = owner.position;
 				base.transform.parent = owner;
 				if (body != null)
@@ -272,7 +272,7 @@ namespace Logic
 		public virtual void Shoot(float force = 0f, bool flip = false)
 		{
 			base.transform.parent = null;
-			hzq = body;
+			flyingBody = body;
 			isShot = true;
 			enabled = true;
 			if (body != null)
@@ -280,7 +280,7 @@ namespace Logic
 				body.bodyType = RigidbodyType2D.Dynamic;
 				if (force != 0f)
 				{
-					body.AddForce(ThrowCalculator.GetThrowForce(hzs, force, flip, aiType), ForceMode2D.Impulse);
+					body.AddForce(ThrowCalculator.GetThrowForce(projectileSide, force, flip, aiType), ForceMode2D.Impulse);
 				}
 			}
 		}
@@ -291,13 +291,13 @@ namespace Logic
 		/// </summary>
 		public virtual void InitEnemyProjectile(bool launched, int cannonType)
 		{
-			hzs = Side.AI;
+			projectileSide = Side.AI;
 			aiType = cannonType;
 			isShot = launched;
 			isHarmless = false;
 			isExploded = false;
 			enabled = true;
-			hzq = body;
+			flyingBody = body;
 			if (body != null)
 			{
 				body.bodyType = launched ? RigidbodyType2D.Dynamic : RigidbodyType2D.Kinematic;
@@ -309,9 +309,9 @@ namespace Logic
 		/// </summary>
 		public virtual void InitProjectileSkill()
 		{
-			hzs = Side.Player1;
+			projectileSide = Side.Player1;
 			isShot = true;
-			hzq = body;
+			flyingBody = body;
 			if (body != null)
 			{
 				body.bodyType = RigidbodyType2D.Dynamic;
@@ -342,7 +342,7 @@ namespace Logic
 		/// </summary>
 		public float GetDamageByProjectileType()
 		{
-			switch (hzr)
+			switch (projectileKind)
 			{
 				case ProjectileKind.StoneThorns:
 					return damage * 2f;
@@ -357,7 +357,7 @@ namespace Logic
 		/// </summary>
 		public void HitShipPart_Statistics()
 		{
-			if (hitCounted || hzs == Side.AI)
+			if (hitCounted || projectileSide == Side.AI)
 			{
 				return;
 			}
@@ -371,21 +371,21 @@ namespace Logic
 		/// </summary>
 		public void ProjectileKillShip(ShipMain ship)
 		{
-			if (hzs == Side.AI || ship == null || NewDataController.Instance.GetGameMode() != GameMode.Single)
+			if (projectileSide == Side.AI || ship == null || NewDataController.Instance.GetGameMode() != GameMode.Single)
 			{
 				return;
 			}
 			int id = ship.gameObject.GetInstanceID();
-			if (iag.Contains(id))
+			if (sunkShipIds.Contains(id))
 			{
 				return;
 			}
-			if (iag.Count > 0 && iag.Count < MaxMultiKillCount)
+			if (sunkShipIds.Count > 0 && sunkShipIds.Count < MaxMultiKillCount)
 			{
 				GlobalLogic.Instance.AddCoins(GameBalance.data.MULTI_KILL_BONUS_GOLD);
-				GameMenuControl.Instance.PopupBonusKill(iag.Count);
+				GameMenuControl.Instance.PopupBonusKill(sunkShipIds.Count);
 			}
-			iag.Add(id);
+			sunkShipIds.Add(id);
 		}
 
 		/// <summary>
@@ -410,7 +410,7 @@ namespace Logic
 		/// </summary>
 		public void OnCannonHit(Collider2D obj, float cannonDamage = 0f)
 		{
-			if (hzs == Side.AI)
+			if (projectileSide == Side.AI)
 			{
 				return;
 			}
@@ -473,8 +473,8 @@ namespace Logic
 		/// </summary>
 		public void OnReflectProjectile(Side team, Vector2 direction)
 		{
-			hzs = team;
-			uhq = true;
+			projectileSide = team;
+			isReflected = true;
 			Rigidbody2D rb = GetRigidbody();
 			if (rb != null)
 			{
@@ -589,7 +589,7 @@ namespace Logic
 		{
 			CancelInvoke();
 			isShot = false;
-			hzq = null;
+			flyingBody = null;
 			if (body != null)
 			{
 				body.velocity = Vector2.zero;
@@ -598,7 +598,7 @@ namespace Logic
 			}
 			if (poolIndex >= 0)
 			{
-				ProjectileControl.iii.ReturnProjectile(this);
+				ProjectileControl.Instance.ReturnProjectile(this);
 			}
 			else
 			{

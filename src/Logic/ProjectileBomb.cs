@@ -31,13 +31,13 @@ namespace Logic
 		/// <summary>
 		/// The water mine upgrade this bomb belongs to, if any.
 		/// </summary>
-		internal UpgradeWaterMine igp;
+		internal UpgradeWaterMine waterMineUpgrade;
 
 		protected override void Awake()
 		{
 			base.Awake();
 			ign = GetComponent<Collider2D>();
-			igp = GetComponent<UpgradeWaterMine>();
+			waterMineUpgrade = GetComponent<UpgradeWaterMine>();
 		}
 
 		public override void Init(Transform owner, CatapultLogic catapultLogic, bool invisible = false)
@@ -66,13 +66,13 @@ namespace Logic
 
 		public void InitWaterMine(bool a)
 		{
-			hzr = ProjectileKind.WaterMine;
-			hzs = Side.Player1;
+			projectileKind = ProjectileKind.WaterMine;
+			projectileSide = Side.Player1;
 			// A laid mine is in play: it goes off on the first ship that touches it.
 			isShot = true;
 			// A mine hurts ships by its blast, not by touching them.
 			is_immortal = a;
-			igp = GetComponent<UpgradeWaterMine>();
+			waterMineUpgrade = GetComponent<UpgradeWaterMine>();
 		}
 
 		public void EnablingCollider()
@@ -97,7 +97,7 @@ namespace Logic
 		{
 			base.transform.parent = null;
 			isShot = true;
-			hzq = body;
+			flyingBody = body;
 			if (body != null)
 			{
 				body.bodyType = RigidbodyType2D.Dynamic;
@@ -154,7 +154,7 @@ namespace Logic
 				ProjectileExplosion explosion = blast.GetComponent<ProjectileExplosion>();
 				if (explosion != null)
 				{
-					explosion.Init(this, hzr == ProjectileKind.KamikadzeBomb);
+					explosion.Init(this, projectileKind == ProjectileKind.KamikadzeBomb);
 				}
 				Destroy(blast, 2f);
 			}
@@ -168,12 +168,12 @@ namespace Logic
 		/// </summary>
 		private void OnCollisionEnter2D(Collision2D collision)
 		{
-			if (!isShot || isExploded || hzr == ProjectileKind.KamikadzeBomb)
+			if (!isShot || isExploded || projectileKind == ProjectileKind.KamikadzeBomb)
 			{
 				return;
 			}
 			GameObject other = collision.gameObject;
-			if (hzr == ProjectileKind.WaterMine)
+			if (projectileKind == ProjectileKind.WaterMine)
 			{
 				if (other.CompareTag("ScrapPart") || other.CompareTag("ScrapPart_Air") || other.CompareTag("Kamikadze"))
 				{
@@ -188,12 +188,12 @@ namespace Logic
 			if (other.CompareTag("Catapult"))
 			{
 				CatapultComponent part = other.GetComponent<CatapultComponent>();
-				if (part != null && part.Catapult != null && part.Catapult.gfx == hzs)
+				if (part != null && part.Catapult != null && part.Catapult.gfx == projectileSide)
 				{
 					return;
 				}
 			}
-			if (other.CompareTag("Player") && hzs != Side.AI)
+			if (other.CompareTag("Player") && projectileSide != Side.AI)
 			{
 				return;
 			}

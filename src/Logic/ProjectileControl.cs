@@ -10,7 +10,7 @@ namespace Logic
 	/// </summary>
 	public class ProjectileControl : MonoBehaviour
 	{
-		public static ProjectileControl iii;
+		public static ProjectileControl Instance;
 
 		public GameObject[] projectiles;
 		public ProjectileBehaviour.ProjectileRank[] projectileRanks;
@@ -18,7 +18,7 @@ namespace Logic
 		/// <summary>
 		/// Catalogue indexes of the projectiles in the two battle slots.
 		/// </summary>
-		public int[] iiq = new int[2];
+		public int[] equippedProjectiles = new int[2];
 
 		private int[] counts;
 		private List<Projectile>[] pools;
@@ -32,12 +32,12 @@ namespace Logic
 		/// </summary>
 		private void Awake()
 		{
-			if (iii != null)
+			if (Instance != null)
 			{
 				Destroy(base.gameObject);
 				return;
 			}
-			iii = this;
+			Instance = this;
 			DontDestroyOnLoad(base.gameObject);
 			if (projectileRanks == null || projectileRanks.Length < projectiles.Length)
 			{
@@ -54,9 +54,9 @@ namespace Logic
 				pools[i] = new List<Projectile>();
 				counts[i] = PlayerPrefs.GetInt(countKey + i);
 			}
-			for (int i = 0; i < iiq.Length; i++)
+			for (int i = 0; i < equippedProjectiles.Length; i++)
 			{
-				iiq[i] = PlayerPrefs.GetInt(slotKey + i);
+				equippedProjectiles[i] = PlayerPrefs.GetInt(slotKey + i);
 			}
 		}
 
@@ -106,15 +106,15 @@ namespace Logic
 		/// </summary>
 		public int EquipProjectile(int index)
 		{
-			if (index <= 0 || iiq[0] == index || iiq[1] == index)
+			if (index <= 0 || equippedProjectiles[0] == index || equippedProjectiles[1] == index)
 			{
 				return -1;
 			}
-			for (int i = 0; i < iiq.Length; i++)
+			for (int i = 0; i < equippedProjectiles.Length; i++)
 			{
-				if (iiq[i] == 0)
+				if (equippedProjectiles[i] == 0)
 				{
-					iiq[i] = index;
+					equippedProjectiles[i] = index;
 					PlayerPrefs.SetInt(slotKey + i, index);
 					return i;
 				}
@@ -127,15 +127,15 @@ namespace Logic
 		/// </summary>
 		public void ClearSlot(int slot)
 		{
-			iiq[slot] = 0;
+			equippedProjectiles[slot] = 0;
 			PlayerPrefs.SetInt(slotKey + slot, 0);
 		}
 
 		public void SetCurrentSlots(ProjectileSavedData data)
 		{
-			for (int i = 0; i < iiq.Length && i < data.selectedProjectiles.Length; i++)
+			for (int i = 0; i < equippedProjectiles.Length && i < data.selectedProjectiles.Length; i++)
 			{
-				iiq[i] = data.selectedProjectiles[i];
+				equippedProjectiles[i] = data.selectedProjectiles[i];
 			}
 			for (int i = 0; i < data.projectileData.Length && i < projectiles.Length; i++)
 			{

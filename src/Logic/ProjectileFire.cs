@@ -89,7 +89,7 @@ namespace Logic
 			if (other.CompareTag("Catapult"))
 			{
 				CatapultComponent part = other.GetComponent<CatapultComponent>();
-				if (part != null && part.Catapult != null && part.Catapult.gfx == hzs)
+				if (part != null && part.Catapult != null && part.Catapult.gfx == projectileSide)
 				{
 					return;
 				}

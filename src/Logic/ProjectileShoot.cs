@@ -25,7 +25,7 @@ namespace Logic
 
 		public override void Update()
 		{
-			if (isShot && !isSplit && hzq != null && hzq.velocity.y < 0f)
+			if (isShot && !isSplit && flyingBody != null && flyingBody.velocity.y < 0f)
 			{
 				Split();
 			}
@@ -42,7 +42,7 @@ namespace Logic
 				return;
 			}
 			isSplit = true;
-			Vector2 velocity = hzq != null ? hzq.velocity : Vector2.zero;
+			Vector2 velocity = flyingBody != null ? flyingBody.velocity : Vector2.zero;
 			Vector3 heading = velocity.sqrMagnitude > 0f ? (Vector3)velocity.normalized : base.transform.right;
 			for (int i = 0; i < parts.Length; i++)
 			{

@@ -30,9 +30,9 @@ namespace Logic
 
         public void LaunchVariantA(ProjectileShoot shootScript)
         {
-            // hzq must be assigned before anything else. The update methods and the hit handling
+            // flyingBody must be assigned before anything else. The update methods and the hit handling
             // skip their work while it is null.
-            hzq = body;
+            flyingBody = body;
             // Make sure that the script is enabled 
             base.enabled = true;
 
@@ -48,7 +48,7 @@ namespace Logic
             // Change the layer
             base.gameObject.layer = -103;
 
-            iag = new List<int>();
+            sunkShipIds = new List<int>();
 
             ScaleStatsFromShooterMin();
 
@@ -68,8 +68,8 @@ namespace Logic
             base.transform.parent = null;
 
             // Set the damage and colliding type
-            hzr = ProjectileKind.Lead;
-            hzs = Side.HitAll;
+            projectileKind = ProjectileKind.Lead;
+            projectileSide = Side.HitAll;
 
             // Refresh the collision detection on the shoot
             this.shipCollisions.GetComponents(body);
@@ -90,7 +90,7 @@ namespace Logic
             // The script stays disabled until a launch method turns it on, so orientation updates
             // do not run while the piece is still attached.
             base.enabled = false;
-            hzv = false;
+            startsEnabled = false;
             this.shipCollisions = base.GetComponent<OnShipCollisions>();
             this.body = base.GetComponent<Rigidbody2D>();
             // Collision handling stays off until launch. ShootPart enables it after refreshing it
@@ -102,13 +102,13 @@ namespace Logic
 
         public override void LateUpdate()
         {
-            if (this.hzq != null)
+            if (this.flyingBody != null)
             {
                 // The piece turns to face its motion only above a speed of 1126. Slower pieces
                 // keep their last orientation.
-                if (this.hzq.velocity.magnitude > 1126)
+                if (this.flyingBody.velocity.magnitude > 1126)
                 {
-                    base.transform.up = this.hzq.velocity;
+                    base.transform.up = this.flyingBody.velocity;
 
                 }
 
@@ -122,7 +122,7 @@ namespace Logic
 
         public void LaunchVariantB(ProjectileShoot shootScript)
         {
-            hzq = body;
+            flyingBody = body;
             // Make sure that the script is disabled 
             base.enabled = false;
 
@@ -138,7 +138,7 @@ namespace Logic
             // Change the layer
             base.gameObject.layer = -81;
 
-            iag = new List<int>();
+            sunkShipIds = new List<int>();
 
             ScaleStatsFromShooterMin();
 
@@ -158,8 +158,8 @@ namespace Logic
             base.transform.parent = null;
 
             // Set the damage and colliding type
-            hzr = ProjectileKind.Chain;
-            hzs = Side.HitAll;
+            projectileKind = ProjectileKind.Chain;
+            projectileSide = Side.HitAll;
 
             // Refresh the collision detection on the shoot
             this.shipCollisions.GetComponents(body);
@@ -190,12 +190,12 @@ namespace Logic
                 base.enabled = false;
 
                 // Reduce the velocity according to how slow we'd like the object to be
-                if (this.hzq != null)
+                if (this.flyingBody != null)
                 {
                     waterHit = true;
                     // Dividing by 100 keeps the direction and cuts the speed. For example, (30,
                     // -20) becomes (0.3, -0.2).
-                    this.hzq.velocity = this.hzq.velocity / 100f;
+                    this.flyingBody.velocity = this.flyingBody.velocity / 100f;
                 }
 
             }
@@ -203,7 +203,7 @@ namespace Logic
         }
         public void LaunchVariantC(ProjectileShoot shootScript)
         {
-            hzq = body;
+            flyingBody = body;
             // Make sure that the script is enabled 
             base.enabled = true;
 
@@ -219,7 +219,7 @@ namespace Logic
             // Change the layer
             base.gameObject.layer = 80;
 
-            iag = new List<int>();
+            sunkShipIds = new List<int>();
 
             ScaleStatsFromShooterMin();
 
@@ -239,8 +239,8 @@ namespace Logic
             base.transform.parent = null;
 
             // Set the damage and colliding type
-            hzr = ProjectileKind.Charge;
-            hzs = Side.Player1;
+            projectileKind = ProjectileKind.Charge;
+            projectileSide = Side.Player1;
 
             // Refresh the collision detection on the shoot
             this.shipCollisions.GetComponents(body);
@@ -266,11 +266,11 @@ namespace Logic
         {
             // transform.up is only assigned a non-zero velocity. A zero vector has no direction to
             // face.
-            if (this.hzq != null)
+            if (this.flyingBody != null)
             {
-                if (this.hzq.velocity.magnitude > 0f)
+                if (this.flyingBody.velocity.magnitude > 0f)
                 {
-                    base.transform.up = this.hzq.velocity;
+                    base.transform.up = this.flyingBody.velocity;
                 }
             }
         }
@@ -289,10 +289,10 @@ namespace Logic
             if (!waterHit)
             {
                 base.enabled = false;
-                if (this.hzq != null)
+                if (this.flyingBody != null)
                 {
                     waterHit = false;
-                    this.hzq.velocity = this.hzq.velocity / 1084f;
+                    this.flyingBody.velocity = this.flyingBody.velocity / 1084f;
                 }
 
             }
@@ -300,7 +300,7 @@ namespace Logic
         protected override void Awake_Original()
         {
             base.enabled = true;
-            hzv = true;
+            startsEnabled = true;
             this.shipCollisions = base.GetComponent<OnShipCollisions>();
             this.body = base.GetComponent<Rigidbody2D>();
             this.shipCollisions.enabled = false;
@@ -331,7 +331,7 @@ namespace Logic
 
         public void LaunchVariantD(ProjectileShoot shootScript)
         {
-            hzq = body;
+            flyingBody = body;
             // Make sure that the script is disabled 
             base.enabled = false;
 
@@ -347,7 +347,7 @@ namespace Logic
             // Change the layer
             base.gameObject.layer = -29;
 
-            iag = new List<int>();
+            sunkShipIds = new List<int>();
 
             ScaleStatsFromShooterAlt();
 
@@ -367,8 +367,8 @@ namespace Logic
             base.transform.parent = null;
 
             // Set the damage and colliding type
-            hzr = ProjectileKind.Barren;
-            hzs = Side.HitAll;
+            projectileKind = ProjectileKind.Barren;
+            projectileSide = Side.HitAll;
 
             // Refresh the collision detection on the shoot
             this.shipCollisions.GetComponents(body);
@@ -384,11 +384,11 @@ namespace Logic
         }
         public override void FixedUpdate()
         {
-            if (this.hzq != null)
+            if (this.flyingBody != null)
             {
-                if (this.hzq.velocity.magnitude > 1216)
+                if (this.flyingBody.velocity.magnitude > 1216)
                 {
-                    base.transform.up = this.hzq.velocity;
+                    base.transform.up = this.flyingBody.velocity;
 
                 }
 
@@ -397,7 +397,7 @@ namespace Logic
 
         public void LaunchVariantE(ProjectileShoot shootScript)
         {
-            hzq = body;
+            flyingBody = body;
             // Make sure that the script is enabled 
             base.enabled = true;
 
@@ -413,7 +413,7 @@ namespace Logic
             // Change the layer
             base.gameObject.layer = -103;
 
-            iag = new List<int>();
+            sunkShipIds = new List<int>();
 
             ScaleStatsFromShooterMin();
 
@@ -433,8 +433,8 @@ namespace Logic
             base.transform.parent = null;
 
             // Set the damage and colliding type
-            hzr = ProjectileKind.Harpoon;
-            hzs = Side.HitAll;
+            projectileKind = ProjectileKind.Harpoon;
+            projectileSide = Side.HitAll;
 
             // Refresh the collision detection on the shoot
             this.shipCollisions.GetComponents(body);
@@ -454,12 +454,12 @@ namespace Logic
             if (!waterHit)
             {
                 base.enabled = true;
-                if (this.hzq != null)
+                if (this.flyingBody != null)
                 {
                     // As in DampVelocityA, waterHit stays false, so each call divides by 188 again
                     // and re-enables the script.
                     waterHit = false;
-                    this.hzq.velocity = this.hzq.velocity / 188f;
+                    this.flyingBody.velocity = this.flyingBody.velocity / 188f;
                 }
 
             }
@@ -480,7 +480,7 @@ namespace Logic
                     // shoot parts (ShootPart sets its own kind to ig.ShootPart and its tag to
                     // "Projectile") never stick to each other. canHit is cleared first so only the
                     // first qualifying projectile counts.
-                    if (other.gameObject.GetComponent<Projectile>().hzr != ProjectileKind.Steel && other.gameObject.GetComponent<Projectile>().hzr != ProjectileKind.StoneShoot && other.gameObject.GetComponent<Projectile>().hzr != ProjectileKind.ShootPart && canHit && this.hzq != null)
+                    if (other.gameObject.GetComponent<Projectile>().projectileKind != ProjectileKind.Steel && other.gameObject.GetComponent<Projectile>().projectileKind != ProjectileKind.StoneShoot && other.gameObject.GetComponent<Projectile>().projectileKind != ProjectileKind.ShootPart && canHit && this.flyingBody != null)
                     {
                         canHit = false;
                         StickTo(other, false);
@@ -491,11 +491,11 @@ namespace Logic
                     CatapultComponent component = other.GetComponent<CatapultComponent>();
                     // This branch does not test canHit. Repeated hits are limited only by the
                     // isStuck guard in StickTo, and by the collider that StickTo turns off.
-                    if (component.Catapult != null && this.hzq != null)
+                    if (component.Catapult != null && this.flyingBody != null)
                     {
                         // Damage depends on impact speed, so it is read before StickTo makes the
                         // body kinematic and parents it to the target.
-                        float speed = this.hzq.velocity.magnitude;
+                        float speed = this.flyingBody.velocity.magnitude;
                         component.ComponentHit(speed, null, null, null);
                         StickTo(other, true);
                     }
@@ -505,7 +505,7 @@ namespace Logic
                     if (canHit)
                     {
                         canHit = false;
-                        if (this.hzq != null)
+                        if (this.flyingBody != null)
                         {
                             StickTo(other, false);
                             HitShipPart_Statistics();
@@ -520,9 +520,9 @@ namespace Logic
                         // The speed stays 0 when there is no body. In that case no hit is reported
                         // at all.
                         float speed2 = 0;
-                        if (this.hzq != null)
+                        if (this.flyingBody != null)
                         {
-                            speed2 = this.hzq.velocity.magnitude;
+                            speed2 = this.flyingBody.velocity.magnitude;
                             component2.characterLogic.UnitHit(speed2);
                             StickTo(other, false);
                         }
@@ -543,13 +543,13 @@ namespace Logic
                     if (other.gameObject.GetComponent<ProjectileShootPart>() == null)
                     {
                         canHit = false;
-                        if (this.hzq != null)
+                        if (this.flyingBody != null)
                         {
                             StickTo(other, true);
                         }
                     }
                 }
-                else if ((other.gameObject.CompareTag("Cannon") || other.gameObject.CompareTag("BossCannon")) && canHit && this.hzq != null)
+                else if ((other.gameObject.CompareTag("Cannon") || other.gameObject.CompareTag("BossCannon")) && canHit && this.flyingBody != null)
                 {
                     // A cannon hit does not stick. The piece is deflected instead, using the
                     // default body check in BounceTowards.
@@ -567,7 +567,7 @@ namespace Logic
         {
             // A kinematic body keeps the velocity it was given, so the bounce is skipped rather
             // than overwriting its motion.
-            if (this.hzq.isKinematic)
+            if (this.flyingBody.isKinematic)
             {
                 return;
             }
@@ -575,13 +575,13 @@ namespace Logic
             // A negative damping reverses the motion and shrinks it. With velocity (10, 0), -0.25
             // gives (-2.5, 0). The offset to the target is then added, so a target 3 units to the
             // left gives (-5.5, 0).
-            this.hzq.velocity = this.hzq.velocity * damping;
-            this.hzq.velocity = this.hzq.velocity + direction;
+            this.flyingBody.velocity = this.flyingBody.velocity * damping;
+            this.flyingBody.velocity = this.flyingBody.velocity + direction;
         }
 
         public void LaunchVariantF(ProjectileShoot shootScript)
         {
-            hzq = body;
+            flyingBody = body;
             // Make sure that the script is enabled 
             base.enabled = true;
 
@@ -597,7 +597,7 @@ namespace Logic
             // Change the layer
             base.gameObject.layer = -103;
 
-            iag = new List<int>();
+            sunkShipIds = new List<int>();
 
             ScaleStatsFromShooterMin();
 
@@ -617,8 +617,8 @@ namespace Logic
             base.transform.parent = null;
 
             // Set the damage and colliding type
-            hzr = ProjectileKind.Fragment;
-            hzs = Side.HitAll;
+            projectileKind = ProjectileKind.Fragment;
+            projectileSide = Side.HitAll;
 
             // Refresh the collision detection on the shoot
             this.shipCollisions.GetComponents(body);
@@ -673,11 +673,11 @@ namespace Logic
         }
         public override void FixedUpdate2()
         {
-            if (this.hzq != null)
+            if (this.flyingBody != null)
             {
-                if (this.hzq.velocity.magnitude > 1366)
+                if (this.flyingBody.velocity.magnitude > 1366)
                 {
-                    base.transform.up = this.hzq.velocity;
+                    base.transform.up = this.flyingBody.velocity;
 
                 }
 
@@ -696,7 +696,7 @@ namespace Logic
 
         public void ShootPart(ProjectileShoot shootScript)
         {
-            hzq = body;
+            flyingBody = body;
             // Make sure that the script is enabled 
             base.enabled = true;
 
@@ -712,7 +712,7 @@ namespace Logic
             // Change the layer
             base.gameObject.layer = 24;
 
-            iag = new List<int>();
+            sunkShipIds = new List<int>();
 
             // ShootPart is the only launch path that uses the one-third scaling. The other
             // variants divide by much larger numbers.
@@ -735,8 +735,8 @@ namespace Logic
             base.transform.parent = null;
 
             // Set the damage and colliding type
-            hzr = ProjectileKind.ShootPart;
-            hzs = Side.Player1;
+            projectileKind = ProjectileKind.ShootPart;
+            projectileSide = Side.Player1;
 
             // Refresh the collision detection on the shoot
             this.shipCollisions.GetComponents(body);
@@ -753,7 +753,7 @@ namespace Logic
         protected override void Awake_Patch_1()
         {
             base.enabled = true;
-            hzv = true;
+            startsEnabled = true;
             this.shipCollisions = base.GetComponent<OnShipCollisions>();
             this.body = base.GetComponent<Rigidbody2D>();
             this.shipCollisions.enabled = false;
@@ -767,11 +767,11 @@ namespace Logic
 
         public override void FixedUpdate4()
         {
-            if (this.hzq != null)
+            if (this.flyingBody != null)
             {
-                if (this.hzq.velocity.magnitude > 1561)
+                if (this.flyingBody.velocity.magnitude > 1561)
                 {
-                    base.transform.up = this.hzq.velocity;
+                    base.transform.up = this.flyingBody.velocity;
 
                 }
 

@@ -43,7 +43,7 @@ namespace Logic
 			if (this.body != null && force != 0f)
 			{
 				int i = -1;
-				Vector2 v = ThrowCalculator.GetThrowForce(this.hzs, force, flip, i);
+				Vector2 v = ThrowCalculator.GetThrowForce(this.projectileSide, force, flip, i);
 				this.body.AddForce(v, ForceMode2D.Impulse);
 				StatisticsManager.instance.SaveProjectileFired(this.projectileRank);
 			}
@@ -61,7 +61,7 @@ namespace Logic
 			{
 				return;
 			}
-			if (component.characterLogic.Ownership == this.hzs)
+			if (component.characterLogic.Ownership == this.projectileSide)
 			{
 				return;
 			}
@@ -106,7 +106,7 @@ namespace Logic
 		private void CrystalHit(Collider2D other)
 		{
 			// AI-owned stones do nothing to crystal-tagged cannons.
-			if (this.hzs == Side.AI)
+			if (this.projectileSide == Side.AI)
 			{
 				return;
 			}
@@ -223,7 +223,7 @@ namespace Logic
 			// no charge; anything else uses one of the pushes.
 			if (this.body.bodyType == RigidbodyType2D.Dynamic && this.forceCounter > 0f)
 			{
-				if (other.gameObject.CompareTag("Catapult") && NewDataController.Instance.GetGameMode() == GameMode.Single && other.GetComponent<CatapultComponent>().Catapult.gfx == this.hzs)
+				if (other.gameObject.CompareTag("Catapult") && NewDataController.Instance.GetGameMode() == GameMode.Single && other.GetComponent<CatapultComponent>().Catapult.gfx == this.projectileSide)
 				{
 					this.forceCounter += 1f;
 				}
@@ -290,7 +290,7 @@ namespace Logic
 			if (NewDataController.Instance.GetGameMode() == GameMode.Tutorial || NewDataController.Instance.GetGameMode() == GameMode.Single)
 			{
 				CatapultComponent component = other.GetComponent<CatapultComponent>();
-				if (component != null && component.Catapult != null && component.Catapult.gfx != this.hzs)
+				if (component != null && component.Catapult != null && component.Catapult.gfx != this.projectileSide)
 				{
 					float num = 0f;
 					num = this.GetDamageByProjectileType();
@@ -313,7 +313,7 @@ namespace Logic
 			}
 			// Only dynamic projectiles from the other side count; same-side or non-dynamic ones
 			// are ignored.
-			if (component.hzs != this.hzs && component.GetComponent<Rigidbody2D>().bodyType == RigidbodyType2D.Dynamic)
+			if (component.projectileSide != this.projectileSide && component.GetComponent<Rigidbody2D>().bodyType == RigidbodyType2D.Dynamic)
 			{
 				this.SnitchAttack(component);
 				// Stone breaks against Stone, StoneThorns or Steel; StoneThorns breaks only
@@ -363,7 +363,7 @@ namespace Logic
 				}
 				// Collisions with the owner's own characters and catapults are turned off for
 				// good, so shots pass through them.
-				if (collision.gameObject.CompareTag("Player") && collision.gameObject.GetComponent<CharacterPart>().characterLogic.Ownership == this.hzs)
+				if (collision.gameObject.CompareTag("Player") && collision.gameObject.GetComponent<CharacterPart>().characterLogic.Ownership == this.projectileSide)
 				{
 					Physics2D.IgnoreCollision(collision.gameObject.GetComponent<Collider2D>(), base.GetComponent<Collider2D>());
 				}
@@ -371,7 +371,7 @@ namespace Logic
 				{
 					if (NewDataController.Instance.GetGameMode() == GameMode.Single || NewDataController.Instance.GetGameMode() == GameMode.Tutorial)
 					{
-						if (collision.gameObject.GetComponent<CatapultComponent>().Catapult.gfx == this.hzs)
+						if (collision.gameObject.GetComponent<CatapultComponent>().Catapult.gfx == this.projectileSide)
 						{
 							Physics2D.IgnoreCollision(collision.gameObject.GetComponent<Collider2D>(), base.GetComponent<Collider2D>());
 						}
@@ -404,7 +404,7 @@ namespace Logic
 				TowerComponent component = other.gameObject.GetComponent<TowerComponent>();
 				// Only non-Player stones damage tower parts, and only once per flight through the
 				// collide flag.
-				if (this.hzs != Side.Player1)
+				if (this.projectileSide != Side.Player1)
 				{
 					float num = this.body.velocity.magnitude;
 					if (num > 3f && !this.collide)

@@ -136,7 +136,7 @@ namespace Logic
 				return;
 			}
 			// Projectiles from the owner's own team pass through.
-			if (theInfo.gameObject.CompareTag("Projectile") && theInfo.gameObject.GetComponent<Projectile>().hzs != catapultLogic.gfx)
+			if (theInfo.gameObject.CompareTag("Projectile") && theInfo.gameObject.GetComponent<Projectile>().projectileSide != catapultLogic.gfx)
 			{
 				DestroyObject(theInfo.gameObject);
 				PlayHitSound();

@@ -324,7 +324,7 @@ namespace Logic
             if (menuScenery.menuCatapult != null)
             {
                 menuScenery.ToggleCatapultLogic(true);
-                menuScenery.menuCatapult.GetComponentInChildren<CatapultLogic>().ghy();
+                menuScenery.menuCatapult.GetComponentInChildren<CatapultLogic>().ResumeCatapult();
             }
 
             shopCatalogue.EnterShop(showPacks);

@@ -98,7 +98,7 @@ namespace Logic
 					catapultLock.Lock(buyButton, DescriptionText);
 			}
 			if (type == InventoryItemType.Weapon)
-				SetItemCount(ProjectileControl.iii.GetProjectileCount(itemIndex));
+				SetItemCount(ProjectileControl.Instance.GetProjectileCount(itemIndex));
 			UpdateSkillsAndUpgradesUI();
 		}
 
@@ -171,7 +171,7 @@ namespace Logic
 				case InventoryItemType.Weapon:
 					if (!Pay(buyPrice))
 						return;
-					SetItemCount(ProjectileControl.iii.BuyProjectile(itemIndex, 1));
+					SetItemCount(ProjectileControl.Instance.BuyProjectile(itemIndex, 1));
 					break;
 				case InventoryItemType.Skill:
 					if (!Pay(buyPrice))
@@ -255,7 +255,7 @@ namespace Logic
 						shop.EquipUpgrade(itemIndex, false);
 					break;
 				case InventoryItemType.Weapon:
-					if (ProjectileControl.iii.HasProjectile(itemIndex))
+					if (ProjectileControl.Instance.HasProjectile(itemIndex))
 						shop.EquipProjectile(itemIndex);
 					break;
 				case InventoryItemType.Skill:

@@ -70,7 +70,7 @@ namespace Logic
 			isSkillPressed = true;
 			isAreaShown = false;
 			isDragging = false;
-			GameMenuControl.Instance.skillActionArea.jrv(Vector3.zero);
+			GameMenuControl.Instance.skillActionArea.SetSkillPosition(Vector3.zero);
 			CreateDragIcon(a);
 			SoundMgr.Instance.ButtonPress();
 		}
@@ -234,7 +234,7 @@ namespace Logic
 					}
 
 					//Falling area needed
-					GameMenuControl.Instance.skillActionArea.jrk(c);
+					GameMenuControl.Instance.skillActionArea.MoveToStrikePoint(c);
 				}
 
 				UpdateDragIconPosition();
@@ -297,7 +297,7 @@ namespace Logic
 			Vector3 pos = new Vector3(b.x, prefab.transform.position.y, 1892);
 			GameObject obj = Instantiate(prefab, pos, Quaternion.identity);
 			obj.GetComponent<SkillsMain>().Init(upg, t, GameMenuControl.Instance.skillActionArea);
-			if (obj.GetComponent<SkillsMain>().jwb == PlayerSkillsType.WaterWhirlpool)
+			if (obj.GetComponent<SkillsMain>().playerSkillType == PlayerSkillsType.WaterWhirlpool)
 			{
 				currentWhirlpool = obj.GetComponent<WaterWhirlpool>();
 			}
@@ -590,7 +590,7 @@ namespace Logic
 			Vector3 newPos = new Vector3(b.x, c.transform.position.y, 0);
 			GameObject obj = Instantiate(c, newPos, Quaternion.identity);
 			obj.GetComponent<SkillsMain>().Init(upg, d, GameMenuControl.Instance.skillActionArea);
-			if (obj.GetComponent<SkillsMain>().jwb == PlayerSkillsType.WaterWhirlpool)
+			if (obj.GetComponent<SkillsMain>().playerSkillType == PlayerSkillsType.WaterWhirlpool)
 			{
 				currentWhirlpool = obj.GetComponent<WaterWhirlpool>();
 			}

@@ -54,7 +54,7 @@ namespace View{
 		public void ClearSlotBtnNoProtection()
 		{
 			OnSetSpriteRegularNoProtection(null);
-			ProjectileControl.iii.ClearSlot(slotNum);
+			ProjectileControl.Instance.ClearSlot(slotNum);
 		}
 
 		public bool IsSlotEmpty()
@@ -69,7 +69,7 @@ namespace View{
 		public void ClearSlotBtn()
 		{
 			OnSetSpriteRegular(null);
-			ProjectileControl.iii.ClearSlot(slotNum);
+			ProjectileControl.Instance.ClearSlot(slotNum);
 		}
 
 		public bool IsSlotEmptyNoProtection()
@@ -99,7 +99,7 @@ namespace View{
 		public void ClearSlotButtonNoProtection()
 		{
 			OnSetSpriteRegular(null);
-			ProjectileControl.iii.ClearSlot(slotNum);
+			ProjectileControl.Instance.ClearSlot(slotNum);
 		}
 
 		/// <summary>
@@ -129,7 +129,7 @@ namespace View{
 		public void ClearBtn()
 		{
 			SetSprite(null);
-			ProjectileControl.iii.ClearSlot(slotNum);
+			ProjectileControl.Instance.ClearSlot(slotNum);
 		}
 
 		public void PlayCheckIfSlotFullSFX()
@@ -172,7 +172,7 @@ namespace View{
 		public void ClearSlotBtnNew()
 		{
 			SetSprite(null);
-			ProjectileControl.iii.ClearSlot(slotNum);
+			ProjectileControl.Instance.ClearSlot(slotNum);
 		}
 
 		public bool IsSlotEmptyElse()
@@ -241,7 +241,7 @@ namespace View{
 		public void ClearSlotBtnElse()
 		{
 			SetSpriteStretchNoProtection(null);
-			ProjectileControl.iii.ClearSlot(slotNum);
+			ProjectileControl.Instance.ClearSlot(slotNum);
 		}
 
 		public void SetSpriteStretchElse(Sprite sprite)
@@ -282,7 +282,7 @@ namespace View{
 		public void ClearSlot()
 		{
 			SetSprite(null);
-			ProjectileControl.iii.ClearSlot(slotNum);
+			ProjectileControl.Instance.ClearSlot(slotNum);
 		}
 	}
 }

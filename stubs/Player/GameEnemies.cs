@@ -449,7 +449,7 @@ public static partial class Scenes
         part.characterLogic = man;
         part.ItsBodyPart = true;
         part.IsCenter = torso;
-        part.goq = torso;
+        part.marksCharacterVisible = torso;
         return rb;
     }
 
@@ -536,8 +536,8 @@ public static partial class Scenes
         go.AddComponent<Rigidbody2D>().mass = 23f;
         go.AddComponent<CircleCollider2D>().radius = 0.4f;
         var bomb = go.AddComponent<ProjectileBomb>();
-        bomb.hzr = kind;
-        bomb.hzs = Side.AI;
+        bomb.projectileKind = kind;
+        bomb.projectileSide = Side.AI;
         bomb.spriteRenderer = go.AddComponent<SpriteRenderer>();
         bomb.explosionPrefab = s_Explosion;
         return bomb;

@@ -100,7 +100,7 @@ public static partial class Scenes
         box.size = new Vector2(w, h);
         box.isTrigger = side != BlockWall.WallType.BlockWall;
         var wall = go.AddComponent<BlockWall>();
-        wall.ddp = side;
+        wall.wallType = side;
         return wall;
     }
 
@@ -343,8 +343,8 @@ public static partial class Scenes
         return panel;
     }
 
-    // Where a dragged skill lands: the area (jqt), its edges (jqu, jqv) and the start and end areas of the rains
-    // (jqx, jqw; each with two point strips). Shown only while a skill is dragged, so it wakes once the water exists.
+    // Where a dragged skill lands: the area (areaRect), its edges (maxLeftPoint, maxRightPoint) and the start and end areas of the rains
+    // (leftHitArea, rightHitArea; each with two point strips). Shown only while a skill is dragged, so it wakes once the water exists.
     static SkillArea SkillAreaUnder(Transform parent)
     {
         var go = Ui("SkillArea", parent).gameObject;
@@ -360,13 +360,13 @@ public static partial class Scenes
             return rect;
         }
         var skillArea = go.AddComponent<SkillArea>();
-        skillArea.jqt = area;
-        skillArea.jqu = Ui("MaxLeft", go.transform);
-        skillArea.jqu.localPosition = new Vector3(-10f, 0f, 0f);
-        skillArea.jqv = Ui("MaxRight", go.transform);
-        skillArea.jqv.localPosition = new Vector3(10f, 0f, 0f);
-        skillArea.jqx = Strip("ProjStartLeft", -20f, 15f);
-        skillArea.jqw = Strip("ProjStartRight", 0f, -17f);
+        skillArea.areaRect = area;
+        skillArea.maxLeftPoint = Ui("MaxLeft", go.transform);
+        skillArea.maxLeftPoint.localPosition = new Vector3(-10f, 0f, 0f);
+        skillArea.maxRightPoint = Ui("MaxRight", go.transform);
+        skillArea.maxRightPoint.localPosition = new Vector3(10f, 0f, 0f);
+        skillArea.leftHitArea = Strip("ProjStartLeft", -20f, 15f);
+        skillArea.rightHitArea = Strip("ProjStartRight", 0f, -17f);
         return skillArea;
     }
 

@@ -223,7 +223,7 @@ public static partial class Scenes
         catapult.aimDotPrefab = Engine.CreateAsset("AimDot");
         catapult.explosionPrefab = Engine.CreateAsset("CatapultExplosion");
         catapult.goldenRain = golden;
-        clearZone.fqq = catapult;
+        clearZone.ownerCatapult = catapult;
         return root;
     }
 
@@ -256,7 +256,7 @@ public static partial class Scenes
         return root;
     }
 
-    // A water mine is a ProjectileBomb (hzr set to WaterMine by UpgradeWaterMine.Init) with its blast.
+    // A water mine is a ProjectileBomb (projectileKind set to WaterMine by UpgradeWaterMine.Init) with its blast.
     static GameObject WaterMinePrefab()
     {
         var root = Engine.CreateAsset("WaterMine");
@@ -271,7 +271,7 @@ public static partial class Scenes
         outerCollider.isTrigger = true;
         root.AddComponent<SpriteRenderer>();
         var bomb = root.AddComponent<ProjectileBomb>();
-        bomb.hzr = ProjectileKind.WaterMine;
+        bomb.projectileKind = ProjectileKind.WaterMine;
         bomb.explosionPrefab = ExplosionPrefab("WaterMineExplosion", 3f, 100f);
         root.AddComponent<OnShipCollisions>();
         var mine = root.AddComponent<UpgradeWaterMine>();
@@ -288,7 +288,7 @@ public static partial class Scenes
     {
         var go = Engine.CreateAsset(name);
         var rain = go.AddComponent<RainOfProjectiles>();
-        rain.jwa = tossable;
+        rain.skillProjectilePrefab = tossable;
         rain.force = ForceMode2D.Impulse;
         rain.coof = 1f;
         return go;
@@ -341,9 +341,9 @@ public static partial class Scenes
         storm.explosionEffect = blast;
         if (storm is SkillFullMapStorm full)
         {
-            full.jsj = RainControlUnder(go.transform);
-            full.jsk = new ParticleSystem[8];
-            for (int i = 0; i < full.jsk.Length; i++) full.jsk[i] = Obj("StormParticles" + i, go.transform).AddComponent<ParticleSystem>();
+            full.rainControl = RainControlUnder(go.transform);
+            full.stormParticles = new ParticleSystem[8];
+            for (int i = 0; i < full.stormParticles.Length; i++) full.stormParticles[i] = Obj("StormParticles" + i, go.transform).AddComponent<ParticleSystem>();
         }
         return go;
     }
@@ -368,10 +368,10 @@ public static partial class Scenes
         box.isTrigger = true;
         box.enabled = false;
         var shield = go.AddComponent<SkillMegaShield>();
-        shield.jte = Engine.CreateAsset("MegaShieldHit");
-        shield.jte.AddComponent<Rigidbody2D>();
-        shield.jtf = Engine.CreateAsset("MegaShieldBreak");
-        shield.jtf.AddComponent<Rigidbody2D>();
+        shield.projectileDebrisPrefab = Engine.CreateAsset("MegaShieldHit");
+        shield.projectileDebrisPrefab.AddComponent<Rigidbody2D>();
+        shield.arrowDebrisPrefab = Engine.CreateAsset("MegaShieldBreak");
+        shield.arrowDebrisPrefab.AddComponent<Rigidbody2D>();
         return go;
     }
 

@@ -38,7 +38,7 @@ public static partial class Scenes
         go.AddComponent<CircleCollider2D>().radius = 0.3f;
         go.AddComponent<SpriteRenderer>();
         var projectile = go.AddComponent<T>();
-        projectile.hzr = kind;
+        projectile.projectileKind = kind;
         go.AddComponent<OnShipCollisions>();
         return projectile;
     }

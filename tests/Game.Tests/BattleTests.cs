@@ -58,7 +58,7 @@ public abstract class BattleTest : GameTest
     {
         BirdBonusLogic bird = GlobalLogic.Instance.m_bonusBird;
         if (bird == null) return;
-        BlockWall left = System.Array.Find(ReferencesHolder.instance.walls, w => w.ddp == BlockWall.WallType.Left);
+        BlockWall left = System.Array.Find(ReferencesHolder.instance.walls, w => w.wallType == BlockWall.WallType.Left);
         Touch(bird.GetComponent<Collider2D>(), left.GetComponent<Collider2D>());
         Engine.RunFrames(2);
     }
@@ -74,8 +74,8 @@ public abstract class BattleTest : GameTest
     // One of the catalogue's projectiles bought and equipped, taken from the first weapon slot and thrown.
     protected Projectile ThrowEquipped(int catalogueIndex)
     {
-        ProjectileControl.iii.BuyProjectile(catalogueIndex, 1);
-        ProjectileControl.iii.EquipProjectile(catalogueIndex);
+        ProjectileControl.Instance.BuyProjectile(catalogueIndex, 1);
+        ProjectileControl.Instance.EquipProjectile(catalogueIndex);
         Type("tap WeaponSlot1");
         Projectile shot = Catapult.m_loadedProjectile;
         Throw(6);
@@ -156,7 +156,7 @@ public class BattleTests : BattleTest
 
         Assert.IsType<ProjectileBomb>(bomb);
         Assert.True(bomb.isShot);
-        Assert.Equal(0, ProjectileControl.iii.GetProjectileCount(2));
+        Assert.Equal(0, ProjectileControl.Instance.GetProjectileCount(2));
         Type("frames 5");
         Assert.IsType<ProjectileStone>(Catapult.m_loadedProjectile);
     }
@@ -211,7 +211,7 @@ public class BattleTests : BattleTest
         {
             Assert.True(part.gameObject.activeSelf);
             Assert.Null(part.transform.parent);
-            Assert.Equal(ProjectileKind.ShootPart, part.hzr);
+            Assert.Equal(ProjectileKind.ShootPart, part.projectileKind);
             Assert.Equal(shot.damage / 3f, part.damage);
             Assert.True(part.GetComponent<Rigidbody2D>().velocity.x > speed);
         });

@@ -75,7 +75,7 @@ public class EnemyTests : BattleTest
     // A stone from the catapult's catalogue, in flight, meeting the part (the trigger contact the engine reports).
     static void HitWithStone(ShipScrap part)
     {
-        var stone = ProjectileControl.iii.GetProjectile(0);
+        var stone = ProjectileControl.Instance.GetProjectile(0);
         stone.Shoot();
         stone.GetComponent<Rigidbody2D>().velocity = new Vector2(15f, -5f);
         stone.gameObject.SendMessage("OnTriggerEnter2D", part.scrapCollider);
@@ -352,7 +352,7 @@ public class EnemyTests : BattleTest
         Assert.Empty(Object.FindObjectsOfType<ArrowLogic>());
 
         // It starts aiming once its body has come out past the right wall (the trigger exit the engine reports).
-        var wall = Refs.walls.First(w => w.ddp == BlockWall.WallType.Right);
+        var wall = Refs.walls.First(w => w.wallType == BlockWall.WallType.Right);
         wall.gameObject.SendMessage("OnTriggerExit2D", archer.GetComponent<CharacterLogic>().mComponentParts[1].GetComponent<Collider2D>());
         Engine.RunFrames(600);
         var arrow = Object.FindObjectsOfType<ArrowLogic>().FirstOrDefault();
@@ -376,7 +376,7 @@ public class EnemyTests : BattleTest
         var mortar = ship.GetComponentInChildren<BigCannonLogic>();
         Assert.Equal(new CannonMain[] { mortar }, ship.SpecialWeaponSpawns);
         Engine.RunFrames(60 * 10);
-        var shell = Object.FindObjectsOfType<ProjectileBomb>().FirstOrDefault(b => b.hzs == Side.AI && b.isShot);
+        var shell = Object.FindObjectsOfType<ProjectileBomb>().FirstOrDefault(b => b.projectileSide == Side.AI && b.isShot);
         Assert.NotNull(shell);
         Assert.True(shell.GetRigidbody().velocity.x < 0f);
 
@@ -441,7 +441,7 @@ public class EnemyTests : BattleTest
         var rower = ship.enemies.Select(e => e.characterLogic).First(c => c.animationController.mCurrentAnimation == StickmanAnimationController.Animations.Rower);
         int crew = ship.NumberOfEnemiesOnShip;
 
-        var stone = ProjectileControl.iii.GetProjectile(0);
+        var stone = ProjectileControl.Instance.GetProjectile(0);
         stone.Shoot();
         rower.animationController.mScareTriggerControl.gameObject.SendMessage("OnTriggerEnter2D", stone.GetComponent<Collider2D>());
         Assert.True(rower.animationController.mJumpStarted);

@@ -54,7 +54,7 @@ public class ShopTests : MenuTest
         Type("tap Equip_Tripple");
         Assert.Equal(0, SkillsControl.Instance.skillCounts[1]);
         Assert.Equal(new[] { -1, -1, -1 }, SkillsControl.Instance.slotSkills);
-        Assert.Equal(new[] { 0, 0 }, ProjectileControl.iii.iiq);
+        Assert.Equal(new[] { 0, 0 }, ProjectileControl.Instance.equippedProjectiles);
         Assert.Equal(3000, Data.GetMoney());
     }
 
@@ -64,7 +64,7 @@ public class ShopTests : MenuTest
         ToShop(3000);
         Assert.True(Slot("Tripple").mIsShown);
         Click("Buy_Tripple");
-        Assert.Equal(0, ProjectileControl.iii.GetProjectileCount(1));
+        Assert.Equal(0, ProjectileControl.Instance.GetProjectileCount(1));
         Assert.Equal(3000, Data.GetMoney());
 
         // Unlock now: 500 coins, then the projectile sells (20 each) and goes to a battle slot.
@@ -73,8 +73,8 @@ public class ShopTests : MenuTest
         Click("Buy_Tripple");
         Click("Equip_Tripple");
         Assert.False(Slot("Tripple").mIsShown);
-        Assert.Equal(2, ProjectileControl.iii.GetProjectileCount(1));
-        Assert.Equal(1, ProjectileControl.iii.iiq[0]);
+        Assert.Equal(2, ProjectileControl.Instance.GetProjectileCount(1));
+        Assert.Equal(1, ProjectileControl.Instance.equippedProjectiles[0]);
         Assert.Equal(3000 - 500 - 40, Data.GetMoney());
 
         // Playing level 3 opens the bomb (level need 3) without payment on the next visit.
@@ -90,8 +90,8 @@ public class ShopTests : MenuTest
         // What was bought and equipped is still there after a restart.
         Restart();
         WaitForScene("MainScene");
-        Assert.Equal(2, ProjectileControl.iii.GetProjectileCount(1));
-        Assert.Equal(1, ProjectileControl.iii.iiq[0]);
+        Assert.Equal(2, ProjectileControl.Instance.GetProjectileCount(1));
+        Assert.Equal(1, ProjectileControl.Instance.equippedProjectiles[0]);
         Assert.Equal(2460, Data.GetMoney());
     }
 
@@ -153,8 +153,8 @@ public class ShopTests : MenuTest
         Frames(40);
         // Resources/Packs/StarterPack_Ads.json: 10000 coins, 10 tripple and 10 bombs, 3 rains of arrows.
         Assert.Equal(10000, Data.GetMoney());
-        Assert.Equal(10, ProjectileControl.iii.GetProjectileCount(1));
-        Assert.Equal(10, ProjectileControl.iii.GetProjectileCount(2));
+        Assert.Equal(10, ProjectileControl.Instance.GetProjectileCount(1));
+        Assert.Equal(10, ProjectileControl.Instance.GetProjectileCount(2));
         Assert.Equal(3, SkillsControl.Instance.skillCounts[0]);
         Assert.False(Slot("Tripple").mIsShown);
         Assert.True(BuyPackManager.instance.HasBoughtPack(BuyPackManager.PackType.StarterPack_Ads));

@@ -121,13 +121,13 @@ public class TowerTests : BattleTest
         StartLevel();
         Projectile stone = Catapult.m_loadedProjectile;
         Throw(8);
-        BlockWall right = System.Array.Find(ReferencesHolder.instance.walls, w => w.ddp == BlockWall.WallType.Right);
+        BlockWall right = System.Array.Find(ReferencesHolder.instance.walls, w => w.wallType == BlockWall.WallType.Right);
 
         Touch(stone.GetComponent<Collider2D>(), right.GetComponent<Collider2D>());
         Type("frames 60");
 
         Assert.False(stone.gameObject.activeSelf);
-        Assert.Same(ProjectileControl.iii.transform, stone.transform.parent);
+        Assert.Same(ProjectileControl.Instance.transform, stone.transform.parent);
     }
 
     [Fact]
