@@ -440,8 +440,7 @@ public class UpgradesControl : MonoBehaviour
 
     void SpawnLatestWaterMine( int a )
     {
-        var param = a;
-        SpawnWaterMine(param, true);
+        SpawnWaterMine(a, true);
     }
 
     public void SetWaterMinesDrag( float a )
