@@ -91,7 +91,7 @@ public class RewardedAd : TimedAdBase
     //Starts the wait after a view, or resumes the one still running, and calls onFinished when it is over
     void StartWaiting(Action onFinished)
     {
-        if (!CanWatchTheAd())
+        if (!IsCooldownRunning())
         {
             StoreTimerEventTime();
         }
@@ -191,7 +191,7 @@ public class RewardedAd : TimedAdBase
 
         UpdateShopVideoAdRewardText();
 
-        if (CanWatchTheAd())
+        if (IsCooldownRunning())
         {
             StartWait();
         }

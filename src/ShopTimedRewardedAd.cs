@@ -18,7 +18,7 @@ public class ShopTimedRewardedAd : TimedAdBase
     {
         Setup();
         // Relocks the button after a restart if the stored cooldown has not yet expired.
-        if (CanWatchTheAd())
+        if (IsCooldownRunning())
         {
             DeactiveState();
         }

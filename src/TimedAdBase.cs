@@ -65,7 +65,7 @@ public class TimedAdBase : MonoBehaviour {
         LastEventTime = (ulong)DateTime.Now.Ticks;
         PlayerPrefs.SetString(EventTimerKey, LastEventTime.ToString());
     }
-    protected bool CanWatchTheAd()
+    protected bool IsCooldownRunning()
     {
         // True only while the cooldown is still running, so a positive result means the button
         // stays locked.
