@@ -104,9 +104,9 @@ public class AirBoundingBox : MonoBehaviour
         body.position = defaultMovingBodyPosition;
     }
 
-    public void ToggleBox(bool b)
+    public void ToggleBox(bool active)
     {
-        boxParent.gameObject.SetActive(b);
+        boxParent.gameObject.SetActive(active);
     }
 
     public void SetBoxType(AirBoundingBoxManager.BoxType box)

@@ -298,9 +298,9 @@ public class BigCannonLogic : CannonMain
 		return num;
 	}
 
-	public void __nb7f4fcf08072ea227548be34(float a)
+	public void __nb7f4fcf08072ea227548be34(float damageAmount)
 	{
-		cannonHealth -= a;
+		cannonHealth -= damageAmount;
 		// Health is clamped between the given floor and the maximum txv after each hit.
 		cannonHealth = Mathf.Clamp(cannonHealth, 621f, cannonHealthRemain);
 		SoundMgr.Instance.CannonMetalHit();
@@ -310,9 +310,9 @@ public class BigCannonLogic : CannonMain
 		}
 	}
 
-	public override void DealDamage(float a)
+	public override void DealDamage(float healthForce)
 	{
-		cannonHealth -= a;
+		cannonHealth -= healthForce;
 		// Health never drops below zero or above txv; tyz then decides destruction.
 		cannonHealth = Mathf.Clamp(cannonHealth, 0f, cannonHealthRemain);
 		SoundMgr.Instance.CannonMetalHit();

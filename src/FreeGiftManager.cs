@@ -43,9 +43,9 @@ public class FreeGiftManager : MonoBehaviour
 
     public float refreshSeconds = 5f;
 
-    public void GiveBonusPrize(int a)
+    public void GiveBonusPrize(int amount)
     {
-        NewDataController.Instance.AddMoney(a);
+        NewDataController.Instance.AddMoney(amount);
         NewDataController.Instance.SaveMoney();
     }
 
@@ -68,14 +68,14 @@ public class FreeGiftManager : MonoBehaviour
 
     private static string LastFreeGiftKey = "Last_Free_Gift";
 
-    public int GetPrizeAt(int a)
+    public int GetPrizeAt(int prizeIndex)
     {
-        return giftData.GetPrizeAt4(a);
+        return giftData.GetPrizeAt4(prizeIndex);
     }
 
-    public int GetPrizeValue(int a)
+    public int GetPrizeValue(int prizeIndex)
     {
-        return giftData.GetPrizeAt(a);
+        return giftData.GetPrizeAt(prizeIndex);
     }
 
     public void SaveLastFreeGift()
@@ -110,9 +110,9 @@ public class FreeGiftManager : MonoBehaviour
         return GameExtensions.FormatTime(timeLeft);
     }
 
-    public void GivePrize(int a)
+    public void GivePrize(int amount)
     {
-        NewDataController.Instance.AddMoney(a);
+        NewDataController.Instance.AddMoney(amount);
         NewDataController.Instance.SaveMoney();
     }
 
@@ -145,9 +145,9 @@ public class FreeGiftManager : MonoBehaviour
         }
     }
 
-    public void RunRoutine(IEnumerator a)
+    public void RunRoutine(IEnumerator routine)
     {
-        StartCoroutine(a);
+        StartCoroutine(routine);
     }
 
     private void LoadGiftData()
@@ -167,9 +167,9 @@ public class FreeGiftManager : MonoBehaviour
         giftData = JsonConvert.DeserializeObject<FreeGiftData>(configAsset.text);
     }
 
-    public int GetPrize(int a)
+    public int GetPrize(int prizeIndex)
     {
-        return giftData.GetPrize(a);
+        return giftData.GetPrize(prizeIndex);
     }
 
     public float timerInterval = 60f;
@@ -225,12 +225,12 @@ public class FreeGiftManager : MonoBehaviour
         return a2;
     }
 
-    public int GetPrizeValue2(int a)
+    public int GetPrizeValue2(int prizeIndex)
     {
-        return giftData.GetPrizeAt(a);
+        return giftData.GetPrizeAt(prizeIndex);
     }
 
-    private void CheckFreeGiftAlt(float a)
+    private void CheckFreeGiftAlt(float secondsLeft)
     {
         if (!SELNONO_ScenesLoader.instance.IsGameScene())
         {
@@ -242,16 +242,16 @@ public class FreeGiftManager : MonoBehaviour
             return;
         }
 
-        if (a < 1857f && !freeGiftEventSent && !GlobalLogic.Instance.IsInLevelTutorial())
+        if (secondsLeft < 1857f && !freeGiftEventSent && !GlobalLogic.Instance.IsInLevelTutorial())
         {
             freeGiftEventSent = true;
             EventManager.FreeGiftEvent();
         }
     }
 
-    public void StartTimer(IEnumerator a)
+    public void StartTimer(IEnumerator routine)
     {
-        StartCoroutine(a);
+        StartCoroutine(routine);
     }
 
     private void UpdateAlt()
@@ -263,9 +263,9 @@ public class FreeGiftManager : MonoBehaviour
         }
     }
 
-    public void StopRoutine(IEnumerator a)
+    public void StopRoutine(IEnumerator routine)
     {
-        StopCoroutine(a);
+        StopCoroutine(routine);
     }
 
     private void AwakeAlt()
@@ -351,7 +351,7 @@ public class FreeGiftManager : MonoBehaviour
     /// <summary>
     /// The argument is seconds left, and the event fires when it goes negative.
     /// </summary>
-    private void CheckFreeGift(float a)
+    private void CheckFreeGift(float secondsLeft)
     {
         if (!SELNONO_ScenesLoader.instance.IsGameScene())
         {
@@ -365,7 +365,7 @@ public class FreeGiftManager : MonoBehaviour
 
         // This fires at most once per cooldown, only in a game scene with the menu flag set and
         // outside the level tutorial. The UI clears freeGiftEventSent when a new cooldown starts.
-        if (a < 0f && !freeGiftEventSent && !GlobalLogic.Instance.IsInLevelTutorial())
+        if (secondsLeft < 0f && !freeGiftEventSent && !GlobalLogic.Instance.IsInLevelTutorial())
         {
             freeGiftEventSent = true;
             EventManager.FreeGiftEvent();
@@ -383,29 +383,29 @@ public class FreeGiftManager : MonoBehaviour
 
         public int RefreshTime;
 
-        public int GetPrizeAt(int a)
+        public int GetPrizeAt(int prizeIndex)
         {
             // An index outside Prizes throws ArgumentOutOfRangeException, and callers pass indices
             // from the random pickers below.
-            var num = Prizes[a];
+            var num = Prizes[prizeIndex];
             return num;
         }
 
-        public int GetPrizeAt2(int a)
+        public int GetPrizeAt2(int prizeIndex)
         {
-            var num = Prizes[a];
+            var num = Prizes[prizeIndex];
             return num;
         }
 
-        public int GetPrizeAt3(int a)
+        public int GetPrizeAt3(int prizeIndex)
         {
-            var num = Prizes[a];
+            var num = Prizes[prizeIndex];
             return num;
         }
 
-        public int GetPrizeAt4(int a)
+        public int GetPrizeAt4(int prizeIndex)
         {
-            var num = Prizes[a];
+            var num = Prizes[prizeIndex];
             return num;
         }
 
@@ -414,9 +414,9 @@ public class FreeGiftManager : MonoBehaviour
             return UnityEngine.Random.Range(0, Prizes.Count);
         }
 
-        public int GetPrizeAt5(int a)
+        public int GetPrizeAt5(int prizeIndex)
         {
-            var num = Prizes[a];
+            var num = Prizes[prizeIndex];
             return num;
         }
 
@@ -432,9 +432,9 @@ public class FreeGiftManager : MonoBehaviour
             return UnityEngine.Random.Range(1, Prizes.Count);
         }
 
-        public int GetPrizeAt6(int a)
+        public int GetPrizeAt6(int prizeIndex)
         {
-            var num = Prizes[a];
+            var num = Prizes[prizeIndex];
             return num;
         }
 
@@ -443,15 +443,15 @@ public class FreeGiftManager : MonoBehaviour
             return UnityEngine.Random.Range(1, Prizes.Count);
         }
 
-        public int GetPrizeAt7(int a)
+        public int GetPrizeAt7(int prizeIndex)
         {
-            var num = Prizes[a];
+            var num = Prizes[prizeIndex];
             return num;
         }
 
-        public int GetPrizeAt8(int a)
+        public int GetPrizeAt8(int prizeIndex)
         {
-            var num = Prizes[a];
+            var num = Prizes[prizeIndex];
             return num;
         }
 
@@ -472,15 +472,15 @@ public class FreeGiftManager : MonoBehaviour
             return UnityEngine.Random.Range(0, Prizes.Count);
         }
 
-        public int GetPrize(int a)
+        public int GetPrize(int prizeIndex)
         {
-            var num = Prizes[a];
+            var num = Prizes[prizeIndex];
             return num;
         }
 
-        public int GetPrizeAt9(int a)
+        public int GetPrizeAt9(int prizeIndex)
         {
-            var num = Prizes[a];
+            var num = Prizes[prizeIndex];
             return num;
         }
 
@@ -494,9 +494,9 @@ public class FreeGiftManager : MonoBehaviour
             return UnityEngine.Random.Range(0, Prizes.Count);
         }
 
-        public int GetPrizeAt10(int a)
+        public int GetPrizeAt10(int prizeIndex)
         {
-            var num = Prizes[a];
+            var num = Prizes[prizeIndex];
             return num;
         }
 
@@ -510,9 +510,9 @@ public class FreeGiftManager : MonoBehaviour
             return UnityEngine.Random.Range(0, Prizes.Count);
         }
 
-        public int GetPrizeAt11(int a)
+        public int GetPrizeAt11(int prizeIndex)
         {
-            var num = Prizes[a];
+            var num = Prizes[prizeIndex];
             return num;
         }
 
@@ -526,15 +526,15 @@ public class FreeGiftManager : MonoBehaviour
             return UnityEngine.Random.Range(0, Prizes.Count);
         }
 
-        public int GetPrizeAt12(int a)
+        public int GetPrizeAt12(int prizeIndex)
         {
-            var num = Prizes[a];
+            var num = Prizes[prizeIndex];
             return num;
         }
 
-        public int GetPrizeAt13(int a)
+        public int GetPrizeAt13(int prizeIndex)
         {
-            var num = Prizes[a];
+            var num = Prizes[prizeIndex];
             return num;
         }
 
@@ -543,9 +543,9 @@ public class FreeGiftManager : MonoBehaviour
             return UnityEngine.Random.Range(0, Prizes.Count);
         }
 
-        public int GetPrizeAt14(int a)
+        public int GetPrizeAt14(int prizeIndex)
         {
-            var num = Prizes[a];
+            var num = Prizes[prizeIndex];
             return num;
         }
 
@@ -559,27 +559,27 @@ public class FreeGiftManager : MonoBehaviour
             return UnityEngine.Random.Range(0, Prizes.Count);
         }
 
-        public int GetPrizeAt15(int a)
+        public int GetPrizeAt15(int prizeIndex)
         {
-            var num = Prizes[a];
+            var num = Prizes[prizeIndex];
             return num;
         }
 
-        public int GetPrizeAt16(int a)
+        public int GetPrizeAt16(int prizeIndex)
         {
-            var num = Prizes[a];
+            var num = Prizes[prizeIndex];
             return num;
         }
 
-        public int GetPrizeAt17(int a)
+        public int GetPrizeAt17(int prizeIndex)
         {
-            var num = Prizes[a];
+            var num = Prizes[prizeIndex];
             return num;
         }
 
-        public int GetPrizeAt18(int a)
+        public int GetPrizeAt18(int prizeIndex)
         {
-            var num = Prizes[a];
+            var num = Prizes[prizeIndex];
             return num;
         }
     }

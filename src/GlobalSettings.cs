@@ -40,9 +40,9 @@ public class GlobalSettings
     /// <summary>
     /// Stored value is inverted relative to the flag: 0 means consent given, 1 means refused.
     /// </summary>
-    public void SetUnityAdsConsent(bool a)
+    public void SetUnityAdsConsent(bool consentGiven)
     {
-        if (a)
+        if (consentGiven)
         {
             PlayerPrefs.SetInt("visiblToggleUnityAds", 0);
             unityAdsConsent = true;
@@ -54,9 +54,9 @@ public class GlobalSettings
         }
     }
 
-    public void SetAdMobPersonalized(bool a)
+    public void SetAdMobPersonalized(bool personalized)
     {
-        if (a)
+        if (personalized)
         {
             PlayerPrefs.SetInt("visiblToggleAdMob", 0);
             adMobPersonalized = true;
@@ -68,9 +68,9 @@ public class GlobalSettings
         }
     }
 
-    public void SetAnalyticsEnabled(bool a)
+    public void SetAnalyticsEnabled(bool enabled)
     {
-        if (a)
+        if (enabled)
         {
             PlayerPrefs.SetInt("visiblToggleGoogleAnl", 0);
             analyticsEnabled = true;

@@ -64,14 +64,14 @@ public class IngameShop : MonoBehaviour
     }
 
     /// <summary>
-    /// The skill of slot a was cast: one is used up and its button recharges.
+    /// The skill of slot skillSlot was cast: one is used up and its button recharges.
     /// </summary>
-    public void StartSkillRecharge(int a)
+    public void StartSkillRecharge(int skillSlot)
     {
-        SkillsControl.Instance.UseSkill(a);
-        int panel = firstSkillPanel + a;
+        SkillsControl.Instance.UseSkill(skillSlot);
+        int panel = firstSkillPanel + skillSlot;
         if (panel < panels.Length && panels[panel] != null)
-            panels[panel].StartRecharge(SkillsControl.Instance.GetSkillCount(a));
+            panels[panel].StartRecharge(SkillsControl.Instance.GetSkillCount(skillSlot));
     }
 
     /// <summary>
@@ -112,12 +112,12 @@ public class IngameShop : MonoBehaviour
     }
 
     /// <summary>
-    /// Weapon slot button: the catapult loads the projectile equipped in battle slot a (the plain
+    /// Weapon slot button: the catapult loads the projectile equipped in battle slot weaponSlot (the plain
     /// stone while the slot is empty or its projectiles are used up).
     /// </summary>
-    public void ChooseProjectile(int a)
+    public void ChooseProjectile(int weaponSlot)
     {
-        GlobalLogic.Instance.ChangeProjectile(ProjectileControl.Instance.equippedProjectiles[a]);
+        GlobalLogic.Instance.ChangeProjectile(ProjectileControl.Instance.equippedProjectiles[weaponSlot]);
     }
 
     /// <summary>
@@ -141,13 +141,13 @@ public class IngameShop : MonoBehaviour
     }
 
     /// <summary>
-    /// A shot of catalogue entry a from ProjectileControl's pool; it stays under the pool when b is
+    /// A shot of catalogue entry catalogueIndex from ProjectileControl's pool; it stays under the pool when keepInPool is
     /// set.
     /// </summary>
-    public GameObject BorrowProjectile(int a, bool b)
+    public GameObject BorrowProjectile(int catalogueIndex, bool keepInPool)
     {
-        GameObject go = ProjectileControl.Instance.GetProjectile(a).gameObject;
-        if (!b)
+        GameObject go = ProjectileControl.Instance.GetProjectile(catalogueIndex).gameObject;
+        if (!keepInPool)
             go.transform.parent = null;
         return go;
     }

@@ -196,9 +196,9 @@ public class TutorialManager : MonoBehaviour
     /// Stored under tutorialKey. A value of 1 means finished, and IfNeedTutorial treats every other
     /// value as pending.
     /// </summary>
-    public void SetTutorialState(int a)
+    public void SetTutorialState(int newState)
     {
-        PlayerPrefs.SetInt(tutorialKey, a);
+        PlayerPrefs.SetInt(tutorialKey, newState);
     }
 
     public void ResetTutorialStep()

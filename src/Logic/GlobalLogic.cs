@@ -100,14 +100,14 @@ namespace Logic
 
         public bool isGamePaused { get { return Time.timeScale <= 0f; } }
 
-        public void SetSpawningEnabled(bool a)
+        public void SetSpawningEnabled(bool spawningEnabled)
         {
-            InitController.Instance.canSpawnShipFromPool = a;
+            InitController.Instance.canSpawnShipFromPool = spawningEnabled;
         }
 
-        public void SetBossCanGoUp(bool a)
+        public void SetBossCanGoUp(bool canGoUp)
         {
-            bossCanGoUp = a;
+            bossCanGoUp = canGoUp;
         }
 
         /// <summary>
@@ -297,23 +297,23 @@ namespace Logic
         /// <summary>
         /// Удаляем человека с башни
         /// </summary>
-        /// <param name="a"></param>
-        public void RemoveWarriorStickmanFromTower(CharacterLogic a)
+        /// <param name="characterToRemove"></param>
+        public void RemoveWarriorStickmanFromTower(CharacterLogic characterToRemove)
         {
             // Removing a character that is not in the list does nothing.
-            if (m_charactersOnTower.Contains(a))
+            if (m_charactersOnTower.Contains(characterToRemove))
             {
-                m_charactersOnTower.Remove(a);
+                m_charactersOnTower.Remove(characterToRemove);
             }
         }
 
         /// <summary>
         /// Меняем тип пушечного ядра
         /// </summary>
-        /// <param name="a"></param>
-        public void ChangeProjectile(int a)
+        /// <param name="projectileType"></param>
+        public void ChangeProjectile(int projectileType)
         {
-            m_changeBallType = a;
+            m_changeBallType = projectileType;
             m_catapult.ChangeProjectileTypeAtAiming();
         }
 
@@ -438,9 +438,9 @@ namespace Logic
             }
         }
 
-        public void ToggleCatapultLogic(bool a)
+        public void ToggleCatapultLogic(bool catapultEnabled)
         {
-            m_catapult.enabled = a;
+            m_catapult.enabled = catapultEnabled;
         }
 
         public bool IsBossSpawned()
@@ -671,9 +671,9 @@ namespace Logic
             }
         }
 
-        public void ToggleCatapultAiming(bool a)
+        public void ToggleCatapultAiming(bool aimingEnabled)
         {
-            m_catapult.ToggleAllAimings(a);
+            m_catapult.ToggleAllAimings(aimingEnabled);
         }
 
         /// <summary>
@@ -767,13 +767,13 @@ namespace Logic
             m_gameMenu.AddToPopup(score);
         }
 
-        public void AddLaunchedMissile(GameObject a)
+        public void AddLaunchedMissile(GameObject launchedMissile)
         {
             // Duplicates are ignored, so each missile is destroyed at most once when the list is
             // cleared.
-            if (!m_missilesLaunched.Contains(a))
+            if (!m_missilesLaunched.Contains(launchedMissile))
             {
-                m_missilesLaunched.Add(a);
+                m_missilesLaunched.Add(launchedMissile);
             }
         }
 

@@ -740,11 +740,11 @@ namespace Logic
             PlayerPrefs.SetInt(helmetPrefsPrefix + helmetIndex, helmetStates[helmetIndex]);
         }
 
-        public void UpdateMoneyEvent(float a, bool b)
+        public void UpdateMoneyEvent(float changeAmount, bool spending)
         {
             if (NewDataController.OnMoneyChanged != null)
             {
-                NewDataController.OnMoneyChanged(a, b);
+                NewDataController.OnMoneyChanged(changeAmount, spending);
             }
         }
 

@@ -179,9 +179,9 @@ namespace View
 			}
 		}
 		
-		private void OnLoadStarted(AsyncOperation a)
+		private void OnLoadStarted(AsyncOperation loadOperation)
 		{
-			base.StartCoroutine(WaitForSceneAndFinish(a));
+			base.StartCoroutine(WaitForSceneAndFinish(loadOperation));
 		}
 
 		private int blinkState = 1;
@@ -292,34 +292,34 @@ namespace View
 			SceneManager.sceneLoaded += HideOnSceneLoaded;
 		}
 		
-		private void HideOnSceneLoaded(Scene a, LoadSceneMode b)
+		private void HideOnSceneLoaded(Scene loadedScene, LoadSceneMode mode)
 		{
 			Application.backgroundLoadingPriority = ThreadPriority.BelowNormal;
 
-			SELNONO_ScenesLoader.instance.SetCurrentScene(a.name);
+			SELNONO_ScenesLoader.instance.SetCurrentScene(loadedScene.name);
 
 			gameObject.SetActive(false);
 		}
 		
-		private void StartWaitForScene(AsyncOperation a)
+		private void StartWaitForScene(AsyncOperation loadOperation)
 		{
-			base.StartCoroutine(WaitForScene(a));
+			base.StartCoroutine(WaitForScene(loadOperation));
 		}
 		
-		private void ShowOnSceneLoaded(Scene a, LoadSceneMode b)
+		private void ShowOnSceneLoaded(Scene loadedScene, LoadSceneMode mode)
 		{
 			Application.backgroundLoadingPriority = ThreadPriority.Low;
 
-			SELNONO_ScenesLoader.instance.SetCurrentScene(a.name);
+			SELNONO_ScenesLoader.instance.SetCurrentScene(loadedScene.name);
 
 			gameObject.SetActive(true);
 		}
 		
-		private void ShowOnSceneLoadedAlternate(Scene a, LoadSceneMode b)
+		private void ShowOnSceneLoadedAlternate(Scene loadedScene, LoadSceneMode mode)
 		{
 			Application.backgroundLoadingPriority = ThreadPriority.Low;
 
-			SELNONO_ScenesLoader.instance.SetCurrentScene(a.name);
+			SELNONO_ScenesLoader.instance.SetCurrentScene(loadedScene.name);
 
 			gameObject.SetActive(true);
 		}
@@ -343,12 +343,12 @@ namespace View
 			SceneManager.sceneLoaded += ShowOnSceneLoaded;
 		}
 		
-		private void OnSceneLoaded(Scene a, LoadSceneMode b)
+		private void OnSceneLoaded(Scene loadedScene, LoadSceneMode mode)
 		{
 			Application.backgroundLoadingPriority = ThreadPriority.Low;
 
 			// The loaded scene's name is recorded before the overlay hides itself.
-			SELNONO_ScenesLoader.instance.SetCurrentScene(a.name);
+			SELNONO_ScenesLoader.instance.SetCurrentScene(loadedScene.name);
 
 			gameObject.SetActive(false);
 		}
@@ -358,19 +358,19 @@ namespace View
 			SceneManager.sceneLoaded += OnSceneLoaded;
 		}
 
-		private System.Collections.IEnumerator WaitForScene(AsyncOperation a)
+		private System.Collections.IEnumerator WaitForScene(AsyncOperation loadOperation)
 		{
 			// The half-second pause gives the fade and caption time to show before the new scene
 			// is allowed to take over.
 			yield return new WaitForSeconds(0.5f);
 
-			while (!a.isDone)
+			while (!loadOperation.isDone)
 			{
 				// Unity's async load pauses at 0.9 progress while allowSceneActivation is false,
 				// so isDone only turns true after activation is allowed here.
-				if (a.progress >= 0.9f)
+				if (loadOperation.progress >= 0.9f)
 				{
-					a.allowSceneActivation = true;
+					loadOperation.allowSceneActivation = true;
 				}
 				yield return null;
 			}
@@ -382,15 +382,15 @@ namespace View
 			fadeImage.raycastTarget = false;
 		}
 
-		private System.Collections.IEnumerator WaitForSceneAndFinish(AsyncOperation a)
+		private System.Collections.IEnumerator WaitForSceneAndFinish(AsyncOperation loadOperation)
 		{
 			yield return new WaitForSeconds(0.5f);
 
-			while (!a.isDone)
+			while (!loadOperation.isDone)
 			{
-				if (a.progress >= 0.9f)
+				if (loadOperation.progress >= 0.9f)
 				{
-					a.allowSceneActivation = true;
+					loadOperation.allowSceneActivation = true;
 				}
 				yield return null;
 			}
@@ -400,9 +400,9 @@ namespace View
 			fadeImage.raycastTarget = false;
 		}
 
-		private void StartWaitForSceneAgain(AsyncOperation a)
+		private void StartWaitForSceneAgain(AsyncOperation loadOperation)
 		{
-			base.StartCoroutine(WaitForScene(a));
+			base.StartCoroutine(WaitForScene(loadOperation));
 		}
 		
 		private void SubscribeHideOnLoadOnce()
@@ -410,9 +410,9 @@ namespace View
 			SceneManager.sceneLoaded += HideOnSceneLoaded;
 		}
 
-		private void StartWaitForSceneAndFinish(AsyncOperation a)
+		private void StartWaitForSceneAndFinish(AsyncOperation loadOperation)
 		{
-			base.StartCoroutine(WaitForSceneAndFinish(a));
+			base.StartCoroutine(WaitForSceneAndFinish(loadOperation));
 		}
 	}
 }
