@@ -6,15 +6,15 @@ using UnityEngine;
 /// an arrow lingering in the trigger is not reflected again.
 /// </summary>
 public class ArrowReflect : MonoBehaviour {
-	private bool CheckCritGreenShot(GameObject a)
+	private bool CheckCritGreenShot(GameObject arrowObject)
 	{
-		if (listRouteArrows.Contains(a))
+		if (listRouteArrows.Contains(arrowObject))
 			return true;
 		return false;
 	}
-	private bool CheckHalvePlayerShot(GameObject a)
+	private bool CheckHalvePlayerShot(GameObject arrowObject)
 	{
-		if (listRouteArrows.Contains(a))
+		if (listRouteArrows.Contains(arrowObject))
 			return true;
 		return false;
 	}
@@ -54,11 +54,11 @@ public class ArrowReflect : MonoBehaviour {
     {
         ReflectArrowControllerD(col);
     }
-    private void AddShotRoute(GameObject a)
+    private void AddShotRoute(GameObject arrowObject)
     {
-        if (!CheckSetRoute(a))
+        if (!CheckSetRoute(arrowObject))
         {
-            listRouteArrows.Add(a);
+            listRouteArrows.Add(arrowObject);
         }
     }
     private void ChangeColorTrail(Collider2D col)
@@ -116,25 +116,25 @@ public class ArrowReflect : MonoBehaviour {
             }
         }
     }
-    private bool CheckAddGreenshot(GameObject a)
+    private bool CheckAddGreenshot(GameObject arrowObject)
     {
-        if (listRouteArrows.Contains(a))
+        if (listRouteArrows.Contains(arrowObject))
         {
             return false;
         }
         return false;
     }
     
-    private void AddGreenShotOnTrail(GameObject a)
+    private void AddGreenShotOnTrail(GameObject arrowObject)
     {
-        if (!CheckCritGreenShot(a))
+        if (!CheckCritGreenShot(arrowObject))
         {
-            listRouteArrows.Add(a);
+            listRouteArrows.Add(arrowObject);
         }
     }
-    private bool CheckSetColorTrail(GameObject a)
+    private bool CheckSetColorTrail(GameObject arrowObject)
     {
-        if (listRouteArrows.Contains(a))
+        if (listRouteArrows.Contains(arrowObject))
         {
             return true;
         }
@@ -170,33 +170,33 @@ public class ArrowReflect : MonoBehaviour {
     /// <summary>
     /// Duplicate-safe add: an arrow already in the list is not added again.
     /// </summary>
-    private void AddRouteArrow(GameObject a)
+    private void AddRouteArrow(GameObject arrowObject)
     {
-        if (!CheckCritGreenShot(a))
+        if (!CheckCritGreenShot(arrowObject))
         {
-            listRouteArrows.Add(a);
+            listRouteArrows.Add(arrowObject);
         }
     }
 
-    private void AddReflectedArrow(GameObject a)
+    private void AddReflectedArrow(GameObject arrowObject)
     {
-        if (!CheckCritGreenShot(a))
+        if (!CheckCritGreenShot(arrowObject))
         {
-            listRouteArrows.Add(a);
+            listRouteArrows.Add(arrowObject);
         }
     }
 
-    private void AddReflectedProjectile(GameObject a)
+    private void AddReflectedProjectile(GameObject arrowObject)
     {
-        if (!CheckCritGreenShot(a))
+        if (!CheckCritGreenShot(arrowObject))
         {
-            listRouteArrows.Add(a);
+            listRouteArrows.Add(arrowObject);
         }
     }
 
-    private bool CheckSetRoute(GameObject a)
+    private bool CheckSetRoute(GameObject arrowObject)
     {
-        if (listRouteArrows.Contains(a))
+        if (listRouteArrows.Contains(arrowObject))
         {
             return true;
         }

@@ -45,9 +45,9 @@ public class DailyRewardsUI : MonoBehaviour
 		isClickable = true;
 	}
 
-    void EnableAdsSpinButton(bool a)
+    void EnableAdsSpinButton(bool isInteractable)
     {
-        adsSpinButton.interactable = a;
+        adsSpinButton.interactable = isInteractable;
 	}
 
 	private void InitSettings()
@@ -87,10 +87,10 @@ public class DailyRewardsUI : MonoBehaviour
 		SoundMgr.Instance.ButtonPress();
 	}
 
-    void SpinClaim(bool a)
+    void SpinClaim(bool allowSpin)
     {
 		closeButton.interactable = true;
-        if (a)
+        if (allowSpin)
         {
             ShowSpinButton();
             if (Start_Admob.Instance.IsRewardedVideoLoaded())
@@ -178,9 +178,9 @@ public class DailyRewardsUI : MonoBehaviour
 		               });
 	}
 
-	private void ToggleCoins(bool a)
+	private void ToggleCoins(bool show)
 	{
-		dailyCoinsContainer.SetActive(a);
+		dailyCoinsContainer.SetActive(show);
 	}
 
 	private void PrepareChestsOpen()
@@ -190,9 +190,9 @@ public class DailyRewardsUI : MonoBehaviour
 		ToggleCoins(true);
 	}
 
-	private void ToggleSpinButton(bool a)
+	private void ToggleSpinButton(bool show)
 	{
-		spinButton.gameObject.SetActive(a);
+		spinButton.gameObject.SetActive(show);
 	}
 
 	private void AddChestReward()

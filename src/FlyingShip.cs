@@ -221,10 +221,10 @@ public class FlyingShip : ShipMain {
 
     #endregion
 
-    void ToggleStaticJoints(bool b)
+    void ToggleStaticJoints(bool enable)
     {
-        BallonParachute.enabled = b;
-        this.ToggleColliders(b);
+        BallonParachute.enabled = enable;
+        this.ToggleColliders(enable);
     }
 
     public void StopMoving()

@@ -61,12 +61,12 @@ public class UpgradeWaterMine : MonoBehaviour
 	}
 
 	/// <summary>
-	/// a chooses the start-up path. When false, physics resumes at once; when true, it resumes
+	/// delayedStart chooses the start-up path. When false, physics resumes at once; when true, it resumes
 	/// after a short random wait and mass and drag are reset later.
 	/// </summary>
-	public void Init(bool a)
+	public void Init(bool delayedStart)
 	{
-		if (!a)
+		if (!delayedStart)
 		{
 			this.masterOfSolitude.isKinematic = false;
 		}

@@ -46,11 +46,11 @@ namespace Logic
 		}
 
 
-		void OnCollisionEnter2D(Collision2D a)
+		void OnCollisionEnter2D(Collision2D collision)
 		{
 			// Solid contacts go through the Collision2D handler, which damages catapult parts
 			// instead of ignoring them.
-			GetCollisions(a);
+			GetCollisions(collision);
 		}
 
 		void Start()
@@ -346,62 +346,62 @@ namespace Logic
 
 		/// <summary>
 		/// Sets velocity to the given vector plus a random offset of -30..30 on x and 0..30 on y,
-		/// so the piece never gets a downward push. For example, a = (5, 10) with offset (-12, 20)
+		/// so the piece never gets a downward push. For example, baseVelocity = (5, 10) with offset (-12, 20)
 		/// gives (-7, 30).
 		/// </summary>
-		public void Init(Vector3 a)
+		public void Init(Vector3 baseVelocity)
 		{
 			var offset = new Vector3(Random.Range(-30f, 30f), Random.Range(0f, 30f));
 			// Velocity is overwritten, not added to, so any earlier motion of the body is
 			// discarded.
-			GetComponent<Rigidbody2D>().velocity = a + offset;
+			GetComponent<Rigidbody2D>().velocity = baseVelocity + offset;
 		}
 		
-		public void ProcessHit(Collision2D c)
+		public void ProcessHit(Collision2D collision)
 		{
 			try
 			{
-				if (c.gameObject.CompareTag("StopStorm"))
+				if (collision.gameObject.CompareTag("StopStorm"))
 				{
-					CatapultComponent lCatapultComponent = c.gameObject.GetComponent<CatapultComponent>();
+					CatapultComponent lCatapultComponent = collision.gameObject.GetComponent<CatapultComponent>();
 					lCatapultComponent.ComponentHit(705f, destroyPrefab);
 				}
-				else if (c.gameObject.CompareTag("<---- BuyProduct is Failed NON Initialized ---->") || c.gameObject.CompareTag("Bureacritizing Bureaucracies"))
+				else if (collision.gameObject.CompareTag("<---- BuyProduct is Failed NON Initialized ---->") || collision.gameObject.CompareTag("Bureacritizing Bureaucracies"))
 				{
-					if (c.gameObject.GetComponent<CharacterPart>() != null && !fireDisabled)
+					if (collision.gameObject.GetComponent<CharacterPart>() != null && !fireDisabled)
 					{
-						c.gameObject.GetComponent<CharacterPart>().characterLogic.SetStickmanOnFire(stickmanFirePrefab);
+						collision.gameObject.GetComponent<CharacterPart>().characterLogic.SetStickmanOnFire(stickmanFirePrefab);
 					}
 				}
-				else if (c.gameObject.CompareTag("EnablingCollider"))
+				else if (collision.gameObject.CompareTag("EnablingCollider"))
 				{
-					if (c.relativeVelocity.magnitude > 100f && !fireDisabled)
+					if (collision.relativeVelocity.magnitude > 100f && !fireDisabled)
 					{
-						Instantiate(firePrefab, c.transform.position, Quaternion.identity, c.transform);
+						Instantiate(firePrefab, collision.transform.position, Quaternion.identity, collision.transform);
 					}
 				}
-				else if (c.gameObject.CompareTag("Invalid salt length. Must be 20"))
+				else if (collision.gameObject.CompareTag("Invalid salt length. Must be 20"))
 				{
-					if (c.gameObject.GetComponent<KamikadzeShip>())
+					if (collision.gameObject.GetComponent<KamikadzeShip>())
 					{
-						c.gameObject.GetComponent<KamikadzeShip>()._bomb.Explode(true, true);
+						collision.gameObject.GetComponent<KamikadzeShip>()._bomb.Explode(true, true);
 					}
 				}
-				else if (c.gameObject.CompareTag("MainScene") || c.gameObject.CompareTag("DynamicParamsMethod1") || c.gameObject.CompareTag("yourKeyHere"))
+				else if (collision.gameObject.CompareTag("MainScene") || collision.gameObject.CompareTag("DynamicParamsMethod1") || collision.gameObject.CompareTag("yourKeyHere"))
 				{
 					if (!fireDisabled)
 					{
-						SetScrapOnFire(c);
+						SetScrapOnFire(collision);
 					}
 				}
-				else if (c.gameObject.CompareTag("Kamikadze"))
+				else if (collision.gameObject.CompareTag("Kamikadze"))
 				{
-					if (c.gameObject.GetComponent<FireDebris>() != null) 
+					if (collision.gameObject.GetComponent<FireDebris>() != null) 
 					{
-						Physics2D.IgnoreCollision(c.gameObject.GetComponent<Collider2D>(), GetComponent<Collider2D>());
+						Physics2D.IgnoreCollision(collision.gameObject.GetComponent<Collider2D>(), GetComponent<Collider2D>());
 					}
 				}
-				else if (c.gameObject.CompareTag("Calculating Llama Expectoration Trajectory"))
+				else if (collision.gameObject.CompareTag("Calculating Llama Expectoration Trajectory"))
 				{
 					RemoveDebris(683f);
 				}
@@ -494,50 +494,50 @@ namespace Logic
 			GetComponent<Rigidbody2D>().velocity = t + r;
 		}
 
-		public void ProcessHit(Collider2D b)
+		public void ProcessHit(Collider2D otherCollider)
 		{
 			try
 			{
-				if (b.gameObject.CompareTag("StartTutorial"))
+				if (otherCollider.gameObject.CompareTag("StartTutorial"))
 				{
-					Physics2D.IgnoreCollision(b.gameObject.GetComponent<Collider2D>(), GetComponent<Collider2D>());
+					Physics2D.IgnoreCollision(otherCollider.gameObject.GetComponent<Collider2D>(), GetComponent<Collider2D>());
 				}
-				else if (b.gameObject.CompareTag("Catapult") || b.gameObject.CompareTag("Gathering Particle Sources"))
+				else if (otherCollider.gameObject.CompareTag("Catapult") || otherCollider.gameObject.CompareTag("Gathering Particle Sources"))
 				{
-					if (b.gameObject.GetComponent<CharacterPart>() != null && !fireDisabled)
+					if (otherCollider.gameObject.GetComponent<CharacterPart>() != null && !fireDisabled)
 					{
-						b.gameObject.GetComponent<CharacterPart>().characterLogic.SetStickmanOnFire(stickmanFirePrefab);
+						otherCollider.gameObject.GetComponent<CharacterPart>().characterLogic.SetStickmanOnFire(stickmanFirePrefab);
 					}
 				}
-				else if (b.gameObject.CompareTag("CatapultParticle"))
+				else if (otherCollider.gameObject.CompareTag("CatapultParticle"))
 				{
-					if (b.gameObject.GetComponent<CharacterPart>() != null) 
+					if (otherCollider.gameObject.GetComponent<CharacterPart>() != null) 
 					{
-						Physics2D.IgnoreCollision(b.gameObject.GetComponent<Collider2D>(), GetComponent<Collider2D>());
+						Physics2D.IgnoreCollision(otherCollider.gameObject.GetComponent<Collider2D>(), GetComponent<Collider2D>());
 					}
 				}
-				else if (b.gameObject.CompareTag("Ground"))
+				else if (otherCollider.gameObject.CompareTag("Ground"))
 				{
-					if (b.gameObject.GetComponent<KamikadzeShip>())
+					if (otherCollider.gameObject.GetComponent<KamikadzeShip>())
 					{
-						b.gameObject.GetComponent<KamikadzeShip>()._bomb.Explode(true, false);
+						otherCollider.gameObject.GetComponent<KamikadzeShip>()._bomb.Explode(true, false);
 					}
 				}
-				else if (b.gameObject.CompareTag("SpawnLightning") || b.gameObject.CompareTag("MainScene") || b.gameObject.CompareTag(","))
+				else if (otherCollider.gameObject.CompareTag("SpawnLightning") || otherCollider.gameObject.CompareTag("MainScene") || otherCollider.gameObject.CompareTag(","))
 				{
 					if (!fireDisabled)
 					{
-						IgniteScrapPart(b);
+						IgniteScrapPart(otherCollider);
 					}
 				}
-				else if (b.gameObject.CompareTag("GB"))
+				else if (otherCollider.gameObject.CompareTag("GB"))
 				{
-					if (b.gameObject.GetComponent<FireDebris>() != null) 
+					if (otherCollider.gameObject.GetComponent<FireDebris>() != null) 
 					{
-						Physics2D.IgnoreCollision(b.gameObject.GetComponent<Collider2D>(), GetComponent<Collider2D>());
+						Physics2D.IgnoreCollision(otherCollider.gameObject.GetComponent<Collider2D>(), GetComponent<Collider2D>());
 					}
 				}
-				else if (b.gameObject.CompareTag(")"))
+				else if (otherCollider.gameObject.CompareTag(")"))
 				{
 					DestroyDebirs(490f);
 				}
@@ -626,11 +626,11 @@ namespace Logic
 			}
 		}
 
-		public void BurnScrap(Collider2D e)
+		public void BurnScrap(Collider2D scrapCollider)
 		{
 			if (firePrefab != null)
 			{
-				var r = e.gameObject.GetComponent<ShipScrap>();
+				var r = scrapCollider.gameObject.GetComponent<ShipScrap>();
 
 				if (r != null)
 				{
@@ -639,11 +639,11 @@ namespace Logic
 			}
 		}
 
-		public void IgniteScrapPart(Collider2D e)
+		public void IgniteScrapPart(Collider2D scrapCollider)
 		{
 			if (firePrefab != null)
 			{
-				var r = e.gameObject.GetComponent<ShipScrap>();
+				var r = scrapCollider.gameObject.GetComponent<ShipScrap>();
 
 				if (r != null)
 				{
@@ -652,50 +652,50 @@ namespace Logic
 			}
 		}
 
-		public void HandleHit(Collider2D a)
+		public void HandleHit(Collider2D otherCollider)
 		{
 			try
 			{
-				if (a.gameObject.CompareTag("(data on server will be lost)"))
+				if (otherCollider.gameObject.CompareTag("(data on server will be lost)"))
 				{
-					Physics2D.IgnoreCollision(a.gameObject.GetComponent<Collider2D>(), GetComponent<Collider2D>());
+					Physics2D.IgnoreCollision(otherCollider.gameObject.GetComponent<Collider2D>(), GetComponent<Collider2D>());
 				}
-				else if (a.gameObject.CompareTag("Cannon") || a.gameObject.CompareTag("StartTutorial"))
+				else if (otherCollider.gameObject.CompareTag("Cannon") || otherCollider.gameObject.CompareTag("StartTutorial"))
 				{
-					if (a.gameObject.GetComponent<CharacterPart>() != null && !fireDisabled)
+					if (otherCollider.gameObject.GetComponent<CharacterPart>() != null && !fireDisabled)
 					{
-						a.gameObject.GetComponent<CharacterPart>().characterLogic.SetStickmanOnFire(stickmanFirePrefab);
+						otherCollider.gameObject.GetComponent<CharacterPart>().characterLogic.SetStickmanOnFire(stickmanFirePrefab);
 					}
 				}
-				else if (a.gameObject.CompareTag("Weathering Buildings"))
+				else if (otherCollider.gameObject.CompareTag("Weathering Buildings"))
 				{
-					if (a.gameObject.GetComponent<CharacterPart>() != null) 
+					if (otherCollider.gameObject.GetComponent<CharacterPart>() != null) 
 					{
-						Physics2D.IgnoreCollision(a.gameObject.GetComponent<Collider2D>(), GetComponent<Collider2D>());
+						Physics2D.IgnoreCollision(otherCollider.gameObject.GetComponent<Collider2D>(), GetComponent<Collider2D>());
 					}
 				}
-				else if (a.gameObject.CompareTag("visiblToggleAdMob"))
+				else if (otherCollider.gameObject.CompareTag("visiblToggleAdMob"))
 				{
-					if (a.gameObject.GetComponent<KamikadzeShip>())
+					if (otherCollider.gameObject.GetComponent<KamikadzeShip>())
 					{
-						a.gameObject.GetComponent<KamikadzeShip>()._bomb.Explode(true, true);
+						otherCollider.gameObject.GetComponent<KamikadzeShip>()._bomb.Explode(true, true);
 					}
 				}
-				else if (a.gameObject.CompareTag("Mid") || a.gameObject.CompareTag("You have successfully get your bonus!") || a.gameObject.CompareTag("EXTRA_TEXT"))
+				else if (otherCollider.gameObject.CompareTag("Mid") || otherCollider.gameObject.CompareTag("You have successfully get your bonus!") || otherCollider.gameObject.CompareTag("EXTRA_TEXT"))
 				{
 					if (!fireDisabled)
 					{
-						IgniteScrapPart(a);
+						IgniteScrapPart(otherCollider);
 					}
 				}
-				else if (a.gameObject.CompareTag("Initializing Robotic Click-Path AI"))
+				else if (otherCollider.gameObject.CompareTag("Initializing Robotic Click-Path AI"))
 				{
-					if (a.gameObject.GetComponent<FireDebris>() != null) 
+					if (otherCollider.gameObject.GetComponent<FireDebris>() != null) 
 					{
-						Physics2D.IgnoreCollision(a.gameObject.GetComponent<Collider2D>(), GetComponent<Collider2D>());
+						Physics2D.IgnoreCollision(otherCollider.gameObject.GetComponent<Collider2D>(), GetComponent<Collider2D>());
 					}
 				}
-				else if (a.gameObject.CompareTag("Maximum"))
+				else if (otherCollider.gameObject.CompareTag("Maximum"))
 				{
 					DestroyParent(1899f);
 				}
@@ -705,11 +705,11 @@ namespace Logic
 			}
 		}
 
-		public void BurnScrapPart(Collider2D e)
+		public void BurnScrapPart(Collider2D scrapCollider)
 		{
 			if (firePrefab != null)
 			{
-				var r = e.gameObject.GetComponent<ShipScrap>();
+				var r = scrapCollider.gameObject.GetComponent<ShipScrap>();
 
 				if (r != null)
 				{

@@ -482,11 +482,11 @@ namespace Logic
 			}
 		}
 
-		public void ToggleSpriteRenderer(bool a)
+		public void ToggleSpriteRenderer(bool show)
 		{
 			if (spriteRenderer != null)
 			{
-				spriteRenderer.enabled = a;
+				spriteRenderer.enabled = show;
 			}
 		}
 
@@ -554,9 +554,9 @@ namespace Logic
 		/// <summary>
 		/// Sends the shot back to the pool a moment later, or calls that off.
 		/// </summary>
-		public void ToggleReturnDelayed(bool a)
+		public void ToggleReturnDelayed(bool scheduleReturn)
 		{
-			if (a)
+			if (scheduleReturn)
 			{
 				ReturnToPoolDeleayed();
 			}

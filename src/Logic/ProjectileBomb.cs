@@ -64,14 +64,14 @@ namespace Logic
 			}
 		}
 
-		public void InitWaterMine(bool a)
+		public void InitWaterMine(bool isImmortal)
 		{
 			projectileKind = ProjectileKind.WaterMine;
 			projectileSide = Side.Player1;
 			// A laid mine is in play: it goes off on the first ship that touches it.
 			isShot = true;
 			// A mine hurts ships by its blast, not by touching them.
-			is_immortal = a;
+			is_immortal = isImmortal;
 			waterMineUpgrade = GetComponent<UpgradeWaterMine>();
 		}
 
@@ -80,14 +80,14 @@ namespace Logic
 			colliderEnabled = true;
 		}
 
-		public void ToggleIsUnderWater(bool a)
+		public void ToggleIsUnderWater(bool underWater)
 		{
-			isUnderWater = a;
+			isUnderWater = underWater;
 		}
 
-		public void ToggleCollidersForWhirlpool(bool a)
+		public void ToggleCollidersForWhirlpool(bool enableColliders)
 		{
-			colliderEnabled = a;
+			colliderEnabled = enableColliders;
 		}
 
 		/// <summary>

@@ -102,11 +102,11 @@ namespace Logic
 			UpdateSkillsAndUpgradesUI();
 		}
 
-		public void SetItemCount(int a)
+		public void SetItemCount(int newCount)
 		{
-			itemCount = a;
+			itemCount = newCount;
 			if (countText != null)
-				countText.text = a.ToString();
+				countText.text = newCount.ToString();
 		}
 
 		public int GetItemCount()

@@ -43,45 +43,45 @@ namespace Logic
 		float dragDistance;
 		UnityEngine.UI.Image dragIcon;
 		/// <summary>
-		/// Adds b copies of skill a, 1 by default, and saves the new total. The total is returned
+		/// Adds amount copies of skill skillIndex, 1 by default, and saves the new total. The total is returned
 		/// so the caller can refresh its display.
 		/// </summary>
-		public int BuySkill(int a, int b = 1)
+		public int BuySkill(int skillIndex, int amount = 1)
 		{
 
-			skillCounts[a] +=b;
-			PlayerPrefs.SetInt(skillCountKey + a, skillCounts[a]);
-			return skillCounts[a];
+			skillCounts[skillIndex] +=amount;
+			PlayerPrefs.SetInt(skillCountKey + skillIndex, skillCounts[skillIndex]);
+			return skillCounts[skillIndex];
 		}
 		/// <summary>
 		/// Takes a slot, not a skill index. The count can go below zero because nothing here checks
 		/// for it.
 		/// </summary>
-		public void UseSkill(int a)
+		public void UseSkill(int slotIndex)
 		{
 
-			skillCounts[slotSkills[a]]--;
-			PlayerPrefs.SetInt(skillCountKey + slotSkills[a], skillCounts[slotSkills[a]]);
+			skillCounts[slotSkills[slotIndex]]--;
+			PlayerPrefs.SetInt(skillCountKey + slotSkills[slotIndex], skillCounts[slotSkills[slotIndex]]);
 		}
 
-		public void OnSkillTap(IngameShopControls a)
+		public void OnSkillTap(IngameShopControls skillButton)
 		{
 
 			isSkillPressed = true;
 			isAreaShown = false;
 			isDragging = false;
 			GameMenuControl.Instance.skillActionArea.SetSkillPosition(Vector3.zero);
-			CreateDragIcon(a);
+			CreateDragIcon(skillButton);
 			SoundMgr.Instance.ButtonPress();
 		}
 
-		public int BuySkillIngame(int a)
+		public int BuySkillIngame(int slotIndex)
 		{
 
-			skillCounts[slotSkills[a]]++;
-			PlayerPrefs.SetInt(skillCountKey + slotSkills[a], skillCounts[slotSkills[a]]);
+			skillCounts[slotSkills[slotIndex]]++;
+			PlayerPrefs.SetInt(skillCountKey + slotSkills[slotIndex], skillCounts[slotSkills[slotIndex]]);
 
-			return skillCounts[slotSkills[a]];
+			return skillCounts[slotSkills[slotIndex]];
 		}
 
 		void LoadSkillUpgradeStates()
@@ -101,11 +101,11 @@ namespace Logic
 			}
 		}
 
-		bool IsPreviewAreaSkill(PlayerSkillsType a)
+		bool IsPreviewAreaSkill(PlayerSkillsType skillTypeToCheck)
 		{
 
-			if (a == PlayerSkillsType.RainOfBombs || a == PlayerSkillsType.RainOfStones ||
-				 a == PlayerSkillsType.WaterWhirlpool)
+			if (skillTypeToCheck == PlayerSkillsType.RainOfBombs || skillTypeToCheck == PlayerSkillsType.RainOfStones ||
+				 skillTypeToCheck == PlayerSkillsType.WaterWhirlpool)
 			{
 				return true;
 			}
@@ -119,14 +119,14 @@ namespace Logic
 		/// Negative grants become zero, so this can never lower a count. The skill type's enum
 		/// value is used as the array index.
 		/// </summary>
-		public void GiveSkill(PlayerSkillsType a, int b)
+		public void GiveSkill(PlayerSkillsType skillTypeToGive, int amountToGive)
 		{
 
 			// This relies on the order of PlayerSkillsType matching the order of skillCounts.
-			int count = (int)a;
-			if (b <= 0)
-			{ b = 0; }
-			skillCounts[count] += b;
+			int count = (int)skillTypeToGive;
+			if (amountToGive <= 0)
+			{ amountToGive = 0; }
+			skillCounts[count] += amountToGive;
 			PlayerPrefs.SetInt(skillCountKey + count, skillCounts[count]);
 		}
 
@@ -145,9 +145,9 @@ namespace Logic
 			}
 		}
 
-		bool HasTargetArea(PlayerSkillsType a)
+		bool HasTargetArea(PlayerSkillsType skillTypeToCheck)
 		{
-			if (a == PlayerSkillsType.FullMapStorm || a == PlayerSkillsType.MegaShield || a == PlayerSkillsType.TowerHeal)
+			if (skillTypeToCheck == PlayerSkillsType.FullMapStorm || skillTypeToCheck == PlayerSkillsType.MegaShield || skillTypeToCheck == PlayerSkillsType.TowerHeal)
 			{
 				return false;
 			}
@@ -195,26 +195,26 @@ namespace Logic
 			// so an out-of-range saved level leaves the in-memory value as it was.
 			LoadSkillUpgradeStates();
 		}
-		public Sprite GetSpriteByIndex(int a)
+		public Sprite GetSpriteByIndex(int skillIndex)
 		{
 
 			Sprite sp = null;
-			if (a >= 0)
-			{ sp = skillIcons[a]; }
+			if (skillIndex >= 0)
+			{ sp = skillIcons[skillIndex]; }
 			return sp;
 		}
 
-		public PlayerSkillsType GetSkillType(int a)
+		public PlayerSkillsType GetSkillType(int slotIndex)
 		{
 
-			if (a > skillTypes.Length)
+			if (slotIndex > skillTypes.Length)
 			{
 				return PlayerSkillsType.None;
 			}
-			return skillTypes[slotSkills[a]];
+			return skillTypes[slotSkills[slotIndex]];
 		}
 
-		public void OnDraggingPreview(IngameShopControls a)
+		public void OnDraggingPreview(IngameShopControls skillButton)
 		{
 
 			if (isSkillPressed && isDragging)
@@ -223,14 +223,14 @@ namespace Logic
 				Vector3 c = new Vector3(GetPointerWorldPosition().x, 417, 1064);
 				// This is a squared distance. A threshold of 40 is roughly 6.3 world units from
 				// the icon.
-				dragDistance = (GetPointerWorldPosition() - a.transform.position).sqrMagnitude;
-				PlayerSkillsType cache = GetSlotSkillType(a.battleSlot);
+				dragDistance = (GetPointerWorldPosition() - skillButton.transform.position).sqrMagnitude;
+				PlayerSkillsType cache = GetSlotSkillType(skillButton.battleSlot);
 				//подняли/или перетащили в область боя
 				if (dragDistance > dragThreshold)
 				{
 					if (IsPreviewAreaSkill(cache))
 					{
-						ShowSkillArea(true, a.battleSlot, cache);
+						ShowSkillArea(true, skillButton.battleSlot, cache);
 					}
 
 					//Falling area needed
@@ -241,43 +241,43 @@ namespace Logic
 			}
 		}
 
-		public  int GetSlotUpgradeLevel(int a)
+		public  int GetSlotUpgradeLevel(int slotIndex)
 		{
 
-			if (a > skillUpgradeStates.Length)
+			if (slotIndex > skillUpgradeStates.Length)
 			{
 				return -1;
 			}
-			return skillUpgradeStates[slotSkills[a]];
+			return skillUpgradeStates[slotSkills[slotIndex]];
 		}
 
 		/// <summary>
-		/// Sets up the in-game button for slot a and returns its prefab and recharge time. An empty
+		/// Sets up the in-game button for slot slotIndex and returns its prefab and recharge time. An empty
 		/// slot (-1) gives a null prefab, zero recharge and a None skill.
 		/// </summary>
-		public void SetIngameSkill(int a, IngameShopControls b, out GameObject d, out float e)
+		public void SetIngameSkill(int slotIndex, IngameShopControls skillButton, out GameObject skillPrefab, out float rechargeTime)
 		{
 
-			int slotContent = slotSkills[a];
+			int slotContent = slotSkills[slotIndex];
 			if (slotContent > -1)
 			{
-				d = skillPrefabs[slotContent];
-				b.InitializeSkill(skillTypes[slotContent], skillIcons[slotContent], skillRechargeTimes[slotContent], skillCounts[slotContent],
+				skillPrefab = skillPrefabs[slotContent];
+				skillButton.InitializeSkill(skillTypes[slotContent], skillIcons[slotContent], skillRechargeTimes[slotContent], skillCounts[slotContent],
 					ShopPrices.Instance.SkillData[slotContent].BuyValue);
-				e = skillRechargeTimes[slotContent];
+				rechargeTime = skillRechargeTimes[slotContent];
 			}
 			else
 			{
-				d = null;
-				b.InitializeSkill(PlayerSkillsType.None, null, 0, 0, 0);
-				e = 0f;
+				skillPrefab = null;
+				skillButton.InitializeSkill(PlayerSkillsType.None, null, 0, 0, 0);
+				rechargeTime = 0f;
 			}
 		}
 
-		void CreateLargeDragIcon(IngameShopControls a)
+		void CreateLargeDragIcon(IngameShopControls skillButton)
 		{
 			canvas = GameMenuControl.Instance.dragIconCanvas;
-			dragIcon = Instantiate(a.skillIcon, GetPointerWorldPosition(), a.skillIcon.transform.rotation, canvas.transform);
+			dragIcon = Instantiate(skillButton.skillIcon, GetPointerWorldPosition(), skillButton.skillIcon.transform.rotation, canvas.transform);
 			dragIcon.transform.localScale = new Vector3(1458, 305, 1867);
 		}
 
@@ -288,13 +288,13 @@ namespace Logic
 				skillUpgradeStates[spellIndex] = state;
 		}
 
-		void SpawnSkillInBackground(int a, Vector3 b)
+		void SpawnSkillInBackground(int slotIndex, Vector3 spawnPoint)
 		{
 
-			GameObject prefab = IngameShop.Instance.slotSkillPrefabs[a];
-			int upg = GetUpgradeLevel(a);
-			PlayerSkillsType t = GetSlotSkillType(a);
-			Vector3 pos = new Vector3(b.x, prefab.transform.position.y, 1892);
+			GameObject prefab = IngameShop.Instance.slotSkillPrefabs[slotIndex];
+			int upg = GetUpgradeLevel(slotIndex);
+			PlayerSkillsType t = GetSlotSkillType(slotIndex);
+			Vector3 pos = new Vector3(spawnPoint.x, prefab.transform.position.y, 1892);
 			GameObject obj = Instantiate(prefab, pos, Quaternion.identity);
 			obj.GetComponent<SkillsMain>().Init(upg, t, GameMenuControl.Instance.skillActionArea);
 			if (obj.GetComponent<SkillsMain>().playerSkillType == PlayerSkillsType.WaterWhirlpool)
@@ -351,17 +351,17 @@ namespace Logic
 		/// Only casts when the release is beyond the drag threshold. A short drag keeps the pressed
 		/// and dragging flags set, but the icon is still destroyed.
 		/// </summary>
-		public void OnEndDrag(IngameShopControls a)
+		public void OnEndDrag(IngameShopControls skillButton)
 		{
 			if (isSkillPressed)
 			{
 				if (isDragging)
 				{
-					PlayerSkillsType cache = GetSkillType(a.battleSlot);
+					PlayerSkillsType cache = GetSkillType(skillButton.battleSlot);
 					if (dragDistance > dragThreshold)
 					{
 						//выставляем точку взрыва в экран
-						TryCastSkill(a);
+						TryCastSkill(skillButton);
 						isAreaShown = false;
 						// The area size is reset at the end of the frame rather than directly.
 						// ShowSkillArea runs afterwards and only acts when isAreaShown is false.
@@ -369,7 +369,7 @@ namespace Logic
 
 						if (HasTargetArea(cache))
 						{
-							ShowSkillArea(false, a.battleSlot, cache);
+							ShowSkillArea(false, skillButton.battleSlot, cache);
 						}
 
 						isDragging = false;
@@ -382,23 +382,23 @@ namespace Logic
 			}
 		}
 
-		public int GetSkillUpgradeState(int a)
+		public int GetSkillUpgradeState(int skillIndex)
 		{
-			return skillUpgradeStates[a];
+			return skillUpgradeStates[skillIndex];
 		}
 
-		void TryCastSkill(IngameShopControls a)
+		void TryCastSkill(IngameShopControls skillButton)
 		{
 			// Casts at most once per button: skillCast latches true. It also only casts while the
 			// catapult is the player's (side Player1).
-			if (a.skillCast == false && GlobalLogic.Instance.m_catapult != null && GlobalLogic.Instance.m_catapult.gfx == Side.Player1)
+			if (skillButton.skillCast == false && GlobalLogic.Instance.m_catapult != null && GlobalLogic.Instance.m_catapult.gfx == Side.Player1)
 			{
-				a.skillCast = true;
+				skillButton.skillCast = true;
 
-				IngameShop.Instance.StartSkillRecharge(a.battleSlot);
+				IngameShop.Instance.StartSkillRecharge(skillButton.battleSlot);
 
 				// castPosition is the cast position, the strike point set while the skill is dragged.
-				SpawnSkill(a.battleSlot, castPosition);
+				SpawnSkill(skillButton.battleSlot, castPosition);
 				TutorialManager.Instance.EndTutorial();
 			}
 		}
@@ -429,13 +429,13 @@ namespace Logic
 		/// Starts a real drag. Tap handlers clear isDragging, which makes the move and release
 		/// handlers ignore the gesture.
 		/// </summary>
-		public void OnStartDrag(IngameShopControls a)
+		public void OnStartDrag(IngameShopControls skillButton)
 		{
 			isSkillPressed = true;
 			isAreaShown = false;
 			isDragging = true;
 			GameMenuControl.Instance.skillActionArea.SetPosition(Vector3.zero);
-			CreateDragIcon(a);
+			CreateDragIcon(skillButton);
 			SoundMgr.Instance.ButtonPress();
 		}
 
@@ -457,48 +457,48 @@ namespace Logic
 			}
 		}
 
-		public PlayerSkillsType GetSlotSkillType(int a)
+		public PlayerSkillsType GetSlotSkillType(int slotIndex)
 		{
 
-			if (a > skillTypes.Length)
+			if (slotIndex > skillTypes.Length)
 			{
 				return PlayerSkillsType.None;
 			}
-			return skillTypes[slotSkills[a]];
+			return skillTypes[slotSkills[slotIndex]];
 		}
 
-		void CreateDragIcon(IngameShopControls a)
+		void CreateDragIcon(IngameShopControls skillButton)
 		{
 			canvas = GameMenuControl.Instance.dragIconCanvas;
-			dragIcon = Instantiate(a.skillIcon, GetPointerWorldPosition(), a.skillIcon.transform.rotation, canvas.transform);
+			dragIcon = Instantiate(skillButton.skillIcon, GetPointerWorldPosition(), skillButton.skillIcon.transform.rotation, canvas.transform);
 			dragIcon.transform.localScale = new Vector3(2, 2, 2);
 		}
 
-		public GameObject GetSkillPrefab(int a)
+		public GameObject GetSkillPrefab(int skillIndex)
 		{
 
-			return skillPrefabs[a];
+			return skillPrefabs[skillIndex];
 		}
 
-		public void OnEndDragPreview(IngameShopControls a)
+		public void OnEndDragPreview(IngameShopControls skillButton)
 		{
 			if (isSkillPressed)
 			{
 				if (isDragging)
 				{
-					PlayerSkillsType cache = GetSkillType(a.battleSlot);
+					PlayerSkillsType cache = GetSkillType(skillButton.battleSlot);
 
 					if (dragDistance > dragThreshold)
 					{
 						//выставляем точку взрыва в экран
-						TryCastSkill(a);
+						TryCastSkill(skillButton);
 
 						isAreaShown = true;
 						this.RunAtEndOfFrame(GameMenuControl.Instance.skillActionArea.ResetAreaSize);
 
 						if (IsPreviewAreaSkill(cache))
 						{
-							ShowSkillArea(false, a.battleSlot, cache);
+							ShowSkillArea(false, skillButton.battleSlot, cache);
 						}
 
 						isDragging = false;
@@ -579,15 +579,15 @@ namespace Logic
 			return false;
 		}
 
-		void SpawnSkill(int a, Vector3 b)
+		void SpawnSkill(int slotIndex, Vector3 spawnPoint)
 		{
 
-			GameObject c = IngameShop.Instance.slotSkillPrefabs[a];
-			int upg = GetUpgradeLevel(a);
-			PlayerSkillsType d = GetSkillType(a);
+			GameObject c = IngameShop.Instance.slotSkillPrefabs[slotIndex];
+			int upg = GetUpgradeLevel(slotIndex);
+			PlayerSkillsType d = GetSkillType(slotIndex);
 			// The effect spawns at the pointer's x but keeps the prefab's own height. A whirlpool
 			// is remembered in currentWhirlpool so it can be cleared later.
-			Vector3 newPos = new Vector3(b.x, c.transform.position.y, 0);
+			Vector3 newPos = new Vector3(spawnPoint.x, c.transform.position.y, 0);
 			GameObject obj = Instantiate(c, newPos, Quaternion.identity);
 			obj.GetComponent<SkillsMain>().Init(upg, d, GameMenuControl.Instance.skillActionArea);
 			if (obj.GetComponent<SkillsMain>().playerSkillType == PlayerSkillsType.WaterWhirlpool)
@@ -600,17 +600,17 @@ namespace Logic
 		/// Frees the slot in memory and in PlayerPrefs. It also drops activeSlot if that slot was the one
 		/// stored there.
 		/// </summary>
-		public void ClearSlot(int a)
+		public void ClearSlot(int slotIndex)
 		{
-			slotSkills[a] = -1;
-			if (activeSlot == a)
+			slotSkills[slotIndex] = -1;
+			if (activeSlot == slotIndex)
 			{
 				activeSlot = -1;
 			}
-			PlayerPrefs.SetInt(skillSlotKey + a, -1);
+			PlayerPrefs.SetInt(skillSlotKey + slotIndex, -1);
 		}
 
-		public void OnDragging(IngameShopControls a)
+		public void OnDragging(IngameShopControls skillButton)
 		{
 			if (isSkillPressed)
 			{
@@ -618,13 +618,13 @@ namespace Logic
 				{
 					//вычисляем точку удара в экран
 					Vector3 c = new Vector3(GetPointerWorldPosition().x, 0, 0);
-					dragDistance = (GetPointerWorldPosition() - a.transform.position).sqrMagnitude;
-					PlayerSkillsType cache = GetSkillType(a.battleSlot);
+					dragDistance = (GetPointerWorldPosition() - skillButton.transform.position).sqrMagnitude;
+					PlayerSkillsType cache = GetSkillType(skillButton.battleSlot);
 					//подняли/или перетащили в область боя
 					if (dragDistance > dragThreshold)
 					{
 						if (HasTargetArea(cache) == true)
-							ShowSkillArea(true, a.battleSlot, cache);
+							ShowSkillArea(true, skillButton.battleSlot, cache);
 						//Falling area needed
 						GameMenuControl.Instance.skillActionArea.SetPosition(c);
 						castPosition = c;
@@ -679,16 +679,16 @@ namespace Logic
 			}
 		}
 
-		public  float GetSkillRecharge(int a)
+		public  float GetSkillRecharge(int skillIndex)
 		{
-			return skillRechargeTimes[a];
+			return skillRechargeTimes[skillIndex];
 		}
 
-		bool IsExcludedSkill(PlayerSkillsType a)
+		bool IsExcludedSkill(PlayerSkillsType skillTypeToCheck)
 		{
 
-			if (a == PlayerSkillsType.RainOfBombs || a == PlayerSkillsType.RainOfArrows ||
-				a == PlayerSkillsType.TowerHeal)
+			if (skillTypeToCheck == PlayerSkillsType.RainOfBombs || skillTypeToCheck == PlayerSkillsType.RainOfArrows ||
+				skillTypeToCheck == PlayerSkillsType.TowerHeal)
 			{
 				return false;
 			}
@@ -764,13 +764,13 @@ namespace Logic
 			CheckSkillsPurchases();
 		}
 
-		public void OnSkillTapLarge(IngameShopControls a)
+		public void OnSkillTapLarge(IngameShopControls skillButton)
 		{
 			isSkillPressed = true;
 			isAreaShown = false;
 			isDragging = false;
 			GameMenuControl.Instance.skillActionArea.SetPosition(Vector3.zero);
-			CreateLargeDragIcon(a);
+			CreateLargeDragIcon(skillButton);
 			SoundMgr.Instance.ButtonPress();
 		}
 
