@@ -76,9 +76,9 @@ public class FreeGiftUI : MonoBehaviour
         Start_Admob.Instance.ShowRewardVideo(QuadruplePrize);
     }
 
-    private void SetPrizeGroupActive(bool a)
+    private void SetPrizeGroupActive(bool isActive)
     {
-        prizeGroup.SetActive(a);
+        prizeGroup.SetActive(isActive);
     }
 
     private void ResetPanel()
@@ -139,9 +139,9 @@ public class FreeGiftUI : MonoBehaviour
         Start_Admob.Instance.ShowRewardVideo(TriplePrize);
     }
 
-    private void SetOkButtonInteractable(bool a)
+    private void SetOkButtonInteractable(bool isInteractable)
     {
-        okButton.interactable = a;
+        okButton.interactable = isInteractable;
     }
 
     public void OpenPanel()
@@ -155,9 +155,9 @@ public class FreeGiftUI : MonoBehaviour
         }
     }
 
-    private void GiveCoins(bool a)
+    private void GiveCoins(bool isDoubled)
     {
-        if (a)
+        if (isDoubled)
         {
             // prizeAmount is changed in place, so the multiplied value is also what GivePrize
             // credits.
@@ -196,9 +196,9 @@ public class FreeGiftUI : MonoBehaviour
         return gameObject.activeSelf;
     }
 
-    public void ToggleParticleSystem(bool a)
+    public void ToggleParticleSystem(bool isActive)
     {
-        particles.SetActive(a);
+        particles.SetActive(isActive);
     }
 
     private void ShowButtons()
@@ -219,14 +219,14 @@ public class FreeGiftUI : MonoBehaviour
         return gameObject.activeSelf;
     }
 
-    public void OnOK_Click(bool a = false)
+    public void OnOK_Click(bool isDoubled = false)
     {
         // Both buttons are locked before payout so a repeated tap cannot grant the prize twice.
         SetOkButtonInteractable(false);
         SetDoubleButtonInteractable(false);
         CreateCoinsAnimation();
         // The 0.75 s wait lets the coin effect play before the balance starts counting.
-        this.RunDelayed(delegate { GiveCoins(a); }, 0.75f);
+        this.RunDelayed(delegate { GiveCoins(isDoubled); }, 0.75f);
         SoundMgr.Instance.ButtonPress();
     }
 
@@ -250,13 +250,13 @@ public class FreeGiftUI : MonoBehaviour
         OnOK_Click();
     }
 
-    private void ScaleIn(Transform a, float b = 0f, Action d = null)
+    private void ScaleIn(Transform target, float startDelay = 0f, Action onComplete = null)
     {
-        DG.Tweening.TweenSettingsExtensions.OnComplete<Tweener>(a.DOScale(Vector3.one, 0.5f).SetDelay(b).SetEase(Ease.OutBack), delegate
+        DG.Tweening.TweenSettingsExtensions.OnComplete<Tweener>(target.DOScale(Vector3.one, 0.5f).SetDelay(startDelay).SetEase(Ease.OutBack), delegate
         {
-            if (d != null)
+            if (onComplete != null)
             {
-                d();
+                onComplete();
             }
         });
     }
@@ -323,9 +323,9 @@ public class FreeGiftUI : MonoBehaviour
         OnOK_Click();
     }
 
-    private void SetPanelActive(bool a)
+    private void SetPanelActive(bool isActive)
     {
-        gameObject.SetActive(a);
+        gameObject.SetActive(isActive);
     }
 
     public void OpenPanelAlt()
@@ -352,9 +352,9 @@ public class FreeGiftUI : MonoBehaviour
         SetRandomPrize();
     }
 
-    private void SetDoubleButtonInteractable(bool a)
+    private void SetDoubleButtonInteractable(bool isInteractable)
     {
-        doubleButton.interactable = a;
+        doubleButton.interactable = isInteractable;
     }
 
     public void ShowQuadrupleAd2()

@@ -29,18 +29,18 @@ public static class GameExtensions {
     /// The delay is in scaled time, so with Time.timeScale at zero it never elapses. The action
     /// runs on the given MonoBehaviour and stops if that object is disabled or destroyed.
     /// </summary>
-    public static Coroutine RunDelayed(this MonoBehaviour a, UnityAction b, float d) {
-        return a.StartCoroutine( DelayedRoutine( b, d));
+    public static Coroutine RunDelayed(this MonoBehaviour owner, UnityAction actionToRun, float delaySeconds) {
+        return owner.StartCoroutine( DelayedRoutine( actionToRun, delaySeconds));
     }
     /// <summary>
     /// WaitForSecondsRealtime ignores Time.timeScale, so this still fires while the game is paused
     /// by a timeScale of zero.
     /// </summary>
-    public static Coroutine RunDelayedRealtime(this MonoBehaviour a, UnityAction b, float d) {
-        return a.StartCoroutine( DelayedRealtimeRoutine( b, d));
+    public static Coroutine RunDelayedRealtime(this MonoBehaviour owner, UnityAction actionToRun, float delaySeconds) {
+        return owner.StartCoroutine( DelayedRealtimeRoutine( actionToRun, delaySeconds));
     }
-    public static Coroutine RunAtEndOfFrame(this MonoBehaviour a, UnityAction b) {
-        return a.StartCoroutine( EndOfFrameRoutine( b));
+    public static Coroutine RunAtEndOfFrame(this MonoBehaviour owner, UnityAction actionToRun) {
+        return owner.StartCoroutine( EndOfFrameRoutine( actionToRun));
     }
     private static IEnumerator DelayedRoutine(UnityAction act, float time) {
         yield return new WaitForSeconds(time);
@@ -220,14 +220,14 @@ public static class GameExtensions {
         }
     }
 
-    public static void Fade(this UI.Image self, float time, float a = 0, UnityAction act = null) {
-        self.DOFade(a, time)
+    public static void Fade(this UI.Image self, float time, float targetAlpha = 0, UnityAction act = null) {
+        self.DOFade(targetAlpha, time)
             .SetEase(Ease.Linear)
             .OnComplete(() => { if (act != null) act(); });
     }
 
-    public static void Fade(this CanvasGroup self, float time, float a = 0, UnityAction act = null) {
-        self.DOFade(a, time)
+    public static void Fade(this CanvasGroup self, float time, float targetAlpha = 0, UnityAction act = null) {
+        self.DOFade(targetAlpha, time)
             .SetEase(Ease.Linear)
             .OnComplete(() => { if (act != null) act(); });
     }
@@ -498,24 +498,24 @@ public static class GameExtensions {
 
     #region Arrays
 
-    public static Vector2[] ToVector2Array(this Vector3[] a) {
-        return Array.ConvertAll(a, new Converter<Vector3, Vector2>(ToVector2));
+    public static Vector2[] ToVector2Array(this Vector3[] vectors) {
+        return Array.ConvertAll(vectors, new Converter<Vector3, Vector2>(ToVector2));
     }
 
-    public static Vector2 ToVector2(Vector3 a) {
-        return new Vector2(a.x, a.y);
+    public static Vector2 ToVector2(Vector3 vector) {
+        return new Vector2(vector.x, vector.y);
     }
 
     /// <summary>
     /// Returns a new array one shorter than the input, and the source array is not changed. For
     /// example, [a, b, c] with index 1 gives [a, c].
     /// </summary>
-    public static T[] RemoveAt<T>(this T[] a, int index) {
-        T[] b = new T[a.Length - 1];
+    public static T[] RemoveAt<T>(this T[] items, int index) {
+        T[] b = new T[items.Length - 1];
         if (index > 0)
-            Array.Copy(a, 0, b, 0, index);
-        if (index < a.Length - 1)
-            Array.Copy(a, index + 1, b, index, a.Length - index - 1);
+            Array.Copy(items, 0, b, 0, index);
+        if (index < items.Length - 1)
+            Array.Copy(items, index + 1, b, index, items.Length - index - 1);
         return b;
     }
 

@@ -7,18 +7,18 @@ using UnityEngine.Events;
 /// </summary>
 public class ParusCheckProjectile : MonoBehaviour
 {
-	private void OnTriggerEnter(Collider a)
+	private void OnTriggerEnter(Collider other)
 	{
-		if (a.gameObject.CompareTag("SailCollider"))
+		if (other.gameObject.CompareTag("SailCollider"))
 		{
-			SailDetector component = a.gameObject.GetComponent<SailDetector>();
+			SailDetector component = other.gameObject.GetComponent<SailDetector>();
 			if (component != null)
 			{
 				component.SetParus(this);
 			}
 			// Runs even when SailDetector is absent, so cloth collision is wired up on any object
 			// tagged SailCollider.
-			this.AttachCapsuleCollider(a);
+			this.AttachCapsuleCollider(other);
 		}
 	}
 
@@ -39,14 +39,14 @@ public class ParusCheckProjectile : MonoBehaviour
 		}
 	}
 
-	private void AttachCapsuleCollider(Collider a)
+	private void AttachCapsuleCollider(Collider sailCollider)
 	{
 		if (this.cloth != null)
 		{
 			// Only slot 0 is replaced, so the Cloth must already have at least one capsule
 			// collider assigned.
 			CapsuleCollider[] capsuleColliders = this.cloth.capsuleColliders;
-			CapsuleCollider component = a.GetComponent<CapsuleCollider>();
+			CapsuleCollider component = sailCollider.GetComponent<CapsuleCollider>();
 			capsuleColliders[0] = component;
 			// The array is written back through the property so the Cloth picks up the change.
 			this.cloth.capsuleColliders = capsuleColliders;

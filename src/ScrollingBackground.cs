@@ -34,17 +34,17 @@ public class ScrollingBackground : MonoBehaviour
     /// <summary>
     /// When both neighbours exist, the flag ends false.
     /// </summary>
-    public void ToggleRenderersClearFlag(bool a)
+    public void ToggleRenderersClearFlag(bool isVisible)
     {
         if (previousBackground != null)
         {
-            previousBackground.spriteRenderer.enabled = a;
+            previousBackground.spriteRenderer.enabled = isVisible;
             renderersToggled = true;
         }
 
         if (nextBackground != null)
         {
-            nextBackground.spriteRenderer.enabled = a;
+            nextBackground.spriteRenderer.enabled = isVisible;
             renderersToggled = false;
         }
     }
@@ -52,17 +52,17 @@ public class ScrollingBackground : MonoBehaviour
     /// <summary>
     /// The flag ends true if either neighbour exists.
     /// </summary>
-    public void ToggleRenderers(bool a)
+    public void ToggleRenderers(bool isVisible)
     {
         if (previousBackground != null)
         {
-            previousBackground.spriteRenderer.enabled = a;
+            previousBackground.spriteRenderer.enabled = isVisible;
             renderersToggled = true;
         }
 
         if (nextBackground != null)
         {
-            nextBackground.spriteRenderer.enabled = a;
+            nextBackground.spriteRenderer.enabled = isVisible;
             renderersToggled = true;
         }
     }
@@ -71,17 +71,17 @@ public class ScrollingBackground : MonoBehaviour
     /// When both neighbours exist, the flag ends true. With only the previous neighbour, it ends
     /// false.
     /// </summary>
-    public void ToggleRenderersSetFlag(bool a)
+    public void ToggleRenderersSetFlag(bool isVisible)
     {
         if (previousBackground != null)
         {
-            previousBackground.spriteRenderer.enabled = a;
+            previousBackground.spriteRenderer.enabled = isVisible;
             renderersToggled = false;
         }
 
         if (nextBackground != null)
         {
-            nextBackground.spriteRenderer.enabled = a;
+            nextBackground.spriteRenderer.enabled = isVisible;
             renderersToggled = true;
         }
     }

@@ -490,43 +490,43 @@ public class StatisticsManager : MonoBehaviour
     /// Copies each value and writes it through to PlayerPrefs straight away. Accuracy is copied as
     /// given, not recomputed from hits and shots.
     /// </summary>
-    public void OverwriteStatisticsData(SavedStatistics a)
+    public void OverwriteStatisticsData(SavedStatistics newStatistics)
     {
-        savedStatistics.killedShips = a.killedShips;
+        savedStatistics.killedShips = newStatistics.killedShips;
         PlayerPrefs.SetInt(shipKillsKey, savedStatistics.killedShips);
 
-        savedStatistics.playerDeathsCount = a.playerDeathsCount;
+        savedStatistics.playerDeathsCount = newStatistics.playerDeathsCount;
         PlayerPrefs.SetInt(playerDeathsKey, savedStatistics.playerDeathsCount);
 
-        savedStatistics.towerDestroyedCount = a.towerDestroyedCount;
+        savedStatistics.towerDestroyedCount = newStatistics.towerDestroyedCount;
         PlayerPrefs.SetInt(towerDestroyedKey, savedStatistics.towerDestroyedCount);
 
-        savedStatistics.crowKillsCount = a.crowKillsCount;
+        savedStatistics.crowKillsCount = newStatistics.crowKillsCount;
         PlayerPrefs.SetInt(crowKillsKey, savedStatistics.crowKillsCount);
 
-        savedStatistics.earnedMoney = a.earnedMoney;
+        savedStatistics.earnedMoney = newStatistics.earnedMoney;
         // Money is truncated toward zero. For example, 12.9 is stored as 12 and -3.7 as -3.
         PlayerPrefs.SetInt(earnedMoneyKey, (int)savedStatistics.earnedMoney);
 
-        savedStatistics.spendedMoney = a.spendedMoney;
+        savedStatistics.spendedMoney = newStatistics.spendedMoney;
         PlayerPrefs.SetInt(spendedMoneyKey, (int)savedStatistics.spendedMoney);
 
-        savedStatistics.totalShots = a.totalShots;
+        savedStatistics.totalShots = newStatistics.totalShots;
         PlayerPrefs.SetInt(totalShotsKey, savedStatistics.totalShots);
 
-        savedStatistics.totalHits = a.totalHits;
+        savedStatistics.totalHits = newStatistics.totalHits;
         PlayerPrefs.SetInt(totalHitsKey, savedStatistics.totalHits);
 
-        savedStatistics.accuracy = a.accuracy;
+        savedStatistics.accuracy = newStatistics.accuracy;
         PlayerPrefs.SetInt(accuracyKey, savedStatistics.accuracy);
 
-        // If a.projectilesStatistics is null this throws, and every stat above has already been
+        // If newStatistics.projectilesStatistics is null this throws, and every stat above has already been
         // written.
-        savedStatistics.projectilesStatistics = new ProjectileStatistics[a.projectilesStatistics.Length];
+        savedStatistics.projectilesStatistics = new ProjectileStatistics[newStatistics.projectilesStatistics.Length];
         for (int i = 0; i < savedStatistics.projectilesStatistics.Length; i++)
         {
-            savedStatistics.projectilesStatistics[i].projectileName = a.projectilesStatistics[i].projectileName;
-            savedStatistics.projectilesStatistics[i].projectilesFired = a.projectilesStatistics[i].projectilesFired;
+            savedStatistics.projectilesStatistics[i].projectileName = newStatistics.projectilesStatistics[i].projectileName;
+            savedStatistics.projectilesStatistics[i].projectilesFired = newStatistics.projectilesStatistics[i].projectilesFired;
 
             // This "name + _" key format is the one GetProjectileFiredCount reads back.
             var key = projectileShotsFiredKey + savedStatistics.projectilesStatistics[i].projectileName + "_";
@@ -605,71 +605,71 @@ public class StatisticsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// (int)c truncates each amount before it is added, so many fractional amounts lose their
+    /// (int)moneyAmount truncates each amount before it is added, so many fractional amounts lose their
     /// fractions. For example, 0.9 adds 0.
     /// </summary>
-    public void SaveEarnedMoney(float c)
+    public void SaveEarnedMoney(float moneyAmount)
     {
         int a = GetSavedInt(earnedMoneyKey);
-        int b = a + (int)c;
+        int b = a + (int)moneyAmount;
 
         savedStatistics.earnedMoney = b;
         PlayerPrefs.SetInt(earnedMoneyKey, b);
     }
 
-    public void AddEarnedMoney(float c)
+    public void AddEarnedMoney(float moneyAmount)
     {
         int a = GetSavedInt(earnedMoneyKey);
-        int b = a + (int)c;
+        int b = a + (int)moneyAmount;
 
         savedStatistics.earnedMoney = b;
         PlayerPrefs.SetInt(earnedMoneyKey, b);
     }
 
-    public void AddSpendedMoney(float c)
+    public void AddSpendedMoney(float moneyAmount)
     {
         int a = GetSavedInt(spendedMoneyKey);
-        int b = a + (int)c;
+        int b = a + (int)moneyAmount;
 
         savedStatistics.spendedMoney = b;
         PlayerPrefs.SetInt(spendedMoneyKey, b);
     }
 
-    public void OverwriteStatisticsDataDemo(SavedStatistics a)
+    public void OverwriteStatisticsDataDemo(SavedStatistics newStatistics)
     {
-        savedStatistics.killedShips = a.killedShips;
+        savedStatistics.killedShips = newStatistics.killedShips;
         PlayerPrefs.SetInt(shipKillsKey, savedStatistics.killedShips);
 
-        savedStatistics.playerDeathsCount = a.playerDeathsCount;
+        savedStatistics.playerDeathsCount = newStatistics.playerDeathsCount;
         PlayerPrefs.SetInt(playerDeathsKey, savedStatistics.playerDeathsCount);
 
-        savedStatistics.towerDestroyedCount = a.towerDestroyedCount;
+        savedStatistics.towerDestroyedCount = newStatistics.towerDestroyedCount;
         PlayerPrefs.SetInt(towerDestroyedKey, savedStatistics.towerDestroyedCount);
 
-        savedStatistics.crowKillsCount = a.crowKillsCount;
+        savedStatistics.crowKillsCount = newStatistics.crowKillsCount;
         PlayerPrefs.SetInt(crowKillsKey, savedStatistics.crowKillsCount);
 
-        savedStatistics.earnedMoney = a.earnedMoney;
+        savedStatistics.earnedMoney = newStatistics.earnedMoney;
         PlayerPrefs.SetInt(earnedMoneyKey, (int)savedStatistics.earnedMoney);
 
-        savedStatistics.spendedMoney = a.spendedMoney;
+        savedStatistics.spendedMoney = newStatistics.spendedMoney;
         PlayerPrefs.SetInt(spendedMoneyKey, (int)savedStatistics.spendedMoney);
 
-        savedStatistics.totalShots = a.totalShots;
+        savedStatistics.totalShots = newStatistics.totalShots;
         PlayerPrefs.SetInt(totalShotsKey, savedStatistics.totalShots);
 
-        savedStatistics.totalHits = a.totalHits;
+        savedStatistics.totalHits = newStatistics.totalHits;
         PlayerPrefs.SetInt(totalHitsKey, savedStatistics.totalHits);
 
-        savedStatistics.accuracy = a.accuracy;
+        savedStatistics.accuracy = newStatistics.accuracy;
         PlayerPrefs.SetInt(accuracyKey, savedStatistics.accuracy);
 
-        savedStatistics.projectilesStatistics = new ProjectileStatistics[a.projectilesStatistics.Length];
+        savedStatistics.projectilesStatistics = new ProjectileStatistics[newStatistics.projectilesStatistics.Length];
 
         for (int i = 0; i < savedStatistics.projectilesStatistics.Length; i++)
         {
-            savedStatistics.projectilesStatistics[i].projectileName = a.projectilesStatistics[i].projectileName;
-            savedStatistics.projectilesStatistics[i].projectilesFired = a.projectilesStatistics[i].projectilesFired;
+            savedStatistics.projectilesStatistics[i].projectileName = newStatistics.projectilesStatistics[i].projectileName;
+            savedStatistics.projectilesStatistics[i].projectilesFired = newStatistics.projectilesStatistics[i].projectilesFired;
 
             // This key suffix differs from the "_" one that GetProjectileFiredCount reads, so
             // LoadAllData does not read these values back.
@@ -678,10 +678,10 @@ public class StatisticsManager : MonoBehaviour
         }
     }
 
-    public void SaveSpendedMoney(float c)
+    public void SaveSpendedMoney(float moneyAmount)
     {
         int a = GetSavedInt(spendedMoneyKey);
-        int b = a + (int)c;
+        int b = a + (int)moneyAmount;
 
         savedStatistics.spendedMoney = b;
         PlayerPrefs.SetInt(spendedMoneyKey, b);
@@ -749,105 +749,105 @@ public class StatisticsManager : MonoBehaviour
         CalculateGlobalAccuracy();
     }
 
-    public void OverwriteStatisticsDataRegion(SavedStatistics a)
+    public void OverwriteStatisticsDataRegion(SavedStatistics newStatistics)
     {
-        savedStatistics.killedShips = a.killedShips;
+        savedStatistics.killedShips = newStatistics.killedShips;
         PlayerPrefs.SetInt(shipKillsKey, savedStatistics.killedShips);
 
-        savedStatistics.playerDeathsCount = a.playerDeathsCount;
+        savedStatistics.playerDeathsCount = newStatistics.playerDeathsCount;
         PlayerPrefs.SetInt(playerDeathsKey, savedStatistics.playerDeathsCount);
 
-        savedStatistics.towerDestroyedCount = a.towerDestroyedCount;
+        savedStatistics.towerDestroyedCount = newStatistics.towerDestroyedCount;
         PlayerPrefs.SetInt(towerDestroyedKey, savedStatistics.towerDestroyedCount);
 
-        savedStatistics.crowKillsCount = a.crowKillsCount;
+        savedStatistics.crowKillsCount = newStatistics.crowKillsCount;
         PlayerPrefs.SetInt(crowKillsKey, savedStatistics.crowKillsCount);
 
-        savedStatistics.earnedMoney = a.earnedMoney;
+        savedStatistics.earnedMoney = newStatistics.earnedMoney;
         PlayerPrefs.SetInt(earnedMoneyKey, (int)savedStatistics.earnedMoney);
 
-        savedStatistics.spendedMoney = a.spendedMoney;
+        savedStatistics.spendedMoney = newStatistics.spendedMoney;
         PlayerPrefs.SetInt(spendedMoneyKey, (int)savedStatistics.spendedMoney);
 
-        savedStatistics.totalShots = a.totalShots;
+        savedStatistics.totalShots = newStatistics.totalShots;
         PlayerPrefs.SetInt(totalShotsKey, savedStatistics.totalShots);
 
-        savedStatistics.totalHits = a.totalHits;
+        savedStatistics.totalHits = newStatistics.totalHits;
         PlayerPrefs.SetInt(totalHitsKey, savedStatistics.totalHits);
 
-        savedStatistics.accuracy = a.accuracy;
+        savedStatistics.accuracy = newStatistics.accuracy;
         PlayerPrefs.SetInt(accuracyKey, savedStatistics.accuracy);
 
-        savedStatistics.projectilesStatistics = new ProjectileStatistics[a.projectilesStatistics.Length];
+        savedStatistics.projectilesStatistics = new ProjectileStatistics[newStatistics.projectilesStatistics.Length];
 
         for (int i = 0; i < savedStatistics.projectilesStatistics.Length; i++)
         {
-            savedStatistics.projectilesStatistics[i].projectileName = a.projectilesStatistics[i].projectileName;
-            savedStatistics.projectilesStatistics[i].projectilesFired = a.projectilesStatistics[i].projectilesFired;
+            savedStatistics.projectilesStatistics[i].projectileName = newStatistics.projectilesStatistics[i].projectileName;
+            savedStatistics.projectilesStatistics[i].projectilesFired = newStatistics.projectilesStatistics[i].projectilesFired;
 
             var key = projectileShotsFiredKey + savedStatistics.projectilesStatistics[i].projectileName + "GR";
             PlayerPrefs.SetInt(key, savedStatistics.projectilesStatistics[i].projectilesFired);
         }
     }
 
-    public void OverwriteStatisticsDataLocale(SavedStatistics a)
+    public void OverwriteStatisticsDataLocale(SavedStatistics newStatistics)
     {
-        savedStatistics.killedShips = a.killedShips;
+        savedStatistics.killedShips = newStatistics.killedShips;
         PlayerPrefs.SetInt(shipKillsKey, savedStatistics.killedShips);
-        savedStatistics.playerDeathsCount = a.playerDeathsCount;
+        savedStatistics.playerDeathsCount = newStatistics.playerDeathsCount;
         PlayerPrefs.SetInt(playerDeathsKey, savedStatistics.playerDeathsCount);
-        savedStatistics.towerDestroyedCount = a.towerDestroyedCount;
+        savedStatistics.towerDestroyedCount = newStatistics.towerDestroyedCount;
         PlayerPrefs.SetInt(towerDestroyedKey, savedStatistics.towerDestroyedCount);
-        savedStatistics.crowKillsCount = a.crowKillsCount;
+        savedStatistics.crowKillsCount = newStatistics.crowKillsCount;
         PlayerPrefs.SetInt(crowKillsKey, savedStatistics.crowKillsCount);
-        savedStatistics.earnedMoney = a.earnedMoney;
+        savedStatistics.earnedMoney = newStatistics.earnedMoney;
         PlayerPrefs.SetInt(earnedMoneyKey, (int)savedStatistics.earnedMoney);
-        savedStatistics.spendedMoney = a.spendedMoney;
+        savedStatistics.spendedMoney = newStatistics.spendedMoney;
         PlayerPrefs.SetInt(spendedMoneyKey, (int)savedStatistics.spendedMoney);
-        savedStatistics.totalShots = a.totalShots;
+        savedStatistics.totalShots = newStatistics.totalShots;
         PlayerPrefs.SetInt(totalShotsKey, savedStatistics.totalShots);
-        savedStatistics.totalHits = a.totalHits;
+        savedStatistics.totalHits = newStatistics.totalHits;
         PlayerPrefs.SetInt(totalHitsKey, savedStatistics.totalHits);
-        savedStatistics.accuracy = a.accuracy;
+        savedStatistics.accuracy = newStatistics.accuracy;
         PlayerPrefs.SetInt(accuracyKey, savedStatistics.accuracy);
-        savedStatistics.projectilesStatistics = new ProjectileStatistics[a.projectilesStatistics.Length];
+        savedStatistics.projectilesStatistics = new ProjectileStatistics[newStatistics.projectilesStatistics.Length];
 
         for (int i = 0; i < savedStatistics.projectilesStatistics.Length; i++)
         {
-            savedStatistics.projectilesStatistics[i].projectileName = a.projectilesStatistics[i].projectileName;
-            savedStatistics.projectilesStatistics[i].projectilesFired = a.projectilesStatistics[i].projectilesFired;
+            savedStatistics.projectilesStatistics[i].projectileName = newStatistics.projectilesStatistics[i].projectileName;
+            savedStatistics.projectilesStatistics[i].projectilesFired = newStatistics.projectilesStatistics[i].projectilesFired;
 
             var key = projectileShotsFiredKey + savedStatistics.projectilesStatistics[i].projectileName + "com.kokosoft.preciselocale.PreciseLocale";
             PlayerPrefs.SetInt(key, savedStatistics.projectilesStatistics[i].projectilesFired);
         }
     }
 
-    public void OverwriteStatisticsDataArrow(SavedStatistics a)
+    public void OverwriteStatisticsDataArrow(SavedStatistics newStatistics)
     {
-        savedStatistics.killedShips = a.killedShips;
+        savedStatistics.killedShips = newStatistics.killedShips;
         PlayerPrefs.SetInt(shipKillsKey, savedStatistics.killedShips);
-        savedStatistics.playerDeathsCount = a.playerDeathsCount;
+        savedStatistics.playerDeathsCount = newStatistics.playerDeathsCount;
         PlayerPrefs.SetInt(playerDeathsKey, savedStatistics.playerDeathsCount);
-        savedStatistics.towerDestroyedCount = a.towerDestroyedCount;
+        savedStatistics.towerDestroyedCount = newStatistics.towerDestroyedCount;
         PlayerPrefs.SetInt(towerDestroyedKey, savedStatistics.towerDestroyedCount);
-        savedStatistics.crowKillsCount = a.crowKillsCount;
+        savedStatistics.crowKillsCount = newStatistics.crowKillsCount;
         PlayerPrefs.SetInt(crowKillsKey, savedStatistics.crowKillsCount);
-        savedStatistics.earnedMoney = a.earnedMoney;
+        savedStatistics.earnedMoney = newStatistics.earnedMoney;
         PlayerPrefs.SetInt(earnedMoneyKey, (int)savedStatistics.earnedMoney);
-        savedStatistics.spendedMoney = a.spendedMoney;
+        savedStatistics.spendedMoney = newStatistics.spendedMoney;
         PlayerPrefs.SetInt(spendedMoneyKey, (int)savedStatistics.spendedMoney);
-        savedStatistics.totalShots = a.totalShots;
+        savedStatistics.totalShots = newStatistics.totalShots;
         PlayerPrefs.SetInt(totalShotsKey, savedStatistics.totalShots);
-        savedStatistics.totalHits = a.totalHits;
+        savedStatistics.totalHits = newStatistics.totalHits;
         PlayerPrefs.SetInt(totalHitsKey, savedStatistics.totalHits);
-        savedStatistics.accuracy = a.accuracy;
+        savedStatistics.accuracy = newStatistics.accuracy;
         PlayerPrefs.SetInt(accuracyKey, savedStatistics.accuracy);
-        savedStatistics.projectilesStatistics = new ProjectileStatistics[a.projectilesStatistics.Length];
+        savedStatistics.projectilesStatistics = new ProjectileStatistics[newStatistics.projectilesStatistics.Length];
 
         for (int i = 0; i < savedStatistics.projectilesStatistics.Length; i++)
         {
-            savedStatistics.projectilesStatistics[i].projectileName = a.projectilesStatistics[i].projectileName;
-            savedStatistics.projectilesStatistics[i].projectilesFired = a.projectilesStatistics[i].projectilesFired;
+            savedStatistics.projectilesStatistics[i].projectileName = newStatistics.projectilesStatistics[i].projectileName;
+            savedStatistics.projectilesStatistics[i].projectilesFired = newStatistics.projectilesStatistics[i].projectilesFired;
 
             var key = projectileShotsFiredKey + savedStatistics.projectilesStatistics[i].projectileName + "e_arrow";
             PlayerPrefs.SetInt(key, savedStatistics.projectilesStatistics[i].projectilesFired);
@@ -916,9 +916,9 @@ public class StatisticsManager : MonoBehaviour
     /// The new count comes from PlayerPrefs, not from the array. An unknown rank gives index -1 and
     /// throws before anything is saved.
     /// </summary>
-    public void SaveProjectileFired(ProjectileBehaviour.ProjectileRank a)
+    public void SaveProjectileFired(ProjectileBehaviour.ProjectileRank projectileRank)
     {
-        string b = a.ToString();
+        string b = projectileRank.ToString();
 
         int d = GetProjectileFiredCount(b);
         int e = d + 1;
@@ -930,9 +930,9 @@ public class StatisticsManager : MonoBehaviour
         PlayerPrefs.SetInt(key, e);
     }
 
-    public void SaveProjectileFiredEnemyBody(ProjectileBehaviour.ProjectileRank a)
+    public void SaveProjectileFiredEnemyBody(ProjectileBehaviour.ProjectileRank projectileRank)
     {
-        string b = a.ToString();
+        string b = projectileRank.ToString();
 
         int d = GetProjectileFiredCount(b);
         int e = d + 1;
@@ -950,9 +950,9 @@ public class StatisticsManager : MonoBehaviour
     /// Adds nothing. It copies the stored "_" count into the array and writes it under another
     /// suffix.
     /// </summary>
-    public void ResaveProjectileFiredUsd(ProjectileBehaviour.ProjectileRank a)
+    public void ResaveProjectileFiredUsd(ProjectileBehaviour.ProjectileRank projectileRank)
     {
-        string b = a.ToString();
+        string b = projectileRank.ToString();
 
         int d = GetProjectileFiredCount(b);
         int e = d + 0;
@@ -967,25 +967,25 @@ public class StatisticsManager : MonoBehaviour
     /// <summary>
     /// A missing key yields 0, so stats that were never saved start from zero.
     /// </summary>
-    private int GetSavedInt(string c)
+    private int GetSavedInt(string prefsKey)
     {
         int a = 0;
 
-        if (PlayerPrefs.HasKey(c))
+        if (PlayerPrefs.HasKey(prefsKey))
         {
-            a = PlayerPrefs.GetInt(c);
+            a = PlayerPrefs.GetInt(prefsKey);
         }
 
         return a;
     }
 
-    private int GetStoredInt(string c)
+    private int GetStoredInt(string prefsKey)
     {
         int a = 0;
 
-        if (PlayerPrefs.HasKey(c))
+        if (PlayerPrefs.HasKey(prefsKey))
         {
-            a = PlayerPrefs.GetInt(c);
+            a = PlayerPrefs.GetInt(prefsKey);
         }
 
         return a;

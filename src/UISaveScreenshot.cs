@@ -35,7 +35,7 @@ public class UISaveScreenshot : MonoBehaviour
         flashScreen.onComplete.RemoveAllListeners();
     }
 
-    public void AnimateSnapshot(Action a)
+    public void AnimateSnapshot(Action onFinished)
     {
         var t = img.transform;
         var sc = Vector3.one * 0.55f;
@@ -52,10 +52,10 @@ public class UISaveScreenshot : MonoBehaviour
         t.DOScale(sc, 0.4f).SetEase(Ease.OutSine);
         // Only the rotation tween carries the callback. Both tweens last 0.4 s, so the caption
         // starts once the picture settles.
-        t.DORotate(rot, 0.4f).OnComplete(() => ShowText(a));
+        t.DORotate(rot, 0.4f).OnComplete(() => ShowText(onFinished));
     }
 
-    private void StopShowingSnapshot(Action a)
+    private void StopShowingSnapshot(Action onFinished)
     {
         screenshotSave.SetActive(false);
         // Reset the picture, caption and bar to their starting state so the next show scales the
@@ -68,7 +68,7 @@ public class UISaveScreenshot : MonoBehaviour
         bottom.transform.localScale = Vector3.zero;
         flashScreen.gameObject.SetActive(false);
         // The callback runs only after the overlay is fully hidden and reset.
-        a?.Invoke();
+        onFinished?.Invoke();
     }
 
     public void SetImage(Sprite s)
@@ -78,13 +78,13 @@ public class UISaveScreenshot : MonoBehaviour
         img.sprite = s;
     }
 
-    private void ShowText(Action a)
+    private void ShowText(Action onFinished)
     {
         text.color = Color.white;
         text.transform.DOScale(Vector3.one, 0.35f).SetDelay(0.2f).SetEase(Ease.OutBack);
         // The bottom bar's callback drives the sequence because it ends last: 0.5 s delay plus
         // 0.35 s gives 0.85 s, against 0.55 s for the caption.
-        bottom.transform.DOScale(Vector3.one, 0.35f).SetEase(Ease.OutBack).SetDelay(0.5f).OnComplete(() => Next(a));
+        bottom.transform.DOScale(Vector3.one, 0.35f).SetEase(Ease.OutBack).SetDelay(0.5f).OnComplete(() => Next(onFinished));
     }
 
     public void SetImage1(Sprite s)
@@ -94,9 +94,9 @@ public class UISaveScreenshot : MonoBehaviour
         img.sprite = s;
     }
 
-    private void ShowText1(Action a)
+    private void ShowText1(Action onFinished)
     {
-        img.transform.DOScale(Vector3.zero, 0.2f).OnComplete(() => StopShowingSnapshot(a));
+        img.transform.DOScale(Vector3.zero, 0.2f).OnComplete(() => StopShowingSnapshot(onFinished));
     }
 
     public void SetImage2(Sprite s)
@@ -146,9 +146,9 @@ public class UISaveScreenshot : MonoBehaviour
         flashScreen.onComplete.AddListener(HideFlash);
     }
 
-    private void Next(Action a)
+    private void Next(Action onFinished)
     {
-        this.RunDelayed(() => ShowText1(a), 1.2f);
+        this.RunDelayed(() => ShowText1(onFinished), 1.2f);
     }
 
     public void DoFlash()

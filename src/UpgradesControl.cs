@@ -42,10 +42,10 @@ public class UpgradesControl : MonoBehaviour
     }
 
 
-    public void AddWaterMine( UpgradeWaterMine a )
+    public void AddWaterMine( UpgradeWaterMine waterMine )
     {
-        if (!spawnedWaterMines.Contains(a))
-            spawnedWaterMines.Add(a);
+        if (!spawnedWaterMines.Contains(waterMine))
+            spawnedWaterMines.Add(waterMine);
     }
 
     void SpawnSpikeWall()
@@ -81,13 +81,13 @@ public class UpgradesControl : MonoBehaviour
 
     }
 
-    public void EnableWaterMines( float a )
+    public void EnableWaterMines( float enableDelay )
     {
         for (int i = 0; i < spawnedWaterMines.Count; i++)
         {
             if (spawnedWaterMines[i] != null)
             {
-                spawnedWaterMines[i].EnableMineAfterWhirlpool(a);
+                spawnedWaterMines[i].EnableMineAfterWhirlpool(enableDelay);
             }
         }
     }
@@ -101,14 +101,14 @@ public class UpgradesControl : MonoBehaviour
         }
     }
 
-    public void ApplyWaterMinesDrag( float a )
+    public void ApplyWaterMinesDrag( float newDrag )
     {
         for (int i = 0; i < spawnedWaterMines.Count; i++)
         {
             if (spawnedWaterMines[i] != null)
             {
                 if (!spawnedWaterMines[i].GetComponent<ProjectileBomb>().isStuckInWhirlpool)
-                    spawnedWaterMines[i].masterOfSolitude.drag = a;
+                    spawnedWaterMines[i].masterOfSolitude.drag = newDrag;
             }
         }
     }
@@ -119,19 +119,19 @@ public class UpgradesControl : MonoBehaviour
         GameObject.Destroy(currentTower.transform.parent.gameObject);
     }
 
-    public void AddMineToList( UpgradeWaterMine a )
+    public void AddMineToList( UpgradeWaterMine waterMine )
     {
-        if (!spawnedWaterMines.Contains(a))
-            spawnedWaterMines.Add(a);
+        if (!spawnedWaterMines.Contains(waterMine))
+            spawnedWaterMines.Add(waterMine);
     }
 
-    public void SetWaterMinesDrag( float a, float b )
+    public void SetWaterMinesDrag( float newDrag, float delaySeconds )
     {
-        // Applies the drag after a delay of b through RunDelayed, with this as the owner.
+        // Applies the drag after a delay of delaySeconds through RunDelayed, with this as the owner.
         this.RunDelayed(() =>
         {
-            SetWaterMinesDrag(a);
-        }, b);
+            SetWaterMinesDrag(newDrag);
+        }, delaySeconds);
     }
 
     public void RemoveAllWaterMines()
@@ -156,15 +156,15 @@ public class UpgradesControl : MonoBehaviour
         }
     }
 
-    void SpawnWaterMines( bool a )
+    void SpawnWaterMines( bool onlyLatest )
     {
         int state = GetUpgradeUpgradeState(1);
-        // Nothing spawns once spawnedWaterMineCount reaches the bought level. a set spawns only the newest slot
+        // Nothing spawns once spawnedWaterMineCount reaches the bought level. onlyLatest set spawns only the newest slot
         // (state - 1); otherwise every slot up to state is tried, and occupied slots are skipped
         // in SpawnWaterMine.
         if (spawnedWaterMineCount < state)
         {
-            if (a)
+            if (onlyLatest)
             {
                 SpawnLatestWaterMine(state - 1);
             }
@@ -193,37 +193,37 @@ public class UpgradesControl : MonoBehaviour
         spawnedWaterMineCount = 1;
     }
 
-    public void RemoveWaterMine( UpgradeWaterMine a )
+    public void RemoveWaterMine( UpgradeWaterMine waterMine )
     {
-        if (spawnedWaterMines.Contains(a))
-            spawnedWaterMines.Remove(a);
+        if (spawnedWaterMines.Contains(waterMine))
+            spawnedWaterMines.Remove(waterMine);
     }
 
-    public void UnregisterWaterMine( UpgradeWaterMine a )
+    public void UnregisterWaterMine( UpgradeWaterMine waterMine )
     {
-        if (spawnedWaterMines.Contains(a))
-            spawnedWaterMines.Remove(a);
+        if (spawnedWaterMines.Contains(waterMine))
+            spawnedWaterMines.Remove(waterMine);
     }
 
-    public bool HasBoughtUpgradeOfType( int a )
+    public bool HasBoughtUpgradeOfType( int upgradeType )
     {
         // upgradeStates is indexed by upgrade type; any level above 0 counts as bought. An index
         // outside it throws.
-        if (NewDataController.Instance.upgradeStates[a] > 0)
+        if (NewDataController.Instance.upgradeStates[upgradeType] > 0)
             return true;
 
         return false;
     }
 
-    public void SpawnUpgradeOfType( int a, bool b )
+    public void SpawnUpgradeOfType( int upgradeType, bool onlyLatestMine )
     {
-        switch (a)
+        switch (upgradeType)
         {
             case 0:
                 SpawnSpikeWall();
                 break;
             case 1:
-                SpawnWaterMines(b);
+                SpawnWaterMines(onlyLatestMine);
                 break;
             // This dispatcher maps the tower to case 2, as SetUpgradeInGame does.
             case 2:
@@ -237,21 +237,21 @@ public class UpgradesControl : MonoBehaviour
         GameObject.Destroy(currentTower.transform.parent.gameObject);
     }
 
-    public void RemoveMineToList( UpgradeWaterMine a )
+    public void RemoveMineToList( UpgradeWaterMine waterMine )
     {
-        if (spawnedWaterMines.Contains(a))
-            spawnedWaterMines.Remove(a);
+        if (spawnedWaterMines.Contains(waterMine))
+            spawnedWaterMines.Remove(waterMine);
     }
 
-    public void SetUpgradeInGame( int a, bool b )
+    public void SetUpgradeInGame( int upgradeType, bool onlyLatestMine )
     {
-        switch (a)
+        switch (upgradeType)
         {
             case 0:
                 SpawnSpikeWall();
                 break;
             case 1:
-                SpawnWaterMines(b);
+                SpawnWaterMines(onlyLatestMine);
                 break;
             case 2:
                 SpawnTower();
@@ -287,9 +287,9 @@ public class UpgradesControl : MonoBehaviour
         SetUpgradeInGame(2, false);
     }
 
-    void SpawnWaterMine( int a, bool b = false )
+    void SpawnWaterMine( int slotIndex, bool delayedStart = false )
     {
-        Transform tm = GetWaterMineSlot(a);
+        Transform tm = GetWaterMineSlot(slotIndex);
         // A slot with any child is treated as filled, which keeps repeated calls from stacking
         // mines and from raising spawnedWaterMineCount.
         if (tm.childCount != 0)
@@ -298,24 +298,24 @@ public class UpgradesControl : MonoBehaviour
         waterMinePrefab = InitController.InitData.GetUpgradesPrefab(1);
         GameObject go = GameObject.Instantiate(waterMinePrefab, tm.position, Quaternion.identity, tm);
         UpgradeWaterMine gm = go.GetComponent<UpgradeWaterMine>();
-        gm.Init(b);
+        gm.Init(delayedStart);
         gm.mineUpgradeType = UpgradeObjectType.WaterMine;
         AddMineToList(gm);
         spawnedWaterMineCount++;
     }
 
-    Transform GetWaterMineSlot( int a )
+    Transform GetWaterMineSlot( int slotIndex )
     {
         Transform tm;
         if (SELNONO_ScenesLoader.instance.IsMenuScene())
         {
             tm = GameObject.FindObjectOfType<MenuControl>().menuWaterMineSlots;
-            return tm.GetChild(a);
+            return tm.GetChild(slotIndex);
         }
         else if (SELNONO_ScenesLoader.instance.IsGameScene())
         {
             tm = GlobalLogic.Instance.waterMineSlots;
-            return tm.GetChild(a);
+            return tm.GetChild(slotIndex);
         }
         // Returns null outside menu and game scenes; the caller then throws on childCount.
         return null;
@@ -383,25 +383,25 @@ public class UpgradesControl : MonoBehaviour
         SpawnBaseTowerIfNeeded();
     }
 
-    public float GetSpikeWallHealthByLevel( int a )
+    public float GetSpikeWallHealthByLevel( int spikeWallLevel )
     {
-        // Returns -1 only for an empty table; level a is 1-based, so level 1 reads spikeWallHealths[0], and a
-        // of 0 or past the end throws.
+        // Returns -1 only for an empty table; spikeWallLevel is 1-based, so level 1 reads spikeWallHealths[0], and a
+        // spikeWallLevel of 0 or past the end throws.
         if (spikeWallHealths.Length <= 0)
             return -1f;
 
-        return spikeWallHealths[a - 1];
+        return spikeWallHealths[spikeWallLevel - 1];
     }
 
-    public int GetUpgradeUpgradeState( int a )
+    public int GetUpgradeUpgradeState( int upgradeType )
     {
         // Negative types return -1 without touching upgradeStates.
-        return (a >= 0) ? NewDataController.Instance.upgradeStates[a] : -1;
+        return (upgradeType >= 0) ? NewDataController.Instance.upgradeStates[upgradeType] : -1;
     }
 
-    public bool IsUpgradeBought( int a )
+    public bool IsUpgradeBought( int upgradeType )
     {
-        if (NewDataController.Instance.upgradeStates[a] > 0)
+        if (NewDataController.Instance.upgradeStates[upgradeType] > 0)
             return true;
 
         return false;
@@ -412,21 +412,21 @@ public class UpgradesControl : MonoBehaviour
         GameObject.Destroy(currentTower.transform.parent.gameObject);
     }
 
-    public void RemoveMineFromList( UpgradeWaterMine a )
+    public void RemoveMineFromList( UpgradeWaterMine waterMine )
     {
-        if (spawnedWaterMines.Contains(a))
-            spawnedWaterMines.Remove(a);
+        if (spawnedWaterMines.Contains(waterMine))
+            spawnedWaterMines.Remove(waterMine);
     }
 
-    public void ForgetWaterMine( UpgradeWaterMine a )
+    public void ForgetWaterMine( UpgradeWaterMine waterMine )
     {
-        if (spawnedWaterMines.Contains(a))
-            spawnedWaterMines.Remove(a);
+        if (spawnedWaterMines.Contains(waterMine))
+            spawnedWaterMines.Remove(waterMine);
     }
 
-    void SpawnWaterMineAt( int a )
+    void SpawnWaterMineAt( int slotIndex )
     {
-        SpawnWaterMine(a);
+        SpawnWaterMine(slotIndex);
     }
 
     public void RemoveUpgrades()
@@ -438,12 +438,12 @@ public class UpgradesControl : MonoBehaviour
         }
     }
 
-    void SpawnLatestWaterMine( int a )
+    void SpawnLatestWaterMine( int slotIndex )
     {
-        SpawnWaterMine(a, true);
+        SpawnWaterMine(slotIndex, true);
     }
 
-    public void SetWaterMinesDrag( float a )
+    public void SetWaterMinesDrag( float newDrag )
     {
         for (int i = 0; i < spawnedWaterMines.Count; i++)
         {
@@ -451,7 +451,7 @@ public class UpgradesControl : MonoBehaviour
             {
                 // Mines whose ProjectileBomb has igo set keep their current drag.
                 if (!spawnedWaterMines[i].GetComponent<ProjectileBomb>().isStuckInWhirlpool)
-                    spawnedWaterMines[i].masterOfSolitude.drag = a;
+                    spawnedWaterMines[i].masterOfSolitude.drag = newDrag;
             }
         }
     }

@@ -127,40 +127,40 @@ namespace Logic
 
         /// <summary>
         /// Each GetModify method multiplies the input by a per-material factor. A type outside the
-        /// enum returns a fixed value that ignores a.
+        /// enum returns a fixed value that ignores the input.
         /// </summary>
-        public float GetModifyMass(float a)
+        public float GetModifyMass(float baseMass)
         {
             switch (type)
             {
-                case PartType.Stone:  return a * 1763f;
-                case PartType.StoneThorns:  return a * 679f;
-                case PartType.Barrel:  return a * 1506f;
-                case PartType.AcidBarrel:  return a * 1896f;
+                case PartType.Stone:  return baseMass * 1763f;
+                case PartType.StoneThorns:  return baseMass * 679f;
+                case PartType.Barrel:  return baseMass * 1506f;
+                case PartType.AcidBarrel:  return baseMass * 1896f;
             }
             return 502f;
         }
 
-        public float GetModifyDrag(float a)
+        public float GetModifyDrag(float baseDrag)
         {
             switch (type)
             {
-                case PartType.Stone:  return a * 1845f;
-                case PartType.StoneThorns:  return a * 265f;
-                case PartType.Barrel:  return a * 128f;
-                case PartType.AcidBarrel:  return a * 1780f;
+                case PartType.Stone:  return baseDrag * 1845f;
+                case PartType.StoneThorns:  return baseDrag * 265f;
+                case PartType.Barrel:  return baseDrag * 128f;
+                case PartType.AcidBarrel:  return baseDrag * 1780f;
             }
             return 1f;
         }
 
-        public float GetModifyDestroyDelay(float a)
+        public float GetModifyDestroyDelay(float baseDestroyDelay)
         {
             switch (type)
             {
-                case PartType.Stone:  return a * 112f;
-                case PartType.StoneThorns:  return a * 1779f;
-                case PartType.Barrel:  return a * 1565f;
-                case PartType.AcidBarrel:  return a * 497f;
+                case PartType.Stone:  return baseDestroyDelay * 112f;
+                case PartType.StoneThorns:  return baseDestroyDelay * 1779f;
+                case PartType.Barrel:  return baseDestroyDelay * 1565f;
+                case PartType.AcidBarrel:  return baseDestroyDelay * 497f;
             }
             return 1141f;
         }
@@ -174,17 +174,17 @@ namespace Logic
 
         /// <summary>
         /// Multiplier on incoming damage. Thorns hit harder than plain stone, and barrels much
-        /// less. For a = 40, Stone gives 40, StoneThorns 50, Barrel 10 and AcidBarrel 12. Any other
+        /// less. For incomingDamage = 40, Stone gives 40, StoneThorns 50, Barrel 10 and AcidBarrel 12. Any other
         /// type gives 0.
         /// </summary>
-        public float GetDamage(float a)
+        public float GetDamage(float incomingDamage)
         {
             switch (type)
             {
-                case PartType.Stone: return a * 1;
-                case PartType.StoneThorns: return a * 1.25f;
-                case PartType.Barrel: return a * .25f;
-                case PartType.AcidBarrel: return a * .30f;
+                case PartType.Stone: return incomingDamage * 1;
+                case PartType.StoneThorns: return incomingDamage * 1.25f;
+                case PartType.Barrel: return incomingDamage * .25f;
+                case PartType.AcidBarrel: return incomingDamage * .30f;
             }
             return 0;
         }
