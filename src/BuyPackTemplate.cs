@@ -42,11 +42,11 @@ public class BuyPackTemplate : ScriptableObject
     /// Every indexed getter expects a valid index into its array and throws
     /// IndexOutOfRangeException otherwise; an empty or unset array fails on any index.
     /// </summary>
-    public int osw(int a)
+    public int osw(int skillIndex)
     {
         // A skill missing from this switch falls through to the default, so adding a
         // PlayerSkillsType value changes this result until a case is added.
-        switch (skillsData[a].skill)
+        switch (skillsData[skillIndex].skill)
         {
             case PlayerSkillsType.RainOfArrows:
                 return 1;
@@ -75,9 +75,9 @@ public class BuyPackTemplate : ScriptableObject
     /// Maps each listed skill to 0..8 in declaration order, e.g. RainOfBombs gives 2; any other
     /// skill gives -9999.
     /// </summary>
-    public int GetSkillIndex(int a)
+    public int GetSkillIndex(int skillIndex)
     {
-        switch (skillsData[a].skill)
+        switch (skillsData[skillIndex].skill)
         {
             case PlayerSkillsType.RainOfArrows:
                 return 0;
@@ -102,9 +102,9 @@ public class BuyPackTemplate : ScriptableObject
         }
     }
 
-    public int GetSkillIndexRem(int a)
+    public int GetSkillIndexRem(int skillIndex)
     {
-        switch (skillsData[a].skill)
+        switch (skillsData[skillIndex].skill)
         {
             case PlayerSkillsType.RainOfArrows:
                 return 0;
@@ -132,9 +132,9 @@ public class BuyPackTemplate : ScriptableObject
     /// <summary>
     /// Returns the raw inspector level, with no range check.
     /// </summary>
-    public int GetRawUpgradeLevel(int a)
+    public int GetRawUpgradeLevel(int upgradeIndex)
     {
-        return upgradesData[a].upgradeLevel;
+        return upgradesData[upgradeIndex].upgradeLevel;
     }
     /// <summary>
     /// Reads only the first helmet entry, so helmetsData needs at least one element.
@@ -152,9 +152,9 @@ public class BuyPackTemplate : ScriptableObject
         return helmetsData[1].helmet;
     }
 
-    public int GetProjectileSlotRem(int a)
+    public int GetProjectileSlotRem(int projectileIndex)
     {
-        switch (projectiles[a].projectile)
+        switch (projectiles[projectileIndex].projectile)
         {
             case ProjectilesType.Tripple:
                 return 1;
@@ -266,9 +266,9 @@ public class BuyPackTemplate : ScriptableObject
     /// <summary>
     /// Maps every listed projectile to a distinct value from 1 to 9; an unlisted type gives -9999.
     /// </summary>
-    public int GetProjectileSlot(int a)
+    public int GetProjectileSlot(int projectileIndex)
     {
-        switch (projectiles[a].projectile)
+        switch (projectiles[projectileIndex].projectile)
         {
             case ProjectilesType.Steel:
                 return 4;
@@ -305,9 +305,9 @@ public class BuyPackTemplate : ScriptableObject
     /// Only SpikeWall and Tower have their own cases; every other upgrade, including None, gives
     /// 90.
     /// </summary>
-    public int ose(int a)
+    public int ose(int upgradeIndex)
     {
-        switch (upgradesData[a].upgrade)
+        switch (upgradesData[upgradeIndex].upgrade)
         {
             case UpgradeType.SpikeWall:
                 return 1;
@@ -318,9 +318,9 @@ public class BuyPackTemplate : ScriptableObject
         }
     }
 
-    public int orp(int a)
+    public int orp(int upgradeIndex)
     {
-        switch (upgradesData[a].upgrade)
+        switch (upgradesData[upgradeIndex].upgrade)
         {
             case UpgradeType.None:
                 return 1;
@@ -349,9 +349,9 @@ public class BuyPackTemplate : ScriptableObject
     /// <summary>
     /// Maps SpikeWall, WaterMine and Tower to 0, 1 and 2; other upgrades give -9999.
     /// </summary>
-    public int GetUpgradeSlotIndex(int a)
+    public int GetUpgradeSlotIndex(int upgradeIndex)
     {
-        switch (upgradesData[a].upgrade)
+        switch (upgradesData[upgradeIndex].upgrade)
         {
             case UpgradeType.SpikeWall:
                 return 0;
@@ -367,16 +367,16 @@ public class BuyPackTemplate : ScriptableObject
     /// <summary>
     /// GetProjectileAmount, GetProjectileAmountRem and GetProjectileQuantity all return the same amount field for the given index.
     /// </summary>
-    public int GetProjectileAmount(int a) => projectiles[a].amount;
+    public int GetProjectileAmount(int projectileIndex) => projectiles[projectileIndex].amount;
 
     public int GetCatapultUpgrade()
     {
         return catapult[0].catapultUpgrade;
     }
 
-    public int GetProjectileAmountRem(int a)
+    public int GetProjectileAmountRem(int projectileIndex)
     {
-        return projectiles[a].amount;
+        return projectiles[projectileIndex].amount;
     }
 
     /// <summary>
@@ -397,11 +397,11 @@ public class BuyPackTemplate : ScriptableObject
         }
     }
 
-    public int GetProjectileQuantity(int a) => projectiles[a].amount;
+    public int GetProjectileQuantity(int projectileIndex) => projectiles[projectileIndex].amount;
 
-    public int orq(int a)
+    public int orq(int upgradeIndex)
     {
-        switch (upgradesData[a].upgrade)
+        switch (upgradesData[upgradeIndex].upgrade)
         {
             case UpgradeType.None:
                 return 1;
@@ -414,9 +414,9 @@ public class BuyPackTemplate : ScriptableObject
         }
     }
 
-    public int osl(int a)
+    public int osl(int projectileIndex)
     {
-        switch (projectiles[a].projectile)
+        switch (projectiles[projectileIndex].projectile)
         {
             case ProjectilesType.Tripple:
                 return 0;
@@ -441,13 +441,13 @@ public class BuyPackTemplate : ScriptableObject
         }
     }
 
-    public int GetSkillAmount(int a) => skillsData[a].amount;
+    public int GetSkillAmount(int skillIndex) => skillsData[skillIndex].amount;
 
-    public int GetSkillUpgradeLevel(int a) => skillsData[a].skillUpgradeLevel;
+    public int GetSkillUpgradeLevel(int skillIndex) => skillsData[skillIndex].skillUpgradeLevel;
 
-    public int GetUpgradeSlotIndexRem(int a)
+    public int GetUpgradeSlotIndexRem(int upgradeIndex)
     {
-        switch (upgradesData[a].upgrade)
+        switch (upgradesData[upgradeIndex].upgrade)
         {
             case UpgradeType.None:
                 return 0;
@@ -460,7 +460,7 @@ public class BuyPackTemplate : ScriptableObject
         }
     }
 
-    public int GetPackUpgradeLevel(int a) => upgradesData[a].upgradeLevel;
+    public int GetPackUpgradeLevel(int upgradeIndex) => upgradesData[upgradeIndex].upgradeLevel;
 
     /// <summary>
     /// DoubleCatapult is handled only here; Ballista and unlisted types return -1 after the switch.

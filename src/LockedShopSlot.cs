@@ -101,39 +101,39 @@ public class LockedShopSlot : MonoBehaviour
   /// All the setters below write the same key. The only thing that matters is the value passed: 1
   /// or 0.
   /// </summary>
-  private void SetUnlockPref(int A_1)
+  private void SetUnlockPref(int prefValue)
   {
-    UnityEngine.PlayerPrefs.SetInt(this.playerPrefString, A_1);
+    UnityEngine.PlayerPrefs.SetInt(this.playerPrefString, prefValue);
   }
 
-  private void WritePrefValue(int A_1)
+  private void WritePrefValue(int prefValue)
   {
-    UnityEngine.PlayerPrefs.SetInt(this.playerPrefString, A_1);
+    UnityEngine.PlayerPrefs.SetInt(this.playerPrefString, prefValue);
   }
 
-  private void SetPrefValue(int A_1)
+  private void SetPrefValue(int prefValue)
   {
-    UnityEngine.PlayerPrefs.SetInt(this.playerPrefString, A_1);
+    UnityEngine.PlayerPrefs.SetInt(this.playerPrefString, prefValue);
   }
 
-  private void SaveUnlockState(int A_1)
+  private void SaveUnlockState(int prefValue)
   {
-    UnityEngine.PlayerPrefs.SetInt(this.playerPrefString, A_1);
+    UnityEngine.PlayerPrefs.SetInt(this.playerPrefString, prefValue);
   }
 
-  private void StorePrefValue(int A_1)
+  private void StorePrefValue(int prefValue)
   {
-    UnityEngine.PlayerPrefs.SetInt(this.playerPrefString, A_1);
+    UnityEngine.PlayerPrefs.SetInt(this.playerPrefString, prefValue);
   }
 
-  private void SaveSlotState(int A_1)
+  private void SaveSlotState(int prefValue)
   {
-    UnityEngine.PlayerPrefs.SetInt(this.playerPrefString, A_1);
+    UnityEngine.PlayerPrefs.SetInt(this.playerPrefString, prefValue);
   }
 
-  private void StoreUnlockState(int A_1)
+  private void StoreUnlockState(int prefValue)
   {
-    UnityEngine.PlayerPrefs.SetInt(this.playerPrefString, A_1);
+    UnityEngine.PlayerPrefs.SetInt(this.playerPrefString, prefValue);
   }
 
   public void ShowLockScreen()
@@ -161,9 +161,9 @@ public class LockedShopSlot : MonoBehaviour
   /// This sets up the slot with the bounce-unlock handler. RefreshLockState returning true, or
   /// mIsShown being false, ends setup before the visuals are copied.
   /// </summary>
-  public void InitBouncePanel(ShopSlot A_1)
+  public void InitBouncePanel(ShopSlot shopSlot)
   {
-    this.container = A_1;
+    this.container = shopSlot;
     object[] noobject1 = { "CgkIseyIg6IZEAIQAQ", null, null, null, null };
     noobject1[0] = this.container.PrefabName;
     noobject1[4] = "You have successfully get your bonus!";
@@ -201,9 +201,9 @@ public class LockedShopSlot : MonoBehaviour
   /// name separated by underscores, which keeps slots with the same item name in different prefabs
   /// apart.
   /// </summary>
-  public void InitUnlockNowPanel(ShopSlot A_1)
+  public void InitUnlockNowPanel(ShopSlot shopSlot)
   {
-    this.container = A_1;
+    this.container = shopSlot;
     this.playerPrefString = "unlockedShopSlot_" + this.container.PrefabName + "_" + this.container.ItemName;
     // CheckUnlocked returns true when the slot is already open, either by level or by a stored 1.
     // In that case the overlay is hidden and no price or listener is set up.
@@ -252,9 +252,9 @@ public class LockedShopSlot : MonoBehaviour
     }
   }
 
-  public void InitProjectilePanel(ShopSlot A_1)
+  public void InitProjectilePanel(ShopSlot shopSlot)
   {
-    this.container = A_1;
+    this.container = shopSlot;
     // This key has no separators, so the prefab name and item name run together.
     this.playerPrefString = "projectile_" + this.container.PrefabName + this.container.ItemName;
     if (this.CheckUnlocked())
@@ -435,9 +435,9 @@ public class LockedShopSlot : MonoBehaviour
     return true;
   }
 
-  private void WriteUnlockState(int A_1)
+  private void WriteUnlockState(int prefValue)
   {
-    UnityEngine.PlayerPrefs.SetInt(this.playerPrefString, A_1);
+    UnityEngine.PlayerPrefs.SetInt(this.playerPrefString, prefValue);
   }
 
   /// <summary>

@@ -39,17 +39,17 @@ public abstract class SkillsMain : MonoBehaviour
     /// Init must run before KillShip, because killedShipIds is only created here. Only the rain skills get a
     /// pool of projectile indices.
     /// </summary>
-    public void Init(int a, PlayerSkillsType b, SkillArea d)
+    public void Init(int upgradeLevel, PlayerSkillsType skillType, SkillArea area)
     {
 
-        playerSkillType = b;
-        uhu = a;
-        effectArea = d;
+        playerSkillType = skillType;
+        uhu = upgradeLevel;
+        effectArea = area;
         killedShipIds = new List<int>();
         multiKillBonusGold = GameBalance.data.MULTI_KILL_BONUS_GOLD;
         if (IsRainSkill())
         {
-            uhv = GetProjectileCount(b);
+            uhv = GetProjectileCount(skillType);
             FillFreeIndices();
         }
     }
@@ -211,9 +211,9 @@ public abstract class SkillsMain : MonoBehaviour
     /// <summary>
     /// Removes by value, so each index is handed out only once.
     /// </summary>
-    protected void RemoveFreeIndex(int a)
+    protected void RemoveFreeIndex(int projectileIndex)
     {
-        freeIndices.Remove(a);
+        freeIndices.Remove(projectileIndex);
     }
 
     /// <summary>
@@ -221,12 +221,12 @@ public abstract class SkillsMain : MonoBehaviour
     /// nothing, and the second and third each pay the bonus, so at most 2 payouts happen with
     /// maxMultiKillCount at 3.
     /// </summary>
-    public void KillShip(ShipMain a)
+    public void KillShip(ShipMain killedShip)
     {
 
         if (Logic.NewDataController.Instance.GetGameMode() == GameMode.Single)
         {
-            int c = a.gameObject.GetInstanceID();
+            int c = killedShip.gameObject.GetInstanceID();
             if (!killedShipIds.Contains(c))
             {
                 if (killedShipIds.Count > 0 && killedShipIds.Count < maxMultiKillCount)
@@ -241,25 +241,25 @@ public abstract class SkillsMain : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns a launch velocity that reaches offset a at the given launch angle under 2D gravity,
+    /// Returns a launch velocity that reaches offset targetOffset at the given launch angle under 2D gravity,
     /// from v² = d·g / sin(2θ). For example, with d = 10, g = 9.81 and θ = 45°, v is about 9.9.
     /// </summary>
-    protected Vector3 CalculateLaunchVelocity(Vector3 a, float angle)
+    protected Vector3 CalculateLaunchVelocity(Vector3 targetOffset, float angle)
     {
 
-        float heightOffset = a.y;      // store y offset
-        a.y = 0;
-        float distance = a.magnitude;      // get distance between the origin and the target
+        float heightOffset = targetOffset.y;      // store y offset
+        targetOffset.y = 0;
+        float distance = targetOffset.magnitude;      // get distance between the origin and the target
 
         float radians = angle * Mathf.Deg2Rad;    // degrees to radians
 
-        a.y = distance * Mathf.Tan(radians);    // initialize the firing speed (vy)
+        targetOffset.y = distance * Mathf.Tan(radians);    // initialize the firing speed (vy)
 
         distance += heightOffset / Mathf.Tan(radians);    // initialize the firing speed (vx)
 
 
         float speed = Mathf.Sqrt(distance * Physics2D.gravity.magnitude / Mathf.Sin(2 * radians)); // initialize final speed
-        return speed * a.normalized; // return final speed
+        return speed * targetOffset.normalized; // return final speed
     }
 
     /// <summary>

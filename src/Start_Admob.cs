@@ -100,7 +100,7 @@ public class Start_Admob : MonoBehaviour
 		}
 	}
 
-	public void HandleInterstitialClosed(object a, EventArgs b)
+	public void HandleInterstitialClosed(object sender, EventArgs args)
 	{
 		print("HandleInterstitialClosed event received");
 		// A fresh interstitial is requested for next time, then the game goes on where it left off.
@@ -113,7 +113,7 @@ public class Start_Admob : MonoBehaviour
 		}
 	}
 
-	public void HandleRewardBasedVideoLeftApplication(object a, EventArgs b)
+	public void HandleRewardBasedVideoLeftApplication(object sender, EventArgs args)
 	{
 		print("HandleRewardBasedVideoLeftApplication event received");
 	}
@@ -128,7 +128,7 @@ public class Start_Admob : MonoBehaviour
 		return rewardBasedVideo.IsLoaded();
 	}
 
-	public void HandleRewardBasedVideoClosed(object a, EventArgs b)
+	public void HandleRewardBasedVideoClosed(object sender, EventArgs args)
 	{
 		print("HandleRewardBasedVideoClosed event received");
 		// Reloads the next rewarded video two seconds after closing, so one is ready for the next
@@ -200,7 +200,7 @@ public class Start_Admob : MonoBehaviour
 		rewardBasedVideo.LoadAd(adRequest, rewardedAdUnitId);
 	}
 
-	public void HandleRewardBasedVideoStarted(object a, EventArgs b)
+	public void HandleRewardBasedVideoStarted(object sender, EventArgs args)
 	{
 		print("HandleRewardBasedVideoStarted event received");
 	}
@@ -233,7 +233,7 @@ public class Start_Admob : MonoBehaviour
 		SceneManager.LoadScene(GlobalSettings.Instance.sceneToLoad);
 	}
 
-	public void HandleRewardBasedVideoOpened(object a, EventArgs b)
+	public void HandleRewardBasedVideoOpened(object sender, EventArgs args)
 	{
 		print("HandleRewardBasedVideoOpened event received");
 	}
@@ -249,7 +249,7 @@ public class Start_Admob : MonoBehaviour
 		rewardedRetryRoutine = this.RunDelayedRealtime(RequestRewardedVideo, 60f);
 	}
 
-	public void ShowRewardVideo(Action a = null)
+	public void ShowRewardVideo(Action onRewarded = null)
 	{
 		if (rewardBasedVideo != null && rewardBasedVideo.IsLoaded())
 		{
@@ -264,9 +264,9 @@ public class Start_Admob : MonoBehaviour
 			// reward event raised synchronously inside Show would find no callback.
 			ClearRewardCallback();
 			rewardBasedVideo.Show();
-			if (a != null)
+			if (onRewarded != null)
 			{
-				rewardCallback = a;
+				rewardCallback = onRewarded;
 			}
 		}
 		else
@@ -306,16 +306,16 @@ public class Start_Admob : MonoBehaviour
 		}
 	}
 
-	public void HandleRewardBasedVideoLoaded(object a, EventArgs b)
+	public void HandleRewardBasedVideoLoaded(object sender, EventArgs args)
 	{
 		Debug.Log("<<<<<<<<<<<<<<<<<<<<<< Rewarded Video Loaded >>>>>>>>>>>>>>>>>>>>>>>>>> ");
 		EventManager.OnRewardedVideoLoadHandle();
 	}
 
-	public void HandleRewardBasedVideoRewarded(object a, Reward b)
+	public void HandleRewardBasedVideoRewarded(object sender, Reward args)
 	{
-		var type = b.Type;
-		var num = b.Amount;
+		var type = args.Type;
+		var num = args.Amount;
 		Debug.Log("<<<<<<<<<<<<<<<<<<<<<<  Rewarded Video Successfully Ended  >>>>>>>>>>>>>>>>>>>>>>>>>> " + num + " " +
 		          type);
 		SetAdState(true);
@@ -353,9 +353,9 @@ public class Start_Admob : MonoBehaviour
 		interstitialRetryRoutine = this.RunDelayedRealtime(RequestNewInterstitialAd, 60f);
 	}
 
-	public void HandleRewardBasedVideoFailedToLoad(object a, AdFailedToLoadEventArgs b)
+	public void HandleRewardBasedVideoFailedToLoad(object sender, AdFailedToLoadEventArgs args)
 	{
-		Debug.Log("<<<<<<<<<<<<<<<<<<<<<<  Rewarded Video Loaded Fail To Load  >>>>>>>>>>>>>>>>>>>>>>>>>> " + b.Message);
+		Debug.Log("<<<<<<<<<<<<<<<<<<<<<<  Rewarded Video Loaded Fail To Load  >>>>>>>>>>>>>>>>>>>>>>>>>> " + args.Message);
 		// A failed load drops any stored callback, so an earlier request never receives a later
 		// reward.
 		ClearRewardCallback();

@@ -161,13 +161,13 @@ public class TutorialHandMove : MonoBehaviour
         tapLighting.SetActive(true);
     }
 
-    private void ImageColorModify(int a)
+    private void ImageColorModify(int lightAlpha)
     {
         WaitDelay();
         if (fingerObj != null)
         {
             // The alpha is a 0..1 channel: 1 shows the light fully, 0 hides it.
-            lightImage.color = new Color(lightImage.color.r, lightImage.color.g, lightImage.color.b, a);
+            lightImage.color = new Color(lightImage.color.r, lightImage.color.g, lightImage.color.b, lightAlpha);
         }
     }
 

@@ -23,21 +23,21 @@ public class UpdateMoneyUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Handler for NewDataController.OnMoneyChanged; b set means a is a loss, so the amount is negated before
+    /// Handler for NewDataController.OnMoneyChanged; isSpending set means changeAmount is a loss, so the amount is negated before
     /// the target is computed. A change arriving mid-animation cancels it and snaps to the stored
     /// balance instead of chaining a second count.
     /// </summary>
-    void OnMoneyChanged(float a, bool b)
+    void OnMoneyChanged(float changeAmount, bool isSpending)
     {
         if (incrementAnimation != null)
         {
             if (!incrementAnimation.IsIncrementing())
             {
-                if (b)
-                    a *= -1;
-                // Example: currentMoney 120, a 30, b true gives a target of 90; the float sum is
+                if (isSpending)
+                    changeAmount *= -1;
+                // Example: currentMoney 120, changeAmount 30, isSpending true gives a target of 90; the float sum is
                 // truncated toward zero.
-                int c = (int)(currentMoney + a);
+                int c = (int)(currentMoney + changeAmount);
                 incrementAnimation.StartIncrement((int)currentMoney, c, 0.5f, true, StopAndRefresh);
             }
             else
@@ -47,11 +47,11 @@ public class UpdateMoneyUI : MonoBehaviour
             UpdateMoney();
     }
 
-    string FormatMoney(float a)
+    string FormatMoney(float moneyAmount)
     {
         // Any balance at or above 9999999 is wiped and the text replaced, so the stored money
         // becomes whatever SpendAllMoney leaves.
-        if (a >= 9999999f)
+        if (moneyAmount >= 9999999f)
         {
             NewDataController.Instance.SpendAllMoney();
             return "HACKER";
@@ -71,10 +71,10 @@ public class UpdateMoneyUI : MonoBehaviour
             text.text = FormatMoney(money);
     }
 
-    string FormatMoneyWithLimit(float a)
+    string FormatMoneyWithLimit(float moneyAmount)
     {
         // Same wipe with a far lower ceiling: any balance of 1909 or more is spent entirely.
-        if (a >= 1909f)
+        if (moneyAmount >= 1909f)
         {
             NewDataController.Instance.SpendAllMoney();
             return "StartTutorial";

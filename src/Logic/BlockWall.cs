@@ -11,15 +11,15 @@ namespace Logic
             this.SetStartPosition();
         }
 
-        private void OnCollisionEnter2D(Collision2D a)
+        private void OnCollisionEnter2D(Collision2D collision)
         {
             // A ColliderDisabler wall removes nothing on contact; it only acts in
             // OnTriggerEnter2D.
             if (this.wallType == BlockWall.WallType.ColliderDisabler) return;
             
-            if (a.gameObject.CompareTag("Projectile"))
+            if (collision.gameObject.CompareTag("Projectile"))
             {
-                var proj = a.gameObject.GetComponent<Projectile>();
+                var proj = collision.gameObject.GetComponent<Projectile>();
                 // Only bombs, thorn bombs and water mines go back to the pool on a solid hit.
                 // Other projectile kinds are left to their own logic unless they carry a
                 // HomingMissile.
@@ -27,62 +27,62 @@ namespace Logic
                 {
                     proj.ReturnToPoolDeleayed();
                 }
-                var hom = a.gameObject.GetComponent<HomingMissile>();
+                var hom = collision.gameObject.GetComponent<HomingMissile>();
                 if (hom != null) hom.DestroyMissile();
             }
-            if (a.gameObject.CompareTag("Enemy") && (bool)a.gameObject.GetComponent<CharacterPart>())
+            if (collision.gameObject.CompareTag("Enemy") && (bool)collision.gameObject.GetComponent<CharacterPart>())
             {
                 // An enemy part with an owner reports the whole character as out of bounds instead
                 // of being destroyed alone, so the owner can clean up all its parts.
-                if (a.gameObject.GetComponent<CharacterPart>().characterLogic != null)
+                if (collision.gameObject.GetComponent<CharacterPart>().characterLogic != null)
                 {
-                    a.gameObject.GetComponent<CharacterPart>().characterLogic.OutOfBounds();
+                    collision.gameObject.GetComponent<CharacterPart>().characterLogic.OutOfBounds();
                 }
                 else
                 {
-                    Destroy(a.gameObject);
+                    Destroy(collision.gameObject);
                 }
             }
-            if (a.gameObject.CompareTag("BirdBonus"))
+            if (collision.gameObject.CompareTag("BirdBonus"))
             {
-                this.DestroyBird(a.gameObject);
+                this.DestroyBird(collision.gameObject);
             }
-            if (a.gameObject.CompareTag("Catapult"))
+            if (collision.gameObject.CompareTag("Catapult"))
             {
                 // The damage value is far above normal hits, so a catapult that touches any wall
                 // is destroyed.
-                a.gameObject.GetComponent<CatapultComponent>().ComponentHit(100000f, null, null, null);
+                collision.gameObject.GetComponent<CatapultComponent>().ComponentHit(100000f, null, null, null);
             }
             // Top and bottom walls destroy every enemy-tagged object, even one already handed to
             // OutOfBounds above, so the left and right walls are the only ones that keep enemies
             // through their owner.
             if (this.wallType == BlockWall.WallType.Bottom || this.wallType == BlockWall.WallType.Top)
             {
-                if (a.gameObject.CompareTag("Enemy"))
+                if (collision.gameObject.CompareTag("Enemy"))
                 {
-                    Destroy(a.gameObject);
+                    Destroy(collision.gameObject);
                 }
             }
-            if (a.gameObject.CompareTag("ProjectileParticle") && a.gameObject.GetComponent<FireDebris>() != null)
+            if (collision.gameObject.CompareTag("ProjectileParticle") && collision.gameObject.GetComponent<FireDebris>() != null)
             {
-                a.gameObject.GetComponent<FireDebris>().DestroyCurrentDebris();
+                collision.gameObject.GetComponent<FireDebris>().DestroyCurrentDebris();
             }
-            if (a.gameObject.CompareTag("ScrapPart") || a.gameObject.CompareTag("ScrapPart_Air"))
+            if (collision.gameObject.CompareTag("ScrapPart") || collision.gameObject.CompareTag("ScrapPart_Air"))
             {
-                Destroy(a.gameObject);
+                Destroy(collision.gameObject);
             }
         }
 
-        private void OnTriggerEnter(Collider a)
+        private void OnTriggerEnter(Collider otherCollider)
         {
-            if (a.gameObject.CompareTag("SailCollider"))
+            if (otherCollider.gameObject.CompareTag("SailCollider"))
             {
-                var sd = a.gameObject.GetComponent<SailDetector>();
+                var sd = otherCollider.gameObject.GetComponent<SailDetector>();
                 if (sd != null) sd.DestroyBombColliderObject();
             }
         }
 
-        private void OnTriggerEnter2D(Collider2D a)
+        private void OnTriggerEnter2D(Collider2D otherCollider)
         {
             // A BlockWall-type wall only stops bodies through solid collisions; its trigger
             // contacts are ignored. ColliderDisabler lets shots pass, and every other type removes
@@ -90,19 +90,19 @@ namespace Logic
             if (this.wallType == BlockWall.WallType.BlockWall) return;
             if (this.wallType == BlockWall.WallType.ColliderDisabler)
             {
-                this.DisableColliders(a);
+                this.DisableColliders(otherCollider);
             }
             else
             {
-                this.DestroyOutOfBounds(a);
+                this.DestroyOutOfBounds(otherCollider);
             }
         }
 
-        private void OnTriggerExit2D(Collider2D a)
+        private void OnTriggerExit2D(Collider2D otherCollider)
         {
-            if (a.gameObject.CompareTag("Enemy"))
+            if (otherCollider.gameObject.CompareTag("Enemy"))
             {
-                var charPart = a.gameObject.GetComponent<CharacterPart>();
+                var charPart = otherCollider.gameObject.GetComponent<CharacterPart>();
                 // marksCharacterVisible is checked before the owner is marked visible, so only parts with that flag
                 // set trigger SetIsVisible when they leave the wall.
                 if (charPart != null && charPart.marksCharacterVisible)
@@ -125,9 +125,9 @@ namespace Logic
             }
         }
 
-        private void DestroyBird(GameObject a)
+        private void DestroyBird(GameObject birdObject)
         {
-            Destroy(a);
+            Destroy(birdObject);
             // The bird check runs only when loi is set on the level manager, and it is skipped if
             // no GlobalLogic instance exists yet.
             if (LevelManager.Instance.levelModeActive)
@@ -137,16 +137,16 @@ namespace Logic
             }
         }
 
-        private void DisableColliders(Collider2D a)
+        private void DisableColliders(Collider2D otherCollider)
         {
-            if (a.gameObject.CompareTag("Projectile") && a.GetComponent<Collider2D>() != null)
+            if (otherCollider.gameObject.CompareTag("Projectile") && otherCollider.GetComponent<Collider2D>() != null)
             {
-                Projectile component = a.gameObject.GetComponent<Projectile>();
+                Projectile component = otherCollider.gameObject.GetComponent<Projectile>();
                 // Kamikaze bombs keep their colliders and normal return. Every other projectile
                 // loses its colliders and is marked to return to the pool after a delay.
                 if (component.projectileKind != ProjectileKind.KamikadzeBomb)
                 {
-                    GameExtensions.SetCollidersEnabled(a.gameObject, false);
+                    GameExtensions.SetCollidersEnabled(otherCollider.gameObject, false);
                     component.ToggleReturnDelayed(true);
                 }
                 if (component.hideSpriteAtWall)
@@ -157,24 +157,24 @@ namespace Logic
                 {
                     // Bombs and fire stones keep their sound and particles unless these are
                     // stopped here, since only the colliders were switched off.
-                    a.gameObject.GetComponent<ProjectileBomb>().DisableFireSoundAndParticle();
+                    otherCollider.gameObject.GetComponent<ProjectileBomb>().DisableFireSoundAndParticle();
                 }
                 if (component.projectileKind == ProjectileKind.StoneFire)
                 {
-                    a.gameObject.GetComponent<ProjectileFire>().DisableFireSoundAndParticle();
+                    otherCollider.gameObject.GetComponent<ProjectileFire>().DisableFireSoundAndParticle();
                 }
             }
-            if (a.gameObject.CompareTag("ProjectileParticle") && a.gameObject.GetComponent<FireDebris>() != null)
+            if (otherCollider.gameObject.CompareTag("ProjectileParticle") && otherCollider.gameObject.GetComponent<FireDebris>() != null)
             {
-                a.gameObject.GetComponent<FireDebris>().DestroyCurrentDebris();
+                otherCollider.gameObject.GetComponent<FireDebris>().DestroyCurrentDebris();
             }
-            if (a.gameObject.CompareTag("e_arrow"))
+            if (otherCollider.gameObject.CompareTag("e_arrow"))
             {
-                GameExtensions.SetCollidersEnabled(a.gameObject, false);
+                GameExtensions.SetCollidersEnabled(otherCollider.gameObject, false);
             }
-            if (a.gameObject.CompareTag("BossHitCollider") && a.gameObject.GetComponent<BossHitShip>() != null)
+            if (otherCollider.gameObject.CompareTag("BossHitCollider") && otherCollider.gameObject.GetComponent<BossHitShip>() != null)
             {
-                a.gameObject.GetComponent<BossHitShip>().EnablePointEffactor();
+                otherCollider.gameObject.GetComponent<BossHitShip>().EnablePointEffactor();
             }
         }
 
@@ -193,38 +193,38 @@ namespace Logic
             }
         }
 
-        private void DestroyOutOfBounds(Collider2D a)
+        private void DestroyOutOfBounds(Collider2D otherCollider)
         {
-            if (a.gameObject.CompareTag("e_arrow"))
+            if (otherCollider.gameObject.CompareTag("e_arrow"))
             {
-                if ((bool)a.gameObject.GetComponent<ArrowControllerD>())
+                if ((bool)otherCollider.gameObject.GetComponent<ArrowControllerD>())
                 {
-                    Destroy(a.gameObject.GetComponent<ArrowControllerD>().gameObject);
+                    Destroy(otherCollider.gameObject.GetComponent<ArrowControllerD>().gameObject);
                 }
-                else if ((bool)a.gameObject.GetComponent<ArrowLogic>())
+                else if ((bool)otherCollider.gameObject.GetComponent<ArrowLogic>())
                 {
                     // ArrowLogic sits on a child object, so the parent is destroyed to remove the
                     // whole arrow.
-                    Destroy(a.gameObject.GetComponent<ArrowLogic>().transform.parent.gameObject);
+                    Destroy(otherCollider.gameObject.GetComponent<ArrowLogic>().transform.parent.gameObject);
                 }
             }
-            if (a.gameObject.CompareTag("BirdBonus"))
+            if (otherCollider.gameObject.CompareTag("BirdBonus"))
             {
-                this.DestroyBird(a.gameObject);
+                this.DestroyBird(otherCollider.gameObject);
             }
-            if (a.gameObject.CompareTag("Projectile"))
+            if (otherCollider.gameObject.CompareTag("Projectile"))
             {
-                a.gameObject.GetComponent<Projectile>().ReturnToPoolDeleayed();
+                otherCollider.gameObject.GetComponent<Projectile>().ReturnToPoolDeleayed();
             }
-            if (a.gameObject.CompareTag("Kamikadze"))
+            if (otherCollider.gameObject.CompareTag("Kamikadze"))
             {
                 // Kamikaze ships explode instead of vanishing, so that their explosion still plays
                 // at the edge.
-                a.GetComponent<KamikadzeShip>()._bomb.Explode(false, false);
+                otherCollider.GetComponent<KamikadzeShip>()._bomb.Explode(false, false);
             }
-            if (a.gameObject.CompareTag("ScrapPart") || a.gameObject.CompareTag("ScrapPart_Air"))
+            if (otherCollider.gameObject.CompareTag("ScrapPart") || otherCollider.gameObject.CompareTag("ScrapPart_Air"))
             {
-                Destroy(a.gameObject);
+                Destroy(otherCollider.gameObject);
             }
         }
 

@@ -283,10 +283,10 @@ namespace Logic
 			}
 		}
 
-		public void ToggleAllAimings(bool a)
+		public void ToggleAllAimings(bool aimingEnabled)
 		{
-			m_aimingEnabled = a;
-			if (!a)
+			m_aimingEnabled = aimingEnabled;
+			if (!aimingEnabled)
 			{
 				m_isAiming = false;
 				m_isDragging = false;
