@@ -5,9 +5,11 @@ using Xunit;
 // Battle skills bought and equipped in the shop, dragged from the battle's shop bar onto the battle.
 public class SkillTests : BattleTest
 {
-    // Buys the skill in the menu's shop, puts it in the first battle slot and starts level 1.
-    void StartWithSkill(PlayerSkillsType skill) => StartLevel(1, () =>
+    // Buys the skill in the menu's shop, puts it in the first battle slot and starts level 1 (after what else the
+    // menu is given to do).
+    void StartWithSkill(PlayerSkillsType skill, System.Action inMenu = null) => StartLevel(1, () =>
     {
+        inMenu?.Invoke();
         SkillsControl.Instance.BuySkill((int)skill, 2);
         SkillsControl.Instance.EquipSkill((int)skill, 0f);
     });
@@ -87,12 +89,10 @@ public class SkillTests : BattleTest
     [Fact]
     public void AreaStormStaysWhereItIsDroppedWithRightHandControls()
     {
-        StartLevel(1, () =>
+        StartWithSkill(PlayerSkillsType.AreaStorm, () =>
         {
             Type("tap SettingsButton");
             Type("tap ControlHandButton");
-            SkillsControl.Instance.BuySkill((int)PlayerSkillsType.AreaStorm, 2);
-            SkillsControl.Instance.EquipSkill((int)PlayerSkillsType.AreaStorm, 0f);
         });
         DragSkillTo(5f);
 
