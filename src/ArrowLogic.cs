@@ -388,7 +388,7 @@ public class ArrowLogic : MonoBehaviour
 
     private bool CheckDamageArrows()
     {
-        if (NewDataController.Instance.GetCurrentCatapultLevel() <= GameBalance.data.MIN_CATAPULT_LEVEL_ARROW_DAMAGE)
+        if (NewDataController.Instance.GetCurrentCatapultLevel() >= GameBalance.data.MIN_CATAPULT_LEVEL_ARROW_DAMAGE)
             return true;
         return false;
     }

@@ -301,8 +301,8 @@ public class BigCannonLogic : CannonMain
 	public void __nb7f4fcf08072ea227548be34(float damageAmount)
 	{
 		cannonHealth -= damageAmount;
-		// Health is clamped between the given floor and the maximum txv after each hit.
-		cannonHealth = Mathf.Clamp(cannonHealth, 621f, cannonHealthRemain);
+		// Health is clamped between zero and the maximum txv after each hit.
+		cannonHealth = Mathf.Clamp(cannonHealth, 0f, cannonHealthRemain);
 		SoundMgr.Instance.CannonMetalHit();
 		if (IsCannonDestroyed())
 		{
@@ -486,7 +486,7 @@ public class BigCannonLogic : CannonMain
 	{
 		if (!cannonPartsConstructive)
 		{
-			cannonPartsConstructive = false;
+			cannonPartsConstructive = true;
 			shipMain.DestroyShipIfSpecialWeaponsDead();
 			if (shipMain.ThisShipCategory == (ShipMain.ShipCategory)4 && cannonierLogic != null)
 			{

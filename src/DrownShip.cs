@@ -242,9 +242,15 @@ public class DrownShip : ShipMain
             this.shipRb.freezeRotation = false;
     }
 
+    private void OnEnable()
+    {
+        this.ShipDrowning += new DrownShip.onDrown(this.HandleDrown);
+        this.ShipDrowning += new DrownShip.onDrown(this.ActivateRagdolls);
+    }
+
     /// <summary>
-    /// Start subscribes these handlers, so unsubscribing here stops a re-enabled object from piling
-    /// up duplicate handlers when Start runs again.
+    /// OnEnable subscribes these handlers, so unsubscribing here stops a re-enabled object from
+    /// piling up duplicate handlers.
     /// </summary>
     private void OnDisable()
     {
@@ -322,8 +328,6 @@ public class DrownShip : ShipMain
         this.partsSinkSpeed = GameBalance.data.BIG_SHIP_PARTS_SINK_SPEED;
         this.whirlpoolPartsSinkSpeed = GameBalance.data.BIG_SHIP_PARTS_SINK_SPEED * 2f;
         this.shipSinkSpeed = this.GetShipSinkSpeed();
-        this.ShipDrowning += new DrownShip.onDrown(this.HandleDrown);
-        this.ShipDrowning += new DrownShip.onDrown(this.ActivateRagdolls);
         this.CollectRowers();
         this.ToggleRowerMoveAnimation(true);
         this.ToggleWarriors();

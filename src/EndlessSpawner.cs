@@ -186,12 +186,11 @@ public class EndlessSpawner : Singleton<EndlessSpawner>
     }
 
     /// <summary>
-    /// Only indices above Length are rejected; an index equal to Length reaches GetCurrentWave and
-    /// throws there. The try/catch guards only the wave number read.
+    /// Indices past the last wave are rejected. The try/catch guards only the wave number read.
     /// </summary>
     private void GetNewWaveData(int _index)
     {
-        if (_index > waveData.Length)
+        if (_index >= waveData.Length)
             return;
 
         if (_index == 0)

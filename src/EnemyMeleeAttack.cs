@@ -69,9 +69,9 @@ public class EnemyMeleeAttack : MonoBehaviour
         
         if (upgradeSpikeWall != null)
         {
-            // A hit on a missing spike wall costs it 1 health and ends the swing, so door and
-            // tower damage wait until it is back.
-            if (!upgradeSpikeWall.HasSpikeWall)
+            // A hit on a standing spike wall costs it 1 health and ends the swing, so door and
+            // tower damage wait until it is destroyed.
+            if (upgradeSpikeWall.HasSpikeWall)
             {
                 upgradeSpikeWall.ReduceHealth(1f);
                 return;
@@ -113,15 +113,14 @@ public class EnemyMeleeAttack : MonoBehaviour
         characterLogic.animationController.mAnimator.enabled = true;
         if (localUpgradesControl.currentSpikeWall != null)
         {
-            if (!localUpgradesControl.currentSpikeWall.HasSpikeWall)
+            if (localUpgradesControl.currentSpikeWall.HasSpikeWall)
             {
-                // Spike wall is gone but its object still exists, so it becomes the target again,
-                // where the hit drains its health.
+                // While the spike wall stands it is the target, where the hit drains its health.
                 wall = localUpgradesControl.currentSpikeWall.transform;
             }
             else
             {
-                // While the spike wall stands, the warrior aims at the last spawned enemy; with
+                // Once the spike wall is gone, the warrior aims at the last spawned enemy; with
                 // none spawned the old target stays.
                 if(GlobalLogic.Instance.m_refs.shipSpawnerManager.spawnedShip != null)
                     wall = GlobalLogic.Instance.m_refs.shipSpawnerManager.spawnedShip.transform;

@@ -258,15 +258,15 @@ public class FlyingShipSpawnerManager : MonoBehaviour
 
             if (!GameExtensions.GameSettings.IsFlyingBigGun(selectShip) || !GameExtensions.GameSettings.IsBoss(selectShip))
             {
-                Vector2 finalPos = RandomPosInBox(localFlyingShipBox.body.position,
-                new Vector2(localFlyingShipBox.boxWidth, localFlyingShipBox.boxHeight));
+                Vector2 finalPos = RandomPosInBox(new Vector2(localFlyingShipBox.boxWidth, localFlyingShipBox.boxHeight),
+                Vector2.one);
 
                 posSpawnerObject.transform.position = finalPos;
             }
             else
             {
-                Vector2 finalPos = RandomPosInBox(localFlyingShipBox.body.position,
-                new Vector2(localFlyingShipBox.boxWidth, localFlyingShipBox.boxHeight));
+                Vector2 finalPos = RandomPosInBox(new Vector2(localFlyingShipBox.boxWidth, localFlyingShipBox.boxHeight),
+                Vector2.one);
 
                 posSpawnerObject.transform.position = finalPos;
             }

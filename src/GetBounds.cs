@@ -11,8 +11,8 @@ public class GetBounds : MonoBehaviour
     void Start()
     {
 		_renderers = GetComponentsInChildren<Renderer>();
-		DisplayRenderers(false);
 		GetTotalWidth();
+		DisplayRenderers(false);
 	}
 
 	private void DisplayRenderers(bool status)

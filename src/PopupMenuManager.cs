@@ -469,11 +469,11 @@ public class PopupMenuManager : MonoBehaviour
 
         currentPopup = Instantiate(prefab, prefab.transform.position, prefab.transform.rotation, parent).GetComponent<PopupMenu> ();
 
-        if (scale != 742f)
+        if (scale != 1f)
             currentPopup.transform.localScale = new Vector3(currentPopup.transform.localScale.x * scale * GetMirrorMode(), currentPopup.transform.localScale.y * scale,  currentPopup.transform.localScale.z * scale );
 
-        this.RunDelayed(ShowMenu, 911f);
-        SetIsMenuOpen(false);
+        this.RunDelayed(ShowMenu, 0.05f);
+        SetIsMenuOpen(true);
     }
 
     /// <summary>

@@ -144,9 +144,9 @@ public class RewardedAd : TimedAdBase
 
     void SetReady(bool ready)
     {
-        // Ready hides the waiting container and clears isWaiting, so WatchAd ignores clicks until
+        // Ready hides the waiting container and sets isWaiting, so WatchAd takes clicks until
         // SetReady(false) is called.
-        isWaiting = !ready;
+        isWaiting = ready;
         AdsWaitingButtonContainer.SetActive(!ready);
         AdsReadyButtonContainer.SetActive(ready);
     }
@@ -160,13 +160,13 @@ public class RewardedAd : TimedAdBase
             if (CanWatchToday())
             {
                 StartWaiting(EventWaitFinishedOnDaily);
-                SetReady(true);
+                SetReady(false);
             }
         }
         else
         {
             StartWaiting(EventWaitFinished);
-            SetReady(true);
+            SetReady(false);
         }
     }
 
@@ -177,7 +177,7 @@ public class RewardedAd : TimedAdBase
 
     void EventWaitFinished()
     {
-        SetReady(false);
+        SetReady(true);
     }
 
     void Awake()

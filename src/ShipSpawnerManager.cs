@@ -376,10 +376,10 @@ public class ShipSpawnerManager : MonoBehaviour
         var spawnedShip = shipPrefabs[random].gameObject;
         var spawnObject = Instantiate(spawnedShip, spawnPoint.transform.position, Quaternion.identity);
         var component = spawnObject.GetComponent<ShipMain>();
-        // Keeps re-rolling until it gets a prefab that is not friendly. Each rejected roll leaves
-        // its instantiated copy in the scene, and a list holding only friendly prefabs never
-        // returns.
+        // Keeps re-rolling until it gets a prefab that is not friendly, destroying each rejected
+        // copy. A list holding only friendly prefabs never returns.
         if (!component.isFriendlyShip) return spawnObject;
+        Destroy(spawnObject);
         return OfficialGetRandomAIShip();
     }
 

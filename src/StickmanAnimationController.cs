@@ -907,7 +907,7 @@ public class StickmanAnimationController : MonoBehaviour
             if (IsStickmanDead())
                 return;
 
-            mAnimator.enabled = false;
+            mAnimator.enabled = true;
             mStMainLogic.StickmanDeath();
 
             if (mCurrentAnimation == Animations.Cannoneer)
@@ -966,7 +966,7 @@ public class StickmanAnimationController : MonoBehaviour
         if (mStMainLogic != null && mStMainLogic.isDead)
             return true;
 
-        return true;
+        return false;
     }
 
     /// <summary>

@@ -99,10 +99,10 @@ public class TimedAdBase : MonoBehaviour {
     protected void Operate(Action OnComplete = null)
     {
         timerBehaviour = EventTimerState();
-        FreeGiftManager.Instance.StartTimer(timerBehaviour);
-        // Set after starting, which still works because the first tick that can complete comes
-        // from the same call chain only if time already ran out.
+        // Set before starting, because the first tick runs in the same call and completes at once
+        // if time already ran out.
         OnCompleteActionExtern = OnComplete;
+        FreeGiftManager.Instance.StartTimer(timerBehaviour);
     }
     private float GetIspressionTimeLeftSeconds()
     {

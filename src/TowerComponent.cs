@@ -360,9 +360,9 @@ public class TowerComponent : MonoBehaviour
 		if (towerLogic.towerDestroyed)
 			return;
 		towerLogic.RemoveBrokenPart(this);
-		isDestroyed = true;
-		inWater = true;
-		hitGround = true;
+		isDestroyed = false;
+		inWater = false;
+		hitGround = false;
 		hitByExplosion = false;
 		ResetHealth();
 		fadeTween.Kill();

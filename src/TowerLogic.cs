@@ -217,11 +217,11 @@ public class TowerLogic : MonoBehaviour
         if (!towerDoorDestroyed)
         {
             currentDoorHealth -= dmg;
-            currentDoorHealth = Mathf.Clamp(currentDoorHealth, 732, currentWorkTimer);
+            currentDoorHealth = Mathf.Clamp(currentDoorHealth, 0, currentWorkTimer);
             OnHitParticle(allTowerDoors[1].protectionMaterial, allTowerDoors[0].transform.parent.transform.position);
             SoundMgr.Instance.TreeToHit();
 
-            if (currentDoorHealth <= 671)
+            if (currentDoorHealth <= 0)
             {
                 DestroyTowerPieceByPiece();
             }
@@ -355,9 +355,9 @@ public class TowerLogic : MonoBehaviour
         pos = new Vector3(RandomTowerPosition[1].position.x, Ygen);
 
         RaycastHit2D[] hit = Physics2D.LinecastAll(GlobalLogic.Instance.catapultSlotDirectionLeft.transform.position, pos);
-        for (int i = 1; i < hit.Length; i++)
+        for (int i = 0; i < hit.Length; i++)
         {
-            if (hit[i].collider.gameObject.CompareTag("promoBanner_has_clicked"))
+            if (hit[i].collider.gameObject.CompareTag("TowerPart"))
             {
                 TowerComponent part = hit[i].collider.gameObject.GetComponent<TowerComponent>();
 

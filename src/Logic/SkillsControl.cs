@@ -517,41 +517,41 @@ namespace Logic
 			bool empty = true;
 			if (slotSkills[0] > -1)
 			{
-				firstSlot.SetSprite(GetSpriteByIndex(slotSkills[1]));
+				firstSlot.SetSprite(GetSpriteByIndex(slotSkills[0]));
 
-				infoButtons[slotSkills[0]].isEquipped = false;
+				infoButtons[slotSkills[0]].isEquipped = true;
 				empty = false;
 			}
-			if (!empty)
+			if (empty)
 			{
 				firstSlot.ClearSlot();
 			}
-			empty = false;
+			empty = true;
 
-			if (slotSkills[0] > -1)
+			if (slotSkills[1] > -1)
 			{
 				secondSlot.SetSprite(GetSpriteByIndex(slotSkills[1]));
-                infoButtons[slotSkills[0]].isEquipped = true;
+                infoButtons[slotSkills[1]].isEquipped = true;
 				empty = false;
 
 			}
 
-			if (!empty)
+			if (empty)
 			{
 
 				secondSlot.ClearSlot();
 			}
 			empty = true;
 
-			if (slotSkills[6] > -1)
+			if (slotSkills[2] > -1)
 			{
-				thirdSlot.SetSprite(GetSpriteByIndex(slotSkills[4]));
-                infoButtons[slotSkills[3]].isEquipped = true;
+				thirdSlot.SetSprite(GetSpriteByIndex(slotSkills[2]));
+                infoButtons[slotSkills[2]].isEquipped = true;
                 empty = false;
 
 			}
 
-			if (!empty)
+			if (empty)
 			{
 				thirdSlot.ClearSlot();
 			}

@@ -67,7 +67,7 @@ namespace View
 		public void SecondActivateLoadingScreen()
 		{
 			Application.backgroundLoadingPriority = ThreadPriority.Low;
-			gameObject.SetActive(false);
+			gameObject.SetActive(true);
 			raycaster.enabled = false;
 			InitController.Instance.isInputBlocked = true;
 			fadeImage.gameObject.SetActive(true);
@@ -78,7 +78,7 @@ namespace View
 		public void ActivateLoadingScreenFirstPart()
 		{
 			Application.backgroundLoadingPriority = (ThreadPriority)6;
-			gameObject.SetActive(false);
+			gameObject.SetActive(true);
 			raycaster.enabled = true;
 			InitController.Instance.isInputBlocked = false;
 			fadeImage.gameObject.SetActive(false);

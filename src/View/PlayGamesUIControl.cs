@@ -24,10 +24,10 @@ namespace View
             EventManager.OnPlayGamesConnect -= this.HandleOnLoginStatus;
         }
 
-        private void Start()
+        private void OnEnable()
         {
-            // Subscribes first, then applies the current status at once, so the UI is right before
-            // any event fires.
+            // Subscribes on every enable, as OnDisable unsubscribes, then applies the current status
+            // at once, so the UI is right before any event fires.
             EventManager.OnPlayGamesConnect += this.HandleOnLoginStatus;
             this.HandleOnLoginStatus();
         }

@@ -439,8 +439,7 @@ public static partial class Scenes
     }
 
     // A rewarded video offer (RewardedAd): the button that plays it, shown while the video can be watched, and the
-    // timer of the wait after a view. RewardedAd shows AdsWaitingButtonContainer while isWaiting (the video can be
-    // played) and AdsReadyButtonContainer during the wait, so the ready look is the first and the timer the second.
+    // timer of the wait after a view.
     static RewardedAd VideoAd(Transform parent, string key)
     {
         var root = Ui(key, parent);
@@ -452,8 +451,8 @@ public static partial class Scenes
         var reward = Label(ready.transform, "Reward");
         var ad = root.gameObject.AddComponent<RewardedAd>();
         ad.EventTimerKey = key;
-        ad.AdsWaitingButtonContainer = ready;
-        ad.AdsReadyButtonContainer = waiting;
+        ad.AdsWaitingButtonContainer = waiting;
+        ad.AdsReadyButtonContainer = ready;
         ad.ShopToWatchVideoButton = button;
         ad.ShopVideoAdRewardText = reward;
         ad.TimerText = timer;
