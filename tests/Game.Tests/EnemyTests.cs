@@ -367,6 +367,24 @@ public class EnemyTests : BattleTest
     }
 
     [Fact]
+    public void AnArrowWoundsAnUpgradedCatapult()
+    {
+        StartLevel(2, () => { SkipTutorial(); NewDataController.Instance.UpgradeCurrentCatapult(); });
+        var ship = WaitForShip<DrownShip>(WaterPool, "Ship_2B_Water");
+        Engine.RunFrames(5);
+        var archer = ship.GetComponentInChildren<EnemyAimingD>();
+        var body = Catapult.catapult.GetComponent<Collider2D>();
+
+        // The archer's arrow, as he looses it, reaching the catapult fast enough to break its 100 health.
+        var arrow = Object.Instantiate(archer.currentArrow, body.transform.position, Quaternion.identity).GetComponent<ArrowLogic>();
+        Engine.RunFrames(1);
+        arrow.rb2d.velocity = new Vector2(-120f, -5f);
+        arrow.SendMessage("OnTriggerEnter2D", body);
+        Assert.True(arrow.ArrowHited);
+        Assert.True(Catapult.m_catapultDead);
+    }
+
+    [Fact]
     public void ShipGunsFireShellsAndAMortarShipSinksWhenItsMortarIsShotOff()
     {
         StartLevel(6);
@@ -430,6 +448,28 @@ public class EnemyTests : BattleTest
         Assert.Equal(warrior.mStMainLogic, tower.characterInTower);
         Assert.True(warrior.mEnemyMeleeAttack.isOnTower);
         Assert.Equal(Refs.mWeaponRef.position, warrior.transform.position);
+    }
+
+    [Fact]
+    public void AWarriorHewsAtAStandingSpikeWallAndAtTheDoorOnlyOnceItIsDown()
+    {
+        StartLevel(5, () => { SkipTutorial(); NewDataController.Instance.SetUpgradesState(0, 1); });
+        var ship = WaitForShip<DrownShip>(WaterPool, "Ship_3B_Water");
+        Engine.RunFrames(20);
+        var warrior = ship.GetComponentInChildren<EnemyMeleeAttack>().gameObject;
+        var wall = UpgradesControl.Instance.currentSpikeWall;
+        var tower = UpgradesControl.Instance.currentTower;
+        float health = wall.m_health, door = tower.currentDoorHealth;
+
+        warrior.SendMessage("MoveWarriorToSpikeOrDoor");
+        warrior.SendMessage("OnWorriorAttack");
+        Assert.Equal(health - 1f, wall.m_health);
+        Assert.Equal(door, tower.currentDoorHealth);
+
+        Type("kill_spikeWall");
+        warrior.SendMessage("MoveWarriorToSpikeOrDoor");
+        warrior.SendMessage("OnWorriorAttack");
+        Assert.Equal(door - 1f, tower.currentDoorHealth);
     }
 
     [Fact]

@@ -187,6 +187,21 @@ public class ShopTests : MenuTest
     }
 
     [Fact]
+    public void ShopVideoOfferShowsItsTimerWhileTheWaitAfterAViewRuns()
+    {
+        // A video watched just before a restart.
+        ToMenu();
+        PlayerPrefs.SetString("ShopRewardedAd", System.DateTime.Now.Ticks.ToString());
+        PlayerPrefs.Save();
+        Restart();
+        ToShop(0);
+        RewardedAd ad = Object.FindObjectOfType<ShopControl>().shopRewardedAd;
+        Assert.True(ad.AdsWaitingButtonContainer.activeSelf);
+        Assert.False(ad.AdsReadyButtonContainer.activeSelf);
+        Assert.False(ad.isWaiting);
+    }
+
+    [Fact]
     public void HourlyFreeCoinsPayThroughTheirPopupThenLock()
     {
         ToShop(0);
