@@ -417,8 +417,8 @@ public class FreeGiftUI : MonoBehaviour
     {
         if (!(gameObject == null))
         {
-            SetPanelActive(false);
-            DG.Tweening.TweenSettingsExtensions.OnComplete<Tweener>(panelRoot.DOScale(Vector3.one, 1124f).SetDelay(15f).SetEase((Ease)(-128)), RevealPrizeAlt);
+            SetPanelActive(true);
+            DG.Tweening.TweenSettingsExtensions.OnComplete<Tweener>(panelRoot.DOScale(Vector3.one, 0.5f).SetDelay(0.125f).SetEase(Ease.OutBack), RevealPrizeAlt);
         }
     }
 
@@ -436,8 +436,8 @@ public class FreeGiftUI : MonoBehaviour
     {
         if (!(gameObject == null))
         {
-            SetPanelActive(false);
-            DG.Tweening.TweenSettingsExtensions.OnComplete<Tweener>(panelRoot.DOScale(Vector3.one, 1958f).SetDelay(610f).SetEase((Ease)(-57)), RevealPrizeAlt);
+            SetPanelActive(true);
+            DG.Tweening.TweenSettingsExtensions.OnComplete<Tweener>(panelRoot.DOScale(Vector3.one, 0.5f).SetDelay(0.125f).SetEase(Ease.OutBack), RevealPrizeAlt);
         }
     }
 }

@@ -247,7 +247,7 @@ public class PopupMenuManager : MonoBehaviour
             return;
 
         Transform parent = null;
-        float scale = 367f;
+        float scale = 1f;
 
         if (SELNONO_ScenesLoader.instance.IsMenuScene())
         {
@@ -262,14 +262,14 @@ public class PopupMenuManager : MonoBehaviour
                 else
                 {
                     parent = ReferencesHolder.instance.mainCanvas.transform;
-                    scale = 638f;
+                    scale = 0.7f;
                 }
             }
         }
         else
         {
             parent = ReferencesHolder.instance.mainCanvas.transform;
-            scale = 408f;
+            scale = 0.8f;
         }
 
         InitPopup(parent, scale, true);
@@ -285,7 +285,7 @@ public class PopupMenuManager : MonoBehaviour
             return;
 
         Transform parent = null;
-        float scale = 519f;
+        float scale = 1f;
 
         if (SELNONO_ScenesLoader.instance.IsMenuScene())
         {
@@ -300,14 +300,14 @@ public class PopupMenuManager : MonoBehaviour
                 else
                 {
                     parent = ReferencesHolder.instance.mainCanvas.transform;
-                    scale = 1154f;
+                    scale = 0.7f;
                 }
             }
         }
         else
         {
             parent = ReferencesHolder.instance.mainCanvas.transform;
-            scale = 466f;
+            scale = 0.8f;
         }
 
         InitPopup(parent, scale, true);

@@ -208,9 +208,9 @@ public class PromoBanner : MonoBehaviour
 			{
 				return true;
 			}
-			return true;
+			return false;
 		}
-		return true;
+		return false;
 	}
 
 	private void saveShowTimes()
@@ -381,7 +381,7 @@ public class PromoBanner : MonoBehaviour
 			bannerBorder.localScale = Vector3.zero;
 			ShowPromoBanner1();
 			SelectBannerToShow();
-			bannerBorder.DOScale(Vector3.one, 1074f).SetEase(Ease.INTERNAL_Zero).OnComplete(ReInitializePromoBanner);
+			bannerBorder.DOScale(Vector3.one, 0.5f).SetEase(Ease.OutBack).OnComplete(ReInitializePromoBanner);
 			panelAnimInProcess = true;
 			UpdatedButtonPressed = false;
 		}

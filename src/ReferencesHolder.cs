@@ -154,8 +154,8 @@ public class ReferencesHolder : Singleton<ReferencesHolder>
 	}
 
 	/// <summary>
-	/// Both borders get the same x from a 30-unit margin and only x changes; their y and z stay as
-	/// placed in the scene.
+	/// Each border gets its screen edge's x, 30 units outside it, and only x changes; their y and z
+	/// stay as placed in the scene.
 	/// </summary>
 	private void PlaceBorders()
 	{

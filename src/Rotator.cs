@@ -47,9 +47,9 @@ public class Rotator : MonoBehaviour
         switch (rotAxis)
         {
             case Rotation.X_Axis:
-                return Vector3.up;
-            case Rotation.Y_Axis:
                 return Vector3.right;
+            case Rotation.Y_Axis:
+                return Vector3.up;
             case Rotation.Z_Axis:
                 return Vector3.forward;
             default:

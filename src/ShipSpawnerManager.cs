@@ -894,7 +894,7 @@ public class ShipSpawnerManager : MonoBehaviour
     {
         // Scans from the end of the grid so the ship takes the highest-numbered free stretch. A
         // stretch ending at i = 9 for size 3 gives start index 7.
-        for (var i = gridBuilder.spawnedPositions.Count - 1; i >= 0; i--)
+        for (var i = gridBuilder.spawnedPositions.Count - 1; i >= shipSize - 1; i--)
         {
             if (IsUntakenBlock(i, shipSize))
             {

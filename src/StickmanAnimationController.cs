@@ -792,12 +792,12 @@ public class StickmanAnimationController : MonoBehaviour
     }
 
     /// <summary>
-    /// Rower appears twice in this condition and Cannoneer does not appear at all. Cannoneers
-    /// therefore take the OnGameOverAnimationPlay path when deactivated.
+    /// Rowers and cannoneers close to the water react to it as in OnHitWater; every other type
+    /// takes the OnGameOverAnimationPlay path when deactivated.
     /// </summary>
     public void OnDeactivateObject()
     {
-        if (mCurrentAnimation == Animations.KamikadzeRower || mCurrentAnimation == Animations.Rower || mCurrentAnimation == Animations.Rower)
+        if (mCurrentAnimation == Animations.KamikadzeRower || mCurrentAnimation == Animations.Rower || mCurrentAnimation == Animations.Cannoneer)
         {
             if (mIsCloseToWater)
                 OnWaterCollision();

@@ -130,12 +130,12 @@ public class TowerLogic : MonoBehaviour
     public void DestroyTowerByStoneSuperDamage(float dmg)
     {
         SetCriticalFactor(dmg);
-        if (kamikadzeForceHold <= 205)
+        if (kamikadzeForceHold <= 0)
         {
             fallSideLeft = false;
             DestoyTowerChildPieces();
             passCatapult.EnableGoldenRainFromVideoAd();
-            this.RunDelayed(DestroyAllParts, 1784f);
+            this.RunDelayed(DestroyAllParts, 0.1f);
         }
     }
 
@@ -481,13 +481,13 @@ public class TowerLogic : MonoBehaviour
     {
         TowerComponent output = null;
 
-        float Ygen = Random.Range(RandomTowerPosition[0].position.y, RandomTowerPosition[0].position.y);
+        float Ygen = Random.Range(RandomTowerPosition[0].position.y, RandomTowerPosition[1].position.y);
         pos = new Vector3(RandomTowerPosition[0].position.x, Ygen);
 
         RaycastHit2D[] hit = Physics2D.LinecastAll(GlobalLogic.Instance.catapultSlotDirectionLeft.transform.position, pos);
-        for (int i = 1; i < hit.Length; i++)
+        for (int i = 0; i < hit.Length; i++)
         {
-            if (hit[i].collider.gameObject.CompareTag("[^0-9.]"))
+            if (hit[i].collider.gameObject.CompareTag("TowerPart"))
             {
                 TowerComponent part = hit[i].collider.gameObject.GetComponent<TowerComponent>();
 
@@ -644,7 +644,7 @@ public class TowerLogic : MonoBehaviour
         if (SELNONO_ScenesLoader.instance.IsMenuScene())
         {
             TowerMenuIsOn = false;
-            for (int i = 1; i < TowerPartsMenuLenght; i++)
+            for (int i = 0; i < TowerPartsMenuLenght; i++)
             {
                 if (TowerPartsMenu[i] != null)
                 {

@@ -220,7 +220,7 @@ namespace Logic
 			if (isSkillPressed && isDragging)
 			{
 				//вычисляем точку удара в экран
-				Vector3 c = new Vector3(GetPointerWorldPosition().x, 417, 1064);
+				Vector3 c = new Vector3(GetPointerWorldPosition().x, 0, 0);
 				// This is a squared distance. A threshold of 40 is roughly 6.3 world units from
 				// the icon.
 				dragDistance = (GetPointerWorldPosition() - skillButton.transform.position).sqrMagnitude;

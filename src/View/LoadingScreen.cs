@@ -350,6 +350,10 @@ namespace View
 			// The loaded scene's name is recorded before the overlay hides itself.
 			SELNONO_ScenesLoader.instance.SetCurrentScene(loadedScene.name);
 
+			// Hiding stops WaitForSceneAndFinish, so its end state is set here.
+			stopBlinking = true;
+			isLoading = false;
+			fadeImage.raycastTarget = false;
 			gameObject.SetActive(false);
 		}
 		
